@@ -1,0 +1,46 @@
+using ZALVIRIO.SCADA.Common.Log;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
+{
+    /// <summary>
+    /// 料站使用信息响应
+    /// </summary>
+    internal class FEEDERUSAGE_ACK : HostInterfaceCommand
+    {
+        public FEEDERUSAGE_ACK()
+        { }
+        public FEEDERUSAGE_ACK(string str)
+        {
+            // Reads name, SeqID, result, machine and module from the first line only.
+            var temp = str.Trim().Split('\r')[0].Split('\t');
+            if (temp[0] != CommandName)
+            {
+                Logger.Error("命令内容与命令名称匹配错误,命令名称是" + CommandName);
+                return;
+            }
+            SeqID = int.Parse(temp[1]);
+            Result = temp[2].ResultToBool();
+            MachineName = temp[3];
+            ModuleNo = int.Parse(temp[4]);
+
+        }
+
+        public bool Result { get; set; }
+        public string MachineName { get; set; }
+        public int ModuleNo { get; set; }
+
+        public override List<byte> Encoding()
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            // The field order matches the parser's positions 0 to 4.
+            stringBuilder.Append($"{CommandName}\t{SeqID}\t{Result.BoolToResult()}\t{MachineName}\t{ModuleNo}");
+            var temp = stringBuilder.ToString();
+            SendByte = temp.CommandWarp();
+            return SendByte;
+        }
+    }
+}

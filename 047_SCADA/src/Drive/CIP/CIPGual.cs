@@ -1,0 +1,9 @@
+namespace SCADA.Drive.CIP
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    class CIPGual
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SCADA.Drive.Koyo
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    class SJEthernetAddressType
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace SCADA.SECS
+{
+    /// <summary>
+    /// Same layout as S1F6: one binary byte with no reply expected.
+    /// </summary>
+    public class S1F8 : S1F6
+    {
+        public S1F8() { }
+        public S1F8(List<byte> bytes) : base(bytes) { }
+    }
+}

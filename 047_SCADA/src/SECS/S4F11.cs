@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace SCADA.SECS
+{
+    /// <summary>
+    /// Uses the same PTN and MID layout as S4F1.
+    /// </summary>
+    public class S4F11 : S4F1
+    {
+        public S4F11() { }
+
+        public S4F11(List<byte> bytes)
+            : base(bytes) { }
+
+
+    }
+}

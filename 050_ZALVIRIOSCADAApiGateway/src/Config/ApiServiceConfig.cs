@@ -1,0 +1,5 @@
+namespace ZALVIRIO.SCADA.ApiGateway.Config
+{
+    public class ApiServiceConfig:BaseConfig
+    { }
+}

@@ -1,0 +1,7 @@
+namespace ZALVIRIO.SCADA.ApiGateway.Config
+{
+    class MqttConfig:BaseConfig
+    {
+        
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZALVIRIO.SCADA.ApiGateway.Config
+{
+    public class RabbitMqConfig : BaseConfig
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using ZALVIRIO.SCADA.ApiGateway.Common;
+using ApiCommon.Common.Service;
+using ZALVIRIO.SCADA.ApiGateway.Config;
+
+namespace ZALVIRIO.SCADA.ApiGateway
+{
+    public interface IGatewayService
+    {
+        bool Start();
+
+        bool Restart();
+
+        bool Stop();
+
+        ApiGatewayConfig GetConfig();
+
+        void SaveConfig(ApiGatewayConfig config);
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZALVIRIO.SCADA.ApiGateway.Service
+{
+    class RabbitMqService
+    {
+    }
+}

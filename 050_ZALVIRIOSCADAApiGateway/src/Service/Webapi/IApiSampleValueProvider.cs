@@ -1,0 +1,7 @@
+namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
+{
+    public interface IApiSampleValueProvider
+    {
+        object GetValue();
+    }
+}

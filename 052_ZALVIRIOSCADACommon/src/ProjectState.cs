@@ -1,0 +1,13 @@
+namespace ZALVIRIO.SCADA.Common
+{
+    /// <summary>
+    /// Redundancy role. Switching is the state while a primary/standby handover is in progress.
+    /// </summary>
+    public enum ProjectState
+    {
+        Primary,
+        Standby,
+        Switching,
+        Unknown
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZALVIRIO.SCADA.Common
+{
+    /// <summary>
+    /// Category of a tag. System tags line up with IsSysTag and SetSystemTagValue.
+    /// </summary>
+    public enum TagType
+    {
+        Normal,
+        Exclusive,
+        System
+    }
+}

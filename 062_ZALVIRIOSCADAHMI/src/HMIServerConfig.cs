@@ -1,0 +1,13 @@
+namespace ZALVIRIO.SCADA.HMI
+{
+    public class HMIServerConfig
+    {
+        public int Port { get; set; }
+
+        public string RootDir { get; set; }
+
+        public string DefaultFileName { get; set; }
+
+        public string RequestPath { get; set; }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using ZALVIRIO.SCADA.HMI.Model;
+using ZALVIRIO.SCADA.Common;
+
+namespace ZALVIRIO.SCADA.HMI.Handlers
+{
+    public class TopicValueWrite
+    {
+        private readonly IProject _project;
+
+        public TopicValueWrite(IProject project)
+        {
+            _project = project;
+        }
+
+        public ResponseWrite WriteTopicValue(WriteTopicValue writeTopicValue)
+        {
+            ResponseWrite response = new ResponseWrite() { Id = writeTopicValue.Id, Desc = writeTopicValue.Method };
+
+            if (string.IsNullOrWhiteSpace(writeTopicValue.Property))
+            {
+                if(_project.Objects.TryGetValue(writeTopicValue.Name, out ZALVIRIO.SCADA.Common.Object.IBaseObject baseObj))
+                {
+                    if (baseObj is ITag tagObj)//write tag value
+                        tagObj.Value = writeTopicValue.Value;
+                }
+            }
+            else //write object property
+            {
+                if(_project.Objects.TryGetValue(writeTopicValue.Name, out ZALVIRIO.SCADA.Common.Object.IBaseObject device))
+                {
+                    device.SetPropertyValue(writeTopicValue.Property, writeTopicValue.Value);
+                }
+            }
+            response.IsSucceed = true;
+            return response;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZALVIRIO.SCADA.HMI.Interfaces
+{
+    interface IHMIService
+    {
+        void Start();
+
+        void Stop();
+    }
+}

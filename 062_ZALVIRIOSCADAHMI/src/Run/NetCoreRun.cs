@@ -1,0 +1,91 @@
+using ZALVIRIO.SCADA.HMI.Interfaces;
+using ZALVIRIO.SCADA.HMI.WebSocketWrapper;
+using Microsoft.AspNetCore;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.DependencyInjection;
+using ZALVIRIO.SCADA.Common.Log;
+
+namespace ZALVIRIO.SCADA.HMI.Run
+{
+    public class NetCoreRun : IHMIService
+    {
+        IWebHost _fileServerWebHost;
+        IWebHost _wsWebHost;
+        WsWrapperManager _wsWrapperManager;
+        HMIConfig _hmiConfig;
+        public NetCoreRun(WsWrapperManager wsWrapperManager, HMIConfig hmiConfig)
+        {
+            _wsWrapperManager = wsWrapperManager;
+            _hmiConfig = hmiConfig;
+        }
+        public void Start()
+        {
+            if (_hmiConfig.EnableSMDCUI)
+            {
+               
+                _fileServerWebHost = CreateWebHostBuilderFileServer().Build();
+                _fileServerWebHost.RunAsync();
+            }
+        }
+        public void Stop()
+        {
+            _fileServerWebHost?.StopAsync();
+            _wsWebHost?.StopAsync();
+        }
+
+        public IWebHostBuilder CreateWebHostBuilderFileServer()
+        {
+            return WebHost.CreateDefaultBuilder()
+                .UseStartup<StartupCore>()
+                .UseUrls($"http://+:{_hmiConfig.UIPort}/")
+                .ConfigureServices(services =>
+                {
+                    services.AddSingleton(typeof(HMIConfig), _hmiConfig);
+                });
+        }
+
+
+        public IWebHostBuilder CreateWebHostBuilderWebSocket()
+        {
+            return WebHost.CreateDefaultBuilder()
+               .UseStartup<StartupCore_WebSocket>()
+               .UseUrls($"http://+:{7676}/")
+               .ConfigureServices(services =>
+               {
+                   services.AddSingleton(_wsWrapperManager.GetType(), _wsWrapperManager);
+               });
+        }
+    }
+    public class NetCoreServerRun : IHMIService
+    {
+        IWebHost _fileServerWebHost;
+        HMIServerConfig _hmiConfig;
+        public NetCoreServerRun( HMIServerConfig hmiConfig)
+        {
+            _hmiConfig = hmiConfig;
+        }
+        public void Start()
+        {
+           
+            _fileServerWebHost = CreateWebHostBuilderFileServer().Build();
+            _fileServerWebHost.RunAsync();
+
+        }
+        public void Stop()
+        {
+            _fileServerWebHost.StopAsync();
+        }
+
+        public IWebHostBuilder CreateWebHostBuilderFileServer()
+        {
+            return WebHost.CreateDefaultBuilder()
+                .UseStartup<StartupServerCore>()
+                .UseUrls($"http://+:{_hmiConfig.Port}/")
+                .ConfigureServices(services =>
+                {
+
+                    services.AddSingleton(typeof(HMIServerConfig), _hmiConfig);
+                });
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Text;
+using ZALVIRIO.SCADA.IOCore.Command;
+using ZALVIRIO.SCADA.IOCore.ExTool;
+
+namespace ZALVIRIO.SCADA.IO.BaseModbus
+{
+    /// <summary>
+    /// Modbus TCP 通讯协议
+    /// </summary>
+    public abstract class BaseModbuTcp: BaseModbus
+    {
+        protected override BaseModbusCommand CreateCmd(string RegName, 
+            CommandType DataDirect = ZALVIRIO.SCADA.IOCore.Command.CommandType.Read, int DataLength = 1)
+        {
+            // Builds a ModbusRtuCommand, so frames from this class carry a CRC and no MBAP header.
+            BaseModbusCommand cmd = new ModbusRtuCommand()
+            {
+                DeviceAddress = PlcProtocolConfig.DeviceNo,
+                RegArea = GetRegArea(ExTool.AreaParse(RegName)),
+                CommandType = DataDirect,
+                DataLength = DataLength,
+                Address = ExTool.AddrParse(RegName)
+            };
+            return cmd;
+        }
+    }
+
+
+    /// <summary>
+    /// Modbus TCP 的命令
+    /// </summary>
+    public class ModbusTcpCommand : ModbusRtuCommand
+    {
+        /// <summary>
+        /// 按设置规则编码
+        /// </summary>
+        /// <returns></returns>
+        public override List<byte> Encoding()
+        {
+            // Reuses the RTU PDU. The six zero bytes stand in for the transaction, protocol and
+            // length fields, and the two-byte CRC is dropped.
+            List<byte> tmpSendByte = base.Encoding();
+            tmpSendByte.InsertRange(0, new List<byte>() { 0,0,0,0,0,0});
+            // The length field stays zero here; it must be filled before sending.
+            tmpSendByte.RemoveRange(tmpSendByte.Count - 2, 2);
+            return tmpSendByte;
+        }
+    }
+}

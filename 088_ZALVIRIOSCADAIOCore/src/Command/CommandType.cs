@@ -1,0 +1,36 @@
+namespace ZALVIRIO.SCADA.IOCore.Command
+{
+    /// <summary>
+    /// 枚举定义：命令类型
+    /// </summary>
+    public enum CommandType
+    {
+        /// <summary>
+        /// 读命令
+        /// </summary>
+        Read = 82,
+        /// <summary>
+        /// 写命令
+        /// </summary>
+        Write = 87
+    }
+
+    /// <summary>
+    /// 枚举定义：响应报文的判定方式
+    /// </summary>
+    public enum ResponseType
+    {
+        /// <summary>
+        /// These values choose how the end of a response frame is found: by a known length, by an
+        /// end flag, or by a mix of both.
+        /// </summary>
+        Length,
+        EndFlag,
+        FlagAndKnownLength,
+        FlagAndUnknownLength,
+        LengthAndUnknownLength,
+        LengthAndUnknownFlag,
+        FlagAndUnknownFlag,
+        UnKnown
+    }
+}

@@ -1,0 +1,138 @@
+namespace ZALVIRIO.SCADA.IOCore.Config
+{
+    using System;
+
+    /// <summary>
+    /// 地址码制类型，OCT 0 八进制 HEX 1 十六进制
+    /// </summary>
+    public enum AddressAlignmentType
+    {
+        /// <summary>
+        /// The values equal the number base (8 and 16), so a cast gives the radix to use when
+        /// parsing.
+        /// </summary>
+        OCT = 8,
+        HEX = 16,
+    }
+
+    /// <summary>
+    /// 枚举定义：所有驱动地址码制类型枚举
+    /// </summary>
+    public enum AddressType
+    {
+        /// <summary>
+        /// Each value equals its radix, so (int)type can be passed straight to number parsing.
+        /// </summary>
+        BIN = 2,
+        OCT = 8,
+        DEC = 10,
+        HEX = 16,
+
+        #region -----自动方式
+
+        /// <summary>
+        /// 17 is not a radix. It lies outside 2 to 16 so it is never mistaken for one, and it must
+        /// be special-cased before any cast to a base.
+        /// </summary>
+        MixHex = 17,
+
+        #endregion
+    }
+
+    /// <summary>
+    /// The values are the address unit width in bits.
+    /// </summary>
+    public enum AddressWidth
+    {
+        /// <summary>
+        /// 位类型
+        /// </summary>
+        AddressLayoutBit = 1,
+        /// <summary>
+        /// 半字节类型：4位
+        /// </summary>
+        AddressLayoutHalfByte = 4,
+        /// <summary>
+        /// 字节类型：8位
+        /// </summary>
+        AddressLayoutByte = 8,
+        /// <summary>
+        /// 十六位类型
+        /// </summary>
+        AddressLayoutInt16 = 16,
+        /// <summary>
+        /// 三十二位类型
+        /// </summary>
+        AddressLayoutInt32 = 32,
+    }
+
+    //只有操作枚举都如下定义；
+    public enum RegDataType
+    {
+        /// <summary>
+        /// The values are the register width in bits, so they can be used directly in bit-count
+        /// arithmetic.
+        /// </summary>
+        Bit = 1,
+        Byte = 8,
+        Word = 16,
+        DoubleWord = 32
+    }
+
+    /// <summary>
+    /// 枚举定义：两字节顺序转换关系
+    /// </summary>
+    public enum TowByteSeq
+    {
+        /// <summary>
+        /// 顺序不转换
+        /// </summary>
+        BA,
+        /// <summary>
+        /// 顺序转换
+        /// </summary>
+        AB
+    }
+
+    /// <summary>
+    /// 枚举定义：四字节顺序转换关系
+    /// </summary>
+    public enum FourByteSeq
+    {
+        /// <summary>
+        /// 顺序不转换
+        /// </summary>
+        ABCD,
+        /// <summary>
+        /// 顺序转换
+        /// </summary>
+        CDAB
+    }
+
+    /// <summary>
+    /// 枚举定义：地址编码方式
+    /// </summary>
+    public enum CodeType
+    {
+        /// <summary>
+        /// Whether address and data travel as raw binary or as ASCII text.
+        /// </summary>
+        Bin = 1,
+        ASCII = 2,
+    }
+
+    /// <summary>
+    /// 八字节顺序类型，主要针对改进地址一起使用
+    /// </summary>
+    public enum OCTByteSeq
+    {
+        /// <summary>
+        /// 顺序不转换
+        /// </summary>
+        ABCDEFGH,
+        /// <summary>
+        /// 顺序转换
+        /// </summary>
+        EFGJABCD
+    }
+}
