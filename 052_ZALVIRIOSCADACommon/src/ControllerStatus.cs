@@ -29,5 +29,14 @@ namespace ZALVIRIO.SCADA.Common
         /// 重置中
         /// </summary>
         Reseting = 5,
+        Stopped = 6,
+        Initialized = 7,
+        Ready = 8,
+        Normal = 9,
+        Offline = 10,
+        Locked = 11,
+        Maintain = 12,
+        Activated = 13,
+        ResetDevice = 14,
     }
 }

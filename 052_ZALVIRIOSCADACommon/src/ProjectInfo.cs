@@ -301,8 +301,8 @@ namespace ZALVIRIO.SCADA.Common
             var list = (List<ModuleSysInfo>)jsonRepository.Model;
             foreach (var moduleSysInfo in list)
             {
-                // Every module takes the project's ProjectMode as its RunMode, and RunIndex is
-                // carried over here.
+                // Every module takes its catalogue RunMode and RunIndex, as in the other
+                // create path.
                 model.Modules.Add(new ModuleInfo()
                 {
                     Name = moduleSysInfo.Name,
@@ -311,7 +311,7 @@ namespace ZALVIRIO.SCADA.Common
                     DevType = moduleSysInfo.DevType,
                     FileName = moduleSysInfo.FileName,
                     IsEnable = moduleSysInfo.IsEnable,
-                    RunMode = model.ProjectMode,
+                    RunMode = moduleSysInfo.RunMode,
                     RunType = moduleSysInfo.RunType,
                     Version = moduleSysInfo.Version,
                     RunIndex=moduleSysInfo.RunIndex

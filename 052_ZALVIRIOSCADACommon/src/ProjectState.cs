@@ -9,5 +9,13 @@ namespace ZALVIRIO.SCADA.Common
         Standby,
         Switching,
         Unknown
+        ,Configure,
+        Debug,
+        Running,
+        Online,
+        Offline,
+        Active,
+        Unavailable,
+        OPERATING
     }
 }

@@ -30,7 +30,7 @@ namespace ZALVIRIO.SCADA.Common
         /// 插件启动模式
         /// </summary>
         [JsonIgnore]
-        public RunMode RunMode { get; set; }
+        public PlugIn.RunMode RunMode { get; set; }
 
         /// <summary>
         /// 插件运行类型的上下文

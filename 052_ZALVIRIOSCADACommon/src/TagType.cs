@@ -7,6 +7,14 @@ namespace ZALVIRIO.SCADA.Common
     {
         Normal,
         Exclusive,
-        System
+        System,
+        Variable,
+        InternalTag,
+        IO,
+        Analog,
+        Data,
+        DerivedVariable,
+        Log,
+        Measurement
     }
 }

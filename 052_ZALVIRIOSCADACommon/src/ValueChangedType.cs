@@ -8,6 +8,11 @@ namespace ZALVIRIO.SCADA.Common
         ValueChanged,
         OnlyQualityChanged,
         UpdateValueChanged
+        ,DriverValueChanged,
+        OfflineToOnline,
+        UpdateIOTagValue,
+        UpdateTagValue,
+        Write
 
     }
 }

@@ -17,5 +17,6 @@ namespace ZALVIRIO.SCADA.Helper
         /// FTP
         /// </summary>
         FTP = 2,
+        LAN = 3,
     }
 }

@@ -1,7 +1,6 @@
 using System.ComponentModel;
-using System.Windows.Input;
 using ZALVIRIO.SCADA.Common.Helper;
-using CD = ZALVIRIO.SCADA.Common.CustomDelegate;
+using CD = ZALVIRIO.SCADA.Common.Command.CustomDelegate;
 
 namespace ZALVIRIO.SCADA.Common.Command
 {
@@ -36,13 +35,7 @@ namespace ZALVIRIO.SCADA.Common.Command
         }
 
 
-        public event System.EventHandler CanExecuteChanged
-        {
-            // Handlers go to the WPF CommandManager, so CanExecute is re-queried on its schedule,
-            // not when this object changes.
-            add => System.Windows.Input.CommandManager.RequerySuggested += value;
-            remove => System.Windows.Input.CommandManager.RequerySuggested -= value;
-        }
+        public event System.EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

@@ -24,5 +24,6 @@ namespace ZALVIRIO.SCADA.Common.Diapatcher
         /// 值改变和特定周期
         /// </summary>
         All = 4
+        ,QualityChange = 5
     }
 }

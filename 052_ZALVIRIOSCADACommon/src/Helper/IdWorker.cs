@@ -50,7 +50,7 @@ namespace ZALVIRIO.SCADA.Common.Helper
         /// <summary>
         /// The lock is static, so all instances share one lock.
         /// </summary>
-        private static object syncRoot = new Object();
+        private static object syncRoot = new object();
 
         /// <summary>
         /// 构造函数

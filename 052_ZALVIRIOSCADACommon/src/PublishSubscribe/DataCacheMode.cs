@@ -6,6 +6,8 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
     public enum DataCacheMode
     {
         LatestData,
-        ProcessData
+        ProcessData,
+        None,
+        Sub
     }
 }

@@ -130,7 +130,7 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
                 return true;
             }
 
-            return parent.IsUniqueName(name);
+            return parent.IsUniqueName(name, null);
         }
 
         public void OnNotifyMessage(Msg msg)

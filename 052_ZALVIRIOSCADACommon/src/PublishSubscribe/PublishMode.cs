@@ -13,6 +13,8 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
         /// <summary>
         /// 间隔发布
         /// </summary>
-        Interval
+        Interval,
+        Unique,
+        Wait
     }
 }

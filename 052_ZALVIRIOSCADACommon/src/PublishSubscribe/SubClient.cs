@@ -208,7 +208,7 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
 
             if (SubscribeSetting is PushSubSetting pushSubscribeSetting)
             {
-                if (pushSubscribeSetting.PublishMode == PublishMode.OnDataChange)
+                if (pushSubscribeSetting.PublishMode == PublishMode.Realtime)
                 {
                     if ((pushSubscribeSetting.PushDataAction?.CanPush() ?? false)
                         && ((Parent as SubClientManager).Project.State == ProjectState.Running))
@@ -243,7 +243,7 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
         /// </summary>
         private void InternalUpdate(Msg msg)
         {
-            if (SubscribeSetting.DataCacheMode == DataCacheMode.DataChange)
+            if (SubscribeSetting.DataCacheMode == DataCacheMode.LatestData)
             {
                 var data = new LatestDataCache(msg);
                 LatestDataCache[data.Key] = data;

@@ -66,7 +66,7 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
 
         public void TimeoutCallback(object state)
         {
-            if (_project.State == ProjectStatus.Active)
+            if (_project.State == ProjectState.Running)
             {
                 foreach (var kv in _subscribeClientDic)
                 {

@@ -7,5 +7,10 @@ namespace ZALVIRIO.SCADA.Common.Script
     {
         Object,
         Command
+        ,Method,
+        Field,
+        Fun,
+        All,
+        RepositoryPropertyScript
     }
 }

@@ -10,5 +10,7 @@ namespace ZALVIRIO.SCADA.Common.Script
         Debug, //调试时可见
         ReadOnly,//运行时只读
         WriteOnly//运行时只写
+        ,Level0, User, UserLevel, Normal, Public, Default, Company, InvisibleRuntime, Top, Model, Script,
+        All, Advanced, Config, BrowseOperate, Out
     }
 }
