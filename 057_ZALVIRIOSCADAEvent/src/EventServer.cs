@@ -62,7 +62,7 @@ namespace ZALVIRIO.SCADA.Event
         public override bool Init()
         {
             // Init only resets the status; RootGroup and the file are set up by Load.
-            Status = ControllerStatus.Off;
+            Status = ControllerStatus.Stopped;
             return true;
         }
 
@@ -131,7 +131,7 @@ namespace ZALVIRIO.SCADA.Event
                 item.Stop();
             foreach (EventItem item in RootGroup.Items)
                 item.Stop();
-            Status = ControllerStatus.Off;
+            Status = ControllerStatus.Stopped;
             return true;
         }
     }

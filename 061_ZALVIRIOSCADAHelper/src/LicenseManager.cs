@@ -3,6 +3,7 @@ using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace ZALVIRIO.SCADA.Helper
@@ -66,7 +67,11 @@ namespace ZALVIRIO.SCADA.Helper
 
         public void Start()
         {
-            SystemEvents.PowerModeChanged += SystemEvents_PowerModeChanged;
+            // SystemEvents exist on Windows only; elsewhere subscribing throws PlatformNotSupportedException.
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+            {
+                SystemEvents.PowerModeChanged += SystemEvents_PowerModeChanged;
+            }
             // A one-shot timer that Execute reschedules each time it is allowed to continue.
             _timer = new Timer(Execute, null, _dueTime, -1);
         }
@@ -164,7 +169,10 @@ namespace ZALVIRIO.SCADA.Helper
         {
             _timer?.Dispose();
             _timer = null;
-            SystemEvents.PowerModeChanged -= SystemEvents_PowerModeChanged;
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+            {
+                SystemEvents.PowerModeChanged -= SystemEvents_PowerModeChanged;
+            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using ZALVIRIO.SCADA.Common;
-using ZALVIRIO.SCADA.Common.Enums;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using System;

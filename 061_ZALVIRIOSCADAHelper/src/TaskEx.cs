@@ -1,6 +1,5 @@
 using ZALVIRIO.SCADA.Common.Helper;
 using System;
-using System.Management;
 using System.Threading.Tasks;
 using System.Timers;
 

@@ -10,6 +10,7 @@ namespace ZALVIRIO.SCADA.Program
         /// 按照次数执行
         /// </summary>
         Count = 2,
-        While = 4
+        While = 4,
+        Circulation = 8
     }
 }

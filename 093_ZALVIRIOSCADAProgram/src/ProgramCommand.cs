@@ -1,17 +1,13 @@
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Attributes;
 using ZALVIRIO.SCADA.Common.Command;
-using ZALVIRIO.SCADA.Common.Configuration;
-using ZALVIRIO.SCADA.Common.DataType;
 using ZALVIRIO.SCADA.Common.Event;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
-using ZALVIRIO.SCADA.Common.ReferenceServer;
 using ZALVIRIO.SCADA.Common.Script;
 using ZALVIRIO.SCADA.Event;
 using ZALVIRIO.SCADA.Program.IOT;
-using ZALVIRIO.SCADA.Program.PersistentModel;
 using ZALVIRIO.SCADA.Program.ScriptPools;
 using ZALVIRIO.SCADA.Program.ScriptsRule;
 using System;

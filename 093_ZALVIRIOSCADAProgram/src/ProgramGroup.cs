@@ -1,6 +1,5 @@
 using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Object;
-using ZALVIRIO.SCADA.Common.ReferenceServer;
 using ZALVIRIO.SCADA.Common.Script;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,12 +5,10 @@ using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Command;
-using ZALVIRIO.SCADA.Common.IOItem;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.Repository;
 using ZALVIRIO.SCADA.Common.Script;
-using ZALVIRIO.SCADA.Common.Server;
 using ZALVIRIO.SCADA.Program.ScriptPools;
 using ZALVIRIO.SCADA.Server;
 
@@ -87,7 +85,7 @@ namespace ZALVIRIO.SCADA.Program
         /// </summary>
         public override bool Init()
         {
-            Status = ControllerStatus.Uninitialized;
+            Status = ControllerStatus.None;
             ProgramCommand = new ProgramCommand(this, "ProgramCommand");
             return true;
         }
@@ -151,7 +149,7 @@ namespace ZALVIRIO.SCADA.Program
             ScriptPoolManager.Stop();
 
             IsRunning = false;
-            Status = ControllerStatus.Uninitialized;
+            Status = ControllerStatus.None;
             return true;
         }
     }

@@ -129,7 +129,7 @@ namespace ZALVIRIO.SCADA.Server
             MsgCache.Reset();
             PubSubManager = new PubSubManager(this);
             EventManager = new EventManager();
-            Status = ControllerStatus.Free;
+            Status = ControllerStatus.Stopped;
 
             _manualResetEventSlim = new ManualResetEventSlim(true);
             Parent = server;
@@ -146,7 +146,7 @@ namespace ZALVIRIO.SCADA.Server
         /// </summary>
         public bool Init()
         {
-            Status = ControllerStatus.Initializing;
+            Status = ControllerStatus.Initing;
             var result = true;
             foreach (var plugIn in PlugIns)
             {
@@ -197,7 +197,7 @@ namespace ZALVIRIO.SCADA.Server
         {
             // Start is refused in Design mode or when the project is already running. IsRunning
             // becomes true only after every plug-in has started.
-            if (Server.RunMode == RunMode.Design || IsRunning)
+            if (Server.RunMode == Common.RunMode.Designer || IsRunning)
             {
                 return false;
             }
@@ -253,7 +253,7 @@ namespace ZALVIRIO.SCADA.Server
                     EventName = "Started",
                 }, new EventData()); 
                 IsRunning = true;
-                Status = ControllerStatus.Started;
+                Status = ControllerStatus.Running;
                 return true;
             }
             catch (Exception e)
@@ -283,7 +283,7 @@ namespace ZALVIRIO.SCADA.Server
 
         public bool Stop()
         {
-            if (Server.RunMode == RunMode.Design)
+            if (Server.RunMode == Common.RunMode.Designer)
             {
                 return false;
             }
@@ -331,7 +331,7 @@ namespace ZALVIRIO.SCADA.Server
             {
                 // "stopped" is always raised. Status goes back to Free even when Stop failed.
                 ProjectAction?.Invoke(this, new ProjectActionEventArgs("stopped"));
-                Status = ControllerStatus.Free;
+                Status = ControllerStatus.Stopped;
                 // Blocks for up to StopWaitTime until a Start in progress has reached its finally
                 // block, so listeners, PubSub, events and scripts are not shut down under a
                 // running Start.

@@ -7,6 +7,8 @@ using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.PlugIn;
 
+using RunMode = ZALVIRIO.SCADA.Common.RunMode;
+
 namespace ZALVIRIO.SCADA.Server
 {
     /// <summary>
@@ -51,7 +53,7 @@ namespace ZALVIRIO.SCADA.Server
         private ServerHost()
         {
             Name = "SIESCADAServer";
-            RunMode = RunMode.Release;
+            RunMode = RunMode.Runtime;
         }
 
         /// <summary>

@@ -248,9 +248,11 @@ namespace MELLARIAUpdateCore
             startInfo.RedirectStandardOutput = true; //重定向输出   
             startInfo.Arguments = " " + filePath;//设置启动参数  
             p.StartInfo = startInfo;
+            LogHelper.Info("执行命令：" + File.ReadAllText(filePath));
             p.Start();
             string strResult = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
+            LogHelper.Info($"命令执行结束，退出码{p.ExitCode}：{strResult}");
             return strResult;
         }
 

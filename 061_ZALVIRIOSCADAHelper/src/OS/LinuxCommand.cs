@@ -1,6 +1,7 @@
 using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
+using ZALVIRIO.SCADA.Common.Message;
 using ZALVIRIO.SCADA.Helper.OS.Model;
 using System;
 using System.Collections.Generic;

@@ -26,6 +26,14 @@ namespace ZALVIRIO.SCADA.Helper
         AuthorizedExpired = 2,//授权已过载
         IllegalOperation = 3,//取消授权非法
         Unknown = 4,
+
+        // The names the runner (AuthHelper) and the gateway wait for, joined to the statuses raised:
+        // no licence starts the two-hour trial; LicenseManager raises AuthorizedExpired both when a
+        // licence expires and when the trial ends ("授权过期或者试用时间结束").
+        None = Unauthorized,
+        Expire = AuthorizedExpired,
+        TrialOver = AuthorizedExpired,
+        Undefined = Unknown,
     }
     #endregion
 }

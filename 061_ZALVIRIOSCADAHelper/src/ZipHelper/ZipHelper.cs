@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Linq;
-using System.Windows;
 
 namespace ZALVIRIO.SCADA.Helper.ZipHelper
 {
@@ -285,15 +284,9 @@ namespace ZALVIRIO.SCADA.Helper.ZipHelper
         public static bool Decompress(string sourceFile, string targetPath, out string oldfilePath)
         {
             string filepath = null;
-            // The folder named after the archive exists only for the overwrite prompt; entries are
-            // actually written directly under targetPath.
-            string targetextractfilespath = targetPath + "\\" + Path.GetFileNameWithoutExtension(sourceFile);
-
             if (!File.Exists(sourceFile))
             {
-                // This overload shows WPF message boxes, so it must run on a thread that can show
-                // UI.
-                MessageBox.Show("找不到该文件");
+                // There is no UI to show the message on; the false result reports the missing file.
                 oldfilePath = filepath;
                 return false;
             }
@@ -303,15 +296,7 @@ namespace ZALVIRIO.SCADA.Helper.ZipHelper
                 Directory.CreateDirectory(targetPath);
             }
                
-            if (Directory.Exists(targetextractfilespath))
-            {
-                if (MessageBox.Show("该文件已经存在，是否覆盖到：" + targetextractfilespath, "提示", MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
-                {
-                    oldfilePath = filepath;
-                    return false;
-                }
-            }
-
+            // No one is asked before overwriting: existing files under targetPath are replaced.
             using (var zipStream = new ZipInputStream(File.OpenRead(sourceFile)))
             {
                 ZipEntry theEntry;                                              //定义条目

@@ -10,7 +10,8 @@ namespace ZALVIRIO.SCADA.Program.ScriptsRule
         KeepToFalse,
         ChangeToTrue,
         ChangeToFalse,
-        ValueChanged
+        ValueChanged,
+        is_Equal
 
 
     }

@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.Common.Trigger;
 
 namespace ZALVIRIO.SCADA.Program.ScriptsRule
 {

@@ -15,7 +15,7 @@ namespace MELLARIAUpdateCore.Helper
     /// <summary>
     /// 升级帮助类
     /// </summary>
-    public static class UpgradeHelper
+    public static partial class UpgradeHelper
     {
         #region 公共成员
         /// <summary>
@@ -63,9 +63,9 @@ namespace MELLARIAUpdateCore.Helper
         private static string BackupFile(List<string> fileNames)
         {
             string curDir = currentPath;
-            // The program root is the parent of the updater folder; the trailing backslash is what
+            // The program root is the parent of the updater folder; the trailing separator is what
             // gets stripped from each file path below to make it relative to the root.
-            string rootDir = Path.GetDirectoryName(curDir) + "\\";
+            string rootDir = Path.GetDirectoryName(curDir) + Path.DirectorySeparatorChar;
             // The backup name carries a second-resolution timestamp, e.g. Tmp240105143012, so two
             // backups in the same second would collide on the zip name.
             string tmpFileFolder = "Tmp" + System.DateTime.Now.ToString("yyMMddHHmmss");
@@ -240,6 +240,7 @@ namespace MELLARIAUpdateCore.Helper
                 {
                     throw new Exception("更新文件格式错误");
                 }
+                isSuccess = log.UpgradeResult;
                 // The history is written only when the steps above did not throw, and
                 // SaveUpgradLogs skips writing when isRestore is true.
                 SaveUpgradLogs(log, isRestore);

@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace MELLARIAUpdateCore.Helper
 {
-    public static class UpgradeHelper
+    public static partial class UpgradeHelper
     {
         private const string targetPath = "/iot/MELLARIAGreen";//目标文件夹
         /// <summary>
@@ -24,7 +24,7 @@ namespace MELLARIAUpdateCore.Helper
         /// 更新
         /// </summary>
         /// <returns></returns>
-        public static bool UpdateProgramFile(string downloadPath,bool isRestore = false)
+        public static bool UpdateGreenProgramFile(string downloadPath,bool isRestore = false)
         {
 
             string upgradeFile = "";
@@ -59,7 +59,7 @@ namespace MELLARIAUpdateCore.Helper
         /// <summary>
         /// 安装物联网组件
         /// </summary>
-        public static void InstallIotComponent()
+        public static void InstallGreenIotComponent()
         {
             if (OperatingSystem.IsWindows()) return;
             var softFolder = Path.Combine(MELLARIAGreenPath, "Software");
@@ -93,7 +93,7 @@ namespace MELLARIAUpdateCore.Helper
                 LogHelper.Info("阿里云物联网组件安装结果：" + result);
                 if (result.Contains("update install_component.sh successfully")) {
                     InstallNodeComponent(extractFileFolder);
-                    isSuccess="1";
+                    greenIsSuccess="1";
                     return;
                 }
             }
@@ -127,7 +127,7 @@ namespace MELLARIAUpdateCore.Helper
         /// 获取日志
         /// </summary>
         /// <returns></returns>
-        public static List<UpgradeLogModel> GetUpgradeLogs()
+        public static List<UpgradeLogModel> GetGreenUpgradeLogs()
         {
 
             string content = "";
@@ -161,7 +161,7 @@ namespace MELLARIAUpdateCore.Helper
                 UpgradeResult = true,
                 Remark = "自动升级"
             };
-            var logs = GetUpgradeLogs();
+            var logs = GetGreenUpgradeLogs();
             if (logs == null)
             {
                 logs = new List<UpgradeLogModel>();
@@ -266,6 +266,6 @@ namespace MELLARIAUpdateCore.Helper
         /// <summary>
         /// 执行升级操作之后，都默认为成功
         /// </summary>
-        public static string isSuccess = "1";
+        public static string greenIsSuccess = "1";
     }
 }

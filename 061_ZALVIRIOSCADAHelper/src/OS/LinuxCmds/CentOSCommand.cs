@@ -5,6 +5,7 @@ using System.IO;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
+using ZALVIRIO.SCADA.Common.Message;
 
 namespace ZALVIRIO.SCADA.Helper.OS.LinuxCmds
 {

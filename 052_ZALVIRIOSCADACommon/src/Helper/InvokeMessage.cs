@@ -1,6 +1,5 @@
-using ZALVIRIO.SCADA.Common.Helper;
 
-namespace ZALVIRIO.SCADA.Common.Message
+namespace ZALVIRIO.SCADA.Common.Helper
 {
     /// <summary>
     /// A call of a module method by name (Paras are its arguments) and its JSON answer.
