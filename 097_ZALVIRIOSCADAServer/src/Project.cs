@@ -329,7 +329,7 @@ namespace ZALVIRIO.SCADA.Server
             }
             finally
             {
-                // "stopped" is always raised. Status goes back to Free even when Stop failed.
+                // "stopped" is always raised. Status goes back to Stopped even when Stop failed.
                 ProjectAction?.Invoke(this, new ProjectActionEventArgs("stopped"));
                 Status = ControllerStatus.Stopped;
                 // Blocks for up to StopWaitTime until a Start in progress has reached its finally
