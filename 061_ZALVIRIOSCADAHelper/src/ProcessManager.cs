@@ -28,5 +28,22 @@ namespace ZALVIRIO.SCADA.Helper
             // For example, 1 day, 2 h and 3.9 s gives 93603.
             return diff.Days * 86400 + diff.Hours * 3600 + diff.Minutes * 60 + diff.Seconds;
         }
+
+        /// <summary>
+        /// Runs cmd through "bash -c" and returns its standard output.
+        /// </summary>
+        public static string Bash(string cmd)
+        {
+            return OS.LinuxCommand.Bash(cmd);
+        }
+
+        /// <summary>
+        /// Runs cmd through the system shell (cmd.exe on Windows, bash elsewhere) and returns its
+        /// standard output only, without the command line echoed.
+        /// </summary>
+        public static string CMD_ReturnWithoutCmd(string cmd)
+        {
+            return ScadaEnvironment.IsWindows() ? OS.WindowsCommand.CMD(cmd) : OS.LinuxCommand.Bash(cmd);
+        }
     }
 }

@@ -7,7 +7,6 @@ using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.PlugIn;
-using ZALVIRIO.SCADA.Common.Security;
 using ZALVIRIO.SCADA.Common.Script;
 using ZALVIRIO.SCADA.Common.SystemConfiguration;
 using ZALVIRIO.SCADA.IOCore.Channel;

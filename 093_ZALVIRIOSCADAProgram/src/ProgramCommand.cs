@@ -52,8 +52,7 @@ namespace ZALVIRIO.SCADA.Program
         }
 
         /// <summary>
-        /// Level must match exactly and is case-sensitive. Any other value writes nothing, and
-        /// "Debug" is written at Error level.
+        /// Level must match exactly and is case-sensitive. Any other value writes nothing.
         /// </summary>
         private void CommonLog(string fullName, string level, object content)
         {
@@ -72,7 +71,7 @@ namespace ZALVIRIO.SCADA.Program
                     Logger.Error(string.Format("Sript:{0},Content:{1}", fullName, content));
                     break;
                 case "Debug":
-                    Logger.Error(string.Format("Sript:{0},Content:{1}", fullName, content));
+                    Logger.Debug(string.Format("Sript:{0},Content:{1}", fullName, content));
                     break;
                 default:
                     break;

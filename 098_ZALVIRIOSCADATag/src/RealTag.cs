@@ -1,6 +1,5 @@
 using System;
 using ZALVIRIO.SCADA.Common;
-using ZALVIRIO.SCADA.Common.Exception;
 using ZALVIRIO.SCADA.Common.Script;
 
 namespace ZALVIRIO.SCADA.Tag

@@ -1,7 +1,6 @@
 namespace ZALVIRIO.SCADA.Tag
 {
     using ZALVIRIO.SCADA.Common;
-    using ZALVIRIO.SCADA.Common.Alarm;
     using ZALVIRIO.SCADA.Common.Attributes;
     using ZALVIRIO.SCADA.Common.Collection;
     using ZALVIRIO.SCADA.Common.Command;

@@ -83,7 +83,7 @@ namespace ZALVIRIO.SCADA.Tag
         {
             get
             {
-                var obj = TagGroups[name];
+                IBaseObject obj = TagGroups[name];
                 // Groups take precedence over tags when both share a name.
                 return obj ?? Tags[name];
             }

@@ -2,6 +2,7 @@ using ZALVIRIO.SCADA.Common.Log;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 
@@ -111,6 +112,38 @@ namespace ZALVIRIO.SCADA.Common.Helper
             {
                 Logger.ErrorException(ex);
                 return default(T);
+            }
+        }
+
+        /// <summary>
+        ///     The type named by "Namespace.Type,File.dll". The file is searched like CreateInstance
+        ///     does; a file found nowhere is loaded by assembly name. Null when the type is missing.
+        /// </summary>
+        public static Type GetType(string assemblyQualifiedName)
+        {
+            try
+            {
+                var fullname = assemblyQualifiedName.Split(',')[0].Trim();
+                var assemblyName = assemblyQualifiedName.Split(',')[1].Trim();
+                string dllpath = null;
+                foreach (var path in new List<string> { "" }.Concat(GetDllPaths()))
+                {
+                    dllpath = Path.Combine(Environment.CurrentDirectory, path, assemblyName);
+                    if (File.Exists(dllpath)) break;
+                    dllpath = null;
+                }
+                var assembly = dllpath != null ? Assembly.LoadFrom(dllpath) : Assembly.Load(Path.GetFileNameWithoutExtension(assemblyName));
+                var type = assembly.GetType(fullname);
+                if (type == null)
+                {
+                    Logger.Error($"{fullname} 类型不存在");
+                }
+                return type;
+            }
+            catch (Exception ex)
+            {
+                Logger.ErrorException(ex);
+                return null;
             }
         }
     }

@@ -9,6 +9,14 @@ namespace ZALVIRIO.SCADA.Common.Helper
     public static class DynamicEmitCallsExtensions
     {
         /// <summary>
+        /// Extension form of DynamicEmitCalls.GetMethodInvoker, as IOCommand calls it.
+        /// </summary>
+        public static FastInvokeHandler GetMethodInvoker(this System.Reflection.MethodInfo methodInfo)
+        {
+            return DynamicEmitCalls.GetMethodInvoker(methodInfo);
+        }
+
+        /// <summary>
         /// obj must not be null. A property is looked up first, then a field of the same name. The
         /// result is null when neither exists.
         /// </summary>

@@ -20,6 +20,13 @@ namespace ZALVIRIO.SCADA.IOCore.Channel
         /// <summary>
         /// 通道处于待机状态
         /// </summary>
-        Standby
+        Standby,
+
+        // The device-side channel states (formerly a second enum in Device/) and other callers' names.
+        Communicate = Normal,
+        Error = Failure,
+        Interrupt = 4,
+        NotAvailable = 5,
+        Open = 6
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.IOCore.Channel;
@@ -411,9 +412,9 @@ namespace ZALVIRIO.SCADA.IOCore.Command
 
             if (_owner.IsError())
             {
-                if (_owner.Status == ControllerStatus.Stoped)
+                if (_owner.Status == ControllerStatus.Stopped)
                     return false;
-                if (_owner.Status == ControllerStatus.Stoping || _owner.Status == ControllerStatus.Maintain)
+                if (_owner.Status == ControllerStatus.Stopping || _owner.Status == ControllerStatus.Maintain)
                 {
                     if (_owner.Session.Status == ChannelStatus.Failure) return false;
                 }

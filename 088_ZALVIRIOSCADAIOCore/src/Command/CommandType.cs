@@ -31,6 +31,16 @@ namespace ZALVIRIO.SCADA.IOCore.Command
         LengthAndUnknownLength,
         LengthAndUnknownFlag,
         FlagAndUnknownFlag,
-        UnKnown
+        UnKnown,
+
+        // Other names callers use for the same framing rules (one enum for the whole tree).
+        FixedLength = Length, Fixed = Length, ByLen = Length, StandardType = Length,
+        EndFlags = EndFlag, UseEndFlags = EndFlag, MatchEnd = EndFlag, EndMark = EndFlag, WaitEnd = EndFlag, ContainsEndFlags = EndFlag,
+        PushWithEndFlags = EndFlag, ByteFlag = EndFlag, 返回值等于指定的EndFlags = EndFlag,
+        LengthInData = LengthAndUnknownLength, LenInfo = LengthAndUnknownLength, VariableLength = LengthAndUnknownLength,
+        LengthDeterminant = LengthAndUnknownLength, ComputeLengthFromData = LengthAndUnknownLength, Compute = LengthAndUnknownLength,
+        OneByteSendLen = LengthAndUnknownLength, Header = FlagAndUnknownLength,
+        HeadTail = FlagAndUnknownFlag,
+        NoneType = UnKnown, CUSTOM_SOCKET = UnKnown
     }
 }

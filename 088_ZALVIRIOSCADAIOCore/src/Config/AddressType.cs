@@ -13,6 +13,9 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         /// </summary>
         OCT = 8,
         HEX = 16,
+        // Other names callers use.
+        Alignment16 = HEX,
+        WORD = HEX,
     }
 
     /// <summary>
@@ -28,6 +31,12 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         DEC = 10,
         HEX = 16,
 
+        // Other names callers use for the same bases (one enum for the whole tree).
+        Decimal = DEC, DECIMAL = DEC, DecNo = DEC, NumberBase10 = DEC, 十进制 = DEC, FPDEC = DEC,
+        Octal = OCT, NumberBase8 = OCT, 八进制 = OCT,
+        Hex = HEX, Hexadecimal = HEX, NumberBase16 = HEX, 十六进制 = HEX, RADIX = HEX,
+        BinaryCoded = BIN,
+
         #region -----自动方式
 
         /// <summary>
@@ -35,6 +44,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         /// be special-cased before any cast to a base.
         /// </summary>
         MixHex = 17,
+        MIXHEX = MixHex,
 
         #endregion
     }
@@ -64,6 +74,20 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         /// 三十二位类型
         /// </summary>
         AddressLayoutInt32 = 32,
+
+        // Other names callers use for the same widths (one enum for the whole tree).
+        Bit = AddressLayoutBit, BIT = AddressLayoutBit, Bit1 = AddressLayoutBit, _1 = AddressLayoutBit, One = AddressLayoutBit,
+        Width1 = AddressLayoutBit, Width001 = AddressLayoutBit, Bool = AddressLayoutBit, PointType = AddressLayoutBit, 一位 = AddressLayoutBit,
+        四位 = AddressLayoutHalfByte,
+        Byte = AddressLayoutByte, AW8 = AddressLayoutByte, _8 = AddressLayoutByte, Width008 = AddressLayoutByte, ByteType = AddressLayoutByte,
+        Octal = AddressLayoutByte, 八位 = AddressLayoutByte,
+        Word = AddressLayoutInt16, Bit16 = AddressLayoutInt16, _16 = AddressLayoutInt16, Width16 = AddressLayoutInt16, Width016 = AddressLayoutInt16,
+        AW16 = AddressLayoutInt16, WordType = AddressLayoutInt16, DbWord = AddressLayoutInt16, Int = AddressLayoutInt16, Hex = AddressLayoutInt16,
+        Hexadecimal = AddressLayoutInt16, 十六位 = AddressLayoutInt16, FPRegister = AddressLayoutInt16,
+        DWord = AddressLayoutInt32, AW32 = AddressLayoutInt32, Width032 = AddressLayoutInt32, DwordType = AddressLayoutInt32, 三十二位 = AddressLayoutInt32,
+        Decimal = 10,
+        FPInput = 2,
+        Double = 64,
     }
 
     //只有操作枚举都如下定义；
@@ -76,7 +100,16 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         Bit = 1,
         Byte = 8,
         Word = 16,
-        DoubleWord = 32
+        DoubleWord = 32,
+
+        // Other names callers use for the same sizes (one enum for the whole tree).
+        BIT = Bit, bit = Bit, Bool = Bit, BOOL = Bit, Boolean = Bit, _1 = Bit, Unit01 = Bit, Point = Bit,
+        Unit08 = Byte,
+        WORD = Word, int16 = Word, INT16 = Word, UINT = Word, _16 = Word, Unit16 = Word, UShortAB = Word,
+        DWord = DoubleWord, Dword = DoubleWord, int32 = DoubleWord, Real = DoubleWord, Long = DoubleWord,
+        Double = 64,
+        Hex = 100,
+        Bin = 101,
     }
 
     /// <summary>
@@ -106,7 +139,9 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         /// <summary>
         /// 顺序转换
         /// </summary>
-        CDAB
+        CDAB,
+        // High word first, high byte first: the same order as ABCD.
+        H2_H1_L2_L1 = ABCD
     }
 
     /// <summary>

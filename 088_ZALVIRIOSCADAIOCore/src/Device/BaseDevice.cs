@@ -22,7 +22,9 @@ using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Error;
 using ZALVIRIO.SCADA.IOCore.RDDC;
 using ZALVIRIO.SCADA.IOCore.Tag;
+using ZALVIRIO.SCADA.Tag;
 using Timer = System.Timers.Timer;
+using EventInfo = ZALVIRIO.SCADA.EventBus.EventInfo;
 
 namespace ZALVIRIO.SCADA.IOCore.Device
 {
@@ -1389,7 +1391,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
             if (Addresses != null && Addresses.Count > 0)
             {
 
-                var tags = _ioTags.Values.Where(m => m.TagType == TagType.IOTag).Select(m => m.Identity)
+                var tags = _ioTags.Values.Where(m => m.TagType == TagType.IO).Select(m => m.Identity)
                     .ToList();
                 var dic = Addresses.Values.Where(m => tags.Contains(m.TagId))
                     .ToList();

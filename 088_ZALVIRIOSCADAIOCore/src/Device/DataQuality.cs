@@ -67,7 +67,16 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         /// <summary>
         /// 历史数据首次写入的状态
         /// </summary>
-        HDAInitValue = 99
+        HDAInitValue = 99,
+
+        // Other names callers use (one enum for the whole tree).
+        Bad = BadUnknown,
+        BAD = BadUnknown,
+        BadQuality = BadUnknown,
+        UnknowDataQuality = Unknown,
+        UnCertain = UncertainReason,
+        NotConnectDevice = BadCommunicationError,
+        BadLastValue = 9
 
         
     }

@@ -36,7 +36,8 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         /// <summary>
         /// 待机状态
         /// </summary>
-        Standby
+        Standby,
+        Succeeded
     }
     /// <summary>
     /// 功能区地址处理方式 20180817

@@ -8,8 +8,6 @@ using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.ExTool;
 using ZALVIRIO.SCADA.IOCore.Tag;
-using ZALVIRIO.SCADA.RDDC.Trans;
-using ZALVIRIO.SCADA.Tag.TagDB;
 
 namespace ZALVIRIO.SCADA.IOCore.Device
 {
@@ -85,7 +83,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                 // A bad address is logged and its tag marked Bad, and null is returned so no
                 // package is created for it.
                 Logger.Error($"{ioAddress} 地址违规 ,ex:{ex.Message}");
-                UpdateQualityAndTime(new List<IOAddress>() { ioAddress }, DateTime.Now, Quality.Bad);
+                UpdateQualityAndTime(new List<IOAddress>() { ioAddress }, DateTime.Now, (ushort)DataQuality.Bad);
             }
             return null;
         }
@@ -674,7 +672,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                         var temp = bytes.Skip(i).Take(Length).ToList();
                         // Under ASCII coding with a high-byte-last setting, each 2-byte word is
                         // swapped back on top of the full reversal.
-                        if (Length == 2 && regArea.ASCIITowByteSeq == ASCIITowByteSeq.高位在后 && CodeType == CodeType.ASCII && regArea.FourByteSeq == FourByteSeq.H2_H1_L2_L1)
+                        if (Length == 2 && regArea.ASCIITowByteSeq == TowByteSeq.BA && CodeType == CodeType.ASCII && regArea.FourByteSeq == FourByteSeq.H2_H1_L2_L1)
                         {
                             temp.Reverse();
                         }

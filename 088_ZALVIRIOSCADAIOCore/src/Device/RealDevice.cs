@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.Common.Extension;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IOCore.Channel;
@@ -7,7 +6,6 @@ using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.Error;
 using ZALVIRIO.SCADA.IOCore.ExTool;
-using ZALVIRIO.SCADA.IOCore.Object;
 using ZALVIRIO.SCADA.IOCore.Tag;
 using System;
 using System.Collections.Generic;
@@ -84,7 +82,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
             {
                 // A failed push marks every address of the device as bad, not only those in the
                 // pushed frame.
-                UpdateQualityAndTime(Addresses.Values, DateTime.Now, (int)VariableFlags.BadCommunicationFail);
+                UpdateQualityAndTime(Addresses.Values, DateTime.Now, (int)DataQuality.BadCommunicationError);
                 // When ConvertErrorCode is true the device got a reply it could not accept;
                 // otherwise the no-response counter is reset instead.
                 if (ConvertErrorCode(result.ErrorCode))
@@ -226,7 +224,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
             {
                 // Read failures mark only the addresses of this command's package as bad.
                 if (deviceCommand.IoPackage != null && cmdType == CommandType.Read)   //读操作
-                    UpdateQualityAndTime(deviceCommand.IoPackage.IoAddresses, DateTime.Now, (int)VariableFlags.BadCommunicationFail);
+                    UpdateQualityAndTime(deviceCommand.IoPackage.IoAddresses, DateTime.Now, (int)DataQuality.BadCommunicationError);
                 // Unlike the read branch this does not check IoPackage for null, so a write
                 // command needs a package.
                 if (cmdType == CommandType.Write)       //写操作
@@ -268,7 +266,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
             if (DeviceStatus != DeviceStatus.Scanning)
                 return;
             if (deviceCommand?.IoPackage != null && cmdType == CommandType.Read)  //读操作
-                UpdateQualityAndTime(deviceCommand.IoPackage.IoAddresses, DateTime.Now, (int)VariableFlags.BadCommunicationFail);
+                UpdateQualityAndTime(deviceCommand.IoPackage.IoAddresses, DateTime.Now, (int)DataQuality.BadCommunicationError);
             else if (deviceCommand?.IoPackage != null && cmdType == CommandType.Write)  //写操作
                 UpdateTagWriteStatus(deviceCommand.IoPackage.IoAddresses, WriteValueStatus.Bad);
             // isResponse separates a silent device, which counts toward the no-response error,

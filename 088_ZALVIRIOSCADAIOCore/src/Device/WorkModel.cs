@@ -13,6 +13,11 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         /// <summary>
         /// 重建模式，覆盖以前已经存在的文件
         /// </summary>
-        CreateNew
+        CreateNew,
+
+        /// <summary>
+        /// 监控进程
+        /// </summary>
+        MonitorProcess
     }
 }

@@ -48,6 +48,14 @@ namespace ZALVIRIO.SCADA.IOCore.Error
         /// <summary>
         /// 设备没有响应或响应错误
         /// </summary>
-        DeviceNoResponse
+        DeviceNoResponse,
+        // Further codes callers report.
+        Error,
+        InvalidArgument,
+        SensorBurnOut,
+        ValueOutOfRange,
+        ReceiveFailure,
+        None,
+        Success = None
     }
 }

@@ -65,6 +65,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         /// <summary>
         /// 动态类型
         /// </summary>
-        Dynamic
+        Dynamic,
+        Undefined
     }
 }

@@ -58,7 +58,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         {
             tagValue = (Double)Value;
             // A non-default ConvertType bypasses the converter mode.
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 tagValue = engineerValue;
                 return true;
@@ -112,7 +112,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         {
             // Keeps the current engineering value as the result when a conversion fails.
             Cast(EngineerValue, out engineerValue);
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 engineerValue = tagValue;
                 return true;

@@ -239,7 +239,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             }
 
             // Raised on every driver read, even when the value is unchanged.
-            OnEngineerValueChanged(new TagChangedEventArgs(this, ValueChangedType.Update, oldValue, EngineerValue, FullName));
+            OnEngineerValueChanged(new TagChangedEventArgs(this, ValueChangedType.UpdateValueChanged, oldValue, EngineerValue, FullName));
 
             var isValid = CalcTagValue(EngineerValue, out var tagValue);
 
@@ -411,7 +411,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
 
                 OnPropertyChanged(nameof(QualityStamp));
 
-                OnValueChanged(new TagChangedEventArgs(this, ValueChangedType.Update, oldValue, _value, updateSourceName));
+                OnValueChanged(new TagChangedEventArgs(this, ValueChangedType.UpdateValueChanged, oldValue, _value, updateSourceName));
             }
         }
         /// <summary>
@@ -472,7 +472,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
 
             // Read-only only blocks writes while the project is running, so configuration-time
             // writes still go through.
-            if (IsReadOnly && project.State == ProjectState.Runing)
+            if (IsReadOnly && project.State == ProjectState.Running)
             {
                 return null;
             }
@@ -533,7 +533,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
 
             // The same gates as WriteIoTagValue: read-only while running, system tags and invalid
             // values are all ignored without notice.
-            if (IsReadOnly && project.State == ProjectState.Runing || IsSysTag || !IsValidValue(value, out var valueCast))
+            if (IsReadOnly && project.State == ProjectState.Running || IsSysTag || !IsValidValue(value, out var valueCast))
             {
                 return;
             }
@@ -705,7 +705,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             // Writes on the link tag are always pushed back, but updates are pushed back only when
             // they did not originate from this tag; see the FullName passed in UpdateIoTagValue.
             if (e.EventType == ValueChangedType.Write ||
-                (e.EventType == ValueChangedType.Update && e.UpdateSourceName != FullName))
+                (e.EventType == ValueChangedType.UpdateValueChanged && e.UpdateSourceName != FullName))
             {
                 //计算变量值
                 CalcBackLinkTagValue(e.Value, out var value);

@@ -59,7 +59,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         public override bool CalcTagValue(Single engineerValue, out Single tagValue)
         {
             tagValue = (Single)Value;
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 tagValue = engineerValue;
                 return true;
@@ -111,7 +111,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         {
             // Keeps the current engineering value as the result when a conversion fails.
             Cast(EngineerValue, out engineerValue);
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 engineerValue = tagValue;
                 return true;

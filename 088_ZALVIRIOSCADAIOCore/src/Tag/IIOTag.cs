@@ -177,6 +177,10 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         /// <summary>
         /// 已被取消
         /// </summary>
-        Cancelled
+        Cancelled,
+
+        // Other names callers use for a finished write.
+        Success = Good,
+        WritingSucess = Good
     }
 }

@@ -48,7 +48,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             tagValue = Value;
             // Any non-default ConvertType skips the converter mode and passes the engineering
             // value through unchanged.
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 tagValue = engineerValue;
                 return true;
@@ -113,7 +113,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             // Starts from the current engineering value, so a failed conversion leaves the caller
             // the last good value.
             Cast(EngineerValue, out engineerValue);
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 engineerValue = tagValue;
                 return true;

@@ -45,7 +45,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         {
             tagValue = Value;
             // A non-default ConvertType bypasses the converter mode.
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 tagValue = engineerValue;
                 return true;
@@ -106,7 +106,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         {
             // Keeps the current engineering value as the result when a conversion fails.
             Cast(EngineerValue, out engineerValue);
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 engineerValue = tagValue;
                 return true;

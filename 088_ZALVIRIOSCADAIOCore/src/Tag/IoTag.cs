@@ -133,7 +133,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         [JsonIgnore]
         public override bool IsReadOnly
         {
-            get => ReadWriteMode == ReadWriteMode.Read;
+            get => ReadWriteMode == ReadWriteMode.ReadOnly;
             set { base.IsReadOnly=value; }
         }
 
@@ -141,7 +141,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         [JsonIgnore]
         public override bool IsWriteOnly
         {
-            get => ReadWriteMode == ReadWriteMode.Write;
+            get => ReadWriteMode == ReadWriteMode.WriteOnly;
             set { base.IsWriteOnly=value; }
         }
 
@@ -512,7 +512,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             // written.
             IsValidValue(validValue, out var newVal);
             // Read-only is enforced only while the project runs; system tags are always rejected.
-            if ((IsReadOnly && project.State == ProjectState.Run) || IsSysTag)
+            if ((IsReadOnly && project.State == ProjectState.Running) || IsSysTag)
             {
                 return null;
             }
@@ -556,7 +556,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             IsValidValue(value, out var newVal);
             // A tag that is both read-only and write-only still accepts the write; only a tag that
             // is not write-only is rejected here.
-            if ((IsReadOnly && project.State == ProjectState.Run) || IsSysTag)
+            if ((IsReadOnly && project.State == ProjectState.Running) || IsSysTag)
             {
                 if (!IsWriteOnly)
                     return;
@@ -591,7 +591,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     // In design mode the value changes locally but is never sent to the device,
                     // and the status never becomes Writing. This status blocks device reads in
                     // UpdateTagValue until something changes it.
-                    if ((project == null || project.State != ProjectState.Design))
+                    if ((project == null || project.State != ProjectState.Configure))
                     {
                         WriteValueStatus = WriteValueStatus.Writing;
                     }
@@ -600,7 +600,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
 
                     // The device write happens after OnValueChanged, so listeners already see the
                     // new value and the Writing status.
-                    if ((project == null || project.State != ProjectState.Design))
+                    if ((project == null || project.State != ProjectState.Configure))
                     {
                         Owner?.WriteTagValueToDevice(Identity, engineerValue);
                     }
@@ -777,12 +777,4 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         #endregion
     }
 
-    public enum WriteValueStatus
-    {
-        Normal,
-        Writing,
-        Fail,
-        Bad,
-        Complete,
-    }
 }

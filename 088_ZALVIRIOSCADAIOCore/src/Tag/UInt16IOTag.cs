@@ -44,7 +44,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         {
             tagValue = Value;
             // A non-default ConvertType passes values through without the converter mode.
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 tagValue = engineerValue;
                 return true;
@@ -105,7 +105,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         {
             // Starts from the current engineering value so a failure leaves the last good value.
             Cast(EngineerValue, out engineerValue);
-            if (ConvertType != default(DataConvertType))
+            if (ConvertType != default(IoDataConvertType))
             {
                 engineerValue = tagValue;
                 return true;

@@ -134,7 +134,7 @@ namespace ZALVIRIO.SCADA.Tag.SystemTag
             Status = ControllerStatus.Starting;
             StartSystemTags();
             IsRunning = true;
-            Status = ControllerStatus.Started;
+            Status = ControllerStatus.Running;
             return true;
         }
 

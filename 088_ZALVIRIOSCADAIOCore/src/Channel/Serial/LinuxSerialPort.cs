@@ -118,7 +118,7 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Serial
         }
         protected void Sp_DataReceived(object sender, RJCP.IO.Ports.SerialDataReceivedEventArgs e)
         {
-            DataReceived?.Invoke(this, new CustomSerialPortDataReceivedEventArgs() { SerialData = e.EventType });
+            DataReceived?.Invoke(this, new CustomSerialPortDataReceivedEventArgs() { SerialData = (CustomSerialData)e.EventType });
         }
         /// <summary>
         /// Writes on a closed port are silently dropped. The offset overload below has no such

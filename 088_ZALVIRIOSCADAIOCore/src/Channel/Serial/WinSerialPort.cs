@@ -50,7 +50,7 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Serial
             // them.
             DataReceived?.Invoke(this, new CustomSerialPortDataReceivedEventArgs
             {
-                SerialData = e.EventType
+                SerialData = (CustomSerialData)e.EventType
             });
         }
 
