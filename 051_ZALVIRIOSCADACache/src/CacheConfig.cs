@@ -1,4 +1,6 @@
-namespace ZALVIRIO.SCADA.Cache
+using ZALVIRIO.SCADA.Cache.Enum;
+
+namespace ZALVIRIO.SCADA.Cache.Cfg
 {
     public class CacheConfig
     {

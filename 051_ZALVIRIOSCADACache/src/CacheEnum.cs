@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace ZALVIRIO.SCADA.Cache
+namespace ZALVIRIO.SCADA.Cache.Enum
 {
     /// <summary>
     /// Selects whether a cache holds one object or a list.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using ZALVIRIO.SCADA.Cache.Enum;
 
 namespace ZALVIRIO.SCADA.Cache
 {

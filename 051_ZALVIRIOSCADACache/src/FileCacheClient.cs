@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using ZALVIRIO.SCADA.Cache.Cfg;
 using ZALVIRIO.SCADA.Cache.Enum;
 using ZALVIRIO.SCADA.Cache.Interface;
 using ZALVIRIO.SCADA.Common.Log;

@@ -222,7 +222,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public override void Add(object item)
         {
-            var permission = item.Cast<Permission>();
+            var permission = ObjectConvertHelper.Cast<Permission>(item);
             if (permission != null)
             {
                 SysPermissions.Add(permission);

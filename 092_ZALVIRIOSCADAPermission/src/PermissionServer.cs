@@ -54,7 +54,7 @@ namespace ZALVIRIO.SCADA.Permission
             {
                 #region Permissionmanager
 
-                this.Status = ControllerStatus.Uninitialized;
+                this.Status = ControllerStatus.None;
                 PermissionManager.Init();
 
                 #endregion
@@ -115,7 +115,7 @@ namespace ZALVIRIO.SCADA.Permission
             PermissionManager?.Stop();
             IsRunning = false;
 
-            this.Status = ControllerStatus.Uninitialized;
+            this.Status = ControllerStatus.None;
 
             return true;
         }
@@ -201,7 +201,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public object ReadImage()
         {
-            return JsonHelper.TransferObjectJsonSerialize(PermissionManager, true);
+            return JsonHelper.TransferObjectJsonSerialize(PermissionManager);
         }
 
         public void ResolveImage(object image)

@@ -63,7 +63,7 @@ namespace ZALVIRIO.SCADA.Permission
                     ServerHostManager.GetServerHost().Project.EventManager.EventServer.Trigger((IEventInfo)new EventInfo()
                     {
                         ModuleName = "Permission",
-                        EventName = "Login"
+                        EventName = "Logout"
                     }, (IEventData)new EventArg()
                     {
                         FullName = token.User.FullName
@@ -143,7 +143,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public override void Add(object item)
         {
-            Token token = item.Cast<Token>();
+            Token token = ObjectConvertHelper.Cast<Token>(item);
 
             if (FindUser(token?.UserName, out User user))
             {
@@ -154,7 +154,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public override void Remove(object item)
         {
-            Token token = item.Cast<Token>();
+            Token token = ObjectConvertHelper.Cast<Token>(item);
             if (token != null)
             {
                 tokens.TryRemove(token.Id, out Token token1);
@@ -164,7 +164,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public override void Replace(object item)
         {
-            Token token = item.Cast<Token>();
+            Token token = ObjectConvertHelper.Cast<Token>(item);
             if (token != null)
             {
                 if (tokens.TryGetValue(token.Id, out Token cur))

@@ -60,7 +60,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public override void Add(object item)
         {
-            User user = item.Cast<User>();
+            User user = ObjectConvertHelper.Cast<User>(item);
             if (user == null)
                 return;
 
@@ -69,7 +69,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public override void Remove(object item)
         {
-            User user = item.Cast<User>();
+            User user = ObjectConvertHelper.Cast<User>(item);
             if (user == null)
                 return;
 
@@ -93,7 +93,7 @@ namespace ZALVIRIO.SCADA.Permission
             get
             {
                 var userGroup = UserGroups[name];
-                return userGroup ?? Users[name];
+                return (IBaseObject)userGroup ?? Users[name];
             }
         }
         #endregion

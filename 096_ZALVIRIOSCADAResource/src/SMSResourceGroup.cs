@@ -30,14 +30,12 @@ namespace ZALVIRIO.SCADA.Resource
         public override List<string> GetKeys()
         {
             var result = ShortMessages.Keys;
-            result.AddRange(ShortMessages.Keys);
             return result;
         }
 
         public override List<IBaseObject> GetValues()
         {
             var result = ShortMessages.Values.OfType<IBaseObject>().ToList();
-            result.AddRange(ShortMessages.Values.OfType<IBaseObject>().ToList());
             return result;
         }
 

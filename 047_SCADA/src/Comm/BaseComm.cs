@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
-using SCADA.CNC.FANUC;
 
 namespace SCADA.Comm
 {

@@ -67,7 +67,7 @@ namespace SCADA.Comm {
 		/// <summary>
 		/// Checks only TCP listeners, not established connections.
 		/// </summary>
-		public static bool PortIsUsed(int port) {
+		public static bool PortIsUsed(this int port) {
 			IPGlobalProperties iproperties = IPGlobalProperties.GetIPGlobalProperties();
 			var ipEndPointArray = iproperties.GetActiveTcpListeners();
 			return ipEndPointArray.Any(t => t.Port == port);

@@ -74,7 +74,16 @@ namespace SCADA.Comm
                     // Keepalive is only turned on after a successful connect, so a dead peer is
                     // detected by probes (the 30000 and 10000 are passed as the idle and interval
                     // arguments) rather than only when the next send fails.
-                    SocketEx.KeepAlive(socket, 1, 30000, 10000);
+                    // IOControl(KeepAliveValues) is Windows-only (PlatformNotSupportedException elsewhere),
+                    // so other systems set the same idle time and probe interval (in seconds) as options.
+                    if (System.OperatingSystem.IsWindows())
+                        SocketEx.KeepAlive(socket, 1, 30000, 10000);
+                    else
+                    {
+                        socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
+                        socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.TcpKeepAliveTime, 30);
+                        socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.TcpKeepAliveInterval, 10);
+                    }
                     return socket;
                 }
             }

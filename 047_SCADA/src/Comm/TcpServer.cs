@@ -139,7 +139,16 @@ namespace SCADA.Comm
 
                 var listener = (TcpListener)ar.AsyncState!;
                 var socket = listener!.EndAcceptSocket(ar);
-                SocketEx.KeepAlive(socket, 1, 30000, 10000);
+                // IOControl(KeepAliveValues) is Windows-only (PlatformNotSupportedException elsewhere),
+                // so other systems set the same idle time and probe interval (in seconds) as options.
+                if (System.OperatingSystem.IsWindows())
+                    SocketEx.KeepAlive(socket, 1, 30000, 10000);
+                else
+                {
+                    socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
+                    socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.TcpKeepAliveTime, 30);
+                    socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.TcpKeepAliveInterval, 10);
+                }
                 socket.NoDelay = true;
                 Task.Factory.StartNew(() =>
                 {

@@ -244,7 +244,7 @@ namespace SCADA.Drive
                                 // the rest of the string.
                                 var infos = regInfos.Values.ToList();
                                 int index = infos.IndexOf(baseRegInfo);
-                                if (this is Siemens.S7Comm.S7_1200 && reg.RegArea.AreaName == "DTL")
+                                if (GetType().Name == "S7_1200" && reg.RegArea.AreaName == "DTL")
                                 {
                                     List<byte> allBytes = new List<byte>();
                                     // The DTL value spans twelve consecutive registers starting at
@@ -273,7 +273,7 @@ namespace SCADA.Drive
                                     // character count, and it replaces the computed count; the
                                     // index then moves past that length value to the first
                                     // character register.
-                                    if (this is Siemens.S7Comm.S7_1200)
+                                    if (GetType().Name == "S7_1200")
                                     {
                                         ++index;
                                         strCount = infos[index].Value.Value;
@@ -350,7 +350,7 @@ namespace SCADA.Drive
         {
             // Registers are grouped by parent area and by their Extend value, so one package never
             // mixes areas or Extend values.
-            var regGroup = regs.Values.ToLookup(t => new aa<RegArea, object>(t.RegArea.ParentRegArea, t.Extend));
+            var regGroup = regs.Values.ToLookup(t => new Tuple<RegArea, object>(t.RegArea.ParentRegArea, t.Extend));
             List<ListenPackage> packgs = new List<ListenPackage>();
             foreach (var item in regGroup)
             {

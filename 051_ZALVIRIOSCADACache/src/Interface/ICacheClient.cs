@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ZALVIRIO.SCADA.Cache.Cfg;
 
 namespace ZALVIRIO.SCADA.Cache.Interface
 {

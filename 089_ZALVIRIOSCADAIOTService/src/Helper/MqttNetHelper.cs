@@ -1,5 +1,4 @@
 using MQTTnet;
-using MQTTnet.Client;
 using MQTTnet.Formatter;
 using MQTTnet.Protocol;
 using Newtonsoft.Json;
@@ -145,7 +144,7 @@ namespace ZALVIRIO.SCADA.IOTService.Helper
                     options = options.WithCredentials(_username, _password);
                 }
                 var opt = options.Build();
-                MqttFactory mqttFactory = new MqttFactory();
+                MqttClientFactory mqttFactory = new MqttClientFactory();
 
                 _client = mqttFactory.CreateMqttClient();
 
@@ -198,14 +197,13 @@ namespace ZALVIRIO.SCADA.IOTService.Helper
                 .WithTcpServer(_ip, _port)
                     .WithClientId(_clientId)
                     .WithTimeout(TimeSpan.FromMilliseconds(_timeout))
-                    .WithTls(new MqttClientOptionsBuilderTlsParameters()
-                    {
-                        UseTls = true,
-                        AllowUntrustedCertificates = true,
-                        IgnoreCertificateChainErrors = true,
-                        IgnoreCertificateRevocationErrors = true,
-                        SslProtocol = System.Security.Authentication.SslProtocols.Tls,
-                        CertificateValidationHandler = (o) =>
+                    .WithTlsOptions(tls => tls
+                        .UseTls(true)
+                        .WithAllowUntrustedCertificates(true)
+                        .WithIgnoreCertificateChainErrors(true)
+                        .WithIgnoreCertificateRevocationErrors(true)
+                        .WithSslProtocols(System.Security.Authentication.SslProtocols.Tls)
+                        .WithCertificateValidationHandler((o) =>
                         {
                             if (o.SslPolicyErrors == SslPolicyErrors.None)
                             {
@@ -222,13 +220,12 @@ namespace ZALVIRIO.SCADA.IOTService.Helper
                             }
                             var root = chain.ChainElements[chain.ChainElements.Count - 1].Certificate;
                             return root.Thumbprint == caCert2.Thumbprint;
-                        },
-                        Certificates = new List<System.Security.Cryptography.X509Certificates.X509Certificate>()
+                        })
+                        .WithClientCertificates(new List<System.Security.Cryptography.X509Certificates.X509Certificate2>()
                     {
-                        caCert,
+                        new X509Certificate2(caCert),
                         clientCert
-                    }
-                    })
+                    }))
                     .WithCleanSession(true)
                     .WithProtocolVersion(MqttProtocolVersion.V311); ;
                 if (_hasAuth)
@@ -238,7 +235,7 @@ namespace ZALVIRIO.SCADA.IOTService.Helper
                 var clientOption = optionsBilder.Build();
 
 
-                _client = new MqttFactory().CreateMqttClient();
+                _client = new MqttClientFactory().CreateMqttClient();
 
                 _client.ConnectAsync(clientOption).ContinueWith(r =>
                 {
@@ -576,7 +573,7 @@ namespace ZALVIRIO.SCADA.IOTService.Helper
                 options = options.WithCredentials(_username, _password);
             }
             var opt = options.Build();
-            IMqttClient client = new MqttFactory().CreateMqttClient();
+            IMqttClient client = new MqttClientFactory().CreateMqttClient();
             try
             {
                 var result = client.ConnectAsync(opt).GetAwaiter().GetResult();
@@ -625,7 +622,7 @@ namespace ZALVIRIO.SCADA.IOTService.Helper
                 .WithCleanSession(true)
                 .WithCredentials(username, pwd)
                 .Build();
-            IMqttClient client = new MqttFactory().CreateMqttClient();
+            IMqttClient client = new MqttClientFactory().CreateMqttClient();
             try
             {
                 var result = client.ConnectAsync(options).GetAwaiter().GetResult();
@@ -673,7 +670,7 @@ namespace ZALVIRIO.SCADA.IOTService.Helper
                 .WithCleanSession(true)
                 .WithCredentials(username, pwd)
                 .Build();
-            IMqttClient client = new MqttFactory().CreateMqttClient();
+            IMqttClient client = new MqttClientFactory().CreateMqttClient();
             try
             {
                 var result = client.ConnectAsync(options).GetAwaiter().GetResult();

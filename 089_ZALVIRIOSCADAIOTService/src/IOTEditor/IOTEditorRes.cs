@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.IOTService.IOT.EditorRes;
 using System;
 
 namespace ZALVIRIO.SCADA.IOTService.IOTEditor

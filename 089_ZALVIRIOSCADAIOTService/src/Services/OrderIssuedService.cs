@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
+using ZALVIRIO.SCADA.Gateway.Helper;
 using ZALVIRIO.SCADA.Helper;
 using ZALVIRIO.SCADA.Helper.OS;
 using ZALVIRIO.SCADA.IOTService.Enum;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.IO.Ports;
 using SCADA.Attr;
 using SCADA.Comm;
-using SCADA.Device;
 
 namespace SCADA.Drive.DZJK
 {

@@ -8,7 +8,7 @@ using SCADA.Attr;
 using SCADA.Comm;
 using SCADA.Drive.Modbus;
 
-using Parity = SCADA.Comm.Parity;
+using Parity = System.IO.Ports.Parity;
 using StopBits = System.IO.Ports.StopBits;
 
 namespace SCADA.Drive.Delta

@@ -1,7 +1,5 @@
 using SCADA.Attr;
 using SCADA.Comm;
-using SCADA.Extensions;
-using SCADA.Helper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

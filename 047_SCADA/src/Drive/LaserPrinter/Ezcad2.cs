@@ -1,5 +1,4 @@
 using SCADA.Comm;
-using SCADA.Designer;
 using SCADA.Drive;
 using System;
 using System.Collections.Generic;

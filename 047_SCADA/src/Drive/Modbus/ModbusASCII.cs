@@ -32,7 +32,7 @@ namespace SCADA.Drive.Modbus
             {
                 // A frame ends at CR LF (13, 10), so reading stops there instead of at a fixed
                 // length.
-                msg.MessageBody = Comm.ReadBytes(cmd.Encoding(), new(ResponseType.EndFlag) { EndFlags = new byte[] { 13, 10 } });//指定响应的字节
+                msg.MessageBody = Comm.ReadBytes(cmd.Encoding(), new ResponseInfo(ResponseType.EndFlag) { EndFlags = new byte[] { 13, 10 } });//指定响应的字节
 
                 // The pause is taken inside the lock so the next command waits the minimum gap on
                 // the bus.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SCADA.Attr;
 using SCADA.Drive.Modbus;
-using ScadaExtention;
+using System.ComponentModel;
 
 namespace SCADA.Drive.WEINVIEW
 {
@@ -80,7 +80,7 @@ namespace SCADA.Drive.WEINVIEW
                         (byte)(buf.Count & 0xFF),
                     });
 
-                    var bytes = Comm.ReadBytes(buf, new Comm.ResponseInfo(Comm.ResponseType.LengthAndUnknownLength)
+                    var bytes = Comm.ReadBytes(buf, new SCADA.Comm.ResponseInfo(SCADA.Comm.ResponseType.LengthAndUnknownLength)
                     {
                         Length = 6,//6个字节的消息头
                         ComputeLengthFromData = (bytes) => { return bytes[5]; }
@@ -118,7 +118,7 @@ namespace SCADA.Drive.WEINVIEW
             var cmd = GetBufferCmd(key);
             if (cmd == null)
             {
-                cmd = CreateCmd(regNameRange, DataDirect: DataDirect.Read, DataLength: regRange.RangeLength);
+                cmd = CreateCmd(regNameRange, dataDirect: DataDirect.Read, dataLength: regRange.RangeLength);
                 cmd.RegRange = regRange;
                 CmdBuffer.TryAdd(key, cmd);
             }

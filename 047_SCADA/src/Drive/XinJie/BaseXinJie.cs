@@ -1,5 +1,4 @@
 using SCADA.Comm;
-using SCADA.CNC.ExtendedMethod;
 using SCADA.Drive.Modbus;
 using System;
 using System.Collections.Generic;

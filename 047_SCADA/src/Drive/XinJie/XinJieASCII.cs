@@ -1,6 +1,7 @@
 using SCADA.Attr;
 using SCADA.Drive.Modbus;
 using System;
+using System.ComponentModel;
 using System.IO.Ports;
 
 namespace SCADA.Drive.XinJie
@@ -49,7 +50,7 @@ namespace SCADA.Drive.XinJie
             var cmdBuffer = new ModbusASCIIMessage(this, cmd.RegArea);
             lock (Comm)
             {
-                cmdBuffer.MessageBody = Comm.ReadBytes(cmd.Encoding(), new Comm.ResponseInfo(Comm.ResponseType.EndFlag)
+                cmdBuffer.MessageBody = Comm.ReadBytes(cmd.Encoding(), new SCADA.Comm.ResponseInfo(SCADA.Comm.ResponseType.EndFlag)
                 {
                     EndFlags = new byte[] { 13, 10 },
                 });

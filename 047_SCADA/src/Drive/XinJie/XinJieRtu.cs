@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO.Ports;
 using SCADA.Attr;
 using SCADA.Drive.Modbus;

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.IO.Ports;
 using System.Net.Sockets;
 using SCADA.Attr;
