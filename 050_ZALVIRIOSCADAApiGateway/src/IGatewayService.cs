@@ -1,5 +1,5 @@
 using ZALVIRIO.SCADA.ApiGateway.Common;
-using ApiCommon.Common.Service;
+
 using ZALVIRIO.SCADA.ApiGateway.Config;
 
 namespace ZALVIRIO.SCADA.ApiGateway

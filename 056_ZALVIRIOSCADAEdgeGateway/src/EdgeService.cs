@@ -9,7 +9,6 @@ using ZALVIRIO.SCADA.EdgeGateway.Config;
 using ZALVIRIO.SCADA.EdgeGateway.Helper;
 using ZALVIRIO.SCADA.EdgeGateway.Model;
 using ZALVIRIO.SCADA.EdgeGateway.Service;
-using ZALVIRIO.SCADA.Gateway.Command;
 using System;
 using System.Collections.Generic;
 using System.Linq;

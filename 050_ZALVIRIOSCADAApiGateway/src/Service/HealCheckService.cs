@@ -60,7 +60,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service
             foreach (var item in _edgeBaseInfo_Pairs)
             {
                 var now = DateTime.Now;
-                if ((now - item.LastHeartbeatTime).TotalSeconds > (_config?.Timeout))
+                if ((now - item.LastHeartbeatTime).TotalMilliseconds > (_config?.Timeout))
                 {
                     item.LostCount++;
                     if (item.LostCount > _config?.RetriesCount)

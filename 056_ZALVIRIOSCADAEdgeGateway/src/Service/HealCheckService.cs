@@ -1,18 +1,11 @@
 using ZALVIRIO.EdgeGateway;
-using ZALVIRIO.SCADA.Customize;
-using ZALVIRIO.SCADA.Data.DIO;
-using ZALVIRIO.SCADA.Data.Info;
 using ZALVIRIO.SCADA.Helper;
-using ZALVIRIO.SCADA.SecsContrl;
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using ZALVIRIO.SCADA.EdgeGateway.Helper;
-using static ZALVIRIO.SCADA.Common.CommonUtils.Common;
 using Newtonsoft.Json;
 using ZALVIRIO.SCADA.EdgeGateway.Config;
-using ZALVIRIO.SCADA.EdgeGateway.Info;
-using ZALVIRIO.SCADA.EdgeGateway.RestfulApi;
 
 namespace ZALVIRIO.SCADA.EdgeGateway.Service
 {
@@ -59,6 +52,12 @@ namespace ZALVIRIO.SCADA.EdgeGateway.Service
             _thread = new AdvancedThread(HeartBeatCheck, _healCheckConfig.Interval, 1);
             _thread.Start();
             return true;
+        }
+
+        public override bool ReStart()
+        {
+            Stop();
+            return Start();
         }
 
         public override bool Stop()

@@ -4,8 +4,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
     using ZALVIRIO.SCADA.ApiCommon.Common;
     using ZALVIRIO.SCADA.ApiCommon.Info;
     using ZALVIRIO.SCADA.ApiGateway.Model;
-    using Common.Address;
-    using Common.Log;
+    using global::ZALVIRIO.SCADA.Common.Log;
     using Helper;
     using System;
     using System.Collections.Generic;
@@ -74,8 +73,8 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
 
                 if (args[i].GetType() != parameterType)
                 {
-                    string jsonData = Common.Helper.JsonHelper.JsonSerialize(args[i]);
-                    args[i] = Common.Helper.JsonHelper.JsonDeserialize(jsonData, parameterType);
+                    string jsonData = global::ZALVIRIO.SCADA.Common.Helper.JsonHelper.JsonSerialize(args[i]);
+                    args[i] = global::ZALVIRIO.SCADA.Common.Helper.JsonHelper.JsonDeserialize(jsonData, parameterType);
                 }
             }
 
@@ -134,7 +133,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
                                     MethodName = methodName,
                                     MethodInfo = methodInfo,
                                     ExecObj = execObj,
-                                    Handler = Common.Helper.DynamicEmitCalls.GetMethodInvoker(methodInfo)
+                                    Handler = global::ZALVIRIO.SCADA.Common.Helper.DynamicEmitCalls.GetMethodInvoker(methodInfo)
                                 };
 
                                 var newKey = $"{serviceType.Name}.{methodInfoItem.MethodName}.{methodInfoItem.MethodInfo.GetParameters().Length}";

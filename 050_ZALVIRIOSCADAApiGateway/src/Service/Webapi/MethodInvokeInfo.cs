@@ -1,7 +1,7 @@
 namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
 {
     using System.Reflection;
-    using Common.Helper;
+    using global::ZALVIRIO.SCADA.Common.Helper;
 
     /// <summary>
     /// 方法签名对象.

@@ -1,9 +1,9 @@
 namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
 {
-    using Common.Config;
 
 
-    using Common.Log;
+
+    using global::ZALVIRIO.SCADA.Common.Log;
 
     using Microsoft.AspNetCore.Builder;
     using Microsoft.AspNetCore.Cors.Infrastructure;
@@ -23,7 +23,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
              {
                  build.AllowAnyHeader().AllowAnyMethod().SetIsOriginAllowed((_) => true).AllowCredentials();
              }));
-            services.AddMvc().AddXmlSerializerFormatters().AddJsonOptions(options =>
+            services.AddMvc(options => options.EnableEndpointRouting = false).AddXmlSerializerFormatters().AddNewtonsoftJson(options =>
                     options.SerializerSettings.ContractResolver = new DefaultContractResolver());
         }
 
