@@ -140,7 +140,7 @@ namespace ZALVIRIO.SCADA.DataService
 
         /// <summary>
         /// A write-only item, or one with no bound tag, gets an empty list and never publishes.
-        /// ValueChangeTimeDispatch yields two dispatchers, one per trigger.
+        /// All yields two dispatchers, one per trigger.
         /// </summary>
         internal List<IDispatcher> GetDispatcher()
         {
@@ -154,14 +154,14 @@ namespace ZALVIRIO.SCADA.DataService
                 if (RWModel != WriteOnlyStr)
                 {
                     var DispatcherManager = ServerHostManager.GetServerHost().Project.DispatcherManager;
-                    if (DispatcherConfig.DispatcherPattern == DispatcherPattern.TimeDispatch || DispatcherConfig.DispatcherPattern == DispatcherPattern.ValueChangeTimeDispatch)
+                    if (DispatcherConfig.DispatcherPattern == DispatcherPattern.Timing || DispatcherConfig.DispatcherPattern == DispatcherPattern.All)
                     {
                         var timeDispatcher = new TimerDispatcher(DispatcherConfig, FullTagPath);
                         timeDispatcher.Register(InvokeSend);
                         dispatchers.Add(timeDispatcher);
                     }
 
-                    if (DispatcherConfig.DispatcherPattern == DispatcherPattern.ValueChangeDispatch || DispatcherConfig.DispatcherPattern == DispatcherPattern.ValueChangeTimeDispatch)
+                    if (DispatcherConfig.DispatcherPattern == DispatcherPattern.Changed || DispatcherConfig.DispatcherPattern == DispatcherPattern.All)
                     {
                         var valueDispatcher = new ValueChangedDispatcher(DispatcherConfig, FullTagPath, true);
                         valueDispatcher.Register(InvokeSend);
@@ -208,7 +208,7 @@ namespace ZALVIRIO.SCADA.DataService
         /// </summary>
         internal virtual void Send(ValueItem valueItem)
         {
-            if (DispatcherConfig.DispatcherPattern == DispatcherPattern.TimeDispatch)
+            if (DispatcherConfig.DispatcherPattern == DispatcherPattern.Timing)
             {
                 if (valueItem.QualityStamp == 0 || valueItem.QualityStamp == 1)
                 {

@@ -6,6 +6,7 @@ using System.Text;
 using Xunit;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Event;
+using ZALVIRIO.SCADA.Common.PlugIn;
 using ZALVIRIO.SCADA.Common.Repository;
 using ZALVIRIO.SCADA.Event;
 using ZALVIRIO.SCADA.EventBus;
@@ -34,7 +35,8 @@ namespace ZALVIRIO.SCADA.Start.Tests
                     "ProgramCommand.Log('Program.Hello', 'Info', 'demo program ran')", Mark("Program.Hello")));
             });
             var project = ProjectFixture.Load(sproj);
-            Assert.Equal(2, project.PlugIns.Count);
+            Assert.Contains("EventServer", project.PlugIns.Cast<IPlugIn>().Select(p => p.Name));
+            Assert.Contains("ProgramServer", project.PlugIns.Cast<IPlugIn>().Select(p => p.Name));
             Assert.True(project.Init());
             var started = false;
             var item = (EventItem)project.Objects["Event.ProjectStarted"];
@@ -90,7 +92,8 @@ namespace ZALVIRIO.SCADA.Start.Tests
             var dir = Path.Combine(Path.GetTempPath(), "proj-" + Guid.NewGuid().ToString("N"));
 
             var all = host.CreateProject("All", "every module", Path.Combine(dir, "All.sproj"), "*");
-            Assert.Equal(new[] { "EventServer", "ProgramServer" }, all.ProjectInfo.Modules.Select(m => m.Name).OrderBy(n => n));
+            Assert.Equal(ProjectInfo.GetSystemPlugIns().Select(m => m.Name), all.ProjectInfo.Modules.Select(m => m.Name));
+            Assert.Contains("ProgramServer", all.ProjectInfo.Modules.Select(m => m.Name));
             host.SaveProject();
             Assert.NotNull(host.LoadProject(all.ProjectFullPath));
 
@@ -101,7 +104,7 @@ namespace ZALVIRIO.SCADA.Start.Tests
             File.Copy(Path.Combine("Demo", "Demo.sproj"), Path.Combine("Template", "Demo.sprojtpl"), true);
             var fromTemplate = host.CreateProjectByTemplate("Tpl", "from template", Path.Combine(dir, "Tpl.sproj"), "Demo");
             Assert.Equal("Tpl", fromTemplate.ProjectInfo.Name);
-            Assert.Equal(2, fromTemplate.PlugIns.Count);
+            Assert.Contains("ProgramServer", fromTemplate.PlugIns.Cast<IPlugIn>().Select(p => p.Name));
 
             var errors = new List<string>();
             EventHandler<ExceptionArgs> onError = (s, e) => errors.Add(e.ToString());

@@ -690,8 +690,7 @@ namespace ZALVIRIO.SCADA.DataService.CommonAnalysis
                         {
                                 if (string.IsNullOrEmpty(str)) return str;
                                 Newtonsoft.Json.Linq.JObject.Parse(str);
-                                System.Web.Script.Serialization.JavaScriptSerializer js = new System.Web.Script.Serialization.JavaScriptSerializer();
-                                object json = js.Deserialize(str, typeof(object));
+                                object json = Newtonsoft.Json.JsonConvert.DeserializeObject(str);
                                 if (json != null)
                                         return str;
                                 else

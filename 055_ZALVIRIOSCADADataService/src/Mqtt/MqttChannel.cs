@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using ZALVIRIO.SCADA.Common;
+using Log = ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.DataService.OPCUAServer;
 

@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using MQTTnet;
-using MQTTnet.Client;
 using MQTTnet.Protocol;
 using ZALVIRIO.SCADA.DataService.Cache;
 using ZALVIRIO.SCADA.Common;
@@ -183,24 +182,27 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
         internal override  async void Stop()
         {
             CacheClient?.Stop();
-            if (MqttClientInside != null)
+            // The channel clears MqttClientInside (Dispose) while this runs on after its first await,
+            // so the client is held in a local.
+            var client = MqttClientInside;
+            if (client != null)
             {
                 // Unsubscribes only when OnConnected or SubScribe has marked the topics as
                 // subscribed and there are topics to remove.
                 if ((_groupLink.Channel as MqttChannel).TopicAndQos.Count != 0 && AlreadySubscribe == 1)
                 {
-                    await MqttClientInside.UnsubscribeAsync(new MqttClientUnsubscribeOptions()
+                    await client.UnsubscribeAsync(new MqttClientUnsubscribeOptions()
                     {
                         TopicFilters = (_groupLink.Channel as MqttChannel).TopicAndQos.Keys.ToList(),
                     }, CancellationToken.None);
                 }
                 // The handler is detached before disconnecting so no received message reaches
                 // items while the client is torn down.
-                MqttClientInside.ApplicationMessageReceivedAsync -= MessageReceive;
+                client.ApplicationMessageReceivedAsync -= MessageReceive;
 
-                await MqttClientInside.DisconnectAsync(new MqttClientDisconnectOptions(), CancellationToken.None);
+                await client.DisconnectAsync(new MqttClientDisconnectOptions(), CancellationToken.None);
 
-                MqttClientInside?.Dispose();
+                client.Dispose();
             }
 
             // Clearing the flag ends the Scan loop after its current sleep.
@@ -216,7 +218,7 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
         {
             if (MqttClientInside == null)
             {
-                MqttFactory factory = new MqttFactory();
+                MqttClientFactory factory = new MqttClientFactory();
                 MqttClientInside = factory.CreateMqttClient();
             }
         }
@@ -248,15 +250,10 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
                         .WithTcpServer(_config.Ip?.Trim(), _config.Port)
                         .WithCredentials(_config.BrokerCount, _config.BrokerPassword)
                         .WithCleanSession()
-                        .WithTls(new MqttClientOptionsBuilderTlsParameters()
-                        {
-                            Certificates = new List<X509Certificate>() { m },
-                           
-                            CertificateValidationHandler = e => ValidateBrokerCertificate(e, m),
-
-                            UseTls = true
-
-                        })
+                        .WithTlsOptions(o => o
+                            .WithClientCertificates(new List<X509Certificate2>() { new X509Certificate2(m) })
+                            .WithCertificateValidationHandler(e => ValidateBrokerCertificate(e, m))
+                            .UseTls(true))
                         .Build();
                 }
                 else
@@ -274,6 +271,7 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
                 // The receive handler is attached only after a successful connect; if ConnectAsync
                 // throws, no handler is added.
                 MqttClientInside.ApplicationMessageReceivedAsync += MessageReceive;
+                OnConnected();
             }
             catch (Exception e)
             {
@@ -434,14 +432,12 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
                 return;
             }
             MqttItem item = (_groupLink.Channel as MqttChannel).ItemDictionary[e.ApplicationMessage.Topic];
-            if (e.ApplicationMessage.PayloadSegment == null || e.ApplicationMessage.PayloadSegment.Array.Length == 0)
+            if (e.ApplicationMessage.Payload.IsEmpty)
             {
                 return;
             }
 
-            // Decodes the whole backing array of the payload segment, not only the segment's
-            // offset and count.
-            string msg = Encoding.UTF8.GetString(e.ApplicationMessage.PayloadSegment.Array);
+            string msg = e.ApplicationMessage.ConvertPayloadToString();
             ValueItem valueItem = new ValueItem()
             {
                 Key       = e.ApplicationMessage.Topic,

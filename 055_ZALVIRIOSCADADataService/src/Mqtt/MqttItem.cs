@@ -2,8 +2,6 @@ using System;
 using Newtonsoft.Json;
 using ZALVIRIO.SCADA.Common.Diapatcher;
 using ZALVIRIO.SCADA.Common.Log;
-using ZALVIRIO.SCADA.Common.Statistics;
-using ZALVIRIO.SCADA.Common.Tag;
 
 namespace ZALVIRIO.SCADA.DataService.Mqtt
 {
@@ -63,7 +61,7 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
 
             try
             {
-                if (Tag != null && this.RWModel != this.WriteOnlyStr)
+                if (Tag != null && this.RWModel != WriteOnlyStr)
                 {
                     // Non-write-only items republish their tag's value whenever the client
                     // connects.
@@ -76,7 +74,7 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
             }
 
             // Read-only items publish only, so they register no subscription.
-            if (this.RWModel == this.ReadOnlyStr)
+            if (this.RWModel == ReadOnlyStr)
 
             {
 

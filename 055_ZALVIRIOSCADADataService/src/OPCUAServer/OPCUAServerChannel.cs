@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using ZALVIRIO.SCADA.Common;
+using Log = ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Helper;
 using ZALVIRIO.SCADA.IOCore;

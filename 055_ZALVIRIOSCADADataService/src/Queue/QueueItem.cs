@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using ZALVIRIO.SCADA.Tag.Object;
 
 namespace ZALVIRIO.SCADA.DataService.Queue
 {

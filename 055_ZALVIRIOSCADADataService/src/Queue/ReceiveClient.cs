@@ -11,7 +11,6 @@ using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Helper;
 using ZALVIRIO.SCADA.Queue.Clients;
 using ZALVIRIO.SCADA.Queue.Sockets;
-using ZALVIRIO.SCADA.Tag.Object;
 
 namespace ZALVIRIO.SCADA.DataService.Queue
 {

@@ -10,7 +10,6 @@ using ZALVIRIO.SCADA.Helper;
 using ZALVIRIO.SCADA.Queue;
 using ZALVIRIO.SCADA.Queue.Clients;
 using ZALVIRIO.SCADA.Queue.Sockets;
-using ZALVIRIO.SCADA.Tag.Object;
 using EQueue.Protocols;
 
 namespace ZALVIRIO.SCADA.DataService.Queue

@@ -9,7 +9,6 @@ using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Helper;
 using ZALVIRIO.SCADA.Queue.Clients;
 using ZALVIRIO.SCADA.Queue.Sockets;
-using ZALVIRIO.SCADA.Tag.Object;
 
 namespace ZALVIRIO.SCADA.DataService.Queue
 {

@@ -18,6 +18,8 @@ namespace ZALVIRIO.SCADA.DataService.Templates
             {
                 switch (temp.ToString())
                 {
+                    case "0":
+                        return new JsonFormat();
                     case "1":
                         return new XmlFormat();
                     case "2":

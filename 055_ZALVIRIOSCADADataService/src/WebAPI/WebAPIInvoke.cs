@@ -15,7 +15,7 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
             if (exemethodContainer == null)
             {
                 //权限验证用户名或密码错误返回特殊值
-                if (msg.MethodType == MethodType.PermissionManager)
+                if (msg.MethodType == MethodType.Permission)
                 {
                     msg.ReturnBody = JsonHelper.JsonSerialize(new InvokeResult() { IsSuccess = true, Message = "No Permission Mould" });
                     return msg;
@@ -47,6 +47,7 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
                     }
                     var r = testMethod(exemethodContainer, ((object[])msg.Paras));
                     msg.ReturnBody = JsonHelper.JsonSerialize(r);
+                    msg.IsSuccess = true;
                     return msg;
                 }
             }
@@ -79,16 +80,16 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
             var commonProject = ServerHostManager.GetServerHost().Project;
             switch (methodType)
             {
-                case MethodType.Data:
+                case MethodType.IO:
                     return commonProject.Objects["IOCommand"];
                 case MethodType.Tag:
                     return commonProject.Objects["TagCommand"];
                 case MethodType.Alarm:
                     return commonProject.Objects["AlarmCommand"];
-                case MethodType.RddcManager:
+                case MethodType.Rddc:
                     commonProject.Objects.TryGetValue("RddcCommand", out var item);
                     return item;
-                case MethodType.PermissionManager:
+                case MethodType.Permission:
                     commonProject.Objects.TryGetValue("PermissionManager.PermissionCommand", out var result);
                     return result;
                 default:
