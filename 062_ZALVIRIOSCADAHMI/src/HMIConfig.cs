@@ -9,6 +9,7 @@ using System.Net.Http.Headers;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
@@ -40,6 +41,21 @@ namespace ZALVIRIO.SCADA.HMI
         /// 禁用Hmi功能
         /// </summary>
         public bool DisableHmi { get; set; } = false;
+
+        /// <summary>
+        /// 启用Web界面(工作目录下的Web目录)
+        /// </summary>
+        public bool EnableSMDCUI { get; set; } = true;
+
+        /// <summary>
+        /// Web界面端口
+        /// </summary>
+        public int UIPort { get; set; } = DefaultPortInfos.HMIWebServicePort;
+
+        /// <summary>
+        /// Tag websocket端口
+        /// </summary>
+        public int WebSocketPort { get; set; } = DefaultPortInfos.HMIWebSocketPort;
         
 
         public HMIConfig()

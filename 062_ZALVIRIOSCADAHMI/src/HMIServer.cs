@@ -3,9 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 
-using Microsoft.Owin;
-using Microsoft.Owin.Hosting;
-using Owin;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.Repository;
@@ -104,14 +101,14 @@ namespace ZALVIRIO.SCADA.HMI
         {
             Guid = Guid.NewGuid();
             _wsWrapperManager = new WsWrapperManager(ModuleContext.Host, this);
-            _hmiService = new NetRun(ModuleContext.Host, HMIConfig, _wsWrapperManager);
+            _hmiService = new NetCoreRun(_wsWrapperManager, HMIConfig);
             foreach (var hmiServerConfig in HMIConfig.HMIServers)
             {
                 if (HMIServers.ContainsKey(hmiServerConfig.Port))
                 {
                     continue;
                 }
-                var hmiRun = new NetServerRun(hmiServerConfig);
+                var hmiRun = new NetCoreServerRun(hmiServerConfig);
                 HMIServers.Add(hmiServerConfig.Port, hmiRun);
             }
             _hmiService.Start();

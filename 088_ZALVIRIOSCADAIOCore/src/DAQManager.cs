@@ -217,6 +217,7 @@ namespace ZALVIRIO.SCADA.IOCore
         {
             if (device?.IOController == null) return;
             device.Stop();
+            device.IOController.ClearDeviceCommands(device.Identity);
         }
 
         /// <summary>

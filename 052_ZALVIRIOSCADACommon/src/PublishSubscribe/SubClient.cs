@@ -208,7 +208,8 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
 
             if (SubscribeSetting is PushSubSetting pushSubscribeSetting)
             {
-                if (pushSubscribeSetting.PublishMode == PublishMode.Realtime)
+                // Unique (the HMI websocket's mode) pushes each message on its own at once, as Realtime does.
+                if (pushSubscribeSetting.PublishMode == PublishMode.Realtime || pushSubscribeSetting.PublishMode == PublishMode.Unique)
                 {
                     if ((pushSubscribeSetting.PushDataAction?.CanPush() ?? false)
                         && ((Parent as SubClientManager).Project.State == ProjectState.Running))

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Gateway.Helper;
-using ZALVIRIO.SCADA.Helper.ScadaEnvironment;
+using static ZALVIRIO.SCADA.Helper.ScadaEnvironment;
 
 namespace ZALVIRIO.SCADA.HMI.Common
 {

@@ -26,7 +26,21 @@ namespace ZALVIRIO.SCADA.HMI.Run
                 _fileServerWebHost = CreateWebHostBuilderFileServer().Build();
                 _fileServerWebHost.RunAsync();
             }
+
+            // The tag websocket runs unless DisableHmi is set.
+            if (!_hmiConfig.DisableHmi)
+            {
+                _wsWebHost = CreateWebHostBuilderWebSocket().Build();
+                _wsWebHost.RunAsync();
+            }
+            else
+            {
+                Logger.Info("#HMI disable");
+            }
         }
+
+        // An empty IP falls back to the "+" wildcard, which binds every host name on the port.
+        private string Host => string.IsNullOrEmpty(_hmiConfig.IP) ? "+" : _hmiConfig.IP;
         public void Stop()
         {
             _fileServerWebHost?.StopAsync();
@@ -37,7 +51,7 @@ namespace ZALVIRIO.SCADA.HMI.Run
         {
             return WebHost.CreateDefaultBuilder()
                 .UseStartup<StartupCore>()
-                .UseUrls($"http://+:{_hmiConfig.UIPort}/")
+                .UseUrls($"http://{Host}:{_hmiConfig.UIPort}/")
                 .ConfigureServices(services =>
                 {
                     services.AddSingleton(typeof(HMIConfig), _hmiConfig);
@@ -49,7 +63,7 @@ namespace ZALVIRIO.SCADA.HMI.Run
         {
             return WebHost.CreateDefaultBuilder()
                .UseStartup<StartupCore_WebSocket>()
-               .UseUrls($"http://+:{7676}/")
+               .UseUrls($"http://{Host}:{_hmiConfig.WebSocketPort}/")
                .ConfigureServices(services =>
                {
                    services.AddSingleton(_wsWrapperManager.GetType(), _wsWrapperManager);

@@ -21,7 +21,7 @@ namespace ZALVIRIO.SCADA.HMI.Run
 
         public void Configure(IApplicationBuilder app)
         {
-            var dir = Helper.GetWebDir();
+            var dir = Common.Helper.GetWebDir();
             if (Directory.Exists(dir))
             {
                 FileServerOptions fileServerOptions = new FileServerOptions();

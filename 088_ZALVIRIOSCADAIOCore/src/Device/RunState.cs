@@ -25,6 +25,10 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         /// <summary>
         /// 挂起状态
         /// </summary>
-        Off
+        Off,
+
+        // Other names drivers use (one enum for the whole tree).
+        Failed = Fault,
+        Disconnected = Off
     }
 }

@@ -39,7 +39,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
                 ListenSocket.Listen(BackLog);
                 ListenSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
                 //关闭ListenSocket时如果还有未发出的数据，仍然可以发送到目的地。
-                ListenSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontLinger, true);
+                // DontLinger as a LingerState, which Linux sockets also take.
+                ListenSocket.LingerState = new LingerOption(false, 0);
                 _acceptSae = new SocketAsyncEventArgs();
                 _acceptSae.Completed += AcceptEventArg_Completed;
                 // AcceptAsync returns false when it completes synchronously; then the Completed

@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using ZALVIRIO.SCADA.Common;
+
+namespace ZALVIRIO.SCADA.HMI.Tests
+{
+    public class HMITests
+    {
+        private static string Get(int port, string path, string accept = "text/html")
+        {
+            using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) })
+            {
+                string body = null;
+                Assert.True(HMIFixture.WaitFor(() =>
+                {
+                    var request = new HttpRequestMessage(HttpMethod.Get, $"http://127.0.0.1:{port}{path}");
+                    request.Headers.Add("Accept", accept);
+                    var response = http.SendAsync(request).Result;
+                    body = response.IsSuccessStatusCode ? response.Content.ReadAsStringAsync().Result : null;
+                    return body != null;
+                }), $"GET {path} on port {port}");
+                return body;
+            }
+        }
+
+        private static string Shipped(string relative) => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, relative));
+
+        [Fact]
+        public void WebUi_GetRoot_ReturnsWebIndex()
+        {
+            using (var run = HMIFixture.Start())
+            {
+                Assert.Equal(Shipped("Web/index.html"), Get(run.UiPort, "/"));
+            }
+        }
+
+        [Fact]
+        public void HmiApp_ServesRootDirUnderRequestPath_WithSpaFallback()
+        {
+            using (var run = HMIFixture.Start())
+            {
+                var index = Shipped("microApp/my/index.html");
+                Assert.Equal(index, Get(run.AppPort, "/MELLARIA/"));
+                Assert.Equal(index, Get(run.AppPort, "/MELLARIA/index.html"));
+                // An unknown client route falls back to the app's default page.
+                Assert.Equal(index, Get(run.AppPort, "/MELLARIA/views/line1"));
+            }
+        }
+
+        [Fact]
+        public void TagWebSocket_SendsSummaryOnConnect_AndAnswersHeartbeat()
+        {
+            using (var run = HMIFixture.Start())
+            using (var ws = run.Connect())
+            {
+                var summary = ws.NextJson(j => (string)j["desc"] == "summary");
+                Assert.NotNull(summary);
+                var server = run.Project.PlugIns.OfType<HMIServer>().Single();
+                Assert.Equal(server.Guid.ToString(), (string)summary["data"]["guid"]);
+                Assert.Contains("hmi", summary["data"]["modules"].Select(m => (string)m));
+
+                ws.Send("heartbeat");
+                Assert.NotNull(ws.Next(t => t == "response-heartbeat"));
+            }
+        }
+
+        [Fact]
+        public void TagWebSocket_Subscribe_PushesTagChanges_UntilUnSubscribe()
+        {
+            using (var run = HMIFixture.Start())
+            using (var ws = run.Connect())
+            {
+                Assert.True(HMIFixture.WaitFor(() => Convert.ToDouble(((ITag)run.Project.Objects["Tag.Demo.Sine"]).Value) != 0));
+                ws.Send("{\"method\":\"subscribe\",\"datas\":[\"Tag.Demo.Sine\"]}");
+
+                var first = ws.NextJson(j => (string)j["desc"] == "topic_data" && j["data"].Any(d => (string)d["key"] == "Tag.Demo.Sine"));
+                Assert.NotNull(first);
+                var item = first["data"].First(d => (string)d["key"] == "Tag.Demo.Sine");
+                Assert.Equal("mellaria", (string)item["source"]);
+                Assert.Equal("tag", (string)item["datatype"]);
+                Assert.Equal("Double", (string)item["valuetype"]);
+
+                // The simulator's sine moves every cycle; each change is pushed.
+                var pushed = ws.TopicData("Tag.Demo.Sine", 2000);
+                Assert.True(pushed.Select(d => (double)d["value"]).Distinct().Count() >= 2, $"pushes: {pushed.Length}");
+
+                ws.Send("{\"method\":\"unSubscribe\",\"datas\":[\"Tag.Demo.Sine\"]}");
+                ws.TopicData("Tag.Demo.Sine", 500);
+                Assert.Empty(ws.TopicData("Tag.Demo.Sine", 1000));
+            }
+        }
+
+        [Fact]
+        public void TagWebSocket_TopicValueWrite_SetsTagAndAnswersIsSucceed()
+        {
+            using (var run = HMIFixture.Start())
+            using (var ws = run.Connect())
+            {
+                ws.Send("{\"method\":\"TopicValueWrite\",\"name\":\"Tag.Demo.Static\",\"property\":null,\"value\":42.5,\"id\":\"7\"}");
+
+                var answer = ws.NextJson(j => (string)j["desc"] == "TopicValueWrite");
+                Assert.NotNull(answer);
+                Assert.Equal("7", (string)answer["id"]);
+                Assert.True((bool)answer["isSucceed"]);
+                Assert.True(HMIFixture.WaitFor(() => Convert.ToDouble(((ITag)run.Project.Objects["Tag.Demo.Static"]).Value) == 42.5));
+            }
+        }
+    }
+}
