@@ -23,7 +23,7 @@ namespace ZALVIRIO.SCADA.IOCore.Command
             CommandType = commandType;
         }
 
-        public CommandInfo(object content, CommandType commandType, ResponseInfo[] responses)
+        public CommandInfo(object content, CommandType commandType, params ResponseInfo[] responses)
         {
             Content = content;
             CommandType = commandType;
