@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA.Database.Interfaces;
-using ZALVIRIO.SCADA.Database.JsonConverters;
+using ZALVIRIO.SCADA.Common.Helper;
 using System;
 using System.Collections.Generic;
 using static ZALVIRIO.SCADA.Database.DiskSpaceLimit;

@@ -7,8 +7,6 @@ using ZALVIRIO.SCADA.Database.DataCache.Interface;
 using ZALVIRIO.SCADA.Database.Services;
 using ZALVIRIO.SCADA.DataHelper.Entities;
 using ZALVIRIO.SCADA.DataHelper.Utilities.InfluxDB;
-using ZALVIRIO.SCADA.DataHelper.EventArgs;
-using ZALVIRIO.SCADA.DataHelper.Utilities.InfluxDB.Response;
 using ZALVIRIO.SCADA.DataHelper.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -10,7 +10,7 @@ using ZALVIRIO.SCADA.DataHelper.Utilities;
 using ZALVIRIO.SCADA.DataHelper.Utilities.InfluxDB;
 using ZALVIRIO.SCADA.InfluxDB.Configuration;
 using ZALVIRIO.SCADA.InfluxDB.Entities;
-using ZALVIRIO.SCADA.InfluxDB.Enums;
+using ZALVIRIO.SCADA.DataHelper.Enums;
 using ZALVIRIO.SCADA.InfluxDB.Interfaces;
 using ZALVIRIO.SCADA.InfluxDB.Utilities;
 using System;

@@ -18,11 +18,12 @@ using System.Data;
 using System.Text;
 using System.Buffers;
 using ZALVIRIO.SCADA.TDengine.interfaces;
-using ZALVIRIO.SCADA.TDEngine.utils;
+using ZALVIRIO.SCADA.TDengine.utils;
+using ZALVIRIO.SCADA.DataHelper.Utilities;
 
 namespace ZALVIRIO.SCADA.TDengine
 {
-    public class TDengineClient : ITDengineClient
+    public class TDengineClient : ITDengineClient, IInfluxDBAccess
     {
         private readonly HttpClient _httpClient;
         private string _token;
@@ -632,8 +633,9 @@ namespace ZALVIRIO.SCADA.TDengine
         }
         private List<string> ConditionsToSql(List<string> objectPaths, DateTime startTime, DateTime endTime, bool? _isDesc, int maxCount, int offset, string rpName = "autogen")
         {
-            var searchStart = startTime.AddHours(8);
-            var stopTime = endTime.AddHours(8);
+            // The callers have already moved the times to the server's UTC+8.
+            var searchStart = startTime;
+            var stopTime = endTime;
             if (objectPaths.Count == 0)
                 return null;
             List<string> sqlList = new List<string>();
@@ -662,8 +664,9 @@ namespace ZALVIRIO.SCADA.TDengine
         /// </summary>
         private List<string> ConditionsToSql(string tableName, DateTime startTime, DateTime endTime, bool? _isDesc, int maxCount, int offset = 0, string rpName = "autogen")
         {
-            var searchStart = startTime.AddHours(8);
-            var stopTime = endTime.AddHours(8);
+            // The callers have already moved the times to the server's UTC+8.
+            var searchStart = startTime;
+            var stopTime = endTime;
             List<string> sqlList = new List<string>();
 
             string timeStr = GetOrderEnum(_isDesc);
@@ -715,8 +718,9 @@ namespace ZALVIRIO.SCADA.TDengine
         private List<string> ConditionsToCountSql(List<string> objectPaths, DateTime startTime, DateTime endTime, string rpName = "autogen")
         {
 
-            var searchStart = startTime.AddHours(8);
-            var stopTime = endTime.AddHours(8);
+            // The callers have already moved the times to the server's UTC+8.
+            var searchStart = startTime;
+            var stopTime = endTime;
             if (objectPaths.Count == 0)
                 return null;
             List<string> sqlList = new List<string>();

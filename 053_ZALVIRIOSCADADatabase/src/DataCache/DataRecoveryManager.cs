@@ -1,9 +1,8 @@
-using ZALVIRIO.SCADA.Database.Common;
+using ZALVIRIO.SCADA.Helper;
 using ZALVIRIO.SCADA.Database.Interfaces;
 using ZALVIRIO.SCADA.Database.OfflineCache;
 using ZALVIRIO.SCADA.DataHelper;
 using ZALVIRIO.SCADA.DataHelper.Entities;
-using ZALVIRIO.SCADA.DataHelper.MonitorHelper;
 using ZALVIRIO.SCADA.DataHelper.Utilities;
 using System;
 using System.Collections.Generic;
@@ -184,7 +183,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
                     List<Point> points = _cvterPoint?.Points;
                     if (points.Any())
                     {
-                        if (_dBClient.InsertPoints(points, cache: null))
+                        if (_dBClient.InsertPoints(points, retentionPolicy: null))
                         {
                             _cacheFileManager.Remove(fullName);
                             _log.Trace($"Point转换恢复成功{fullName}");

@@ -1,7 +1,6 @@
 using ZALVIRIO.SCADA.Database.Interfaces;
 using ZALVIRIO.SCADA.Database.Utilities;
 using System.Collections.Generic;
-using static ZALVIRIO.SCADA.Database.DataCache.ArchiveManager;
 
 namespace ZALVIRIO.SCADA.Database.DataCache
 {

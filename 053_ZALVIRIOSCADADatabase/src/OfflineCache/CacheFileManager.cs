@@ -10,6 +10,7 @@ using ZALVIRIO.SCADA.Database.Utilities;
 using ZALVIRIO.SCADA.DataHelper.Utilities;
 using System;
 using System.Threading;
+using System.Diagnostics;
 
 namespace ZALVIRIO.SCADA.Database.OfflineCache
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using ZALVIRIO.SCADA.Database.Common;
 using ZALVIRIO.SCADA.Database.CustEventHandler;
 using ZALVIRIO.SCADA.Database.Interfaces;
 using ZALVIRIO.SCADA.Database.Utilities;

@@ -23,6 +23,15 @@ namespace ZALVIRIO.SCADA.DataHelper.Enums
         /// <summary>
         /// 离线暂存模式，不存储历史数据，只保存需要存储的离线值。先写内存，后台定时写数据库
         /// </summary>
-        OfflineAndDatabase
+        OfflineAndDatabase,
+
+        /// <summary>
+        /// The names history queries switch on: a range reaching into the cache window reads both,
+        /// one inside it reads memory, an older one reads the database (GetDataMode gives
+        /// OfflineAndDatabase for that).
+        /// </summary>
+        Data_Mix = CacheAndDatabase,
+        Data_Mem = OnlyCache,
+        Data_Database = OfflineAndDatabase
     }
 }
