@@ -207,7 +207,7 @@ namespace ZALVIRIO.SCADA.Alarm
         {
             // A quality change only re-queues the value when quality returns to good. A change to
             // bad quality is ignored here.
-            if (e.EventType == ValueChangedType.QualityStampChanged)
+            if (e.EventType == ValueChangedType.OnlyQualityChanged)
             {
                 if (Tag.QualityStamp == (int)QualityStampEnum.Good)
                 {

@@ -3,7 +3,6 @@ using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Alarm.Interface;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Event;
-using ZALVIRIO.SCADA.Common.Json;
 using ZALVIRIO.SCADA.EventBus;
 using System;
 using System.Collections.Concurrent;

@@ -98,7 +98,7 @@ namespace ZALVIRIO.SCADA.Alarm
         /// </summary>
         public override bool Init()
         {
-            Status = ControllerStatus.Init;
+            Status = ControllerStatus.Initing;
             // The manager is initialised before the command object and the script manager are
             // created, and Start later relies on both of them.
             AlarmManager.Init();
@@ -278,7 +278,7 @@ namespace ZALVIRIO.SCADA.Alarm
             Status = ControllerStatus.Starting;
             AlarmManager.Start();
             AlarmConditionScriptManager.Start();
-            Status = ControllerStatus.Run;
+            Status = ControllerStatus.Running;
             return true;
         }
 
@@ -292,7 +292,7 @@ namespace ZALVIRIO.SCADA.Alarm
             AlarmConditionScriptManager.Stop();
             AlarmManager.Stop();
             IsRunning = false;
-            Status = ControllerStatus.Init;
+            Status = ControllerStatus.Initing;
             return true;
         }
 

@@ -204,6 +204,24 @@ namespace ZALVIRIO.SCADA.Alarm
             }
         }
         /// <summary>
+        /// Puts the record in the place of the queued one with the same path, rule type and alarm
+        /// type; one that is not queued is added at the end.
+        /// </summary>
+        public override void Replace(object item)
+        {
+            var alarmRecord = Cast<AlarmRecord>(item);
+            if (alarmRecord == null)
+                return;
+            var defaultKey = GetDefaultKey(alarmRecord);
+            var ix = _alarms.FindIndex(a => GetDefaultKey(a) == defaultKey);
+            if (ix < 0)
+                _alarms.Add(alarmRecord);
+            else
+                _alarms[ix] = alarmRecord;
+            NotifyItemReplaced(alarmRecord);
+        }
+
+        /// <summary>
         /// Json静态类型识别转换
         /// </summary>
         private T Cast<T>(object item) where T : class

@@ -49,10 +49,11 @@ namespace ZALVIRIO.SCADA.DataService
             {
                 return false;
             }
+            model.Name = DataLinkCollection.DataServiceName;
             model.DataLinks.RemoveAll(m => m == null);
             foreach (var link in model.DataLinks)
             {
-                link.Parent = this;
+                link.Parent = model;
                 (link as GroupLink)?.SetParents();
             }
             DataLinks = model;

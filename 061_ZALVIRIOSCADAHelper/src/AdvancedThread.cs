@@ -29,6 +29,13 @@ namespace ZALVIRIO.SCADA.Helper
             this._stopTimeout = stopTimeout;
             this._thread = new Thread(Execute) { IsBackground = true };
         }
+        /// <summary>
+        /// Runs the action back to back (no sleep) on a thread of the given priority.
+        /// </summary>
+        public AdvancedThread(Action action, ThreadPriority priority, int stopTimeout = 10) : this(action, 0, stopTimeout)
+        {
+            this._thread.Priority = priority;
+        }
         public AdvancedThread(Action<object> action, object parameter, int sleepTime, int stopTimeout = 10)
         {
             this._action1 = action;

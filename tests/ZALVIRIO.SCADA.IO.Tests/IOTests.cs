@@ -172,10 +172,14 @@ namespace ZALVIRIO.SCADA.IO.Tests
             Assert.True(IOFixture.WaitFor(() => Convert.ToInt32(((ITag)project.Objects["Tag.IOCount"]).Value) == io.GetIOTagCount()));
             Assert.True(IOFixture.WaitFor(() => Convert.ToInt32(((ITag)project.Objects["Tag.DeviceCount"]).Value) == 1));
 
-            // What the runner's licence check counts: the devices in the project and their tags.
-            var devices = project.Objects.Values.OfType<BaseDevice>().ToList();
-            Assert.Single(devices);
-            Assert.Equal(io.GetIOTagCount(), devices.Sum(d => d.IoTags.Count));
+            // The runner's licence check counts the project's devices and their tags.
+            var tags = project.Objects.Values.OfType<BaseDevice>().Sum(d => d.IoTags.Count);
+            Assert.Equal(io.GetIOTagCount(), tags);
+            new MELLARIARunner.Helper.AuthHelper().Start();
+            var check = ZALVIRIO.SCADA.Helper.SoftAuthorizationManager.OnAuthorizationCheck;
+            Assert.Equal("", check(new LicenseInfo { MaxDeviceCount = 1, MaxTagCount = tags }));
+            Assert.Contains("设备数量授权不足", check(new LicenseInfo { MaxDeviceCount = 0 }));
+            Assert.Contains("IOTag数量超出", check(new LicenseInfo { MaxDeviceCount = 1, MaxTagCount = tags - 1 }));
         }
     }
 }

@@ -21,6 +21,15 @@ namespace ZALVIRIO.SCADA.Alarm.Interface
         /// </summary>
         AlarmAcked = 3,
         /// <summary>
+        /// Threshold, not a state of its own: a status above it carries the recovery flag (or is
+        /// Remove), one at or below it is still an open alarm.
+        /// </summary>
+        AutoRecovery = 3,
+        /// <summary>
+        /// The acknowledged bit, tested as (status &amp; AckedMask) &gt; 0.
+        /// </summary>
+        AckedMask = 2,
+        /// <summary>
         /// 恢复
         /// </summary>
         Recovery = 4,

@@ -3,9 +3,7 @@ using ZALVIRIO.SCADA.Alarm.Interface;
 using ZALVIRIO.SCADA.Alarm.Rules.RuleItems;
 using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Repository;
-using ZALVIRIO.SCADA.EventBus.Json;
 using System;
-using ZALVIRIO.SCADA.Common.NetModule.Net;
 using ZALVIRIO.SCADA.Common.Object;
 
 namespace ZALVIRIO.SCADA.Alarm.Rules

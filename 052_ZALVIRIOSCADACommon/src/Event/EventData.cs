@@ -42,7 +42,7 @@ namespace ZALVIRIO.SCADA.Common.Event
     /// </summary>
     public class AlarmEventArg : EventArg
     {
-        public BaseObject AlarmRecord { get; set; }
+        public ZALVIRIO.SCADA.Common.Interfaces.ITimeData AlarmRecord { get; set; }
     }
 
     /// <summary>

@@ -17,6 +17,27 @@ namespace ZALVIRIO.SCADA.Common.Helper
         }
 
         /// <summary>
+        /// Extension form of DynamicEmitCalls.GetPropertySetter, as HDA's DeviceStateData calls it.
+        /// </summary>
+        public static FastPropertySetHandler GetPropertySetter(this PropertyInfo propertyInfo)
+        {
+            return DynamicEmitCalls.GetPropertySetter(propertyInfo);
+        }
+
+        /// <summary>
+        /// Extension forms of DynamicEmitCalls.GetPropertyInfo and GetFieldInfo.
+        /// </summary>
+        public static PropertyInfo GetPropertyInfo(this System.Type type, string propertyName)
+        {
+            return DynamicEmitCalls.GetPropertyInfo(type, propertyName);
+        }
+
+        public static FieldInfo GetFieldInfo(this System.Type type, string fieldName)
+        {
+            return DynamicEmitCalls.GetFieldInfo(type, fieldName);
+        }
+
+        /// <summary>
         /// obj must not be null. A property is looked up first, then a field of the same name. The
         /// result is null when neither exists.
         /// </summary>

@@ -58,6 +58,8 @@ namespace ZALVIRIO.SCADA.DataService.Queue
                 if (!string.IsNullOrEmpty(ConsumerTopic) && !_queueProducerProtocol.ConsumerTopicManager.ContainsKey(ConsumerTopic))
                 {
                     _queueProducerProtocol.ConsumerTopicManager.Add(ConsumerTopic, this);
+                    // The channel subscribed the topics it knew when it started, before the items.
+                    _queueProducerProtocol.ReceiveClient?.Subscribe(ConsumerTopic);
                 }
             }
         }

@@ -68,7 +68,7 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
 		}
 		private void TagValueChanged(object sender, TagChangedEventArgs e)
 		{
-			if (e.EventType == ValueChangedType.QualityChange)
+			if (e.EventType == ValueChangedType.OnlyQualityChanged)
 				return;
 
 			// A value that does not parse leaves the previous limit in place and skips the

@@ -172,7 +172,7 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
         private void DeviationTagValueChanged(object sender, TagChangedEventArgs e)
         {
             // Only Changed events update the deviation, which is stricter than the limit handler.
-            if (e.EventType != ValueChangedType.Changed)
+            if (e.EventType != ValueChangedType.ValueChanged)
             {
                 return;
             }
