@@ -17,6 +17,8 @@ namespace ZALVIRIO.SCADA.Alarm.Conditions
 
         public bool IsStarted { get; private set; }
 
+        private Thread _scanThread;
+
         public void AddExpressionCode(string key, ExpressionCode expressionCode)
         {
             if (string.IsNullOrEmpty(key) || expressionCode == null)
@@ -29,12 +31,20 @@ namespace ZALVIRIO.SCADA.Alarm.Conditions
             if (IsStarted)
                 return;
             IsStarted = true;
-            new Thread(Scan) { IsBackground = true, Name = "AlarmConditionScript" }.Start();
+            _scanThread = new Thread(Scan) { IsBackground = true, Name = "AlarmConditionScript" };
+            _scanThread.Start();
         }
 
+        /// <summary>
+        /// Waits for an expression still being run, so none runs on after the project's script
+        /// engines are disposed.
+        /// </summary>
         public void Stop()
         {
             IsStarted = false;
+            if (_scanThread != null && _scanThread != Thread.CurrentThread)
+                _scanThread.Join(10000);
+            _scanThread = null;
             _expressionCodes.Clear();
         }
 
