@@ -243,10 +243,11 @@ namespace ZALVIRIO.SCADA.IO.DVP
                     AreaName = "HR",
                     AreaDescription = "03 Read Holding Register(4x)",
                     AddressWidth = AddressWidth._16,
+                    TowByteSeq = TowByteSeq.AB,
                     RegDataType = RegDataType._16,
                     OnceReadCnt = 50,
-                    FourByteSeq = FourByteSeq.Order,
-                    OCTByteSeq = OCTByteSeq.ABCD,
+                    FourByteSeq = FourByteSeq.CDAB,
+                    OCTByteSeq = OCTByteSeq.ABCDEFGH,
                     RegRanges = new List<RegRange>()
                     {
                         new RegRange(0,65535)
@@ -273,10 +274,11 @@ namespace ZALVIRIO.SCADA.IO.DVP
                     AreaName = "HR",
                     AreaDescription = "03 Read Holding Register(4x)",
                     AddressWidth = AddressWidth._16,
+                    TowByteSeq = TowByteSeq.AB,
                     RegDataType = RegDataType._16,
                     OnceReadCnt = 50,
-                    FourByteSeq = FourByteSeq.Order,
-                    OCTByteSeq = OCTByteSeq.ABCD,
+                    FourByteSeq = FourByteSeq.CDAB,
+                    OCTByteSeq = OCTByteSeq.ABCDEFGH,
                     RegRanges = new List<RegRange>()
                     {
                         new RegRange(0,65535)
@@ -317,10 +319,11 @@ namespace ZALVIRIO.SCADA.IO.DVP
                     AreaName = "HR",
                     AreaDescription = "03 Read Holding Register(4x)",
                     AddressWidth = AddressWidth._16,
+                    TowByteSeq = TowByteSeq.AB,
                     RegDataType = RegDataType._16,
                     OnceReadCnt = 50,
-                    FourByteSeq = FourByteSeq.Order,
-                    OCTByteSeq = OCTByteSeq.ABCD,
+                    FourByteSeq = FourByteSeq.CDAB,
+                    OCTByteSeq = OCTByteSeq.ABCDEFGH,
                     RegRanges = new List<RegRange>()
                     {
                         new RegRange(0,65535)
@@ -333,10 +336,11 @@ namespace ZALVIRIO.SCADA.IO.DVP
                     AreaName = "HR",
                     AreaDescription = "03 Read Holding Register(4x)",
                     AddressWidth = AddressWidth._16,
+                    TowByteSeq = TowByteSeq.AB,
                     RegDataType = RegDataType._16,
                     OnceReadCnt = 50,
-                    FourByteSeq = FourByteSeq.Order,
-                    OCTByteSeq = OCTByteSeq.ABCD,
+                    FourByteSeq = FourByteSeq.CDAB,
+                    OCTByteSeq = OCTByteSeq.ABCDEFGH,
                     RegRanges = new List<RegRange>()
                     {
                         new RegRange(0,65535)
@@ -349,10 +353,11 @@ namespace ZALVIRIO.SCADA.IO.DVP
                     AreaName = "HR",
                     AreaDescription = "03 Read Holding Register(4x)",
                     AddressWidth = AddressWidth._16,
+                    TowByteSeq = TowByteSeq.AB,
                     RegDataType = RegDataType._16,
                     OnceReadCnt = 50,
-                    FourByteSeq = FourByteSeq.Order,
-                    OCTByteSeq = OCTByteSeq.ABCD,
+                    FourByteSeq = FourByteSeq.CDAB,
+                    OCTByteSeq = OCTByteSeq.ABCDEFGH,
                     RegRanges = new List<RegRange>()
                     {
                         new RegRange(0,65535)

@@ -61,7 +61,7 @@ namespace ZALVIRIO.SCADA.IO.DVP
                 }
                 else
                 {
-                    cmd.ModbusCmdCode = ModbusCmdCode.WriteMultipleRegisters;
+                    cmd.ModbusCmdCode = ModbusCmdCode.WriteMultipleRegister;
                 }
             }
 
@@ -75,7 +75,7 @@ namespace ZALVIRIO.SCADA.IO.DVP
             {
                 response = new ResponseInfo()
                 {
-                    ResponseType = ResponseType.Length,
+                    ResponseType = ResponseType.LengthAndUnknownLength,
                     Length = 3,
                     ComputeLengthFromData = s =>
                     {
@@ -98,7 +98,7 @@ namespace ZALVIRIO.SCADA.IO.DVP
                 request.InsertRange(0, new List<byte> { 0x00, 0x00, 0x00, 0x00, (byte)(request.Count >> 8), (byte)(request.Count & 0xff) });
                 response = new ResponseInfo()
                 {
-                    ResponseType = ResponseType.Length,
+                    ResponseType = ResponseType.LengthAndUnknownLength,
                     Length = 6,
                     ComputeLengthFromData = s =>
                     {
@@ -166,14 +166,14 @@ namespace ZALVIRIO.SCADA.IO.DVP
             if (this.DVPConfig.CommunicationModel == CommunicationModel.RTU || this.DVPConfig.CommunicationModel == CommunicationModel.TCP)
             {
                 // Both RTU and TCP send binary frames. Only ASCII mode uses text encoding.
-                CodeType = CodeType.Hex;
+                CodeType = CodeType.Bin;
                 ModbusRtuCommand modbusCommand = new ModbusRtuCommand() { DeviceAddress = config.DeviceNo, RegArea = irregArea, CommandType = DataDirect, DataLength = DataLength, Address = addr };
 
                 return modbusCommand;
             }
             else
             {
-                CodeType = CodeType.Ascii;
+                CodeType = CodeType.ASCII;
                 ModbusASCIICommand modbusCommand = new ModbusASCIICommand() { DeviceAddress = config.DeviceNo, RegArea = irregArea, CommandType = DataDirect, DataLength = DataLength, Address = addr };
                 return modbusCommand;
             }
@@ -182,7 +182,7 @@ namespace ZALVIRIO.SCADA.IO.DVP
         public override void Init()
         {
             base.Init();
-            CodeType = CodeType.Ascii;
+            CodeType = CodeType.ASCII;
             try
             {
                 // An unrecognised model name is logged and leaves PLCType as it was, so
@@ -202,15 +202,15 @@ namespace ZALVIRIO.SCADA.IO.DVP
                 new RegArea{ AreaName="S",AddressWidth= AddressWidth.Bit,AddressType= AddressType.DEC,RegDataType= RegDataType.Bit,RegRanges= new List<RegRange>{new RegRange(0, 1023) } },
                 new RegArea{ AreaName="T",AddressWidth= AddressWidth.Bit,AddressType= AddressType.DEC,RegDataType= RegDataType.Bit, OnceReadCnt=480,RegRanges= new List<RegRange>{new RegRange(0, 1023) } },
 
-                new RegArea{ AreaName="TC",AddressWidth= AddressWidth.Word,AddressType= AddressType.DEC,RegDataType= RegDataType.Word, OnceReadCnt=60,TowByteSeq= TowByteSeq.Byte01,FourByteSeq= FourByteSeq.Byte0123,RegRanges= new List<RegRange>{new RegRange(0, 1023) } },
+                new RegArea{ AreaName="TC",AddressWidth= AddressWidth.Word,AddressType= AddressType.DEC,RegDataType= RegDataType.Word, OnceReadCnt=60,TowByteSeq= TowByteSeq.AB,FourByteSeq= FourByteSeq.CDAB,RegRanges= new List<RegRange>{new RegRange(0, 1023) } },
                 new RegArea{ AreaName="C",AddressWidth= AddressWidth.Bit,AddressType= AddressType.DEC,RegDataType= RegDataType.Bit, OnceReadCnt=480,RegRanges= new List<RegRange>{new RegRange(0, 1023) } },
-                new RegArea{ AreaName="CC",AddressWidth= AddressWidth.Word,AddressType= AddressType.DEC,RegDataType= RegDataType.Word, OnceReadCnt=60,TowByteSeq= TowByteSeq.Byte01,FourByteSeq= FourByteSeq.Byte0123,RegRanges= new List<RegRange>{new RegRange(0, 1023) } },
+                new RegArea{ AreaName="CC",AddressWidth= AddressWidth.Word,AddressType= AddressType.DEC,RegDataType= RegDataType.Word, OnceReadCnt=60,TowByteSeq= TowByteSeq.AB,FourByteSeq= FourByteSeq.CDAB,RegRanges= new List<RegRange>{new RegRange(0, 1023) } },
                 new RegArea{ AreaName="M",AddressWidth= AddressWidth.Bit,AddressType= AddressType.DEC,RegDataType= RegDataType.Bit, OnceReadCnt=480,RegRanges= new List<RegRange>{new RegRange(0, 4095) } },
-                new RegArea{ AreaName="D",AddressWidth= AddressWidth.Word,AddressType= AddressType.DEC,RegDataType= RegDataType.Word, OnceReadCnt=60,TowByteSeq= TowByteSeq.Byte01,FourByteSeq= FourByteSeq.Byte0123,RegRanges= new List<RegRange>{new RegRange(0, 11999) } },
+                new RegArea{ AreaName="D",AddressWidth= AddressWidth.Word,AddressType= AddressType.DEC,RegDataType= RegDataType.Word, OnceReadCnt=60,TowByteSeq= TowByteSeq.AB,FourByteSeq= FourByteSeq.CDAB,RegRanges= new List<RegRange>{new RegRange(0, 11999) } },
             };
             // D_Bit shares D's address space through ParentRegArea. That is why reads map packages
             // via the parent area.
-            RegAreas.Add(new RegArea { AreaName = "D_Bit", AreaDescription = $"D:数据寄存器({DVPAddressType.D_Bit.ToString()})", AddressWidth = AddressWidth.Bit, AddressType = AddressType.DEC, RegDataType = RegDataType.Bit, OnceReadCnt = 60, TowByteSeq = TowByteSeq.Byte01, FourByteSeq = FourByteSeq.Byte0123, ParentRegArea = RegAreas.First(t => t.AreaName.Equals(DVPAddressType.D.ToString())), RegRanges = new List<RegRange> { new RegRange(0, 11999) } });
+            RegAreas.Add(new RegArea { AreaName = "D_Bit", AreaDescription = $"D:数据寄存器({DVPAddressType.D_Bit.ToString()})", AddressWidth = AddressWidth.Bit, AddressType = AddressType.DEC, RegDataType = RegDataType.Bit, OnceReadCnt = 60, TowByteSeq = TowByteSeq.AB, FourByteSeq = FourByteSeq.CDAB, ParentRegArea = RegAreas.First(t => t.AreaName.Equals(DVPAddressType.D.ToString())), RegRanges = new List<RegRange> { new RegRange(0, 11999) } });
         }
         //判定信号集是否可以添加到写入指令中
         protected override bool CanAddToWriteIoPackage(IOPackage ioPackage, IOAddress ioAddress)

@@ -148,7 +148,7 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
 
         protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.Read)
         {
-            BasePlcCommand cmd = null;
+            BaseModbusCommand cmd = null;
             List<int> list = null;
             if (IsSpecialReg(ioPackage.Register))
             {
@@ -228,7 +228,7 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
                     }
 
                     cmd.DataLength = list.Count;
-                    cmd.ModbusCmdCode= ModbusCmdCode.WriteMultiHoldingRegister;
+                    cmd.ModbusCmdCode= ModbusCmdCode.WriteMultipleRegister;
                 }
             }else if (commandType == CommandType.Read)
             {
@@ -245,12 +245,12 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
                 //通用寄存器写入
                 cmd = CreateCmd(ioPackage.Register ?? "", commandType, 1);
                 list = GetWritePara(ioPackage);
-                cmd.ModbusCmdCode= ModbusCmdCode.WriteMultiCoil;
+                cmd.ModbusCmdCode= ModbusCmdCode.WriteMultipleCoil;
             }
             // The first three bytes are read, then the remaining length is worked out from them.
             var resp = new ResponseInfo
             {
-                ResponseType = ResponseType.Length,
+                ResponseType = ResponseType.LengthAndUnknownLength,
                 Length = 3,
                 ComputeLengthFromData = s =>
                 {

@@ -18,7 +18,7 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
         /// </summary>
         public BaseModbus() : base()
         {
-            // Coil area. OnceReadCnt is 800 when CodeType is Hex and 1600 otherwise, since both
+            // Coil area. OnceReadCnt is 800 when CodeType is Bin and 1600 otherwise, since both
             // remaining branches give 1600. CodeType is read here during construction, so only the
             // value it holds at that point is used.
             RegAreas.Add(new RegArea()
@@ -27,7 +27,7 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaDescription = "01 Read Coils (0x)",
                 AddressWidth = AddressWidth.Width1,
                 RegDataType = RegDataType.Bool,
-                OnceReadCnt = CodeType == CodeType.Hex ? 800 : (CodeType == CodeType.UShortAB ? 1600: 1600),
+                OnceReadCnt = CodeType == CodeType.Bin ? 800 : (CodeType == CodeType.ASCII ? 1600: 1600),
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -41,7 +41,7 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaDescription = "01 Read Coils (0x)",
                 AddressWidth = AddressWidth.Width1,
                 RegDataType = RegDataType.Bool,
-                OnceReadCnt = CodeType == CodeType.Hex ? 800 : (CodeType == CodeType.UShortAB ? 1600 : 1600),
+                OnceReadCnt = CodeType == CodeType.Bin ? 800 : (CodeType == CodeType.ASCII ? 1600 : 1600),
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -55,9 +55,9 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaDescription = "02 Discrete Inputs (1x)",
                 AddressWidth = AddressWidth.Width1,
                 RegDataType = RegDataType.Bool,
-                OnceReadCnt = CodeType == CodeType.Hex ? 800 : (CodeType == CodeType.UShortAB ? 1600 : 1600),
+                OnceReadCnt = CodeType == CodeType.Bin ? 800 : (CodeType == CodeType.ASCII ? 1600 : 1600),
                 FourByteSeq = FourByteSeq.ABCD,
-                OCTByteSeq = OCTByteSeq.AB,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -71,9 +71,9 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaDescription = "02 Discrete Inputs (1x)",
                 AddressWidth = AddressWidth.Width1,
                 RegDataType = RegDataType.Bool,
-                OnceReadCnt = CodeType == CodeType.Hex ? 800 : (CodeType == CodeType.UShortAB ? 1600 : 1600),
+                OnceReadCnt = CodeType == CodeType.Bin ? 800 : (CodeType == CodeType.ASCII ? 1600 : 1600),
                 FourByteSeq = FourByteSeq.ABCD,
-                OCTByteSeq = OCTByteSeq.AB,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -86,10 +86,11 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaName = "HR",
                 AreaDescription = "03 Read Holding Register(4x)",
                 AddressWidth = AddressWidth.Width16,
+                TowByteSeq = TowByteSeq.AB,
                 RegDataType = RegDataType.UShortAB,
-                OnceReadCnt = CodeType == CodeType.Hex ? 50 : (CodeType == CodeType.UShortAB ? 100 : 100),
+                OnceReadCnt = CodeType == CodeType.Bin ? 50 : (CodeType == CodeType.ASCII ? 100 : 100),
                 FourByteSeq = FourByteSeq.ABCD,
-                OCTByteSeq = OCTByteSeq.AB,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -102,10 +103,11 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaName = "4",
                 AreaDescription = "地址(400001~465536)",
                 AddressWidth = AddressWidth.Width16,
+                TowByteSeq = TowByteSeq.AB,
                 RegDataType = RegDataType.UShortAB,
-                OnceReadCnt = CodeType == CodeType.Hex ? 50 : (CodeType == CodeType.UShortAB ? 100 : 100),
+                OnceReadCnt = CodeType == CodeType.Bin ? 50 : (CodeType == CodeType.ASCII ? 100 : 100),
                 FourByteSeq = FourByteSeq.ABCD,
-                OCTByteSeq = OCTByteSeq.AB,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -117,10 +119,11 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaName = "IR",
                 AreaDescription = "04 Read Holding Register(3x)",
                 AddressWidth = AddressWidth.Width16,
+                TowByteSeq = TowByteSeq.AB,
                 RegDataType = RegDataType.UShortAB,
-                OnceReadCnt = CodeType == CodeType.Hex ? 50 : (CodeType == CodeType.UShortAB ? 100 : 100),
+                OnceReadCnt = CodeType == CodeType.Bin ? 50 : (CodeType == CodeType.ASCII ? 100 : 100),
                 FourByteSeq = FourByteSeq.ABCD,
-                OCTByteSeq = OCTByteSeq.AB,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -133,10 +136,11 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaName = "3",
                 AreaDescription = "地址(300001~365536)",
                 AddressWidth = AddressWidth.Width16,
+                TowByteSeq = TowByteSeq.AB,
                 RegDataType = RegDataType.UShortAB,
-                OnceReadCnt = CodeType == CodeType.Hex ? 50 : (CodeType == CodeType.UShortAB ? 100 : 100),
+                OnceReadCnt = CodeType == CodeType.Bin ? 50 : (CodeType == CodeType.ASCII ? 100 : 100),
                 FourByteSeq = FourByteSeq.ABCD,
-                OCTByteSeq = OCTByteSeq.AB,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 RegRanges = new List<RegRange>()
                 {
                     new RegRange(0, 65535)
@@ -149,8 +153,9 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                 AreaName = "LED",
                 AreaDescription = "WS2812控制",
                 AddressWidth = AddressWidth.Width16,
+                TowByteSeq = TowByteSeq.AB,
                 RegDataType = RegDataType.UShortAB,
-                OnceReadCnt = CodeType == CodeType.Hex ? 50 : (CodeType == CodeType.UShortAB ? 100 : 100),
+                OnceReadCnt = CodeType == CodeType.Bin ? 50 : (CodeType == CodeType.ASCII ? 100 : 100),
                 FourByteSeq = FourByteSeq.ABCD,
                 RegRanges = new List<RegRange>()
                 {

@@ -38,12 +38,11 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
         /// <returns></returns>
         public override List<byte> Encoding()
         {
-            // Reuses the RTU PDU. The six zero bytes stand in for the transaction, protocol and
-            // length fields, and the two-byte CRC is dropped.
+            // Reuses the RTU PDU. The six bytes in front are the transaction and protocol ids (0)
+            // and the length field, the count of unit id and PDU; the two-byte CRC is dropped.
             List<byte> tmpSendByte = base.Encoding();
-            tmpSendByte.InsertRange(0, new List<byte>() { 0,0,0,0,0,0});
-            // The length field stays zero here; it must be filled before sending.
             tmpSendByte.RemoveRange(tmpSendByte.Count - 2, 2);
+            tmpSendByte.InsertRange(0, new List<byte>() { 0, 0, 0, 0, (byte)(tmpSendByte.Count >> 8), (byte)tmpSendByte.Count });
             return tmpSendByte;
         }
     }

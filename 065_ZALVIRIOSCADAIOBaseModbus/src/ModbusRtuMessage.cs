@@ -21,6 +21,15 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
         }
 
         /// <summary>
+        /// Sets the reply bytes, which decodes them, and returns this message.
+        /// </summary>
+        public ModbusRtuMessage SetMessageBody(List<byte> messageBody)
+        {
+            MessageBody = messageBody;
+            return this;
+        }
+
+        /// <summary>
         /// 解码信息。
         /// </summary>
         /// <param name="ResponseMsg">返回信息。</param>

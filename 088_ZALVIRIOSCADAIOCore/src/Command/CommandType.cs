@@ -12,7 +12,13 @@ namespace ZALVIRIO.SCADA.IOCore.Command
         /// <summary>
         /// 写命令
         /// </summary>
-        Write = 87
+        Write = 87,
+
+        // Other names callers use for the same two directions (one enum for the whole tree): the
+        // MC 1E "package"/"random" read and write, and the FX read (a request written, then the
+        // data read back).
+        ReadPackage = Read, RandomRead = Read, WriteRead = Read,
+        WritePackage = Write, RandomWrite = Write
     }
 
     /// <summary>

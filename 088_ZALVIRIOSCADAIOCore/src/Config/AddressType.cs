@@ -124,7 +124,10 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         /// <summary>
         /// 顺序转换
         /// </summary>
-        AB
+        AB,
+        // Other names the Mitsubishi drivers use: low byte first (SLMP binary) and byte 2 first.
+        DEC_LH = BA,
+        _21 = AB
     }
 
     /// <summary>
@@ -141,7 +144,10 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         /// </summary>
         CDAB,
         // High word first, high byte first: the same order as ABCD.
-        H2_H1_L2_L1 = ABCD
+        H2_H1_L2_L1 = ABCD,
+        // Other names the Mitsubishi drivers use; their word pairs are low word first (D0 low, D1
+        // high), CDAB, which also leaves single words unswapped on writes. _1234 is in order.
+        DEAB = CDAB, DCBA = CDAB, _4321 = CDAB, _1234 = ABCD
     }
 
     /// <summary>
@@ -154,6 +160,8 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         /// </summary>
         Bin = 1,
         ASCII = 2,
+        // Other names callers use for binary coding.
+        Binary = Bin, 二进制 = Bin,
     }
 
     /// <summary>

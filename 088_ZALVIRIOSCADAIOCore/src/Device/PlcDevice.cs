@@ -536,7 +536,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                 // Bytes per register, rounded up. Example: a 16-bit area gives 2 and an 8-bit area
                 // gives 1.
                 int Length = (int)Math.Ceiling((int)regArea.RegDataType / 8d);
-                if (item.DataType == DataType.Undefined)
+                if (item.DataType == DataType.Undefined || item.DataType == DataType.Boolean)
                 {
                     item.GetWriteValue(out bool val);
                     // Undefined is written as a single bit, sent as 1 or 0.

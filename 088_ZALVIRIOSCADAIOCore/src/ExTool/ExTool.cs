@@ -313,10 +313,12 @@ namespace ZALVIRIO.SCADA.IOCore.ExTool
                     }
                     break;
                 case AddressWidth.AddressLayoutHalfByte:
+                    // One point per nibble, high nibble first (MC/SLMP bit-unit replies: "0110"
+                    // or 01 10 are points 0,1,1,0).
                     foreach (var b in bytes)
                     {
-                        result.Add(b & 0x0F);
                         result.Add(b >> 4);
+                        result.Add(b & 0x0F);
                     }
                     break;
                 case AddressWidth.AddressLayoutInt16:

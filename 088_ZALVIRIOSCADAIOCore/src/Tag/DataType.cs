@@ -66,6 +66,10 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
         /// 动态类型
         /// </summary>
         Dynamic,
-        Undefined
+        Undefined,
+
+        // Other names the MC 1E driver uses for the same types: HEX reads the register's hex digits
+        // as a decimal number (BCD), Word/SWord/DWord are unsigned/signed 16 and unsigned 32 bits.
+        Bool = Boolean, HEX = BCD, Word = Uint16, SWord = Int16, DWord = Uint32, Binary = Int16, GB2312 = String
     }
 }

@@ -1,0 +1,76 @@
+using System;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using static ZALVIRIO.SCADA.Modbus.Tests.ModbusFixture;
+
+namespace ZALVIRIO.SCADA.Modbus.Tests
+{
+    /// <summary>
+    /// The drivers built on BaseModbus (023 DVP, 039 DranoTia) in a project loaded as the runner loads
+    /// it, reading and writing an RTU slave on a socat pty pair.
+    /// </summary>
+    public class BaseModbusDriverTests
+    {
+        private static double D(object value) => Convert.ToDouble(value);
+
+        [Fact]
+        public void Dvp_Rtu_ReadsDAndMThroughTheirModbusAddresses_WritesD()
+        {
+            using var slave = new RtuSlave();
+            slave.Slave.Holding[4096 + 3] = 1500;   // D3 of a DVP is holding register 4099
+            slave.Slave.Coils[2048 + 5] = true;     // M5 is coil 2053
+            var config = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IO.DVP.DVPConfig,ZALVIRIO.SCADA.IO.DVP.dll",
+                ["DeviceNo"] = 1,
+                ["CommunicationModel"] = "RTU"
+            };
+            var device = Device("ZALVIRIO.SCADA.IO.DVP.DVPDevice,ZALVIRIO.SCADA.IO.DVP.dll", "DVP", "Dvp1", config, SerialChannel(slave.ComPort),
+                IoTag("D3", "Int16IOTag", "D", "3", "Int16"),
+                IoTag("D4", "Int16IOTag", "D", "4", "Int16"),
+                IoTag("M5", "BoolIOTag", "M", "5", "Boolean"));
+            device["DeviceModels"] = "DVP";
+            var project = Start(device);
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Dvp1.D3")) == 1500 && (bool)io.ReadIOTag("IO.Dvp1.M5")),
+                    $"{io.ReadIOTag("IO.Dvp1.D3")} {io.ReadIOTag("IO.Dvp1.M5")}");
+                Assert.True(io.WriteIOTag("IO.Dvp1.D4", 321));
+                Assert.True(WaitFor(() => slave.Slave.Holding[4096 + 4] == 321 && D(io.ReadIOTag("IO.Dvp1.D4")) == 321), $"{slave.Slave.Holding[4100]} {io.ReadIOTag("IO.Dvp1.D4")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
+        public void DranoTia_Rtu_ReadsIpAndPortSettings_WritesPort()
+        {
+            using var slave = new RtuSlave();
+            new ushort[] { 192, 168, 1, 20 }.CopyTo(slave.Slave.Holding, 6);   // IP in HR6..9
+            slave.Slave.Holding[10] = 502;                                    // Port in HR10
+            var config = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IO.DranoTia.DranoTiaConfig,ZALVIRIO.SCADA.IO.DranoTia.dll",
+                ["DeviceNo"] = 1
+            };
+            var project = Start(Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", "Dt1", config, SerialChannel(slave.ComPort),
+                IoTag("IP", "StringIOTag", "IP", "0", "String"),
+                IoTag("Port", "Int32IOTag", "Port", "0", "Int32")));
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Dt1.IP") == "192.168.1.20" && D(io.ReadIOTag("IO.Dt1.Port")) == 502),
+                    $"{io.ReadIOTag("IO.Dt1.IP")} {io.ReadIOTag("IO.Dt1.Port")}");
+                Assert.True(io.WriteIOTag("IO.Dt1.Port", 8080));
+                Assert.True(WaitFor(() => slave.Slave.Holding[10] == 8080 && D(io.ReadIOTag("IO.Dt1.Port")) == 8080));
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+    }
+}
