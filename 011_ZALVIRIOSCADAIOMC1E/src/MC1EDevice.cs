@@ -125,7 +125,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Word,
                 FourByteSeq = FourByteSeq.DEAB,
-                TowByteSeq = TowByteSeq.AB,
+                TowByteSeq = TowByteSeq.BA,
                 ASCIITowByteSeq = TowByteSeq.AB,
                 ASCIIFourByteSeq = FourByteSeq.DEAB,
                 OnceReadCnt = 32,
@@ -158,7 +158,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Word,
                 FourByteSeq = FourByteSeq.DEAB,
-                TowByteSeq = TowByteSeq.AB,
+                TowByteSeq = TowByteSeq.BA,
                 ASCIITowByteSeq = TowByteSeq.AB,
                 ASCIIFourByteSeq = FourByteSeq.DEAB,
                 OnceReadCnt = 32,
@@ -467,7 +467,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
         {
             try
             {
-                var req = new MC1ECmd { CommandType = commandType };
+                var req = new MC1ECmd { CommandType = commandType, CodeType = CodeType };
                 var regArea = GetRegArea(ioPackage.Register);
                 var length = ioPackage.Length;
                 var address = this.GetPackageAddr(ioPackage);
@@ -498,7 +498,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                     {
                         responseInfo = new ResponseInfo()
                         {
-                            ResponseType = ResponseType.LenInfo,
+                            ResponseType = ResponseType.Length,
                             Length = (int)CodeType * ((int)Math.Ceiling(req.DataLength / 16d) * 2 + 2),
                         };
                     }
@@ -506,7 +506,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                     {
                         responseInfo = new ResponseInfo()
                         {
-                            ResponseType = ResponseType.LenInfo,
+                            ResponseType = ResponseType.Length,
                             Length = (int)CodeType * (req.DataLength * 2 + 2),
                         };
                     }
@@ -516,7 +516,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                     //应答固定长度
                     responseInfo = new ResponseInfo()
                     {
-                        ResponseType = ResponseType.LenInfo,
+                        ResponseType = ResponseType.Length,
                         Length = (int)CodeType * 2,
                     };
                 }

@@ -48,58 +48,58 @@ namespace ZALVIRIO.SCADA.IO.VBL10
 			{
 				Name = "设备ID",
 				IsReadOnly = true,
-				ReadWriteMode = Common.Helper.ReadWriteMode.只读,
-				TagType = Common.TagType.输入,
-				Address = new IOAddress { RegNo = "设备ID", Register = "设备ID", RwMode = Common.Helper.ReadWriteMode.只读 }
+				ReadWriteMode = Common.Helper.ReadWriteMode.ReadOnly,
+				TagType = Common.TagType.IO,
+				Address = new IOAddress { RegNo = "设备ID", Register = "设备ID", RwMode = Common.Helper.ReadWriteMode.ReadOnly }
 			});
 
 			IoTags.Add(new StringIOTag()
 			{
 				Name = "连接状态",
-				ReadWriteMode = Common.Helper.ReadWriteMode.只读,
-				TagType = Common.TagType.输入,
-				Address = new IOAddress { RegNo = "连接状态", Register = "连接状态", RwMode = Common.Helper.ReadWriteMode.只读 }
+				ReadWriteMode = Common.Helper.ReadWriteMode.ReadOnly,
+				TagType = Common.TagType.IO,
+				Address = new IOAddress { RegNo = "连接状态", Register = "连接状态", RwMode = Common.Helper.ReadWriteMode.ReadOnly }
 			});
 
 			IoTags.Add(new StringIOTag()
 			{
 				Name = "最后一次震动采集时间",
-				ReadWriteMode = Common.Helper.ReadWriteMode.只读,
-				TagType = Common.TagType.输入,
-				Address = new IOAddress { RegNo = "最后一次震动采集时间", Register = "最后一次震动采集时间", RwMode = Common.Helper.ReadWriteMode.只读 }
+				ReadWriteMode = Common.Helper.ReadWriteMode.ReadOnly,
+				TagType = Common.TagType.IO,
+				Address = new IOAddress { RegNo = "最后一次震动采集时间", Register = "最后一次震动采集时间", RwMode = Common.Helper.ReadWriteMode.ReadOnly }
 			});
 
 			IoTags.Add(new BoolIOTag()
 			{
 				Name = "最后一次震动采集结果",
-				ReadWriteMode = Common.Helper.ReadWriteMode.只读,
-				TagType = Common.TagType.输入,
-				Address = new IOAddress { RegNo = "最后一次震动采集结果", Register = "最后一次震动采集结果", RwMode = Common.Helper.ReadWriteMode.只读 }
+				ReadWriteMode = Common.Helper.ReadWriteMode.ReadOnly,
+				TagType = Common.TagType.IO,
+				Address = new IOAddress { RegNo = "最后一次震动采集结果", Register = "最后一次震动采集结果", RwMode = Common.Helper.ReadWriteMode.ReadOnly }
 			});
 
 			IoTags.Add(new StringIOTag()
 			{
 				Name = "下一次震动采集时间",
-				ReadWriteMode = Common.Helper.ReadWriteMode.只读,
-				TagType = Common.TagType.输入,
-				Address = new IOAddress { RegNo = "下一次震动采集时间", Register = "下一次震动采集时间", RwMode = Common.Helper.ReadWriteMode.只读 }
+				ReadWriteMode = Common.Helper.ReadWriteMode.ReadOnly,
+				TagType = Common.TagType.IO,
+				Address = new IOAddress { RegNo = "下一次震动采集时间", Register = "下一次震动采集时间", RwMode = Common.Helper.ReadWriteMode.ReadOnly }
 			});
 
 			IoTags.Add(new StringIOTag()
 			{
 				Name = "波形数据",
-				ReadWriteMode = Common.Helper.ReadWriteMode.只读,
-				TagType = Common.TagType.输入,
-				Address = new IOAddress { RegNo = "波形数据", Register = "波形数据", RwMode = Common.Helper.ReadWriteMode.只读 }
+				ReadWriteMode = Common.Helper.ReadWriteMode.ReadOnly,
+				TagType = Common.TagType.IO,
+				Address = new IOAddress { RegNo = "波形数据", Register = "波形数据", RwMode = Common.Helper.ReadWriteMode.ReadOnly }
 			});
 
 
 			IoTags.Add(new StringIOTag()
 			{
 				Name = "状态数据",
-				ReadWriteMode = Common.Helper.ReadWriteMode.只读,
-				TagType = Common.TagType.输入,
-				Address = new IOAddress { RegNo = "状态数据", Register = "状态数据", RwMode = Common.Helper.ReadWriteMode.只读 }
+				ReadWriteMode = Common.Helper.ReadWriteMode.ReadOnly,
+				TagType = Common.TagType.IO,
+				Address = new IOAddress { RegNo = "状态数据", Register = "状态数据", RwMode = Common.Helper.ReadWriteMode.ReadOnly }
 			});
 		}
 

@@ -111,10 +111,6 @@ namespace ZALVIRIO.SCADA.IO.SLMP
                                 {
                                     switch (RegArea.ParentRegArea.RegDataType)
                                     {
-                                        case RegDataType.Word:
-                                        case RegDataType.DWord:
-                                            
-                                                break;
                                         case RegDataType.Bit:
                                             
                                             // Bit values are packed two per byte, high nibble
@@ -131,7 +127,8 @@ namespace ZALVIRIO.SCADA.IO.SLMP
                                                 }
                                             }
                                             break;
-                                        case RegDataType.Real:
+                                        case RegDataType.Word:
+                                        case RegDataType.DWord:
                                             foreach (var Wri in WriteParams)
                                             { 
                                                 // Each value is written as two bytes, low byte
@@ -222,10 +219,6 @@ namespace ZALVIRIO.SCADA.IO.SLMP
                     {
                         switch (RegArea.ParentRegArea.RegDataType)
                         {
-                            case RegDataType.Word:
-                            case RegDataType.DWord:
-                               
-                                break;
                             case RegDataType.Bit:
 
                                 for (int i = 0; i < WriteParams?.Count; i++)
@@ -235,7 +228,8 @@ namespace ZALVIRIO.SCADA.IO.SLMP
                                 }
 
                                 break;
-                            case RegDataType.Real:
+                            case RegDataType.Word:
+                            case RegDataType.DWord:
                                 foreach (var s in WriteParams)
                                 {
                                     // Each value is four hex digits.

@@ -70,7 +70,7 @@ namespace ZALVIRIO.SCADA.IO.SLMP
             // change with them.
             return new CommandInfo(cmd.Encoding().ToArray(), commandType, new ResponseInfo()
             {
-                ResponseType = ResponseType.Length,
+                ResponseType = ResponseType.LengthAndUnknownLength,
                 ComputeLengthFromData = (data) => this.SLMPConfig.CodeType != CodeType.Binary ? Convert.ToInt32(Encoding.ASCII.GetString(data.Skip(14).Take(4).ToArray()), 16) : (data[8] << 8) + data[7],
                 Length = this.SLMPConfig.CodeType == CodeType.Binary ? 9 : 18
             });
@@ -106,61 +106,61 @@ namespace ZALVIRIO.SCADA.IO.SLMP
             this.CodeType = this.SLMPConfig.CodeType;
             this.RegAreas = new List<RegArea>
             {
-                /*SM*/new RegArea { AreaName = "SM", AreaDescription = "特殊继电器", AddressWidth=AddressWidth.Hex, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
-                /*SD*/new RegArea { AreaName = "SD", AreaDescription = "特殊继电器", AddressWidth=AddressWidth.Hex, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
+                /*SM*/new RegArea { AreaName = "SM", AreaDescription = "特殊继电器", AddressWidth=AddressWidth.四位, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
+                /*SD*/new RegArea { AreaName = "SD", AreaDescription = "特殊继电器", AddressWidth=AddressWidth.四位, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
                 
-                /*X*/new RegArea { AreaName = "X", AreaDescription = "输入继电器", AddressWidth=AddressWidth.Hex, OnceReadCnt=1920, RegDataType=RegDataType.BOOL,AddressType = this.SLMPConfig.XYAddressType, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
+                /*X*/new RegArea { AreaName = "X", AreaDescription = "输入继电器", AddressWidth=AddressWidth.四位, OnceReadCnt=1920, RegDataType=RegDataType.BOOL,AddressType = (AddressType)this.SLMPConfig.XYAddressType, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
                 
-                /*Y*/new RegArea { AreaName = "Y", AreaDescription = "输出继电器 ", AddressWidth=AddressWidth.Hex, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, AddressType = this.SLMPConfig.XYAddressType, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
+                /*Y*/new RegArea { AreaName = "Y", AreaDescription = "输出继电器 ", AddressWidth=AddressWidth.四位, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, AddressType = (AddressType)this.SLMPConfig.XYAddressType, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
                 
-                /*M*/new RegArea { AreaName = "M", AreaDescription = "内部继电器", AddressWidth=AddressWidth.Hex, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
+                /*M*/new RegArea { AreaName = "M", AreaDescription = "内部继电器", AddressWidth=AddressWidth.四位, OnceReadCnt=1920, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
                 
-                /*L*/new RegArea { AreaName = "L", AreaDescription = "锁存继电器", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
+                /*L*/new RegArea { AreaName = "L", AreaDescription = "锁存继电器", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8191)} },
                 
-                /*F*/new RegArea { AreaName = "F", AreaDescription = "报警器", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263) } },
+                /*F*/new RegArea { AreaName = "F", AreaDescription = "报警器", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263) } },
                 
-                /*V*/new RegArea { AreaName = "V", AreaDescription = "边沿继电器", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
+                /*V*/new RegArea { AreaName = "V", AreaDescription = "边沿继电器", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
                 
-                /*B*/new RegArea { AreaName = "B", AreaDescription = "链接继电器 ", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8263)},AddressType=AddressType.NumberBase16 },
+                /*B*/new RegArea { AreaName = "B", AreaDescription = "链接继电器 ", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8263)},AddressType=AddressType.NumberBase16 },
                 
-                /*D*/new RegArea { AreaName = "D", ASCIIFourByteSeq=FourByteSeq.ABCD, AreaDescription = "数据寄存器 ", AddressWidth=AddressWidth.Decimal, TowByteSeq=TowByteSeq.DEC_LH, ASCIITowByteSeq=TowByteSeq.DEC_LH,OnceReadCnt=240,RegDataType=RegDataType.INT16, RegRanges=new List<RegRange>{ new RegRange(0,74375)}},
+                /*D*/new RegArea { AreaName = "D", ASCIIFourByteSeq=FourByteSeq.ABCD, AreaDescription = "数据寄存器 ", AddressWidth=AddressWidth.十六位, TowByteSeq=TowByteSeq.DEC_LH, ASCIITowByteSeq=TowByteSeq.AB,OnceReadCnt=240,RegDataType=RegDataType.INT16, RegRanges=new List<RegRange>{ new RegRange(0,74375)}},
                 
-                /*W*/new RegArea { AreaName = "W", ASCIIFourByteSeq=FourByteSeq.ABCD, AreaDescription = "链接寄存器 ", AddressWidth=AddressWidth.Decimal, TowByteSeq=TowByteSeq.DEC_LH, ASCIITowByteSeq=TowByteSeq.DEC_LH,OnceReadCnt=240,RegDataType=RegDataType.INT16,AddressType=AddressType.NumberBase16,RegRanges=new List<RegRange>{ new RegRange(0,74375)}},
+                /*W*/new RegArea { AreaName = "W", ASCIIFourByteSeq=FourByteSeq.ABCD, AreaDescription = "链接寄存器 ", AddressWidth=AddressWidth.十六位, TowByteSeq=TowByteSeq.DEC_LH, ASCIITowByteSeq=TowByteSeq.AB,OnceReadCnt=240,RegDataType=RegDataType.INT16,AddressType=AddressType.NumberBase16,RegRanges=new List<RegRange>{ new RegRange(0,74375)}},
                 
                 
-                /*TS*/new RegArea { AreaName = "TS", AreaDescription = "定时器触点",  AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
+                /*TS*/new RegArea { AreaName = "TS", AreaDescription = "定时器触点",  AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
                 
-                /*TC*/new RegArea { AreaName = "TC", AreaDescription = "定时器线圈", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
+                /*TC*/new RegArea { AreaName = "TC", AreaDescription = "定时器线圈", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
                 
-                /*TN*/new RegArea { AreaName = "TN", AreaDescription = "定时器当前值", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.Decimal,RegDataType=RegDataType.INT16,TowByteSeq = TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,8263) }},
+                /*TN*/new RegArea { AreaName = "TN", AreaDescription = "定时器当前值", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.十六位,RegDataType=RegDataType.INT16,TowByteSeq = TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,8263) }},
                 
-                /*SS*/new RegArea { AreaName = "SS", AreaDescription = "累计定时器触点", AddressWidth=AddressWidth.Hex,ASCIIFourByteSeq=FourByteSeq.ABCD, RegDataType=RegDataType.INT16,ASCIITowByteSeq=TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
+                /*SS*/new RegArea { AreaName = "SS", AreaDescription = "累计定时器触点", AddressWidth=AddressWidth.四位,ASCIIFourByteSeq=FourByteSeq.ABCD, RegDataType=RegDataType.INT16,ASCIITowByteSeq=TowByteSeq.AB, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
                 
-                /*SC*/new RegArea { AreaName = "SC", AreaDescription = "累计定时器线圈", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
+                /*SC*/new RegArea { AreaName = "SC", AreaDescription = "累计定时器线圈", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
                 
-                /*SN*/new RegArea { AreaName = "SN", AreaDescription = "累计定时器当前值", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.Decimal, OnceReadCnt=480, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
+                /*SN*/new RegArea { AreaName = "SN", AreaDescription = "累计定时器当前值", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.十六位, OnceReadCnt=480, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.AB, RegRanges=new List<RegRange>{ new RegRange(0,8263)} },
                 
-                /*CS*/new RegArea { AreaName = "CS", AreaDescription = "计数器点", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,4131)} },
+                /*CS*/new RegArea { AreaName = "CS", AreaDescription = "计数器点", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,4131)} },
                 
-                /*CC*/new RegArea { AreaName = "CC", AreaDescription = "计数器线圈", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,4131)} },
+                /*CC*/new RegArea { AreaName = "CC", AreaDescription = "计数器线圈", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,4131)} },
                 
-                /*CN*/new RegArea { AreaName = "CN", AreaDescription = "定时器当前值",ASCIIFourByteSeq=FourByteSeq.ABCD ,  AddressWidth=AddressWidth.Decimal, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,4131)} },
+                /*CN*/new RegArea { AreaName = "CN", AreaDescription = "定时器当前值",ASCIIFourByteSeq=FourByteSeq.ABCD ,  AddressWidth=AddressWidth.十六位, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.AB, RegRanges=new List<RegRange>{ new RegRange(0,4131)} },
                 
-                /*SB*/new RegArea { AreaName = "SB", AreaDescription = "链接特殊继电器", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*SB*/new RegArea { AreaName = "SB", AreaDescription = "链接特殊继电器", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
                 
-                /*SW*/new RegArea { AreaName = "SW", AreaDescription = "链接特殊寄存器", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.Decimal, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*SW*/new RegArea { AreaName = "SW", AreaDescription = "链接特殊寄存器", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.十六位, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.AB, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
                 
-                /*S*/new RegArea { AreaName = "S", AreaDescription = "步进继电器", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,OnceReadCnt=1920, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*S*/new RegArea { AreaName = "S", AreaDescription = "步进继电器", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,OnceReadCnt=1920, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
                 
-                /*DX*/new RegArea { AreaName = "DX", AreaDescription = "直接输入",  AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,OnceReadCnt=1920,AddressType=AddressType.NumberBase8, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*DX*/new RegArea { AreaName = "DX", AreaDescription = "直接输入",  AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,OnceReadCnt=1920,AddressType=AddressType.NumberBase8, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
                 
-                /*DY*/new RegArea { AreaName = "DY", AreaDescription = "直接输出", AddressWidth=AddressWidth.Hex, RegDataType=RegDataType.BOOL,OnceReadCnt=1920,AddressType=AddressType.NumberBase8, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*DY*/new RegArea { AreaName = "DY", AreaDescription = "直接输出", AddressWidth=AddressWidth.四位, RegDataType=RegDataType.BOOL,OnceReadCnt=1920,AddressType=AddressType.NumberBase8, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
                 
-                /*Z*/new RegArea { AreaName = "Z", AreaDescription = "变址寄存器", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.Decimal, OnceReadCnt=240, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*Z*/new RegArea { AreaName = "Z", AreaDescription = "变址寄存器", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.十六位, OnceReadCnt=240, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.AB, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
                 
-                /*R*/new RegArea { AreaName = "R", AreaDescription = "文件寄存器", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.Decimal, OnceReadCnt=240, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*R*/new RegArea { AreaName = "R", AreaDescription = "文件寄存器", ASCIIFourByteSeq=FourByteSeq.ABCD, AddressWidth=AddressWidth.十六位, OnceReadCnt=240, RegDataType=RegDataType.INT16, TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.AB, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
                 
-                /*ZR*/new RegArea { AreaName = "ZR", AreaDescription = "文件寄存器(链接号访问)",  ASCIIFourByteSeq=FourByteSeq.ABCD,AddressWidth=AddressWidth.Decimal, OnceReadCnt=240,AddressType=AddressType.NumberBase10, RegDataType=RegDataType.INT16,TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.DEC_LH, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
+                /*ZR*/new RegArea { AreaName = "ZR", AreaDescription = "文件寄存器(链接号访问)",  ASCIIFourByteSeq=FourByteSeq.ABCD,AddressWidth=AddressWidth.十六位, OnceReadCnt=240,AddressType=AddressType.NumberBase10, RegDataType=RegDataType.INT16,TowByteSeq = TowByteSeq.DEC_LH,ASCIITowByteSeq=TowByteSeq.AB, RegRanges=new List<RegRange>{ new RegRange(0,2047)} },
             };
 
             // The bit areas are added after the base list is built, because each one looks up its

@@ -185,8 +185,8 @@ namespace ZALVIRIO.SCADA.IO.FX
         public override void Init()
         {
             base.Init();
-            // Multi-byte values from this device are treated as big-endian.
-            CodeType = CodeType.BigEndian;
+            // Addresses and data travel as ASCII hex text, each word low byte first.
+            CodeType = CodeType.ASCII;
             try
             {
                 // If DeviceModels is not a FXTypes name, the error is only logged and FXType keeps
@@ -195,7 +195,7 @@ namespace ZALVIRIO.SCADA.IO.FX
             }
             catch (Exception ex)
             {
-                Log.Logger.Error($"{DeviceType}  {ex.Message}");
+                ZALVIRIO.SCADA.Common.Log.Logger.Error($"{DeviceType}  {ex.Message}");
 
             }
             RegAreas.Add(new RegArea()
@@ -204,7 +204,7 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "输入继电器(X)",
                 AddressWidth = AddressWidth.Bit,
                 RegDataType = RegDataType.Boolean,
-                AddressType= AddressType.Bit8,
+                AddressType= AddressType.OCT,
                 OnceReadCnt = 512,
                 RegRanges=new List<RegRange>{new RegRange(0,255) },
             });
@@ -214,7 +214,7 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "输出继电器(Y)",
                 AddressWidth = AddressWidth.Bit,
                 RegDataType = RegDataType.Boolean,
-                AddressType = AddressType.Bit8,
+                AddressType = AddressType.OCT,
                 OnceReadCnt = 512,
                 RegRanges = new List<RegRange>{new RegRange(0,255) },
             });
@@ -264,8 +264,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "数据寄存器(D)",
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Hex,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 32,
                 RegRanges = new List<RegRange>{new RegRange(0,7999) },
@@ -279,8 +279,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "数据寄存器(D_Bit)",
                 AddressWidth = AddressWidth.Bit,
                 RegDataType = RegDataType.Boolean,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 512,
                 ParentRegArea= RegAreas.First(t=>t.AreaName.Equals(FxAddressTypes.D.ToString())),
@@ -292,8 +292,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "数据寄存器(R)",
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Hex,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 32,
                 RegRanges = new List<RegRange>{new RegRange(0,32767) },
@@ -306,8 +306,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "数据寄存器(R_Bit)",
                 AddressWidth = AddressWidth.Bit,
                 RegDataType = RegDataType.Boolean,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 512,
                 ParentRegArea= RegAreas.First(t=>t.AreaName.Equals(FxAddressTypes.R.ToString())),
@@ -320,8 +320,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "定时器当前值(TC)",
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Hex,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 32,
                 RegRanges = new List<RegRange>{new RegRange(0,255) },
@@ -333,8 +333,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "定时器当前值(TC_Bit)",
                 AddressWidth = AddressWidth.Bit,
                 RegDataType = RegDataType.Boolean,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 512,
                 ParentRegArea= RegAreas.First(t=>t.AreaName.Equals(FxAddressTypes.TC.ToString())),
@@ -347,8 +347,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "计数器当前值(CC)",
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Hex,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 32,
                 RegRanges = new List<RegRange>{new RegRange(0,255) },
@@ -360,8 +360,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "定时器当前值(CC_Bit)",
                 AddressWidth = AddressWidth.Bit,
                 RegDataType = RegDataType.Boolean,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 512,
                 ParentRegArea= RegAreas.First(t=>t.AreaName.Equals(FxAddressTypes.CC.ToString())),
@@ -374,8 +374,8 @@ namespace ZALVIRIO.SCADA.IO.FX
                 AreaDescription = "计数器当前值(CC)",
                 AddressWidth = AddressWidth.DWord,
                 RegDataType = RegDataType.Hex,
-                FourByteSeq = FourByteSeq.ABCD,
-                ASCIITowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.CDAB,
+                ASCIITowByteSeq = TowByteSeq.BA,
                 ASCIIFourByteSeq = FourByteSeq.ABCD,
                 OnceReadCnt = 32,
                 RegRanges = new List<RegRange>{new RegRange(200,255) },
@@ -415,7 +415,7 @@ namespace ZALVIRIO.SCADA.IO.FX
                     addr = GetPackageStartAddr(ioPackage);
 
                     var paras = GetWritePara(ioPackage);
-                    Log.Logger.Info($"{FullName} 写入" + string.Join(",", ioPackage.IoAddresses.Select(t => t.Register + t.RegNo)));
+                    ZALVIRIO.SCADA.Common.Log.Logger.Info($"{FullName} 写入" + string.Join(",", ioPackage.IoAddresses.Select(t => t.Register + t.RegNo)));
                     if (area.RegDataType == RegDataType.Boolean)
                     {
                         // Boolean packages never merge (see CanAddToWriteIoPackage), so the first
@@ -451,7 +451,7 @@ namespace ZALVIRIO.SCADA.IO.FX
                     // Read replies run up to ETX (0x03). The length callback always returns 2.
                     responseInfo = new ResponseInfo
                     {
-                        ResponseType = ResponseType.LengthInData,
+                        ResponseType = ResponseType.FlagAndUnknownLength,
                         EndFlags = new byte[] { 0x03 },
                         ComputeLengthFromData = (byte[] data) => 0x02
                     };
@@ -474,7 +474,7 @@ namespace ZALVIRIO.SCADA.IO.FX
             }
             catch (Exception ex)
             {
-                Log.Logger.Error(ex.Message);
+                ZALVIRIO.SCADA.Common.Log.Logger.Error(ex.Message);
             }
             // Callers get an empty frame here instead of an exception.
             return new CommandInfo(new byte[] { }, commandType) { ResponseInfos = new ResponseInfo[] { } };
@@ -537,7 +537,7 @@ namespace ZALVIRIO.SCADA.IO.FX
             }
             catch (Exception ex)
             {
-                Log.Logger.Error(ex.Message);
+                ZALVIRIO.SCADA.Common.Log.Logger.Error(ex.Message);
             }
 
             return false;

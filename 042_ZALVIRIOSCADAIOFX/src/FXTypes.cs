@@ -13,6 +13,10 @@ namespace ZALVIRIO.SCADA.IO.FX
         FX1N = 3,
         FX2N = 4,
         FX3U = 5,
-        FX3G = 6
+        FX3G = 6,
+        // Models FXCmd names: FX3UC is framed as FX3U; AX and Q are refused ("暂时不支持此CPU").
+        FX3UC = 7,
+        AX = 8,
+        Q = 9
     }
 }

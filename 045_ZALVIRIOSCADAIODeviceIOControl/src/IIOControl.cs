@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.IOCore.Base;
 using ZALVIRIO.SCADA.IOCore.Command;
 using System;
 

@@ -2,7 +2,6 @@ using SCADA;
 using SCADA.Comm;
 using SCADA.Drive;
 using SCADA.Drive.Modbus;
-using ZALVIRIO.SCADA.IOCore.Base;
 using ZALVIRIO.SCADA.IOCore.Command;
 using System;
 using System.Linq;
@@ -25,10 +24,11 @@ namespace ZALVIRIO.SCADA.IO.DeviceIOControl
         {
             get { return remoteIO.ConnectState.ToString(); }
         }
-        public RemoteIO(string ip)
+        public RemoteIO(string ip, int port = 502)
         {   //初始化通信方式
-            // Port 502 is the standard Modbus TCP port; the unit id passed to ModbusTcp is 1.
-            var tcpComm = new TcpComm(ip, 502);
+            // Port 502 (the standard Modbus TCP port) unless the caller names another; the unit
+            // id passed to ModbusTcp is 1.
+            var tcpComm = new TcpComm(ip, port);
             //初始化IO设备
             remoteIO = new ModbusTcp(tcpComm, 1);
             //开启监控 以string规定字符串定义监控开始寄存器，监控长度

@@ -3,7 +3,6 @@ using SCADA.Comm;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Object;
-using ZALVIRIO.SCADA.Common.Tuple;
 using ZALVIRIO.SCADA.IOCore.Channel.Net;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
@@ -237,10 +236,10 @@ namespace ZALVIRIO.SCADA.IO.IEC102
             List<byte> data = new List<byte> { 0x68, 0x11, 0x00, 0x68, 0x4E, 0xFF, 0x69, 0x01, 0x05, 0x00, 0x00, 0x70, 0x08, 213, 213, 213, 213, 213, 213, 213, 213, 0xDC, 0x16 };
             if (TcpComm.SendBytes(data))
             {
-                var readBytes = TcpComm.ReadBytes(new List<ResponseInfo>
+                var readBytes = TcpComm.ReadBytes(new List<global::SCADA.Comm.ResponseInfo>
                 {
                     //长度6
-                    new ResponseInfo(ResponseType.Fixed){ Length=6},
+                    new global::SCADA.Comm.ResponseInfo(global::SCADA.Comm.ResponseType.Length){ Length=6},
                 });
 
             }
@@ -285,9 +284,9 @@ namespace ZALVIRIO.SCADA.IO.IEC102
                     while (true)
                     {
                         //上行
-                        var readBytes = TcpComm.ReadBytes(new List<ResponseInfo>
+                        var readBytes = TcpComm.ReadBytes(new List<global::SCADA.Comm.ResponseInfo>
                         {
-                            new ResponseInfo(ResponseType.Compute){ Length = 3,  ComputeLengthFromData = data=>
+                            new global::SCADA.Comm.ResponseInfo(global::SCADA.Comm.ResponseType.LengthAndUnknownLength){ Length = 3,  ComputeLengthFromData = data=>
                                 {
 
                                 //当下行齐是无数据应答时，返回3

@@ -4,7 +4,7 @@ using ZALVIRIO.SCADA.IOCore.ExTool;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Register = ZALVIRIO.SCADA.IOCore.Tag.Register;
+using ZALVIRIO.SCADA.IO.FX;
 
 namespace ZALVIRIO.SCADA.IO.MC
 {

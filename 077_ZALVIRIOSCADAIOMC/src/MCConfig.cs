@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.Common.ExTool;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.IOCore.Device;

@@ -7,12 +7,9 @@ using JsonIgnore = Newtonsoft.Json.JsonIgnoreAttribute;
 using ZALVIRIO.SCADA.Common.Log;
 using System;
 using ZALVIRIO.SCADA.IOCore.Tag;
-using Register = ZALVIRIO.SCADA.IOCore.Tag.Register;
 using System.Collections.Generic;
-using ZALVIRIO.SCADA.IOCore.Execption;
 using ZALVIRIO.SCADA.IOCore.ExTool;
-using ZALVIRIO.SCADA.Common.Exception;
-using static ZALVIRIO.SCADA.IO.MC.MCMessage;
+using ZALVIRIO.SCADA.IO.FX;
 
 namespace ZALVIRIO.SCADA.IO.MC
 {
@@ -36,14 +33,14 @@ namespace ZALVIRIO.SCADA.IO.MC
         public override void Init()
         {
             base.Init();
-            CodeType = CodeType.Binary;
+            CodeType = CodeType.ASCII;
             // X and Y are the only bit areas that set AddressType.Octal. The encoder writes octal
             // address digits only for that type.
             RegAreas.Add(new RegArea()
             {
                 AreaName = FxAddressTypes.X.ToString(),
                 AreaDescription = "输入继电器(X)",
-                AddressWidth = AddressWidth.Octal,
+                AddressWidth = AddressWidth.AddressLayoutHalfByte,
                 RegDataType = RegDataType.Bool,
                 AddressType = AddressType.Octal,
                 OnceReadCnt = 512,
@@ -53,7 +50,7 @@ namespace ZALVIRIO.SCADA.IO.MC
             {
                 AreaName = FxAddressTypes.Y.ToString(),
                 AreaDescription = "输出继电器(Y)",
-                AddressWidth = AddressWidth.Octal,
+                AddressWidth = AddressWidth.AddressLayoutHalfByte,
                 RegDataType = RegDataType.Bool,
                 AddressType = AddressType.Octal,
                 OnceReadCnt = 512,
@@ -63,7 +60,7 @@ namespace ZALVIRIO.SCADA.IO.MC
             {
                 AreaName = FxAddressTypes.M.ToString(),
                 AreaDescription = "内部继电器(M)",
-                AddressWidth = AddressWidth.Octal,
+                AddressWidth = AddressWidth.AddressLayoutHalfByte,
                 RegDataType = RegDataType.Bool,
                 OnceReadCnt = 512,
                 RegRanges = new List<RegRange>() { new RegRange(0, 3071) },
@@ -72,7 +69,7 @@ namespace ZALVIRIO.SCADA.IO.MC
             {
                 AreaName = FxAddressTypes.S.ToString(),
                 AreaDescription = "状态继电器(S)",
-                AddressWidth = AddressWidth.Octal,
+                AddressWidth = AddressWidth.AddressLayoutHalfByte,
                 RegDataType = RegDataType.Bool,
                 OnceReadCnt = 512,
                 RegRanges = new List<RegRange>() { new RegRange(0, 999) },
@@ -81,7 +78,7 @@ namespace ZALVIRIO.SCADA.IO.MC
             {
                 AreaName = FxAddressTypes.T.ToString(),
                 AreaDescription = "定时器(T)",
-                AddressWidth = AddressWidth.Octal,
+                AddressWidth = AddressWidth.AddressLayoutHalfByte,
                 RegDataType = RegDataType.Bool,
                 OnceReadCnt = 512,
                 RegRanges = new List<RegRange>() { new RegRange(0, 255) },
@@ -90,7 +87,7 @@ namespace ZALVIRIO.SCADA.IO.MC
             {
                 AreaName = FxAddressTypes.C.ToString(),
                 AreaDescription = "计数器(C)",
-                AddressWidth = AddressWidth.Octal,
+                AddressWidth = AddressWidth.AddressLayoutHalfByte,
                 RegDataType = RegDataType.Bool,
                 OnceReadCnt = 512,
                 RegRanges = new List<RegRange>() { new RegRange(0, 255) },
@@ -254,7 +251,7 @@ namespace ZALVIRIO.SCADA.IO.MC
                 mcCmd.RegRange = new RegRange(startAddress, startAddress + length - 1);
                 // Bit reads are aligned to a hex boundary starting from the first address. Word
                 // areas count registers directly.
-                mcCmd.DataLength = r.ParentRegArea.RegDataType == RegDataType.Bool ? length.AddrAlgin(GetRegAddr(ioPackage.IoAddresses[0]), AddressWidth.Hexadecimal) : length;
+                mcCmd.DataLength = r.ParentRegArea.RegDataType == RegDataType.Bool && commandType == CommandType.Read ? length.AddrAlgin(GetRegAddr(ioPackage.IoAddresses[0]), AddressWidth.Hexadecimal) : length;
                 mcCmd.Address = startAddress;
                 #endregion
                 #region 返回数据处理
@@ -265,7 +262,7 @@ namespace ZALVIRIO.SCADA.IO.MC
                     // counted in Length.
                     responseInfo = new ResponseInfo()
                     {
-                        ResponseType = ResponseType.UseEndFlags,
+                        ResponseType = ResponseType.FlagAndKnownLength,
                         EndFlags = new byte[] { 0x03 },
                         Length = mcCmd.IsIncluedCheckSum ? 2 : 0
                     };

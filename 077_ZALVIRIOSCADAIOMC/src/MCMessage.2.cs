@@ -36,10 +36,10 @@ namespace ZALVIRIO.SCADA.IO.MC
                     int num = 3;
                     string etx = ExTool.CheckSum(this.MessageStr, 1, this.MessageStr.Length - num);
                     // The station number is compared as two uppercase hex digits, so DeviceNo 10
-                    // must arrive as "0A". A mismatch overwrites MessageStr and leaves Data unset.
+                    // must arrive as "0A". A mismatch is an error and leaves Data unset.
                     if (plc != mc.MCConfig.DeviceNo.ToString("X2"))
                     {
-                        this.MessageStr = String.Format("{0} 消息中设备地址不正确", this.GetType());
+                        this.ErrorMsg = String.Format("{0} 消息中设备地址不正确", this.GetType());
                         return;
                     }
                     this.DataBody = ExTool.SubBody(responseMsg, ASCII.ETX, 5);
@@ -51,13 +51,13 @@ namespace ZALVIRIO.SCADA.IO.MC
                 else if (responseMsg[0] == 0x15)
                 {
                     // A reply whose first byte is neither 0x02 nor 0x15 changes nothing.
-                    this.MessageStr = String.Format("{0} 返回错误,PLC拒绝接收数据", this.GetType());
+                    this.ErrorMsg = String.Format("{0} 返回错误,PLC拒绝接收数据", this.GetType());
                 }
 
             }
             else
             {
-                this.MessageStr = String.Format("{0} 返回的消息为空", this.GetType());
+                this.ErrorMsg = String.Format("{0} 返回的消息为空", this.GetType());
             }
 
 

@@ -62,7 +62,21 @@ namespace RJCP.IO.Ports
 
         public static string[] GetPortNames() => System.IO.Ports.SerialPort.GetPortNames();
 
-        public void Open() => _port.Open();
+        public void Open()
+        {
+            try
+            {
+                _port.Open();
+            }
+            catch (IOException) when (_port.DtrEnable || _port.RtsEnable)
+            {
+                // A pseudo terminal (socat, virtual ports) has no modem lines, so setting DTR/RTS
+                // is refused there; such a port is opened without them.
+                _port.DtrEnable = false;
+                _port.RtsEnable = false;
+                _port.Open();
+            }
+        }
 
         public override void Close()
         {

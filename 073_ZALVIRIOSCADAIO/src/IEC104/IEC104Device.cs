@@ -4,7 +4,6 @@ using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
-using ZALVIRIO.SCADA.IOCore.Trace;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,7 +33,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
             {
                 // Frames start with 0x68 and a length byte, so the reader takes two header bytes
                 // and then reads as many more bytes as data[1] states.
-                comm = new TcpComm(IEC104Config.IpAddress, IEC104Config.Port, new ResponseInfo(ResponseType.OneByteSendLen) { Length = 2, ComputeLengthFromData = (data) => { return data[1]; } });
+                comm = new TcpComm(IEC104Config.IpAddress, IEC104Config.Port, new global::SCADA.Comm.ResponseInfo(global::SCADA.Comm.ResponseType.LengthAndUnknownLength) { Length = 2, ComputeLengthFromData = (data) => { return data[1]; } });
                 comm.Connected += Comm_Connected;
                 comm.DataReceived += Comm_DataReceived;
             }
@@ -170,7 +169,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                         command.AddRange(BitConverter.GetBytes((short)(re_sIndex << 1)));
                         comm.SendBytes(command.ToArray());
 
-                        Log.Logger.Info($"发送s帧,序号:{re_sIndex}");
+                        Logger.Info($"发送s帧,序号:{re_sIndex}");
                     }
                     // When sixty seconds pass with no recognised data frame, the loop ends.
                     // Reconnecting is then left to the restart of the comm and to the base device
@@ -254,7 +253,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                 // binds tighter than >>, the whole sum is shifted: for example, bytes 0x0A,0x00
                 // give 10 >> 1 = 5.
                 sIndex = (body[3] << 8) + body[2] >> 1;
-                Log.Logger.Info($"收到I帧,序号:{sIndex}");
+                Logger.Info($"收到I帧,序号:{sIndex}");
             }
             // The low six bits of byte 8 hold the cause of transmission. Cause 20 is an
             // interrogation reply, 3 is spontaneous and 37 is a counter interrogation reply.

@@ -18,7 +18,8 @@ namespace ZALVIRIO.SCADA.IOCore.Command
         // MC 1E "package"/"random" read and write, and the FX read (a request written, then the
         // data read back).
         ReadPackage = Read, RandomRead = Read, WriteRead = Read,
-        WritePackage = Write, RandomWrite = Write
+        WritePackage = Write, RandomWrite = Write,
+        ReadCommand = Read, WriteCommand = Write   // S7-200 PPI (038)
     }
 
     /// <summary>

@@ -36,6 +36,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
         Octal = OCT, NumberBase8 = OCT, 八进制 = OCT,
         Hex = HEX, Hexadecimal = HEX, NumberBase16 = HEX, 十六进制 = HEX, RADIX = HEX,
         BinaryCoded = BIN,
+        DoubleOrUShort = DEC,   // S7-200 Smart (022) areas, decimal like 047's S7 twin
 
         #region -----自动方式
 
