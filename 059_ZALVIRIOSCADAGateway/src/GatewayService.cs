@@ -15,9 +15,6 @@ using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.LogInfo;
-using ZALVIRIO.SCADA.Common.Model;
-using ZALVIRIO.SCADA.Common.Model.LogProject;
-using ZALVIRIO.SCADA.Common.ProjectManager;
 using ZALVIRIO.SCADA.Common.SystemConfiguration;
 using ZALVIRIO.SCADA.Gateway.Monitor;
 using ZALVIRIO.SCADA.Helper;
@@ -29,7 +26,6 @@ using ZALVIRIO.SCADA.SuperSocket.Command;
 using ZALVIRIO.SCADA.SuperSocket.Message;
 using ZALVIRIO.SCADA.SuperSocket.Rpc;
 using ZALVIRIO.SCADA.SuperSocket.Server;
-using SuperSocket.SocketBase;
 
 namespace ZALVIRIO.SCADA.Gateway
 {
@@ -73,10 +69,10 @@ namespace ZALVIRIO.SCADA.Gateway
         /// </summary>
         private readonly Dictionary<string, ZALVIRIO.SCADA.Permission.Level> _permission = new Dictionary<string, ZALVIRIO.SCADA.Permission.Level>
         {
-            { _permissionFrontStr + nameof(GetDownloadProDir), ZALVIRIO.SCADA.Permission.Level.Admin },
-            { _permissionFrontStr + nameof(UpLoadProject), ZALVIRIO.SCADA.Permission.Level.Admin },
-            { _permissionFrontStr + nameof(StopRunner), ZALVIRIO.SCADA.Permission.Level.Admin },
-            { _permissionFrontStr + nameof(RestartRunner), ZALVIRIO.SCADA.Permission.Level.Admin },
+            { _permissionFrontStr + nameof(GetDownloadProDir), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(UpLoadProject), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(StopRunner), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(RestartRunner), ZALVIRIO.SCADA.Permission.Level.Administrator },
         };
 
         /// <summary>
@@ -93,6 +89,7 @@ namespace ZALVIRIO.SCADA.Gateway
         {
             var socketConfig = new SocketServerConfig
             {
+                Ip = GatewayServiceManager.GetInstance().ListenIp,
                 ListenPort = port,
                 IsEnableHeartBeat = false,
             };
@@ -118,7 +115,7 @@ namespace ZALVIRIO.SCADA.Gateway
 
         public bool StartWebApiServer()
         {
-            _webApiServer = new WebApiServer();
+            _webApiServer = new WebApiServer { WebApiConfig = GatewayServiceManager.GetInstance().WebApiConfig };
 
             _webApiServer.Init();
 
@@ -611,7 +608,7 @@ namespace ZALVIRIO.SCADA.Gateway
                 }
 
                 //压缩
-                ZipHelper.Compress(toDir, zipFile);
+                ZipHelper.Compress(toDir, zipFile, true);
 
                 //删除临时文件
                 if (Directory.Exists(toDir))
@@ -861,7 +858,7 @@ namespace ZALVIRIO.SCADA.Gateway
                 Paras = new object[]
                 {
                     _permission.Keys.ToList(),//权限名称列表
-                    Level.Admin //权限等级
+                    Level.Administrator //权限等级
                 }
             });
         }
@@ -1283,7 +1280,7 @@ namespace ZALVIRIO.SCADA.Gateway
                 }
 
                 //zip途径
-                ZipHelper.Compress(logRes, zipFile);
+                ZipHelper.Compress(logRes, zipFile, true);
 
                 if (File.Exists(zipFile))
                 {

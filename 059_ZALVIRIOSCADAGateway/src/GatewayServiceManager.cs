@@ -1,6 +1,4 @@
-using ZALVIRIO.SCADA.Common.DataAccess;
 using ZALVIRIO.SCADA.Common.Log;
-using ZALVIRIO.SCADA.Common.Model;
 using ZALVIRIO.SCADA.Gateway.Model;
 using ZALVIRIO.SCADA.Gateway.Monitor;
 
@@ -29,6 +27,18 @@ namespace ZALVIRIO.SCADA.Gateway
         public GatewayFileTransfer GatewayFileTransfer { get; set; }
 
         public MonitorInfluxdb MonitorInfluxdb { get; set; }
+
+        /// <summary>
+        /// The address the gateway's TCP ports (7668 RPC, 7673 file transfer, 7668/udp discovery)
+        /// listen on; null for every interface. The runner watch (7669) is on 127.0.0.1 only.
+        /// </summary>
+        public string ListenIp { get; set; }
+
+        /// <summary>
+        /// Where the HTTP API listens; null for WebApiConfig's defaults.
+        /// </summary>
+        public WebApiConfig WebApiConfig { get; set; }
+
         public void Start()
         {
             MonitorRun = MonitorRun.GetInstance();
@@ -37,6 +47,7 @@ namespace ZALVIRIO.SCADA.Gateway
             // The network service always listens on fixed port 7668.
             GatewayService.Start(7668);
             GatewayFileTransfer = new GatewayFileTransfer();
+            GatewayDiscover = new GatewayDiscover(ListenIp);
 
             // MQTT starts last. Incoming commands call GatewayService.StartRunner, so
             // GatewayService has to exist before the first message arrives.

@@ -1,11 +1,10 @@
 using MQTTnet;
-using MQTTnet.Client;
 using MQTTnet.Protocol;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Gateway.Helper;
 using ZALVIRIO.SCADA.Gateway.Model;
-using ZALVIRIO.SCADA.Helper.ScadaEnvironment;
+using static ZALVIRIO.SCADA.Helper.ScadaEnvironment;
 using System;
 using System.Linq;
 using System.Text;
@@ -68,7 +67,7 @@ namespace ZALVIRIO.SCADA.Gateway
                     var accessNode = node.data.FirstOrDefault();
                     if (mqttClient == null)
                     {
-                        var mqttFactory = new MqttFactory();
+                        var mqttFactory = new MqttClientFactory();
                         mqttClient = mqttFactory.CreateMqttClient();
                     }
                     try
@@ -101,7 +100,7 @@ namespace ZALVIRIO.SCADA.Gateway
         {
             try
             {
-                var strMsg = Encoding.UTF8.GetString(e.ApplicationMessage.PayloadSegment.Array);
+                var strMsg = e.ApplicationMessage.ConvertPayloadToString();
                 if (string.IsNullOrEmpty(strMsg))
                 {
                     return Task.CompletedTask;

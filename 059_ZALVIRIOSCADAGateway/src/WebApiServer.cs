@@ -245,6 +245,7 @@ namespace ZALVIRIO.SCADA.Gateway
                 // The flag is cleared before shutdown, and since a failure is swallowed, Stop
                 // always returns false.
                 _isStart = false;
+                _scanIp = false;
                 StopServer();
             }
             catch

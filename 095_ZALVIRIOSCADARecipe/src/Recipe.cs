@@ -7,6 +7,7 @@ using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.RDDC;
 using ZALVIRIO.SCADA.EventBus;
 using ZALVIRIO.SCADA.EventBus.Interface;
+using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
 using System;
 using System.Collections.Generic;
@@ -384,6 +385,20 @@ namespace ZALVIRIO.SCADA.Recipe
                 return false;
             }
 
+            // A linked tag the project does not hold fails the download before anything is
+            // written, and is reported by the RecipeDownloadFailed event.
+            var missingTags = Elements.Values.Where(e => !string.IsNullOrEmpty(e.LinkTagFullName) &&
+                !(ServerHostManager.GetServerHost().Project.Objects.TryGetValue(e.LinkTagFullName, out var o) && o is ITag))
+                .Select(e => e.LinkTagFullName).ToList();
+            if (missingTags.Count > 0)
+            {
+                Logger.Warn($"recipe:{FullName} download of {recordName} failed, tags not found: {string.Join(",", missingTags)}");
+                ServerHostManager.GetServerHost().Project.EventManager.EventServer.Trigger(
+                    new EventInfo { ModuleName = "Recipe", EventName = "RecipeDownloadFailed" },
+                    new EventValueArg { FullName = FullName, Value = string.Join(",", missingTags), ValueType = typeof(string).FullName });
+                return false;
+            }
+
             foreach (Element element in Elements)
             {
                 if (ServerHostManager.GetServerHost().Project.Objects.ContainsKey(element.LinkTagFullName))
@@ -499,7 +514,9 @@ namespace ZALVIRIO.SCADA.Recipe
         /// </summary>
         private void CheckLoadTagIsSuccess(object obj)
         {
-            while (!IsLoadSuccess)
+            // Thread.Abort does nothing on .NET Core: a check whose thread was stopped or replaced
+            // ends at its next pass.
+            while (!IsLoadSuccess && _loadTagThread == Thread.CurrentThread)
             {
                 if (CurrentRecord == null) break;
                 bool allTagIsConfirmed = true;
@@ -522,7 +539,7 @@ namespace ZALVIRIO.SCADA.Recipe
                         var tag = project.Objects[element.LinkTagFullName] as ITag;
                         if (tag != null)
                         {
-                            if (tag.QualityStamp != QualityStamp.Good)
+                            if (tag.QualityStamp != (ushort)DataQuality.Good)
                             {
                                 allTagIsConfirmed = false;
                                 break;
@@ -564,6 +581,7 @@ namespace ZALVIRIO.SCADA.Recipe
             {
                 // ignored
             }
+            _loadTagThread = null;
         }
     }
 }

@@ -2,10 +2,8 @@ using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Attributes;
 using ZALVIRIO.SCADA.Common.Command;
-using ZALVIRIO.SCADA.Common.Communication;
 using ZALVIRIO.SCADA.Common.Event;
 using ZALVIRIO.SCADA.Common.Helper;
-using ZALVIRIO.SCADA.Common.IoC;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.Script;
@@ -219,7 +217,9 @@ namespace ZALVIRIO.SCADA.Recipe
             return AddElement(recipeFullName, elementName, type, tagPath, description);
         }
 
-        public bool AddElement(string recipeFullName, string elementName, Type dataType, string tagPath = "", string description = "")
+        // Internal: the WebAPI keys methods by name and argument count, so a public overload with
+        // five arguments would take the place of the typeNum one its callers use.
+        internal bool AddElement(string recipeFullName, string elementName, Type dataType, string tagPath = "", string description = "")
         {
             var recipe = RecipeHelper.FindRecipe(recipeFullName, _recipeServer.RootGroup);
             if (recipe == null || dataType == null)
@@ -595,13 +595,13 @@ namespace ZALVIRIO.SCADA.Recipe
                 if (item == null)
                     continue;
 
-                if (item.SourcePathType == PathType.系统 && !string.IsNullOrEmpty(item.SourceFileName) && !Path.IsPathRooted(item.SourceFileName))
+                if (item.SourcePathType == PathType.Local && !string.IsNullOrEmpty(item.SourceFileName) && !Path.IsPathRooted(item.SourceFileName))
                 {
                     item.SourceFileName = item.SourceFileName.Replace("\\", "/").Trim();
                     item.SourceFileName = Path.Combine(projectPath, item.SourceFileName);
                 }
 
-                if (item.SourcePathType != PathType.系统 && item.DestPathType == PathType.系统 && !string.IsNullOrEmpty(item.DestFileName) && !Path.IsPathRooted(item.DestFileName.Replace("\\", "/").Trim()))
+                if (item.SourcePathType != PathType.Local && item.DestPathType == PathType.Local && !string.IsNullOrEmpty(item.DestFileName) && !Path.IsPathRooted(item.DestFileName.Replace("\\", "/").Trim()))
                 {
                     item.DestFileName = Path.Combine(projectPath, item.DestFileName);
                 }

@@ -2,15 +2,12 @@ using Newtonsoft.Json;
 
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Command;
-using ZALVIRIO.SCADA.Common.Configuration;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Message;
 using ZALVIRIO.SCADA.Common.RDDC;
-using ZALVIRIO.SCADA.Common.RemoteData;
 using ZALVIRIO.SCADA.Common.Repository;
 using ZALVIRIO.SCADA.Common.Script;
 using ZALVIRIO.SCADA.EventBus.Interface;
-using ZALVIRIO.SCADA.IOCore.Object;
 using ZALVIRIO.SCADA.Recipe.Helper;
 
 using System;

@@ -128,6 +128,14 @@ namespace ZALVIRIO.SCADA.SuperSocket
         }
 
         /// <summary>
+        /// As DisConnect (059 ListenMonitor disposes the shared client).
+        /// </summary>
+        public void Dispose()
+        {
+            DisConnect();
+        }
+
+        /// <summary>
         /// Sends the object as the JSON content of one message (a string goes as it is).
         /// Throws when the link is down.
         /// </summary>

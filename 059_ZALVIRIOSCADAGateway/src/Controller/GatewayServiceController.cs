@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using ZALVIRIO.SCADA.Common.Attributes;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Gateway.Model;
-using ZALVIRIO.SCADA.Helper.ScadaEnvironment;
+using ZALVIRIO.SCADA.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.Common.Server;
 using ZALVIRIO.SCADA.EventBus.Interface;
 
 using System;

@@ -328,9 +328,8 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                 {
                     return null;
                 }
-                // Passes the rest of the path to GenerateRecipe, so a lookup in a nested group can
-                // create the recipe when it is missing.
-                return GenerateRecipe(path.Substring(temp.Length + 1), group.RecipeGroups[temp]);
+                // The rest of the path is looked up in the subgroup, whose name starts it.
+                return FindRecipe(path, group.RecipeGroups[temp]);
             }
             else
             {
