@@ -1,0 +1,6 @@
+namespace Cyretix.As.Oib.Common.ServiceModel.Behaviors
+{
+    public partial class NextUniqueNumber
+    {
+    }
+}
