@@ -1,13 +1,10 @@
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Attributes;
 using ZALVIRIO.SCADA.Common.Command;
-using ZALVIRIO.SCADA.Common.Json.DataSerialize;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.Script;
-using ZALVIRIO.SCADA.Common.Utilities;
 using ZALVIRIO.SCADA.Database;
-using ZALVIRIO.SCADA.Database.InfluxDB;
 using ZALVIRIO.SCADA.DataHelper;
 using ZALVIRIO.SCADA.DataHelper.Entities;
 using ZALVIRIO.SCADA.DataHelper.Enums;

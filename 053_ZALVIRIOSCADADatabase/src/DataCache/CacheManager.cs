@@ -820,7 +820,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
 
                 // For example, WarnPercent 80 becomes 0.8. A handler is registered only when the
                 // ratio falls in the range (0, 1], otherwise the threshold is ignored.
-                var warnPercent = diskSpaceLimit.WarnPercent / 100;
+                var warnPercent = diskSpaceLimit.WarnPercent / 100d;
                 if (warnPercent > 0 && warnPercent <= 1)
                 {
                     diskLimitManger.AddHandler(warnPercent, (obj, flag, diskHandleData) =>
@@ -836,7 +836,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
                     }, this);
                 }
 
-                var ceilingPercent = diskSpaceLimit.CeilingPercent / 100;
+                var ceilingPercent = diskSpaceLimit.CeilingPercent / 100d;
                 if (ceilingPercent > 0 && ceilingPercent <= 1)
                 {
                     diskLimitManger.AddHandler(ceilingPercent, (obj, flag, diskHandleData) =>
@@ -893,7 +893,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
             {
                 var diskLimitManger = DiskLimitManagerFactory.GetDiskLimitManager(ProjectDir, diskSpaceLimit, _log);
 
-                var warnPercent = diskSpaceLimit.WarnPercent / 100;
+                var warnPercent = diskSpaceLimit.WarnPercent / 100d;
                 if (warnPercent > 0 && warnPercent <= 1)
                 {
                     diskLimitManger.AddHandler(warnPercent, (obj, flag, diskHandleData) =>
@@ -915,7 +915,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
                     }, this);
                 }
 
-                var ceilingPercent = diskSpaceLimit.CeilingPercent / 100;
+                var ceilingPercent = diskSpaceLimit.CeilingPercent / 100d;
                 if (ceilingPercent > 0 && ceilingPercent <= 1)
                 {
                     diskLimitManger.AddHandler(ceilingPercent, (obj, flag, diskHandleData) =>

@@ -29,5 +29,10 @@ namespace ZALVIRIO.SCADA.Database.Interfaces
         bool InsertWithSettings<T>(T insertObj, string tableName = null, string retentionPolicy = "autogen");
 
         bool InsertPoints(IEnumerable<Point> points, string retentionPolicy = "autogen");
+
+        /// <summary>
+        /// Rows of a query read into T by column name (HDACommand.QueryState).
+        /// </summary>
+        List<T> Query<T>(string query) where T : class, new();
     }
 }

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Database.Interfaces;
 using ZALVIRIO.SCADA.Database.DataCache;
+using ZALVIRIO.SCADA.Database.Services;
 
 namespace ZALVIRIO.SCADA.HDA.Manager
 {

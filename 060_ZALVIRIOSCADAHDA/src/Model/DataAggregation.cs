@@ -3,14 +3,12 @@ using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Object;
-using ZALVIRIO.SCADA.Common.StarterConfiguration;
 using ZALVIRIO.SCADA.Database;
 using ZALVIRIO.SCADA.Database.Interfaces;
 using ZALVIRIO.SCADA.Database.Services;
 using ZALVIRIO.SCADA.HDA.ExtensionData;
 using ZALVIRIO.SCADA.DataHelper.Enums;
 using ZALVIRIO.SCADA.DataHelper;
-using ZALVIRIO.SCADA.Common.Object.ConctromSubScribe;
 
 namespace ZALVIRIO.SCADA.HDA.Model
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Object;
-using ZALVIRIO.SCADA.Common.StarterConfiguration;
 using ZALVIRIO.SCADA.Database;
 using ZALVIRIO.SCADA.DataHelper.Entities;
 using ZALVIRIO.SCADA.DataHelper.Enums;

@@ -35,8 +35,8 @@ namespace ZALVIRIO.SCADA.DataHelper.Utilities.InfluxDB
 
         /// <summary>
         /// Database and cache series joined per measurement (by serie name): cache rows are mapped
-        /// onto the database columns, a cache row with the same time, Name and ParentPath as a
-        /// database row is dropped, and the rows are ordered by time and cut to maxCount.
+        /// onto the database columns, a cache row with the same time (to the millisecond the points are
+        /// written with), Name and ParentPath as a database row is dropped, and the rows are ordered by time and cut to maxCount.
         /// </summary>
         public static List<Serie> MergeSeries(List<Serie> dbSeries, List<Serie> cacheSeries, bool? isDesc, int maxCount)
         {
@@ -57,7 +57,7 @@ namespace ZALVIRIO.SCADA.DataHelper.Utilities.InfluxDB
                     {
                         var row = columns.Select(c => serie.Columns.IndexOf(c) is int i && i >= 0 && i < source.Length ? source[i] : null).ToArray();
                         var key = string.Join("\u0001", new[] { TimeColumn, "Name", "ParentPath" }
-                            .Select(c => columns.IndexOf(c) is int i && i >= 0 ? Convert.ToString(c == TimeColumn ? ToUtc(row[i]) : row[i], CultureInfo.InvariantCulture) : ""));
+                            .Select(c => columns.IndexOf(c) is int i && i >= 0 ? (c == TimeColumn && ToUtc(row[i]) is DateTime t ? (t.Ticks / TimeSpan.TicksPerMillisecond).ToString() : Convert.ToString(row[i], CultureInfo.InvariantCulture)) : ""));
                         if (keys.Add(key)) rows.Add(row);
                     }
                 }
