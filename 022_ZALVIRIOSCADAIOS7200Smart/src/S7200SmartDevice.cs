@@ -217,7 +217,7 @@ namespace ZALVIRIO.SCADA.IO.S7200Smart
             {
                 new ResponseInfo
                 {
-                    ResponseType = ResponseType.HeadTail, // 自动解析器需要进行头尾校验
+                    ResponseType = ResponseType.LengthAndUnknownLength, // TPKT header, then the rest of the length it gives
                     Length = 4, // 数据长度是 头的后两位
                     ComputeLengthFromData = data => ((data[2] << 8) + data[3]) - 4
                 }
@@ -528,8 +528,8 @@ namespace ZALVIRIO.SCADA.IO.S7200Smart
                 AreaName = "VB",
                 AreaDescription = "数据寄存器字节",
                 AddressType = AddressType.DoubleOrUShort,
-                TowByteSeq = TowByteSeq.Inverted,
-                FourByteSeq = FourByteSeq.Positive,
+                TowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.ABCD,
                 AddressWidth = AddressWidth.ByteType,
                 RegDataType = RegDataType.Byte,
                 OnceReadCnt = 30,

@@ -57,5 +57,15 @@ namespace ZALVIRIO.SCADA.IO.S7200Smart
             (new List<byte>() { Code, Length }).Concat(Parameters).ToList();
     }
     enum FunctionCode { Read = 0x04, Write = 0x05 };
+    /// <summary>
+    /// Codes of the COTP connection-request parameters (084 names them; 022 and 034 write the
+    /// bytes): 0xC0 TPDU size, 0xC1 calling TSAP, 0xC2 called TSAP.
+    /// </summary>
+    static class COTPParameterCode
+    {
+        public const byte TerminalNumber = 0xC0;
+        public const byte SrcTsap = 0xC1;
+        public const byte DstTsap = 0xC2;
+    }
     enum PDUType { CC = 0xD0, CR = 0xE0, DT = 0xF0 };
 }

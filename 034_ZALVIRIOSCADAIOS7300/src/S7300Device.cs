@@ -7,6 +7,9 @@ using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.IOCore.ExTool;
 using ZALVIRIO.SCADA.IOCore.Tag;
+using ZALVIRIO.SCADA.IOCore;
+using ZALVIRIO.SCADA.IO.S71200;
+using ZALVIRIO.SCADA.IO.S7200Smart;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -191,7 +194,7 @@ namespace ZALVIRIO.SCADA.IO.S7300
                                 // 220.
                                 d.OnceReadCnt = PDUSize - 18 - 2;
                                 break;
-                            case RegDataType.Double:
+                            case RegDataType.DWord:
                                 // For DB doubles, OnceReadCnt is the payload (PDUSize - 18)
                                 // rounded down to a multiple of 4, minus 4, plus 1; with a PDU of
                                 // 240 that is 222 rounded to 220, giving 217, so the first address
@@ -320,7 +323,7 @@ namespace ZALVIRIO.SCADA.IO.S7300
                    {
                        new ResponseInfo
                        {
-                           ResponseType = ResponseType.FixedLength,
+                           ResponseType = ResponseType.LengthAndUnknownLength,
                            Length=4,
                            ComputeLengthFromData=data=>Math.Max(0, ((data[2] << 8) + data[3])-4)
                        }
@@ -341,7 +344,7 @@ namespace ZALVIRIO.SCADA.IO.S7300
             }
             else
                 regArea = GetRegArea(deviceCommand.IoPackage.Register);
-            S7300Message s7300Message = new S7300Message(this, regArea)
+            S7200SmartMessage s7300Message = new S7200SmartMessage(this, regArea)
             {
                 MessageBody = data.ToList()
             };
@@ -728,8 +731,8 @@ namespace ZALVIRIO.SCADA.IO.S7300
                 AreaName = "ID",
                 AreaDescription = "输入寄存器双字",
                 AddressType = AddressType.Decimal,
-                AddressWidth = AddressWidth.Double,
-                RegDataType = RegDataType.Double,
+                AddressWidth = AddressWidth.DWord,
+                RegDataType = RegDataType.DWord,
                 OnceReadCnt = 30,
                 IsReadOnly = true,
                 RegRanges = new List<RegRange>()
@@ -781,8 +784,8 @@ namespace ZALVIRIO.SCADA.IO.S7300
                 AreaName = "QD",
                 AreaDescription = "输出寄存器双字",
                 AddressType = AddressType.Decimal,
-                AddressWidth = AddressWidth.Double,
-                RegDataType = RegDataType.Double,
+                AddressWidth = AddressWidth.DWord,
+                RegDataType = RegDataType.DWord,
                 OnceReadCnt = 30,
                 RegRanges = new List<RegRange>()
                   {
@@ -807,9 +810,9 @@ namespace ZALVIRIO.SCADA.IO.S7300
             {
                 AreaName = "PIB",
                 AreaDescription = "PI寄存器字节",
-                TowByteSeq = TowByteSeq.LowFirst,
-                FourByteSeq = FourByteSeq.HighFirst,
-                OCTByteSeq = OCTByteSeq.HighFirst,
+                TowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.ABCD,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 AddressType = AddressType.Decimal,
                 AddressWidth = AddressWidth.Byte,
                 RegDataType = RegDataType.Byte,
@@ -839,9 +842,9 @@ namespace ZALVIRIO.SCADA.IO.S7300
                 AreaName = "PID",
                 AreaDescription = "PI寄存器双字",
                 AddressType = AddressType.Decimal,
-                OCTByteSeq = OCTByteSeq.HighFirst,
-                AddressWidth = AddressWidth.Double,
-                RegDataType = RegDataType.Double,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
+                AddressWidth = AddressWidth.DWord,
+                RegDataType = RegDataType.DWord,
                 OnceReadCnt = PDUSize - 21,
                 RegRanges = new List<RegRange>()
                   {
@@ -853,9 +856,9 @@ namespace ZALVIRIO.SCADA.IO.S7300
             {
                 AreaName = "DB",
                 AreaDescription = "数据寄存器字节",
-                TowByteSeq = TowByteSeq.LowFirst,
-                FourByteSeq = FourByteSeq.HighFirst,
-                OCTByteSeq = OCTByteSeq.LowFirst,
+                TowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.ABCD,
+                OCTByteSeq = OCTByteSeq.EFGJABCD,
                 AddressType = AddressType.Decimal,
                 AddressWidth = AddressWidth.Byte,
                 RegDataType = RegDataType.Byte,
@@ -910,8 +913,8 @@ namespace ZALVIRIO.SCADA.IO.S7300
                 AreaName = "MD",
                 AreaDescription = "辅助继电器双字",
                 AddressType = AddressType.Decimal,
-                AddressWidth = AddressWidth.Double,
-                RegDataType = RegDataType.Double,
+                AddressWidth = AddressWidth.DWord,
+                RegDataType = RegDataType.DWord,
                 OnceReadCnt = 30,
                 RegRanges = new List<RegRange>()
                   {
@@ -962,8 +965,8 @@ namespace ZALVIRIO.SCADA.IO.S7300
                 AreaName = "LD",
                 AreaDescription = "临时寄存双字",
                 AddressType = AddressType.Decimal,
-                AddressWidth = AddressWidth.Double,
-                RegDataType = RegDataType.Double,
+                AddressWidth = AddressWidth.DWord,
+                RegDataType = RegDataType.DWord,
                 OnceReadCnt = 30,
                 RegRanges = new List<RegRange>()
                   {
@@ -1014,8 +1017,8 @@ namespace ZALVIRIO.SCADA.IO.S7300
                 AreaName = "SMD",
                 AreaDescription = "特殊寄存器双字",
                 AddressType = AddressType.Decimal,
-                AddressWidth = AddressWidth.Double,
-                RegDataType = RegDataType.Double,
+                AddressWidth = AddressWidth.DWord,
+                RegDataType = RegDataType.DWord,
                 OnceReadCnt = 30,
                 RegRanges = new List<RegRange>()
                   {
@@ -1064,9 +1067,9 @@ namespace ZALVIRIO.SCADA.IO.S7300
             {
                 AreaName = "DBB",
                 AddressType = AddressType.Decimal,
-                TowByteSeq = TowByteSeq.LowFirst,
-                FourByteSeq = FourByteSeq.HighFirst,
-                OCTByteSeq = OCTByteSeq.HighFirst,
+                TowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.ABCD,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 AddressWidth = AddressWidth.Byte,
                 RegDataType = RegDataType.Byte,
                 OnceReadCnt = 128,
@@ -1079,7 +1082,7 @@ namespace ZALVIRIO.SCADA.IO.S7300
             {
                 AreaName = "DBW",
                 AddressType = AddressType.Decimal,
-                OCTByteSeq = OCTByteSeq.HighFirst,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Word,
                 OnceReadCnt = 127,
@@ -1092,9 +1095,9 @@ namespace ZALVIRIO.SCADA.IO.S7300
             {
                 AreaName = "DBD",
                 AddressType = AddressType.Decimal,
-                OCTByteSeq = OCTByteSeq.HighFirst,
-                AddressWidth = AddressWidth.Double,
-                RegDataType = RegDataType.Double,
+                OCTByteSeq = OCTByteSeq.ABCDEFGH,
+                AddressWidth = AddressWidth.DWord,
+                RegDataType = RegDataType.DWord,
                 OnceReadCnt = 125,
                 RegRanges = new List<RegRange>()
                   {

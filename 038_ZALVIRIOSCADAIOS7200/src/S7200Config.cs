@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZALVIRIO.SCADA.Common.Contract;
-using ZALVIRIO.SCADA.Common.DataStruct;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;

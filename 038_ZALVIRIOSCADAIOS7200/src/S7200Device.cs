@@ -58,7 +58,7 @@ namespace ZALVIRIO.SCADA.IO.S7200
             RegAreas.Add(new RegArea { AreaName = "V", AreaDescription = "数据寄存器点", AddressType = AddressType.DecNo, AddressWidth = AddressWidth.Width001, RegDataType = RegDataType.Unit01, OnceReadCnt = 256, RegRanges = new List<RegRange>() { new RegRange(0, 5119) } });
             // VB is the only area that sets TowByteSeq and FourByteSeq. The other areas keep
             // whatever defaults RegArea gives.
-            RegAreas.Add(new RegArea { AreaName = "VB", AreaDescription = "数据寄存器字节", AddressType = AddressType.DecNo, TowByteSeq = TowByteSeq.LittleAddr, FourByteSeq = FourByteSeq.MinAddr, AddressWidth = AddressWidth.Width008, RegDataType = (RegDataType)(int)AddressWidth.Width008, OnceReadCnt = 30 , RegRanges = new List<RegRange>() { new RegRange(0, 5119) } });
+            RegAreas.Add(new RegArea { AreaName = "VB", AreaDescription = "数据寄存器字节", AddressType = AddressType.DecNo, TowByteSeq = TowByteSeq.AB, FourByteSeq = FourByteSeq.ABCD, AddressWidth = AddressWidth.Width008, RegDataType = (RegDataType)(int)AddressWidth.Width008, OnceReadCnt = 30 , RegRanges = new List<RegRange>() { new RegRange(0, 5119) } });
             RegAreas.Add(new RegArea { AreaName = "VW", AreaDescription = "数据寄存器字", AddressType = AddressType.DecNo, AddressWidth = AddressWidth.Width016, RegDataType = (RegDataType)(int)AddressWidth.Width016, OnceReadCnt = 30, RegRanges = new List<RegRange>() { new RegRange(0, 5118) } });
             RegAreas.Add(new RegArea { AreaName = "VD", AreaDescription = "数据寄存器双字", AddressType = AddressType.DecNo, AddressWidth = AddressWidth.Width032, RegDataType = (RegDataType)(int)AddressWidth.Width032, OnceReadCnt = 30, RegRanges = new List<RegRange>() { new RegRange(0, 5116) } });
 
@@ -162,7 +162,7 @@ namespace ZALVIRIO.SCADA.IO.S7200
             
             var connectCommand = new CommandInfo(connCmd.ToArray(), commandType, new ResponseInfo
             {
-                ResponseType = ResponseType.StandardType,
+                ResponseType = ResponseType.LengthAndUnknownLength,
                 Length = 4,
                 ComputeLengthFromData = ComputeLength
             });
@@ -170,7 +170,7 @@ namespace ZALVIRIO.SCADA.IO.S7200
             
             // The request frame expects only a one-byte reply. Its follow-up frame,
             // connectCommand, is the one that returns the data.
-            return new CommandInfo(commandContent.Encoding().ToArray(), commandType, new ResponseInfo() { ResponseType = ResponseType.NoneType ,Length=1})
+            return new CommandInfo(commandContent.Encoding().ToArray(), commandType, new ResponseInfo() { ResponseType = ResponseType.Length ,Length=1})
             {
                 NextCommandInfo = connectCommand
             };

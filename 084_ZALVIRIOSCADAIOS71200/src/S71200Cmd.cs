@@ -5,6 +5,7 @@ using ZALVIRIO.SCADA.IOCore;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.Device;
+using ZALVIRIO.SCADA.IO.S7200Smart;
 
 namespace ZALVIRIO.SCADA.IO.S71200
 {

@@ -10,7 +10,8 @@ using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
-using ZALVIRIO.SCADA.IOCore.FuncCode;
+using ZALVIRIO.SCADA.IO.S7200Smart;
+using ZALVIRIO.SCADA.IOCore;
 using ZALVIRIO.SCADA.IOCore.Tag;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.ExTool;
@@ -110,7 +111,7 @@ namespace ZALVIRIO.SCADA.IO.S71200
                         // byte must be the connect-confirm type.
                         int length = ackData[4];
                         var buffer = IOController.ReceiveBuffer.GetAndRemoveRange(0, length);
-                        if (buffer != null && buffer.Length == length && buffer[0] == (byte)PDUType.ConfirmCR)
+                        if (buffer != null && buffer.Length == length && buffer[0] == (byte)PDUType.CC)
                         {
                             isHandshack = true;
                         }
@@ -413,7 +414,7 @@ namespace ZALVIRIO.SCADA.IO.S71200
 
             return new CommandInfo(s1200Cmd.Encoding().ToArray(), commandType, new ResponseInfo
             {
-                ResponseType = ResponseType.Header,
+                ResponseType = ResponseType.LengthAndUnknownLength,
                 Length = 4,
                 ComputeLengthFromData = data => Math.Max((data[2] << 8) + data[3] - 4, 0)
             });
@@ -434,7 +435,7 @@ namespace ZALVIRIO.SCADA.IO.S71200
                     regArea = GetRegArea(deviceCommand.IoPackage.Register);
                 }
 
-                S71200Message message = new S71200Message(this, regArea)
+                S7200SmartMessage message = new S7200SmartMessage(this, regArea)
                 {
                     MessageBody = data.ToList()
                 };
@@ -948,8 +949,8 @@ namespace ZALVIRIO.SCADA.IO.S71200
                 AreaName = "DB",
                 AreaDescription = "数据寄存器字节",
                 AddressType = AddressType.Decimal,
-                TowByteSeq = TowByteSeq.BigEndian,
-                FourByteSeq = FourByteSeq.BigEndianByte,
+                TowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.ABCD,
                 AddressWidth = AddressWidth.Byte,
                 RegDataType = RegDataType.Byte,
                 OnceReadCnt = 30,
@@ -1158,8 +1159,8 @@ namespace ZALVIRIO.SCADA.IO.S71200
             {
                 AreaName = "DBB",
                 AddressType = AddressType.Decimal,
-                TowByteSeq = TowByteSeq.BigEndian,
-                FourByteSeq = FourByteSeq.BigEndianByte,
+                TowByteSeq = TowByteSeq.AB,
+                FourByteSeq = FourByteSeq.ABCD,
                 AddressWidth = AddressWidth.Byte,
                 RegDataType = RegDataType.Byte,
                 OnceReadCnt = 128,

@@ -19,7 +19,11 @@ namespace ZALVIRIO.SCADA.IOCore.Command
         // data read back).
         ReadPackage = Read, RandomRead = Read, WriteRead = Read,
         WritePackage = Write, RandomWrite = Write,
-        ReadCommand = Read, WriteCommand = Write   // S7-200 PPI (038)
+        ReadCommand = Read, WriteCommand = Write,  // S7-200 PPI (038)
+        // A query sent and its reply read (PW3335 013, EAP socket 014, DL/T645 068).
+        Receive = Read, 无指令直接读 = Read, None = Read,
+        // An ASCII query whose reply is read back (Haas Q-codes, 004).
+        ASCII = Read
     }
 
     /// <summary>

@@ -37,7 +37,11 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         /// 待机状态
         /// </summary>
         Standby,
-        Succeeded
+        Succeeded,
+
+        // Names the CNC drivers (004) set from their own poll threads: a good read keeps the device
+        // scanning, a failed or missing link is an error.
+        Connected = Scanning, Normal = Scanning, CommOff = Error, CommunicationError = Error
     }
     /// <summary>
     /// 功能区地址处理方式 20180817

@@ -29,6 +29,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
 
         // Other names drivers use (one enum for the whole tree).
         Failed = Fault,
-        Disconnected = Off
+        Disconnected = Off,
+        Failure = Fault, Normal = Running   // HJ212 (040)
     }
 }

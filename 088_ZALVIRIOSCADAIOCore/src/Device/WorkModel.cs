@@ -18,6 +18,15 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         /// <summary>
         /// 监控进程
         /// </summary>
-        MonitorProcess
+        MonitorProcess,
+
+        // The file-analysis drivers' own modes. FileAnalysisDevice follows one growing file only
+        // under MonitorProcess; under each of these it reads every file of the folder once and
+        // moves it to the history folder.
+        FileAnalysisByReadOnce,
+        ANALYSIS_MODEL,
+        PassiveTakeOver,
+        Compression,
+        ScheduleTask
     }
 }

@@ -199,7 +199,7 @@ namespace ZALVIRIO.SCADA.IOCore.ExTool
         /// <summary>
         /// XOR of the characters str[start..end) as two hex digits (FINS frame check).
         /// </summary>
-        public static string CheckXOR(this string str, int start, int end)
+        public static string CheckXOR(this string str, int start = 0, int end = int.MaxValue)
         {
             return Encoding.ASCII.GetBytes(str ?? string.Empty).CheckXOR(start, end).ToString("X2");
         }
