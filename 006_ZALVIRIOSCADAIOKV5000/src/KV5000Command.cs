@@ -19,16 +19,16 @@ namespace ZALVIRIO.SCADA.IO.KV5000
         public override List<byte> Encoding()
         {
             string cmdStr = "";
-            cmdStr += CommandType == CommandType.LS_READ ? "RDS " : "WRS ";
+            cmdStr += CommandType == CommandType.Read ? "RDS " : "WRS ";
 
 
             // Mixed-hex areas keep their own area name; the other two branches use the parent
             // area's name and data type.
-            if (RegArea.ParentRegArea.AddressType == AddressType.Hexadecimal)
+            if (RegArea.ParentRegArea.AddressType == AddressType.MixHex)
             {
                 cmdStr += $"{RegArea.AreaName}{GetMixHexAddressStr(Address)} ";
             }
-            else if (RegArea.ParentRegArea.AddressType == AddressType.BinaryCoded)
+            else if (RegArea.ParentRegArea.AddressType == AddressType.HEX)
             {
                 cmdStr += $"{RegArea.ParentRegArea.AreaName}{ExTool.IntToHex(Address)} ";
             }
@@ -37,7 +37,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
                 cmdStr += $"{RegArea.ParentRegArea.AreaName}{Address.ToString()} ";
             }
             cmdStr += $"{DataLength.ToString()}";
-            if (CommandType == CommandType.LS_WRITE)
+            if (CommandType == CommandType.Write)
             {
                 // Bit areas send every nonzero value as 1, so a write never carries anything but 0
                 // or 1.

@@ -25,14 +25,14 @@ namespace ZALVIRIO.SCADA.IO.KV5000
             if (Parent != null)
             {
                 var device = (KV5000Device)Parent;
-                if (device.GetRegArea(ioAddress.Register).AddressType == AddressType.Hexadecimal)
+                if (device.GetRegArea(ioAddress.Register).AddressType == AddressType.MixHex)
                 {
                     List<IOAddress> list = new List<IOAddress>();
                     if (ioAddress != null)
                     {
                         // The "XX" prefix is there only so AddrParse accepts the register number;
                         // the mixed-hex value is then converted to a linear index.
-                        var add = ExTool.AddrParse("XX" + ioAddress.RegNo, AddressType.Octal);
+                        var add = ExTool.AddrParse("XX" + ioAddress.RegNo, AddressType.DEC);
                         var a = device.GetMixHexAddress(add);
                         // The loop is inclusive, so it returns count + 1 addresses starting at the
                         // given one.

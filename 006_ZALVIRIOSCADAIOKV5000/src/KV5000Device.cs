@@ -6,10 +6,8 @@ using ZALVIRIO.SCADA.IOCore.ExTool;
 using System;
 using System.Collections.Generic;
 using ZALVIRIO.SCADA.IOCore.Tag;
-using ZALVIRIO.SCADA.IOCore.Cycle;
 using System.Linq;
 using ZALVIRIO.SCADA.Common.Log;
-using ZALVIRIO.SCADA.IOCore.Driver;
 
 namespace ZALVIRIO.SCADA.IO.KV5000
 {
@@ -34,7 +32,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
         protected override bool CanAddToReadIoPackage(IOPackage ioPackage, IOAddress ioAddress)
         {
             RegArea regArea = GetRegArea(ioAddress.Register);
-            if (regArea.AddressType == AddressType.Hexadecimal)
+            if (regArea.AddressType == AddressType.MixHex)
             {
                 if (ioPackage.Register != ioAddress.Register) return false;
                 var pakageStart = GetMixHexAddress(int.Parse(ioPackage.StartAddress));
@@ -49,7 +47,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
         [JsonIgnore]
         internal KV5000Config KV5000Config { get; private set; }
 
-        protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.LS_READ)
+        protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.Read)
         {
             var command = new KV5000Command() { CommandType = commandType };
             var regArea = GetRegArea(ioPackage.Register);
@@ -58,7 +56,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
             // Mixed-hex reads start at the package address and round the length up to whole 16-bit
             // words. Example: start linear 35 gives word start 32; with length 10 the result is
             // ceil((35 - 32 + 10) / 16) * 16 = 16.
-            if (regArea.AddressType == AddressType.Hexadecimal && commandType == CommandType.LS_READ)
+            if (regArea.AddressType == AddressType.MixHex && commandType == CommandType.Read)
             {
                 startAddr = GetPackageAddr(ioPackage);
                 dataLength = (int)Math.Ceiling((GetMixHexAddress(int.Parse(ioPackage.StartAddress)) - startAddr + ioPackage.Length) / 16.0f) * 16;
@@ -68,7 +66,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
 
             // Writes replace the read start with the first tag's exact address, so only the tags
             // being written are sent.
-            if (commandType == CommandType.LS_WRITE)
+            if (commandType == CommandType.Write)
             {    
                 startAddr = GetPackageStartAddr(ioPackage);
                 command.WriteParams = GetWritePara(ioPackage);
@@ -82,7 +80,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
                     new ResponseInfo()
                     {
                         // A reply is complete once CR LF (13, 10) arrives.
-                        ResponseType = ResponseType.Length,
+                        ResponseType = ResponseType.EndFlag,
                         EndFlags = new byte[] {13,10 }
                     }
                 }
@@ -96,7 +94,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
         public override int GetPackageAddr(IOPackage packet)
         {
             var regArea = GetRegArea(packet.Register);
-            if (regArea.AddressType == AddressType.Hexadecimal)
+            if (regArea.AddressType == AddressType.MixHex)
             {
                 var mAddress = GetMixHexAddress(int.Parse(packet.StartAddress));
                 if (regArea.RegDataType == RegDataType.Bit) return mAddress - mAddress % 16;
@@ -109,7 +107,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
         public override int GetRegAddr(IOAddress iOAddress)
         {
             var regArea = GetRegArea(iOAddress.Register);
-            if (regArea.AddressType == AddressType.Hexadecimal)
+            if (regArea.AddressType == AddressType.MixHex)
             {
                 return GetMixHexAddress(int.Parse(iOAddress.RegNo));
             }
@@ -141,7 +139,7 @@ namespace ZALVIRIO.SCADA.IO.KV5000
             var response = new KV5000Message(this, GetRegArea(deviceCommand.IoPackage.Register))
             { MessageBody = data.ToList() };
 
-            if (response.ErrorMsg == null && deviceCommand.CommandType == CommandType.LS_READ)
+            if (response.ErrorMsg == null && deviceCommand.CommandType == CommandType.Read)
                 return new InvokeResult()
                 {
                     IsSuccess = ParsePackage(deviceCommand.IoPackage, response),
@@ -209,25 +207,25 @@ namespace ZALVIRIO.SCADA.IO.KV5000
         {
             base.Init();
             RegAreas = new List<RegArea>();
-            RegAreas.Add(new RegArea() { AreaName = "R", AddressType = AddressType.Hexadecimal, AddressWidth = AddressWidth.AW8, RegDataType = RegDataType.Bit,OnceReadCnt=160 });
-            RegAreas.Add(new RegArea() { AreaName = "B", AreaDescription = "链路继电器", AddressType = AddressType.BinaryCoded, AddressWidth = AddressWidth.AW8, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
-            RegAreas.Add(new RegArea() { AreaName = "MR", AreaDescription = "内部辅助继电器", AddressType = AddressType.Hexadecimal, AddressWidth = AddressWidth.AW8, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
-            RegAreas.Add(new RegArea() { AreaName = "LR", AreaDescription = "内部辅助继电器", AddressType = AddressType.Hexadecimal, AddressWidth = AddressWidth.AW8, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
-            RegAreas.Add(new RegArea() { AreaName = "CR", AreaDescription = "控制继电器", AddressType = AddressType.Hexadecimal, AddressWidth = AddressWidth.AW8, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
-            RegAreas.Add(new RegArea() { AreaName = "VB", AreaDescription = "工作继电器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW8, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
-            RegAreas.Add(new RegArea() { AreaName = "TC", AreaDescription = "定时器(当前值)", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW32, RegDataType = RegDataType.Bin, OnceReadCnt = 64 });
-            RegAreas.Add(new RegArea() { AreaName = "CC", AreaDescription = "计数器(当前值)", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW32, RegDataType = RegDataType.Bin, OnceReadCnt = 64 });
-            RegAreas.Add(new RegArea() { AreaName = "DM", AreaDescription = "数据存储器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "R", AddressType = AddressType.MixHex, AddressWidth = AddressWidth.AddressLayoutByte, RegDataType = RegDataType.Bit,OnceReadCnt=160 });
+            RegAreas.Add(new RegArea() { AreaName = "B", AreaDescription = "链路继电器", AddressType = AddressType.HEX, AddressWidth = AddressWidth.AddressLayoutByte, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
+            RegAreas.Add(new RegArea() { AreaName = "MR", AreaDescription = "内部辅助继电器", AddressType = AddressType.MixHex, AddressWidth = AddressWidth.AddressLayoutByte, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
+            RegAreas.Add(new RegArea() { AreaName = "LR", AreaDescription = "内部辅助继电器", AddressType = AddressType.MixHex, AddressWidth = AddressWidth.AddressLayoutByte, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
+            RegAreas.Add(new RegArea() { AreaName = "CR", AreaDescription = "控制继电器", AddressType = AddressType.MixHex, AddressWidth = AddressWidth.AddressLayoutByte, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
+            RegAreas.Add(new RegArea() { AreaName = "VB", AreaDescription = "工作继电器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutByte, RegDataType = RegDataType.Bit, OnceReadCnt = 160 });
+            RegAreas.Add(new RegArea() { AreaName = "TC", AreaDescription = "定时器(当前值)", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt32, RegDataType = RegDataType.DoubleWord, OnceReadCnt = 64 });
+            RegAreas.Add(new RegArea() { AreaName = "CC", AreaDescription = "计数器(当前值)", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt32, RegDataType = RegDataType.DoubleWord, OnceReadCnt = 64 });
+            RegAreas.Add(new RegArea() { AreaName = "DM", AreaDescription = "数据存储器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
             // DM_Bit reads and writes through DM, so DM must be added first or ParentRegArea would
             // be null.
-            RegAreas.Add(new RegArea() { AreaName = "DM_Bit", AreaDescription = "数据存储器(Bit)", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, ParentRegArea = RegAreas.FirstOrDefault(t => t.AreaName == "DM"), OnceReadCnt = 128 });
-            RegAreas.Add(new RegArea() { AreaName = "EM", AreaDescription = "扩展数据存储器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
-            RegAreas.Add(new RegArea() { AreaName = "FM", AreaDescription = "文件寄存器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
-            RegAreas.Add(new RegArea() { AreaName = "ZF", AreaDescription = "文件寄存器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
-            RegAreas.Add(new RegArea() { AreaName = "W", AreaDescription = "链路寄存器", AddressType = AddressType.BinaryCoded, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
-            RegAreas.Add(new RegArea() { AreaName = "TM", AreaDescription = "临时存储器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
-            RegAreas.Add(new RegArea() { AreaName = "CM", AreaDescription = "控制存储器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
-            RegAreas.Add(new RegArea() { AreaName = "VM", AreaDescription = "工作存储器", AddressType = AddressType.Octal, AddressWidth = AddressWidth.AW16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "DM_Bit", AreaDescription = "数据存储器(Bit)", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, ParentRegArea = RegAreas.FirstOrDefault(t => t.AreaName == "DM"), OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "EM", AreaDescription = "扩展数据存储器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "FM", AreaDescription = "文件寄存器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "ZF", AreaDescription = "文件寄存器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "W", AreaDescription = "链路寄存器", AddressType = AddressType.HEX, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "TM", AreaDescription = "临时存储器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "CM", AreaDescription = "控制存储器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
+            RegAreas.Add(new RegArea() { AreaName = "VM", AreaDescription = "工作存储器", AddressType = AddressType.DEC, AddressWidth = AddressWidth.AddressLayoutInt16, RegDataType = RegDataType.Word, OnceReadCnt = 128 });
 
         }
     }

@@ -76,7 +76,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AreaDescription = "I/O位",
                 AddressWidth = AddressWidth.BIT,
                 RegDataType = RegDataType.BIT,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 2048,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -86,7 +86,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AreaDescription = "I/O字",
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Word,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 128,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -96,7 +96,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AreaDescription = "工作区域(W)",
                 AddressWidth = AddressWidth.BIT,
                 RegDataType = RegDataType.BIT,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 2048,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -107,7 +107,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AddressWidth = AddressWidth.Word,
                 FourByteSeq = FourByteSeq.CDAB,
                 RegDataType = RegDataType.Word,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 128,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -117,7 +117,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AreaDescription = "保持区(H)",
                 AddressWidth = AddressWidth.BIT,
                 RegDataType = RegDataType.BIT,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 2048,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -130,7 +130,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AddressWidth = AddressWidth.Word,
                 FourByteSeq = FourByteSeq.CDAB,
                 RegDataType = RegDataType.Word,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 128,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -141,7 +141,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AddressWidth = AddressWidth.Word,
                 FourByteSeq = FourByteSeq.CDAB,
                 RegDataType = RegDataType.Word,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 128,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -151,7 +151,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AreaDescription = "定时器区(T)",
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Word,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 128,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -161,7 +161,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AreaDescription = "计数器区(C)",
                 AddressWidth = AddressWidth.Word,
                 RegDataType = RegDataType.Word,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 128,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
@@ -171,10 +171,12 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                 AreaDescription = "辅助区(A)",
                 AddressWidth = AddressWidth.BIT,
                 RegDataType = RegDataType.BIT,
-                AddressType = AddressType.RADIX,
+                AddressType = AddressType.DEC,
                 OnceReadCnt = 2048,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
+            // FINS sends every word high byte first.
+            RegAreas.ForEach(t => t.TowByteSeq = TowByteSeq.AB);
         }
 
 

@@ -78,7 +78,10 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
         }
     }
 
-    internal enum OmronAddress
+    /// <summary>
+    /// FINS memory area codes, shared with the FINS serial driver (016).
+    /// </summary>
+    public enum OmronAddress
     {
         CIO = 0x30,
         W = 0x31,
@@ -89,7 +92,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
         A = 0x33
     }
 
-    internal enum OmronBitAddress
+    public enum OmronBitAddress
     {
         CIO = 0x30,
         W = 0x31,
@@ -97,7 +100,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
         A = 0x33
     }
 
-    internal enum OmronWordAddress
+    public enum OmronWordAddress
     {
         CIO = 0xB0,
         W = 0xB1,

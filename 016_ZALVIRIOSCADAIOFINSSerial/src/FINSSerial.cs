@@ -6,6 +6,7 @@ using ZALVIRIO.SCADA.IOCore.Tag;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
+using ZALVIRIO.SCADA.IO.OmronEthernet;
 
 namespace ZALVIRIO.SCADA.IO.FINSSerial
 {
@@ -72,7 +73,7 @@ namespace ZALVIRIO.SCADA.IO.FINSSerial
                 AreaName = OmronAddress.W.ToString(),
                 AreaDescription = "工作区域(W)字",
                 AddressWidth = AddressWidth.Bit16,
-                FourByteSeq = FourByteSeq.BigEndian,
+                FourByteSeq = FourByteSeq.CDAB,
                 RegDataType = RegDataType.int16,
                 AddressType = AddressType.Decimal,
                 OnceReadCnt = 128,//OmronBitAddress.CIO字位/16
@@ -96,7 +97,7 @@ namespace ZALVIRIO.SCADA.IO.FINSSerial
                 AreaName = "H",
                 AreaDescription = "保持区(H)字",
                 AddressWidth = AddressWidth.Bit16,
-                FourByteSeq = FourByteSeq.BigEndian,
+                FourByteSeq = FourByteSeq.CDAB,
                 RegDataType = RegDataType.int16,
                 AddressType = AddressType.Decimal,
                 OnceReadCnt = 128,//2048(OmronBitAddress.CIO字位)/16
@@ -107,7 +108,7 @@ namespace ZALVIRIO.SCADA.IO.FINSSerial
                 AreaName = OmronAddress.D.ToString(),
                 AreaDescription = "数据存储区(D)",
                 AddressWidth = AddressWidth.Bit16,
-                FourByteSeq = FourByteSeq.BigEndian,
+                FourByteSeq = FourByteSeq.CDAB,
                 RegDataType = RegDataType.int16,
                 AddressType = AddressType.Decimal,
                 OnceReadCnt = 128,
@@ -145,6 +146,8 @@ namespace ZALVIRIO.SCADA.IO.FINSSerial
                 OnceReadCnt = 2048,
                 RegRanges = new List<RegRange>() { new RegRange(0, 1599) }
             });
+            // Host Link FINS sends every word as four hex digits, high byte first.
+            RegAreas.ForEach(t => t.ASCIITowByteSeq = TowByteSeq.AB);
         }
 
         [JsonIgnore]
@@ -333,42 +336,5 @@ namespace ZALVIRIO.SCADA.IO.FINSSerial
         {
             return int.Parse(address.RegNo) + address.Length;
         }
-    }
-
-    /// <summary>
-    /// T and C share the value 0x09, so Enum.Parse and ToString cannot tell them apart.
-    /// </summary>
-    internal enum OmronAddress
-    {
-        CIO = 0x30,
-        W = 0x31,
-        H = 0x32,
-        D = 0x02,
-        T = 0x09,
-        C = 0x09,
-        A = 0x33
-    }
-
-    /// <summary>
-    /// The bit and word codes differ by 0x80, which Encoding adds to the OmronAddress value for
-    /// word access.
-    /// </summary>
-    internal enum OmronBitAddress
-    {
-        CIO = 0x30,
-        W = 0x31,
-        H = 0x32,
-        A = 0x33,
-    }
-
-    internal enum OmronWordAddress
-    {
-        CIO = 0xB0,
-        W = 0xB1,
-        H = 0xB2,
-        D = 0x82,
-        T = 0x89,
-        C = 0x89,
-        A = 0xB3
     }
 }

@@ -4,6 +4,7 @@ using ZALVIRIO.SCADA.IOCore.ExTool;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZALVIRIO.SCADA.IO.OmronEthernet;
 
 namespace ZALVIRIO.SCADA.IO.FINSSerial
 {

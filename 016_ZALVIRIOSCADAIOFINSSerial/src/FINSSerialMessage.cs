@@ -56,7 +56,7 @@ namespace ZALVIRIO.SCADA.IO.FINSSerial
                                 var bitRegArea = new RegArea()
                                 {
                                     AddressWidth = AddressWidth.Bit16,
-                                    FourByteSeq = FourByteSeq.BigEndian,
+                                    ASCIITowByteSeq = TowByteSeq.AB,
                                     RegDataType = RegDataType.int16
                                 };
                                 DataBody.Decoding(Device, bitRegArea).ForEach(t =>

@@ -25,7 +25,7 @@ namespace ZALVIRIO.SCADA.IO.Heidenhain
             };
             switch (RegArea.RegDataType)
             {
-                case Config.RegDataType.BIT:
+                case ZALVIRIO.SCADA.IOCore.Config.RegDataType.BIT:
                     {
                         // Bit addresses are offset by 42064 and sent as two bytes, high byte
                         // first: for Address 10, 42074 goes out as 0xA4 0x5A.
@@ -36,7 +36,7 @@ namespace ZALVIRIO.SCADA.IO.Heidenhain
                         cmdMsg.AddRange(length);
                         break;
                     }
-                case Config.RegDataType.WORD:
+                case ZALVIRIO.SCADA.IOCore.Config.RegDataType.WORD:
                     {
                         // Word addresses are offset by 64 and sent as two bytes, high byte first,
                         // the same as for bits.

@@ -37,11 +37,11 @@ namespace ZALVIRIO.SCADA.IO.Heidenhain
         /// Builds the request frame and tells the reader to take the reply length from byte 3 of an
         /// eight-byte header.
         /// </summary>
-        protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.READ)
+        protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.Read)
         {
             BasePlcCommand cmd = new HeidenhainCmd() { DataLength = ioPackage.Length };
             var regArea = GetRegArea(ioPackage.Register);
-            if (commandType == CommandType.READ)
+            if (commandType == CommandType.Read)
             {
 
                 if (regArea.RegDataType == RegDataType.BIT)
@@ -76,7 +76,7 @@ namespace ZALVIRIO.SCADA.IO.Heidenhain
             };
             // Tag values are parsed only for reads that decoded without error; other commands
             // report the decode result alone.
-            if (heidenhainMessage.ErrorMsg == null && deviceCommand.CommandType == CommandType.READ)
+            if (heidenhainMessage.ErrorMsg == null && deviceCommand.CommandType == CommandType.Read)
             {
                 return new InvokeResult() { IsSuccess = ParsePackage(deviceCommand.IoPackage, heidenhainMessage) };
             }
@@ -135,16 +135,16 @@ namespace ZALVIRIO.SCADA.IO.Heidenhain
                         0x00,0x00,0x00,0x09,0x41,
                         0x5F,0x4C,0x47,0x50,0x4C,0x43,0x44,0x45,0x42,0x55,0x47,0x00
                     };
-                    byte[] receiveData = new byte[16];
                     // The login frame is sent once, then the code waits three seconds for the
                     // controller to answer.
                     base.IOController.Session.Write(buffer.ToArray());
                     Thread.Sleep(3000);
                     ///连接成功
                     var test = base.IOController.ReceiveBuffer;
-                    // receiveData is a newly created array and never null, so this branch is
-                    // always taken once the write succeeds.
-                    if (receiveData != null)
+                    // The answer is taken out of the buffer so the first read does not see it; the
+                    // login holds when it is the acknowledge "T_OK".
+                    byte[] receiveData = test.GetAndRemoveRange(0, test.Count);
+                    if (receiveData.Length >= 8 && Encoding.ASCII.GetString(receiveData, 4, 4) == "T_OK")
                     {
                         connect = true;
                     }

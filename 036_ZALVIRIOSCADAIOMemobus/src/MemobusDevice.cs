@@ -62,7 +62,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                 {
                     // Bit reads are widened to the IEC-aligned range, so the device returns whole
                     // aligned blocks.
-                    var alignRegRange = regRange.AddressAlignment(AddressAlignmentType.IEC);
+                    var alignRegRange = regRange.AddressAlignment(AddressAlignmentType.HEX);
                     cmd.Address = alignRegRange.Min;
                     cmd.DataLength = alignRegRange.RangeLength;
                 }
@@ -239,7 +239,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
             base.Init();
             // Every area below allows addresses 0 to 32677; only the bit areas use mixed
             // decimal/hex numbering.
-            CodeType = CodeType.USHORT;
+            CodeType = CodeType.Bin;
             RegAreas = new List<RegArea>
             {
                 new RegArea
@@ -259,7 +259,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "GW",
                     AddressWidth = AddressWidth.Word,
                     RegDataType = RegDataType.Word,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = " 数据寄存器(G) 字",
                     RegRanges = new List<RegRange>
                     {
@@ -271,7 +271,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "GL",
                     AddressWidth = AddressWidth.DbWord,
                     RegDataType = RegDataType.Long,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = " 数据寄存器(G) 双字",
                     RegRanges = new List<RegRange>
                     {
@@ -295,7 +295,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "SW",
                     AddressWidth = AddressWidth.Word,
                     RegDataType = RegDataType.Word,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "系统寄存器(S) 字",
                     RegRanges = new List<RegRange>
                     {
@@ -307,7 +307,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "SL",
                     AddressWidth = AddressWidth.DbWord,
                     RegDataType = RegDataType.Long,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "系统寄存器(S) 双字",
                     RegRanges = new List<RegRange>
                     {
@@ -331,7 +331,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "MW",
                     AddressWidth = AddressWidth.Word,
                     RegDataType = RegDataType.Word,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "保持寄存器(M) 字",
                     RegRanges = new List<RegRange>
                     {
@@ -343,7 +343,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "ML",
                     AddressWidth = AddressWidth.DbWord,
                     RegDataType = RegDataType.Long,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "保持寄存器(M) 双字",
                     RegRanges = new List<RegRange>
                     {
@@ -367,7 +367,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "IW",
                     AddressWidth = AddressWidth.Word,
                     RegDataType = RegDataType.Word,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "输入寄存器(I) 字",
                     RegRanges = new List<RegRange>
                     {
@@ -379,7 +379,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "IL",
                     AddressWidth = AddressWidth.DbWord,
                     RegDataType = RegDataType.Long,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "输入寄存器(I) 双字",
                     RegRanges = new List<RegRange>
                     {
@@ -403,7 +403,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "OW",
                     AddressWidth = AddressWidth.Word,
                     RegDataType = RegDataType.Word,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "输出寄存器(O) 字",
                     RegRanges = new List<RegRange>
                     {
@@ -415,7 +415,7 @@ namespace ZALVIRIO.SCADA.IO.Memobus
                     AreaName = "OL",
                     AddressWidth = AddressWidth.DbWord,
                     RegDataType = RegDataType.Long,
-                    TowByteSeq = TowByteSeq.BigEndian,
+                    TowByteSeq = TowByteSeq.BA,
                     AreaDescription = "输出寄存器(O) 双字",
                     RegRanges = new List<RegRange>
                     {

@@ -78,7 +78,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
                     str += Address.ToString("D5") + (Address + DataLength-1).ToString("D5"); //DataLength = 读取长度
                 }
 
-                if (CommandType == CommandType.WRITE)
+                if (CommandType == CommandType.Write)
                 {
                     foreach (var item in WriteParams)
                     {

@@ -6,7 +6,6 @@ using System.Linq;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
-using ZALVIRIO.SCADA.IOCore.Power;
 using ZALVIRIO.SCADA.IOCore.ExTool;
 using Newtonsoft.Json;
 
@@ -38,19 +37,19 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
         /// <param name="ioPackage">The ioPackage<see cref="IOPackage"/>.</param>
         /// <param name="commandType">The commandType<see cref="CommandType"/>.</param>
         /// <returns>The <see cref="CommandInfo"/>.</returns>
-        protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.READ)
+        protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.Read)
         {
             var regArea = this.GetRegArea(ioPackage.Register);
             var mCommand = new MEWTOCOLCommand();
             var packlength = ioPackage.Length;
             //线圈和输入离散地址特殊处理
-            if (regArea.ParentRegArea.AddressWidth == AddressWidth.FPInput && commandType == CommandType.READ)
+            if (regArea.ParentRegArea.AddressWidth == AddressWidth.AddressLayoutBit && commandType == CommandType.Read)
             {
                 mCommand.mEWTOCOL = MEWTOCOLCmd.CC;
                 // The length is rounded up to full words, so 20 bits becomes 32.
                 packlength = (int)Math.Ceiling(packlength / 16f) * 16;
             }
-            else if (regArea.ParentRegArea.AddressWidth == AddressWidth.FPInput && commandType == CommandType.WRITE)
+            else if (regArea.ParentRegArea.AddressWidth == AddressWidth.AddressLayoutBit && commandType == CommandType.Write)
             {
                 mCommand.mEWTOCOL = MEWTOCOLCmd.CS;
             }
@@ -60,7 +59,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
                 mCommand.mEWTOCOL = (MEWTOCOLCmd)Enum.Parse(typeof(MEWTOCOLCmd), regArea.ParentRegArea.AreaName);
             }
 
-            if (commandType == CommandType.WRITE)
+            if (commandType == CommandType.Write)
             {
                 // Write values must be set before Encoding, because Encoding reads WriteParams.
                 mCommand.WriteParams = GetWritePara(ioPackage);
@@ -105,7 +104,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             };
             // Values are parsed only for error-free read replies. Writes report only success or
             // the error text.
-            if (result.ErrorMsg == null && deviceCommand.CommandType == CommandType.READ)
+            if (result.ErrorMsg == null && deviceCommand.CommandType == CommandType.Read)
             {
                 return new InvokeResult { IsSuccess = ParsePackage(deviceCommand.IoPackage, result) };
             }
@@ -238,7 +237,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
         public override void Init()
         {
             base.Init();
-            CodeType = CodeType.HEX;
+            CodeType = CodeType.ASCII;
             // The area list is rebuilt on every Init. DT_Bit and LD_Bit look up DT and LD with
             // First, which throws unless those parents are added earlier.
             this.RegAreas = new List<RegArea>();
@@ -248,7 +247,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 AreaName = "X",
                 AreaDescription = "X:外部输入继电器X",
-                AddressWidth = AddressWidth.FPInput,
+                AddressWidth = AddressWidth.AddressLayoutBit,
                 RegDataType = RegDataType.BIT,
                 AddressType = AddressType.MIXHEX,
                 OnceReadCnt = 384,
@@ -261,7 +260,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 AreaName = "Y",
                 AreaDescription = "Y:外部输出继电器Y",
-                AddressWidth = AddressWidth.FPInput,
+                AddressWidth = AddressWidth.AddressLayoutBit,
                 RegDataType = RegDataType.BIT,
                 AddressType = AddressType.MIXHEX,
                 OnceReadCnt = 384,
@@ -274,7 +273,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 AreaName = "R",
                 AreaDescription = "R:内部继电器R",
-                AddressWidth = AddressWidth.FPInput,
+                AddressWidth = AddressWidth.AddressLayoutBit,
                 RegDataType = RegDataType.BIT,
                 AddressType = AddressType.MIXHEX,
                 OnceReadCnt = 384,
@@ -287,7 +286,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 AreaName = "L",
                 AreaDescription = "L:链接继电器L",
-                AddressWidth = AddressWidth.FPInput,
+                AddressWidth = AddressWidth.AddressLayoutBit,
                 RegDataType = RegDataType.BIT,
                 AddressType = AddressType.MIXHEX,
                 OnceReadCnt = 384,
@@ -302,8 +301,8 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
                 AreaDescription = "DT:数据寄存器DT",
                 AddressWidth = AddressWidth.FPRegister,
                 RegDataType = RegDataType.UINT,
-                ASCIITowByteSeq = TowByteSeq.Ex,
-                ASCIIFourByteSeq = FourByteSeq.Ex,
+                ASCIITowByteSeq = TowByteSeq.BA,
+                ASCIIFourByteSeq = FourByteSeq.CDAB,
                 AddressType = AddressType.FPDEC,
                 OnceReadCnt = 24,
                 RegRanges = new List<RegRange>
@@ -315,10 +314,10 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 AreaName = "DT_Bit",
                 AreaDescription = "DT:数据寄存器DT(Bit)",
-                AddressWidth = AddressWidth.FPInput,
+                AddressWidth = AddressWidth.AddressLayoutBit,
                 RegDataType = RegDataType.BIT,
-                ASCIITowByteSeq = TowByteSeq.Ex,
-                ASCIIFourByteSeq = FourByteSeq.Ex,
+                ASCIITowByteSeq = TowByteSeq.BA,
+                ASCIIFourByteSeq = FourByteSeq.CDAB,
                 AddressType = AddressType.FPDEC,
                 OnceReadCnt = 24,
                 ParentRegArea = RegAreas.First(t => t.AreaName.Equals("DT")),
@@ -333,8 +332,8 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
                 AreaDescription = "LD:链接寄存器",
                 AddressWidth = AddressWidth.FPRegister,
                 RegDataType = RegDataType.UINT,
-                ASCIITowByteSeq = TowByteSeq.Ex,
-                ASCIIFourByteSeq = FourByteSeq.Ex,
+                ASCIITowByteSeq = TowByteSeq.BA,
+                ASCIIFourByteSeq = FourByteSeq.CDAB,
                 AddressType = AddressType.FPDEC,
                 OnceReadCnt = 24,
                 RegRanges = new List<RegRange>
@@ -346,10 +345,10 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 AreaName = "LD_Bit",
                 AreaDescription = "LD:链接寄存器(Bit)",
-                AddressWidth = AddressWidth.FPInput,
+                AddressWidth = AddressWidth.AddressLayoutBit,
                 RegDataType = RegDataType.BIT,
-                ASCIITowByteSeq = TowByteSeq.Ex,
-                ASCIIFourByteSeq = FourByteSeq.Ex,
+                ASCIITowByteSeq = TowByteSeq.BA,
+                ASCIIFourByteSeq = FourByteSeq.CDAB,
                 AddressType = AddressType.FPDEC,
                 OnceReadCnt = 24,
                 ParentRegArea = RegAreas.First(t => t.AreaName.Equals("LD")),
@@ -364,8 +363,8 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
                 AreaDescription = "SV:定时器、计数器设定值(SV)",
                 AddressWidth = AddressWidth.FPRegister,
                 RegDataType = RegDataType.UINT,
-                ASCIITowByteSeq = TowByteSeq.Ex,
-                ASCIIFourByteSeq = FourByteSeq.Ex,
+                ASCIITowByteSeq = TowByteSeq.BA,
+                ASCIIFourByteSeq = FourByteSeq.CDAB,
                 AddressType = AddressType.FPDEC,
                 OnceReadCnt = 24,
                 RegRanges = new List<RegRange>
@@ -379,8 +378,8 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
                 AreaDescription = "EV:定时器、计数器当前值(EV)",
                 AddressWidth = AddressWidth.FPRegister,
                 RegDataType = RegDataType.UINT,
-                ASCIITowByteSeq = TowByteSeq.Ex,
-                ASCIIFourByteSeq = FourByteSeq.Ex,
+                ASCIITowByteSeq = TowByteSeq.BA,
+                ASCIIFourByteSeq = FourByteSeq.CDAB,
                 AddressType = AddressType.FPDEC,
                 OnceReadCnt = 24,
                 RegRanges = new List<RegRange>

@@ -42,7 +42,7 @@ namespace ZALVIRIO.SCADA.IO.Micro500
             sd.Add(0x00);
             sd.AddRange(BitConverter.GetBytes(CmdIndex));             //CIP命令
 
-            if (CommandType == CommandType.R)
+            if (CommandType == CommandType.Read)
             {
                 sd.Add(0xa2);
                 if (AreaName == "T_ACC" || AreaName == "C_ACC" || AreaName == "T_PRE" || AreaName == "C_PRE")
@@ -90,7 +90,7 @@ namespace ZALVIRIO.SCADA.IO.Micro500
                 }
             }
             ////添加写入内容
-            if (CommandType == CommandType.W)
+            if (CommandType == CommandType.Write)
             {
                 // Only the first mask entry is sent, and a write throws if DataMask is empty.
                 sd.AddRange(BitConverter.GetBytes(DataMask[0]));

@@ -23,7 +23,7 @@ namespace ZALVIRIO.SCADA.Notification
         /// Script entry point; fullName must be the full project object name of a notification
         /// item.
         /// </summary>
-        [Script(VisibleLevel.ALL, "执行指定脚本", "fullName:脚本的全路径名（string）", "返回：执行结果（bool）")]
+        [Script(VisibleLevel.All, "执行指定脚本", "fullName:脚本的全路径名（string）", "返回：执行结果（bool）")]
         [API]
         public bool TriggerNotification(string fullName, string msg)
         {

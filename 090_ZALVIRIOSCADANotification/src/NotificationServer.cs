@@ -1,3 +1,4 @@
+using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
 using ZALVIRIO.SCADA.Common;
@@ -37,7 +38,7 @@ namespace ZALVIRIO.SCADA.Notification
         [JsonIgnore] public override IBaseCommand Command { get => NotificationCommand; set => NotificationCommand = value as NotificationCommand; }
 
         [JsonIgnore]
-        [Script(ScriptType = ScriptType.RepositoryPropertyScript, VisibleLevel = VisibleLevel.ALL)]
+        [Script(ScriptType = ScriptType.RepositoryPropertyScript, VisibleLevel = VisibleLevel.All)]
         public NotificationCommand NotificationCommand { get; set; }
 
         /// <summary>
@@ -45,7 +46,10 @@ namespace ZALVIRIO.SCADA.Notification
         /// </summary>
         public override bool Init()
         {
-            Status = ControllerStatus.Init;
+            Status = ControllerStatus.Initing;
+            // The mail subject (code page 936) and the SMS modem text (gb2312) need the code-page
+            // encodings, which .NET only has once this provider is registered.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             NotificationCommand = new NotificationCommand(this);
             return true;
         }
@@ -94,7 +98,7 @@ namespace ZALVIRIO.SCADA.Notification
                 item.Start();
             foreach (NotificationGroup group in NotificationGroup.Groups)
                 group.Start();
-            Status = ControllerStatus.Start;
+            Status = ControllerStatus.Running;
             return true;
         }
 
@@ -123,7 +127,7 @@ namespace ZALVIRIO.SCADA.Notification
             // Clears the singleton, so the next Start gets a fresh manager.
             NotificationManager.ClearInstance();
 
-            Status = ControllerStatus.Init;
+            Status = ControllerStatus.Initing;
             return true;
         }
     }

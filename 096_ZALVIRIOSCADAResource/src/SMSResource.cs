@@ -34,5 +34,10 @@ namespace ZALVIRIO.SCADA.Resource
         ///     读超时(单位：秒)
         /// </summary>
         public int ReadInterval { get; set; } = 1;
+
+        /// <summary>
+        ///     RTS 线 (on by default, as the modem wants; a pty has no modem lines and needs false)
+        /// </summary>
+        public bool RtsEnable { get; set; } = true;
     }
 }

@@ -3,7 +3,6 @@ using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
-using ZALVIRIO.SCADA.IOCore.Driver;
 using ZALVIRIO.SCADA.IOCore.Tag;
 using System;
 using System.Collections.Generic;
@@ -269,13 +268,13 @@ namespace ZALVIRIO.SCADA.IO.SellaRen.Weiss
                 // soon as any tag answers again.
                 if ((DateTime.Now - lastDataReceive).TotalSeconds > 10)
                 {
-                    this.DeviceStatus = DeviceStatus.Failed;
-                    this.DeviceRunState = RunState.OffLine;
+                    this.DeviceStatus = DeviceStatus.Error;
+                    this.DeviceRunState = RunState.Off;
                 }
                 else
                 {
-                    this.DeviceStatus = DeviceStatus.Success;
-                    this.DeviceRunState = RunState.OnLine;
+                    this.DeviceStatus = DeviceStatus.Succeeded;
+                    this.DeviceRunState = RunState.Running;
                 }
             }
         }

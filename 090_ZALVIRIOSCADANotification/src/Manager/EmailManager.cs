@@ -202,6 +202,8 @@ namespace ZALVIRIO.SCADA.Notification.Manager
                         receives.Add(contact.Emails[0].Address);
                     }
                 }
+                else
+                    Log.Warn($"Notification {item.FullName}: contact {receive} is not in the project");
             }
 
             // If no recipient is inside contact hours, the batch is already removed and is not
@@ -244,6 +246,8 @@ namespace ZALVIRIO.SCADA.Notification.Manager
                         receives.Add(contact.Emails[0].Address);
                     }
                 }
+                else
+                    Log.Warn($"Notification {item.FullName}: contact {receive} is not in the project");
             }
 
             if (receives.Count <= 0)

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Device_USR_G780 = ZALVIRIO.SCADA.Notification.SMS.Device_USR_G780;
+using Log = ZALVIRIO.SCADA.Common.Log.Logger;
 
 namespace ZALVIRIO.SCADA.Notification.Manager
 {
@@ -142,6 +143,8 @@ namespace ZALVIRIO.SCADA.Notification.Manager
                         receives.Add(contact.Phones[0].PhoneNumber);
                     }
                 }
+                else
+                    Log.Warn($"Notification {item.FullName}: contact {receive} is not in the project");
             }
             return receives;
         }
@@ -166,7 +169,8 @@ namespace ZALVIRIO.SCADA.Notification.Manager
                         StopBits = res.SerialConfig.StopBits,
                         ReadOverTime = res.SerialConfig.ReadInterval * 1000,
                         HandshakeType = res.SerialConfig.Handshake,
-                        OddEvenType = res.SerialConfig.Parity
+                        OddEvenType = res.SerialConfig.Parity,
+                        RtsEnable = res.SerialConfig.RtsEnable
                     };
                     return new Device_USR_G780(SMSHelper.GetSerialPort(portConfig), "admin");
                 }

@@ -127,7 +127,7 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 				smsInfo.TargerNumber = smsInfo.TargerNumber.Remove(0, 1);
 			}
 			string udh = (smsInfo.Sum > 1 && smsInfo.CombiningMessage) ? GetUserDataHead(smsInfo.Tag, smsInfo.Sum, smsInfo.Random) : string.Empty;
-			string text = (smsInfo.DataEncodingMode == SmsDataEncoding.Data7bitDefault) ? Default7BitEncoded(smsInfo.Message, udh) : Ucs2Encoded(smsInfo.Message, udh);
+			string text = (smsInfo.DataEncodingMode == SmsDataEncoding.Default7bitPdu) ? Default7BitEncoded(smsInfo.Message, udh) : Ucs2Encoded(smsInfo.Message, udh);
 			// "51" sets the UDH-present bit for linked parts, "11" is a plain submit; the address
 			// length is the digit count, not the octet count.
 			string text2 = $"{EncodedCenterNumber(smsInfo.CenterNumber)}{((smsInfo.CombiningMessage && smsInfo.Sum > 1) ? "51" : "11")}00{$"{smsInfo.TargerNumber.Length:X2}"}91{EncodedNumber(smsInfo.TargerNumber)}00{EncodeMode(smsInfo.DataEncodingMode)}00{text}";
@@ -140,7 +140,7 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 		private string EncodeMode(SmsDataEncoding smsDataEncoding)
 		{
 			string result;
-			if (smsDataEncoding == SmsDataEncoding.Data7bitDefault)
+			if (smsDataEncoding == SmsDataEncoding.Default7bitPdu)
 			{
 				result = "00";
 			}

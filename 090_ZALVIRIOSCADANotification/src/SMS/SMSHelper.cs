@@ -111,7 +111,7 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 				ReadTimeout = serialPortConfig.ReadOverTime,
 				Handshake = serialPortConfig.HandshakeType,
 				Parity = serialPortConfig.OddEvenType,
-				RtsEnable = true
+				RtsEnable = serialPortConfig.RtsEnable
 			};
 		}
 
@@ -142,8 +142,8 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 
 		private void InternalSendMessage(string targetNum, string smsc, string content)
 		{
-			// Auto sends in text mode (AT+CMGF=1); every other mode goes through PDU mode.
-			if (_sendOption.MessageSendMode == Resource.Helper.SendMode.Auto)
+			// TextMode sends in text mode (AT+CMGF=1); every other mode goes through PDU mode.
+			if (_sendOption.MessageSendMode == Resource.Helper.SendMode.TextMode)
 			{
 				if (SetSendSmsMode(1))
 				{
@@ -181,7 +181,7 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 					CenterNumber = centerNumber,
 					TargerNumber = targetNum,
 					CombiningMessage = _sendOption.CombiningMessage,
-					DataEncodingMode = ((list[i].Item1 == SmsContentGroupingHelper.AsciiMode) ? SmsDataEncoding.Data7bitDefault : SmsDataEncoding.Data16bitUnicode)
+					DataEncodingMode = ((list[i].Item1 == SmsContentGroupingHelper.AsciiMode) ? SmsDataEncoding.Default7bitPdu : SmsDataEncoding.UCS2_16bitPdu)
 				};
 				string text = pDUEncoding.Encodedsms(smsInfo);
 				string data = string.Empty;

@@ -55,6 +55,12 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 			set;
 		}
 
+		public bool RtsEnable
+		{
+			get;
+			set;
+		}
+
 		public SerialPortConfig()
 		{
 			Port = "COM3";
@@ -63,6 +69,7 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 			// Milliseconds, passed to SerialPort.ReadTimeout.
 			ReadOverTime = 5000;
 			BaudRate = 19200;
+			RtsEnable = true;
 		}
 	}
 }

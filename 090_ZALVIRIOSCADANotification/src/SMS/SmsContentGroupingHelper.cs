@@ -32,10 +32,10 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 			switch (sendMode)
 			{
 
-				case SendMode.Unicode:
+				case SendMode.Ucs2Pdu:
 					flag = false;
 					break;
-				case SendMode.Ascii:
+				case SendMode.Default7BitPdu:
 					flag = true;
 					break;
 				default:
