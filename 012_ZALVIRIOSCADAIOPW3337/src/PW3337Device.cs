@@ -72,6 +72,11 @@ namespace ZALVIRIO.SCADA.IO.PW3337
         }
 
         /// <summary>
+        /// Writes are never packaged (CanAddToWriteIoPackage returns false).
+        /// </summary>
+        public override int MaxWritePackageLength => 0;
+
+        /// <summary>
         /// Every address joins the same package because one query returns all readings.
         /// </summary>
         protected override bool CanAddToReadIoPackage(IOPackage ioPackage, IOAddress ioAddress)

@@ -6,6 +6,7 @@ using ZALVIRIO.SCADA.IO.EAPHelper;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
+using ZALVIRIO.SCADA.IOCore.Tools;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -203,6 +204,16 @@ namespace ZALVIRIO.SCADA.IO.EAP.SOCKET
         {
             // Writes are never packaged, so this device is read-only.
             return false;
+        }
+
+        protected override CommandInfo CreateWriteCommand(IOPackage ioPackage)
+        {
+            return null;
+        }
+
+        protected override InvokeResult WriteResponseHandler(DeviceCommand deviceCommand, byte[] data)
+        {
+            return null;
         }
     }
 }

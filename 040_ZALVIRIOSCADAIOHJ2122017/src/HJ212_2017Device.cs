@@ -57,8 +57,24 @@ namespace ZALVIRIO.SCADA.IO.HJ212_2017
         {
             ReceiveBuffer = new ConcurrentList<byte>();
             HandlerBuffer = new List<byte>();
+            LoadFactors();
 
             base.Init();
+        }
+
+        /// <summary>
+        /// Fills the pollutant table and the register patterns from the table shipped in this
+        /// assembly (HJ212_2017.Factors.json).
+        /// </summary>
+        private void LoadFactors()
+        {
+            using (var stream = typeof(HJ212_2017Device).Assembly.GetManifestResourceStream("HJ212_2017.Factors.json"))
+            using (var reader = new System.IO.StreamReader(stream, Encoding.UTF8))
+            {
+                var table = Newtonsoft.Json.Linq.JObject.Parse(reader.ReadToEnd());
+                wryz = table["Factors"].ToObject<List<WRYZ>>();
+                regStr = table["Registers"].ToObject<Dictionary<string, string>>();
+            }
         }
 
 
@@ -66,6 +82,7 @@ namespace ZALVIRIO.SCADA.IO.HJ212_2017
         {
             _isWork = true;
             base.Start();
+            addressDic = new Dictionary<string, IIOTag>();
 
             foreach (var item in IoTags.Values.Where(t=> t.TagType != TagType.Log))
             {
@@ -81,7 +98,7 @@ namespace ZALVIRIO.SCADA.IO.HJ212_2017
                         var newReg = item.Address.RegNo + "_" + string.Format(reg, wry.Code);
                         var oldReg = item.Address.RegNo + "_" + string.Format(reg, wry.OldCode);
                         // The first tag registered for a key wins, and later duplicates are
-                        // ignored. Line 134 instead overwrites, so there the last tag wins.
+                        // ignored. The else branch below instead overwrites, so there the last tag wins.
                         if (!addressDic.ContainsKey(newReg))
                         {
                             addressDic[newReg] = item;

@@ -266,7 +266,7 @@ namespace ZALVIRIO.SCADA.IO.DLT645
         {
             // Length 14 is the fixed part read first; ComputeLengthFromData then gives how many
             // more bytes are needed.
-            var resInfo = new ResponseInfo { ResponseType = ResponseType.FixedLength, Length = 14, ComputeLengthFromData = data => {
+            var resInfo = new ResponseInfo { ResponseType = ResponseType.LengthAndUnknownLength, Length = 14, ComputeLengthFromData = data => {
                 // Returning 0 while no 0x68 or length byte is present yet gives no extra length,
                 // so receiving stops at the fixed part.
                 var startIndex = data.ToList().IndexOf(0x68);
