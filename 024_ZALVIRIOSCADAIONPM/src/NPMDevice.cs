@@ -17,6 +17,7 @@ namespace ZALVIRIO.SCADA.IO.NPM
     using ZALVIRIO.SCADA.IO.SMT;
     using ZALVIRIO.SCADA.IOCore.Device;
     using ZALVIRIO.SCADA.IOCore.Tag;
+    using ZALVIRIO.SCADA.IOCore.Tools;
 
     #endregion Using Directives
 

@@ -3,7 +3,6 @@ using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
-using ZALVIRIO.SCADA.Common.Plugin;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
@@ -271,7 +270,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 var jobFileInfo = job.CreateAlarmJob(EUROMAP63Config.SessionID);
                 try
                 {
-                    ReadAlarmFile(EUROMAP63Config.ShareFolder + "\\" + jobFileInfo.DataFile);
+                    ReadAlarmFile(Path.Combine(EUROMAP63Config.ShareFolder, jobFileInfo.DataFile));
                 }
                 catch (Exception exception)
                 { Logger.Error(exception.Message); }
@@ -330,7 +329,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
 
         private bool CheckReportFile()
         {
-            var fileName = EUROMAP63Config.ShareFolder + "\\" + ReportJobFileInfo.DataFile;
+            var fileName = Path.Combine(EUROMAP63Config.ShareFolder, ReportJobFileInfo.DataFile);
             if (File.Exists(fileName))
             {
                 // Data counts as stale when the report file was not written within six cycles, for
@@ -354,7 +353,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                     if (CheckReportFile())
                     {
                         _isResubscribe = false;
-                        var reg = DataAnalysis(EUROMAP63Config.ShareFolder + "\\" + ReportJobFileInfo.DataFile);
+                        var reg = DataAnalysis(Path.Combine(EUROMAP63Config.ShareFolder, ReportJobFileInfo.DataFile));
                         UpdateIOTagValue(deviceCommand.IoPackage.IoAddresses.Select(t => new IOTagValueInfo
                         {
                             AddressId = t.TagId,
@@ -369,7 +368,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                         {                           
                             // Alarms are read only after tag values from a fresh report file were
                             // published.
-                            ReadAlarmFile(EUROMAP63Config.ShareFolder + "\\" + AlarmJobFileInfo.DataFile);                            
+                            ReadAlarmFile(Path.Combine(EUROMAP63Config.ShareFolder, AlarmJobFileInfo.DataFile));                            
                         }
                     }
                     else
@@ -505,7 +504,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             var job = new Eu63Job(EUROMAP63Config.ShareFolder);
             var jobFileInfo = job.CreteGetCurrentAlarmJob(EUROMAP63Config.SessionID);
             Thread.Sleep(1000);
-            return AlarmDataAnalysis(EUROMAP63Config.ShareFolder + "\\" + jobFileInfo.DataFile);
+            return AlarmDataAnalysis(Path.Combine(EUROMAP63Config.ShareFolder, jobFileInfo.DataFile));
         }
 
         public List<string> GetSystemPara()
@@ -514,7 +513,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             var jobFileInfo = job.CreateGetIDJob(EUROMAP63Config.SessionID);
             ExecuReqeuest(Eu63RequestType.EXECUTE, jobFileInfo.JobFile, EUROMAP63Config.SessionID);
             Thread.Sleep(1000);
-            return GetParameters(EUROMAP63Config.ShareFolder + "\\" + jobFileInfo.DataFile)
+            return GetParameters(Path.Combine(EUROMAP63Config.ShareFolder, jobFileInfo.DataFile))
                 .Where(t => t != null).Select(t => t?.Name ?? "").ToList();
         }
 
@@ -548,7 +547,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 _isExcuting = true;
                 // Session 1 gives "SESS0001.REQ"; the response is expected in "SESS0001.RSP" in
                 // the same folder.
-                string reqFilePath = EUROMAP63Config.ShareFolder + "\\SESS" + index.ToString("D4") + ".REQ";
+                string reqFilePath = Path.Combine(EUROMAP63Config.ShareFolder, "SESS" + index.ToString("D4") + ".REQ");
                 DateTime dtBeginTime = DateTime.Now;
                 Thread.Sleep(200);
                 using (FileStream fs = new FileStream(reqFilePath, FileMode.Create, FileAccess.Write))
@@ -559,7 +558,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                     }
                 }
 
-                string rspFilePath = EUROMAP63Config.ShareFolder + "\\SESS" + index.ToString("D4") + ".RSP";
+                string rspFilePath = Path.Combine(EUROMAP63Config.ShareFolder, "SESS" + index.ToString("D4") + ".RSP");
                 // The response is polled once a second for about 10 seconds and counts as ready
                 // only when it holds more than 5 characters.
                 Thread.Sleep(1000);
@@ -673,7 +672,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 item.Address.RwMode = ReadWriteMode.ReadOnly;
                 item.Address.DataType = IOCore.Tag.DataType.String;
             }
-            _subResultFile = EUROMAP63Config.ShareFolder + "\\Result.dat";
+            _subResultFile = Path.Combine(EUROMAP63Config.ShareFolder, "Result.dat");
             // The session number is always reset to 1 and names the request and response files.
             EUROMAP63Config.SessionID = 1;
         }

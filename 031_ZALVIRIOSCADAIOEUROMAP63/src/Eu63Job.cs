@@ -70,7 +70,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             // A failed write is logged and reported to the caller as null rather than thrown.
             try
             {
-                WriteFile(ShareFolder + @"\" + jobFile.JobFile, content.ToString());
+                WriteFile(Path.Combine(ShareFolder, jobFile.JobFile), content.ToString());
             }
             catch (Exception ex)
             {
@@ -106,7 +106,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             content.AppendLine("STOP NEVER;");
             try
             {
-                WriteFile(ShareFolder + @"\" + jobFile.JobFile, content.ToString());
+                WriteFile(Path.Combine(ShareFolder, jobFile.JobFile), content.ToString());
             }
             catch (Exception ex)
             {
@@ -138,7 +138,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             content.AppendLine("GETID " + "\"" + jobFile.DataFile + "\";");
             try
             {
-                WriteFile(ShareFolder + @"\" + jobFile.JobFile, content.ToString());
+                WriteFile(Path.Combine(ShareFolder, jobFile.JobFile), content.ToString());
             }
             catch
             {
@@ -162,7 +162,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             content.AppendLine("JOB " + name + " RESPONSE " + "\"" + jobFile.LogFile + "\";");
             content.AppendLine("ABORT ALL;");
             // Unlike the report and alarm jobs, a write failure here propagates to the caller.
-            WriteFile(ShareFolder + @"\" + jobFile.JobFile, content.ToString());
+            WriteFile(Path.Combine(ShareFolder, jobFile.JobFile), content.ToString());
 
             return jobFile;
         }
@@ -181,7 +181,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             StringBuilder content = new StringBuilder();
             content.AppendLine("JOB " + name + " RESPONSE " + "\"" + jobFile.LogFile + "\";");
             content.AppendLine("GETINFO " + " " + "\"" + jobFile.DataFile + "\";");
-            WriteFile(ShareFolder + @"\" + jobFile.JobFile, content.ToString());
+            WriteFile(Path.Combine(ShareFolder, jobFile.JobFile), content.ToString());
 
             return jobFile;
         }
@@ -206,7 +206,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
             content.AppendLine("");
             content.AppendLine("START IMMEDIATE");
             content.AppendLine("STOP NEVER;");
-            WriteFile(ShareFolder + @"\" + jobFile.JobFile, content.ToString());
+            WriteFile(Path.Combine(ShareFolder, jobFile.JobFile), content.ToString());
             return jobFile;
         }
         /// <summary>
@@ -239,7 +239,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 content.AppendLine("SET " + p.Key + " " + p.Value + ";");
             }
 
-            WriteFile(ShareFolder + @"\" + jobFile.JobFile, content.ToString());
+            WriteFile(Path.Combine(ShareFolder, jobFile.JobFile), content.ToString());
             return jobFile;
         }
         /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Collection;
-using ZALVIRIO.SCADA.Common.CustomAttribute;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.IO.DeviceIOControl;
 using ZALVIRIO.SCADA.IOCore.Command;
@@ -70,55 +69,55 @@ namespace ZALVIRIO.SCADA.IO.SMT
             {
                 Name = "生产过程数据",
                 IsReadOnly = true,
-                ReadWriteMode = ReadWriteMode.R,
+                ReadWriteMode = ReadWriteMode.ReadOnly,
                 TagType = TagType.InternalTag,
-                Address = new IOAddress {RegNo = "生产过程数据", Register = "SMT", RwMode = ReadWriteMode.R}
+                Address = new IOAddress {RegNo = "生产过程数据", Register = "SMT", RwMode = ReadWriteMode.ReadOnly}
             });
             //设备有没有启动，是否正常
             IoTags.Add(new StringIOTag
             {
                 Name = "设备状态",
-                ReadWriteMode = ReadWriteMode.R,
+                ReadWriteMode = ReadWriteMode.ReadOnly,
                 TagType = TagType.InternalTag,
-                Address = new IOAddress {RegNo = "设备状态", Register = "SMT", RwMode = ReadWriteMode.R}
+                Address = new IOAddress {RegNo = "设备状态", Register = "SMT", RwMode = ReadWriteMode.ReadOnly}
             });
             // Name and RegNo differ on this tag; lookups use the RegNo "IO模块状态".
             IoTags.Add(new StringIOTag
             {
                 Name = "IO模块连接状态",
-                ReadWriteMode = ReadWriteMode.R,
+                ReadWriteMode = ReadWriteMode.ReadOnly,
                 TagType = TagType.InternalTag,
-                Address = new IOAddress {RegNo = "IO模块状态", Register = "SMT", RwMode = ReadWriteMode.R}
+                Address = new IOAddress {RegNo = "IO模块状态", Register = "SMT", RwMode = ReadWriteMode.ReadOnly}
             });
             //是否启用控制
             IoTags.Add(new BoolIOTag
             {
                 Name = "停线功能启用状态",
-                ReadWriteMode = ReadWriteMode.R,
+                ReadWriteMode = ReadWriteMode.ReadOnly,
                 TagType = TagType.InternalTag,
-                Address = new IOAddress {RegNo = "停线功能启用状态", Register = "SMT", RwMode = ReadWriteMode.R}
+                Address = new IOAddress {RegNo = "停线功能启用状态", Register = "SMT", RwMode = ReadWriteMode.ReadOnly}
             });
             //远程IO控制器状态
             IoTags.Add(new StringIOTag
             {
                 Name = "停线控制状态",
-                ReadWriteMode = ReadWriteMode.R,
+                ReadWriteMode = ReadWriteMode.ReadOnly,
                 TagType = TagType.InternalTag,
-                Address = new IOAddress {RegNo = "停线控制状态", Register = "SMT", RwMode = ReadWriteMode.R}
+                Address = new IOAddress {RegNo = "停线控制状态", Register = "SMT", RwMode = ReadWriteMode.ReadOnly}
             });
             IoTags.Add(new StringIOTag
             {
                 Name = "IO输出状态",
-                ReadWriteMode = ReadWriteMode.R,
+                ReadWriteMode = ReadWriteMode.ReadOnly,
                 TagType = TagType.InternalTag,
-                Address = new IOAddress {RegNo = "IO输出状态", Register = "SMT", RwMode = ReadWriteMode.R}
+                Address = new IOAddress {RegNo = "IO输出状态", Register = "SMT", RwMode = ReadWriteMode.ReadOnly}
             });
             IoTags.Add(new StringIOTag
             {
                 Name = "MES设备ID",
-                ReadWriteMode = ReadWriteMode.R,
+                ReadWriteMode = ReadWriteMode.ReadOnly,
                 TagType = TagType.InternalTag,
-                Address = new IOAddress {RegNo = "MES设备ID", Register = "SMT", RwMode = ReadWriteMode.R}
+                Address = new IOAddress {RegNo = "MES设备ID", Register = "SMT", RwMode = ReadWriteMode.ReadOnly}
             });
         }
 
@@ -323,7 +322,7 @@ namespace ZALVIRIO.SCADA.IO.SMT
         private void UpdateMesId()
         {
             // While stopped nothing is published; any failure while publishing is swallowed.
-            if (DeviceStatus != DeviceStatus.Stopped)
+            if (DeviceStatus != DeviceStatus.None)
                 try
                 {
                     var address =

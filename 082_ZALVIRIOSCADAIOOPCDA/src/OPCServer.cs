@@ -10,6 +10,9 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace ZALVIRIO.SCADA.IO.OPCDA
 {
+    // Inside ZALVIRIO.SCADA the name Tag is the namespace ZALVIRIO.SCADA.Tag; the DA item is meant.
+    using Tag = GodSharp.Opc.Da.Options.Tag;
+
     public class OPCServer : IDisposable
     {
         #region 变量
@@ -58,7 +61,7 @@ namespace ZALVIRIO.SCADA.IO.OPCDA
                     // register, for example 100000, 100001, and so on.
                     int handleClient = 100000;
                     // Write-only addresses are left out of the subscription group.
-                    var addrs = _opcDaDevice.Addresses.Values.Where(o => o.RwMode != Common.Helper.ReadWriteMode.Write);
+                    var addrs = _opcDaDevice.Addresses.Values.Where(o => o.RwMode != Common.Helper.ReadWriteMode.WriteOnly);
                     List<string> regs = new List<string>();
                     int idx = 1;
                     List<GroupData> groupDatas = new List<GroupData>();
@@ -130,7 +133,7 @@ namespace ZALVIRIO.SCADA.IO.OPCDA
                 int resultID = 1;
                 int handleClient = 100000;
                 List<string> regs = new List<string>();
-                var addrs = _opcDaDevice.Addresses.Values.Where(o => o.RwMode != Common.Helper.ReadWriteMode.Write);
+                var addrs = _opcDaDevice.Addresses.Values.Where(o => o.RwMode != Common.Helper.ReadWriteMode.WriteOnly);
                 int idx = 1;
                 List<GroupData> groupDatas = new List<GroupData>();
                 GroupData groupData = new GroupData

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GodSharp.Opc.Da;
 using Newtonsoft.Json;
+using ZALVIRIO.SCADA.IOCore.Channel;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
@@ -231,7 +232,7 @@ namespace ZALVIRIO.SCADA.IO.OPCDA
                     // Status is set in an inner try so that ShutDown runs even when a status
                     // setter throws.
                     ChannelStatus = ChannelStatus.NotAvailable;
-                    DeviceStatus = DeviceStatus.Break;
+                    DeviceStatus = DeviceStatus.Error;
                 }
                 finally
                 {
@@ -272,7 +273,7 @@ namespace ZALVIRIO.SCADA.IO.OPCDA
                 // together.
                 return true;
             }
-            if (ioAddress.RwMode == ReadWriteMode.Write && abstractAddress.RwMode == ReadWriteMode.Write)
+            if (ioAddress.RwMode == ReadWriteMode.WriteOnly && abstractAddress.RwMode == ReadWriteMode.WriteOnly)
             {
                 return true;
             }

@@ -46,8 +46,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
 
         public override void Init()
         {
-            // Zero lets ChannelErrorHandler move the device to NotResponding on the first error,
-            // which TriggerReset then acts on.
+            // Zero: the first error counts as not responding, which TriggerReset then acts on.
             NeedResetMaxErrCount = 0;
             _writeTagTypes = new Dictionary<string, Type>();
             InitOpcClient();
@@ -111,10 +110,11 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
             Logger.Info($"{DeviceGroupName}.{this.Name} Status:{DeviceStatus},IsNeetReset:{_isNeedReset}");
 
             // This is checked again under the lock because the status callback and the read thread
-            // can both get here at once.
+            // can both get here at once. IOCore's ChannelErrorHandler only stamps the quality (it
+            // sets no NotResponding status); with NeedResetMaxErrCount 0 every error resets.
             lock (this)
             {
-                if (DeviceStatus == DeviceStatus.NotResponding && !_isNeedReset)
+                if (!_isNeedReset)
                 {
                     _isNeedReset = true;
                     Logger.Error($"{DeviceGroupName}.{this.Name} reset 错误");
@@ -129,9 +129,9 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
         /// </summary>
         protected override void BeforeStartScan()
         {
-            if (OpcUaConfig.UpdateType != UpdateType.CycleUpdate)
+            if (OpcUaConfig.UpdateType != UpdateType.Poll)
             {
-                var readIOMap = Addresses.Values.Where(m => m.RwMode != ReadWriteMode.Write);
+                var readIOMap = Addresses.Values.Where(m => m.RwMode != ReadWriteMode.WriteOnly);
                 _readAddressMap = readIOMap.Where(m => !string.IsNullOrWhiteSpace(m.Register)).ToLookup(t => t.Register, t => t.TagId);
                 try
                 {
@@ -153,7 +153,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
 
         protected override void AfterStopScan()
         {
-            if (OpcUaConfig.UpdateType != UpdateType.CycleUpdate)
+            if (OpcUaConfig.UpdateType != UpdateType.Poll)
             {
                 _opcUaClient.RemoveAllSubscription();
             }
@@ -512,7 +512,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
         protected override CommandInfo CreateReadCommand(IOPackage ioPackage)
         {
             // In subscription mode, returning null means no cyclic read command is built.
-            return OpcUaConfig.UpdateType == UpdateType.CycleUpdate
+            return OpcUaConfig.UpdateType == UpdateType.Poll
                 ? base.CreateReadCommand(ioPackage)
                 : null;
         }
@@ -526,7 +526,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
 
         protected override bool CanAddToReadIoPackage(IOPackage ioPackage, IOAddress ioAddress)
         {
-            if (ioAddress.RwMode == ReadWriteMode.Write)
+            if (ioAddress.RwMode == ReadWriteMode.WriteOnly)
                 return false;
             // Write-only tags never go into a read package; a read package holds at most
             // MaxPackageLength addresses.
@@ -541,7 +541,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
         protected override InvokeResult InvokeReadCommand(DeviceCommand deviceCommand)
         {
             var iResult = new InvokeResult();
-            if (OpcUaConfig.UpdateType == UpdateType.CycleUpdate)
+            if (OpcUaConfig.UpdateType == UpdateType.Poll)
             {
                 try
                 {
@@ -764,7 +764,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
                 case StringFormat.GB2312:
                     result = Encoding.GetEncoding("gb2312").GetString(Encoding.UTF8.GetBytes(srcValue));
                     break;
-                case StringFormat.UNICODE:
+                case StringFormat.Unicode:
                     result = Encoding.Unicode.GetString(Encoding.UTF8.GetBytes(srcValue));
                     break;
                 default:

@@ -65,7 +65,7 @@ namespace ZALVIRIO.SCADA.OPCUAServer
 
         public override bool Init()
         {
-            Status = ControllerStatus.Init;
+            Status = ControllerStatus.Initing;
             // Both services are created here, so Start and Stop need Init to have run first.
             RecDataAndConfigService = new RecDataAndConfigService(this);
             OPCUAServerService = new OPCUAServerService(this);
@@ -100,7 +100,7 @@ namespace ZALVIRIO.SCADA.OPCUAServer
             OPCUAServerService.Stop();
             IsRunning = false;
             Logger.Info("MELLARIA OPC UA Server停止");
-            Status = ControllerStatus.Stop;
+            Status = ControllerStatus.Stopped;
             return true;
         }
         public override bool Exit()

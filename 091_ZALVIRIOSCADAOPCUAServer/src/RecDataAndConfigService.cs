@@ -203,7 +203,8 @@ namespace ZALVIRIO.SCADA.OPCUAServer
 
             var sendData = new
             {
-                nodeFullName,
+                // DataService reads the batch items as its ValueItem, keyed by Key.
+                Key = nodeFullName,
                 value,
                 qualityStamp,
                 timeStamp

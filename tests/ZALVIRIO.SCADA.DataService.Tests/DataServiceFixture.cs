@@ -81,7 +81,12 @@ namespace ZALVIRIO.SCADA.DataService.Tests
                 if (message["MELLARIAOpcUaServerConfig"] != null)
                     e.AppSession.Send(new JObject { ["MELLARIAOpcUaServerConfig"] = "OK" }.ToString());
             };
-            Assert.True(OpcUaHelper.Start(), "127.0.0.1:7678 is free");
+            // The port is fixed; the OPC test project's bridge may hold it for a while.
+            bool started;
+            var until = DateTime.Now.AddSeconds(90);
+            while (!(started = OpcUaHelper.Start()) && DateTime.Now < until)
+                System.Threading.Thread.Sleep(500);
+            Assert.True(started, "127.0.0.1:7678 is free");
 
             Environment.CurrentDirectory = AppContext.BaseDirectory;
             var source = Path.Combine(AppContext.BaseDirectory, "Project");

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using ZALVIRIO.SCADA.Common.Log;
+using ZALVIRIO.SCADA.IO.CNC.Fanuc.Enum;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;

@@ -20,7 +20,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Haas
         public void Decoding(List<byte> responseMsg)
         {
             var msgStr = Encoding.ASCII.GetString(responseMsg.ToArray()).Substring(0, responseMsg.Count - 1).Trim();
-            if (msgStr.EndsWith("\x17"))
+            if (msgStr.EndsWith('\x17'))
             {
                 msgStr = msgStr.Substring(0, msgStr.Length - 1);
             }

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using ZALVIRIO.SCADA.Common.IO;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
@@ -61,7 +60,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Syntec
                 // The library folder is picked by the configured Version, relative to the working
                 // directory. The client is bound through dynamic, so method names and
                 // out-parameter types are checked only at run time.
-                Type type = Assembly.LoadFrom($@"SyntecLib_{_SyntecConfig.Version}\Syntec.RemoteCNC.dll").GetType("Syntec.Remote.SyntecRemoteCNC");
+                Type type = Assembly.LoadFrom(System.IO.Path.GetFullPath(System.IO.Path.Combine($"SyntecLib_{_SyntecConfig.Version}", "Syntec.RemoteCNC.dll"))).GetType("Syntec.Remote.SyntecRemoteCNC");
                 CNC = Activator.CreateInstance(type, _SyntecConfig.IpAddress);
             }
             return new InvokeResult() { IsSuccess = true };
@@ -122,7 +121,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Syntec
 
         private void UpdateIsUSBExist()
         {
-            string regNo = "Information\\IsUSBExist";
+            string regNo = "Information.IsUSBExist";
             if (tagAddress[regNo] != null)
             {
                 var value = CNC.isUSBExist();
