@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 
 namespace ZALVIRIO.SCADA.IO.GKGPrinter
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     /// <summary>
     /// GKGPrinter通讯协议
     /// </summary>
@@ -53,9 +54,9 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
                 }
                 else
                 {
-                    // Default addresses are created only in Devlop run mode; in other modes the
+                    // Default addresses are created only in Designer run mode; in other modes the
                     // configured tag list is used as it stands.
-                    if (ServerHostManager.GetServerHost().RunMode == RunMode.Devlop)
+                    if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                     {
                         base.CreateDefaultAddresses();
                     }
@@ -159,8 +160,8 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
                         }
 
                         var lines = File.ReadAllLines(path);
-                        IoTags["当前文件"].UpdateIoTagValue(path, (ushort)Quality.Good, datime);
-                        IoTags["Message"].UpdateIoTagValue("", (ushort)Quality.Good, datime);
+                        IoTags["当前文件"].UpdateIoTagValue(path, (ushort)QualityStatus.Good, datime);
+                        IoTags["Message"].UpdateIoTagValue("", (ushort)QualityStatus.Good, datime);
                         // Row 6 (zero-based) holds the column headers, and rows 7 and 8 hold the
                         // two data rows; a shorter file throws IndexOutOfRangeException.
                         var line = lines[6];
@@ -181,11 +182,11 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
                                 string column = columns[j];
                                 // Headers with no tag of that name are skipped through the null
                                 // check; a data row with more fields than the header row throws.
-                                IoTags[column]?.UpdateIoTagValue( values[j], (ushort)Quality.Good, datime);
+                                IoTags[column]?.UpdateIoTagValue( values[j], (ushort)QualityStatus.Good, datime);
                             }
                         }
 
-                        IoTags["Message"].UpdateIoTagValue("OK", (ushort)Quality.Good, datime);
+                        IoTags["Message"].UpdateIoTagValue("OK", (ushort)QualityStatus.Good, datime);
 
                         // The file is copied to the backup folder before it is deleted, so a
                         // failed copy leaves the source in place to be read again.
@@ -198,7 +199,7 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
                 catch (Exception e)
                 {
                     Logger.Fatal($"[{Name}]FileHandler报错:{e.Message}");
-                    IoTags["Message"].UpdateIoTagValue(e.Message, (ushort)Quality.Good, DateTime.Now);
+                    IoTags["Message"].UpdateIoTagValue(e.Message, (ushort)QualityStatus.Good, DateTime.Now);
                     // Folder and file errors add a ten-minute pause to the normal scan delay.
                     if(e is DirectoryNotFoundException || e is IOException)
                     {

@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.IO.CustomHelper;
 using ZALVIRIO.SCADA.IOCore.Device;
 
 namespace ZALVIRIO.SCADA.IO.GKGPrinter

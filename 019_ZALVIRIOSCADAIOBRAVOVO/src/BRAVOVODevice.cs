@@ -2,7 +2,6 @@ using ZALVIRIO.SCADA.Common;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ZALVIRIO.SCADA.IO.CustomHelper;
 using ZALVIRIO.SCADA.IO.CustomHelper.Extend;
 using ZALVIRIO.SCADA.IO.CustomHelper.Service;
 using System.IO;
@@ -14,6 +13,8 @@ using ZALVIRIO.SCADA.IO.BRAVOVO.Model;
 
 namespace ZALVIRIO.SCADA.IO.BRAVOVO
 {
+    using Log = ZALVIRIO.SCADA.Common.Log;
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     /// <summary>
     /// Polls a folder for CSV files, publishes each data row to tags, then backs up and deletes the
     /// file; a second loop purges old backups hourly.
@@ -45,7 +46,7 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
                     return;
                 }
 
-                if (ServerHostManager.GetServerHost().RunMode == RunMode.Dll)
+                if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                 {
                     this.CreateDefaultAddresses();
                 }

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 
 namespace ZALVIRIO.SCADA.IO.AOISTK
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
 	public class AOISTKDevice : VirtualDevice<AOISTKDevice>
 	{
 		/// <summary>
@@ -53,7 +54,7 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 					Logger.Fatal("[" + Name + "]未找到协议配置DeviceSetting");
 					return;
 				}
-				if (ServerHostManager.GetServerHost().RunMode == RunMode.WIN_SERVER)
+				if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
 				{
 					base.CreateDefaultAddresses();
 				}

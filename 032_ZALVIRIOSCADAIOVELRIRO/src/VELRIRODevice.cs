@@ -1,10 +1,8 @@
 using ZALVIRIO.SCADA.Common;
-using ZALVIRIO.SCADA.Common.Extend;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IO.VELRIRO.Model;
-using ZALVIRIO.SCADA.IO.CustomCommon;
-using ZALVIRIO.SCADA.IO.CustomCommon.Extend;
-using ZALVIRIO.SCADA.IO.CustomCommon.Service;
+using ZALVIRIO.SCADA.IO.CustomHelper.Extend;
+using ZALVIRIO.SCADA.IO.CustomHelper.Service;
 using ZALVIRIO.SCADA.IOCore.Device;
 using System;
 using System.IO;
@@ -13,6 +11,7 @@ using System.Threading.Tasks;
 
 namespace ZALVIRIO.SCADA.IO.VELRIRO
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     /// <summary>
     /// Device that turns inspection result files into live tags. It runs two loops until Stop: JSON
     /// results in FloderPath are moved to FloderPath_Bak, and PNG images in PictureFloderPath are
@@ -43,9 +42,9 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                 Logger.Error($"[{Name}]VELRIRODeviceSetting");
                 return;
             }
-            if (ServerHostManager.GetServerHost().RunMode == RunMode.Online)
+            if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
             {
-                // Addresses are only created when the host runs Online.
+                // Addresses are only created when the host runs as Designer.
                 base.CreateDefaultAddresses();
             }
             

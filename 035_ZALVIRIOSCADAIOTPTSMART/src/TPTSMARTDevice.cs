@@ -1,7 +1,5 @@
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Collection;
-using ZALVIRIO.SCADA.Common.Converter;
-using ZALVIRIO.SCADA.Common.Interface;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IO.CustomHelper.Extend;
 using ZALVIRIO.SCADA.IO.CustomHelper.Service;
@@ -17,6 +15,7 @@ using System.Threading.Tasks;
 
 namespace ZALVIRIO.SCADA.IO.TPTSMART
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     /// <summary>
     /// Device that turns bracketed sections of .dat files in a watched folder into tag values, then
     /// moves each file to a backup folder.
@@ -53,7 +52,7 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
                     Logger.Info($"[{this.Name}]未找到协议配置DeviceSetting");
                     return;
                 }
-                if (ServerHostManager.GetServerHost().RunMode == RunMode.Full)
+                if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                 {
                     base.CreateDefaultAddresses();
                 }

@@ -1,4 +1,3 @@
-using ZALVIRIO.SCADA.Common.Interface;
 using ZALVIRIO.SCADA.IOCore.Device;
 
 namespace ZALVIRIO.SCADA.IO.TPTSMART

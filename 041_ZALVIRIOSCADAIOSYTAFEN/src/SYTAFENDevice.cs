@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 
 namespace ZALVIRIO.SCADA.IO.SYTAFEN
 {
+    using Log = ZALVIRIO.SCADA.Common.Log;
     public class SYTAFENDevice : VirtualDevice<SYTAFENDevice>
     {
         /// <summary>
@@ -57,7 +58,7 @@ namespace ZALVIRIO.SCADA.IO.SYTAFEN
                     return;
                 }
                 //通过调用CreateDefaultAddresses函数，实现自动生成IOTag
-                if (ServerHostManager.GetServerHost().RunMode == RunMode.GenerateIOTag)
+                if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                 {
                     // Tags are generated only in the host's tag generation mode, not during normal
                     // collection.

@@ -1,6 +1,5 @@
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IO.CustomHelper.Extend;
-using ZALVIRIO.SCADA.IO.CustomHelper.PublicVariable;
 using ZALVIRIO.SCADA.IO.CustomHelper.Service;
 using ZALVIRIO.SCADA.IOCore.Device;
 using System;
@@ -11,6 +10,7 @@ using System.Threading.Tasks;
 
 namespace ZALVIRIO.SCADA.IO.AOIV5000
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     /// <summary>
     /// Device that reads inspection report files from a folder into tags and archives each file
     /// after reading.
@@ -38,8 +38,8 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
                     Logger.Info($"[{Name}]未找到协议配置AOIV5000DeviceSetting");
                     return;
                 }
-                // Tags are only created in IOServer run mode.
-                if (Common.ServerHostManager.GetServerHost().RunMode == Common.RunMode.IOServer)
+                // Tags are only created in Designer run mode.
+                if (Common.ServerHostManager.GetServerHost().RunMode == Common.RunMode.Designer)
                 {
                     CreateDefaultAddresses();
                 }

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 
 namespace ZALVIRIO.SCADA.IO.ICTSimba
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     /// <summary>
     /// Polls a folder for .dcl files, publishes the first line's fields as tags, then moves each
     /// file to the backup folder; a second loop prunes old backups.
@@ -42,7 +43,7 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
                     Logger.Info($"[{Name}]未找到协议配置{nameof(ICTSimbaDeviceSetting)}");
                     return;
                 }
-                if (ServerHostManager.GetServerHost().RunMode == RunMode.Debug)
+                if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                 {
                     CreateDefaultAddresses();
                 }

@@ -10,6 +10,7 @@ using ZALVIRIO.SCADA.IO.JTE800.Model;
 
 namespace ZALVIRIO.SCADA.IO.JTE800
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     /// <summary>
     /// Polls a folder of ".sta" status files, parses each into tag values, then copies it to the
     /// backup folder and deletes it. A second loop prunes old backups hourly.
@@ -43,7 +44,7 @@ namespace ZALVIRIO.SCADA.IO.JTE800
 
                 // Default tags are added only in design time, so at run time the tag set comes
                 // from configuration.
-                if (Common.ServerHostManager.GetServerHost().RunMode == RunMode.DesignTime)
+                if (Common.ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                 {
                     CreateDefaultAddresses();
                 }

@@ -16,6 +16,7 @@ using System.Threading;
 
 namespace ZALVIRIO.SCADA.IO.JTMCE
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
 	/// <summary>
 	/// Runs one background thread that tails the fixed-width .mce log files, and a second that
 	/// reads .sta status files. Both publish their values into IoTags.
@@ -55,9 +56,9 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 					Logger.Error("未找到协议配置JTMCEDeviceSetting");
 					return;
 				}
-				// Default tags are created only in DeviceCreator mode. In other modes they are
+				// Default tags are created only in Designer mode. In other modes they are
 				// expected to come from configuration.
-				if (ServerHostManager.GetServerHost().RunMode == RunMode.DeviceCreator)
+				if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
 				{
 					base.CreateDefaultAddresses();
 				}

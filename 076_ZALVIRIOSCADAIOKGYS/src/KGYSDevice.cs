@@ -1,5 +1,6 @@
 namespace ZALVIRIO.SCADA.IO.KGYS
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     using ZALVIRIO.SCADA.Common;
     using ZALVIRIO.SCADA.Common.Log;
     using ZALVIRIO.SCADA.IO.CustomHelper.Extend;
@@ -46,9 +47,9 @@ namespace ZALVIRIO.SCADA.IO.KGYS
                     return;
                 }
                 //离线模式创建
-                if (ServerHostManager.GetServerHost().RunMode == Common.RunMode.Offline)
+                if (ServerHostManager.GetServerHost().RunMode == Common.RunMode.Designer)
                 {
-                    // Tags are created here only in offline mode.
+                    // Tags are created here only in (offline) Designer mode.
                     base.CreateDefaultAddresses();
                 }
             }

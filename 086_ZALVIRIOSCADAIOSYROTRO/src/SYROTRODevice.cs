@@ -13,6 +13,7 @@ using System.Xml.Linq;
 
 namespace ZALVIRIO.SCADA.IO.SYROTRO
 {
+    using Helper = ZALVIRIO.SCADA.IO.CustomHelper.Service.Helper;
     public class SYROTRODevice : VirtualDevice<SYROTRODevice>
     {
         private bool isValid = true;
@@ -40,7 +41,7 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
                 if (SYROTRODeviceSetting == null)
                 { isValid = false; Logger.Info($"[{Name}]未找到协议配置SXTPDeviceSetting"); return; }
                 // Default tags from the column model are only created in develop run mode.
-                if(ServerHostManager.GetServerHost().RunMode == RunMode.Develop)
+                if(ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                 {
                     base.CreateDefaultAddresses();
                 }

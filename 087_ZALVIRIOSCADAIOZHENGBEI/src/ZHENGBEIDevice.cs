@@ -50,7 +50,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                     return;
                 }
 
-                if (ServerHostManager.GetServerHost().RunMode == RunMode.Main)
+                if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                     CreateDefaultAddresses();
             }
         }
@@ -64,10 +64,10 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                 {
                     //文件解析位置文件
                     var dllPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                    FileParsePositionService = new FileParsePositionService($"{dllPath}\\FileParsePosition", Name + ".json");
+                    FileParsePositionService = new FileParsePositionService(Path.Combine(dllPath, "FileParsePosition"), Name + ".json");
 
                     _isStop = false;
-                    this._thread = new Thread(FileHandler);
+                    this._thread = new Thread(FileHandler) { IsBackground = true };
                     this._thread.Start();
                     Logger.Info("[" + Name + "][" + Description + "]启动成功");
                 }
@@ -101,8 +101,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                 // 08:30 this pairs today's morning folder with yesterday's evening folder.
                 fileFolderList = new List<string>
                     {
-                        $@"{ZHENGBEIDeviceSetting.ZhengFloderPath}\{DateTime.Now:yyyyMMdd}\8.5",
-                        ZHENGBEIDeviceSetting.ZhengFloderPath + @"\"+tDay+@"\20.5"
+                        Path.Combine(ZHENGBEIDeviceSetting.ZhengFloderPath, $"{DateTime.Now:yyyyMMdd}", "8.5"),
+                        Path.Combine(ZHENGBEIDeviceSetting.ZhengFloderPath, tDay, "20.5")
                     };
                 // The Type string prefixes every tag lookup, so it must match the Description
                 // given to the matching tag class ("正检" or "背检").
@@ -113,8 +113,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                 fileNameRegex = new Regex(@"DataCellInfoGARRILIO5D_182_18BB_.*F[.]csv", RegexOptions.IgnoreCase);
                 fileFolderList = new List<string>
                     {
-                        $@"{ZHENGBEIDeviceSetting.BeiFloderPath}\{DateTime.Now:yyyyMMdd}\8.5",
-                        ZHENGBEIDeviceSetting.BeiFloderPath + @"\"+tDay+@"\20.5"
+                        Path.Combine(ZHENGBEIDeviceSetting.BeiFloderPath, $"{DateTime.Now:yyyyMMdd}", "8.5"),
+                        Path.Combine(ZHENGBEIDeviceSetting.BeiFloderPath, tDay, "20.5")
                      };
                 Analysis(fileNameRegex,fileFolderList,"背检");
 
@@ -243,9 +243,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
         {
             base.Stop();
             this._isStop = true;
-            // Thread.Abort throws PlatformNotSupportedException on .NET Core and later runtimes;
-            // on .NET Framework it interrupts the loop even mid-sleep.
-            _thread?.Abort();
+            // The loop (a background thread) ends after its current sleep; Thread.Abort is not
+            // supported on .NET.
             Logger.Info("设备[" + Name + "][" + Description + "]停止");
         }
     }

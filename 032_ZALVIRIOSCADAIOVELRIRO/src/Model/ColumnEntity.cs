@@ -1,4 +1,4 @@
-using ZALVIRIO.SCADA.IO.CustomCommon.CustomAttribute;
+using ZALVIRIO.SCADA.IO.CustomHelper.CustomAttribute;
 using System;
 using System.ComponentModel;
 

@@ -68,6 +68,22 @@ namespace ZALVIRIO.SCADA.IO.CustomHelper.Extend
             ioTag?.UpdateIoTagValue(value, (ushort)qualityStatus, timeStamp);
         }
 
+        /// <summary>
+        /// A good value stamped with the given time, or now.
+        /// </summary>
+        public static void UpdateIoTagValue(this IIOTag ioTag, object value, DateTime? time = null)
+        {
+            ioTag?.UpdateIoTagValue(value, (ushort)QualityStatus.Good, time ?? DateTime.Now);
+        }
+
+        /// <summary>
+        /// True while another process holds the file open.
+        /// </summary>
+        public static bool IsFileLocked(this string filePath)
+        {
+            return Service.Helper.IsFileLocked(filePath);
+        }
+
         private static IIOTag CreateTag(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
@@ -84,7 +100,7 @@ namespace ZALVIRIO.SCADA.IO.CustomHelper.Extend
                 case TypeCode.UInt64: return new ULongIOTag { MaxValue = ulong.MaxValue };
                 case TypeCode.Single: return new FloatIOTag { MaxValue = float.MaxValue, MinValue = float.MinValue };
                 case TypeCode.Double: return new DoubleIOTag { MaxValue = double.MaxValue, MinValue = double.MinValue };
-                case TypeCode.DateTime: return new DateTimeIOTag();
+                case TypeCode.DateTime: return new DateTimeIOTag { MaxValue = DateTime.MaxValue, MinValue = DateTime.MinValue };
                 default: return new StringIOTag();
             }
         }

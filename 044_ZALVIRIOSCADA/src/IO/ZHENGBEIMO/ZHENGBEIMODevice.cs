@@ -78,7 +78,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
                     return;
                 }
                 // Default tags are created only in configuration mode, not at every start.
-                if (ServerHostManager.GetServerHost().RunMode == RunMode.配置)
+                if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                     this.CreateDefaultAddresses();
             }
         }
@@ -95,10 +95,10 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
                     string dirPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     // Cursor file is named after the device, so each device keeps its own read
                     // positions beside the assembly.
-                    FileParsePositionService = new FileParsePositionService(dirPath + "\\FileParsePosition", Name + ".json");
+                    FileParsePositionService = new FileParsePositionService(Path.Combine(dirPath, "FileParsePosition"), Name + ".json");
 
                     this._isStop = false;
-                    this._thread = new Thread(FileHandler);
+                    this._thread = new Thread(FileHandler) { IsBackground = true };
                     this._thread.Start();
 
                     Logger.Info("[" + this.Name + "][" + this.Description + "]启动成功");
@@ -132,8 +132,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
                 List<string> LstFileFoder = new List<string>();
                 // The day-shift folder always uses today's date, while the night-shift folder uses
                 // the shift date computed above.
-                LstFileFoder.Add($"{ ZHENGBEIDeviceSetting.ZhengFloderPath}\\{DateTime.Now:yyyyMMdd}\\8.5");
-                LstFileFoder.Add(ZHENGBEIDeviceSetting.ZhengFloderPath + "\\" + date + "\\20.5");
+                LstFileFoder.Add(Path.Combine(ZHENGBEIDeviceSetting.ZhengFloderPath, $"{DateTime.Now:yyyyMMdd}", "8.5"));
+                LstFileFoder.Add(Path.Combine(ZHENGBEIDeviceSetting.ZhengFloderPath, date, "20.5"));
                 Analysis(searchPattern, LstFileFoder, "正膜");
 
                 #endregion
@@ -142,8 +142,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
                 #region 背膜
                 searchPattern = new Regex("DataCellInfoGARRILIO_0D_BP_182.csv", RegexOptions.IgnoreCase);
                 LstFileFoder = new List<string>();
-                LstFileFoder.Add($"{ ZHENGBEIDeviceSetting.BeiFloderPath}\\{DateTime.Now:yyyyMMdd}\\8.5");
-                LstFileFoder.Add(ZHENGBEIDeviceSetting.BeiFloderPath + "\\" + date + "\\20.5");
+                LstFileFoder.Add(Path.Combine(ZHENGBEIDeviceSetting.BeiFloderPath, $"{DateTime.Now:yyyyMMdd}", "8.5"));
+                LstFileFoder.Add(Path.Combine(ZHENGBEIDeviceSetting.BeiFloderPath, date, "20.5"));
                 Analysis(searchPattern, LstFileFoder, "背膜");
                 #endregion
 
@@ -253,11 +253,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
         {
             base.Stop();
             this._isStop = true;
-            if (this._thread != null)
-            {
-                // Abort stops the thread even while it sleeps between scans.
-                this._thread.Abort();
-            }
+            // The loop (a background thread) ends after its current sleep; Thread.Abort is not
+            // supported on .NET.
             Logger.Info("设备[" + this.Name + "][" + this.Description + "]停止");
         }
 
