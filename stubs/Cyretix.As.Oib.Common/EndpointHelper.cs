@@ -25,7 +25,7 @@ namespace Cyretix.As.Oib.Common.Utilities
         {
             Binding binding;
             string scheme = new Uri(endpoint.Replace('\\', '/')).Scheme;
-            if (scheme == InProcessServer.Scheme) binding = new InProcessBinding();
+            if (scheme == InProcessServer.Scheme || InProcessServer.IsRegistered(endpoint)) binding = new InProcessBinding();
             else if (scheme == Uri.UriSchemeNetTcp)
             {
                 var tcp = new NetTcpBinding(SecurityMode.None, reliable) { MaxReceivedMessageSize = int.MaxValue, MaxBufferSize = int.MaxValue };

@@ -22,6 +22,8 @@ namespace Cyretix.As.Oib.Common.ServiceModel
 
         public static void Register(string address, object server) => s_servers[Key(address)] = server;
         public static void Unregister(string address) => s_servers.TryRemove(Key(address), out _);
+        /// <summary>True when an in-process server is registered at the address (of any scheme).</summary>
+        public static bool IsRegistered(string address) => address != null && s_servers.ContainsKey(Key(address));
         public static bool IsInProcess(string address) => address != null && address.StartsWith(Scheme + "://", StringComparison.OrdinalIgnoreCase);
         private static string Key(string address) => new Uri(address.Replace('\\', '/')).GetLeftPart(UriPartial.Path).TrimEnd('/');
 

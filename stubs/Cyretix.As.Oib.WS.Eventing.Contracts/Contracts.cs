@@ -8,7 +8,7 @@ namespace Cyretix.As.Oib.WS.Eventing.Contracts.Data
     public enum DeliveryModeType { OIBEVENT_PUSH, WSE }
 
     public class Identifier { public Identifier() { } public Identifier(string value) { Value = value; } public string Value { get; set; } public override string ToString() => Value; }
-    public class Expires { public Expires() { } public Expires(DateTime value) { Value = value; } public DateTime Value { get; set; } }
+    public class Expires { public Expires() { } public Expires(DateTime value) { Value = value; } public DateTime Value { get; set; } public static implicit operator Expires(DateTime value) => new Expires(value); }
 
     /// <summary>Serialisable endpoint address in the WS-Addressing August 2004 form (the .NET Framework type is not in the WCF client packages).</summary>
     public class EndpointAddressAugust2004

@@ -182,7 +182,7 @@ namespace ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy
                 var subscription = new SubscriptionDescriptor
                 {
                     Topic = _subscriber.DefaultTopic,
-                    Endpoint = System.ServiceModel.EndpointAddressAugust2004.FromEndpointAddress(new System.ServiceModel.EndpointAddress(
+                    Endpoint = EndpointAddressAugust2004.FromEndpointAddress(new System.ServiceModel.EndpointAddress(
                             CallbackEndpoint))
                 };
                 Subscription[] subscriptions = _subscriber.GetSubscriptions(subscription);
