@@ -16,6 +16,7 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
 {
     public class NPMLNBDevice : RealDevice
     {
+        public override int MaxWritePackageLength => 1;
         private Thread _thread;
         private bool _isWork;
         private int sessionId;
@@ -70,7 +71,7 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
             // The device only listens, so every address is forced to read-only.
             foreach (KeyValuePair<long, IOAddress> v in Addresses)
             {
-                v.Value.RwMode = ReadWriteMode.R;
+                v.Value.RwMode = ReadWriteMode.ReadOnly;
             }
         }
 
@@ -78,9 +79,7 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
 
         protected override InvokeResult Connect()
         {
-            base.Connect();
-            // Reports failure even after the base connect.
-            return new InvokeResult() { IsSuccess = false };
+            return base.Connect();
         }
         protected override InvokeResult ReadResponseHandler(DeviceCommand deviceCommand, byte[] data)
         {
@@ -288,8 +287,8 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
         }
         public override void Start()
         {
-            // Passive mode is set before base.Start so the channel opens as a listener.
-            Channels[0].ChannelConfig.ChannelMode = IOCore.Channel.ChannelMode.Passive;
+            // Asynchronous mode is set before base.Start so received frames are pushed to the device; the channel listens when its NetConfig Role makes it the server.
+            Channels[0].ChannelConfig.ChannelMode = IOCore.Channel.ChannelMode.Asyn;
             _isWork = true;
             base.Start();
         }

@@ -20,6 +20,7 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
     /// </summary>
     public class BrilaNixNXTHostInterfaceDevice : RealDevice
     {
+        public override int MaxWritePackageLength => 1;
         #region 基类实现
 
         public override string ClassType
@@ -57,18 +58,13 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
             foreach (var ioAddress in base.Addresses)
             {
                 //状态变量都只允许读
-                ioAddress.Value.RwMode = ReadWriteMode.Read;
+                ioAddress.Value.RwMode = ReadWriteMode.ReadOnly;
             }
         }
 
         protected override InvokeResult Connect()
         {
-            // Returns failure even after the base connect, whatever its result.
-            base.Connect();
-            return new InvokeResult()
-            {
-                IsSuccess = false
-            };
+            return base.Connect();
         }
 
         protected override InvokeResult ReadResponseHandler(DeviceCommand deviceCommand, byte[] data)
@@ -238,9 +234,9 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         }
         public override void Start()
         {
-            // Forces server mode whatever the configuration says, and it must be set before
-            // base.Start opens the channel.
-            Channels[0].ChannelConfig.ChannelMode = ChannelMode.TCPServer;
+            // Asynchronous mode, set before base.Start opens the channel, pushes received frames to
+            // the device; the channel listens when its NetConfig Role makes it the server.
+            Channels[0].ChannelConfig.ChannelMode = ChannelMode.Asyn;
             this._isWork = true;
             // Several tags may share one register, so a lookup is used rather than a dictionary.
             this.SVIDToTagId = this.Addresses.ToLookup(t => t.Value.Register, t => t.Key);

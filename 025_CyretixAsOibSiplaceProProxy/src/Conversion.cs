@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
+using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 namespace Cyretix.As.Oib.SiplacePro.Proxy
 {
     using System;

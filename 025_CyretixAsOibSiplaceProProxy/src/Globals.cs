@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
+using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 // Make sure you do not rename this namespace
 namespace Cyretix.As.Oib.SiplacePro.Proxy
 {
@@ -20,7 +23,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
         /// <summary>
         /// Degrees to radians factor.
         /// </summary>
-        public static readonly double DEGTORAD = Math.Acos(-1.0) / 180.0;
+        public const double DEGTORAD = Math.PI / 180.0;
 
         /// <summary>
         /// Radians to degrees factor.

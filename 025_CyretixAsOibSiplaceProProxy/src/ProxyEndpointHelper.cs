@@ -1,15 +1,14 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 using System;
 using System.Linq;
 using Cyretix.As.Oib.SiplacePro.Contracts;
 using System.ServiceModel;
-using Cyretix.As.Oib.Common.ServiceModel.Configuration;
 using System.Configuration;
 using Cyretix.As.Oib.Common.Utilities;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using Cyretix.As.Oib.Common.ServiceModel.Behaviors;
-using Cyretix.As.Oib.Common.ServiceModel.ExceptionChaining;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy
 {
@@ -56,7 +55,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
                     TimeSpan.FromHours(1), 
                     TimeSpan.MaxValue, 
                     TimeSpan.FromHours(1), true);
-                cf = new ChannelFactory<T>(callbackBinding, endpointString);
+                cf = new ChannelFactory<T>(callbackBinding, new EndpointAddress(endpointString));
             }
             else
             {
@@ -166,7 +165,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
                     opnTimeout, ReceiveTimeout,
                     sndTimeout, false);
 
-                cf = new ChannelFactory<T>(binding, endpointAddress);
+                cf = new ChannelFactory<T>(binding, new EndpointAddress(endpointAddress));
             }
             else
             {

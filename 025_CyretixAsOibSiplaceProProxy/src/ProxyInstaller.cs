@@ -1,5 +1,5 @@
-using System.ComponentModel;
 using System.Configuration.Install;
+using System.ComponentModel;
 using Cyretix.As.Oib.Common.Utilities;
 using Utilities = Cyretix.As.Oib.Common.Utilities;
 namespace Cyretix.As.Oib.SiplacePro.Proxy

@@ -4,7 +4,6 @@ using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
 using System.Collections.Generic;
 using System.Text;
-using static ZALVIRIO.SCADA.IOCore.Constants;
 
 namespace ZALVIRIO.SCADA.IO.SECS
 {

@@ -7,23 +7,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Collection;
-using ZALVIRIO.SCADA.Common.Factory;
-using ZALVIRIO.SCADA.Common.Factory.Interface;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
-using ZALVIRIO.SCADA.Data;
 using ZALVIRIO.SCADA.IO.SECSHelper;
 using ZALVIRIO.SCADA.IOCore.Channel;
 using ZALVIRIO.SCADA.IOCore.Command;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
 using Newtonsoft.Json;
-using ZALVIRIO.SCADA.Common.File.FileSearch;
-using ZALVIRIO.SCADA.Common.Log.ViewLog;
-using ZALVIRIO.SCADA.Common.Schedu;
-using ZALVIRIO.SCADA.Common.File.XmlFormat;
-using ZALVIRIO.SCADA.Common.Reflection;
 using ZALVIRIO.SCADA.IOCore;
 using System.Diagnostics;
 
@@ -394,7 +386,7 @@ namespace ZALVIRIO.SCADA.IO.SECS
         }
         private void HandlerData()
         {
-            if (DeviceStatus == DeviceStatus.Online)
+            if (DeviceStatus == DeviceStatus.Scanning)
             {
                 LastScanTime = DateTime.Now;
             }
@@ -717,12 +709,12 @@ namespace ZALVIRIO.SCADA.IO.SECS
         }
         public override void Start()
         {
-            this.Channels[0].ChannelConfig.ChannelMode = ChannelMode.ChannelMode;
+            this.Channels[0].ChannelConfig.ChannelMode = ChannelMode.Asyn;
             _isWork = true;
             SVIDToTagId = Addresses.Where(t => t.Value.Register == "S1F3").ToLookup(t => t.Value.RegNo, t => t.Key);
             CEIDToTagId = Addresses.Where(t => t.Value.Register == "S2F13").ToLookup(t => t.Value.RegNo, t => t.Key);
-            TagSVIDs = Addresses.Where(t => t.Value.Register == "S1F3" && t.Value.RegNo != null && t.Value.RwMode == ReadWriteMode.Read).Select(t => t.Value.RegNo).ToList();
-            TagCEIDs = Addresses.Where(t => t.Value.Register == "S2F13" && t.Value.RegNo != null && t.Value.RwMode == ReadWriteMode.Read).Select(t => t.Value.RegNo).ToList();
+            TagSVIDs = Addresses.Where(t => t.Value.Register == "S1F3" && t.Value.RegNo != null && t.Value.RwMode == ReadWriteMode.ReadOnly).Select(t => t.Value.RegNo).ToList();
+            TagCEIDs = Addresses.Where(t => t.Value.Register == "S2F13" && t.Value.RegNo != null && t.Value.RwMode == ReadWriteMode.ReadOnly).Select(t => t.Value.RegNo).ToList();
             base.Start();
         }
         public override void Stop()

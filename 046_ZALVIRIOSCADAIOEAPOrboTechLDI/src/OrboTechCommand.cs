@@ -19,7 +19,7 @@ public class OrboTechCommand
     /// </summary>
     public byte[] Enconding()
     {
-        var msg_body = System.Text.Encoding.UTF8.GetBytes(ZALVIRIO.SCADA.IO.EAPHelper.XmlHepler.Serializer<ZALVIRIO.SCADA.IO.EAP.OrboTechLDI.Message>(Message, null));
+        var msg_body = System.Text.Encoding.UTF8.GetBytes(ZALVIRIO.SCADA.IO.SMT.XmlHepler.Serializer<ZALVIRIO.SCADA.IO.EAP.OrboTechLDI.Message>(Message, null));
         string header = "10";
         var type = MessageType.ToString();
         var id = MessageId.ToString("D6");

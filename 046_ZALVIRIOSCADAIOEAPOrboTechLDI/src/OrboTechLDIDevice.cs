@@ -24,7 +24,7 @@ public class OrboTechLDIDevice : RealDevice
         { StringFormat.GB2312, "gb2312" },
         { StringFormat.UTF8, "utf-8" },
         { StringFormat.ASCII, "us-ascii" },
-        { StringFormat.UTF16, "utf-16" }
+        { StringFormat.Unicode, "utf-16" }
     };
 
     public string MachineType { get; set; } = "machine_type1";
@@ -132,7 +132,7 @@ public class OrboTechLDIDevice : RealDevice
 
             var msg = System.Text.Encoding.UTF8.GetString(body.ToArray());
 
-            var message = XmlHepler.Deserialize<Message>(msg, "message");
+            var message = ZALVIRIO.SCADA.IO.SMT.XmlHepler.Deserialize<Message>(msg, "message");
             var eventname = message.Header.Msg_name;
 
             // Only the text used for logging and tag lookup is unescaped, so nested XML is parsed

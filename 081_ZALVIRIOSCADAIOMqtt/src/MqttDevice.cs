@@ -1,5 +1,4 @@
 using MQTTnet;
-using MQTTnet.Client;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -301,7 +300,7 @@ namespace ZALVIRIO.SCADA.IO.Mqtt
             {
                 // The whole payload is decoded as UTF-8, and every matching tag gets the same
                 // string with Good quality.
-                string str = Encoding.UTF8.GetString(e.ApplicationMessage.PayloadSegment.Array);
+                string str = e.ApplicationMessage.ConvertPayloadToString();
                 for (int i = 0; i < tagIds?.Count; i++)
                 {
                     IOTagValueInfo ioTagValueInfo = new IOTagValueInfo()
@@ -346,7 +345,7 @@ namespace ZALVIRIO.SCADA.IO.Mqtt
                 // ExAddress holds each tag's QoS and must convert to a byte, or Connect throws.
                 // The same filter as Topics keeps the two arrays aligned.
                 QosLevelAll = Addresses.Values.Where(m => !string.IsNullOrEmpty(m.Register)).Select(readAddress => Convert.ToByte(readAddress.ExAddress)).ToArray();
-                var factory = new MqttFactory();
+                var factory = new MqttClientFactory();
                 _mqttclient = factory.CreateMqttClient();
             }
             

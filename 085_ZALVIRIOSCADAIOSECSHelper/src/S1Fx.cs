@@ -219,6 +219,28 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
         }
         public S1F13(List<byte> bytes) : base(bytes)
         {
+            // The host sends an empty list; equipment sends (MDLN, SOFTREV).
+            if (MessageBody?.SubMessageBody?.Count == 2)
+            {
+                MDLN = MessageBody.SubMessageBody[0].Message;
+                SOFTREV = MessageBody.SubMessageBody[1].Message;
+            }
+        }
+
+        public string MDLN { get; set; }
+
+        public string SOFTREV { get; set; }
+
+        public override List<byte> Encoding()
+        {
+            MessageBody = new SecsBody
+            {
+                FormatCode = SecsFormatCode.List,
+                SubMessageBody = MDLN == null && SOFTREV == null
+                    ? new List<SecsBody>()
+                    : new List<SecsBody> { (MDLN ?? "").ObjToMessage(), (SOFTREV ?? "").ObjToMessage() }
+            };
+            return base.Encoding();
         }
     }
 

@@ -88,6 +88,8 @@ namespace ZALVIRIO.SCADA.RDDC
         /// </summary>
         public IGrub ServerGrub { get { return (ServiceManager as ServiceManager)?.Grub; } }
         public ITag IsRddcConnectedTag { get; set; }
+        public IGrub Grub { get { return ServerGrub; } }
+        public IClientGrub ClientGrub { get { return (ServiceManager as ServiceManager)?.ClientGrub; } }
 
         /// <summary>
         /// 创建主机主备态入口

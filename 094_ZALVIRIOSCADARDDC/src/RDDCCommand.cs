@@ -65,7 +65,7 @@ namespace ZALVIRIO.SCADA.RDDC
             // Toggles the role: Primary goes to standby, Standby goes to primary, any other state
             // is refused. The return value is true even when the called switch method itself
             // declined.
-            if (_redundancyServer.Status != SCADA_Common.ControllerStatus.Started)
+            if (_redundancyServer.Status != SCADA_Common.ControllerStatus.Running)
                 return false;
             if (_serviceManager.RDDCState == SCADA_Common.ProjectState.Primary)
                 SwitchToStandby();
@@ -143,7 +143,7 @@ namespace ZALVIRIO.SCADA.RDDC
         {
             // Both directions require a started server and a live connection to the peer; the same
             // Manual switch call is used for both, and the current state decides the direction.
-            if (_redundancyServer.Status != SCADA_Common.ControllerStatus.Started || !_serviceManager.Connected)
+            if (_redundancyServer.Status != SCADA_Common.ControllerStatus.Running || !_serviceManager.Connected)
                 return false;
             if (_serviceManager.RDDCState != SCADA_Common.ProjectState.Standby)
                 return false;
@@ -159,7 +159,7 @@ namespace ZALVIRIO.SCADA.RDDC
         [API]
         public bool SwitchToStandby()
         {
-            if (_redundancyServer.Status != SCADA_Common.ControllerStatus.Started || !_serviceManager.Connected)
+            if (_redundancyServer.Status != SCADA_Common.ControllerStatus.Running || !_serviceManager.Connected)
                 return false;
             if (_serviceManager.RDDCState != SCADA_Common.ProjectState.Primary)
                 return false;

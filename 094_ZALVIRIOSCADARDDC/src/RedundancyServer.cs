@@ -17,7 +17,7 @@ using SCADA_Rddc = ZALVIRIO.SCADA.Common.RDDC;
 
 namespace ZALVIRIO.SCADA.RDDC
 {
-    public class RedundancyServer : BaseObject, IPlugIn, IController, IPersistence
+    public class RedundancyServer : BaseObject, IPlugIn, ZALVIRIO.SCADA.Common.PlugIn.IController, IPersistence
     {
         /// <summary>
         /// Defaults to true and is persisted with the plug-in.
@@ -43,7 +43,7 @@ namespace ZALVIRIO.SCADA.RDDC
         /// <summary>
         /// 插件运行类型
         /// </summary>
-        public RunMode RunMode { get; set; }
+        public ZALVIRIO.SCADA.Common.PlugIn.RunMode RunMode { get; set; }
 
         /// <summary>
         /// 当前模块上下文信息
@@ -210,7 +210,7 @@ namespace ZALVIRIO.SCADA.RDDC
                         LoggerHelper.Info(ex.ToString());
                     }
                 }
-                Status = ControllerStatus.Started;
+                Status = ControllerStatus.Running;
                 return true;
             }
             catch (Exception ex)

@@ -63,12 +63,12 @@ namespace ZALVIRIO.SCADA.Common.Helper
             return JsonSerializeToFile(obj, fileName, encoding);
         }
 
-        public static string TransferObjectJsonSerialize(object obj, bool isDisenableJsonIgnore = false)
+        public static string TransferObjectJsonSerialize(this object obj, bool isDisenableJsonIgnore = false)
         {
             return JsonConvert.SerializeObject(obj, TransferSettings(isDisenableJsonIgnore));
         }
 
-        public static object TransferObjectJsonDeserialize(string json, Type type)
+        public static object TransferObjectJsonDeserialize(this string json, Type type)
         {
             return JsonConvert.DeserializeObject(json, type, TransferSettings(true));
         }

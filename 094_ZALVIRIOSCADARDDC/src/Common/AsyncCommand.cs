@@ -183,7 +183,7 @@ namespace ZALVIRIO.SCADA.RDDC.Common
                         SocketClient.MessageRecevied -= SocketServer_MessageRecevied;
                         // The result says which phase timed out: after a Base_ACK it is the
                         // operation phase, otherwise the connect phase.
-                        this._taskCompletionSource.SetResult(new ResponseContent(_base_Acked ? ResponseState.BaseACKPhaseTimeOut : ResponseState.ConnectPhaseTimeOut));
+                        this._taskCompletionSource.SetResult(new ResponseContent(_base_Acked ? ResponseState.OperationTimeout : ResponseState.ConnectTimeout));
                     }
                 });                
             }

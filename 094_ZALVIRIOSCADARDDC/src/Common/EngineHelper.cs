@@ -199,7 +199,7 @@ namespace ZALVIRIO.SCADA.RDDC.Common
         /// </summary>
         private static void SwitchProjectState(IProject project, SwitchProject operateProject)
         {
-            if (operateProject == SwitchProject.Run)
+            if (operateProject == SwitchProject.Start)
             {
                 foreach (var plugin in project.PlugIns)
                 {

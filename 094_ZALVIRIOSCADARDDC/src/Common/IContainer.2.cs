@@ -11,7 +11,7 @@ namespace ZALVIRIO.SCADA.RDDC.Common
     /// Central registry for one node of the hot-standby pair; Clear resets it so the same container
     /// can be reinitialised and reused.
     /// </summary>
-    public interface IContainer
+    public partial interface IContainer
     {
         /// <summary>
         /// 环境初始化完成时间

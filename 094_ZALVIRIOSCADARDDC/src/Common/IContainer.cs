@@ -3,16 +3,11 @@ using ZALVIRIO.SCADA.RDDC.Interface;
 
 namespace ZALVIRIO.SCADA.RDDC.Common
 {
-    public interface IContainer
+    public partial interface IContainer
     {
         IGrub Grub { get; }
 
         IClientGrub ClientGrub { get; }
 
-        IBusinessHandle BusinessHandle { get; }
-
-        IProject Project { get; }
-
-        IMonitor Monitor { get; }
     }
 }

@@ -3,7 +3,6 @@ using ZALVIRIO.SCADA.EventBus;
 using ZALVIRIO.SCADA.EventBus.Interface;
 using ZALVIRIO.SCADA.RDDC.Common;
 using ZALVIRIO.SCADA.RDDC.Interface;
-using ZALVIRIO.SCADA.RDDC.LogHelper;
 using ZALVIRIO.SCADA.RDDC.Model;
 using ZALVIRIO.SCADA.SuperSocket;
 using ZALVIRIO.SCADA.SuperSocket.Message;

@@ -1,6 +1,5 @@
 using ZALVIRIO.SCADA.RDDC.Common;
 using ZALVIRIO.SCADA.RDDC.Interface;
-using ZALVIRIO.SCADA.RDDC.LogHelper;
 using ZALVIRIO.SCADA.RDDC.Model;
 using ZALVIRIO.SCADA.SuperSocket;
 using ZALVIRIO.SCADA.SuperSocket.Command;
@@ -12,7 +11,6 @@ using System.Linq;
 using System.Net;
 using ZALVIRIO.SCADA.Common;
 using System.Threading.Tasks;
-using SuperSocket.SocketBase;
 
 namespace ZALVIRIO.SCADA.RDDC.Engine
 {
@@ -113,7 +111,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
         public bool IsConnected()
         {
             // A null or unknown session id gives a null session, which falls through to false.
-            return ((AppServerBase<MyAppSession, MessageRequestInfo>)_socketServer.TcpServerEngine).GetSessionByID(_sessionId)?.Connected ?? false;
+            return _socketServer.GetSessionByID(_sessionId)?.Connected ?? false;
         }
 
 

@@ -28,9 +28,9 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
         {
             // The target is fixed at construction as the opposite of the current state, so
             // CanExecute turns false once the switch has taken effect.
-            _targetState = container.Project.State == ProjectState.Online
-                ? ProjectState.Offline
-                : ProjectState.Online;
+            _targetState = container.Project.State == ProjectState.Primary
+                ? ProjectState.Standby
+                : ProjectState.Primary;
             _serviceManager = serviceManager as ServiceManager;
             _container = container;
             _client = client;
@@ -78,14 +78,14 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
             try
             {
                 _container.Monitor.Record("ManualSwitchSentinel Start 2");
-                // Offline to Online: the peer is told RDDC_STOP first, then this host switches
+                // Standby to Primary: the peer is told RDDC_STOP first, then this host switches
                 // online, then the peer is told RDDC_START. Failures of a step are only logged, so
                 // the chain still reaches the lock release.
-                if (_container.Project.State == ProjectState.Offline)
+                if (_container.Project.State == ProjectState.Standby)
                 {
                     _container.Monitor.Record("ManualSwitchSentinel Start 21");
                     _container.CreateAsyncCommand(_client).Execute(
-                        EngineHelper.CreateHandlerHeaders("RDDC_STOP"), null,
+                        EngineHelper.CreateHandlerHeaders(HandlerKeys.RddcStop_Handle, string.Empty), null,
                         AsyncCommandAction.Operation, _cts.Token).ContinueWith(task =>
                     {
                         _container.Monitor.Record("ManualSwitchSentinel Start 22");
@@ -95,11 +95,11 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                         // Cancellation skips only the local switch. RDDC_START is still sent and
                         // the lock still released.
                         if (_cts.IsCancellationRequested == false)
-                            _serviceManager.InternalSwitchService(ProjectState.Online);
+                            _serviceManager.InternalSwitchService(ProjectState.Primary);
 
 
                         return _container.CreateAsyncCommand(_client).Execute(
-                            EngineHelper.CreateHandlerHeaders("RDDC_START"), null,
+                            EngineHelper.CreateHandlerHeaders(HandlerKeys.RddcStart_Handle, string.Empty), null,
                             AsyncCommandAction.Operation, _cts.Token);
                     }).ContinueWith(task =>
                     {
@@ -114,19 +114,19 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                 }
                 else
                 {
-                    // Online to Offline: the local service is stopped before the peer is asked to
-                    // take Online, which keeps the two hosts from both being primary.
+                    // Primary to Standby: the local service is stopped before the peer is asked to
+                    // take Primary, which keeps the two hosts from both being primary.
                     _container.Monitor.Record("ManualSwitchSentinel Start 31");
                     if (_cts.IsCancellationRequested == false)
                     {
                         _serviceManager.Service.Stop();
                         EngineHelper.OperateProject(_container.Project, SwitchProject.Stop,
-                            ProjectState.Offline, _container.WorkStateTag);
+                            ProjectState.Standby, _container.WorkStateTag);
                     }
 
                     _container.CreateAsyncCommand(_client).Execute(
                         EngineHelper.CreateHandlerHeaders("ServiceManager_Handle", "InternalSwitchService_Command"),
-                        Convert.ToString((int)ProjectState.Online),
+                        Convert.ToString((int)ProjectState.Primary),
                         AsyncCommandAction.Operation, _cts.Token).ContinueWith(task =>
                         {
                             _container.Monitor.Record("ManualSwitchSentinel Start 32");

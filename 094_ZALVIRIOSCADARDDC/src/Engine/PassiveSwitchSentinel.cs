@@ -81,29 +81,29 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
         private ProjectState CheckState()
         {
             var state = _container.Project.State;
-            // A local trigger with two primaries disallowed goes Online only if the first remote
-            // IP answers the reachability test, otherwise Offline. Any other case goes Online.
+            // A local trigger with two primaries disallowed goes Primary only if the first remote
+            // IP answers the reachability test, otherwise Standby. Any other case goes Primary.
             if (_fromLocal)
             {
                 if (_container.Settings.ProvidedServices.CanTwoPrimaryServices)
                 {
-                    state = ProjectState.Online;
+                    state = ProjectState.Primary;
                 }
                 else
                 {
-                    if (state != ProjectState.Online)
+                    if (state != ProjectState.Primary)
                     {
                         var ip = _container.Settings.Communication.Remote.IPs.FirstOrDefault();
                         _testHostReachabledCommand = _container.CreateTestHostReachabledCommand(ip, 10000);
                         state = _testHostReachabledCommand.Execute()
-                            ? ProjectState.Online
-                            : ProjectState.Offline;
+                            ? ProjectState.Primary
+                            : ProjectState.Standby;
                     }
                 }
             }
             else
             {
-                state = ProjectState.Online;
+                state = ProjectState.Primary;
             }
 
             return state;

@@ -31,7 +31,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
 
         public bool IsConnected => _grub.IsConnected();
         public bool Running => _running;
-        public ProjectState State => ProjectState.Online;
+        public ProjectState State => ProjectState.Primary;
 
         public PrimaryService(IGrub grub, IBusinessHandle businessHandle, IContainer container,
             IEnumerable<IRequestHandle> requestHandles)

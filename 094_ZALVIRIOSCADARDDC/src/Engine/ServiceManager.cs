@@ -3,7 +3,6 @@ using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.EventBus;
 using ZALVIRIO.SCADA.EventBus.Interface;
 using ZALVIRIO.SCADA.RDDC.Common;
-using ZALVIRIO.SCADA.RDDC.Common.Rpt;
 using ZALVIRIO.SCADA.RDDC.Interface;
 using ZALVIRIO.SCADA.RDDC.Model;
 using System;

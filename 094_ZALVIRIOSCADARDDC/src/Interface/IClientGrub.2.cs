@@ -9,7 +9,7 @@ namespace ZALVIRIO.SCADA.RDDC.Interface
     /// <summary>
     /// 用于主备节点相互通迅的 Grub
     /// </summary>
-    public interface IClientGrub
+    public partial interface IClientGrub
     {
         /// <summary>
         /// ServiceConnect reports link changes; StateIsSameEvent is raised separately from ordinary

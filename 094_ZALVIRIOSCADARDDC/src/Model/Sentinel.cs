@@ -19,4 +19,13 @@ namespace ZALVIRIO.SCADA.RDDC.Model
         /// </summary>
         ReconnectSentinel
     }
+
+    /// <summary>
+    /// A background switch/reconnect job; ServiceManager starts it once and stops it when pre-empted.
+    /// </summary>
+    public interface ISentinel
+    {
+        void Start();
+        void Stop();
+    }
 }

@@ -823,6 +823,18 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
             return nonServerObject;
         }
 
+        /// <summary>True when an object with this OID is cached (nothing is loaded).</summary>
+        internal bool ContainsKey(int nOid)
+        {
+            return GetObject(nOid, false) != null;
+        }
+
+        /// <summary>The cached object with this OID, or null (nothing is loaded).</summary>
+        internal ObjectBase this[int nOid]
+        {
+            get { return GetObject(nOid, false); }
+        }
+
         /// <summary>
         /// Lookup order is server objects, then static objects, then non-server references. The
         /// early returns inside the try still run the finally block, so the wait always happens.

@@ -1,4 +1,3 @@
-using Cyretix.As.Oib.SiplacePro.Contracts.Faults;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions
 {

@@ -1064,7 +1064,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
                 {
                     // Only nonserver references are searched here, while the generic overload
                     // searches all cached objects.
-                    objectData = session.ObjectCache.GetNonServerReference(oid);
+                    objectData = session.ObjectCache.GetNonServerReference(oid, true);
 
                     if (objectData == null)
                     {

@@ -31,6 +31,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.ServiceModel.Channels;
+using ISession = Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects.ISession;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects;
 using System.Security.Cryptography;
 using System.Diagnostics;
@@ -247,6 +248,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
         ObjectCache = new ObjectCache(this);
         FolderCache = new FolderCache(this);
         IdentityCache = new IdentityCache(this);
+        IdentityList = new IdentityList(this);
 
         Initialize(address);
       }
@@ -876,7 +878,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
         IdentityPathParser identityPathParser = new IdentityPathParser(objectType + ":" + strPath);
         identityPathParser.Parse(false);
 
-        Folder folderRoot = CreateFolder(identityPathParser.FolderPath);
+        Folder folderRoot = CreateFolder(Globals.ToFolderType(objectType), identityPathParser.FolderPath);
 
         NamedObjectBase nobj = ObjectInstanceHelper.CreateNewServerObjectFromFolderNameUserText(this, objectType, folderRoot, identityPathParser.ObjectName, string.Empty);
         return nobj;

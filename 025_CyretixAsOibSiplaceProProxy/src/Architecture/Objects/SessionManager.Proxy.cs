@@ -15,6 +15,7 @@ using Cyretix.As.Oib.Common.ServiceModel.Behaviors;
 using Cyretix.As.Oib.Common.Utilities;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects;
 using ThreadState = System.Threading.ThreadState;
+using ISession = Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects.ISession;
 
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
@@ -64,14 +65,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
         {
             // The uint and int casts reinterpret bits, so a negative helper value reads back as a
             // very large uint and a setter value above int.MaxValue is stored as a negative int.
-            get { return (uint)ReliableChannelHelper.MaxNumberOfRetryAttempts; }
-            set { ReliableChannelHelper.MaxNumberOfRetryAttempts = (int)value; }
+            get { return (uint)Cyretix.As.Oib.Common.Proxy.Utilities.ReliableChannelHelper.MaxNumberOfRetryAttempts; }
+            set { Cyretix.As.Oib.Common.Proxy.Utilities.ReliableChannelHelper.MaxNumberOfRetryAttempts = (int)value; }
         }
 
         public uint RetryFrequency
         {
-            get { return (uint)ReliableChannelHelper.RetryFrequency; }
-            set { ReliableChannelHelper.RetryFrequency = (int)value; }
+            get { return (uint)Cyretix.As.Oib.Common.Proxy.Utilities.ReliableChannelHelper.RetryFrequency; }
+            set { Cyretix.As.Oib.Common.Proxy.Utilities.ReliableChannelHelper.RetryFrequency = (int)value; }
         }
 
         [Obsolete("Only use this property in case you are connecting to one adapter. " +
@@ -361,7 +362,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
                     // Manual reset with no Reset call anywhere in this class: once signalled, the
                     // event stays set, and WaitOne in the loop keeps returning, so dumps repeat
                     // until someone resets the event.
-                    namedTriggerEvent = new EventWaitHandle(false, EventResetMode.ManualReset,
+                    namedTriggerEvent = EventWaitHandleAcl.Create(false, EventResetMode.ManualReset,
                         @"Global\OibSpiProxyCacheDumpEvent_6FFF27AA-A684-4321-BE5D-4683A079434F", out eventCreated, ewSecurity);
 
                     // eventCreated is false when another process created the name between the
@@ -383,7 +384,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
                 {
                     // Open an existing named event that we don't have enough permissions for. Open a new handle with ReadPermissions 
                     // and ChangePermissions rights.
-                    namedTriggerEvent = EventWaitHandle.OpenExisting(@"Global\OibSpiProxyCacheDumpEvent_6FFF27AA-A684-4321-BE5D-4683A079434F", 
+                    namedTriggerEvent = EventWaitHandleAcl.OpenExisting(@"Global\OibSpiProxyCacheDumpEvent_6FFF27AA-A684-4321-BE5D-4683A079434F", 
                         EventWaitHandleRights.ReadPermissions | EventWaitHandleRights.ChangePermissions);
                     // Use the handle to get the current access rules. 
                     EventWaitHandleSecurity ewSecurity = namedTriggerEvent.GetAccessControl();

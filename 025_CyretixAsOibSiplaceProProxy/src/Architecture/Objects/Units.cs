@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using System;
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 	using System;
@@ -11,8 +12,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Error;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Resources;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;

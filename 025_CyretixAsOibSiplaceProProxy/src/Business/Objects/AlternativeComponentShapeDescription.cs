@@ -503,7 +503,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
       [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Contains all selection rules for the component shape. Before adding rules the AlternativeComponentShapeDescription itself has to be added to the AlternativeComponentShape descriptions of the component.")]
       [TypeConverter(typeof(ExpandableObjectConverter))]
       [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-      [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("AlternativeComponentShapeSelectionRule", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+      [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("AlternativeComponentShapeSelectionRule", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
       [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
       public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<AlternativeComponentShapeSelectionRule> SelectionRules
          { 
@@ -795,11 +795,11 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
          return isReferenced;
       }
 
-      void ProxyArchInterfaces.IUndo.Undo(ProxyArch.Rollback.UndoOperation operation)
+      void ProxyArchInterfaces.IUndo.Undo(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoOperation operation)
       {            
          // Only the first property of the operation is undone. Its value is replaced by whatever
          // OnCustomUndo returns.
-         ProxyArch.Rollback.UndoProperty prop = operation[0];
+         global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoProperty prop = operation[0];
     
             Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId id = prop.Id;
             Object v = prop.Value;

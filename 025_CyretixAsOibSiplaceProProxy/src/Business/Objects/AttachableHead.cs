@@ -8,7 +8,6 @@ using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
@@ -596,7 +595,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[Documentation("A segment is a detachable part of a head that contains a nozzle, which picks up and places a component at a specific point and at a specific angle.  This object property links to the Segment Collection.")]
 		[System.ComponentModel.TypeConverter( typeof( System.ComponentModel.ExpandableObjectConverter ) )]
 		[Model( true )]
-		[CollectionType( "Segment" , Architecture.Attributes.CollectionTypeAttribute.PartType.Value , 1 , Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object )]
+		[CollectionType( "Segment" , Architecture.Attributes.CollectionTypeAttribute.PartType.Value , 1 , global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object )]
 		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Architecture.Types.PropertyType.Collection)]
 		public Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Segment> Segments 
 		{

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -19,6 +20,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
     using global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
     using global::Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 
     [Serializable]
     public sealed class AttachableHeadType : StaticObjectBase, IDeserializationCallback, IProxy, IUndo
@@ -40,7 +43,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         private int _fieldPrecisionCapabilities = 0;
 
 
-        protected override void OnLoadData(ObjectBase dataObjectBase)
+        protected override void OnLoadData(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase dataObjectBase)
         {
             var data = dataObjectBase as global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.AttachableHeadType;
 
@@ -104,7 +107,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// This cast throws InvalidCastException when the data is not the AttachableHeadType
         /// contract, unlike LoadDataFromBase, which silently ignores other types.
         /// </summary>
-        internal AttachableHeadType(NamedObjectBase data, Session session) : base(session)
+        internal AttachableHeadType(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session) : base(session)
         {
             this.LoadData((global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.AttachableHeadType)data);
         }
@@ -188,7 +191,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Data of any other contract type is ignored without an error, so a mismatched call leaves
         /// the object unchanged.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             var dataOfType = data as global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.AttachableHeadType;
             if (dataOfType != null)

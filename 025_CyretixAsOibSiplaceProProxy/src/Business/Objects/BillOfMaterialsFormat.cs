@@ -1,3 +1,5 @@
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -121,7 +123,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                         // With no folder given, the object is created in the session's temporary
                         // folder for this object type.
-                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(Types.ObjectServerType.BillOfMaterialsFormat).OID;
+                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectServerType.BillOfMaterialsFormat).OID;
                         LoadData(GetChannel().CreateFromFolder(nTmpFolderPathOid));
                         // A successful call marks the service alive again so later calls skip the
                         // liveness check.
@@ -200,7 +202,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             continue;
                         }
 
-                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(Types.ObjectServerType.BillOfMaterialsFormat).OID;
+                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectServerType.BillOfMaterialsFormat).OID;
                         LoadData(GetChannel().CreateFromFolderWithNameUserText(nTmpFolderPathOid, strName, strUserText));
                         SessionInstance.IsServiceAlive = true;
                         break;
@@ -312,7 +314,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             continue;
                         }
 
-                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(Types.ObjectServerType.BillOfMaterialsFormat).OID;
+                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectServerType.BillOfMaterialsFormat).OID;
                         LoadData(GetChannel().CreateFromFolder(nTmpFolderPathOid));
                         SessionInstance.IsServiceAlive = true;
                         break;
@@ -387,7 +389,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             continue;
                         }
 
-                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(Types.ObjectServerType.BillOfMaterialsFormat).OID;
+                        int nTmpFolderPathOid = SessionInstance.GetTempFolder(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectServerType.BillOfMaterialsFormat).OID;
                         LoadData(GetChannel().CreateFromFolderWithNameUserText(nTmpFolderPathOid, strName, strUserText));
                         SessionInstance.IsServiceAlive = true;
                         break;
@@ -506,7 +508,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             LoadData(data);
         }
 
-        internal BillOfMaterialsFormat(NamedObjectBase data, Session session)
+        internal BillOfMaterialsFormat(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session)
             : base(session)
         {
             // The cast throws InvalidCastException if data is not the contract
@@ -583,7 +585,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Data of any other contract type is ignored silently.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.BillOfMaterialsFormat newData = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.BillOfMaterialsFormat;
             if(newData != null)
@@ -649,7 +651,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // new coupler OID on next access.
                 _fieldMappingRules = null;
 
-                UpdateObjectType(Types.ObjectType.BillOfMaterialsFormat);
+                UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.BillOfMaterialsFormat);
                 OnLoadDataComplete(data);
                 IsLoaded = true;
             }
@@ -1829,7 +1831,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         internal override void ProcessCreateNotification(NotificationCreateSubObject notificationCreate)
         {
             // aid is computed but not used by the shown code; handling is left to the custom hook.
-            Types.AssociationId aid = (Types.AssociationId)notificationCreate.AID_Int;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int;
             OnCustomProcessCreateNotification(notificationCreate);
         }
 

@@ -1,3 +1,5 @@
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 #region Using Directives
 
 using System;
@@ -19,7 +21,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Utilities;
 
 #endregion
 
@@ -428,7 +429,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// The data is cast directly to the blob contract type. Any other NamedObjectBase throws
         /// InvalidCastException.
         /// </summary>
-        internal Blob(NamedObjectBase data, Session session)
+        internal Blob(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session)
             : base(session) {
             LoadData((Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.Blob)data);
         }
@@ -501,7 +502,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// Unlike the NamedObjectBase constructor, this ignores data of the wrong type instead of
         /// throwing.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data) {
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data) {
             var objData = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.Blob;
             if (null != objData) {
                 LoadData(objData);

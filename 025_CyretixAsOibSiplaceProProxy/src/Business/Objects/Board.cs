@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
@@ -181,15 +182,15 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         /// <param name="side">The side.</param>
         /// <returns></returns>
-        public BoardSide GetBoardSide(ProxyBiz.Types.BoardSide side)
+        public BoardSide GetBoardSide(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide side)
         {
             // Only Top and Bottom are mapped. Any other value of the enum throws
             // NotSupportedException instead of returning null.
             switch (side)
             {
-                case ProxyBiz.Types.BoardSide.Top:
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Top:
                     return this.TopSide;
-                case ProxyBiz.Types.BoardSide.Bottom:
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Bottom:
                     return this.BottomSide;
                 default:
                     // The side value is concatenated into the message, so the caller sees which

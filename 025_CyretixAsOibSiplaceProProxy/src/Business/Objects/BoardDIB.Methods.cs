@@ -66,14 +66,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		{
 			UndoProperty up = operation[0];
 
-			Types.PropertyId propertyId = up.Id;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propertyId = up.Id;
 			Object origValue = up.Value;
 			//log changes
 			switch (propertyId)
 			{
 				// Each case swaps the field and the stored value, so applying the same operation
 				// again restores the state from before the undo.
-				case Types.PropertyId.BoardDIB_Blob:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Blob:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldBlob + "] Orig Value = [" + origValue + "].", "Undo");
 					Blob undoBlob = this._fieldBlob;
 					// The stored value may be null. When the Blob was never loaded before a set,
@@ -92,7 +92,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					origValue = undoBlob;
 					break;
-				case Types.PropertyId.BoardDIB_XMLBoardDIBParams:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_XMLBoardDIBParams:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldXMLBoardDIBParams + "] Orig Value = [" + origValue + "].", "Undo");
 					// The current stream is detached only when it differs from the one being
 					// restored.
@@ -111,7 +111,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					origValue = undoXMLBoardDIBParams;
 					break;
-				case Types.PropertyId.BoardDIB_ShearX:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearX:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldShearX + "] Orig Value = [" + origValue + "].", "Undo");
 					double undoShearX = this._fieldShearX;
 					// Only the local field is changed. No call goes to the server in any branch of
@@ -119,43 +119,43 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					this._fieldShearX = (double)origValue;
 					origValue = undoShearX;
 					break;
-				case Types.PropertyId.BoardDIB_ShearY:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearY:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldShearY + "] Orig Value = [" + origValue + "].", "Undo");
 					double undoShearY = this._fieldShearY;
 					this._fieldShearY = (double)origValue;
 					origValue = undoShearY;
 					break;
-				case Types.PropertyId.BoardDIB_ScaleX:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleX:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldScaleX + "] Orig Value = [" + origValue + "].", "Undo");
 					double undoScaleX = this._fieldScaleX;
 					this._fieldScaleX = (double)origValue;
 					origValue = undoScaleX;
 					break;
-				case Types.PropertyId.BoardDIB_ScaleY:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleY:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldScaleY + "] Orig Value = [" + origValue + "].", "Undo");
 					double undoScaleY = this._fieldScaleY;
 					this._fieldScaleY = (double)origValue;
 					origValue = undoScaleY;
 					break;
-				case Types.PropertyId.BoardDIB_Rotate:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Rotate:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldRotate + "] Orig Value = [" + origValue + "].", "Undo");
 					double undoRotate = this._fieldRotate;
 					this._fieldRotate = (double)origValue;
 					origValue = undoRotate;
 					break;
-				case Types.PropertyId.BoardDIB_ImageOffsetX:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetX:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldImageOffsetX + "] Orig Value = [" + origValue + "].", "Undo");
 					double undoImageOffsetX = this._fieldImageOffsetX;
 					this._fieldImageOffsetX = (double)origValue;
 					origValue = undoImageOffsetX;
 					break;
-				case Types.PropertyId.BoardDIB_ImageOffsetY:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetY:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldImageOffsetY + "] Orig Value = [" + origValue + "].", "Undo");
 					double undoImageOffsetY = this._fieldImageOffsetY;
 					this._fieldImageOffsetY = (double)origValue;
 					origValue = undoImageOffsetY;
 					break;
-				case Types.PropertyId.BoardDIB_OriginalFileName:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_OriginalFileName:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldOriginalFileName + "] Orig Value = [" + origValue + "].", "Undo");
 					string undoOriginalFileName = this._fieldOriginalFileName;
 					this._fieldOriginalFileName = (string)origValue;

@@ -24,12 +24,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         {
             // Only a create for the parameter stream is handled here. All other associations go to
             // the custom hook.
-            Types.AssociationId aid = (Types.AssociationId)notificationCreate.AID_Int;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int;
 
             switch (aid)
             {
 
-                case Types.AssociationId.BoardDIB_m_spXMLBoardDIBParams: 
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardDIB_m_spXMLBoardDIBParams: 
                     // An existing stream with a nonzero OID is kept. The notification is ignored
                     // for it, so a second create notification does not replace a live stream.
                     if (this._fieldXMLBoardDIBParams == null || this._fieldXMLBoardDIBParams.OID == 0)
@@ -52,50 +52,50 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             foreach (DataNotf.NotificationUpdatePacket packet in notificationUpdate.Packets)
             {
                 int nNotificationVersion = packet.Version;
-                switch ((Types.PropertyId)packet.PropertyId_Int)
+                switch ((global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId)packet.PropertyId_Int)
                 {
-                    case Types.PropertyId.BoardDIB_BlobRef:
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_BlobRef:
 						// For a blob, the packet carries only an OID. The helper updates the
 						// coupler and the cached Blob reference together.
-						this.SetVersionAndUpdateReference<Blob>(Types.PropertyId.BoardDIB_BlobRef, nNotificationVersion, ref this._fieldBlob, this._fieldBlobId, (int)packet.NewValue);
+						this.SetVersionAndUpdateReference<Blob>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_BlobRef, nNotificationVersion, ref this._fieldBlob, this._fieldBlobId, (int)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_XMLBoardDIBParams:
-                        this.SetVersionAndUpdate<StreamWrapper>(Types.PropertyId.BoardDIB_XMLBoardDIBParams, nNotificationVersion, ref this._fieldXMLBoardDIBParams, (StreamWrapper)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_XMLBoardDIBParams:
+                        this.SetVersionAndUpdate<StreamWrapper>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_XMLBoardDIBParams, nNotificationVersion, ref this._fieldXMLBoardDIBParams, (StreamWrapper)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_ShearX:
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearX:
                         // The explicit cast throws if the value in the packet is not boxed as a
                         // double.
-                        this.SetVersionAndUpdate<double>(Types.PropertyId.BoardDIB_ShearX, nNotificationVersion, ref this._fieldShearX, (double)packet.NewValue);
+                        this.SetVersionAndUpdate<double>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearX, nNotificationVersion, ref this._fieldShearX, (double)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_ShearY:
-                        this.SetVersionAndUpdate<double>(Types.PropertyId.BoardDIB_ShearY, nNotificationVersion, ref this._fieldShearY, (double)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearY:
+                        this.SetVersionAndUpdate<double>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearY, nNotificationVersion, ref this._fieldShearY, (double)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_ScaleX:
-                        this.SetVersionAndUpdate<double>(Types.PropertyId.BoardDIB_ScaleX, nNotificationVersion, ref this._fieldScaleX, (double)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleX:
+                        this.SetVersionAndUpdate<double>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleX, nNotificationVersion, ref this._fieldScaleX, (double)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_ScaleY:
-                        this.SetVersionAndUpdate<double>(Types.PropertyId.BoardDIB_ScaleY, nNotificationVersion, ref this._fieldScaleY, (double)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleY:
+                        this.SetVersionAndUpdate<double>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleY, nNotificationVersion, ref this._fieldScaleY, (double)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_Rotate:
-                        this.SetVersionAndUpdate<double>(Types.PropertyId.BoardDIB_Rotate, nNotificationVersion, ref this._fieldRotate, (double)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Rotate:
+                        this.SetVersionAndUpdate<double>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Rotate, nNotificationVersion, ref this._fieldRotate, (double)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_ImageOffsetX:
-                        this.SetVersionAndUpdate<double>(Types.PropertyId.BoardDIB_ImageOffsetX, nNotificationVersion, ref this._fieldImageOffsetX, (double)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetX:
+                        this.SetVersionAndUpdate<double>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetX, nNotificationVersion, ref this._fieldImageOffsetX, (double)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_ImageOffsetY:
-                        this.SetVersionAndUpdate<double>(Types.PropertyId.BoardDIB_ImageOffsetY, nNotificationVersion, ref this._fieldImageOffsetY, (double)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetY:
+                        this.SetVersionAndUpdate<double>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetY, nNotificationVersion, ref this._fieldImageOffsetY, (double)packet.NewValue);
                         break;
 
-                    case Types.PropertyId.BoardDIB_OriginalFileName:
-                        this.SetVersionAndUpdate<string>(Types.PropertyId.BoardDIB_OriginalFileName, nNotificationVersion, ref this._fieldOriginalFileName, (string)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_OriginalFileName:
+                        this.SetVersionAndUpdate<string>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_OriginalFileName, nNotificationVersion, ref this._fieldOriginalFileName, (string)packet.NewValue);
                         break;
 
                     default:

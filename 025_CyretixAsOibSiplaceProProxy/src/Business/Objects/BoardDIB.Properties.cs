@@ -406,7 +406,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             AddToServerObjectSubObjectCache(parent);
 		}
 
-        internal BoardDIB(DataBiz.BoardDIB data, IObject parent, Types.AssociationId aid, ProxyArch.Session session) : base(session)
+        internal BoardDIB(DataBiz.BoardDIB data, IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, ProxyArch.Session session) : base(session)
 		{
 			SetParent(parent, false);
 			LoadData(data);
@@ -426,7 +426,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		{
 			SetParent(parent, false);
 
-            UpdateObjectType(Types.ObjectType.BoardDIB);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.BoardDIB);
 
             if (notificationCreate.NotificationUpdate != null)
             {
@@ -443,11 +443,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Creates a local placeholder under the given association. No data is fetched or sent.
         /// </summary>
-        internal BoardDIB(IObject parent, Types.AssociationId aid, ProxyArch.Session session) : base(session)
+        internal BoardDIB(IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, ProxyArch.Session session) : base(session)
 		{
 			SetParent(parent, false);
 
-            UpdateObjectType(Types.ObjectType.BoardDIB);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.BoardDIB);
 
             _aid = aid;
 
@@ -537,7 +537,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        _fieldXMLBoardDIBParams = ObjectInstanceHelper.GetOrCreateNonserver<DataBiz.StreamWrapper, StreamWrapper>(SessionInstance, data.XMLBoardDIBParams, this, Types.AssociationId.BoardDIB_m_spXMLBoardDIBParams, false);
+                        _fieldXMLBoardDIBParams = ObjectInstanceHelper.GetOrCreateNonserver<DataBiz.StreamWrapper, StreamWrapper>(SessionInstance, data.XMLBoardDIBParams, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardDIB_m_spXMLBoardDIBParams, false);
                     }
                 }
                 else
@@ -549,7 +549,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				{
 					SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
 				}
-				UpdateObjectType(Types.ObjectType.BoardDIB);
+				UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.BoardDIB);
 
 				OnLoadDataComplete(data);
 
@@ -736,7 +736,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // The old Blob is recorded for rollback before the field is
                                 // overwritten. If the old one was never loaded, the recorded value
                                 // is null.
-                                RollbackManager.Set(_fieldBlob, Types.PropertyId.BoardDIB_Blob, this);
+                                RollbackManager.Set(_fieldBlob, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Blob, this);
                                 _fieldBlob = value;
 							}
                             else
@@ -746,7 +746,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								// Set couple to null.
 								_fieldBlobId.SetOID(0, SessionInstance);
 
-                                RollbackManager.Set(_fieldBlob, Types.PropertyId.BoardDIB_Blob, this);
+                                RollbackManager.Set(_fieldBlob, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Blob, this);
                                 _fieldBlob = null;
                             }
 
@@ -832,7 +832,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                                 // Rollback records the previous stream before the field is
                                 // replaced.
-                                RollbackManager.Set(_fieldXMLBoardDIBParams, Types.PropertyId.BoardDIB_XMLBoardDIBParams, this);
+                                RollbackManager.Set(_fieldXMLBoardDIBParams, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_XMLBoardDIBParams, this);
 
                                 _fieldXMLBoardDIBParams = value;
                                 // The new stream becomes owned by this object and is registered as
@@ -844,7 +844,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_XMLBoardDIBParams(OID, ParentId, ServerObjectId, null);
 
-                                RollbackManager.Set(_fieldXMLBoardDIBParams, Types.PropertyId.BoardDIB_XMLBoardDIBParams, this);
+                                RollbackManager.Set(_fieldXMLBoardDIBParams, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_XMLBoardDIBParams, this);
                                 _fieldXMLBoardDIBParams = null;
                             }
 
@@ -923,7 +923,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                             // The old value is recorded for rollback only after the server has
                             // accepted the new one.
-                            RollbackManager.Set(_fieldShearX, Types.PropertyId.BoardDIB_ShearX, this);
+                            RollbackManager.Set(_fieldShearX, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearX, this);
 
                             _fieldShearX = value;
 
@@ -995,7 +995,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                             GetChannel().set_ShearY(OID, ParentId, ServerObjectId, value);
 
-                            RollbackManager.Set(_fieldShearY, Types.PropertyId.BoardDIB_ShearY, this);
+                            RollbackManager.Set(_fieldShearY, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ShearY, this);
 
                             _fieldShearY = value;
 
@@ -1069,7 +1069,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                             GetChannel().set_ScaleX(OID, ParentId, ServerObjectId, value);
 
-                            RollbackManager.Set(_fieldScaleX, Types.PropertyId.BoardDIB_ScaleX, this);
+                            RollbackManager.Set(_fieldScaleX, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleX, this);
 
                             _fieldScaleX = value;
 
@@ -1141,7 +1141,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                             GetChannel().set_ScaleY(OID, ParentId, ServerObjectId, value);
 
-                            RollbackManager.Set(_fieldScaleY, Types.PropertyId.BoardDIB_ScaleY, this);
+                            RollbackManager.Set(_fieldScaleY, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ScaleY, this);
 
                             _fieldScaleY = value;
 
@@ -1215,7 +1215,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                             GetChannel().set_Rotate(OID, ParentId, ServerObjectId, value);
 
-                            RollbackManager.Set(_fieldRotate, Types.PropertyId.BoardDIB_Rotate, this);
+                            RollbackManager.Set(_fieldRotate, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Rotate, this);
 
                             _fieldRotate = value;
 
@@ -1289,7 +1289,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                             GetChannel().set_ImageOffsetX(OID, ParentId, ServerObjectId, value);
 
-                            RollbackManager.Set(_fieldImageOffsetX, Types.PropertyId.BoardDIB_ImageOffsetX, this);
+                            RollbackManager.Set(_fieldImageOffsetX, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetX, this);
 
                             _fieldImageOffsetX = value;
 
@@ -1361,7 +1361,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                             GetChannel().set_ImageOffsetY(OID, ParentId, ServerObjectId, value);
 
-                            RollbackManager.Set(_fieldImageOffsetY, Types.PropertyId.BoardDIB_ImageOffsetY, this);
+                            RollbackManager.Set(_fieldImageOffsetY, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_ImageOffsetY, this);
 
                             _fieldImageOffsetY = value;
 
@@ -1436,7 +1436,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             // The 256 limit from RangeValue is not enforced on the client.
                             GetChannel().set_OriginalFileName(OID, ParentId, ServerObjectId, value);
 
-                            RollbackManager.Set(_fieldOriginalFileName, Types.PropertyId.BoardDIB_OriginalFileName, this);
+                            RollbackManager.Set(_fieldOriginalFileName, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_OriginalFileName, this);
 
                             _fieldOriginalFileName = value;
 

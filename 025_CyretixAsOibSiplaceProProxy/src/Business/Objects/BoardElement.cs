@@ -18,8 +18,8 @@ using ProxyBiz = Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using DataContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using DataContractBiz = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-using DataContractBizTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Types;
-using DataContractCollection = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Collections;
+
+
 using ServiceContractBiz = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 
 
@@ -34,7 +34,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         private ProxyBiz.Board m_fieldBoard;
         private DictionaryProxy<KeyValuePair<ProxyBiz.Station, ProxyBiz.PlacingArea>, ProxyBiz.PlacingAreaSpecificSupportPinPositionConfig> m_spPlacingAreaSpecificConfigurations;
         private readonly ProxyArch.Objects.Coupler m_fieldBoardId = new ProxyArch.Objects.Coupler();
-        private ProxyBizTypes.BoardSide m_fieldBoardSideProduced = ProxyBizTypes.BoardSide.Top;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide m_fieldBoardSideProduced = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Top;
         private ProxyBizTypes.BoardOrientation m_fieldBoardOrientation = ProxyBizTypes.BoardOrientation.Value0;
         private double m_fieldExplicitOffsetX = 0d;
         private double m_fieldExplicitOffsetY = 0d;
@@ -47,8 +47,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// This constructor initiates a new board element with all coupler and non-identity data set.
         /// </summary>
-        [Obsolete("This constructor only works when connecting to one SPI adapter. Please use BoardElement(ProxyBiz.Board objBoard,ProxyBizTypes.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId, ProxyArch.Session session) if you are connecting to more than one adapter.")]
-        public BoardElement(ProxyBiz.Board objBoard,ProxyBizTypes.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId)
+        [Obsolete("This constructor only works when connecting to one SPI adapter. Please use BoardElement(ProxyBiz.Board objBoard,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId, ProxyArch.Session session) if you are connecting to more than one adapter.")]
+        public BoardElement(ProxyBiz.Board objBoard,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId)
         {
             if (Logger.IsDebugEnabled)
             {
@@ -137,7 +137,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     catch (Exception ex)
                     {
-                        Logger.DoLog("BoardElement(ProxyBiz.Board objBoard,ProxyBizTypes.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId): Got exception!", Logger.LogLevel.Warning, ex);
+                        Logger.DoLog("BoardElement(ProxyBiz.Board objBoard,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId): Got exception!", Logger.LogLevel.Warning, ex);
                         // Any other exception is logged and rethrown unchanged. The scope is then
                         // disposed without Commit.
                         throw;
@@ -154,7 +154,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// This constructor initiates a new board element with all coupler and non-identity data set.
         /// </summary>
-        public BoardElement(ProxyBiz.Board objBoard,ProxyBizTypes.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId, ProxyArch.Objects.Session session) : base(session)
+        public BoardElement(ProxyBiz.Board objBoard,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId, ProxyArch.Objects.Session session) : base(session)
         {
             if (Logger.IsDebugEnabled)
             {
@@ -236,7 +236,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     catch (Exception ex)
                     {
-                        Logger.DoLog("BoardElement(ProxyBiz.Board objBoard,ProxyBizTypes.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId, ProxyArch.Session session): Got exception!", Logger.LogLevel.Warning, ex);
+                        Logger.DoLog("BoardElement(ProxyBiz.Board objBoard,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSideProduced,ProxyBizTypes.BoardOrientation? objBoardOrientation,double? dExplicitOffsetX,double? dExplicitOffsetY,double? dExplicitOffsetZ,ProxyBizTypes.BoardElementOffsetMode? objBoardElementOffsetMode,ProxyBizTypes.ConveyorSubLaneType? objSubLaneId, ProxyArch.Session session): Got exception!", Logger.LogLevel.Warning, ex);
                         // Non-communication errors are not retried. Rethrowing skips Commit, so
                         // the transaction scope is abandoned.
                         throw;
@@ -725,7 +725,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                 // These are plain integer casts. A value the enum does not declare is stored
                 // without any check.
-                this.m_fieldBoardSideProduced = (ProxyBizTypes.BoardSide)data.BoardSideProduced_Int;
+                this.m_fieldBoardSideProduced = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)data.BoardSideProduced_Int;
                 this.m_fieldBoardOrientation = (ProxyBizTypes.BoardOrientation)data.BoardOrientation_Int;
                 this.m_fieldExplicitOffsetX = data.ExplicitOffsetX;
                 this.m_fieldExplicitOffsetY = data.ExplicitOffsetY;
@@ -1082,10 +1082,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Gets/sets side of a specified board.
         /// </summary>
-        [DefaultValue(ProxyBizTypes.BoardSide.Top)]
+        [DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Top)]
         [Documentation("Gets/sets side of a specified board.")]
         [Model(true)]
-        public ProxyBizTypes.BoardSide BoardSideProduced
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide BoardSideProduced
         {
             get
             {
@@ -1466,17 +1466,17 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         "Station",
         CollectionTypeAttribute.PartType.Key,
         1,
-        ProxyTypes.ObjectStereotype.ServerObject)]
+        global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.ServerObject)]
         [CollectionType(
         "PlacingArea",
         CollectionTypeAttribute.PartType.Key,
         2,
-        ProxyTypes.ObjectStereotype.StaticObject)]
+        global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
         [CollectionType(
         "PlacingAreaSpecificSupportPinPositionConfig",
         CollectionTypeAttribute.PartType.Value,
         1,
-        ProxyTypes.ObjectStereotype.Object)]
+        global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
         public DictionaryProxy<KeyValuePair<ProxyBiz.Station, ProxyBiz.PlacingArea>, ProxyBiz.PlacingAreaSpecificSupportPinPositionConfig> PlacingAreaSpecificConfigurations
         {
@@ -2325,7 +2325,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     case PropertyId.BoardElement_BoardSideProduced :               
                         // NewValue is cast straight to the enum, so the packet must hold a value
                         // of that type.
-                        SetVersionAndUpdate(PropertyId.BoardElement_BoardSideProduced, version, ref m_fieldBoardSideProduced, (ProxyBizTypes.BoardSide)updatePacket.NewValue);
+                        SetVersionAndUpdate(PropertyId.BoardElement_BoardSideProduced, version, ref m_fieldBoardSideProduced, (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)updatePacket.NewValue);
                         break;
                     case PropertyId.BoardElement_BoardOrientation :               
                         SetVersionAndUpdate(PropertyId.BoardElement_BoardOrientation, version, ref m_fieldBoardOrientation, (ProxyBizTypes.BoardOrientation)updatePacket.NewValue);
@@ -2583,7 +2583,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     object UndoValuem_fieldBoardSideProduced = this.m_fieldBoardSideProduced;
                     // The cast requires the recorded value to be a boxed BoardSide, which is what
                     // the setter records.
-                    m_fieldBoardSideProduced = (ProxyBizTypes.BoardSide)Value;
+                    m_fieldBoardSideProduced = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)Value;
                     Value = UndoValuem_fieldBoardSideProduced;
                     break;
                 case PropertyId.BoardElement_BoardOrientation :

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration.Install;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using Cyretix.As.Oib.Common.Proxy.Logging;

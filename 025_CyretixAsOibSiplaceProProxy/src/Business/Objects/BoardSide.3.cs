@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using CyretixAsOibCommon = Cyretix.As.Oib.SiplacePro.Contracts;
-using CyretixAsOibCommonType = Cyretix.As.Oib.SiplacePro.Contracts.Types;
-using CyretixAsOibCommonBC = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Components;
+
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
@@ -33,7 +33,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       { legacyRuleConvertToBool.Add(false); }
       // Child panels are keyed by string. Barcodes, process attributes and vacuum tool settings
       // below are ordered lists.
-      this._fieldChildPanels = new Architecture.Collections.DictionaryProxy<String, Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.PanelMatrix>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spChildPanels, false, legacyRuleConvertToBool);
+      this._fieldChildPanels = new Architecture.Collections.DictionaryProxy<String, Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.PanelMatrix>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spChildPanels, false, legacyRuleConvertToBool);
       // The dictionary is wired only for add, remove and clear. Unlike the lists below, it gets no
       // swap or move handlers.
       this._fieldChildPanels.DictionaryAdding += new Architecture.Collections.DictionaryChangeEvent(OnChildPanelsAdding);
@@ -41,7 +41,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       this._fieldChildPanels.DictionaryClearing += new Architecture.Collections.DictionaryChangeEvent(OnChildPanelsClearing);
 
 
-      this._fieldBarcodes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Barcode>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spBarcodes, false, false);
+      this._fieldBarcodes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Barcode>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spBarcodes, false, false);
       // Each list gets add, remove, clear, swap and move handlers. This way, reordering is tracked
       // as well as membership.
       this._fieldBarcodes.ListAdding += new Architecture.Collections.ListChangeEvent(OnBarcodesAdding);
@@ -50,13 +50,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       this._fieldBarcodes.ListSwapping += new Architecture.Collections.ListChangeEvent(OnBarcodesSwapping);
       this._fieldBarcodes.ListMoving += new Architecture.Collections.ListChangeEvent(OnBarcodesMoving);
 
-      this._fieldProcessAttributes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProcessAttribute>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spProcessAttributes, false, false);
+      this._fieldProcessAttributes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProcessAttribute>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spProcessAttributes, false, false);
       this._fieldProcessAttributes.ListAdding += new Architecture.Collections.ListChangeEvent(OnProcessAttributesAdding);
       this._fieldProcessAttributes.ListRemoving += new Architecture.Collections.ListChangeEvent(OnProcessAttributesRemoving);
       this._fieldProcessAttributes.ListClearing += new Architecture.Collections.ListChangeEvent(OnProcessAttributesClearing);
       this._fieldProcessAttributes.ListSwapping += new Architecture.Collections.ListChangeEvent(OnProcessAttributesSwapping);
       this._fieldProcessAttributes.ListMoving += new Architecture.Collections.ListChangeEvent(OnProcessAttributesMoving);
-      this._fieldVacuumToolList = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.VacuumToolSettings>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spVacuumToolList, false, false);
+      this._fieldVacuumToolList = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.VacuumToolSettings>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spVacuumToolList, false, false);
       this._fieldVacuumToolList.ListAdding += new Architecture.Collections.ListChangeEvent(OnVacuumToolListAdding);
       this._fieldVacuumToolList.ListRemoving += new Architecture.Collections.ListChangeEvent(OnVacuumToolListRemoving);
       this._fieldVacuumToolList.ListClearing += new Architecture.Collections.ListChangeEvent(OnVacuumToolListClearing);
@@ -80,23 +80,23 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       UpdateObjectType(Proxy.Types.ObjectType.BoardSide);
       List<bool> legacyRuleConvertToBool = new List<bool>();
       { legacyRuleConvertToBool.Add(false); }
-      this._fieldChildPanels = new Architecture.Collections.DictionaryProxy<String, Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.PanelMatrix>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spChildPanels, false, legacyRuleConvertToBool);
+      this._fieldChildPanels = new Architecture.Collections.DictionaryProxy<String, Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.PanelMatrix>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spChildPanels, false, legacyRuleConvertToBool);
       this._fieldChildPanels.DictionaryAdding += new Architecture.Collections.DictionaryChangeEvent(OnChildPanelsAdding);
       this._fieldChildPanels.DictionaryRemoving += new Architecture.Collections.DictionaryChangeEvent(OnChildPanelsRemoving);
       this._fieldChildPanels.DictionaryClearing += new Architecture.Collections.DictionaryChangeEvent(OnChildPanelsClearing);
-      this._fieldBarcodes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Barcode>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spBarcodes, false, false);
+      this._fieldBarcodes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Barcode>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spBarcodes, false, false);
       this._fieldBarcodes.ListAdding += new Architecture.Collections.ListChangeEvent(OnBarcodesAdding);
       this._fieldBarcodes.ListRemoving += new Architecture.Collections.ListChangeEvent(OnBarcodesRemoving);
       this._fieldBarcodes.ListClearing += new Architecture.Collections.ListChangeEvent(OnBarcodesClearing);
       this._fieldBarcodes.ListSwapping += new Architecture.Collections.ListChangeEvent(OnBarcodesSwapping);
       this._fieldBarcodes.ListMoving += new Architecture.Collections.ListChangeEvent(OnBarcodesMoving);
-      this._fieldProcessAttributes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProcessAttribute>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spProcessAttributes, false, false);
+      this._fieldProcessAttributes = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProcessAttribute>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spProcessAttributes, false, false);
       this._fieldProcessAttributes.ListAdding += new Architecture.Collections.ListChangeEvent(OnProcessAttributesAdding);
       this._fieldProcessAttributes.ListRemoving += new Architecture.Collections.ListChangeEvent(OnProcessAttributesRemoving);
       this._fieldProcessAttributes.ListClearing += new Architecture.Collections.ListChangeEvent(OnProcessAttributesClearing);
       this._fieldProcessAttributes.ListSwapping += new Architecture.Collections.ListChangeEvent(OnProcessAttributesSwapping);
       this._fieldProcessAttributes.ListMoving += new Architecture.Collections.ListChangeEvent(OnProcessAttributesMoving);
-      this._fieldVacuumToolList = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.VacuumToolSettings>(this.SessionInstance, this, Types.AssociationId.BoardSide_m_spVacuumToolList, false, false);
+      this._fieldVacuumToolList = new Architecture.Collections.ListProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.VacuumToolSettings>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.BoardSide_m_spVacuumToolList, false, false);
       this._fieldVacuumToolList.ListAdding += new Architecture.Collections.ListChangeEvent(OnVacuumToolListAdding);
       this._fieldVacuumToolList.ListRemoving += new Architecture.Collections.ListChangeEvent(OnVacuumToolListRemoving);
       this._fieldVacuumToolList.ListClearing += new Architecture.Collections.ListChangeEvent(OnVacuumToolListClearing);

@@ -1,5 +1,4 @@
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.GenericOperations;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using System;
@@ -18,8 +17,6 @@ using System.Runtime.Serialization;
 
 #line 2 "ProxyObject\ProxyBase\ProxyBaseClasses\proxyObject_IServerObject_only_service_code.tpl"
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ReliableChannel;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Exception;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using System.Net.Sockets;
 using System.ServiceModel;

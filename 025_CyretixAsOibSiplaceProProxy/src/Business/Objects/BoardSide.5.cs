@@ -1,3 +1,5 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
+using Cyretix.As.Oib.SiplacePro.Types;
 #region Comment
 
 /*
@@ -16,7 +18,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Entities;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 using Cyretix.As.Oib.Common.Proxy.Logging;

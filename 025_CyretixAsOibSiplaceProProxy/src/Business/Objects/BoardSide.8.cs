@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -8,7 +9,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 using ProxyData = Cyretix.As.Oib.SiplacePro.Contracts.Data;
@@ -464,14 +464,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// Determines whether the board side is a substrate or a carrier.
     /// </summary>
     [Model(false)]
-    public ProxyBizTypes.BoardSide BoardSideType
+    public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide BoardSideType
     {
       get
       {
         // Undefined is returned when the retry loop ends without an answer. The integer from the
         // service is cast to the enum without a range check, so an unknown number becomes an
         // unnamed enum value.
-        ProxyBizTypes.BoardSide returnValue = ProxyBizTypes.BoardSide.Undefined;
+        global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide returnValue = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Undefined;
         Int32 retryCount = 0;
         while (retryCount < SessionInstance.MaxNumberOfRetryAttempts)
         {
@@ -483,7 +483,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             else
             {
-              returnValue = (ProxyBizTypes.BoardSide)GetChannel().get_BoardSideType_Int(OID, ParentId, ServerObjectId);
+              returnValue = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)GetChannel().get_BoardSideType_Int(OID, ParentId, ServerObjectId);
               //Set the FlagIsServiceAlive flag
               SessionInstance.IsServiceAlive = true;
               break;

@@ -6,10 +6,7 @@ using System.Security.Authentication;
 
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Serialization;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Enums;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service;
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
@@ -18,13 +15,11 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 
-using Cyretix.As.Oib.SiplacePro.Proxy.Business.CompositeActions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
-	[Serializable]
 	public sealed partial class BoardSide : NonServerObjectBase, IUndo
 	{
 
@@ -170,7 +165,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             continue;
                         }
                         // Nothing is cached; every read asks the service again.
-                        bIsBoardSideHeavy = base.GetChannel().get_IsBoardSideHeavy(base.OID, base.ParentId, base.ServerObjectId); 
+                        bIsBoardSideHeavy = GetChannel().get_IsBoardSideHeavy(base.OID, base.ParentId, base.ServerObjectId); 
                         this.SessionInstance.IsServiceAlive = true;
                         break;
                     }
@@ -205,7 +200,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 ReliableChannelHelper.ForceCheckAlive(this.SessionInstance, ref retries);
                                 continue;
                             }
-                            base.GetChannel().set_IsBoardSideHeavy(base.OID, base.ParentId, base.ServerObjectId, value); 
+                            GetChannel().set_IsBoardSideHeavy(base.OID, base.ParentId, base.ServerObjectId, value); 
                             this.SessionInstance.IsServiceAlive = true;
                             break;
                         }

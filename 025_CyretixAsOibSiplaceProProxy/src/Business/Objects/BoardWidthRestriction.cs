@@ -13,7 +13,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caching;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 using ContractsData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
@@ -183,7 +182,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		}
 		#endregion
 
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			if(data as Contracts.Data.Business.Objects.BoardWidthRestriction != null)
 			{
@@ -227,7 +226,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				{
 					SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
 				}
-				UpdateObjectType(Types.ObjectType.BoardWidthRestriction);
+				UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.BoardWidthRestriction);
             	OnLoadDataComplete(data);
 				IsLoaded = true;
 			}

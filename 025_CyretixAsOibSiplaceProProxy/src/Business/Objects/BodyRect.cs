@@ -319,7 +319,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Same as above, but also records the association id used later by OnUpdatedAssociation.
         /// </summary>
-        internal BodyRect(Contracts.Data.Business.Objects.BodyRect data, IObject parent, Types.AssociationId aid, Session session)
+        internal BodyRect(Contracts.Data.Business.Objects.BodyRect data, IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Session session)
             : base(session)
         {
             this.SetParent(parent, false);
@@ -511,7 +511,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             GetChannel().set_Angle(OID, this.ParentId, this.ServerObjectId, value);
                             // Records the value held before the change, so undo or a rolled-back
                             // transaction can restore it.
-                            RollbackManager.Set(_fieldAngle, Types.PropertyId.BodyRect_Angle, this);
+                            RollbackManager.Set(_fieldAngle, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BodyRect_Angle, this);
                             _fieldAngle = value;
                             // A successful call shows the connection works, so the alive flag is
                             // set again.
@@ -578,7 +578,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             // Same order as Angle: server first, then rollback entry, then the
                             // local field.
                             GetChannel().set_Color(OID, this.ParentId, this.ServerObjectId, value);
-                            RollbackManager.Set(_fieldColor, Types.PropertyId.BodyRect_Color, this);
+                            RollbackManager.Set(_fieldColor, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BodyRect_Color, this);
                             _fieldColor = value;
                             SessionInstance.IsServiceAlive = true;
                             break;
@@ -639,7 +639,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             }
                             
                             GetChannel().set_Reflectivity(OID, this.ParentId, this.ServerObjectId, value);
-                            RollbackManager.Set(_fieldReflectivity, Types.PropertyId.BodyRect_Reflectivity, this);
+                            RollbackManager.Set(_fieldReflectivity, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BodyRect_Reflectivity, this);
                             _fieldReflectivity = value;
                             SessionInstance.IsServiceAlive = true;
                             break;
@@ -700,7 +700,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             }
                             
                             GetChannel().set_Width(OID, this.ParentId, this.ServerObjectId, value);
-                            RollbackManager.Set(_fieldWidth, Types.PropertyId.BodyRect_Width, this);
+                            RollbackManager.Set(_fieldWidth, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BodyRect_Width, this);
                             _fieldWidth = value;
                             SessionInstance.IsServiceAlive = true;
                             break;
@@ -761,7 +761,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             }
                             
                             GetChannel().set_Height(OID, this.ParentId, this.ServerObjectId, value);
-                            RollbackManager.Set(_fieldHeight, Types.PropertyId.BodyRect_Height, this);
+                            RollbackManager.Set(_fieldHeight, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BodyRect_Height, this);
                             _fieldHeight = value;
                             SessionInstance.IsServiceAlive = true;
                             break;
@@ -822,7 +822,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             }
                             
                             GetChannel().set_Length(OID, this.ParentId, this.ServerObjectId, value);
-                            RollbackManager.Set(_fieldLength, Types.PropertyId.BodyRect_Length, this);
+                            RollbackManager.Set(_fieldLength, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BodyRect_Length, this);
                             _fieldLength = value;
                             SessionInstance.IsServiceAlive = true;
                             break;
@@ -908,7 +908,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         internal override void ProcessCreateNotification(Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate)
         {
             // The association id is computed but not used; handling goes to the custom hook.
-            Types.AssociationId aid = (Types.AssociationId)notificationCreate.AID_Int;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int;
             OnCustomProcessCreateNotification(notificationCreate);
         }
         

@@ -14,6 +14,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using System.ServiceModel;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     /// <summary>
     /// Platform Service Object: BodyVCyl
@@ -363,7 +365,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Synchronize Server Data with Proxy Data
         /// </summary>
-        internal override void LoadDataFromBase( ObjectBase data )
+        internal override void LoadDataFromBase( global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data )
         {
             // Data of any other contract type is ignored silently.
             var subObjData = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.BodyVCyl;

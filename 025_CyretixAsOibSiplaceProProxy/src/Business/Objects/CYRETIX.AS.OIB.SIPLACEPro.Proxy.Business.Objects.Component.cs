@@ -78,7 +78,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				// When the same instance comes back it is not detached but is re-attached below.
 				if ((_fieldDefaultReserveType != null) && (_fieldDefaultReserveType != (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces.IReserveType)value))
 				{
-					_fieldDefaultReserveType.RemoveFromSubObjectCacheAndSetParentNull();
+					((Architecture.BaseClasses.ObjectBase)_fieldDefaultReserveType).RemoveFromSubObjectCacheAndSetParentNull();
 				}
 				object tempDefaultReserveType = _fieldDefaultReserveType;
 				_fieldDefaultReserveType = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces.IReserveType)value;
@@ -86,8 +86,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				// re-registered in the sub-object cache. A null value leaves nothing attached.
 				if (_fieldDefaultReserveType != null)
 				{
-					_fieldDefaultReserveType.SetParent(this, false);
-					_fieldDefaultReserveType.AddToServerObjectSubObjectCache(this);
+					((Architecture.BaseClasses.ObjectBase)_fieldDefaultReserveType).SetParent(this, false);
+					((Architecture.BaseClasses.ObjectBase)_fieldDefaultReserveType).AddToServerObjectSubObjectCache(this);
 				}
 				value = tempDefaultReserveType;
 				break;

@@ -1,3 +1,5 @@
+using CadImportMappingRuleClass = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.CadImportMappingRule;
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
@@ -16,7 +18,7 @@ using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
-using CadImportMappingRuleClass = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.CadImportMappingRule;
+
 using ExternalLinkClass = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ExternalLink;
 using StreamWrapperClass = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StreamWrapper;
 using NamedObjectBaseClass = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase;

@@ -421,7 +421,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       #endregion
       #region Properties
 
-      private double _fieldBottomOffsetX;
       /// <summary>
       /// Corrective positioning required to translate placement list x values for the bottom side of a Board imported via CAD file to SIPLACE Pro (not all Boards have bottom sides).
       /// </summary>
@@ -491,7 +490,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
          }
       }
 
-      private double _fieldBottomOffsetY;
       /// <summary>
       /// Corrective positioning required to translate placement list y values for the bottom side of a board imported via CAD file to SIPLACE Pro (not all boards have bottom sides).
       /// </summary>
@@ -549,7 +547,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
          }
       }
 
-      private int _fieldUnitType;
       /// <summary>
       /// User-defined conversion factors for different unit formats (e.g., mm, inch, mil).  Default = 0
       /// </summary>
@@ -608,7 +605,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
          }
       }
 
-      private double _fieldUnitMultiplier;
       /// <summary>
       /// This user-defined value affects the visual representation of your data in SIPLACE Pro Desk editors by changing x and y coordinates of depicted figures.  For instance, if you desired to view a component shape with more detail, use factors greater than 1.0.
       /// </summary>
@@ -667,7 +663,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
          }
       }
 
-      private bool _fieldCreateComponent;
       /// <summary>
       /// True creates a component during CAD file import.
       /// </summary>
@@ -725,7 +720,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
          }
       }
 
-      private bool _fieldCreatePackageForm;
       /// <summary>
       /// 'True' create a package form (also called component shape) during CAD file import.  User-defined values.
       /// </summary>

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     #region Using Directives
@@ -23,8 +24,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// <summary>
     /// Proxy for a CAD wizard import format held by the server.
     /// </summary>
-    [Serializable]
-    [SPIEditor("Siemens.SiplacePro.Windows.UI.Controls.TreeControl.IdentityEditor", "Siemens.SiplacePro.Framework")]
     public sealed partial class CadWizardFormat : ServerObjectBase, IDeserializationCallback, IProxy, IUndo
     {
         #region Properties

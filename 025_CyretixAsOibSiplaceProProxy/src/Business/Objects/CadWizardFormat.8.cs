@@ -5,16 +5,9 @@ using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Validators.Attachment;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.UnloadMechanisms;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.UnloadMechanisms.Attributes;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.UnloadMechanisms.UnloadStates;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Validators;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Exceptions;
-using Cyretix.As.Oib.SiplacePro.Proxy.Resources.Strings;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {

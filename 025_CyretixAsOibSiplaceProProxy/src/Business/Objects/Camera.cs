@@ -8,7 +8,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Enumerations;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using System.ServiceModel;
 using System.Net.Sockets;

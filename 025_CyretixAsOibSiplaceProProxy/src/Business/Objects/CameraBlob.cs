@@ -20,6 +20,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
     using ReliableChannelHelper = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.ReliableChannelHelper;
     using SessionManager = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.SessionManager;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     /// <summary>
     /// Client mirror of a server-side camera blob record. Every property write goes to the remote
@@ -340,7 +342,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Data of any other contract type is ignored silently.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.CameraBlob objData = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.CameraBlob;
             if (objData != null)
@@ -388,7 +390,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        _fieldStream = SessionInstance.GetOrCreateNonserver<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StreamWrapper,StreamWrapper>(data.Stream, this, AssociationId.CameraBlob_m_spStream, false);
+                        _fieldStream = ObjectInstanceHelper.GetOrCreateNonserver<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StreamWrapper,StreamWrapper>(SessionInstance, data.Stream, this, AssociationId.CameraBlob_m_spStream, false);
                     }
                 }
                 else
@@ -828,7 +830,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         if ((_fieldStream == null) || (_fieldStream.OID == 0))
                         {
-                            _fieldStream = SessionInstance.GetOrCreateNonserverForCreateNotification<StreamWrapper>(notificationCreate, this);
+                            _fieldStream = ObjectInstanceHelper.GetOrCreateNonserverForCreateNotification<StreamWrapper>(SessionInstance, notificationCreate, this);
                         }
                     }
                     break;

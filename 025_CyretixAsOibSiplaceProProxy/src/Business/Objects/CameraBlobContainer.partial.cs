@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 #region Using Directives
 
 using System;
@@ -16,7 +17,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Converters;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
@@ -55,9 +55,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
             // If no initializing session is available, cache registration is skipped, but parents
             // are still restored.
-            if( m_Session != null && IsResourceObject )
+            if( _session != null && IsResourceObject )
             {
-                m_Session.ObjectCache.AddStaticNonServer(OID, this);
+                _session.ObjectCache.AddStaticNonServer(OID, this);
             }
 
             SetParentsAfterDeserialization();
@@ -177,7 +177,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             LoadData(data);
             // The association id is assigned after LoadData, so it is not yet set while the data
             // is being loaded.
-            m_aid = aid;
+            _aid = aid;
             AddToServerObjectSubObjectCache( parent );
         }
 
@@ -295,7 +295,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 
 
-        	m_aid = aid;
+        	_aid = aid;
         	IsLoaded = true;
             AddToServerObjectSubObjectCache( parent );
         }
@@ -958,7 +958,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-		                GetChannel().AssociationChanged_Int( ServerObjectId, ParentId, ServerObjectId, (int)m_aid ); 
+		                GetChannel().AssociationChanged_Int( ServerObjectId, ParentId, ServerObjectId, (int)_aid ); 
                         SessionInstance.IsServiceAlive = true;
                         return;
                     }

@@ -12,7 +12,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// DefaultValue attributes on the properties: Undefined, zero, false, StationAssembled and
         /// Component.
         /// </summary>
-        private Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType _fieldID = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.Undefined;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType _fieldID = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.Undefined;
         
         private double _fieldFieldOfViewX = 0;
         
@@ -113,8 +113,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
             {
                 switch (this._fieldID)
                 {
-                    case Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.LpMvs:
-                    case Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.PcbCam_2000:
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.LpMvs:
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.PcbCam_2000:
                         return true;
                 }
 
@@ -302,7 +302,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 // The integer codes from the record are cast straight to the proxy enums without
                 // range checks. An unknown code is kept as an unnamed enum value rather than
                 // rejected.
-                this._fieldID = ((Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType)(data.ID_Int));
+                this._fieldID = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType)(data.ID_Int));
                 this._fieldFieldOfViewX = data.FieldOfViewX;
                 this._fieldFieldOfViewY = data.FieldOfViewY;
                 this._fieldMaxSizeX = data.MaxSizeX;
@@ -327,10 +327,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 this._fieldBodyOffsetY = data.BodyOffsetY;
                 this._fieldSupports03015 = data.Supports03015;
                 this._fieldSupportedPrecisionClass = data.SupportedPrecisionClass;
-                // The base-class part of the record is loaded after the typed fields. It is passed
-                // as ObjectBase so that overload resolution picks the base method and this method
-                // does not call itself again.
-                this.LoadData(((Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase)(data)));
+                // The base-class part of the record is loaded after the typed fields.
+                base.LoadData(data);
                 // The object is marked as a resource object before it is cached, so the early
                 // return above holds for every later load of the same instance.
                 this.SetAsResourceObject();
@@ -378,10 +376,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// Read-only. The value is set only through LoadData, from the integer ID code of the
         /// record.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.Undefined)]
+        [System.ComponentModel.DefaultValueAttribute(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType.Undefined)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Read-only.  Identifies type equipment for download purposes.  For internal use.")]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        public Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType ID {
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.CameraType ID {
             get {
                 return this._fieldID;
             }

@@ -9,7 +9,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using System.Net.Sockets;
 	using System.Runtime.Serialization;
 
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Base;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
@@ -703,7 +702,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[Documentation("A reserve is a 'pocket' or area where a component is picked up.  A TrayReserve encompasses all receptacles on a tray feeder (one level only).")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[Model(true)]
-		[CollectionType("TrayReserve", CollectionTypeAttribute.PartType.Value, 1, Types.ObjectStereotype.Object )]
+		[CollectionType("TrayReserve", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object )]
 		[PropertyStereoType(PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<TrayReserve> TrayReserves
 		{

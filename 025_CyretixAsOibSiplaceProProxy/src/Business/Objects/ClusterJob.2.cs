@@ -8,7 +8,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Helpers;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
@@ -649,22 +648,22 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                 //force reload
                 _fieldJobFolderId.SetOID(data.JobFolder, this.SessionInstance);
-                _fieldJobFolder = (BoardFolder)null;
+                _fieldJobFolder = (Folder)null;
                 //force reload
                 _fieldRecipeFolderId.SetOID(data.RecipeFolder, this.SessionInstance);
-                _fieldRecipeFolder = (RecipeFolder)null;
+                _fieldRecipeFolder = (Folder)null;
                 //force reload
                 _fieldSetupFolderId.SetOID(data.SetupFolder, this.SessionInstance);
-                _fieldSetupFolder = (SetupFolder)null;
+                _fieldSetupFolder = (Folder)null;
                 //force reload
                 _fieldTableFolderId.SetOID(data.TableFolder, this.SessionInstance);
-                _fieldTableFolder = (TableFolder)null;
+                _fieldTableFolder = (Folder)null;
                 //force reload
                 _fieldInventoryId.SetOID(data.Inventory, this.SessionInstance);
                 _fieldInventory = (Inventory)null;
                 //force reload
                 _fieldRestrictionId.SetOID(data.Restriction, this.SessionInstance);
-                _fieldRestriction = (ClusterRestriction)null;
+                _fieldRestriction = (OptRestrictions)null;
 
                 if (_fieldComments == null)
                 {

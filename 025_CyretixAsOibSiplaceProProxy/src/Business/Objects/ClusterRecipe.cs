@@ -299,12 +299,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Obsolete("This constructor only works when connecting to one SPI adapter. Please use ClusterRecipe(ProxyArch.Session session) if you are connecting to more than one adapter.")]
         public ClusterRecipe
         (
-            ProxyBiz.Board objBoardRef, 
-            ProxyBiz.Board objBoard2Ref, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoardRef, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoard2Ref, 
             ProxyBizTypes.BoardOrientation? objBoardOrientation, 
             ProxyBizTypes.BoardOrientation? objBoard2Orientation, 
-            ProxyBizTypes.BoardSide? objBoardSide, 
-            ProxyBizTypes.BoardSide? objBoard2Side, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSide, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoard2Side, 
             int? nLotSize, 
             string strName, 
             ProxyBizTypes.ConveyorLaneType? objConveyorLane, 
@@ -426,7 +426,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     catch (Exception znoEx)
                     {
-                        Logger.DoLog("ClusterRecipe(ProxyBiz.Board objBoardRef,ProxyBiz.Board objBoard2Ref,ProxyBizTypes.BoardOrientation? objBoardOrientation,ProxyBizTypes.BoardOrientation? objBoard2Orientation,ProxyBizTypes.BoardSide? objBoardSide,ProxyBizTypes.BoardSide? objBoard2Side,int? nLotSize,string strName,ProxyBizTypes.ConveyorLaneType? objConveyorLane,double? dCombinedBoardLength,double? dCombinedBoardWidth,bool? bOmit): Got exception!", Logger.LogLevel.Error, znoEx);
+                        Logger.DoLog("ClusterRecipe(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoardRef,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoard2Ref,ProxyBizTypes.BoardOrientation? objBoardOrientation,ProxyBizTypes.BoardOrientation? objBoard2Orientation,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSide,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoard2Side,int? nLotSize,string strName,ProxyBizTypes.ConveyorLaneType? objConveyorLane,double? dCombinedBoardLength,double? dCombinedBoardWidth,bool? bOmit): Got exception!", Logger.LogLevel.Error, znoEx);
                         throw;
                     }
 
@@ -443,12 +443,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         public ClusterRecipe
         (
-            ProxyBiz.Board objBoardRef, 
-            ProxyBiz.Board objBoard2Ref, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoardRef, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoard2Ref, 
             ProxyBizTypes.BoardOrientation? objBoardOrientation, 
             ProxyBizTypes.BoardOrientation? objBoard2Orientation, 
-            ProxyBizTypes.BoardSide? objBoardSide, 
-            ProxyBizTypes.BoardSide? objBoard2Side, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSide, 
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoard2Side, 
             int? nLotSize, 
             string strName, 
             ProxyBizTypes.ConveyorLaneType? objConveyorLane, 
@@ -560,7 +560,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     catch (Exception znoEx)
                     {
-                        Logger.DoLog("ClusterRecipe(ProxyBiz.Board objBoardRef,ProxyBiz.Board objBoard2Ref,ProxyBizTypes.BoardOrientation? objBoardOrientation,ProxyBizTypes.BoardOrientation? objBoard2Orientation,ProxyBizTypes.BoardSide? objBoardSide,ProxyBizTypes.BoardSide? objBoard2Side,int? nLotSize,string strName,ProxyBizTypes.ConveyorLaneType? objConveyorLane,double? dCombinedBoardLength,double? dCombinedBoardWidth,bool? bOmit, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, znoEx);
+                        Logger.DoLog("ClusterRecipe(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoardRef,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board objBoard2Ref,ProxyBizTypes.BoardOrientation? objBoardOrientation,ProxyBizTypes.BoardOrientation? objBoard2Orientation,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoardSide,global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide? objBoard2Side,int? nLotSize,string strName,ProxyBizTypes.ConveyorLaneType? objConveyorLane,double? dCombinedBoardLength,double? dCombinedBoardWidth,bool? bOmit, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, znoEx);
                         throw;
                     }
 
@@ -720,9 +720,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                     _fieldBoard2Orientation = (ProxyBizTypes.BoardOrientation)data.Board2Orientation_Int;
 
-                    _fieldBoardSide = (ProxyBizTypes.BoardSide)data.BoardSide_Int;
+                    _fieldBoardSide = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)data.BoardSide_Int;
 
-                    _fieldBoard2Side = (ProxyBizTypes.BoardSide)data.Board2Side_Int;
+                    _fieldBoard2Side = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)data.Board2Side_Int;
 
                     _fieldLotSize = data.LotSize;
 
@@ -830,7 +830,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [DefaultValue(null)]
         [Model(true)]
         [PropertyStereoType(PropertyType.Coupler)]
-        public ProxyBiz.Board BoardRef
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board BoardRef
         {
             // Lazy getter: the Board is resolved from the coupler on first access and cached. With
             // no coupler id loaded, it returns null without calling the server.
@@ -843,7 +843,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         if (this._fieldBoardRefId.IsLoaded)
                         {
-                            this._fieldBoardRef = ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoardRefId);
+                            this._fieldBoardRef = ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoardRefId);
                         }
                     }
 
@@ -955,7 +955,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [DefaultValue(null)]
         [Model(true)]
         [PropertyStereoType(PropertyType.Coupler)]
-        public ProxyBiz.Board Board2Ref
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board Board2Ref
         {
             // Same lazy resolution as BoardRef, for the second board.
             get
@@ -967,7 +967,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         if (this._fieldBoard2RefId.IsLoaded)
                         {
-                            this._fieldBoard2Ref = ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoard2RefId);
+                            this._fieldBoard2Ref = ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoard2RefId);
                         }
                     }
 
@@ -1197,10 +1197,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Gets/sets side of a specified board.
         /// </summary>
-        [DefaultValue(ProxyBizTypes.BoardSide.Top)]
+        [DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Top)]
         [Documentation(@"Gets/sets side of a specified board.")]
         [Model(true)]
-        public ProxyBizTypes.BoardSide BoardSide
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide BoardSide
         {
             get
             {
@@ -1262,10 +1262,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Gets/sets side of a specified board.
         /// </summary>
-        [DefaultValue(ProxyBizTypes.BoardSide.Top)]
+        [DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Top)]
         [Documentation(@"Gets/sets side of a specified board.")]
         [Model(true)]
-        public ProxyBizTypes.BoardSide Board2Side
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide Board2Side
         {
             get
             {
@@ -1990,11 +1990,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             break;
 
                         case ProxyTypes.PropertyId.ClusterRecipe_BoardSide:
-                            SetVersionAndUpdate(ProxyTypes.PropertyId.ClusterRecipe_BoardSide, _version, ref this._fieldBoardSide, (ProxyBizTypes.BoardSide)packet.NewValue);
+                            SetVersionAndUpdate(ProxyTypes.PropertyId.ClusterRecipe_BoardSide, _version, ref this._fieldBoardSide, (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)packet.NewValue);
                             break;
 
                         case ProxyTypes.PropertyId.ClusterRecipe_Board2Side:
-                            SetVersionAndUpdate(ProxyTypes.PropertyId.ClusterRecipe_Board2Side, _version, ref this._fieldBoard2Side, (ProxyBizTypes.BoardSide)packet.NewValue);
+                            SetVersionAndUpdate(ProxyTypes.PropertyId.ClusterRecipe_Board2Side, _version, ref this._fieldBoard2Side, (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)packet.NewValue);
                             break;
 
                         case ProxyTypes.PropertyId.ClusterRecipe_LotSize:
@@ -2291,12 +2291,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                         Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldBoardRef + "] Orig Value = [" + oPreviousValue + "].", "Undo");
 
-                        ProxyBiz.Board BoardPreviousValue = _fieldBoardRef;
+                        global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board BoardPreviousValue = _fieldBoardRef;
 
                         // A board reference is restored from the Board instance that was recorded,
                         // and the coupler is rebuilt from it. A null recorded value clears the
                         // reference to OID 0.
-                        _fieldBoardRef = (ProxyBiz.Board)oPreviousValue;
+                        _fieldBoardRef = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board)oPreviousValue;
                         if (_fieldBoardRef != null)
                         {
                             this._fieldBoardRefId.SetOID(_fieldBoardRef.OID, this.SessionInstance);
@@ -2315,9 +2315,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                         Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldBoard2Ref + "] Orig Value = [" + oPreviousValue + "].", "Undo");
 
-                        ProxyBiz.Board Board2PreviousValue = _fieldBoard2Ref;
+                        global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board Board2PreviousValue = _fieldBoard2Ref;
 
-                        _fieldBoard2Ref = (ProxyBiz.Board)oPreviousValue;
+                        _fieldBoard2Ref = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board)oPreviousValue;
                         if (_fieldBoard2Ref != null)
                         {
                             this._fieldBoard2RefId.SetOID(_fieldBoard2Ref.OID, this.SessionInstance);
@@ -2359,9 +2359,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                         Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldBoardSide + "] Orig Value = [" + oPreviousValue + "].", "Undo");
 
-                        ProxyBizTypes.BoardSide BoardSidePreviousValue = _fieldBoardSide;
+                        global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide BoardSidePreviousValue = _fieldBoardSide;
 
-                        _fieldBoardSide = (ProxyBizTypes.BoardSide)oPreviousValue;
+                        _fieldBoardSide = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)oPreviousValue;
 
                         oPreviousValue = BoardSidePreviousValue;
 
@@ -2371,9 +2371,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                         Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldBoard2Side + "] Orig Value = [" + oPreviousValue + "].", "Undo");
 
-                        ProxyBizTypes.BoardSide Board2SidePreviousValue = _fieldBoard2Side;
+                        global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide Board2SidePreviousValue = _fieldBoard2Side;
 
-                        _fieldBoard2Side = (ProxyBizTypes.BoardSide)oPreviousValue;
+                        _fieldBoard2Side = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide)oPreviousValue;
 
                         oPreviousValue = Board2SidePreviousValue;
 
@@ -2511,7 +2511,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // a Board proxy and keep it cached.
                 if (this._fieldBoardRef == null && this._fieldBoardRefId.IsLoaded)
                 {
-                    this._fieldBoardRef = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoardRefId);
+                    this._fieldBoardRef = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoardRefId);
                 }
 
                 if (this._fieldBoardRef != null)
@@ -2534,7 +2534,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // The second board is searched only if nothing was found under the first.
                 if (this._fieldBoard2Ref == null && this._fieldBoard2RefId.IsLoaded)
                 {
-                    this._fieldBoard2Ref = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoard2RefId);
+                    this._fieldBoard2Ref = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoard2RefId);
                 }
 
                 if (this._fieldBoard2Ref != null)
@@ -2581,7 +2581,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 {
                     if (this._fieldBoardRef == null)
                     {
-                        this._fieldBoardRef = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoardRefId);
+                        this._fieldBoardRef = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoardRefId);
                     }
 
                     // After resolution this assumes a non-null board. If resolution returns null,
@@ -2595,7 +2595,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 {
                     if (this._fieldBoard2Ref == null)
                     {
-                        this._fieldBoard2Ref = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoard2RefId);
+                        this._fieldBoard2Ref = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoard2RefId);
                     }
 
                     Logger.DoLog("FindServerObject({0}) found {1}.", nServerObjectId, this._fieldBoard2Ref.ObjectType);
@@ -2636,7 +2636,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 {
                     if (this._fieldBoardRef == null && this._fieldBoardRefId.IsLoaded)
                     {
-                        this._fieldBoardRef = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoardRefId);
+                        this._fieldBoardRef = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoardRefId);
                     }
                 }
 
@@ -2660,7 +2660,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 {
                     if (this._fieldBoard2Ref == null && this._fieldBoard2RefId.IsLoaded)
                     {
-                        this._fieldBoard2Ref = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<ProxyBiz.Board>(SessionInstance, this._fieldBoard2RefId);
+                        this._fieldBoard2Ref = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateServerFromCoupler<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board>(SessionInstance, this._fieldBoard2RefId);
                     }
                 }
 
@@ -2764,7 +2764,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Reference to a Board object.
         /// </summary>
-        private ProxyBiz.Board _fieldBoardRef = null;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board _fieldBoardRef = null;
         /// <summary>
         /// Coupler of the referenced object.
         /// </summary>
@@ -2772,7 +2772,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Reference to a Board object.
         /// </summary>
-        private ProxyBiz.Board _fieldBoard2Ref = null;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Board _fieldBoard2Ref = null;
         /// <summary>
         /// Coupler of the referenced object.
         /// </summary>
@@ -2788,11 +2788,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Gets/sets side of a specified board.
         /// </summary>
-        private ProxyBizTypes.BoardSide _fieldBoardSide = ProxyBizTypes.BoardSide.Top;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide _fieldBoardSide = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Top;
         /// <summary>
         /// Gets/sets side of a specified board.
         /// </summary>
-        private ProxyBizTypes.BoardSide _fieldBoard2Side = ProxyBizTypes.BoardSide.Top;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide _fieldBoard2Side = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Top;
         /// <summary>
         /// Gets/sets quantity of PCB's (Printed Circuit Boards) to be produced.  Default: 1.
         /// Note: -1 indicates an infinite number of boards shall be produced.

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -17,8 +18,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using PropertyType = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType;
     using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
-    using ProxyBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIProxy;
-    using ContractCollection = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ListBase;
+    
+    
 
     /// <summary>
     /// Client-side proxy for a named list of cluster recipe references. Every change to the name or
@@ -537,7 +538,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("A collection of Cluster Recipe references")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Collection)]
-        [CollectionType("ClusterRecipe", CollectionType.PartType.Key, 1, ObjectStereotype.ReferenceNonServerObject )]
+        [CollectionTypeAttribute("ClusterRecipe", CollectionType.PartType.Key, 1, ObjectStereotype.ReferenceNonServerObject )]
         public ListProxy<ClusterRecipe> ClusterRecipes
         {
             get { return _fieldClusterRecipes; }

@@ -11,14 +11,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
     using Cyretix.As.Oib.SiplacePro.Contracts.Data;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Collections;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Data.Misc;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Context;
     using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Misc;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
@@ -27,6 +23,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
     
     /// <summary>
     /// Proxy code for class CommentManager
@@ -278,9 +275,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [Documentation(@"Holds the CommentTypeCollection")]
         [Model(true)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.String)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
         [PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.DictionaryProxy<KeyValuePair<int, int>, string> CommentTypes
         {

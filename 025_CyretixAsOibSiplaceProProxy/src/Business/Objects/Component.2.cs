@@ -68,7 +68,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     catch (Exception ex)
                     {
-                        Logger.DoLog("Component(ProxyBiz.Folder folder, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, ex);
+                        Logger.DoLog("Component(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Folder folder, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, ex);
 
                         // Any other exception is not retried. Rethrowing with a bare throw keeps
                         // the stack trace. It also leaves the using block without Commit, so the
@@ -170,7 +170,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     catch (Exception ex)
                     {
-                        Logger.DoLog("Component(ProxyBiz.Folder folder,string strName,string strUserText, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, ex);
+                        Logger.DoLog("Component(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Folder folder,string strName,string strUserText, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, ex);
 
                         throw;
                     }
@@ -186,7 +186,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <param name="folder">Component folder</param>
         /// <param name="strName">Name of component</param>
         /// <param name="session">Sets Component session</param>
-        public Component(ProxyBiz.Folder folder, string strName, Session session)
+        public Component(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Folder folder, string strName, Session session)
             : base(session)
         {
             using (var transaction = new TransactionScope(SessionInstance))
@@ -215,7 +215,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     catch (Exception ex)
                     {
-                        Logger.DoLog("Component(ProxyBiz.Folder folder,string strName, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, ex);
+                        Logger.DoLog("Component(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Folder folder,string strName, ProxyArch.Session session): Got exception!", Logger.LogLevel.Error, ex);
 
                         throw;
                     }

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 #pragma warning disable 1591 // Avoid warning CS1591 because no Documentation available
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

@@ -304,21 +304,21 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 		internal override void ProcessCreateNotification(Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate)
 		{
-			switch ((Types.AssociationId)notificationCreate.AID_Int)
+			switch ((global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int)
 			{
-				case Types.AssociationId.Component_m_spBarcodes:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.Component_m_spBarcodes:
 					_fieldBarcodes.ProcessCreateNotification(notificationCreate);
 					break;
-				case Types.AssociationId.Component_m_spReserveTypes:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.Component_m_spReserveTypes:
 					_fieldReserveTypes.ProcessCreateNotification(notificationCreate);
 					break;
-				case Types.AssociationId.Component_m_spComments:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.Component_m_spComments:
 					_fieldComments.ProcessCreateNotification(notificationCreate);
 					break;
-				case Types.AssociationId.Component_m_spExternalLinks:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.Component_m_spExternalLinks:
 					_fieldExternalLinks.ProcessCreateNotification(notificationCreate);
 					break;
-				case Types.AssociationId.Component_m_spAlternativeComponentShapeDefinitions:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.Component_m_spAlternativeComponentShapeDefinitions:
 					// A definitions object is created only when none is cached or the cached one
 					// has OID 0; a create notification for an existing one is ignored.
 					if (_fieldAlternativeComponentShapeDefinitions == null || (_fieldAlternativeComponentShapeDefinitions.OID == 0))

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using Cyretix.As.Oib.Common.Proxy.Utility;
 using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 using ProxyBiz = Cyretix.As.Oib.SiplacePro.Proxy.Business;
 using System.Runtime.Serialization;
-using Cyretix.As.Oib.Common.Proxy.Serialization;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;

@@ -161,7 +161,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// _aid is assigned after LoadData, so it is already set by the time the object is
         /// registered in the parent's sub-object cache.
         /// </summary>
-        internal ComponentMaxSetupCount(Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ComponentMaxSetupCount data, IObject parent, Types.AssociationId aid, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session session)
+        internal ComponentMaxSetupCount(Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ComponentMaxSetupCount data, IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session session)
             : base(session)
         {
             SetParent(parent, false);
@@ -196,7 +196,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Creates a loaded shell carrying only an association id; its fields keep their defaults
         /// until an update notification or reload arrives.
         /// </summary>
-        internal ComponentMaxSetupCount(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject parent, Types.AssociationId aid, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session session)
+        internal ComponentMaxSetupCount(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session session)
             : base(session)
         {
             SetParent(parent, false);
@@ -500,15 +500,15 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             foreach (Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.NotificationUpdatePacket packet in notificationUpdate.Packets)
             {
                 int newVersion = packet.Version;
-                switch ((Types.PropertyId)packet.PropertyId_Int)
+                switch ((global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId)packet.PropertyId_Int)
                 {
-                    case Types.PropertyId.ComponentMaxSetupCount_MaxSetupCount:
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentMaxSetupCount_MaxSetupCount:
                         // SetVersionAndUpdate writes through a ref to the backing field, bypassing
                         // the setter, so notifications never call the server or record rollback.
-                        this.SetVersionAndUpdate(Types.PropertyId.ComponentMaxSetupCount_MaxSetupCount, newVersion, ref _fieldMaxSetupCount, (int)packet.NewValue);
+                        this.SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentMaxSetupCount_MaxSetupCount, newVersion, ref _fieldMaxSetupCount, (int)packet.NewValue);
                         break;
-                    case Types.PropertyId.ComponentMaxSetupCount_Ignore:
-                        this.SetVersionAndUpdate(Types.PropertyId.ComponentMaxSetupCount_Ignore, newVersion, ref _fieldIgnore, (bool)packet.NewValue);
+                    case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentMaxSetupCount_Ignore:
+                        this.SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentMaxSetupCount_Ignore, newVersion, ref _fieldIgnore, (bool)packet.NewValue);
                         break;
                     default:
                         OnCustomProcessUpdateNotification(packet);
@@ -654,11 +654,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         void IUndo.Undo(UndoOperation operation)
         {
             UndoProperty undoProperty = operation[0];
-            Types.PropertyId propIdCurrent = undoProperty.Id;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propIdCurrent = undoProperty.Id;
             object valueOrig = undoProperty.Value;
             switch (propIdCurrent)
             {
-                case Types.PropertyId.ComponentMaxSetupCount_MaxSetupCount:
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentMaxSetupCount_MaxSetupCount:
                     Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + this.OID + "] PropertyId [" + propIdCurrent + "] Value ] [" + _fieldMaxSetupCount + "] Orig Value = [" + valueOrig + "].", "Undo");
                     //save old data
                     object maxSetupCount = _fieldMaxSetupCount;
@@ -668,7 +668,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     //overwrite data that was saved for undo
                     valueOrig = maxSetupCount;
                     break;
-                case Types.PropertyId.ComponentMaxSetupCount_Ignore:
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentMaxSetupCount_Ignore:
                     Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + this.OID + "] PropertyId [" + propIdCurrent + "] Value ] [" + _fieldIgnore + "] Orig Value = [" + valueOrig + "].", "Undo");
                     //save old data
                     object ignore = _fieldIgnore;

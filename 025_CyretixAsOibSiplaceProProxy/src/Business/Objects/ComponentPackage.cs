@@ -1,3 +1,6 @@
+using ComponentPackageData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ComponentPackage;
+using IComponentPackage = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IComponentPackage;
+using Cyretix.As.Oib.SiplacePro.Types;
 using System; 
 using System.Collections.Generic;
 using System.Linq;
@@ -17,8 +20,8 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using ContractsData = Cyretix.As.Oib.SiplacePro.Contracts.Data;
-using ComponentPackageData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ComponentPackage;
-using IComponentPackage = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IComponentPackage;
+
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 { 

@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +22,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Faults;
 using Cyretix.As.Oib.Common.Utilities;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
@@ -363,7 +365,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     ((PlacementList)Parent.Parent).Reload();
                     // The reload has already replaced local state, so the session is told to
                     // reload the list again if the transaction rolls back.
-                    SessionInstance.RequiresReloadOnRollback(Parent.Parent);
+                    SessionInstance.RequiresReloadOnRollback((Architecture.BaseClasses.ObjectBase)Parent.Parent);
                 }
             }
         }
@@ -588,7 +590,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Entry point used by shared code that only knows the base data type. Data of any other
         /// contract type is silently ignored.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             if (data is Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ComponentPlacement loadData)
             {

@@ -7,7 +7,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using SRVTYPES = Cyretix.As.Oib.SiplacePro.Contracts.Types;
+
 using Types = Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using ProxyArchTypes = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
@@ -74,7 +74,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							// This runs before the field is assigned, so the rollback entry
 							// receives the old value, which is the one an undo must restore.
 							// Moving it below the assignment would record the new value instead.
-							RollbackManager.Set(_fieldEnableOddShapedHandling, Types.PropertyId.ComponentShape_EnableOddShapedHandling, this);
+							RollbackManager.Set(_fieldEnableOddShapedHandling, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentShape_EnableOddShapedHandling, this);
 							_fieldEnableOddShapedHandling = value;
 							// A successful round trip marks the service alive again, so later
 							// calls skip the alive check until a communication error clears the
@@ -143,7 +143,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								continue;
 							}
 							GetChannel().set_CheckBoardLockSnapIn(OID, value);
-							RollbackManager.Set(_fieldCheckBoardLockSnapIn, Types.PropertyId.ComponentShape_CheckBoardLockSnapIn, this);
+							RollbackManager.Set(_fieldCheckBoardLockSnapIn, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentShape_CheckBoardLockSnapIn, this);
 							_fieldCheckBoardLockSnapIn = value;
 							SessionInstance.IsServiceAlive = true;
 							break;
@@ -208,7 +208,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							// The value is already a double, so the cast changes nothing; it only
 							// matches the pattern of the other setters.
 							GetChannel().set_SnapInCheckZThreshold(OID, (double)value);
-							RollbackManager.Set(_fieldSnapInCheckZThreshold, Types.PropertyId.ComponentShape_SnapInCheckZThreshold, this);
+							RollbackManager.Set(_fieldSnapInCheckZThreshold, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentShape_SnapInCheckZThreshold, this);
 							_fieldSnapInCheckZThreshold = value;
 							SessionInstance.IsServiceAlive = true;
 							break;
@@ -268,7 +268,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								continue;
 							}
 							GetChannel().set_TouchlessPlacementZDistance(OID, (double)value);
-							RollbackManager.Set(_fieldTouchlessPlacementZDistance, Types.PropertyId.ComponentShape_TouchlessPlacementZDistance, this);
+							RollbackManager.Set(_fieldTouchlessPlacementZDistance, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentShape_TouchlessPlacementZDistance, this);
 							_fieldTouchlessPlacementZDistance = value;
 							SessionInstance.IsServiceAlive = true;
 							break;
@@ -325,7 +325,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							// PlacementForceSetting members would change what the server stores.
 							// The cached field keeps the enum type.
 							GetChannel().set_PlacementForceSetting_Int(OID, (Int32)value);
-							RollbackManager.Set(_fieldPlacementForceSetting, Types.PropertyId.ComponentShape_PlacementForceSetting, this);
+							RollbackManager.Set(_fieldPlacementForceSetting, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ComponentShape_PlacementForceSetting, this);
 							_fieldPlacementForceSetting = value;
 							SessionInstance.IsServiceAlive = true;
 							break;

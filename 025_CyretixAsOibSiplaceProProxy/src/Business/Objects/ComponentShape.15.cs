@@ -144,7 +144,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             break;
                         
 					case PropertyId.ComponentShape_VisionCompatibility:
-                            SetVersionAndUpdate(PropertyId.ComponentShape_VisionCompatibility, version, ref _fieldVisionCompatibility, (VisionSystemType)packet.NewValue);
+                            SetVersionAndUpdate(PropertyId.ComponentShape_VisionCompatibility, version, ref _fieldVisionCompatibility, (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType)packet.NewValue);
                             break;
                         
 					case PropertyId.ComponentShape_SpecialPlacementProcess:

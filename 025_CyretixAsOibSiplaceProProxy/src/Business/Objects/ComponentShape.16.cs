@@ -1,27 +1,16 @@
 using System;
 using System.ServiceModel;
 
-using Cyretix.As.Oib.Common.Proxy.Definition;
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.Common.Proxy.Logging.SiplacePro;
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Cache;
 
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Contracts;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Definition;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ExceptionHandling;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 
-using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Configuration;
-using Cyretix.As.Oib.SiplacePro.Proxy.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Proxy.LocalDataflow;
-using Cyretix.As.Oib.SiplacePro.Proxy.SiplaceControl;
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
@@ -213,7 +202,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 case PropertyId.ComponentShape_VisionCompatibility:
                     Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + undoPropertyId + "] Value ] [" + _fieldVisionCompatibility + "] Orig Value = [" + o + "].", "Undo");
                     object tmpVisionCompatibility = _fieldVisionCompatibility;
-                    _fieldVisionCompatibility = (VisionSystemType) o;
+                    _fieldVisionCompatibility = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType) o;
                     o = tmpVisionCompatibility;
                     break;
                 case PropertyId.ComponentShape_SpecialPlacementProcess:

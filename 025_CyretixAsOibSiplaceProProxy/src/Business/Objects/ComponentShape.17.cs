@@ -5,20 +5,13 @@ using Cyretix.As.Oib.Common.Proxy.Logging;
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Utilities;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Proxy.Exceptions;
-using Cyretix.As.Oib.SiplacePro.Proxy.Managers;
 
 //AUTO-USINGS-START
 using System.Collections.Generic;
-using Cyretix.As.Oib.SiplacePro.Contracts.Enumerations;
-using Cyretix.As.Oib.SiplacePro.Contracts.Business.ObjectTypes;
-using Cyretix.As.Oib.SiplacePro.Contracts.Business.ObjectTypes.LinesAndHeads;
 //AUTO-USINGS-END
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using System;
 
 using Ai = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
@@ -373,7 +374,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         double _fieldWeight = 0;              
         double _fieldVacuumLeackage = 0;              
         bool _fieldSuppressLimitCheck = false;              
-        Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType _fieldVisionCompatibility = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType.SiplaceVision;      
+        global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType _fieldVisionCompatibility = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType.SiplaceVision;      
         Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.SpecialPlacementProcess _fieldSpecialPlacementProcess = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.SpecialPlacementProcess.Standard;      
         double _fieldCoplanarityTolerance = 0;              
         bool _fieldDoNotReject3DCoplanarity = false;              

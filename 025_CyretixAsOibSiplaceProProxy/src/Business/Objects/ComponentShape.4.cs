@@ -69,7 +69,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 _fieldVACSwitchMode = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VacuumSwitchMode)(data.VACSwitchMode_Int);
                 _fieldTestModeBeforePlacement = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.ComponentPresenceCheckMode)(data.TestModeBeforePlacement_Int);
                 _fieldTestModeAfterPickup = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.PickupComponentPresenceCheckMode)(data.TestModeAfterPickup_Int);
-                _fieldVisionCompatibility = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType)(data.VisionCompatibility_Int);
+                _fieldVisionCompatibility = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType)(data.VisionCompatibility_Int);
                 _fieldSpecialPlacementProcess = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.SpecialPlacementProcess)(data.SpecialPlacementProcess_Int);
                 _fieldRequiredPrecisionClass = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.PrecisionClass)(data.RequiredPrecisionClass_Int);
                 _fieldNozzleOrientation = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Orientation90Degrees)(data.NozzleOrientation_Int);

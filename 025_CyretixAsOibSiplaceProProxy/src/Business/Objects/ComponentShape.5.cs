@@ -11,7 +11,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using System.Runtime.Serialization;
 	using System.ComponentModel;
 	using Attributes = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-	using Convert = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Convert;
+	
 	using BizObjects = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 	using BizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 	using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
@@ -406,8 +406,8 @@ private int OnExternalLinksMoving(object sender, Architecture.Collections.ListCh
 	[Attributes.Documentation("Accesses a list of allowed waffle pack trays and feeder reserves for a particular component/component shape.")]
 	[Attributes.PropertyStereoType(Architecture.Types.PropertyType.Collection)]
 	[TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
-	[Architecture.Attributes.CollectionType("IReserveType", Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, ProxyTypes.ObjectStereotype.Object)]
-	[Architecture.Attributes.CollectionType("FeederOffset", Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+	[Architecture.Attributes.CollectionType("IReserveType", Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
+	[Architecture.Attributes.CollectionType("FeederOffset", Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 	public Architecture.Collections.DictionaryProxy<BizInterfaceProxy.IReserveType, FeederOffset> ReserveTypes
 	{
 		get

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.ComponentModel;
 using System.ServiceModel;
@@ -5,7 +6,6 @@ using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ClientContext;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
@@ -250,9 +250,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         ///	VisionSystemType, which is compatible with this ComponentShape
         ///	</summary>
 		[Model(true)]
-		[DefaultValue(VisionSystemType.SiplaceVision)]
+		[DefaultValue(Business.Types.VisionSystemType.SiplaceVision)]
 		[Documentation("VisionSystemType, which is compatible with this ComponentShape")]
-		public VisionSystemType VisionCompatibility
+		public Business.Types.VisionSystemType VisionCompatibility
 		{
 			get
 			{

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.ComponentModel;
 using System.Net.Sockets;
@@ -13,7 +14,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.ContractWrapper.Commands;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects

@@ -1,3 +1,5 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

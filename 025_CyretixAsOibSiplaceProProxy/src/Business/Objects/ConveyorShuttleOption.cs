@@ -444,7 +444,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[ProxyAttributes.Documentation("Contains the target fixed positions for each lane of the shuttle in case a non SIPLACE station is operated next to the shuttle.")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[ProxyAttributes.Model(true)]
-		[ProxyAttributes.CollectionType("ShuttleLaneSetting", ProxyAttributes.CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+		[ProxyAttributes.CollectionType("ShuttleLaneSetting", ProxyAttributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[ProxyAttributes.PropertyStereoType(ArchTypes.PropertyType.Collection)]
 		public ProxyCollections.ListProxy<ProxyBiz.ShuttleLaneSetting> LaneSettings
 			{

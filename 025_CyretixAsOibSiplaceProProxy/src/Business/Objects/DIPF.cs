@@ -752,7 +752,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		{
 			// Used for data already fetched from the server. No association id is kept, so
 			// OnUpdatedAssociation has no id to report for this instance.
-			this.SetParent(parent, NoAssociation: true); // associate this object to the given parent without an association id
+			this.SetParent(parent, doNotAddServerParent: true); // associate this object to the given parent without an association id
 			LoadData( data );
 			AddToServerObjectSubObjectCache( parent );
 		}
@@ -761,7 +761,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[EditorBrowsable (EditorBrowsableState.Advanced)]
 		internal DIPF(DataContractBizObjects.DIPF data, Architecture.Interfaces.IObject parent, Types.AssociationId aid, ProxyArchObjects.Session session) : base(session)
 		{
-			this.SetParent(parent, NoAssociation: false);
+			this.SetParent(parent, doNotAddServerParent: false);
 			LoadData( data );
 			this._aid = aid;
 			AddToServerObjectSubObjectCache( parent );
@@ -774,7 +774,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[EditorBrowsable (EditorBrowsableState.Advanced)]
 		internal DIPF(Architecture.Interfaces.IObject parent, ArchDataContract.Notifications.NotificationCreateSubObject notificationCreate, ProxyArchObjects.Session session) : base(session, notificationCreate)
 		{
-			this.SetParent(parent, NoAssociation: false);
+			this.SetParent(parent, doNotAddServerParent: false);
 			this.UpdateObjectType( Types.ObjectType.DIPF );
 			// Property values carried by the notification are applied before the collections are
 			// created.
@@ -800,7 +800,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[EditorBrowsable (EditorBrowsableState.Advanced)]
 		internal DIPF(Architecture.Interfaces.IObject parent, Types.AssociationId aid, ProxyArchObjects.Session session) : base(session)
 		{
-			this.SetParent(parent, NoAssociation: false);
+			this.SetParent(parent, doNotAddServerParent: false);
 			this.UpdateObjectType( Types.ObjectType.DIPF );
 			var initiallyLoaded = new System.Collections.Generic.List<System.Boolean>();
 			initiallyLoaded.Add( false );
@@ -1049,7 +1049,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						{
 							if(itemWherePrimitiveKeyValueTypeMatched.Value != null)
 							{
-								itemWherePrimitiveKeyValueTypeMatched.Value.SetParent( _fieldGroups, NoAssociation: false );
+								itemWherePrimitiveKeyValueTypeMatched.Value.SetParent( _fieldGroups, doNotAddServerParent: false );
 								itemWherePrimitiveKeyValueTypeMatched.Value.AddToServerObjectSubObjectCache( this._fieldGroups );
 							}
 						}
@@ -1131,7 +1131,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						{
 							if(itemWherePrimitiveKeyValueTypeMatched.Value != null)
 							{
-								itemWherePrimitiveKeyValueTypeMatched.Value.SetParent( _fieldGroupsSIPLACEVision, NoAssociation: false );
+								itemWherePrimitiveKeyValueTypeMatched.Value.SetParent( _fieldGroupsSIPLACEVision, doNotAddServerParent: false );
 								itemWherePrimitiveKeyValueTypeMatched.Value.AddToServerObjectSubObjectCache( this._fieldGroupsSIPLACEVision );
 							}
 						}
@@ -1611,7 +1611,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									GetChannel().set_Body(OID, ParentId, ServerObjectId, (int?)value.OID);
 									RollbackManager.Set( _fieldBody, ProxyTypes.PropertyId.DIPF_Body, this );
 									_fieldBody = value;
-									_fieldBody.SetParent( this, NoAssociation: false );
+									_fieldBody.SetParent( this, doNotAddServerParent: false );
 									_fieldBody.AddToServerObjectSubObjectCache( this );
 				                }
 				                else
@@ -1744,8 +1744,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
 		//UML: PropertyKind: list -> should contain name type: string ; type: GroupType
 		[Architecture.Attributes.Model(true)]
-		[Architecture.Attributes.CollectionType("string", Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, ProxyTypes.ObjectStereotype.String)]
-		[Architecture.Attributes.CollectionType("GroupType", Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+		[Architecture.Attributes.CollectionType("string", Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
+		[Architecture.Attributes.CollectionType("GroupType", Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[Architecture.Attributes.PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
 		public ProxyArchColl.DictionaryProxy<string, GroupType> Groups { get { return _fieldGroups; } }
 		/// <summary>
@@ -1832,8 +1832,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
 		//UML: PropertyKind: list -> should contain name type: string ; type: GroupType
 		[Architecture.Attributes.Model(true)]
-		[Architecture.Attributes.CollectionType("string", Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, ProxyTypes.ObjectStereotype.String)]
-		[Architecture.Attributes.CollectionType("GroupType", Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+		[Architecture.Attributes.CollectionType("string", Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
+		[Architecture.Attributes.CollectionType("GroupType", Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[Architecture.Attributes.PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
 		public ProxyArchColl.DictionaryProxy<string, GroupType> GroupsSIPLACEVision { get { return _fieldGroupsSIPLACEVision; } }
 		/// <summary>
@@ -3429,7 +3429,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						var _swap = _fieldBody; _fieldBody = (ProxyArchBase.ObjectBase)vt;
                         if (_fieldBody != null)
                         {
-                            _fieldBody.SetParent( this, NoAssociation: false );
+                            _fieldBody.SetParent( this, doNotAddServerParent: false );
                             _fieldBody.AddToServerObjectSubObjectCache(this);
                         }
 						vt = _swap;

@@ -20,7 +20,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using sysserm = System.Runtime.Serialization;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
-	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Queries;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 	using DipFluxMaterialParametersData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.DipFluxMaterialParameters;
 	using ContractObjectBase = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase;

@@ -12,11 +12,11 @@ using ProxyInterfaces = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using ProxyCollections = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using CollectionAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute;
 using DocAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.DocumentationAttribute;
-using DisplayNameAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.DisplayNameAttribute;
-using DoNotAddAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.DoNotAddAttribute;
-using IsReadOnlyAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.IsReadOnlyAttribute;
+
+
+
 using ModelAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.ModelAttribute;
-using ParamArrayAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.ParamArrayAttribute;
+
 using PropertyTypeAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoTypeAttribute;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
@@ -472,7 +472,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[Model(true)]
 		[DocAttribute("IFeederInventoryDataCollection")]
 		[PropertyTypeAttribute(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
-		[CollectionAttribute("FeederInventoryData", CollectionAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+		[CollectionAttribute("FeederInventoryData", CollectionAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		public ProxyCollections.ListProxy<FeederInventoryData> FeederInventoryData
 		{

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,11 +17,8 @@ using CI = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using ObjectProxy = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using CD = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using CS = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Helpers;
-using Cyretix.As.Oib.SiplacePro.Proxy.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
-using Cyretix.As.Oib.SiplacePro.Contracts.Enums;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

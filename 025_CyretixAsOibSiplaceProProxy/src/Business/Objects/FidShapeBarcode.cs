@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 #region File History
 //---------------------------------------------------------------------------
 //

@@ -3,8 +3,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using Cyretix.As.Oib.Common.Proxy.Exceptions;
-    using Cyretix.As.Oib.Common.Proxy.Helpers;
     using Cyretix.As.Oib.Common.Proxy.Logging;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
@@ -18,7 +16,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notification;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 	/// <summary>
 	/// Client-side proxy for a diamond-shaped fiducial whose state lives on the server. Every
 	/// public setter and creating constructor makes a round trip over the IFidShapeDiamond channel,
@@ -425,7 +424,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             AddToServerObjectSubObjectCache(parent);
 		}
 		
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			// Data of any other contract type is ignored without an error.
 			var dataObj = data as Contracts.Data.Business.Objects.FidShapeDiamond;

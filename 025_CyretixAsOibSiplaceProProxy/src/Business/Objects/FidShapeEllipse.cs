@@ -21,6 +21,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 	using Bdata = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
 	/// <summary>
 	/// The proxy keeps a local copy of every property. Setters write to the service before changing
@@ -409,7 +411,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		#endregion
 
 		#region LoadData
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			// Data of any other type is ignored without an error.
 			Bdata.FidShapeEllipse d = data as Bdata.FidShapeEllipse;

@@ -4,13 +4,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using System.ServiceModel;
     using System.Collections.Generic;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Exceptions;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
     using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Base;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
@@ -18,6 +15,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.Common.Proxy.Logging;
 
     using System.Runtime.Serialization;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     /// <summary>
     /// Client proxy for a fiducial barcode filter. It holds a local copy of Start, Stop, Offset and
@@ -353,7 +352,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             AddToServerObjectSubObjectCache(parent);
         }
 
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             // Data of any other contract type is ignored without error.
             Contracts.Data.Business.Objects.FiducialBarcodeFilter typedData = data as Contracts.Data.Business.Objects.FiducialBarcodeFilter;

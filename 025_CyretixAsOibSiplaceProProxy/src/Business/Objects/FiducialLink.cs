@@ -10,7 +10,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using CD = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 

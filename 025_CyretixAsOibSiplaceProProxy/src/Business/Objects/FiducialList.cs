@@ -847,8 +847,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       [Model(true)]
       [PropertyStereoType(PropertyType.Collection)]
       [TypeConverterAttribute (typeof(System.ComponentModel.ExpandableObjectConverter))]
-      [CollectionType ("string", CollectionTypeAttribute.PartType.Key, 1, Types.ObjectStereotype.String)]
-      [CollectionType("FiducialPlacement", CollectionTypeAttribute.PartType.Value, 1, Types.ObjectStereotype.Object)]
+      [CollectionType ("string", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
+      [CollectionType("FiducialPlacement", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
       [ProxyArch.Attributes.Documentation("This object property links to the FiducialPlacementCollection, " + 
         "which lists locations of board, panel, local, screen fiducials and inkspots " + 
         "in the context of a FiducialList.")]

@@ -1,3 +1,4 @@
+using ModuleContract = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IFiducialPlacement;
 using System;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
@@ -10,7 +11,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using PropertyId = Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId;
 using ModuleData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.FiducialPlacement;
-using ModuleContract = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IFiducialPlacement;
+
 using System.ComponentModel;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects

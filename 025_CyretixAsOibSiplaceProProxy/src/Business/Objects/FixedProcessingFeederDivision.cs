@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Description;
-using System.Configuration.Install;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Drawing;
 
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.Common.Proxy.Exceptions;
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
@@ -19,7 +17,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 using Data = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.FixedProcessingFeederDivision;
-using Contracts = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IFixedProcessingFeederDivision;
+
 using Notifications = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 
@@ -988,9 +986,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         #region IContract Members
 
-        private Contracts GetChannel()
+        private Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IFixedProcessingFeederDivision GetChannel()
         {
-            return SessionManager.GetChannel<Contracts>("IFixedProcessingFeederDivision", SessionInstance);
+            return SessionManager.GetChannel<Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IFixedProcessingFeederDivision>("IFixedProcessingFeederDivision", SessionInstance);
         }
 
         object Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IProxy.GetProxy()

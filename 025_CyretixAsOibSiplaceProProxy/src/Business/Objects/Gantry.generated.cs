@@ -191,7 +191,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
             "")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("Location", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("Location", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<Location> Locations {
             // Returns null until a load with data has run, for example after the association-id
@@ -210,7 +210,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
             "position of a camera.")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticCamera", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticCamera", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<StaticCamera> StaticCameras {
             get {
@@ -272,7 +272,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Contains all configurable support pin pickers.")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticSupportPinPicker", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticSupportPinPicker", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<StaticSupportPinPicker> SupportPinPickers {
             get {

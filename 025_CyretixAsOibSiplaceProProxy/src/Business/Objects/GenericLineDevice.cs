@@ -6,8 +6,6 @@ using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.Common.Proxy.Types;
-using Cyretix.As.Oib.Common.Proxy.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
@@ -24,7 +22,7 @@ using ServiceBiz = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using ProxyArchTypes = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using DataTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Types;
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
@@ -1436,8 +1434,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("Comments")]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [Model(true)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, ProxyTypes.ObjectStereotype.Int)]
-        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.String)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
         [PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
         public DictionaryProxy<int, string> Comments
         {
@@ -1508,7 +1506,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("Collection which contains references to external documents.")]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [Model(true)]
-        [CollectionType("ExternalLink", CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+        [CollectionType("ExternalLink", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
         public ListProxy<ExternalLink> ExternalLinks
         {
@@ -1946,8 +1944,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("Additional drawing points to display referenced object in SIPLACE Pro Desk.")]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [Model(true)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, ProxyTypes.ObjectStereotype.Int)]
-        [CollectionType("Point3d", CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("Point3d", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
         public DictionaryProxy<int, Point3d> DrawPoints
         {
@@ -1957,8 +1955,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("A list of key value pairs string to string to store custom data.")]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [Model(true)]
-        [CollectionType("string", CollectionTypeAttribute.PartType.Key, 1, ProxyTypes.ObjectStereotype.String)]
-        [CollectionType("CustomDataExtension", CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+        [CollectionType("string", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
+        [CollectionType("CustomDataExtension", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
         public DictionaryProxy<string, CustomDataExtension> CustomProperties
         {

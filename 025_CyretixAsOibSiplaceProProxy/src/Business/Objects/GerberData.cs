@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 	#region Using Directives
@@ -11,26 +12,18 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using System.Resources;
 	
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Base;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Constants;
+	
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Helper;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-	using Cyretix.As.Oib.Common.Proxy.Serialization;
-	using Cyretix.As.Oib.Common.Proxy.License;
 	using Cyretix.As.Oib.Common.Proxy.Logging;
-	using Cyretix.As.Oib.Common.Proxy.Framework;
-	using Cyretix.As.Oib.Common.Proxy.Types;
 	using Cyretix.As.Oib.SiplacePro.Proxy;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Options;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Business.Collections;
 	
 	using Proxy = Cyretix.As.Oib.SiplacePro.Proxy;
 	

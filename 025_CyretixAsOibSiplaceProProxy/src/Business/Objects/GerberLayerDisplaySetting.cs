@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -411,7 +413,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// </summary>
 		/// <param name="data">The data.</param>
 		[SuppressMessage("Microsoft.Naming", "CA1720:IdentifiersShouldNotContainTypeNames", MessageId="long")]
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			var gerberLayerDisplaySetting = data as Contracts.Data.Business.Objects.GerberLayerDisplaySetting;
 			if (gerberLayerDisplaySetting != null) LoadData(gerberLayerDisplaySetting);

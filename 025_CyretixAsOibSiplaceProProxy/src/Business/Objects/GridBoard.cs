@@ -1,4 +1,7 @@
+using GridBoardContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.GridBoard;
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
+using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -16,7 +19,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
-using GridBoardContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.GridBoard;
+
 using FiducialListContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.FiducialList;
 using GridPanelTypeContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.GridPanelType;
 using GridPanelContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.GridPanel;

@@ -4,20 +4,20 @@ using System.Runtime.Serialization;
 
 using WCF = System.ServiceModel;
 using chContracts = Cyretix.As.Oib.SiplacePro.Contracts;
-using prContracts = Cyretix.As.Oib.SiplacePro.Proxy.Contracts;
+
 using prArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 using prAttrib = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using prColl = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-using prCommon = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Common;
+
 using prException = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
-using prExtCoord = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ExtendedCoordinateFramework;
+
 using prInterfaces = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
-using prMeta = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.MetaData;
+
 using prObjects = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using prRollback = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-using prService = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Service;
+
 using prTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
-using ssTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types.SolderStations;
+
 using BaseClasses = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using prLog = Cyretix.As.Oib.Common.Proxy.Logging;
 

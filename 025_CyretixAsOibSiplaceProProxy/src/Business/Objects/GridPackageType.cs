@@ -384,7 +384,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         internal GridPackageType(
             Contracts.Data.Business.Objects.GridPackageType data,
             Architecture.Interfaces.IObject parent,
-            Types.AssociationId aid, SiplacePro.Proxy.Architecture.Objects.Session session) :
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, SiplacePro.Proxy.Architecture.Objects.Session session) :
             base(session)
         {
             SetParent(parent, false);
@@ -405,7 +405,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             base(session, notificationCreate)
         {
             SetParent(parent, false);
-            UpdateObjectType(Types.ObjectType.GridPackageType);			
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.GridPackageType);			
             if (notificationCreate.NotificationUpdate != null)
             {
                 ProcessUpdateNotification(notificationCreate.NotificationUpdate);
@@ -420,11 +420,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         internal GridPackageType(
             Architecture.Interfaces.IObject parent,
-            Types.AssociationId aid, SiplacePro.Proxy.Architecture.Objects.Session session) :
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, SiplacePro.Proxy.Architecture.Objects.Session session) :
             base(session)
         {
             SetParent(parent, false);
-            UpdateObjectType(Types.ObjectType.GridPackageType);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.GridPackageType);
             _aid = aid;
             IsLoaded = true;
             AddToServerObjectSubObjectCache(parent);
@@ -519,7 +519,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
                 }
 
-                UpdateObjectType(Types.ObjectType.GridPackageType);
+                UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.GridPackageType);
 
                 OnLoadDataComplete(data);
 					
@@ -623,7 +623,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							
                                 // The old value has to be recorded before the field is
                                 // overwritten, because undo restores exactly what is stored here.
-                                RollbackManager.Set(_fieldName, Types.PropertyId.GridPackageType_Name, this);
+                                RollbackManager.Set(_fieldName, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Name, this);
                                 _fieldName = value;
 							
                                 // we assume that the service is back after the call went through
@@ -695,7 +695,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // Name: server call, then undo entry, then local field.
                                 GetChannel().set_OffsetX(OID, ParentId, ServerObjectId, (System.Double)value);			
 							
-                                RollbackManager.Set(_fieldOffsetX, Types.PropertyId.GridPackageType_OffsetX, this);
+                                RollbackManager.Set(_fieldOffsetX, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetX, this);
                                 _fieldOffsetX = value;
 							
                                 // we assume that the service is back after the call went through
@@ -759,7 +759,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_OffsetY(OID, ParentId, ServerObjectId, (System.Double)value);			
 							
-                                RollbackManager.Set(_fieldOffsetY, Types.PropertyId.GridPackageType_OffsetY, this);
+                                RollbackManager.Set(_fieldOffsetY, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetY, this);
                                 _fieldOffsetY = value;
 							
                                 // we assume that the service is back after the call went through
@@ -828,7 +828,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // AngleDegrees always goes to the service.
                                 GetChannel().set_Angle(OID, ParentId, ServerObjectId, (System.Double)value);			
 							
-                                RollbackManager.Set(_fieldAngle, Types.PropertyId.GridPackageType_Angle, this);
+                                RollbackManager.Set(_fieldAngle, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Angle, this);
                                 _fieldAngle = value;
 							
                                 // we assume that the service is back after the call went through
@@ -893,7 +893,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_Color(OID, ParentId, ServerObjectId, value);			
 							
-                                RollbackManager.Set(_fieldColor, Types.PropertyId.GridPackageType_Color, this);
+                                RollbackManager.Set(_fieldColor, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Color, this);
                                 _fieldColor = value;
 							
                                 // we assume that the service is back after the call went through
@@ -956,7 +956,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_Transparent(OID, ParentId, ServerObjectId, value);			
 							
-                                RollbackManager.Set(_fieldTransparent, Types.PropertyId.GridPackageType_Transparent, this);
+                                RollbackManager.Set(_fieldTransparent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Transparent, this);
                                 _fieldTransparent = value;
 							
                                 // we assume that the service is back after the call went through
@@ -1024,7 +1024,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_TransparencyLevel(OID, ParentId, ServerObjectId, value);			
 							
-                                RollbackManager.Set(_fieldTransparencyLevel, Types.PropertyId.GridPackageType_TransparencyLevel, this);
+                                RollbackManager.Set(_fieldTransparencyLevel, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_TransparencyLevel, this);
                                 _fieldTransparencyLevel = value;
 							
                                 // we assume that the service is back after the call went through
@@ -1121,7 +1121,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									// consistent.
 									GetChannel().set_PlacementListRef(OID, ParentId, ServerObjectId, value.OID);
 									_fieldPlacementListId.SetOID(value.OID, SessionInstance);
-									RollbackManager.Set(_fieldPlacementList, Types.PropertyId.GridPackageType_PlacementListRef, this);
+									RollbackManager.Set(_fieldPlacementList, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_PlacementListRef, this);
 									_fieldPlacementList = value;
 								}
 								else 
@@ -1130,7 +1130,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									// OID 0 in the coupler stands for no list linked, which is
 									// also what the undo handler writes when it restores null.
 									_fieldPlacementListId.SetOID(0, SessionInstance);
-									RollbackManager.Set(_fieldPlacementList, Types.PropertyId.GridPackageType_PlacementListRef, this);
+									RollbackManager.Set(_fieldPlacementList, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_PlacementListRef, this);
 									_fieldPlacementList = null;
 								
 								}
@@ -1196,7 +1196,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_Omit(OID, ParentId, ServerObjectId, value);			
 							
-                                RollbackManager.Set(_fieldOmit, Types.PropertyId.GridPackageType_Omit, this);
+                                RollbackManager.Set(_fieldOmit, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Omit, this);
                                 _fieldOmit = value;
 							
                                 // we assume that the service is back after the call went through
@@ -1585,7 +1585,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		internal override void ProcessCreateNotification(Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate)
 		{
 			
-			Types.AssociationId enumNewAID = (Types.AssociationId) notificationCreate.AID_Int;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId enumNewAID = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId) notificationCreate.AID_Int;
 		
 			
 
@@ -1606,48 +1606,48 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				// Copy the version before dispatching, because the update helpers called below may
 				// change the packet's version while they process it.
 				int nVersion = packet.Version;//save this in temporary variable since processow may change this too.
-				switch((Types.PropertyId) packet.PropertyId_Int)
+				switch((global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId) packet.PropertyId_Int)
 				{
-					case Types.PropertyId.GridPackageType_Name:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Name:
 						
-						SetVersionAndUpdate(Types.PropertyId.GridPackageType_Name, nVersion, ref _fieldName, (System.String)packet.NewValue);
+						SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Name, nVersion, ref _fieldName, (System.String)packet.NewValue);
 						break;
-					case Types.PropertyId.GridPackageType_OffsetX:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetX:
 						
-						SetVersionAndUpdate(Types.PropertyId.GridPackageType_OffsetX, nVersion, ref _fieldOffsetX, (System.Double)packet.NewValue);
+						SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetX, nVersion, ref _fieldOffsetX, (System.Double)packet.NewValue);
 						break;
-					case Types.PropertyId.GridPackageType_OffsetY:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetY:
 						
-						SetVersionAndUpdate(Types.PropertyId.GridPackageType_OffsetY, nVersion, ref _fieldOffsetY, (System.Double)packet.NewValue);
+						SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetY, nVersion, ref _fieldOffsetY, (System.Double)packet.NewValue);
 						break;
-					case Types.PropertyId.GridPackageType_Angle:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Angle:
 						
-						SetVersionAndUpdate(Types.PropertyId.GridPackageType_Angle, nVersion, ref _fieldAngle, (System.Double)packet.NewValue);
+						SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Angle, nVersion, ref _fieldAngle, (System.Double)packet.NewValue);
 						break;
 					// Colour is assigned straight from the packet's colour value, with no version
 					// check. A late colour packet therefore overwrites a newer local colour,
 					// whereas the other properties go through SetVersionAndUpdate.
-					case Types.PropertyId.GridPackageType_Color:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Color:
 						_fieldColor = packet.ColorValue;
 						break;
-					case Types.PropertyId.GridPackageType_Transparent:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Transparent:
 						
-						SetVersionAndUpdate(Types.PropertyId.GridPackageType_Transparent, nVersion, ref _fieldTransparent, (System.Boolean)packet.NewValue);
+						SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Transparent, nVersion, ref _fieldTransparent, (System.Boolean)packet.NewValue);
 						break;
-					case Types.PropertyId.GridPackageType_TransparencyLevel:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_TransparencyLevel:
 						
-						SetVersionAndUpdate(Types.PropertyId.GridPackageType_TransparencyLevel, nVersion, ref _fieldTransparencyLevel, (System.Int32)packet.NewValue);
+						SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_TransparencyLevel, nVersion, ref _fieldTransparencyLevel, (System.Int32)packet.NewValue);
 						break;
 					// The placement list arrives as an OID. The helper updates the coupler and the
 					// cached reference together, so the two cannot disagree on which list is
 					// linked.
-					case Types.PropertyId.GridPackageType_PlacementListRef:
-						SetVersionAndUpdateReference<PlacementList>(Types.PropertyId.GridPackageType_PlacementListRef, 
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_PlacementListRef:
+						SetVersionAndUpdateReference<PlacementList>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_PlacementListRef, 
 							nVersion, ref _fieldPlacementList, _fieldPlacementListId, (System.Int32)packet.NewValue);
 						break;
-					case Types.PropertyId.GridPackageType_Omit:
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Omit:
 						
-						SetVersionAndUpdate(Types.PropertyId.GridPackageType_Omit, nVersion, ref _fieldOmit, (System.Boolean)packet.NewValue);
+						SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Omit, nVersion, ref _fieldOmit, (System.Boolean)packet.NewValue);
 						break;
 					// Property ids not listed here go to the custom hook, so ids added elsewhere
 					// can be handled without changing this switch.
@@ -1839,12 +1839,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		void Architecture.Interfaces.IUndo.Undo(Architecture.Rollback.UndoOperation operation)
 		{
 			Architecture.Rollback.UndoProperty property = operation[0];
-			Types.PropertyId propertyId = property.Id;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propertyId = property.Id;
 			object value =  property.Value;
 
 			switch (propertyId)
 			{
-				case Types.PropertyId.GridPackageType_Name:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Name:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldName + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1853,7 +1853,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = oValue0;
 
 					break;
-				case Types.PropertyId.GridPackageType_OffsetX:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetX:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldOffsetX + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1862,7 +1862,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = oValue1;
 
 					break;
-				case Types.PropertyId.GridPackageType_OffsetY:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_OffsetY:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldOffsetY + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1871,7 +1871,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = oValue2;
 
 					break;
-				case Types.PropertyId.GridPackageType_Angle:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Angle:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldAngle + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1880,7 +1880,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = oValue3;
 
 					break;
-				case Types.PropertyId.GridPackageType_Color:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Color:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldColor + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1889,7 +1889,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = oValue4;
 
 					break;
-				case Types.PropertyId.GridPackageType_Transparent:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Transparent:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldTransparent.ToString() + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1898,7 +1898,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = oValue5;
 
 					break;
-				case Types.PropertyId.GridPackageType_TransparencyLevel:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_TransparencyLevel:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldTransparencyLevel + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1909,7 +1909,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					break;
 				// After the swap the coupler id is set to match the restored object, or to 0 when
 				// it is null. Without this the getter would resolve a different list.
-				case Types.PropertyId.GridPackageType_PlacementListRef:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_PlacementListRef:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldPlacementList + "] Orig Value = [" + value + "].", "Undo" );
 
@@ -1927,7 +1927,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = oValue7;
 
 					break;
-				case Types.PropertyId.GridPackageType_Omit:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.GridPackageType_Omit:
 					Common.Proxy.Logging.Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID +"] PropertyId [" + propertyId + 
 						"] Value ] [" + _fieldOmit.ToString() + "] Orig Value = [" + value + "].", "Undo" );
 

@@ -7,7 +7,6 @@ using System.ServiceModel;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Server;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using ProxyTypes=Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using ProxyArch=Cyretix.As.Oib.SiplacePro.Proxy.Architecture;

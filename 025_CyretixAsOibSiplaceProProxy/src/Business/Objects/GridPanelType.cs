@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
@@ -12,7 +13,7 @@ using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
-using DataContractBizTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Types;
+
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using System.Net.Sockets;

@@ -2354,7 +2354,7 @@ using Types = Cyretix.As.Oib.SiplacePro.Proxy.Types;
     /// Only the first entry of the undo operation is used. Fields are restored directly, with no
     /// server call, because rollback is applied locally.
     /// </summary>
-    void ProxyArchInterfaces.IUndo.Undo(ProxyArch.Rollback.UndoOperation operation)
+    void ProxyArchInterfaces.IUndo.Undo(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoOperation operation)
     {
       var undoProperty = operation[0];
       Types.PropertyId propertyId = undoProperty.Id;

@@ -37,7 +37,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     #region Constructors
         
     [Serializable]
-    public sealed class GroupGrid : NonServerObjectBase, IDeserializationCallback, Interfaces.IProxy, Interfaces.IUndo
+    public sealed class GroupGrid : NonServerObjectBase, IDeserializationCallback, global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IProxy, global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IUndo
     {
         /// <summary>
         /// Built by LoadData or the notification constructors. Its association id decides whether
@@ -569,7 +569,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         
         #region Element Constructor (SIPLACE Pro server created this object)
         
-        internal GroupGrid(SIPLACEProData.Business.Objects.GroupGrid data, Interfaces.IObject parent, Session session)
+        internal GroupGrid(SIPLACEProData.Business.Objects.GroupGrid data, global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject parent, Session session)
             : base(session)
         {
             SetParent(parent, true);
@@ -579,7 +579,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             AddToServerObjectSubObjectCache(parent);
         }
 
-        internal GroupGrid(SIPLACEProData.Business.Objects.GroupGrid data, Interfaces.IObject parent, ProxyTypes.AssociationId aid, Session session)
+        internal GroupGrid(SIPLACEProData.Business.Objects.GroupGrid data, global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject parent, ProxyTypes.AssociationId aid, Session session)
             : base(session)
         {
             SetParent(parent, false);
@@ -596,7 +596,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         #region Internal Constructors
         
         // Used by post create notifications to create subobject
-		internal GroupGrid(Interfaces.IObject parent, SIPLACEProData.Architecture.Notifications.NotificationCreateSubObject notificationCreate, Session session)
+		internal GroupGrid(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject parent, SIPLACEProData.Architecture.Notifications.NotificationCreateSubObject notificationCreate, Session session)
 			: base(session, notificationCreate)
         {
 			SetParent(parent, false);
@@ -626,7 +626,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		}
 
 		// Used when the ProxyArch.Session.OnCallbacksEnabled() method gets called.
-		internal GroupGrid(Interfaces.IObject parent, ProxyTypes.AssociationId aid, Session session)
+		internal GroupGrid(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject parent, ProxyTypes.AssociationId aid, Session session)
 			: base(session)
 		{            
 			SetParent(parent, false);
@@ -1400,7 +1400,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Attributes.Documentation("Link to access GroupGridMissing objects, which are used to disable rows or columns of LeadBallCircle objects.")]
         [Attributes.Model(true)]
-        [Attributes.CollectionType("GroupGridMissing", CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+        [Attributes.CollectionType("GroupGridMissing", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [Attributes.PropertyStereoType(PropertyType.Collection)]
         public ListProxy<GroupGridMissing> GroupGridsMissing
         {
@@ -2502,7 +2502,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Method used to get the IService interface - required for the IProxy interface.
         /// </summary>
         /// <returns>The IService object.</returns>
-        object Interfaces.IProxy.GetProxy()
+        object global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IProxy.GetProxy()
         {
             return GetChannel();
         }
@@ -2710,9 +2710,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         /// <param name="nOid">Server object ID to find.</param>
         /// <returns>ProxyArch.Interfaces.IObject object found.</returns>
-        public override Interfaces.IObject FindObject(int nOid)
+        public override global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject FindObject(int nOid)
         {
-            Interfaces.IObject result = null;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject result = null;
             
             if (Logger.IsDebugEnabled)
             {
@@ -2750,9 +2750,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         /// <param name="nOid">Server object ID to find.</param>
         /// <returns>ProxyArch.Interfaces.IObject object found.</returns>
-        public override Interfaces.IObject FindObjectDeep(int nOid)
+        public override global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject FindObjectDeep(int nOid)
         {
-            Interfaces.IObject result = null;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject result = null;
             
             if (Logger.IsDebugEnabled)
             {
@@ -2821,7 +2821,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Recursive call.
         /// </summary>
         /// <param name="childObjects">The collection to add the results to.</param>
-        public override void GetChildSubObjects(List<Interfaces.IObject> childObjects)
+        public override void GetChildSubObjects(List<global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject> childObjects)
         {
             if (childObjects == null)
                 throw new ArgumentNullException("childObjects");
@@ -2842,9 +2842,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         /// <param name="nServerObjectId">ServerObjectId of object to find.(Usually determined from notifications).</param>
         /// <returns>ProxyArch.Interfaces.IObject object found.</returns>
-        public override Interfaces.IObject FindServerObject(int nServerObjectId)
+        public override global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject FindServerObject(int nServerObjectId)
         {
-            Interfaces.IObject result = null;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject result = null;
             
             if (Logger.IsDebugEnabled)
             {
@@ -2914,7 +2914,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// replaced value back into tempVal. Applying the same undo twice therefore flips between
         /// the two values. Only the first property in the operation is handled.
         /// </summary>
-        void Interfaces.IUndo.Undo(UndoOperation operation)
+        void global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IUndo.Undo(UndoOperation operation)
         {
             // Note:
             // 1. The ProxyRollbackManager only makes property value changes back in time, Attribute Collections
@@ -3036,7 +3036,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         /// <param name="nOid">OID of SubObject to find.</param>
         /// <returns>SubObject that has the correct OID.</returns>
-        public override Interfaces.IObject InternalFindObject(int nOid)
+        public override global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject InternalFindObject(int nOid)
         {
             // Search order is self, then the missing-grid list, then the lead, then the custom
             // hook. The first match wins.
@@ -3046,12 +3046,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 if (OID == nOid)
                     return this;
 
-                Interfaces.IObject result = null;
+                global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject result = null;
 
                 // Check Composite SubObjects
                 if (_fieldGroupGridsMissing != null)
                 {
-                    result = ((Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalFindObject(nOid);
+                    result = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalFindObject(nOid);
                     // The list proxy has its own OID, so it is checked itself after its children.
                     if (result != null)
                         return result;
@@ -3061,7 +3061,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 }
                 if (_fieldLead != null)
                 {
-                    result = ((Interfaces.InternalIObject)_fieldLead).InternalFindObject(nOid);
+                    result = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldLead).InternalFindObject(nOid);
                     if (result != null)
                         return result;
                     // Check the object iself that was returned from the query (without searching children).
@@ -3085,11 +3085,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         /// <param name="nOid">OID of SubObject to find.</param>
         /// <returns>SubObject that has the correct OID.</returns>
-        public override Interfaces.IObject InternalFindObjectDeep(int nOid)
+        public override global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject InternalFindObjectDeep(int nOid)
         {
             try
             {
-                Interfaces.IObject result = null;
+                global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject result = null;
 
                 // Check self
                 if (OID == nOid)
@@ -3098,7 +3098,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // Check Composite SubObjects
                 if (_fieldGroupGridsMissing != null)
                 {
-                    result = ((Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalFindObjectDeep(nOid);
+                    result = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalFindObjectDeep(nOid);
                     if (result != null)
                         return result;
                     // Check the object iself that was returned from the query (without searching children).
@@ -3107,7 +3107,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 }
                 if (_fieldLead != null)
                 {
-                    result = ((Interfaces.InternalIObject)_fieldLead).InternalFindObjectDeep(nOid);
+                    result = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldLead).InternalFindObjectDeep(nOid);
                     if (result != null)
                         return result;
                     // Check the object iself that was returned from the query (without searching children).
@@ -3131,22 +3131,22 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         /// <param name="nServerObjectId">ServerObjectId of object to find.(Usually determined from notifications).</param>
         /// <returns>SubObject that has the correct serverObjectId.</returns>
-        public override Interfaces.IObject InternalFindServerObject(int nServerObjectId)
+        public override global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject InternalFindServerObject(int nServerObjectId)
         {
             try
             {
-                Interfaces.IObject result = null;
+                global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject result = null;
 
                 // The server-object search skips self and checks only children and the hook.
                 if (_fieldGroupGridsMissing != null)
                 {
-                    result = ((Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalFindServerObject(nServerObjectId);
+                    result = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalFindServerObject(nServerObjectId);
                     if (result != null)
                         return result;
                 }
                 if (_fieldLead != null)
                 {
-                    result = ((Interfaces.InternalIObject)_fieldLead).InternalFindServerObject(nServerObjectId);
+                    result = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldLead).InternalFindServerObject(nServerObjectId);
                     if (result != null)
                         return result;
                 }
@@ -3182,11 +3182,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // not collected.
                 if (_fieldGroupGridsMissing != null && !_fieldGroupGridsMissing.IsResourceObject)
                 {
-                    ((Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalGetChildServerObjects(bOnlyIncludeLoaded, nHierarchyLevel, dictServerObjects);
+                    ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalGetChildServerObjects(bOnlyIncludeLoaded, nHierarchyLevel, dictServerObjects);
                 }
                 if (_fieldLead != null && !_fieldLead.IsResourceObject)
                 {
-                    ((Interfaces.InternalIObject)_fieldLead).InternalGetChildServerObjects(bOnlyIncludeLoaded, nHierarchyLevel, dictServerObjects);
+                    ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldLead).InternalGetChildServerObjects(bOnlyIncludeLoaded, nHierarchyLevel, dictServerObjects);
                 }
             
                 OnInternalGetChildServerObjects(bOnlyIncludeLoaded, nHierarchyLevel, dictServerObjects);
@@ -3207,7 +3207,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Recursive call.
         /// </summary>
         /// <param name="childObjects">The collection to add the results to.</param>
-        public override void InternalGetChildSubObjects(List<Interfaces.IObject> childObjects)
+        public override void InternalGetChildSubObjects(List<global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject> childObjects)
         {
             // Note: This method calls itself recursively
             try
@@ -3218,13 +3218,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // Add on the collections subobjects
                 if (_fieldGroupGridsMissing != null && !_fieldGroupGridsMissing.IsResourceObject && !_fieldGroupGridsMissing.IsNamedObject)
                 {
-                    ((Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalGetChildSubObjects(childObjects); 
+                    ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalGetChildSubObjects(childObjects); 
                 }
                 // Named and resource leads belong elsewhere and are not walked as this grid's
                 // sub-objects.
                 if (_fieldLead != null && !_fieldLead.IsResourceObject && !_fieldLead.IsNamedObject)
                 {
-                    ((Interfaces.InternalIObject)_fieldLead).InternalGetChildSubObjects(childObjects); 
+                    ((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldLead).InternalGetChildSubObjects(childObjects); 
                 }
             
                 OnInternalGetChildSubObjects(childObjects);
@@ -3257,7 +3257,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 {
                     // Returns true as soon as any branch references the OID. Otherwise the custom
                     // hook decides.
-                    if (((Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalIsReferencedInHierarchy(nOid))
+                    if (((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldGroupGridsMissing).InternalIsReferencedInHierarchy(nOid))
                         return true;
                     // Check the object iself that was returned from the query (without searching children).
  					if (_fieldGroupGridsMissing.OID == nOid)
@@ -3265,7 +3265,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                } 
                 if (_fieldLead != null)
                 {
-                    if (((Interfaces.InternalIObject)_fieldLead).InternalIsReferencedInHierarchy(nOid))
+                    if (((global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.InternalIObject)_fieldLead).InternalIsReferencedInHierarchy(nOid))
                         return true;
                     // Check the object iself that was returned from the query (without searching children).
  					if (_fieldLead.OID == nOid)

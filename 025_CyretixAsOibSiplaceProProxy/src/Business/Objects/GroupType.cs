@@ -39,7 +39,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     public sealed class GroupType : NonServerObjectBase, System.Runtime.Serialization.IDeserializationCallback,IProxy,IUndo
     {
         private ObjectBase _fieldGroup;
-        private Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType _fieldType = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType.Group;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType _fieldType = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType.Group;
 
         
 
@@ -159,7 +159,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         
 
-        private ObjectBase OnNewGroupType_IntBusinessRuleCheck(ObjectBase proxyReturn, Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType newVal)
+        private ObjectBase OnNewGroupType_IntBusinessRuleCheck(ObjectBase proxyReturn, global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType newVal)
         {
             _fieldType = newVal;
             _fieldGroup = proxyReturn;
@@ -384,7 +384,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 }
 
                 SetOid(data.OID);
-                _fieldType = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType)data.Type_Int;
+                _fieldType = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType)data.Type_Int;
 				// Registers the proxy under its OID before base.LoadData and before the Group
 				// member is resolved, so a nested object that looks up this parent by OID while
 				// being created finds this instance instead of creating a second one.
@@ -479,10 +479,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         }
 
         #region Properties
-        [DefaultValue(Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType.Group)]
+        [DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType.Group)]
         [Documentation("Read only. The enumerated constant of existing group type. Set this property via the NewGroupType method.")]
         [Model(true)]
-        public Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType Type
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType Type
         {
             get
             {
@@ -666,7 +666,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
     #region Methods
 
-        public ObjectBase NewGroupType(Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType newVal)
+        public ObjectBase NewGroupType(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType newVal)
         {
             try
             {
@@ -850,7 +850,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     case PropertyId.GroupType_Type:
                          // SetVersionAndUpdate receives the packet version along with the value,
                          // so the update to Type can take the packet's version into account.
-                         SetVersionAndUpdate<Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType>(PropertyId.GroupType_Type, nVersion, ref _fieldType, (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType)(updatedData.NewValue));
+                         SetVersionAndUpdate<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType>(PropertyId.GroupType_Type, nVersion, ref _fieldType, (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.GroupType)(updatedData.NewValue));
                         break;
                     default:
                         OnCustomProcessUpdateNotification(updatedData);

@@ -9,7 +9,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using ComponentModel = System.ComponentModel;
-using DBC = Cyretix.As.Oib.Common.Proxy.DesignByContract;
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 using System;
@@ -18,7 +19,7 @@ using DataContractArch = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using ProxyArchAttributes = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using ProxyArchBaseClasses = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
-using DataSiplaceProTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Types;
+
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
@@ -2393,11 +2394,11 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 
 		#region IUndo Members
 		
-		void IUndo.Undo(ProxyArch.Rollback.UndoOperation operation)
+		void IUndo.Undo(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoOperation operation)
 		{
 			// Only the first UndoProperty is applied. An operation holding several properties
 			// undoes just its first one.
-			ProxyArch.Rollback.UndoProperty up = operation[0]; //Grab the first UndoProperty object
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoProperty up = operation[0]; //Grab the first UndoProperty object
 			PropertyId pId = up.Id;
 			object value = up.Value;
 			switch (pId)

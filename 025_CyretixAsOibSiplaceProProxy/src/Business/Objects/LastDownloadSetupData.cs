@@ -5,24 +5,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using System.Net.Sockets;
     using System.Runtime.Serialization;
     using System.ServiceModel;
-    using AS.Common;
     using Cyretix.As.Oib.Common.Proxy.Logging;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
     using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Service.Common;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.Observable;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Business;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Event;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Helper;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Utilities;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Extensions;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     
 #line hidden

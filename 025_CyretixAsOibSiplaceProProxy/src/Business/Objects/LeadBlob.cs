@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-using Cyretix.As.Oib.SiplacePro.Proxy.Businessobjects.Udm;
 using System.Drawing;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
@@ -314,7 +313,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		}
         
         internal LeadBlob(Contracts.Data.Business.Objects.LeadBlob data, IObject parent,
-                                Types.AssociationId aid, Session session) : base(session) 
+                                global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Session session) : base(session) 
         { 
 			SetParent(parent, false) ; 
 			LoadData(data);            
@@ -330,7 +329,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			: base(session, notificationCreate)
 		{
 			SetParent(parent, false) ;
-            UpdateObjectType(Types.ObjectType.LeadBlob);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.LeadBlob);
             if (notificationCreate.NotificationUpdate != null)
                 ProcessUpdateNotification(notificationCreate.NotificationUpdate);
 
@@ -345,10 +344,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// still marked loaded.
         /// </summary>
         internal LeadBlob(IObject parent,
-            Types.AssociationId aid, Session session) : base(session)
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Session session) : base(session)
         {
             SetParent(parent, false);
-            UpdateObjectType(Types.ObjectType.LeadBlob);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.LeadBlob);
 
             _aid = aid;
 
@@ -409,7 +408,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				// loaded or deserialized.
 				if (IsResourceObject)
 					SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
-				UpdateObjectType(Types.ObjectType.LeadBlob);
+				UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.LeadBlob);
 		        OnLoadDataComplete(data);
                 IsLoaded = true;
 			}
@@ -504,7 +503,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								// The value recorded for rollback is the old field value, read
 								// before the assignment on the next line. Swapping these two lines
 								// would record the new value instead.
-								RollbackManager.Set(_fieldWidth, Types.PropertyId.LeadBlob_Width, this );
+								RollbackManager.Set(_fieldWidth, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Width, this );
 								_fieldWidth  = value ;
 
 								SessionInstance.IsServiceAlive = true;
@@ -555,7 +554,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				            else
 				            {
 								GetChannel().set_Length(OID, ParentId, ServerObjectId, value);
-								RollbackManager.Set(_fieldLength, Types.PropertyId.LeadBlob_Length, this );
+								RollbackManager.Set(_fieldLength, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Length, this );
 								_fieldLength  = value ;
 
 								SessionInstance.IsServiceAlive = true;
@@ -606,7 +605,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				            else
 				            {
 								GetChannel().set_SizeTolX(OID, ParentId, ServerObjectId, value);
-								RollbackManager.Set(_fieldSizeTolX, Types.PropertyId.LeadBlob_SizeTolX, this );
+								RollbackManager.Set(_fieldSizeTolX, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolX, this );
 								_fieldSizeTolX  = value ;
 
 								SessionInstance.IsServiceAlive = true;
@@ -657,7 +656,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				            else
 				            {
 								GetChannel().set_SizeTolY(OID, ParentId, ServerObjectId, value);
-								RollbackManager.Set(_fieldSizeTolY, Types.PropertyId.LeadBlob_SizeTolY, this );
+								RollbackManager.Set(_fieldSizeTolY, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolY, this );
 								_fieldSizeTolY  = value ;
 
 								SessionInstance.IsServiceAlive = true;
@@ -710,7 +709,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				            else
 				            {
 								GetChannel().set_Color(OID, ParentId, ServerObjectId, value);
-								RollbackManager.Set(_fieldColor, Types.PropertyId.LeadBlob_Color, this );
+								RollbackManager.Set(_fieldColor, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Color, this );
 								_fieldColor  = value ;
 
 								SessionInstance.IsServiceAlive = true;
@@ -760,7 +759,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				            else
 				            {
 								GetChannel().set_FeatureIsBright(OID, ParentId, ServerObjectId, value);
-								RollbackManager.Set(_fieldFeatureIsBright, Types.PropertyId.LeadBlob_FeatureIsBright, this );
+								RollbackManager.Set(_fieldFeatureIsBright, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_FeatureIsBright, this );
 								_fieldFeatureIsBright  = value ;
 
 								SessionInstance.IsServiceAlive = true;
@@ -857,7 +856,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		internal override void ProcessCreateNotification(Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate) 
 		{ 
 			// The association id is read but creation handling is left to the custom hook.
-			Types.AssociationId aid = (Types.AssociationId)notificationCreate.AID_Int ;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int ;
 
             OnCustomProcessCreateNotification(notificationCreate);
         }
@@ -874,34 +873,34 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			foreach (Contracts.Data.Architecture.Notifications.NotificationUpdatePacket packet in notificationUpdate.Packets )
 			{
 				int version = packet.Version ;
-				Types.PropertyId changedPropertyId = (Types.PropertyId)packet.PropertyId_Int;
+				global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId changedPropertyId = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId)packet.PropertyId_Int;
 
 				switch (changedPropertyId)
 				{
-					case Types.PropertyId.LeadBlob_Width :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Width :
 						// SetVersionAndUpdate takes the packet version along with the value, so
 						// the field is only one part of the update. packet.NewValue must be a
 						// boxed double for these casts, or an InvalidCastException ends the whole
 						// packet loop.
-						this.SetVersionAndUpdate(Types.PropertyId.LeadBlob_Width, version, ref _fieldWidth, (double)packet.NewValue);
+						this.SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Width, version, ref _fieldWidth, (double)packet.NewValue);
 					break;
-					case Types.PropertyId.LeadBlob_Length :
-						this.SetVersionAndUpdate(Types.PropertyId.LeadBlob_Length, version, ref _fieldLength, (double)packet.NewValue);
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Length :
+						this.SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Length, version, ref _fieldLength, (double)packet.NewValue);
 					break;
-					case Types.PropertyId.LeadBlob_SizeTolX :
-						this.SetVersionAndUpdate(Types.PropertyId.LeadBlob_SizeTolX, version, ref _fieldSizeTolX, (double)packet.NewValue);
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolX :
+						this.SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolX, version, ref _fieldSizeTolX, (double)packet.NewValue);
 					break;
-					case Types.PropertyId.LeadBlob_SizeTolY :
-						this.SetVersionAndUpdate(Types.PropertyId.LeadBlob_SizeTolY, version, ref _fieldSizeTolY, (double)packet.NewValue);
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolY :
+						this.SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolY, version, ref _fieldSizeTolY, (double)packet.NewValue);
 					break;
-					case Types.PropertyId.LeadBlob_Color :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Color :
                         // Colour arrives in its own ColorValue member rather than NewValue, and is
                         // assigned directly.
                         _fieldColor = packet.ColorValue;
 					break;
-					case Types.PropertyId.LeadBlob_FeatureIsBright :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_FeatureIsBright :
 						// NewValue must be a boxed bool here.
-						this.SetVersionAndUpdate(Types.PropertyId.LeadBlob_FeatureIsBright, version, ref _fieldFeatureIsBright, (bool)packet.NewValue);
+						this.SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_FeatureIsBright, version, ref _fieldFeatureIsBright, (bool)packet.NewValue);
 					break;
                    // Property ids this class does not own are passed to the custom hook, so
                    // packets for other properties are not dropped.
@@ -1083,12 +1082,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// Only the first entry of the operation is applied. Each setter records exactly one
 			// property per RollbackManager.Set.
 			UndoProperty undoProperty = operation[0];
-			Types.PropertyId propertyId = undoProperty.Id;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propertyId = undoProperty.Id;
 			object originalValue = undoProperty.Value;
 
 			switch (propertyId)
 			{
-					case Types.PropertyId.LeadBlob_Width :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Width :
 						Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldWidth + "] Orig Value = [" + originalValue + "].", "Undo");
 						object WidthCurrentObject = _fieldWidth;
 						// The unbox cast must match the field type. A value recorded as another
@@ -1096,31 +1095,31 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						_fieldWidth = (double)originalValue;
 						originalValue = WidthCurrentObject;
 					break;
-					case Types.PropertyId.LeadBlob_Length :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Length :
 						Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldLength + "] Orig Value = [" + originalValue + "].", "Undo");
 						object LengthCurrentObject = _fieldLength;
 						_fieldLength = (double)originalValue;
 						originalValue = LengthCurrentObject;
 					break;
-					case Types.PropertyId.LeadBlob_SizeTolX :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolX :
 						Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldSizeTolX + "] Orig Value = [" + originalValue + "].", "Undo");
 						object SizeTolXCurrentObject = _fieldSizeTolX;
 						_fieldSizeTolX = (double)originalValue;
 						originalValue = SizeTolXCurrentObject;
 					break;
-					case Types.PropertyId.LeadBlob_SizeTolY :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_SizeTolY :
 						Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldSizeTolY + "] Orig Value = [" + originalValue + "].", "Undo");
 						object SizeTolYCurrentObject = _fieldSizeTolY;
 						_fieldSizeTolY = (double)originalValue;
 						originalValue = SizeTolYCurrentObject;
 					break;
-					case Types.PropertyId.LeadBlob_Color :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_Color :
 						Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldColor + "] Orig Value = [" + originalValue + "].", "Undo");
 						object ColorCurrentObject = _fieldColor;
 						_fieldColor = (System.Drawing.Color)originalValue;
 						originalValue = ColorCurrentObject;
 					break;
-					case Types.PropertyId.LeadBlob_FeatureIsBright :
+					case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadBlob_FeatureIsBright :
 						Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldFeatureIsBright + "] Orig Value = [" + originalValue + "].", "Undo");
 						object FeatureIsBrightCurrentObject = _fieldFeatureIsBright;
 						_fieldFeatureIsBright = (bool)originalValue;

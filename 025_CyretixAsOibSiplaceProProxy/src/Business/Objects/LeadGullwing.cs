@@ -1209,7 +1209,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         {
             // The lead shape keeps no child associations of its own, so all handling is left to
             // the custom hook.
-            var associationType = (Types.AssociationId) notificationCreate.AID_Int;
+            var associationType = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId) notificationCreate.AID_Int;
 
             OnCustomProcessCreateNotification(notificationCreate);
 

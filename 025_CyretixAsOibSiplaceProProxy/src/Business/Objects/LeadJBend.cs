@@ -11,9 +11,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
   using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
   using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
   using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-  using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Security;
   using Cyretix.As.Oib.Common.Proxy.Logging;
-  using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Services;
   using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
   using Cyretix.As.Oib.SiplacePro.Proxy.Types;
   using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
@@ -318,7 +316,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     internal LeadJBend(
         Contracts.Data.Business.Objects.LeadJBend data,
         IObject parent,
-        Types.AssociationId aid,
+        global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid,
         Session session
     ): base(session)
     {
@@ -338,7 +336,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     ): base(session, notificationCreate)
     {
         SetParent(parent, false);
-        UpdateObjectType(Types.ObjectType.LeadJBend);
+        UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.LeadJBend);
         if (notificationCreate.NotificationUpdate != null)
         {
             ProcessUpdateNotification(notificationCreate.NotificationUpdate);
@@ -352,12 +350,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// </summary>
     internal LeadJBend(
         IObject parent,
-        Types.AssociationId aid,
+        global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid,
         Session session
     ): base(session)
     {
         SetParent(parent, false);
-        UpdateObjectType(Types.ObjectType.LeadJBend);
+        UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.LeadJBend);
         _aid = aid;
         IsLoaded = true;
         AddToServerObjectSubObjectCache(parent);
@@ -434,7 +432,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				this.SessionInstance.ObjectCache.AddStaticNonServer(this.OID, this);
 			}
 		
-        UpdateObjectType(Types.ObjectType.LeadJBend);
+        UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.LeadJBend);
         OnLoadDataComplete(data);
         this.IsLoaded = true;
         
@@ -534,7 +532,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		            else
 		            {
 		              GetChannel().set_Color ( this.OID, this.ParentId, this.ServerObjectId, value );
-		              RollbackManager.Set ( this._fieldColor, Types.PropertyId.LeadJBend_Color, this ) ;
+		              RollbackManager.Set ( this._fieldColor, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Color, this ) ;
 
 		              this._fieldColor = value;
 		              SessionInstance.IsServiceAlive = true;
@@ -600,7 +598,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		            else
 		            {
 		              GetChannel().set_Reflectivity ( this.OID, this.ParentId, this.ServerObjectId, value );
-		              RollbackManager.Set ( this._fieldReflectivity, Types.PropertyId.LeadJBend_Reflectivity, this ) ;
+		              RollbackManager.Set ( this._fieldReflectivity, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Reflectivity, this ) ;
 
 		              this._fieldReflectivity = value;
 		              SessionInstance.IsServiceAlive = true;
@@ -666,7 +664,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		            else
 		            {
 		              GetChannel().set_SizeTolX ( this.OID, this.ParentId, this.ServerObjectId, value );
-		              RollbackManager.Set ( this._fieldSizeTolX, Types.PropertyId.LeadJBend_SizeTolX, this ) ;
+		              RollbackManager.Set ( this._fieldSizeTolX, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolX, this ) ;
 
 		              this._fieldSizeTolX = value;
 		              SessionInstance.IsServiceAlive = true;
@@ -732,7 +730,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		            else
 		            {
 		              GetChannel().set_SizeTolY ( this.OID, this.ParentId, this.ServerObjectId, value );
-		              RollbackManager.Set ( this._fieldSizeTolY, Types.PropertyId.LeadJBend_SizeTolY, this ) ;
+		              RollbackManager.Set ( this._fieldSizeTolY, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolY, this ) ;
 
 		              this._fieldSizeTolY = value;
 		              SessionInstance.IsServiceAlive = true;
@@ -798,7 +796,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		            else
 		            {
 		              GetChannel().set_Width ( this.OID, this.ParentId, this.ServerObjectId, value );
-		              RollbackManager.Set ( this._fieldWidth, Types.PropertyId.LeadJBend_Width, this ) ;
+		              RollbackManager.Set ( this._fieldWidth, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Width, this ) ;
 
 		              this._fieldWidth = value;
 		              SessionInstance.IsServiceAlive = true;
@@ -864,7 +862,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		            else
 		            {
 		              GetChannel().set_Length ( this.OID, this.ParentId, this.ServerObjectId, value );
-		              RollbackManager.Set ( this._fieldLength, Types.PropertyId.LeadJBend_Length, this ) ;
+		              RollbackManager.Set ( this._fieldLength, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Length, this ) ;
 
 		              this._fieldLength = value;
 		              SessionInstance.IsServiceAlive = true;
@@ -969,7 +967,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
      */
     internal override void ProcessCreateNotification( Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate )
     {
-        Types.AssociationId aid = (Types.AssociationId)notificationCreate.AID_Int;
+        global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int;
 
         OnCustomProcessCreateNotification ( notificationCreate ) ;
     }
@@ -991,31 +989,31 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         foreach ( Contracts.Data.Architecture.Notifications.NotificationUpdatePacket updatedPacket in notificationUpdate.Packets ) 
         {
             int updatedVersion = updatedPacket.Version;
-            switch ((Types.PropertyId)updatedPacket.PropertyId_Int)
+            switch ((global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId)updatedPacket.PropertyId_Int)
             {
-                case Types.PropertyId.LeadJBend_Color:
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Color:
                     this._fieldColor = updatedPacket.ColorValue;
                     break;
 
 
-                case Types.PropertyId.LeadJBend_Reflectivity:
-					SetVersionAndUpdate(Types.PropertyId.LeadJBend_Reflectivity, updatedVersion, ref this._fieldReflectivity, (Int32)updatedPacket.NewValue);
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Reflectivity:
+					SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Reflectivity, updatedVersion, ref this._fieldReflectivity, (Int32)updatedPacket.NewValue);
 					break;
 
-                case Types.PropertyId.LeadJBend_SizeTolX:
-					SetVersionAndUpdate(Types.PropertyId.LeadJBend_SizeTolX, updatedVersion, ref this._fieldSizeTolX, (Double)updatedPacket.NewValue);
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolX:
+					SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolX, updatedVersion, ref this._fieldSizeTolX, (Double)updatedPacket.NewValue);
 					break;
 
-                case Types.PropertyId.LeadJBend_SizeTolY:
-					SetVersionAndUpdate(Types.PropertyId.LeadJBend_SizeTolY, updatedVersion, ref this._fieldSizeTolY, (Double)updatedPacket.NewValue);
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolY:
+					SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolY, updatedVersion, ref this._fieldSizeTolY, (Double)updatedPacket.NewValue);
 					break;
 
-                case Types.PropertyId.LeadJBend_Width:
-					SetVersionAndUpdate(Types.PropertyId.LeadJBend_Width, updatedVersion, ref this._fieldWidth, (Double)updatedPacket.NewValue);
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Width:
+					SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Width, updatedVersion, ref this._fieldWidth, (Double)updatedPacket.NewValue);
 					break;
 
-                case Types.PropertyId.LeadJBend_Length:
-					SetVersionAndUpdate(Types.PropertyId.LeadJBend_Length, updatedVersion, ref this._fieldLength, (Double)updatedPacket.NewValue);
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Length:
+					SetVersionAndUpdate(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Length, updatedVersion, ref this._fieldLength, (Double)updatedPacket.NewValue);
 					break;
                 default:
                     OnCustomProcessUpdateNotification ( updatedPacket ) ;
@@ -1270,11 +1268,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// IMPORTANT - Make sure you have all properties in the switch statement - otherwise you may get exceptions in some odd scenarios and/or rollbacks might not work as efficiently.
 
 			UndoProperty undoProperty = operation[0];
-			Types.PropertyId propertyId = undoProperty.Id;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propertyId = undoProperty.Id;
 			Object objectValue = undoProperty.Value;
 			switch( propertyId )
 			{
-            case Types.PropertyId.LeadJBend_Color:
+            case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Color:
       			  Logger.DoLog ( "Object [" + this.ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldColor + "] Orig Value = [" + objectValue + "].", "Undo");
               Object swapColor = this._fieldColor;
               this._fieldColor = (System.Drawing.Color)objectValue;
@@ -1282,7 +1280,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         			break;
 
 
-            case Types.PropertyId.LeadJBend_Reflectivity:
+            case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Reflectivity:
       			  Logger.DoLog ( "Object [" + this.ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldReflectivity + "] Orig Value = [" + objectValue + "].", "Undo");
               Object swapReflectivity = this._fieldReflectivity;
               this._fieldReflectivity = (System.Int32)objectValue;
@@ -1290,7 +1288,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         			break;
 
 
-            case Types.PropertyId.LeadJBend_SizeTolX:
+            case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolX:
       			  Logger.DoLog ( "Object [" + this.ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldSizeTolX + "] Orig Value = [" + objectValue + "].", "Undo");
               Object swapSizeTolX = this._fieldSizeTolX;
               this._fieldSizeTolX = (System.Double)objectValue;
@@ -1298,7 +1296,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         			break;
 
 
-            case Types.PropertyId.LeadJBend_SizeTolY:
+            case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_SizeTolY:
       			  Logger.DoLog ( "Object [" + this.ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldSizeTolY + "] Orig Value = [" + objectValue + "].", "Undo");
               Object swapSizeTolY = this._fieldSizeTolY;
               this._fieldSizeTolY = (System.Double)objectValue;
@@ -1306,7 +1304,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         			break;
 
 
-            case Types.PropertyId.LeadJBend_Width:
+            case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Width:
       			  Logger.DoLog ( "Object [" + this.ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldWidth + "] Orig Value = [" + objectValue + "].", "Undo");
               Object swapWidth = this._fieldWidth;
               this._fieldWidth = (System.Double)objectValue;
@@ -1314,7 +1312,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         			break;
 
 
-            case Types.PropertyId.LeadJBend_Length:
+            case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.LeadJBend_Length:
       			  Logger.DoLog ( "Object [" + this.ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + this._fieldLength + "] Orig Value = [" + objectValue + "].", "Undo");
               Object swapLength = this._fieldLength;
               this._fieldLength = (System.Double)objectValue;

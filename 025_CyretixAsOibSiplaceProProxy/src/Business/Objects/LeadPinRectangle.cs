@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -7,7 +9,6 @@ using System.Runtime.Serialization;
 
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Contracts;
-using Cyretix.As.Oib.SiplacePro.Contracts.Server;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
@@ -18,8 +19,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Enumerations;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.EventArguments;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 
@@ -457,7 +456,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// This method is used to load the proxy classes business object parent class from the Contracts.
 		/// </summary>
 		/// <param name="data"></param>
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			// Cast the data to the proper type and pass it into the function that is expecting
 			// one.

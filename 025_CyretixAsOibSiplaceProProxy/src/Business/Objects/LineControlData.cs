@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;

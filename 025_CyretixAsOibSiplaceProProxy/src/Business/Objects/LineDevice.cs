@@ -780,7 +780,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Mapping of conveyor lanes of the device to the line conveyor lanes
         /// </summary>
-        [ProxyArch.Attributes.CollectionType("ConveyorLaneAssignment",ProxyArch.Attributes.CollectionTypeAttribute.PartType.Value,1,ProxyTypes.ObjectStereotype.Object)]
+        [ProxyArch.Attributes.CollectionType("ConveyorLaneAssignment",ProxyArch.Attributes.CollectionTypeAttribute.PartType.Value,1,global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [ProxyArch.Attributes.PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
         [ProxyArch.Attributes.Model(true)]
         [TypeConverter(typeof(ExpandableObjectConverter))]

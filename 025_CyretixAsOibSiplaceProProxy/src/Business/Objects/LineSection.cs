@@ -8,7 +8,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using System.ServiceModel;
 	using System.Runtime.Serialization;
 	using System.ComponentModel;
-	using Cyretix.As.Oib.Common.Proxy.Channels;
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 	using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 	using ProxyIFace = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
@@ -17,7 +16,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using ProxyDataType = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 	using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
 	using ProxyCollection = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-	using ProxyException = Cyretix.As.Oib.Common.Proxy.ProxyException;
+	
 	using Contracts = Cyretix.As.Oib.SiplacePro.Contracts;
 
 	[Serializable]
@@ -650,7 +649,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			
 			[TypeConverter(typeof(ExpandableObjectConverter))]			
 			[ProxyAttr.Model(true)]
-			[ProxyAttr.CollectionType("LineSlot", ProxyAttr.CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Object)]
+			[ProxyAttr.CollectionType("LineSlot", ProxyAttr.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 			[ProxyAttr.PropertyStereoType(ProxyDataType.PropertyType.Collection)]
 			public ProxyCollection.ListProxy<LineSlot> LineSlots
 			{
@@ -905,10 +904,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         #region Undo logic
 
-	    void ProxyIFace.IUndo.Undo(ProxyArch.Rollback.UndoOperation operation)
+	    void ProxyIFace.IUndo.Undo(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoOperation operation)
 	    {
 	        // Only the first property of the operation is undone.
-	        ProxyArch.Rollback.UndoProperty prop = operation[0];
+	        global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoProperty prop = operation[0];
 	        ProxyTypes.PropertyId id = prop.Id;
 	        object origValue = prop.Value;
 	

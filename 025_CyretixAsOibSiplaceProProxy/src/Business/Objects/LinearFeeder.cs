@@ -729,8 +729,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[Model(true),PropertyStereoType(PropertyType.Collection)]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[Documentation("Link to associated linear reserves.")]
-		[CollectionType("LinearFixedReserve", CollectionTypeAttribute.PartType.Key, 1,Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
-		[CollectionType("LinearReserve", CollectionTypeAttribute.PartType.Value, 1,Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+		[CollectionType("LinearFixedReserve", CollectionTypeAttribute.PartType.Key, 1,global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
+		[CollectionType("LinearReserve", CollectionTypeAttribute.PartType.Value, 1,global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		public Architecture.Collections.DictionaryProxy<LinearFixedReserve, LinearReserve> LinearReserves
 		{
 			get { return _fieldLinearReserves; }

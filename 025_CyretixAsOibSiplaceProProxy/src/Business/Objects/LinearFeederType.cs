@@ -499,7 +499,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	/// </summary>
     [Model(true)]
     [Documentation("Link to the Point3dCollection, which works with objects that hold three-dimensional information relating to objects with physical dimensions feeders).")]
-    [CollectionType("Point3d",CollectionTypeAttribute.PartType.Value,1,Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+    [CollectionType("Point3d",CollectionTypeAttribute.PartType.Value,1,global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
     [PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
     [TypeConverter(typeof(ExpandableObjectConverter))]
 	public ListProxy<Point3d> ReserveLocations
@@ -516,7 +516,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	/// </summary>
     [Model(true)]
     [Documentation("Read-only link to a list of available LinearReserveTypes.")]
-    [CollectionType("LinearReserveType",CollectionTypeAttribute.PartType.Value,1,Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+    [CollectionType("LinearReserveType",CollectionTypeAttribute.PartType.Value,1,global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
     [PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
     [TypeConverter(typeof(ExpandableObjectConverter))]
 	public ListProxy<LinearReserveType> AllowedLinearReserveTypes
@@ -533,7 +533,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	/// </summary>
     [Model(true)]
     [Documentation("Link to associated linear fixed reserves.")]
-    [CollectionType("LinearFixedReserve",CollectionTypeAttribute.PartType.Value,1,Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+    [CollectionType("LinearFixedReserve",CollectionTypeAttribute.PartType.Value,1,global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
     [PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
     [TypeConverter(typeof(ExpandableObjectConverter))]
 	public ListProxy<LinearFixedReserve> LinearFixedReserves

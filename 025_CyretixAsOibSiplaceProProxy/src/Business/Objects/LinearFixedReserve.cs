@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.ComponentModel;
 using System.ServiceModel;
@@ -17,7 +20,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
 
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 
@@ -45,7 +47,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // rule LoadData follows when it registers the object.
                 if (this.IsResourceObject == true)
                 {
-                    _session.ObjectCache.AddStaticNonServer(this.OID, (IObject)this);
+                    _session.ObjectCache.AddStaticNonServer(this.OID, this);
                 }
             }
             // Parent links are restored last, once this object has its session and is in the
@@ -233,7 +235,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             this.AddToServerObjectSubObjectCache(parent);
         }
 
-        internal LinearFixedReserve(IObject parent, Types.AssociationId aid, Session session)
+        internal LinearFixedReserve(IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Session session)
             : base(session)
         {
             this.SetParent(parent, false);
@@ -259,7 +261,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Process data from object base.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             Contracts.Data.Business.Objects.LinearFixedReserve d = data as Contracts.Data.Business.Objects.LinearFixedReserve;
 
@@ -321,11 +323,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 _fieldOffsetY = data.OffsetY;
                 _fieldOffsetZ = data.OffsetZ;
                 _fieldColor = data.Color;
-                base.LoadData((ObjectBase)data);
+                base.LoadData(data);
                 // This must come after base.LoadData and SetOid, because the cache entry is keyed
                 // by the final OID.
                 this.SetAsResourceObject();
-                SessionInstance.ObjectCache.AddStaticNonServer(this.OID, (IObject)this);
+                SessionInstance.ObjectCache.AddStaticNonServer(this.OID, this);
 
                 // Partial propertys just get/set data members...
                 _fieldTypeRefId.SetOID(data.TypeRef, SessionInstance);
@@ -934,9 +936,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             break;
                         }
 
-                        catch (CommunicationException) { ReliableChannelHelper.HandleCommunicationError(ref i, this.SessionInstance); }
+                        catch (CommunicationException ex) { ReliableChannelHelper.HandleCommunicationError(ref i, ex, this.SessionInstance); }
 
-                        catch (System.Net.Sockets.SocketException) { ReliableChannelHelper.HandleCommunicationError(ref i, this.SessionInstance); }
+                        catch (System.Net.Sockets.SocketException ex) { ReliableChannelHelper.HandleCommunicationError(ref i, ex, this.SessionInstance); }
 
                         catch (Exception) { throw; }
                     }

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using System;
     using System.ComponentModel;
@@ -19,6 +20,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using System.Collections.Generic;
     using IReserveData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Interfaces.IReserve;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     /// <summary>
     /// Proxy for a linear reserve. Every write goes to the server first, inside a transaction with

@@ -401,7 +401,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         #region Objects
 
         [Documentation("Read-only locations of the receptacle origins.")]
-        [CollectionType("Point3d", CollectionTypeAttribute.PartType.Value, 1, Proxy.Types.ObjectStereotype.Object)]
+        [CollectionType("Point3d", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [Model(true)]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [PropertyStereoType(PropertyType.Collection)]
@@ -473,9 +473,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         }
 
         [Documentation("Object property to link to PickUpPlaceYRuleCollection, which holds the rules required to pickup and place components based on their length (Y dimensions).")]
-        [CollectionType("OperatorPickUpPlaceY", CollectionTypeAttribute.PartType.Key, 1, Proxy.Types.ObjectStereotype.Enum)]
-        [CollectionType("double", CollectionTypeAttribute.PartType.Key, 2, Proxy.Types.ObjectStereotype.Double)]
-        [CollectionType("double", CollectionTypeAttribute.PartType.Value, 1, Proxy.Types.ObjectStereotype.Double)]
+        [CollectionType("OperatorPickUpPlaceY", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Enum)]
+        [CollectionType("double", CollectionTypeAttribute.PartType.Key, 2, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Double)]
+        [CollectionType("double", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Double)]
         [Model(true)]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [PropertyStereoType(PropertyType.Collection)]

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using System;
     using System.Runtime.Serialization;
@@ -11,8 +12,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Exceptions;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Proxies;
     using LocationData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.Location;
     using StaticTableData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StaticTable;
     using StaticCameraData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StaticCamera;
@@ -30,7 +29,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         #region Private Fields
         private int _fieldMCLocationID = 0;
         private int _fieldSubID = 0;
-        private Business.Types.Location _fieldLocationType = Business.Types.Location.FrontLeft;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location _fieldLocationType = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location.FrontLeft;
         private bool _fieldSupportsTableDeconfiguration = false;
         private ListProxy<StaticTable> _fieldStaticTables;
         private ListProxy<StaticCamera> _fieldStaticCameras;
@@ -145,7 +144,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 _fieldSubID = data.SubID;
                 // LocationType_Int is cast straight to the enum and never range-checked. A number
                 // with no named member is stored as it is.
-                _fieldLocationType = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location)data.LocationType_Int;
+                _fieldLocationType = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location)data.LocationType_Int;
                 _fieldSupportsTableDeconfiguration = data.SupportsTableDeconfiguration;
                 // base.LoadData runs before SetAsResourceObject and before the lists are built.
                 // Any OnLoadData override, such as the one filling StaticNozzleChangers2,
@@ -282,8 +281,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// </summary>
         [Model(true), 
         Documentation(@"Read only.  A location is a portion of a station where component pick up takes place.  Based on stationtype, a location contains a table, a head, a nozzlechanger, and may contain cameras.  A station may have up to four locations (e.g., HS-50).(FRONT_LEFT, FRONT_RIGHT, BACK_LEFT, BACK_RIGHT)"),
-        System.ComponentModel.DefaultValue(Business.Types.Location.FrontLeft)]
-        public Business.Types.Location LocationType {
+        System.ComponentModel.DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location.FrontLeft)]
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location LocationType {
             get { return _fieldLocationType; }
         }
         

@@ -1,3 +1,5 @@
+using MultiLineJobData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.MultiLineJob;
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -24,11 +26,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
     using Cyretix.As.Oib.Common.Proxy.Logging;
 
-    using MultiLineJobData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.MultiLineJob;
+    
     using StreamWrapperData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StreamWrapper;
     using LinkData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ExternalLink;
     using FolderData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.Folder;
-    using IReferableNamedObjectData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Interfaces.IReferableNamedObject;
+    
     using IReferableNamedObject = Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces.IReferableNamedObject;
     using NamedObjectBaseData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase;
     using ObjectBase = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase;
@@ -642,7 +644,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// This method is only called from the DataFactory helpers. DO NOT public.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             // Packages of any other type are ignored without error.
             MultiLineJobData dataDerived = data as MultiLineJobData;

@@ -1,3 +1,4 @@
+using BoardSideProducedType = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide;
 using System;
 using System.Net.Sockets;
 using System.Runtime.Serialization;
@@ -16,7 +17,7 @@ using System.ComponentModel;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using AssociationId = Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId;
-using BoardSideProducedType = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide;
+
 using ObjectServerTypeType = Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectServerType;
 using System.Collections.Generic;
 
@@ -39,7 +40,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// Starts at Top so that it matches the DefaultValue attribute on BoardSideProduced until
 		/// server data is loaded.
 		/// </summary>
-		BoardSide _fieldBoardSideProduced = BoardSide.Top;
+		BoardSideProducedType _fieldBoardSideProduced = BoardSideProducedType.Top;
         
 		/// <summary>
 		/// Uses the default session. The create call runs inside a transaction that is committed
@@ -385,7 +386,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			_fieldBoardDisplayPath = data.BoardDisplayPath;
 					// The int is cast to the enum without a range check. An unknown value is kept
 					// as a number.
-					_fieldBoardSideProduced = (BoardSide)data.BoardSideProduced_Int;
+					_fieldBoardSideProduced = (BoardSideProducedType)data.BoardSideProduced_Int;
 
 				// The object is registered in the cache before base.LoadData runs, so lookups by
 				// OID during the base load already find it.

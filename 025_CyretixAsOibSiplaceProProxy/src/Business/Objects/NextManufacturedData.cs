@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -243,7 +245,7 @@ if (objNextManufacturedJobData != null) data.NextManufacturedJobData = new Cyret
         /// <summary>
         /// Data of any other contract type is ignored without an error.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             var specializedObjectBase = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.NextManufacturedData;
             if (specializedObjectBase != null)

@@ -637,7 +637,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         )]
         [System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.ModelAttribute(true)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("NextManufacturedRecipeDataJob", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("NextManufacturedRecipeDataJob", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoTypeAttribute(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<NextManufacturedRecipeDataJob> NextManufacturedJobDataCol => _fieldNextManufacturedJobDataCol;
 

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -308,7 +309,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             // No LoadData runs here. The object type is set directly, and the fields come only
             // from the embedded update notification, if there is one.
             SetParent(parent, false);
-            UpdateObjectType(Types.ObjectType.NextManufacturedProductionScheduleData);        
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.NextManufacturedProductionScheduleData);        
             if (notificationCreate.NotificationUpdate != null)
             {
                 // With no embedded update, the display path keeps its field initializer value of
@@ -331,7 +332,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             : base(session)
         {
             SetParent(parent, false);
-            UpdateObjectType(Types.ObjectType.NextManufacturedProductionScheduleData);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.NextManufacturedProductionScheduleData);
             // Empty recipe list, wired like the other constructors so that later adds, removes and
             // clears go to the server.
             _fieldNextManufacturedRecipes = new ListProxy<NextManufacturedRecipeDataPS>(SessionInstance,this, AssociationId.NextManufacturedProductionScheduleData_m_spNextManufacturedRecipes, false, true);
@@ -466,7 +467,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     // the early return above relies on.
                     SessionInstance.ObjectCache.AddStaticNonServer(OID, this);                    
                 }
-                this.UpdateObjectType(Types.ObjectType.NextManufacturedProductionScheduleData);                           
+                this.UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.NextManufacturedProductionScheduleData);                           
                 // OnLoadDataComplete runs while the lock is still held and before IsLoaded turns
                 // true.
                 OnLoadDataComplete(data);                

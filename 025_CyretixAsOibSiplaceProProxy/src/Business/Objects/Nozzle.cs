@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 #pragma warning disable 1591
 
 // ReSharper disable RedundantNameQualifier

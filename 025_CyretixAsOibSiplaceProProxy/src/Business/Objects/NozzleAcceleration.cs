@@ -316,7 +316,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		internal NozzleAcceleration(IObject parent, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate, ProxyArch.Session session) : base(session, notificationCreate)
 		{
 			SetParent(parent, false);
-			UpdateObjectType(Types.ObjectType.NozzleAcceleration);
+			UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.NozzleAcceleration);
 			// A create notification may come without an update part. In that case the fields keep
 			// their initializer values.
 			if (notificationCreate.NotificationUpdate != null) 
@@ -334,7 +334,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		internal NozzleAcceleration(IObject parent, Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, ProxyArch.Session session) : base(session)
 		{
 			SetParent(parent, false);
-			UpdateObjectType(Types.ObjectType.NozzleAcceleration);
+			UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.NozzleAcceleration);
 			_aid = aid;
 			IsLoaded = true;
 			AddToServerObjectSubObjectCache(parent);
@@ -397,7 +397,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
 				}
 				
-				UpdateObjectType(Types.ObjectType.NozzleAcceleration);
+				UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.NozzleAcceleration);
 				OnLoadDataComplete(data);
 				IsLoaded = true;
 			}

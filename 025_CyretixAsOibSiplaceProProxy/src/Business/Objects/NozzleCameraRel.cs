@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,7 +11,6 @@ using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Properties;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
@@ -18,7 +20,6 @@ using ContractService = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Obj
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Net.Sockets;
-using Cyretix.As.Oib.Common.Proxy.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
@@ -228,7 +229,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Data of any other type is ignored without raising an error.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             DataBusiness.NozzleCameraRel updateData = data as DataBusiness.NozzleCameraRel;
 

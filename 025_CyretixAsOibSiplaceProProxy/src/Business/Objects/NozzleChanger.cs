@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 #pragma warning disable 1717
 #pragma warning disable 1591
 using System;
@@ -264,7 +267,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			BusinessRuleReload();
 		}
 		
-		protected override void OnLoadData(ObjectBase data)
+		protected override void OnLoadData(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			Contracts.Data.Business.Objects.NozzleChanger obj = (Contracts.Data.Business.Objects.NozzleChanger) data;
 	        _fieldStaticNozzleChangerId.SetOID(obj.StaticNozzleChanger, SessionInstance);
@@ -509,7 +512,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			AddToServerObjectSubObjectCache(parent);
         }
 		
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
             // Data of any other type is ignored without error.
             var obj = data as Contracts.Data.Business.Objects.NozzleChanger;

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,7 +10,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Serialization;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
@@ -50,7 +50,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
             private ListProxy<NozzleMagazine> _fieldNozzleMagazines;
 
-      private Types.NozzleChangerType _fieldID = Types.NozzleChangerType.Undefined;
+      private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.NozzleChangerType _fieldID = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.NozzleChangerType.Undefined;
 
       /// <summary>
       /// This default holds only for instances built with the parameterless constructor. Every load
@@ -246,7 +246,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                      // Properties are copied before base.LoadData and before the object is cached,
                      // so anyone who finds this object in the cache already sees the new scalar
                      // values.
-                     _fieldID = (Types.NozzleChangerType)data.ID_Int;
+                     _fieldID = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.NozzleChangerType)data.ID_Int;
                      _fieldHeadWaitTime = data.HeadWaitTime;
                      _fieldSysTypeTime = data.SysTypeTime;
                      _fieldOffsetZeroPointX = data.OffsetZeroPointX;
@@ -383,10 +383,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
       #region Property Get Methods
 
-            [DefaultValue(Types.NozzleChangerType.Undefined)]
+            [DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.NozzleChangerType.Undefined)]
       [Documentation("Read-only.  Identifies type equipment for download purposes.  For internal use.")]
       [Model(true)]
-      public Types.NozzleChangerType ID
+      public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.NozzleChangerType ID
       {
           get
           {

@@ -5,13 +5,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using Cyretix.As.Oib.Common.Proxy.Logging;
 
 	using Cyretix.As.Oib.SiplacePro.Contracts;
-	using Cyretix.As.Oib.SiplacePro.Contracts.Attributes;
-	using Cyretix.As.Oib.SiplacePro.Contracts.Types;
-	using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Exceptions;
-	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Exceptions;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-    using SME = Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Exceptions.SimpleException;
+    
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
@@ -28,11 +24,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 	using System.Net.Sockets;
 
 	using DTOIProperty = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.IProperty;
-	using DTOSelectValueLong = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Parameters.SelectValueLong;
-	using PBAOrdByAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.OrderByAttribute;
+	
+	
 	using PBDocumentationAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.DocumentationAttribute;
 	using PBPropertyStereoTypeAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoTypeAttribute;
 	using PBModelAttribute = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.ModelAttribute;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
 	[Serializable]
 	public sealed class NozzleLocation: NonServerObjectBase, IDeserializationCallback, IProxy, IUndo {
@@ -302,7 +300,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// <summary>
         /// Data of any other type is ignored without an error.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.NozzleLocation dataIPC =
                 data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.NozzleLocation;

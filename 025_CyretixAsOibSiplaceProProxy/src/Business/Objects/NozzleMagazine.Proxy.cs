@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,7 +13,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Contracts.Enumerations;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
@@ -86,7 +87,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 		/// <summary>
 		/// Data of any other contract type is ignored without an error.
 		/// </summary>
-		internal override void LoadDataFromBase(ObjectBase data) {
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data) {
 			Contracts.Data.Business.Objects.NozzleMagazine d = data as Contracts.Data.Business.Objects.NozzleMagazine;
 			if (d != null) LoadData(d);
 		}

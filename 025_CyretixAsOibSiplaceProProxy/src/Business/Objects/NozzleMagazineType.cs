@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -117,7 +118,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             LoadData(data);
         }
 
-        internal NozzleMagazineType(NamedObjectBase data, Session session)
+        internal NozzleMagazineType(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session)
             : base(session)
         {
             // The cast goes through object first, so any NamedObjectBase that is not
@@ -169,7 +170,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     // the call goes ahead even if the alive flag is false.
                     if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing)
                     {
-                        ReliableChannelHelper.ForceCheckAlive(SessionInstance, out retryAttempts);
+                        ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref retryAttempts);
                     }
                     else
                     {
@@ -241,7 +242,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         [SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "The DrawPointsDictionary is owned by the session.")]
         [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Special object created for testing.")]
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             // Data of any other contract type is ignored silently, and this instance keeps its
             // current state.
@@ -435,7 +436,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 {
                     if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing)
                     {
-                        ReliableChannelHelper.ForceCheckAlive(SessionInstance, out retryAttempts);
+                        ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref retryAttempts);
                     }
                     else
                     {
@@ -694,7 +695,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         {
                             if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing)
                             {
-                                ReliableChannelHelper.ForceCheckAlive(SessionInstance, out retryAttempts);
+                                ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref retryAttempts);
                             }
                             else
                             {
@@ -753,7 +754,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         {
                             if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing)
                             {
-                                ReliableChannelHelper.ForceCheckAlive(SessionInstance, out retryAttempts);
+                                ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref retryAttempts);
                             }
                             else
                             {

@@ -1,3 +1,7 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;

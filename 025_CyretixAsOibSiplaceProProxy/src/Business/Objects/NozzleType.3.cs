@@ -1,3 +1,11 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
+using Cyretix.As.Oib.SiplacePro.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
+using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using System;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
@@ -20,7 +28,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// NozzleType object. The NozzleType object contains data describing the characteristics of a vacuum nozzle.
     /// You can use these characteristics to further control the efficiency of a nozzle and minimize disruptions.
     /// </summary>
-    public sealed partial class NozzleType : ServerObjectBase<ILogic.Business.Components.NozzleType, NozzleType>, IDeserializationCallback, ICustomizableResourceObject
+    public sealed partial class NozzleType : ServerObjectBase, IDeserializationCallback, ICustomizableResourceObject
     {
         /// <summary>
         /// Non cubic vacuum, When handling cylindrical components, this property's return value represents an acceptable

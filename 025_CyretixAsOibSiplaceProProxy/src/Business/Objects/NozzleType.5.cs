@@ -13,15 +13,14 @@ using ProxyComIf = Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using ProxyArchTypes = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using ProxyBizInternal = Cyretix.As.Oib.SiplacePro.Proxy.Business.Internal.Objects;
-using ProxyArchInternal = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Internal.Objects;
-using ProxyBizConstant = Cyretix.As.Oib.SiplacePro.Proxy.Business.ConstantValues;
-using ProxyArchConstant = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ConstantValues;
-using ProxyArchErrFormatption = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ErrorFormattedExceptions;
-using ProxyBizFormatption = Cyretix.As.Oib.SiplacePro.Proxy.Business.ErrorFormattedExceptions;
+
+
+
+
+
+
 using ComMicrosoft = Cyretix.As.Oib.Common.Proxy;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Business.Extensions;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

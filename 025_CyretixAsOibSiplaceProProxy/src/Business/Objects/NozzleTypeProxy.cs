@@ -1,10 +1,5 @@
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Extensions;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Assemblage;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Feeders;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Optimization;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.PCBInspection;
     
     
     public sealed partial class NozzleType : Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ServerObjectBase, Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces.ICustomizableResourceObject, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject, global::System.Runtime.Serialization.IDeserializationCallback, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IProxy, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IUndo {

@@ -15,8 +15,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Collection")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("Identity", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Identity)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("double", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Double)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("Identity", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Identity)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("double", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Double)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.DictionaryProxy<Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity, double> RecipesLastOptimized {
             get {
@@ -84,7 +84,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                     List<bool> isAdded = new List<bool> { false };
                     // The dictionary carries this object's Remodeled flag so its entries follow
                     // the same remodel state as their owner.
-                    _fieldRecipesLastOptimized = new Architecture.Collections.DictionaryProxy<Architecture.Objects.Identity, double>(SessionInstance, this, Types.AssociationId.OptimizerData_m_spRecipesLastOptimized, false, isAdded) { IsRemodeled = Remodeled };
+                    _fieldRecipesLastOptimized = new Architecture.Collections.DictionaryProxy<Architecture.Objects.Identity, double>(SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.OptimizerData_m_spRecipesLastOptimized, false, isAdded) { IsRemodeled = Remodeled };
                     // These handlers send each add, remove and clear made by user code to the
                     // server. Loading uses the Internal methods further down, which do not raise
                     // these events, so server data is never echoed back to the server.
@@ -179,7 +179,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 
                 // The type is set after the data is loaded, so OnLoadDataComplete and later
                 // readers see the final object type.
-                UpdateObjectType(Types.ObjectType.OptimizerData);
+                UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.OptimizerData);
                 
                 OnLoadDataComplete(data);
             
@@ -711,7 +711,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         {
             // Always a Custom Undo
             Architecture.Rollback.UndoProperty propUndoOp = operation[0];
-            Types.PropertyId propId = propUndoOp.Id;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propId = propUndoOp.Id;
             object value = propUndoOp.Value;
                     
             value = OnCustomUndo(propId, value);
@@ -803,7 +803,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// The association id is assigned after LoadData, so it replaces any value the load may
         /// have set.
         /// </summary>
-        internal OptimizerData(Contracts.Data.Business.Objects.OptimizerData data, Architecture.Interfaces.IObject parent, Types.AssociationId aid, Architecture.Objects.Session session) : base(session)
+        internal OptimizerData(Contracts.Data.Business.Objects.OptimizerData data, Architecture.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Architecture.Objects.Session session) : base(session)
         {
             SetParent( parent, false );
             LoadData( data );
@@ -820,9 +820,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         {
             SetParent( parent, false );
             SetOid(notificationCreate.OID);
-            UpdateObjectType(Types.ObjectType.OptimizerData);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.OptimizerData);
 
-            _aid = (Types.AssociationId)notificationCreate.AID_Int;
+            _aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int;
 
             if (notificationCreate.NotificationUpdate != null)
             {
@@ -833,7 +833,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
             
 
             List<bool> isAdded = new List<bool>() {false};
-            _fieldRecipesLastOptimized = new Architecture.Collections.DictionaryProxy<Architecture.Objects.Identity, double>(SessionInstance, this, Types.AssociationId.OptimizerData_m_spRecipesLastOptimized, false, isAdded);
+            _fieldRecipesLastOptimized = new Architecture.Collections.DictionaryProxy<Architecture.Objects.Identity, double>(SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.OptimizerData_m_spRecipesLastOptimized, false, isAdded);
             _fieldRecipesLastOptimized.DictionaryAdding += OnRecipesLastOptimizedAdding;
             _fieldRecipesLastOptimized.DictionaryRemoving += OnRecipesLastOptimizedRemoving;
             _fieldRecipesLastOptimized.DictionaryClearing += OnRecipesLastOptimizedClearing;            
@@ -847,15 +847,15 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// This creates an empty local object under the given parent. It makes no server call and
         /// is marked loaded immediately.
         /// </summary>
-        internal OptimizerData(Architecture.Interfaces.IObject parent, Types.AssociationId aid, Architecture.Objects.Session session) : base(session)
+        internal OptimizerData(Architecture.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Architecture.Objects.Session session) : base(session)
         {
             
             SetParent( parent, false );
-            UpdateObjectType(Types.ObjectType.OptimizerData);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.OptimizerData);
         
             List<bool> isAdded = new List<bool>() {false};
             // Create all the null collections
-            _fieldRecipesLastOptimized = new Architecture.Collections.DictionaryProxy<Architecture.Objects.Identity, double>(SessionInstance, this, Types.AssociationId.OptimizerData_m_spRecipesLastOptimized, false, isAdded);
+            _fieldRecipesLastOptimized = new Architecture.Collections.DictionaryProxy<Architecture.Objects.Identity, double>(SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.OptimizerData_m_spRecipesLastOptimized, false, isAdded);
             // The dictionary takes its remodel flag from the parent, because this object has not
             // loaded its own flag yet.
             _fieldRecipesLastOptimized.IsRemodeled = parent.Remodeled;
@@ -872,7 +872,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         
         internal override void ProcessCreateNotification(Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate)
         {
-            Types.AssociationId aid = (Types.AssociationId) notificationCreate.AID_Int;
+            global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId) notificationCreate.AID_Int;
 
             
             // Notifications for any other association are ignored.
@@ -880,7 +880,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
             {
                 
                 
-                case Types.AssociationId.OptimizerData_m_spRecipesLastOptimized:
+                case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.OptimizerData_m_spRecipesLastOptimized:
                     _fieldRecipesLastOptimized.ProcessCreateNotification(notificationCreate);
                     return;
             }
@@ -904,7 +904,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
             foreach(Contracts.Data.Architecture.Notifications.NotificationUpdatePacket packet in notificationUpdate.Packets)
             {
                 int apiVersion = packet.Version;
-                Types.PropertyId propId = (Types.PropertyId) packet.PropertyId_Int;
+                global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propId = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId) packet.PropertyId_Int;
                 
                 switch (propId)
                 {

@@ -1,3 +1,9 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects 
 { 
     using System; 
@@ -333,7 +339,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                  " store coordinates that dictate width and length dimensions of a Panel " +
                  "object (Max: 1000 mm, Min: 50 mm).")]
          [TypeConverter(typeof(ExpandableObjectConverter))]
-         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("PolygonPoint", CollectionTypeAttribute.PartType.Value, 1, Proxy.Types.ObjectStereotype.Object)]
+         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("PolygonPoint", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
          [Model(true)]
          [PropertyStereoType(PropertyType.Collection)]
          public ListProxy<PolygonPoint> PolygonPoints 

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Contexts;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects

@@ -1267,9 +1267,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         #region PanelMatrix: Collection PanelInkSpotReferences Property Accessors
         /// <summary>Link to different inkspots on the current panel matrix.</summary>
         [ModelAttribute(true)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.String)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
         [PropertyStereoType(PropertyType.Collection)]
         [Documentation(@"Link to different inkspots on the current panel matrix.")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
@@ -1284,9 +1284,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         #region PanelMatrix: Collection OmittedPanels Property Accessors
         /// <summary>A Link to a list of excluded panels in a panelmatrix by column and row.</summary>
         [ModelAttribute(true)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("bool", CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Bool)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("bool", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Bool)]
         [PropertyStereoType(PropertyType.Collection)]
         [Documentation(@"A Link to a list of excluded panels in a panelmatrix by column and row.")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
@@ -1301,9 +1301,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         #region PanelMatrix: Collection PanelNames Property Accessors
         /// <summary>Links to a list of uniquely-named panels on a board side or panel (for traceability purposes).  Note: Not to be confused with IPanel's Name property, which is obsolete.</summary>
         [ModelAttribute(true)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.String)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 2, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
         [PropertyStereoType(PropertyType.Collection)]
         [Documentation(@"Links to a list of uniquely-named panels on a board side or panel (for traceability purposes).  Note: Not to be confused with IPanel's Name property, which is obsolete.")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]

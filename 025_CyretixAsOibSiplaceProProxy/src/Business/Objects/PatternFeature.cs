@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 #pragma warning disable 1591
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
@@ -21,6 +22,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     [Serializable]
 	public sealed class PatternFeature : NonServerObjectBase, IDeserializationCallback, IProxy, IUndo
@@ -394,7 +397,7 @@ _fieldEdgels = new ListProxy<PatternFeatureEdgel>(SessionInstance, this, Associa
 		#endregion
 
 		#region Internal Methods
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
             Contracts.Data.Business.Objects.PatternFeature typedData = data as Contracts.Data.Business.Objects.PatternFeature;
 			if (typedData != null)

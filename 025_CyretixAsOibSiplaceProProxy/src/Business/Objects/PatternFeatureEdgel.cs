@@ -18,7 +18,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Extensions;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 

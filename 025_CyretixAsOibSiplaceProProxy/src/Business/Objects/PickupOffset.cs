@@ -1,9 +1,10 @@
+using PropertyStereoType = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoTypeAttribute;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using RangeValue = Proxy.Architecture.Attributes.RangeValueAttribute;
     using Documentation = Proxy.Architecture.Attributes.DocumentationAttribute;
     using Model = Proxy.Architecture.Attributes.ModelAttribute;
-    using PropertyStereoType = Proxy.Architecture.Attributes.PropertyStereoType;
+    
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -129,10 +130,9 @@ using Proxy = Cyretix.As.Oib.SiplacePro.Proxy;
                 _fieldAngle = data.Angle;
                 #endregion
                 
-                // The cast selects the base-class LoadData overload rather than calling this one
-                // again. It runs after SetOid and the field copies, so the shared state is loaded
-                // on top of the OID that has already been fixed.
-                this.LoadData((Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase) data);
+                // The base-class part runs after SetOid and the field copies, so the shared state
+                // is loaded on top of the OID that has already been fixed.
+                base.LoadData(data);
                 
                 this.SetAsResourceObject();
                 // The cache key is the OID after remapping. Registering before SetOid would file

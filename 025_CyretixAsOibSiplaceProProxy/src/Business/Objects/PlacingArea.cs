@@ -38,7 +38,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Links to StopEdgeCollection.")]
         [global::System.ComponentModel.TypeConverter(typeof(global::System.ComponentModel.ExpandableObjectConverter))]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StopEdge", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StopEdge", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.StopEdge> StopEdges
         {
@@ -57,7 +57,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("A gantry is a transport mechanism on which a head is positioned. Use this property to work with available gantries.")]
         [global::System.ComponentModel.TypeConverter(typeof(global::System.ComponentModel.ExpandableObjectConverter))]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("Gantry", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("Gantry", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Gantry> Gantrys
         {
@@ -184,8 +184,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Contains additional placement range limits depeding on the conveyor system.")]
         [global::System.ComponentModel.TypeConverter(typeof(global::System.ComponentModel.ExpandableObjectConverter))]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticStationConveyorSystem", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
-        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticPlacementRangeLimit", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticStationConveyorSystem", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
+        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticPlacementRangeLimit", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.DictionaryProxy<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.StaticStationConveyorSystem, global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.StaticPlacementRangeLimit> PlacementRangeLimits
         {
@@ -204,8 +204,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Conveyor type specific settings of the default stopper offset.")]
         [global::System.ComponentModel.TypeConverter(typeof(global::System.ComponentModel.ExpandableObjectConverter))]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticStationConveyorSystem", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
-        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("double", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Double)]
+        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("StaticStationConveyorSystem", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
+        [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("double", global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Double)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
         public global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.DictionaryProxy<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.StaticStationConveyorSystem, double> CoveyorTypeSpecificDefaultStopperPositionOffsets
         {

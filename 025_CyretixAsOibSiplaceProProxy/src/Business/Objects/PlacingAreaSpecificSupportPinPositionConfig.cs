@@ -133,7 +133,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			AddToServerObjectSubObjectCache(parent);
 		}
 
-		internal PlacingAreaSpecificSupportPinPositionConfig(DataContracts.Business.Objects.PlacingAreaSpecificSupportPinPositionConfig data, ProxyArch.Interfaces.IObject parent, Types.AssociationId aid, ProxyArch.Objects.Session session)
+		internal PlacingAreaSpecificSupportPinPositionConfig(DataContracts.Business.Objects.PlacingAreaSpecificSupportPinPositionConfig data, ProxyArch.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, ProxyArch.Objects.Session session)
 			:base(session)
 		{
 			ProxyArch.Interfaces.IObject tempParent = parent;
@@ -154,7 +154,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		{
 			SetParent(parent, false);
 
-			UpdateObjectType(Types.ObjectType.PlacingAreaSpecificSupportPinPositionConfig);
+			UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.PlacingAreaSpecificSupportPinPositionConfig);
 
 			if(notificationCreate.NotificationUpdate != null)
 			{
@@ -165,7 +165,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// of load state.
 			isSettableDueToLoadState.Add(false);
 
-			this._fieldSpecificSupportPinPositionConfigurations = new ProxyArch.Collections.DictionaryProxy<System.String, SpecificSupportPinPositionConfig>(this.SessionInstance, this, Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false, isSettableDueToLoadState);
+			this._fieldSpecificSupportPinPositionConfigurations = new ProxyArch.Collections.DictionaryProxy<System.String, SpecificSupportPinPositionConfig>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false, isSettableDueToLoadState);
 			this._fieldSpecificSupportPinPositionConfigurations.DictionaryAdding += OnSpecificSupportPinPositionConfigurationsAdding;
 			this._fieldSpecificSupportPinPositionConfigurations.DictionaryRemoving += OnSpecificSupportPinPositionConfigurationsRemoving;
 			this._fieldSpecificSupportPinPositionConfigurations.DictionaryClearing += OnSpecificSupportPinPositionConfigurationsClearing;
@@ -181,17 +181,17 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// Creates an empty sub-object under the given association without contacting the service.
 		/// The object is marked loaded with an empty collection.
 		/// </summary>
-		internal PlacingAreaSpecificSupportPinPositionConfig(ProxyArch.Interfaces.IObject parent, Types.AssociationId aid, ProxyArch.Objects.Session session)
+		internal PlacingAreaSpecificSupportPinPositionConfig(ProxyArch.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, ProxyArch.Objects.Session session)
 			:base(session)
 		{
 			SetParent(parent, false);
 
-			UpdateObjectType(Types.ObjectType.PlacingAreaSpecificSupportPinPositionConfig);
+			UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.PlacingAreaSpecificSupportPinPositionConfig);
 
 			List<bool> isSettableDueToLoadState = new List<bool>();
 			isSettableDueToLoadState.Add(false);
 
-			this._fieldSpecificSupportPinPositionConfigurations = new ProxyArch.Collections.DictionaryProxy<System.String, SpecificSupportPinPositionConfig>(this.SessionInstance, this, Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false, isSettableDueToLoadState);
+			this._fieldSpecificSupportPinPositionConfigurations = new ProxyArch.Collections.DictionaryProxy<System.String, SpecificSupportPinPositionConfig>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false, isSettableDueToLoadState);
 			this._fieldSpecificSupportPinPositionConfigurations.DictionaryAdding += OnSpecificSupportPinPositionConfigurationsAdding;
 			this._fieldSpecificSupportPinPositionConfigurations.DictionaryRemoving += OnSpecificSupportPinPositionConfigurationsRemoving;
 			this._fieldSpecificSupportPinPositionConfigurations.DictionaryClearing += OnSpecificSupportPinPositionConfigurationsClearing;
@@ -263,7 +263,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 				    else
 					{
-						this._fieldSpecificSupportPinPositionConfigurations = new ProxyArch.Collections.DictionaryProxy<System.String, SpecificSupportPinPositionConfig>(this.SessionInstance, this, Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false, isSettableDueToLoadState1);
+						this._fieldSpecificSupportPinPositionConfigurations = new ProxyArch.Collections.DictionaryProxy<System.String, SpecificSupportPinPositionConfig>(this.SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false, isSettableDueToLoadState1);
 						this._fieldSpecificSupportPinPositionConfigurations.DictionaryAdding += OnSpecificSupportPinPositionConfigurationsAdding;
 						this._fieldSpecificSupportPinPositionConfigurations.DictionaryRemoving += OnSpecificSupportPinPositionConfigurationsRemoving;
 						this._fieldSpecificSupportPinPositionConfigurations.DictionaryClearing += OnSpecificSupportPinPositionConfigurationsClearing;
@@ -285,7 +285,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							// creates one attached to this collection. It is called for every
 							// pair, including unchanged ones, so the cache sees every value the
 							// server sent.
-							tmpValue1 = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<DataContracts.Business.Objects.SpecificSupportPinPositionConfig, SpecificSupportPinPositionConfig>(this.SessionInstance, tmpValue, this._fieldSpecificSupportPinPositionConfigurations, Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false);
+							tmpValue1 = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<DataContracts.Business.Objects.SpecificSupportPinPositionConfig, SpecificSupportPinPositionConfig>(this.SessionInstance, tmpValue, this._fieldSpecificSupportPinPositionConfigurations, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false);
 
 							// AddInternal changes only the local collection. The DictionaryAdding
 							// handler, which would echo the addition back to the service, is not
@@ -311,7 +311,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							System.String tmpKey = insertKey;
 							DataContracts.Business.Objects.SpecificSupportPinPositionConfig tmpValue = pair.Value;
 							SpecificSupportPinPositionConfig tmpValue2;
-							tmpValue2 = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<DataContracts.Business.Objects.SpecificSupportPinPositionConfig, SpecificSupportPinPositionConfig>(this.SessionInstance, tmpValue, this._fieldSpecificSupportPinPositionConfigurations, Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false);
+							tmpValue2 = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<DataContracts.Business.Objects.SpecificSupportPinPositionConfig, SpecificSupportPinPositionConfig>(this.SessionInstance, tmpValue, this._fieldSpecificSupportPinPositionConfigurations, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations, false);
 
 							// A key not yet held is added. A held key is replaced (remove, then
 							// add) only when the diff marked it as changed. A held key that is
@@ -359,7 +359,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				{
 					this.SessionInstance.ObjectCache.AddStaticNonServer(this.OID, this);
 				}
-				UpdateObjectType(Types.ObjectType.PlacingAreaSpecificSupportPinPositionConfig);
+				UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.PlacingAreaSpecificSupportPinPositionConfig);
 				// OnLoadDataComplete runs before IsLoaded is set, so during it the object still
 				// reports itself as not loaded.
 				OnLoadDataComplete(data);
@@ -458,8 +458,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
 		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation( "All support pin position specific settings of the placement area")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
-		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("SpecificSupportPinPositionConfig",Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Types.ObjectStereotype.Object)]
-		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("string",Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, Types.ObjectStereotype.String)]
+		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("SpecificSupportPinPositionConfig",Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
+		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("string",Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
 [ProxyArch.Attributes.Model(true)]
 
 		public ProxyArch.Collections.DictionaryProxy<System.String,SpecificSupportPinPositionConfig> SpecificSupportPinPositionConfigurations
@@ -522,10 +522,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 		internal override void ProcessCreateNotification(DataContracts.Architecture.Notifications.NotificationCreateSubObject notificationCreate)
 		{
-			Types.AssociationId aid = (Types.AssociationId)notificationCreate.AID_Int;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int;
 			switch(aid)
 			{
-				case Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations:
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.PlacingAreaSpecificSupportPinPositionConfig_m_spSpecificSupportPinPositionConfigurations:
 					// Creates that belong to the collection's association go to the collection.
 					// All others go to the custom hook.
 					_fieldSpecificSupportPinPositionConfigurations.ProcessCreateNotification(notificationCreate);
@@ -553,7 +553,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			foreach(DataContracts.Architecture.Notifications.NotificationUpdatePacket packet in notificationUpdate.Packets)
 			{
 				Int32 version = packet.Version;
-				Types.PropertyId propertyId = (Types.PropertyId)packet.PropertyId_Int;
+				global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propertyId = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId)packet.PropertyId_Int;
 				// This type has no properties of its own that updates can change. Every packet is
 				// routed to the custom hook.
 				switch(propertyId)
@@ -725,7 +725,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// Only the first property of the operation is undone. The possibly changed value is
 			// written back into it.
 			ProxyArch.Rollback.UndoProperty undoProp = operation[0];
-			Types.PropertyId propertyId = undoProp.Id;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId propertyId = undoProp.Id;
 			object oValue = undoProp.Value;
 			switch (propertyId)
 			{

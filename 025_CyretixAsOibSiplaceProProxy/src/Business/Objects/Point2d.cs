@@ -198,7 +198,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             
             // The object type is set before the update is applied, so that packet processing sees
             // a typed object.
-            UpdateObjectType(Types.ObjectType.Point2d);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.Point2d);
 
             if (notificationCreate.NotificationUpdate != null)
                 ProcessUpdateNotification(notificationCreate.NotificationUpdate);
@@ -219,7 +219,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         {
             SetParent(parent, false);
 
-            UpdateObjectType(Types.ObjectType.Point2d);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.Point2d);
 
              _aid = aid;
 
@@ -271,7 +271,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // callback relies on as well.
                 if (IsResourceObject) SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
 
-                UpdateObjectType(Types.ObjectType.Point2d);
+                UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.Point2d);
                 OnLoadDataComplete(data);
                 IsLoaded = true;
             }
@@ -306,7 +306,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [DefaultValueAttribute(0)]
         [Documentation(@"Point in X (mm)")]
         [Model(true)]
-        [PropertyStereoType(Types.PropertyType.Primitive)]
+        [PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Primitive)]
         public double X
         { 
             get { return _fieldX; }
@@ -345,7 +345,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [DefaultValueAttribute(0)]
         [Documentation(@"Point in Y (mm)")]
         [Model(true)]
-        [PropertyStereoType(Types.PropertyType.Primitive)]
+        [PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Primitive)]
         public double Y
         { 
             get { return _fieldY; }

@@ -8,15 +8,13 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Getters;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Setters;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using System.ComponentModel;
 
 using Logger=Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 using ObjectBase=Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase;
-using ObjectCollection=Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectCollection;
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
@@ -377,7 +375,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Data of any other type is ignored without an error.
 		/// </summary>
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			// The "as" cast gives null for a different type instead of throwing.
 			Contracts.Data.Business.Objects.Point3d spData = data as Contracts.Data.Business.Objects.Point3d;

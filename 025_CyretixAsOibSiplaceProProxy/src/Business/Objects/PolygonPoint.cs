@@ -11,7 +11,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Enumerators;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.Common.Proxy.Logging;
@@ -268,7 +267,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		AddToServerObjectSubObjectCache(parent);
     }
 
-    internal PolygonPoint(Contracts.Data.Business.Objects.PolygonPoint data, IObject parent, Types.AssociationId aid, Session session) : base (session)
+    internal PolygonPoint(Contracts.Data.Business.Objects.PolygonPoint data, IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Session session) : base (session)
     {
       SetParent(parent, false); 
 			LoadData(data);
@@ -285,7 +284,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     internal PolygonPoint(IObject parent, NotificationCreateSubObject notificationCreate, Session session) : base (session, notificationCreate)
     {      
       SetParent(parent, false); 
-			UpdateObjectType(Types.ObjectType.PolygonPoint);
+			UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.PolygonPoint);
 
       if(notificationCreate.NotificationUpdate != null)
       {
@@ -298,10 +297,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// <summary>
     /// Builds an unfilled point for an association; it is marked loaded with the fields left at 0.
     /// </summary>
-    internal PolygonPoint(IObject parent, Types.AssociationId aid, Session session) : base (session)
+    internal PolygonPoint(IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Session session) : base (session)
     {
       SetParent( parent, false );
-			UpdateObjectType( Types.ObjectType.PolygonPoint );
+			UpdateObjectType( global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.PolygonPoint );
 
 			_aid = aid;
 
@@ -363,7 +362,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         {
           SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
         }
-		UpdateObjectType( Types.ObjectType.PolygonPoint );
+		UpdateObjectType( global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.PolygonPoint );
 			OnLoadDataComplete( data );
 
 		IsLoaded = true;
@@ -616,7 +615,7 @@ protected override void OnUpdatedAssociation()
     {
       // The association id is converted here but not used further; all handling is left to the
       // custom hook.
-      Types.AssociationId aid = (Types.AssociationId)notificationCreate.AID_Int;
+      global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId)notificationCreate.AID_Int;
 
         OnCustomProcessCreateNotification( notificationCreate );
     }

@@ -24,14 +24,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // Derived on every read from the radian value in Angle, so there is no separate degree
         // field to keep in step.
-        return global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Globals.RADTODEG * Angle;
+        return global::Cyretix.As.Oib.SiplacePro.Proxy.Globals.RADTODEG * Angle;
       }
       set
       {
         // Goes through the Angle setter rather than the field. A degree assignment therefore costs
         // one server call, one rollback entry and one transaction, exactly like assigning radians.
         // If the converted value equals the current angle, nothing is sent.
-        Angle = value * global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Globals.DEGTORAD;
+        Angle = value * global::Cyretix.As.Oib.SiplacePro.Proxy.Globals.DEGTORAD;
       }
     }
 

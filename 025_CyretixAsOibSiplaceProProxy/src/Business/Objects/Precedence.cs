@@ -14,7 +14,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Reflection;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
@@ -45,7 +44,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <para>Backing field for the <see cref="PredecessorComponentPlacement"/> property.</para>
 		/// <para>Reference to the OID of the corresponding <see cref="ComponentPlacement"/> object.</para>
 		/// </summary>
-		private readonly Objects.Coupler _fieldPredecessorComponentPlacementId = new Objects.Coupler();
+		private readonly global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Coupler _fieldPredecessorComponentPlacementId = new global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Coupler();
 
 		/// <summary>
 		/// <para>Backing field for the <see cref="SuccessorComponentPlacement"/> property.</para>
@@ -56,7 +55,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <para>Backing field for the <see cref="SuccessorComponentPlacement"/> property.</para>
 		/// <para>Reference to the OID of the corresponding <see cref="ComponentPlacement"/> object.</para>
 		/// </summary>
-		private readonly Objects.Coupler _fieldSuccessorComponentPlacementId = new Objects.Coupler();
+		private readonly global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Coupler _fieldSuccessorComponentPlacementId = new global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Coupler();
 
 		/// <summary>
 		/// <para>Backing field for the <see cref="PrecedenceType"/> property.</para>
@@ -231,7 +230,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// Deserialization never passes a session, so the object is first bound to the session
 			// reserved for deserialization. Only after that can _session be tested and the object
 			// cache be reached.
-			this.SetSessionInstance(Objects.Session.InitializingSessionForDeserialization);
+			this.SetSessionInstance(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session.InitializingSessionForDeserialization);
 			// Only resource objects are registered in the static cache. Other objects come back
 			// reachable only through their parent links, which SetParentsAfterDeserialization
 			// rebuilds next.
@@ -584,7 +583,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								// The placement is created or reused as a non-server reference,
 								// with this precedence as parent under ServerParentNamed, so later
 								// lookups through the cache find the same instance.
-								_fieldPredecessorComponentPlacement = Objects.ObjectInstanceHelper.GetOrCreateNonserverReference<Contracts.Data.Business.Objects.ComponentPlacement, ComponentPlacement>(SessionInstance, componentPlacementReturn, this, ServerParentNamed);
+								_fieldPredecessorComponentPlacement = global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.ObjectInstanceHelper.GetOrCreateNonserverReference<Contracts.Data.Business.Objects.ComponentPlacement, ComponentPlacement>(SessionInstance, componentPlacementReturn, this, ServerParentNamed);
 							}
 						  
 						}
@@ -728,7 +727,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							if (componentPlacementReturn != null)
 							{
 								_fieldSuccessorComponentPlacementId.SetOID(componentPlacementReturn.OID, SessionInstance);
-								_fieldSuccessorComponentPlacement = Objects.ObjectInstanceHelper.GetOrCreateNonserverReference<Contracts.Data.Business.Objects.ComponentPlacement, ComponentPlacement>(SessionInstance, componentPlacementReturn, this, ServerParentNamed);
+								_fieldSuccessorComponentPlacement = global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.ObjectInstanceHelper.GetOrCreateNonserverReference<Contracts.Data.Business.Objects.ComponentPlacement, ComponentPlacement>(SessionInstance, componentPlacementReturn, this, ServerParentNamed);
 							}
 						  
 						}

@@ -1,9 +1,9 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.Common.Proxy.Extensions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
@@ -12,11 +12,11 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
-using DataExchange = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Exchange;
+
 using DataNotify = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
-using DataUndo = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Rollback;
-using DataTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Types;
-using DataServerTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Types;
+
+
+
 using DataBase = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using DataArch = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using ServiceBase = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 #pragma warning disable CS1591, CS1584, CS1711, CS1572, CS1581, CS1580
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using System;
@@ -21,6 +22,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
     using Cyretix.As.Oib.Common.Proxy;
     using System.ComponentModel.Design;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
     
     
     // ReSharper disable UseNameofExpression
@@ -88,7 +91,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		internal PrinterType(NamedObjectBase data, Session session) : base(session) {
+		internal PrinterType(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session) : base(session) {
 			// The cast throws InvalidCastException when data is not a PrinterType contract.
 			LoadData((SiplacePro.Contracts.Data.Business.Objects.PrinterType)data);
 		}
@@ -158,7 +161,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 		/// <summary>
 		/// Load the object data from an object instance.
 		/// </summary>
-		internal override void LoadDataFromBase(ObjectBase data) {
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data) {
 			// Data of any other contract type is ignored without an error.
 			SiplacePro.Contracts.Data.Business.Objects.PrinterType objectData = data as SiplacePro.Contracts.Data.Business.Objects.PrinterType;
 			if (objectData != null) {

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.Common.Proxy.Logging;
 //============================================================================
 // This is a generated file. Do not modify
 //============================================================================
@@ -9,11 +10,11 @@ using System.Collections.Generic;
 using System.Linq;
 using ProxyArch=Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using DataContractArch=Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-using DataContractBiz=Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.BaseClasses;
+
 using DataContractBizObjs=Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-using DataContractBizTypes=Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Types;
+
 using DataContractNotifications=Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
-using DataContractErrorTypes=Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Types;
+
 using ProxyArchInterfaces=Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using ProxyArchCollections=Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using ProxyArchTypes=Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
@@ -24,7 +25,7 @@ using ProxyArchExceptions=Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exception
 using ProxyTypes=Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using ProxyBizTypes=Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using ProxyBizInterfaces=Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
-using ProxyUtilities=Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Utilities;
+
 using ServiceContracts=Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 using CYRETIXLogging=Cyretix.As.Oib.Common.Proxy.Logging;
 using System.Linq.Expressions;
@@ -869,8 +870,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[ProxyArchAttributes.Documentation("Required to grant access to SIPLACE Pro resources (e.g., Recipe, Board, and Component objects, Optimization, import/export wizards, folders, etc.) based on SIPLACEPro user groups (no access is available to individual users of a group).")]
 		[System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
 		[ProxyArchAttributes.Model(true)]
-		[ProxyArchAttributes.CollectionType("UserGroup", ProxyArchAttributes.CollectionTypeAttribute.PartType.Key, 1, ProxyTypes.ObjectStereotype.ReferenceNonServerObject)]
-		[ProxyArchAttributes.CollectionType("int", ProxyArchAttributes.CollectionTypeAttribute.PartType.Value, 1, ProxyTypes.ObjectStereotype.Int)]
+		[ProxyArchAttributes.CollectionType("UserGroup", ProxyArchAttributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.ReferenceNonServerObject)]
+		[ProxyArchAttributes.CollectionType("int", ProxyArchAttributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
 		[ProxyArchAttributes.PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
 		#endregion
 		public ProxyArchCollections.DictionaryProxy<UserGroup, int> Security

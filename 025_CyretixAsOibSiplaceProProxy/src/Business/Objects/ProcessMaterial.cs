@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -553,7 +556,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Constructor for a nonserver object of type ProcessMaterial
         /// </summary>
         /// <param name="data">Data object with parameters to construct the object</param>
-        internal ProcessMaterial(NamedObjectBase data, Architecture.Objects.Session session)
+        internal ProcessMaterial(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Architecture.Objects.Session session)
             : base(session)
         {
             // The cast throws InvalidCastException if the data is not process material data;
@@ -645,7 +648,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Private method to load the fields from a given data struct.
         /// </summary>
         /// <param name="data">Data with which the fields will be set.</param>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             // A non-matching type is ignored silently here, unlike the cast in the constructor
             // above.

@@ -63,8 +63,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [ProxyArch.Attributes.Model(true)]
         [ProxyArch.Attributes.PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
-        [ProxyArch.Attributes.CollectionType("FixedProcessingFeederDivision", ProxyArch.Attributes.CollectionTypeAttribute.PartType.Key, 1, Types.ObjectStereotype.Object)]
-        [ProxyArch.Attributes.CollectionType("ProcessingFeederDivision", ProxyArch.Attributes.CollectionTypeAttribute.PartType.Value, 1, Types.ObjectStereotype.Object)]
+        [ProxyArch.Attributes.CollectionType("FixedProcessingFeederDivision", ProxyArch.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
+        [ProxyArch.Attributes.CollectionType("ProcessingFeederDivision", ProxyArch.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         public ProxyArch.Collections.DictionaryProxy<FixedProcessingFeederDivision, ProcessingFeederDivision> ProcessingDivisions
         {
             get

@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -386,7 +388,7 @@ public sealed class ProcessingFeederDivision : NonServerObjectBase, IDeserializa
     ///   Loads the data from base.
     /// </summary>
     /// <param name="data">The data.</param>
-    internal override void LoadDataFromBase(ObjectBase data)
+    internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
     {
         var dataTyped = data as Contracts.Data.Business.Objects.ProcessingFeederDivision;
         if (dataTyped != null)

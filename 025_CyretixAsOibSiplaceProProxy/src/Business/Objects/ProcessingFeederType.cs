@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 	using System;
@@ -15,8 +16,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Service;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Service.ObjectTransfer;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 
 	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
@@ -26,7 +25,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 	using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Security;
 
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 

@@ -626,7 +626,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 }
                 // The object type is set before OnLoadDataComplete, so the OptimizerData step runs
                 // with the type already in place.
-                UpdateObjectType(Types.ObjectType.ProductionDataManager);
+                UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.ProductionDataManager);
                 // OptimizerData is loaded after LineControlData and ProductionData, through the
                 // custom hook rather than the generated code above.
                 OnLoadDataComplete(data);
@@ -942,12 +942,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         // SetVersionAndUpdate receives the field by ref, so it can replace the
                         // child instance directly.
-                        this.SetVersionAndUpdate<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.LineControlData>(Types.PropertyId.ProductionDataManager_LineControlData, newVersion, ref (_fieldLineControlData), (Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.LineControlData)packet.NewValue);
+                        this.SetVersionAndUpdate<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.LineControlData>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ProductionDataManager_LineControlData, newVersion, ref (_fieldLineControlData), (Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.LineControlData)packet.NewValue);
                     }
                     break;
                     case Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ProductionDataManager_ProductionData:
                     {
-                        this.SetVersionAndUpdate<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProductionData>(Types.PropertyId.ProductionDataManager_ProductionData, newVersion, ref (_fieldProductionData), (Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProductionData)packet.NewValue);
+                        this.SetVersionAndUpdate<Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProductionData>(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.ProductionDataManager_ProductionData, newVersion, ref (_fieldProductionData), (Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ProductionData)packet.NewValue);
                     }
                     break;
                     default: 

@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -591,7 +594,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// The cast throws InvalidCastException if data is not a production schedule.
         /// LoadDataFromBase, in contrast, ignores other types silently.
         /// </summary>
-        internal ProductionSchedule(NamedObjectBase data, ProxyArch.Session session)
+        internal ProductionSchedule(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, ProxyArch.Session session)
             : base(session)
         {
             LoadData((Data.ProductionSchedule)data);
@@ -681,7 +684,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         #endregion
 
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             // Data of any other type is skipped without an error, so this can be called with
             // arbitrary notification payloads.

@@ -20,6 +20,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using AssociationId = Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId;
     using ProductionScheduleElementData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ProductionScheduleElement;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     [Serializable]
     public sealed class ProductionScheduleElement : NonServerObjectBase, IDeserializationCallback, IProxy, IUndo
@@ -566,7 +568,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Data of any other type is ignored without an error.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             var productionScheduleElementData = data as ProductionScheduleElementData;
             if (productionScheduleElementData != null)

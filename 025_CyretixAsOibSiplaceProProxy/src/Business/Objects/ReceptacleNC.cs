@@ -8,7 +8,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Serialization;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using System;
@@ -16,6 +15,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using System.ComponentModel;
     using System.Drawing;
     using System.Runtime.Serialization;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     [Serializable]
     public sealed class ReceptacleNC : NonServerObjectBase, IDeserializationCallback, IProxy, IUndo
@@ -101,7 +102,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         #region <<< LoadDataFromBase() >>>
 
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             // Data of any other type is ignored without error, and the object is left unchanged.
             Contracts.Data.Business.Objects.ReceptacleNC ReceptacleNCData = data as Contracts.Data.Business.Objects.ReceptacleNC;

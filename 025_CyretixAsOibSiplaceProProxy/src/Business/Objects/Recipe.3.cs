@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System.ComponentModel;
 using System.Net.Sockets;
 using System.ServiceModel;

@@ -39,7 +39,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             "A collection of boards that have to be produced by the Fan Out Wafer Level Process.")]
         [System.ComponentModel.TypeConverter(typeof(ExpandableObjectConverter))]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("WaferLevelPackageBoardElement", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Proxy.Types.ObjectStereotype.Object)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("WaferLevelPackageBoardElement", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
         public ListProxy<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.WaferLevelPackageBoardElement> WaferLevelPackageBoardElements
         {
@@ -52,7 +52,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             "Collection which contains references to external documents.")]
         [System.ComponentModel.TypeConverter(typeof(ExpandableObjectConverter))]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
-        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("ExternalLink", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Proxy.Types.ObjectStereotype.Object)]
+        [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("ExternalLink", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
         public ListProxy<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.ExternalLink> ExternalLinks
         {

@@ -15,40 +15,37 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Delegates;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Helpers;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Properties;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications;
 using SproSCD = Cyretix.As.Oib.SiplacePro.Contracts.Data;
-using SproSCA = Cyretix.As.Oib.SiplacePro.Contracts.Service.Attachments;
-using SproSCI = Cyretix.As.Oib.SiplacePro.Contracts.Service.Interfaces;
-using SproSCSB = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.BaseClasses;
-using SproSCSBE = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Entities;
-using SproSCSBF = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Families;
-using SproSCSBM = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Models;
+
+
+
+
+
+
 using SproSCSBO = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
-using SproSCSS = Cyretix.As.Oib.SiplacePro.Contracts.Service.Settings;
-using SproPAA = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attachments;
+
+
 using SproPAC = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-using SproPAH = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Helpers;
-using SproPAD = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Delegates;
+
+
 using SproPAE = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 using SproPAI = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using SproPAO = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using SproPBB = Cyretix.As.Oib.SiplacePro.Proxy.Business.Base;
-using SproPBE = Cyretix.As.Oib.SiplacePro.Proxy.Business.Entities;
-using SproPBF = Cyretix.As.Oib.SiplacePro.Proxy.Business.Families;
-using SproPBK = Cyretix.As.Oib.SiplacePro.Proxy.Business.Kernels;
-using SproPBM = Cyretix.As.Oib.SiplacePro.Proxy.Business.Models;
+
+
+
+
+
 using SproPBO = Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
-using SproPC  = Cyretix.As.Oib.SiplacePro.Proxy.Communications;
-using SproPCF = Cyretix.As.Oib.SiplacePro.Proxy.Configuration;
-using SproPCK = Cyretix.As.Oib.SiplacePro.Proxy.Configuration.KnowledgeBase;
-using SproPD  = Cyretix.As.Oib.SiplacePro.Proxy.Data;
-using SproPDC = Cyretix.As.Oib.SiplacePro.Proxy.Data.Components;
-using SproPDD = Cyretix.As.Oib.SiplacePro.Proxy.Data.DerivationDatabase;
+
+
+
+
+
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

@@ -42,7 +42,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// </summary>
 		private readonly List<PlacementList> _listPlacementLists = new List<PlacementList>();
 		
-		private ConveyorLaneType _fieldConveyorLane = Types.ConveyorLaneType.RightLane;
+		private ConveyorLaneType _fieldConveyorLane = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.ConveyorLaneType.RightLane;
 				
 		private readonly Coupler _fieldSetupId = new Coupler();
 
@@ -210,7 +210,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 					// Only the side being produced is walked. Bottom selects the bottom side, and
 					// every other BoardSide value falls through to the top side.
-					if (boardElement.BoardSideProduced == BoardSide.Bottom)
+					if (boardElement.BoardSideProduced == global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.BoardSide.Bottom)
 					{
 						PlacementList placementList = boardElement.Board.BottomSide.PlacementList;
 						if ( placementList != null )

@@ -9,7 +9,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Helpers;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
@@ -17,7 +16,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	
 	using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 	
-	using Cyretix.As.Oib.SiplacePro.Proxy.Business.Transactions;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 	
 	using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;

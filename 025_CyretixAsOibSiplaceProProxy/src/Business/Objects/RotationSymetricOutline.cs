@@ -9,9 +9,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 
-using Cyretix.As.Oib.Common.Proxy.Configuration;
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.Common.Proxy.Exceptions;
 using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
@@ -147,7 +145,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			AddToServerObjectSubObjectCache(parent);
 		}
 
-		internal RotationSymetricOutline(Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.RotationSymetricOutline data, ProxyArch.Interfaces.IObject parent, Types.AssociationId aid, ProxyArch.Objects.Session session): base(session)
+		internal RotationSymetricOutline(Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.RotationSymetricOutline data, ProxyArch.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, ProxyArch.Objects.Session session): base(session)
 		{
 			SetParent(parent, false);
 			LoadData(data);
@@ -163,13 +161,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		internal RotationSymetricOutline(ProxyArch.Interfaces.IObject parent, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.NotificationCreateSubObject notificationCreate, ProxyArch.Objects.Session session): base(session, notificationCreate)
 		{
 			SetParent(parent, false);
-			UpdateObjectType(Types.ObjectType.RotationSymetricOutline);
+			UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.RotationSymetricOutline);
 			if (notificationCreate.NotificationUpdate != null)
 			{
 				ProcessUpdateNotification(notificationCreate.NotificationUpdate);
 			}
 
-			_fieldInterpolationPoints = new ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint>(SessionInstance, this, Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false, false);
+			_fieldInterpolationPoints = new ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint>(SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false, false);
 			_fieldInterpolationPoints.ListAdding += new ProxyArch.Collections.ListChangeEvent(OnInterpolationPointsAdding);
 			_fieldInterpolationPoints.ListRemoving += new ProxyArch.Collections.ListChangeEvent(OnInterpolationPointsRemoving);
 			_fieldInterpolationPoints.ListClearing += new ProxyArch.Collections.ListChangeEvent(OnInterpolationPointsClearing);
@@ -183,11 +181,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// Builds an empty, already loaded proxy under the given association without any server
 		/// call.
 		/// </summary>
-		internal RotationSymetricOutline(ProxyArch.Interfaces.IObject parent, Types.AssociationId aid, ProxyArch.Objects.Session session): base(session)
+		internal RotationSymetricOutline(ProxyArch.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, ProxyArch.Objects.Session session): base(session)
 		{
 			SetParent(parent, false);
-			UpdateObjectType(Types.ObjectType.RotationSymetricOutline);
-			_fieldInterpolationPoints = new ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint>(SessionInstance, this, Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false, false);
+			UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.RotationSymetricOutline);
+			_fieldInterpolationPoints = new ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint>(SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false, false);
 			_fieldInterpolationPoints.ListAdding += new ProxyArch.Collections.ListChangeEvent(OnInterpolationPointsAdding);
 			_fieldInterpolationPoints.ListRemoving += new ProxyArch.Collections.ListChangeEvent(OnInterpolationPointsRemoving);
 			_fieldInterpolationPoints.ListClearing += new ProxyArch.Collections.ListChangeEvent(OnInterpolationPointsClearing);
@@ -248,7 +246,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						_fieldInterpolationPoints = new ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint>(SessionInstance, this, false, false);
 					} else
 					{
-						_fieldInterpolationPoints = new ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint>(SessionInstance, this, Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false, false);
+						_fieldInterpolationPoints = new ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint>(SessionInstance, this, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false, false);
 						// These handlers turn each client-side list change into the matching
 						// server call; any list built for a non-resource object needs all five, or
 						// those edits stay local.
@@ -263,7 +261,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						foreach (Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.RotationSymetricInterpolationPoint collitem in data.InterpolationPoints)
 						{
 							// Make sure that object not already exists in cache
-							RotationSymetricInterpolationPoint exitem = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.RotationSymetricInterpolationPoint, RotationSymetricInterpolationPoint>(SessionInstance, collitem, _fieldInterpolationPoints, Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false);
+							RotationSymetricInterpolationPoint exitem = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.RotationSymetricInterpolationPoint, RotationSymetricInterpolationPoint>(SessionInstance, collitem, _fieldInterpolationPoints, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false);
 							// Use AddInternal, so that the BLL isn't triggered
 							_fieldInterpolationPoints.AddInternal(exitem, -1);
 						}
@@ -290,7 +288,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								exitem.LoadData(item);
 							} else
 							{
-								exitem = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.RotationSymetricInterpolationPoint, RotationSymetricInterpolationPoint>(SessionInstance, item, _fieldInterpolationPoints, Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false);
+								exitem = ProxyArch.Objects.ObjectInstanceHelper.GetOrCreateNonserver<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.RotationSymetricInterpolationPoint, RotationSymetricInterpolationPoint>(SessionInstance, item, _fieldInterpolationPoints, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints, false);
 							}
 							syncList.Add(exitem);
 							idx++;
@@ -313,7 +311,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					SessionInstance.ObjectCache.AddStaticNonServer(OID, this);
 				}
 
-					UpdateObjectType(Types.ObjectType.RotationSymetricOutline);
+					UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.RotationSymetricOutline);
 				OnLoadDataComplete(data);
 
 				IsLoaded = true;
@@ -339,7 +337,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[ProxyArch.Attributes.Documentation("Collection containing the interpolation points.Here is the assumption that these vaues are ordered ascending by length.")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[ProxyArch.Attributes.Model(true)]
-		[ProxyArch.Attributes.CollectionType("RotationSymetricInterpolationPoint", ProxyArch.Attributes.CollectionTypeAttribute.PartType.Value, 1, Types.ObjectStereotype.Object)]
+		[ProxyArch.Attributes.CollectionType("RotationSymetricInterpolationPoint", ProxyArch.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[ProxyArch.Attributes.PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
 		public ProxyArch.Collections.ListProxy<RotationSymetricInterpolationPoint> InterpolationPoints
 		{
@@ -766,11 +764,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// The association id in the notification decides which collection takes the created
 			// sub-object; unknown ids go to the custom hook.
 			int nNotificationAID = (int)(notificationCreate.AID_Int);
-			Types.AssociationId aid = ((Types.AssociationId) (nNotificationAID));
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid = ((global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId) (nNotificationAID));
 
 			switch (aid)
 			{
-				case Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints: // InterpolationPoints
+				case global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId.RotationSymetricOutline_m_spInterpolationPoints: // InterpolationPoints
 				{
 					_fieldInterpolationPoints.ProcessCreateNotification(notificationCreate);
 				}
@@ -799,7 +797,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			foreach (Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.NotificationUpdatePacket notificationUpdatePacket in notificationUpdate.Packets)
 			{
 				int nVersion = notificationUpdatePacket.Version;
-				Types.PropertyId id = (Types.PropertyId)(notificationUpdatePacket.PropertyId_Int);
+				global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId id = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId)(notificationUpdatePacket.PropertyId_Int);
 				// This class has no property of its own to update, so every packet goes to the
 				// custom hook.
 				switch (id)
@@ -990,7 +988,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// Only the first undo property is used; its value is replaced by what the custom undo
 			// hook returns.
 			ProxyArch.Rollback.UndoProperty undoProperty = operation[0];
-			Types.PropertyId id = (Types.PropertyId) undoProperty.Id;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId id = (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId) undoProperty.Id;
 			Object obj = undoProperty.Value;
 			switch (id)
 			{

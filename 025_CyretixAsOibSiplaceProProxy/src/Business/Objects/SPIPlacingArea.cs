@@ -23,9 +23,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using ProxyBiz = Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
     using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
     using ProxyData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-    using ProxyDataAuto = Cyretix.As.Oib.SiplacePro.Contracts.Data.Automation.Objects;
+    
     using ProxyType = Cyretix.As.Oib.SiplacePro.Proxy.Types;
-    using DataContractBizTypes = Contracts.Data.Business.Types;
+    
 
     [Serializable]
 #pragma warning disable 0618
@@ -828,8 +828,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>Gets a value that contains the setup of the vacuum tools per conveyor lane.</summary>
         [Documentation("Setup of the vacuum tools per conveyor lane.")]
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
-        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, ProxyType.ObjectStereotype.Int)]
-        [CollectionType("VacuumToolSetup", CollectionTypeAttribute.PartType.Value, 1, ProxyType.ObjectStereotype.Object)]
+        [CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+        [CollectionType("VacuumToolSetup", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [PropertyStereoType(PropertyType.Collection)]
         [Model(true)]
         public DictionaryProxy<int, VacuumToolSetup> ConveyorLaneVacuumToolSetup

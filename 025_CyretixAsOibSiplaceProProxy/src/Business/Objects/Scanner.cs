@@ -14,7 +14,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Extensions;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;

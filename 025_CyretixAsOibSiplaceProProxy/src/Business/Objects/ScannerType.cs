@@ -1,3 +1,5 @@
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -76,7 +78,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// The cast throws InvalidCastException if data is not a scanner type contract object.
         /// </summary>
-        internal ScannerType(NamedObjectBase data, Session session)
+        internal ScannerType(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session)
             : base(session)
         {
             LoadData((Contracts.Data.Business.Objects.ScannerType)data);
@@ -159,7 +161,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Data of any other type is ignored without an error.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             Contracts.Data.Business.Objects.ScannerType scannerType = data as Contracts.Data.Business.Objects.ScannerType;
             if (scannerType != null)

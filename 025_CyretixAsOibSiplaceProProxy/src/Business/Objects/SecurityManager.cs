@@ -1,3 +1,5 @@
+using IContract = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.ISecurityManager;
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
    #region Using
@@ -17,7 +19,7 @@ using System.ComponentModel;
 using System.Net.Sockets;
 using System.ServiceModel;
 using DA = Cyretix.As.Oib.SiplacePro.Contracts.Data;
-using IContract = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.ISecurityManager;
+
 using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 using BD = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;

@@ -12,34 +12,28 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.TypeConverters;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Enumerators;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Resources;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Structs;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Resources;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using SiplaceBizContracts=Cyretix.As.Oib.SiplacePro.Contracts.Service.Business;
     using SrvContracts=Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture;
-    using SrvContractService=Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Service;
+    
     using ProxyArch=Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
     using ProxyBiz=Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
-    using ProxyBizEnums=Cyretix.As.Oib.SiplacePro.Proxy.Business.Enumerators;
-    using ProxyBizFactories=Cyretix.As.Oib.SiplacePro.Proxy.Business.Factories;
-    using ProxyBizStructs=Cyretix.As.Oib.SiplacePro.Proxy.Business.Structs;
+    
+    
+    
     using ProxyBizTypes=Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
     using ProxyTypes=Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using DataContractArch=Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
     using DataContractNotification=Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
     using DataContractBizClasses=Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-    using DataContractBizFactories=Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Factories;
-    using DataContractBizStructs=Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Structs;
-    using DataContractBizTypes=Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Types;
+    
+    
+    
 
     
     /// <summary>

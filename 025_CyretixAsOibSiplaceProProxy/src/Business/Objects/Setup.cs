@@ -1475,8 +1475,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 		[Documentation("Link to StationSetupCollection, which contains a list of links to camera, vision system, and station location per each station in a line.")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[Model(true)]
-		[CollectionType("StationInLine", CollectionTypeAttribute.PartType.Key, 1, ProxyArchTypes.ObjectStereotype.ReferenceNonServerObject)]
-		[CollectionType("StationSetup", CollectionTypeAttribute.PartType.Value, 1, ProxyArchTypes.ObjectStereotype.Object)]
+		[CollectionType("StationInLine", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.ReferenceNonServerObject)]
+		[CollectionType("StationSetup", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
 		public ProxyArchCollections.DictionaryProxy<ProxyBiz.StationInLine, ProxyBiz.StationSetup> StationSetups {
 			// Returns the live collection; it is null until the first LoadData call.
@@ -1553,8 +1553,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 		[Documentation("Returns the Comments collection")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[Model(true)]
-		[CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, ProxyArchTypes.ObjectStereotype.Int)]
-		[CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, ProxyArchTypes.ObjectStereotype.String)]
+		[CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+		[CollectionType("string", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.String)]
 		[PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
 		public ProxyArchCollections.DictionaryProxy<int, string> Comments {
 			// Returns the live collection; it is null until the first LoadData call.
@@ -1743,7 +1743,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 		[Documentation("Collection which contains references to external documents.")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[Model(true)]
-		[CollectionType("ExternalLink", CollectionTypeAttribute.PartType.Value, 1, ProxyArchTypes.ObjectStereotype.Object)]
+		[CollectionType("ExternalLink", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[PropertyStereoType(ProxyArch.Types.PropertyType.Collection)]
 		public ProxyArchCollections.ListProxy<ProxyBiz.ExternalLink> ExternalLinks {
 			// Returns the live list; it is null until the first LoadData call.

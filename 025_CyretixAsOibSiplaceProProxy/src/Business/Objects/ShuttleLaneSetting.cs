@@ -9,15 +9,14 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Collections;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using DataContractBizTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Types;
+
 using DataContractBizObjects = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using DataContractArchTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using DataContractData = Cyretix.As.Oib.SiplacePro.Contracts.Data;
-using DataContractMachine = Cyretix.As.Oib.SiplacePro.Contracts.Data.Machine;
-using DataContractGroup = Cyretix.As.Oib.SiplacePro.Contracts.Data.Group;
-using DataContractNested = Cyretix.As.Oib.SiplacePro.Contracts.Data.Nested;
+
+
+
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Net.Sockets;

@@ -67,7 +67,7 @@ public sealed class SpatialCube : Architecture.BaseClasses.NonServerObjectBase, 
             AddToServerObjectSubObjectCache(parent);
 		}
 
-		internal SpatialCube(Architecture.Interfaces.IObject parent, Types.AssociationId aid, Architecture.Objects.Session session)
+		internal SpatialCube(Architecture.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Architecture.Objects.Session session)
 			: base(session) {
 
             SetParent(parent, false);
@@ -81,7 +81,7 @@ public sealed class SpatialCube : Architecture.BaseClasses.NonServerObjectBase, 
             AddToServerObjectSubObjectCache(parent);
 		}
 
-		internal SpatialCube(Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.SpatialCube data, Architecture.Interfaces.IObject parent, Types.AssociationId aid, Architecture.Objects.Session session)
+		internal SpatialCube(Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.SpatialCube data, Architecture.Interfaces.IObject parent, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.AssociationId aid, Architecture.Objects.Session session)
 			: base(session) {
 
 			SetParent(parent, false);
@@ -624,7 +624,7 @@ public sealed class SpatialCube : Architecture.BaseClasses.NonServerObjectBase, 
 			// Only the first property of the operation is undone. Any further entries are ignored
 			// here.
 			Architecture.Rollback.UndoProperty up = operation[0];
-			Types.PropertyId id = up.Id;
+			global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId id = up.Id;
 			object value = up.Value;
 			// There are no cube-specific properties, so every id goes to the base handler. The
 			// value it returns replaces the stored undo value.

@@ -1,3 +1,5 @@
+using Session = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 #region Using Directives
 
 using System;
@@ -21,7 +23,6 @@ using Cyretix.As.Oib.Common.Proxy.Logging;
 
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 	using System;
@@ -12,19 +13,15 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Core;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Plans;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 	using System.Collections.ObjectModel;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 	using Microsoft.Win32;
 	using Cyretix.As.Oib.Common.Proxy.Logging;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-	using Messages = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Messages;
+	
 	using System.ServiceModel.Channels;
 	using System.Net.Sockets;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.GarbageCollection;
 	using System.Runtime.Serialization;
 
 

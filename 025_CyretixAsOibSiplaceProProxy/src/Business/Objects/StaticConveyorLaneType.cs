@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -136,7 +138,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// All derived types must call this method.(defines the data contract structure)
 		/// </summary>
 		/// <param name="data">Data contract</param>
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			// Contracts of any other type are ignored without an error, leaving the current field
 			// values unchanged.

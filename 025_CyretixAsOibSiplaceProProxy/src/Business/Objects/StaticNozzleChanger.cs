@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -9,14 +10,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Validation;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ObjectModel;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Support;
     using System.ComponentModel;
     using System.Security.Permissions;
     using System.Collections.Generic;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.SelectionRule;
     using Contracts = Cyretix.As.Oib.SiplacePro.Contracts;
     using DataContracts = Cyretix.As.Oib.SiplacePro.Contracts.Data;
     using ServiceContracts = Cyretix.As.Oib.SiplacePro.Contracts.Service;

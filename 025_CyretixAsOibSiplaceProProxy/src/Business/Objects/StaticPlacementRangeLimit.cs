@@ -1,3 +1,9 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
+using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     #region Using Statements

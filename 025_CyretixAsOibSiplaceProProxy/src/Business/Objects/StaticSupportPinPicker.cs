@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -137,7 +139,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Data of any other contract type is ignored, leaving the instance unchanged rather than
         /// throwing.
         /// </summary>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             var internalData = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StaticSupportPinPicker;
             if (internalData != null)

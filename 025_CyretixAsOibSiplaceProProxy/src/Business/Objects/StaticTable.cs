@@ -449,8 +449,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
     [TypeConverter(typeof(ExpandableObjectConverter))]
     [Documentation(@"Contains the static table specific feeder setup rules, which can be used to override the table type specific Allowed feeder list.")]
     [Model(true)]
-    [CollectionType("ResourceIDs", CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Enum)]
-    [CollectionType("FeederSetupRuleList", CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+    [CollectionType("ResourceIDs", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Enum)]
+    [CollectionType("FeederSetupRuleList", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
     [PropertyStereoType(PropertyType.Collection)]
     public DictionaryProxy<Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.ResourceIDs, FeederSetupRuleList> FeederSetupRuleOverrides {
       get {

@@ -9,13 +9,10 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.CachedSessionServices;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Client.Services;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Translator;
 
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
@@ -25,7 +22,7 @@ using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using ContractsData = Cyretix.As.Oib.SiplacePro.Contracts.Data;
 using ContractsDataArch = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using ContractsDataBiz = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business;
-using ContractsDataTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Types;
+
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects

@@ -1,13 +1,10 @@
 using System;
 
-using Cyretix.As.Oib.Common.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
-    [Serializable]
-    [SPIEditor("Siemens.SiplacePro.Windows.UI.Controls.TreeControl.IdentityEditor", "Siemens.SiplacePro.Framework")]
     public sealed partial class Station : Architecture.BaseClasses.ServerObjectBase, IDownloadableDevice, IRestrictionTargetBase {
 
         /// <summary>
@@ -330,10 +327,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
         /// </summary>
         [Lookup("VisionSystemTypeList")]
         [Model(false)]
-        public Business.Types.VisionSystemType VisionSystemType {
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType VisionSystemType {
             get {
                 // Undefined is returned when every retry attempt fails.
-                var retObj = Business.Types.VisionSystemType.Undefined;
+                var retObj = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType.Undefined;
                 var retryAttempts = 0;
                 while (retryAttempts < SessionInstance.MaxNumberOfRetryAttempts) {
                     try {
@@ -344,7 +341,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 
                         // The server sends a plain integer; the cast accepts any value, including
                         // numbers with no named enum member.
-                        retObj = (Business.Types.VisionSystemType)GetChannel().get_VisionSystemType_Int(OID);
+                        retObj = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType)GetChannel().get_VisionSystemType_Int(OID);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

@@ -19,7 +19,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// <summary>
     /// holds common station information
     /// </summary>
-    public sealed partial class Station : ServerObjectBase, IDownloadableDevice, IRestrictionTargetBase
+    public sealed partial class Station : ServerObjectBase, IDownloadableDevice, IRestrictionTargetBase, IProxy
     {
 
         #region Public Methods

@@ -5,13 +5,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using System.Diagnostics.CodeAnalysis;
     using System.ServiceModel;
 
-    using Cyretix.As.Oib.Common.Proxy.CustomExceptions;
     using Cyretix.As.Oib.Common.Proxy.Logging;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Enum;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.TypedValue;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;

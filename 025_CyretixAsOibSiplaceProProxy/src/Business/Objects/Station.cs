@@ -12,13 +12,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Utils.Math;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Utils.Strings;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Utils.System;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Rules;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Serialization;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Business.Tools.Feasibility;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 
     using ProxyArch = Architecture;

@@ -1,3 +1,4 @@
+using StationConfigurationsData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StationConfigurations;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -8,7 +9,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
-using StationConfigurationsData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StationConfigurations;
+
 using ObjectBaseData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects

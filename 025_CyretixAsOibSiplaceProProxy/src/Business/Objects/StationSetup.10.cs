@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using Cyretix.As.Oib.Common.Proxy.SessionContract;
-using Cyretix.As.Oib.Common.Proxy.Proxies;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Identity;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.Entries;
-using Cyretix.As.Oib.SiplacePro.Proxy.Business.SessionContract;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
@@ -105,7 +100,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 				if ( _fieldVisionSystem != null && (!ReferenceEquals(_fieldVisionSystem, (VisionSystem)origValue)) )
 				{
 					//A different value has been provided, so update the original value sub-object cache and parentage.
-					((IObject)_fieldVisionSystem).RemoveFromSubObjectCacheAndSetParentNull();
+					_fieldVisionSystem.RemoveFromSubObjectCacheAndSetParentNull();
 				}
 
 				// The outgoing instance is kept before the field is overwritten, because it
@@ -164,7 +159,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 				if ( _fieldBarcodeSystem != null && (!ReferenceEquals(_fieldBarcodeSystem, (Scanner)origValue)) )
 				{
 					//A different value has been provided, so update the original value sub-object cache and parentage.
-					((IObject)_fieldBarcodeSystem).RemoveFromSubObjectCacheAndSetParentNull();
+					_fieldBarcodeSystem.RemoveFromSubObjectCacheAndSetParentNull();
 				}
 
 				Scanner tmpBarcodeSystem = _fieldBarcodeSystem;

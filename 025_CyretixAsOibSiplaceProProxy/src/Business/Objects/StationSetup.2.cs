@@ -8,7 +8,6 @@ using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Delegates;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
@@ -650,7 +649,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// </summary>
     /// <param name="locationType">Location Type</param>
     /// <returns>Returns the location or if nothing is found null</returns>
-    public Location GetLocation(Types.Location locationType)
+    public Location GetLocation(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location locationType)
     {
       // The first key with a matching type is returned, in the dictionary's enumeration order. If
       // several locations share a type, only one of them is ever found.

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System.Runtime.Serialization;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
@@ -10,22 +11,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Data;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.ActiveBusinessObjects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Proxy.Interfaces;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Proxy.Types;
     using System.ServiceModel;
     using Cyretix.As.Oib.Common.Proxy.Logging;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.UndoRedo;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Clients.Library;
-    using Thread = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Client.ProxyThread;
-    using ThreadStart = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Client.ProxyThreadStart;
+    
+    
     using System.Runtime.CompilerServices;
     #endregion
     /// <summary>

@@ -10,7 +10,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Services;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects

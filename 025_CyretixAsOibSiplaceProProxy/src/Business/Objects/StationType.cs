@@ -11,11 +11,9 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.Common.Proxy.Communication;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
@@ -65,7 +63,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             get
             {
                 //Get the distinct locations for all gantrys
-                System.Collections.Generic.List<Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location> distinctLocations = new System.Collections.Generic.List<Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location>();
+                System.Collections.Generic.List<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location> distinctLocations = new System.Collections.Generic.List<global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.Location>();
                 foreach (Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.PlacingArea placingArea in PlacingAreas)
                 {
                     foreach (Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Gantry gantry in placingArea.Gantrys)
@@ -926,7 +924,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("Read only.  List of all placing areas (area where a head can place components).")]
 		[Model(true)]
-		[CollectionType("PlacingArea", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+		[CollectionType("PlacingArea", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<PlacingArea> PlacingAreas
 		{
@@ -942,7 +940,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("Provides access to station conveyor configuration options.")]
 		[Model(true)]
-		[CollectionType("Option", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+		[CollectionType("Option", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<Option> Options
 		{
@@ -958,8 +956,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("Read only.  Additional drawing points to display referenced object in SIPLACE Pro Desk.")]
 		[Model(true)]
-		[CollectionType("int", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-		[CollectionType("Point3d", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+		[CollectionType("int", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+		[CollectionType("Point3d", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.DictionaryProxy<int, Point3d> DrawPoints
 		{
@@ -975,7 +973,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("Read only.  Associated collection of the vision systems per StationType.")]
 		[Model(true)]
-		[CollectionType("StaticVisionSystem", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+		[CollectionType("StaticVisionSystem", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<StaticVisionSystem> StaticVisionSystems
 		{
@@ -1021,7 +1019,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("This property links to a system-defined read-only collection that lists the types of barcode readers available for use for traceability purposes.")]
 		[Model(true)]
-		[CollectionType("Scanner", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+		[CollectionType("Scanner", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<Scanner> BarcodeSystems
 		{
@@ -1037,8 +1035,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("Lists all vision hardware factors, which are used to calculate the measuring times of SIPLACE Vision.")]
 		[Model(true)]
-		[CollectionType("int", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Int)]
-		[CollectionType("double", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Double)]
+		[CollectionType("int", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+		[CollectionType("double", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Double)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.DictionaryProxy<int, double> VisionAnalysisTypeHardwareFactors
 		{
@@ -1069,7 +1067,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("This property links to a system-defined read-only collection that lists the types of possible hardware configurations of the station. The members of this collections are restricted in usage by the restriction table for each station software version, via the SubIDs.")]
 		[Model(true)]
-		[CollectionType("HardwareConfiguration", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+		[CollectionType("HardwareConfiguration", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<HardwareConfiguration> StaticHardwareConfigurations
 		{
@@ -1085,7 +1083,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Documentation("A collection of all configurable conveyor systems.")]
 		[Model(true)]
-		[CollectionType("StaticStationConveyorSystem", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+		[CollectionType("StaticStationConveyorSystem", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
 		[PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<StaticStationConveyorSystem> StaticConveyorSystems
 		{

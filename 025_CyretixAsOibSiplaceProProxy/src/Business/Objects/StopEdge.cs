@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -12,7 +13,6 @@ using System.ServiceModel;
 
 using Cyretix.As.Oib.Common.Proxy;
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.Common.Proxy.Advisor;
 using Cyretix.As.Oib.SiplacePro.Proxy;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
@@ -20,23 +20,22 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using ProxyInterfaces = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using ProxyEvents = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Events;
+
 using PObjects = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using CDataBus = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using DataBus = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using DBaseClasses = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-using DCollections = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Collections;
-using DRollback = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Rollback;
+
+
 using DNotifications = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
-using DAdvisor = Cyretix.As.Oib.Common.Contracts.Data.Advisor;
-using DTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Types;
+
+
 using DTypes2 = Cyretix.As.Oib.SiplacePro.Contracts.Data;
-using DAssociation = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Association;
+
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Types;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

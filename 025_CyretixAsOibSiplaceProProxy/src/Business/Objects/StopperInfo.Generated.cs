@@ -1,3 +1,6 @@
+using ServiceContract = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IStopperInfo;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,7 +14,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using DataContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StopperInfo;
-using ServiceContract = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IStopperInfo;
+
 using ServiceEndpoint = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.SessionManager;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
@@ -408,7 +411,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// Loads the local property values from the object base.
     /// </summary>
     /// <param name="data">The object base.</param>
-    internal override void LoadDataFromBase(ObjectBase data)
+    internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
     {
         // Bases of any other contract type are ignored silently rather than rejected.
         var objectData = data as DataContract;

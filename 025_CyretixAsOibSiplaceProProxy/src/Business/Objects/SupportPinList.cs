@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
@@ -501,7 +504,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         /// <summary>CONSTRUCTOR loads proxy with data from DTO NamedObjectBase class.</summary>
         /// <param name="data"></param>
-        internal SupportPinList(NamedObjectBase data, Session session)
+        internal SupportPinList(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session)
             : base(session)
         {
             // This cast throws InvalidCastException if the DTO is not a SupportPinList.
@@ -587,7 +590,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             Contracts.Data.Business.Objects.SupportPinList dataSpecializedType = data as Contracts.Data.Business.Objects.SupportPinList;
             // A DTO of any other type is ignored without any error, so a wrong notification

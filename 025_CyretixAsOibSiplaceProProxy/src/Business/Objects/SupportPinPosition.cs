@@ -12,7 +12,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Common;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using System.ComponentModel;
 using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
@@ -192,7 +191,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 		[Obsolete("This constructor only works when connecting to one SPI adapter. Please use SupportPinPosition(ProxyArch.Session session) if you are connecting to more than one adapter.")]
 		public SupportPinPosition(double? dOffsetX, double? dOffsetY, double? dRadiusTolerance, bool? bRequired)
-			: this(dOffsetX,dOffsetY,dRadiusTolerance,bRequired,null)
+			: this(dOffsetX,dOffsetY,dRadiusTolerance,bRequired,(SupportPinType)null)
 		{
 		}
 

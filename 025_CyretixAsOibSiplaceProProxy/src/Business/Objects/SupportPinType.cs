@@ -1,3 +1,15 @@
+using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
+using SupportPinTypeData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.SupportPinType;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
+using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
+using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
+using Cyretix.As.Oib.SiplacePro.Types;
+using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -21,7 +33,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Proxy.Types;
     using Proxies = System.Collections.Generic.Dictionary<Architecture.BaseClasses.ServerObjectBase, int>;
     using ProxyArch = Architecture.Objects;
-    using SupportPinTypeData = SiplacePro.Contracts.Data.Business.Objects.SupportPinType;
+    
     using RotationSymetricOutlineData = SiplacePro.Contracts.Data.Business.Objects.RotationSymetricOutline;
     using ExternalLinkData = SiplacePro.Contracts.Data.Business.Objects.ExternalLink;
     using NamedObjectBaseData = SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase;

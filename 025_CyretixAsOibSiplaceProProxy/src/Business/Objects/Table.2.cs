@@ -6,7 +6,7 @@ using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 using ProxyBiz = Cyretix.As.Oib.SiplacePro.Proxy.Business;
 using ProxyBizObj = Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using ProxyHWEnums = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.HWEnums;
+
 using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.Common.Proxy;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;

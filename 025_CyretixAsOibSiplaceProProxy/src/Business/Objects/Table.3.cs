@@ -5,13 +5,11 @@ using System.Runtime.Serialization;
 
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.FactoryObjects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
@@ -114,7 +112,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						// Returns the current entries whose keys are absent from the snapshot, and
 						// sets newItems. An existing key is kept unless it appears in newItems, in
 						// which case its value is replaced.
-						var removedItems = CollectionHelper.GetItemsToBeRemovedPrimiveKeyValueType<int, TrackArea, Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TrackArea>(_fieldTrackAreas, data.TrackAreas, out var newItems);
+						var removedItems = CollectionHelper.GetItemsToBeRemovedPrimiveKeyValueType<int, TrackArea, Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TrackArea>(_fieldTrackAreas, data.TrackAreas, out System.Collections.Generic.Dictionary<int, Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TrackArea> newItems);
 
 						foreach (var pair in data.TrackAreas)
 						{
@@ -268,7 +266,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				{
 					if(data.TrackInformations != null)
 					{
-						var removedItems = CollectionHelper.GetItemsToBeRemovedPrimiveKeyValueType<int, TrackInformation, Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TrackInformation>(_fieldTrackInformations, data.TrackInformations, out var newItems);
+						var removedItems = CollectionHelper.GetItemsToBeRemovedPrimiveKeyValueType<int, TrackInformation, Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TrackInformation>(_fieldTrackInformations, data.TrackInformations, out System.Collections.Generic.Dictionary<int, Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TrackInformation> newItems);
 
 						foreach (var pair in data.TrackInformations)
 						{
@@ -601,8 +599,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[Documentation("Link to TrackAreaCollection")]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-		[CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, Types.ObjectStereotype.Int)]
-		[CollectionType("TrackArea", CollectionTypeAttribute.PartType.Value, 1, Types.ObjectStereotype.Object)]
+		[CollectionType("int", CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Int)]
+		[CollectionType("TrackArea", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		[PropertyStereoType(Architecture.Types.PropertyType.Collection)]
 						public DictionaryProxy<int,TrackArea> TrackAreas
 		{

@@ -9,34 +9,12 @@ using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
-using Cyretix.As.Oib.Common.Proxy.Architecture.Cache;
 
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Interaction.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Interaction.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Base.Interaction.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Configuration;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Configuration.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Common.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Common;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Configuration.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.ObjectMemoryController.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.ObjectMemoryController.Interfaces;
 
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.Interaction.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.Interaction.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.Base.Interaction.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.Configuration;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.Configuration.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.Common.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.Configuration.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.ObjectMemoryController.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Contracts.Service.ObjectMemoryController.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
@@ -44,12 +22,9 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
-using Cyretix.As.Oib.SiplacePro.Proxy.Interaction.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Proxy.Interaction.Objects;
 using Cyretix.As.Oib.Common.Proxy;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Helper;
 
 #endregion
 

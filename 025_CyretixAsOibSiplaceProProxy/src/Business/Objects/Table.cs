@@ -225,7 +225,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             Logger.DoLog(Logger.LogLevel.Warning,
 							             "Usage of StationLocationContext detected, this might corrupt the nonserver object cache! This: {0}, returned StationLocation OID: {1}",
 							             this, value.OID);
-							result = ObjectInstanceHelper.GetOrCreateNonserverReference<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StationLocation, StationLocation>(SessionInstance, value);
+							result = ObjectInstanceHelper.GetOrCreateNonserverReference<Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.StationLocation, StationLocation>(SessionInstance, value, this, this);
 						}
 
 						SessionInstance.IsServiceAlive = true;

@@ -8,23 +8,23 @@ using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using ProxyBaseClasses = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using ProxyIntf = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using ProxyTypes = Cyretix.As.Oib.SiplacePro.Proxy.Types;
-using ProxyUI = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.UI;
+
 using ProxyRollback = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 
 using ProxyBiz = Cyretix.As.Oib.SiplacePro.Proxy.Business;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 
-using ProxyResources = Cyretix.As.Oib.SiplacePro.Proxy.Properties;
+
 
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 
 using Lib=Cyretix.As.Oib.Common.Proxy.Logging;
-using DataTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Types;
+
 using DataArch = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using DataBaseClasses = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-using DataPackets = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Packets;
+
 using DataNotifications = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 using DataBiz = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using DataServices = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;

@@ -1,3 +1,4 @@
+using Channel = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.ITableLocation;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
@@ -13,7 +14,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
     using Cyretix.As.Oib.SiplacePro.Proxy.Types;
-    using Channel = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.ITableLocation;
+    
 
     [Serializable]
     public sealed class TableLocation : NonServerObjectBase, System.Runtime.Serialization.IDeserializationCallback, IProxy, IUndo

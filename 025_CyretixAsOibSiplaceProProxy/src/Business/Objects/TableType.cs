@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     // Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TableType is our corresponding Server-Side Versioned DataContract
@@ -14,7 +15,6 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-    using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Serialization;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
     using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
@@ -40,7 +40,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         private double                                             _fieldPinWidth = 31;
         private int                                                _fieldDefaultFeederTracks = 6;
         private int                                                _fieldTrackCount = 0;
-        private Business.Types.TableType                           _fieldID = Business.Types.TableType.Undefined;
+        private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.TableType                           _fieldID = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.TableType.Undefined;
         private double                                             _fieldSizeX = 0;
         private double                                             _fieldSizeY = 0;
         private double                                             _fieldSizeZ = 0;
@@ -180,10 +180,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        [DefaultValue(Business.Types.TableType.Undefined)]
+        [DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.TableType.Undefined)]
         [Documentation("Read-only.  Identifies type equipment for download purposes.  For internal use.")]
         [Model(true)]
-        public Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.TableType ID
+        public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.TableType ID
         {
             get
             {
@@ -1156,7 +1156,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 case PropertyId.TableType_ID:
                     {
                         Logger.DoLog("Object [" + this.ObjectTypeName + "] OID [" + this.OID + "] PropertyId [" + id + "] Value ] [" + _fieldID + "] Orig Value = [" + revert + "].", "Undo");
-                        object tempValue = this._fieldID; this._fieldID = (Business.Types.TableType) revert; revert = tempValue;
+                        object tempValue = this._fieldID; this._fieldID = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.TableType) revert; revert = tempValue;
                         break;
                     }
                 case PropertyId.TableType_SizeX:
@@ -1607,7 +1607,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			    // The server sends the enum values as plain ints, and the cast keeps any value
 			    // even when the proxy enum has no member for it. The same applies to
 			    // SupportedFeederGeneration and BaseTypeID below.
-			    _fieldID =  (Business.Types.TableType) data.ID_Int;
+			    _fieldID =  (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.TableType) data.ID_Int;
 			    _fieldSizeX = data.SizeX;
 			    _fieldSizeY = data.SizeY;
 			    _fieldSizeZ = data.SizeZ;

@@ -1,10 +1,10 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
     using Cyretix.As.Oib.Common.Proxy.Logging;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Service.BaseClasses;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;

@@ -1,3 +1,5 @@
+using ITapeFeederType = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.ITapeFeederType;
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -24,7 +26,7 @@ using TapeFixedReserveData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.O
 using NamedObjectBaseData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase;
 using ObjectBaseData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase;
 using IFeederTypeData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Interfaces.IFeederType;
-using ITapeFeederType = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.ITapeFeederType;
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 	/// <summary>

@@ -1,9 +1,9 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
     using System.ComponentModel;
     using System.Runtime.Serialization;
     using Cyretix.As.Oib.Common.Proxy.Logging;
-    using Cyretix.As.Oib.Common.Proxy.Properties;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
     using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
@@ -21,8 +21,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
     using Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
     using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
-    using Cyretix.As.Oib.SiplacePro.Contracts.Service.Common;
     using Cyretix.As.Oib.SiplacePro.Proxy;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
     #pragma warning disable 1591
 
@@ -141,7 +142,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         #region Internal Base Methods
 
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             // Data of any other contract type is ignored silently.
             var instance = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TapeFixedReserve;
@@ -223,7 +224,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     // cached instance replaces it.
                     if (_fieldDefaultPickupOffset != null &&
                         _fieldDefaultPickupOffset.OID == data.DefaultPickupOffset.OID &&
-                        _fieldDefaultPickupOffset.ObjectType == (ObjectTypes)data.DefaultPickupOffset.ObjectType_Int)
+                        _fieldDefaultPickupOffset.ObjectType == (ObjectType)data.DefaultPickupOffset.ObjectType_Int)
                     {
                         _fieldDefaultPickupOffset.LoadData(data.DefaultPickupOffset);
                     }

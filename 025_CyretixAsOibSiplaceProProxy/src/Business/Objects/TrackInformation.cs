@@ -26,6 +26,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
   using NotificationCreateSubObject = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.NotificationCreateSubObject;
   using TrackInformationData = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.TrackInformation;
   using ObjectBase = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 
   #endregion
 
@@ -397,7 +398,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /// <summary>
     /// Data of any other type is ignored silently and leaves the object unchanged.
     /// </summary>
-    internal override void LoadDataFromBase(ObjectBase data)
+    internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
     {
       TrackInformationData d = data as TrackInformationData;
       if (d != null)

@@ -1,3 +1,5 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -354,7 +356,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       AddToServerObjectSubObjectCache(parent);
     }
 
-    internal override void LoadDataFromBase(ObjectBase data)
+    internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
     {
       // Data of any other contract type is ignored without error.
       DataContractBizTypes.TrayFeederAssignment trayFeederAssignment = data as DataContractBizTypes.TrayFeederAssignment;

@@ -473,7 +473,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("Associated collection of the fiducials")]
         [Model(true)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
-        [CollectionType("Fiducial", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+        [CollectionType("Fiducial", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [PropertyStereoType(PropertyType.Collection)]
         public ListProxy<Fiducial> Fiducials
         {
@@ -629,7 +629,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("Read only.  Associated collection of carrier types.")]
         [Model(true)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
-        [CollectionType("CarrierType", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.StaticObject)]
+        [CollectionType("CarrierType", CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.StaticObject)]
         [PropertyStereoType(PropertyType.Collection)]
         public ListProxy<CarrierType> CarrierTypes
         {

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -12,10 +13,8 @@ using ProxyArch = Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notification;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Utl;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 
 using ProxyBiz = Cyretix.As.Oib.SiplacePro.Proxy.Business;
@@ -1219,9 +1218,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         [Documentation("Contains the map of VerificationAttributeTypes and the belonging values. This attributes have to be additionally verified by a setup verification system.")]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [CollectionType("VerificationAttributeType", CollectionTypeAttribute.PartType.Key, 1,
-            ProxyTypes.ObjectStereotype.Enum)]
+            global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Enum)]
         [CollectionType("VerificationAttribute", CollectionTypeAttribute.PartType.Value, 1,
-            ProxyTypes.ObjectStereotype.Object)]
+            global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
         [PropertyStereoType(ProxyArchTypes.PropertyType.Collection)]
         [Model(true)]
         public DictionaryProxy<ProxyBizTypes.VerificationAttributeType, VerificationAttribute> VerificationAttributes

@@ -1,5 +1,4 @@
 using System;
-using Cyretix.As.Oib.SiplacePro.Proxy.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;

@@ -1,3 +1,4 @@
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using System;
 using System.ServiceModel;
 using System.Net.Sockets;
@@ -111,7 +112,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				}
 			}
 		}
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			// Records of any other type give a null here and are ignored, so the current values
 			// stay as they were.

@@ -11,13 +11,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using System;
 	using System.ServiceModel;
 	using Cyretix.As.Oib.SiplacePro.Contracts.Data;
-	using Cyretix.As.Oib.SiplacePro.Contracts.Data.Types;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.EventArgs;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 	using global::System.Collections;
 	using global::System.ComponentModel;

@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,6 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using System.ComponentModel;
-using Cyretix.As.Oib.SiplacePro.Proxy.Contracts.OfflineConnector;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

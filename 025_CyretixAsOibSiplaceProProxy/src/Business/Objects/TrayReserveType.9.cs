@@ -9,11 +9,9 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
-using Cyretix.As.Oib.SiplacePro.Proxy.DataChannels;
-using Cyretix.As.Oib.SiplacePro.Proxy.DataChannels.ReliableSessionService.Interface;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
-using Size = Cyretix.As.Oib.SiplacePro.Proxy.Types.Size;
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {

@@ -499,7 +499,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[PROXY_ARCH.Attributes.Documentation("The set of users that are members of this group")] 
 		[System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
 		[PROXY_ARCH.Attributes.Model(true)]		
-		[PROXY_ARCH.Attributes.CollectionType("User", PROXY_ARCH.Attributes.CollectionTypeAttribute.PartType.Key, 1, PROXY_TYPES.ObjectStereotype.ServerObject) ]
+		[PROXY_ARCH.Attributes.CollectionType("User", PROXY_ARCH.Attributes.CollectionTypeAttribute.PartType.Key, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.ServerObject) ]
 		[PROXY_ARCH.Attributes.PropertyStereoType(PROXY_ARCH.Types.PropertyType.Collection)]
 		public PROXY_COLLECTIONS.ListProxy<Proxy.Business.Objects.User> Users
 		{

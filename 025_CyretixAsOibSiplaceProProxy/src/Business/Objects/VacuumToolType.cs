@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Types;
 using System;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
@@ -17,6 +18,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     using System.Collections.Generic;
     using System.ComponentModel;
 	using Cyretix.As.Oib.Common.Proxy.Logging;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 
 
 	[Serializable,SPIEditor("Siemens.SiplacePro.Windows.UI.Controls.TreeControl.IdentityEditor", "Siemens.SiplacePro.Framework")]
@@ -559,7 +562,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			LoadData(data);
 		}
 		
-		internal VacuumToolType(NamedObjectBase data, Session session) : base(session)
+		internal VacuumToolType(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session) : base(session)
 		{
 			// The cast throws when the data is not a vacuum tool type record. LoadDataFromBase
 			// ignores such data instead.
@@ -648,7 +651,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			}
 		}
 
-		internal override void LoadDataFromBase(ObjectBase data)
+		internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 		{
 			Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.VacuumToolType dataActual = data as Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.VacuumToolType; 
 			// Data of any other type is silently ignored here.

@@ -14,22 +14,20 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Security;
-using Cyretix.As.Oib.SiplacePro.Proxy.Resources;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 using ProxyBiz = Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using ProxyBizTypes = Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using DataBase = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
-using DataContractException = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Exceptions;
+
 using DataContract = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
 using DataContractNotification = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
 using DataContractBiz = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-using DataContractBizTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Types;
-using ProxyCross = Cyretix.As.Oib.SiplacePro.Proxy.Cross.Settings;
-using DataContractCross = Cyretix.As.Oib.SiplacePro.Contracts.Data.Cross;
-using DataContractCrossTypes = Cyretix.As.Oib.SiplacePro.Contracts.Data.Cross.Types;
-using ProxyToph = Cyretix.As.Oib.SiplacePro.Proxy.Tophardware.Settings;
+
+
+
+
+
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 	/// <summary>
@@ -844,7 +842,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		
 		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
-		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("ValidNozzleType", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectStereotype.Object)]
+		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionType("ValidNozzleType", Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.CollectionTypeAttribute.PartType.Value, 1, global::Cyretix.As.Oib.SiplacePro.Types.ObjectStereotype.Object)]
 		
 		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Collection)]
 		public ListProxy<ValidNozzleType> ValidNozzleTypes

@@ -7,10 +7,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	using System.ServiceModel;
 
 	using Cyretix.As.Oib.Common.Proxy;
-	using Cyretix.As.Oib.Common.Proxy.Ceh;
 	using Cyretix.As.Oib.Common.Proxy.Logging;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Controls;
-	using Cyretix.As.Oib.SiplacePro.Proxy.Exceptions;	
 	using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture;
 	using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;

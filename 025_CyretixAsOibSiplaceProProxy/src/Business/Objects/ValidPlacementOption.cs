@@ -1,3 +1,7 @@
+using Channel = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IValidPlacementOption;
+using Cyretix.As.Oib.SiplacePro.Types;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
+using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NonServerObjectBase;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,7 +19,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 using Data = Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects;
-using Channel = Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects.IValidPlacementOption;
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
@@ -275,7 +279,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             : base(session, notificationCreate)
         {
             SetParent(parent, false);
-            UpdateObjectType(Types.ObjectType.ValidPlacementOption);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.ValidPlacementOption);
             if (null != notificationCreate.NotificationUpdate)
             {
                 ProcessUpdateNotification(notificationCreate.NotificationUpdate);
@@ -317,7 +321,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             : base(session)
         {
             SetParent(parent, false);
-            UpdateObjectType(Types.ObjectType.ValidPlacementOption);
+            UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.ValidPlacementOption);
             _fieldValidHeadOptions = new ListProxy<ValidHeadOption>(SessionInstance, this, AssociationId.ValidPlacementOption_m_spValidHeadOptions, false, false);
             _fieldValidHeadOptions.ListAdding += OnValidHeadOptionsAdding;
             _fieldValidHeadOptions.ListRemoving += OnValidHeadOptionsRemoving;
@@ -340,7 +344,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </para>
         /// </summary>
         /// <param name="data">An object containing the data from SIPLACE Pro.</param>
-        internal override void LoadDataFromBase(ObjectBase data)
+        internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
             var actualData = data as Data.ValidPlacementOption;
             if (null != actualData)
@@ -471,7 +475,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                 // The object type is set and OnLoadDataComplete is called before IsLoaded is set
                 // to true, so the completion hook still sees the object as loading.
-                UpdateObjectType(Types.ObjectType.ValidPlacementOption);
+                UpdateObjectType(global::Cyretix.As.Oib.SiplacePro.Proxy.Types.ObjectType.ValidPlacementOption);
                 OnLoadDataComplete(data);
                 IsLoaded = true;
             }

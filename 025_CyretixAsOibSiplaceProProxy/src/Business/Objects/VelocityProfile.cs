@@ -101,7 +101,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 		internal void LoadData(Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.VelocityProfile data) {
 			 // Loading runs under the object's lock so concurrent loads cannot interleave the OID
 			 // mapping, field copy and cache registration.
-			 lock (this.LockObject()) {
+			 lock (this.LockObject) {
 				Logger.DoLog("Loading VelocityProfile with OID: {0}", data.OID);
 				// A profile already loaded as a resource object is never reloaded, so later data
 				// contracts for the same object are ignored and the cached values stay as first

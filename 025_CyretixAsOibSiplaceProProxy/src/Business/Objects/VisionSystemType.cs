@@ -1,3 +1,6 @@
+using Cyretix.As.Oib.SiplacePro.Types;
+using NamedObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.NamedObjectBase;
+using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.ObjectBase;
 using System;
 using System.Collections.Generic;
 using System.Security.Permissions;
@@ -8,7 +11,6 @@ using System.ServiceModel;
 
 using Cyretix.As.Oib.Common.Proxy;
 using Cyretix.As.Oib.Common.Proxy.Logging;
-using Cyretix.As.Oib.SiplacePro.Contracts.Constants;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture;
@@ -17,12 +19,10 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Entities;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
-using Cyretix.As.Oib.SiplacePro.Proxy.Resources;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 
 #region VisionSystemType
@@ -52,7 +52,7 @@ public sealed class VisionSystemType : StaticObjectBase, IDeserializationCallbac
 		
 	#region Fields
 	
-	private Business.Types.VisionSystemType _fieldVisionSysType = Business.Types.VisionSystemType.Undefined;
+	private global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType _fieldVisionSysType = global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType.Undefined;
 	private Int32 _fieldVisionCapabilities = 0;
 	#endregion
 	
@@ -81,7 +81,7 @@ public sealed class VisionSystemType : StaticObjectBase, IDeserializationCallbac
 		LoadData(data);
 	}
 	
-	internal VisionSystemType(NamedObjectBase data, Session session) : base(session)
+	internal VisionSystemType(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase data, Session session) : base(session)
 	{
 		LoadData((Contracts.Data.Business.Objects.VisionSystemType)data);
 	}
@@ -152,7 +152,7 @@ public sealed class VisionSystemType : StaticObjectBase, IDeserializationCallbac
 		}
 	}
 	
-	internal override void LoadDataFromBase(ObjectBase data)
+	internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
 	{
 		Contracts.Data.Business.Objects.VisionSystemType dataAsT = data as Contracts.Data.Business.Objects.VisionSystemType;
 		if (dataAsT != null)
@@ -179,7 +179,7 @@ public sealed class VisionSystemType : StaticObjectBase, IDeserializationCallbac
 			
 			SetOid(data.OID);
 			
-			_fieldVisionSysType = (Business.Types.VisionSystemType)data.VisionSysType_Int;
+			_fieldVisionSysType = (global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType)data.VisionSysType_Int;
 			_fieldVisionCapabilities = data.VisionCapabilities;
 				
 			base.LoadData(data);
@@ -249,10 +249,10 @@ public sealed class VisionSystemType : StaticObjectBase, IDeserializationCallbac
 	#region IVisionSystemType Members
 	
 		
-	[DefaultValue(Business.Types.VisionSystemType.Undefined)] 
+	[DefaultValue(global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType.Undefined)] 
 	[Documentation("Links to VisionSystemType object.  A placement station vision system (MVS) generates the correct offset information based on raw data processed by the dedicated placement machine camera.  At the current time, there are two vision systems implemented.Note: HS50 uses 2 VisionSystemTypes simultaneously.")]	
 	[Model(true)]
-	public Business.Types.VisionSystemType VisionSysType
+	public global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.VisionSystemType VisionSysType
 	{
 		get { return _fieldVisionSysType; }
 	}

@@ -6,9 +6,7 @@ using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications;
-using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Queries;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 

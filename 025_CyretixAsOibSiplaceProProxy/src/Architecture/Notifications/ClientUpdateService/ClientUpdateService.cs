@@ -2,16 +2,10 @@ using System;
 using System.Security.Cryptography;
 using System.Threading;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Common;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Data.Objects;
-using Cyretix.As.Oib.SiplacePro.Proxy.Security;
-using Cyretix.As.Oib.SiplacePro.Proxy.Token;
-using Cyretix.As.Oib.SiplacePro.Proxy.Exceptions;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications;
-using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Security;
 using System.ServiceModel;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 

@@ -1,8 +1,9 @@
+using CDAN = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.ClientUpdateService;
 using System.ServiceModel;
 using Cyretix.As.Oib.Common.Proxy.Logging;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Notifications;
-using CDAN = Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.ClientUpdateService;
+
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdateService
 {
@@ -14,6 +15,25 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
   [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
   class ClientUpdateServiceCallback : IClientUpdateServiceCallback
   {
+    // Maps a data-contract identity (or null) to the session's cached identity.
+    static Identity MapIdentity(Session session, dynamic dataIdentity)
+    {
+      return dataIdentity == null ? null : session.IdentityCache.GetOrCreateIdentityFromDataContract(dataIdentity);
+    }
+
+    static System.Collections.Generic.List<Identity> MapIdentities(Session session, dynamic dataIdentities)
+    {
+      var list = new System.Collections.Generic.List<Identity>();
+      if (dataIdentities != null)
+        foreach (var dataIdentity in dataIdentities)
+          list.Add(MapIdentity(session, dataIdentity));
+      return list;
+    }
+
+    static Business.Objects.Folder MapFolder(Session session, dynamic dataFolder)
+    {
+      return dataFolder == null ? null : session.FolderCache.GetOrCreateFolderFromDataContract(dataFolder);
+    }
     /// <summary>
     /// Every handler follows the same order: log the notification, find the session by the id the
     /// server sent, map identities where needed, then raise the local event. Each handler catches
@@ -33,7 +53,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         // subscribers get the same instance the session already uses for that object rather than a
         // new deserialised copy.
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireUserTextChanged(new UserTextChangedArgs(args, identity));
+        session.ClientUpdateService.FireUserTextChanged(new UserTextChangedArgs(args.SessionId, identity));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:UserTextChanged(): Got exception!", Logger.LogLevel.Error, ex);
@@ -46,7 +66,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:RemoteUserTextChanged(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireRemoteUserTextChanged(new RemoteUserTextChangedArgs(args, identity));
+        session.ClientUpdateService.FireRemoteUserTextChanged(new RemoteUserTextChangedArgs(args.SessionId, MapIdentity(session, args.User), identity));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteUserTextChanged(): Got exception!", Logger.LogLevel.Error, ex);
@@ -59,7 +79,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:RemoteObjectUpdated(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireRemoteUpdateObject(new RemoteObjectUpdatedArgs(args, identity));
+        session.ClientUpdateService.FireRemoteUpdateObject(new RemoteObjectUpdatedArgs(args.SessionId, MapIdentity(session, args.User), identity, (bool)args.IdentityUpdate));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteObjectUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -72,7 +92,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:RemoteObjectDeleted(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireRemoteObjectDeleted(new RemoteObjectDeletedArgs(args, identity));
+        session.ClientUpdateService.FireRemoteObjectDeleted(new RemoteObjectDeletedArgs(args.SessionId, MapIdentity(session, args.User), identity));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteObjectDeleted(): Got exception!", Logger.LogLevel.Error, ex);
@@ -85,7 +105,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:RemoteObjectCreated(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireRemoteNewObject(new RemoteObjectCreated(args, identity));
+        session.ClientUpdateService.FireRemoteNewObject(new RemoteObjectCreated(args.SessionId, MapIdentity(session, args.User), identity));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteObjectCreated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -101,7 +121,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         var session = SessionManager.GetSessionById(args.SessionId);
         // The session is looked up only to reach its ClientUpdateService. The args are handed over
         // without any per-object mapping.
-        session.ClientUpdateService.FireRemoteBatchObjectUpdate(new RemoteObjectBatchUpdatedArgs(args));
+        session.ClientUpdateService.FireRemoteBatchObjectUpdate(new RemoteObjectBatchUpdatedArgs((int)args.UserOID, args.SessionId));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteObjectBatchUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -116,7 +136,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:RemoteNameChanged(): {0}, OldPath:{1}, OldName:{2}", args.Identity.FullTypePath, args.OldPath, args.OldName);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireRemoteNameChange(new RemoteNameChangedArgs(args, identity));
+        session.ClientUpdateService.FireRemoteNameChange(new RemoteNameChangedArgs(args.SessionId, MapIdentity(session, args.User), identity, (string)args.OldName, (string)args.OldPath));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteNameChanged(): Got exception!", Logger.LogLevel.Error, ex);
@@ -130,7 +150,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         // read before dispatch.
         Logger.DoLog("IClientUpdateServiceCallback:RemoteInvalidSecurity()");
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireRemoteInvalidSecurity(new RemoteInvalidSecurityArgs(args));
+        session.ClientUpdateService.FireRemoteInvalidSecurity(new RemoteInvalidSecurityArgs(args.SessionId, MapIdentity(session, args.User), MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteInvalidSecurity(): Got exception!", Logger.LogLevel.Error, ex);
@@ -144,7 +164,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         // the notification is logged as an error instead of being dispatched.
         Logger.DoLog("IClientUpdateServiceCallback:RemoteFolderUpdated(): {0}", args.Folder.Name);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireRemoteUpdateFolder(new RemoteFolderUpdatedArgs(args));
+        session.ClientUpdateService.FireRemoteUpdateFolder(new RemoteFolderUpdatedArgs(args.SessionId, MapIdentity(session, args.User), MapFolder(session, args.Folder), MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteFolderUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -156,7 +176,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteFolderDeleted(): {0}", args.Folder.Name);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireRemoteDeleteFolder(new RemoteFolderDeletedArgs(args));
+        session.ClientUpdateService.FireRemoteDeleteFolder(new RemoteFolderDeletedArgs(args.SessionId, MapIdentity(session, args.User), MapFolder(session, args.Folder), MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteFolderDeleted(): Got exception!", Logger.LogLevel.Error, ex);
@@ -168,7 +188,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteFolderCreated(): {0}", args.Folder.Name);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireRemoteNewFolder(new RemoteFolderCreatedArgs(args));
+        session.ClientUpdateService.FireRemoteNewFolder(new RemoteFolderCreatedArgs(args.SessionId, MapIdentity(session, args.User), MapFolder(session, args.Folder), MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteFolderCreated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -182,7 +202,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         // through without identity mapping.
         Logger.DoLog("IClientUpdateServiceCallback:RemoteAliasRenamed(): Alias:{0}, FolderType:{1}", args.Alias, args.FolderType);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireRemoteAliasRenamed(new RemoteAliasRenamedArgs(args));
+        session.ClientUpdateService.FireRemoteAliasRenamed(new RemoteAliasRenamedArgs(args.SessionId, MapIdentity(session, args.User), new Alias(args.Alias), (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.FolderType)args.FolderType, MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteAliasRenamed(): Got exception!", Logger.LogLevel.Error, ex);
@@ -194,7 +214,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteAliasMoved(): Alias:{0}, FolderType:{1}", args.Alias, args.FolderType);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireRemoteAliasMoved(new RemoteAliasMovedArgs(args));
+        session.ClientUpdateService.FireRemoteAliasMoved(new RemoteAliasMovedArgs(args.SessionId, MapIdentity(session, args.User), new Alias(args.Alias), (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.FolderType)args.FolderType, MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteAliasMoved(): Got exception!", Logger.LogLevel.Error, ex);
@@ -208,7 +228,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         // that is what this log line prints.
         Logger.DoLog("IClientUpdateServiceCallback:RemoteAliasDeleted(): AliasID:{0}, FolderType:{1}", args.AliasID, args.FolderType);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireRemoteAliasDeleted(new RemoteAliasDeletedArgs(args));
+        session.ClientUpdateService.FireRemoteAliasDeleted(new RemoteAliasDeletedArgs(args.SessionId, MapIdentity(session, args.User), (int)args.AliasID, (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.FolderType)args.FolderType, MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:RemoteAliasDeleted(): Got exception!", Logger.LogLevel.Error, ex);
@@ -224,7 +244,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectUpdatedFast()");
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireObjectUpdatedFast(new ObjectUpdatedFastArgs(args));
+        session.ClientUpdateService.FireObjectUpdatedFast(new ObjectUpdatedFastArgs(args.SessionId, MapIdentity(session, args.Identity)));
       }
       catch(System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectUpdatedFast(): Got exception!", Logger.LogLevel.Error, ex);
@@ -239,7 +259,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:ObjectUpdated(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireObjectUpdated(new ObjectUpdatedArgs(args, identity));
+        session.ClientUpdateService.FireObjectUpdated(new ObjectUpdatedArgs(identity, args.SessionId));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -257,7 +277,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         foreach (var iden in args.Identities)
           Logger.DoLog("      " + iden.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireObjectsRequireReload(new ObjectsRequireReloadArgs(args));
+        session.ClientUpdateService.FireObjectsRequireReload(new ObjectsRequireReloadArgs(args.SessionId, MapIdentity(session, args.User), MapIdentities(session, args.Identities)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectsRequireReload(): Got exception!", Logger.LogLevel.Error, ex);
@@ -273,7 +293,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         foreach (var iden in args.ServerObjects)
           Logger.DoLog("      " + iden.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireObjectsReloaded(new ObjectsReloadedArgs(args));
+        session.ClientUpdateService.FireObjectsReloaded(new ObjectsReloadedArgs(args.SessionId, MapIdentity(session, args.User), MapIdentities(session, args.ServerObjects)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectsReloaded(): Got exception!", Logger.LogLevel.Error, ex);
@@ -290,7 +310,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:ObjectRequiresReload(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireObjectRequiresReload(new ObjectRequiresReloadArgs(args, identity));
+        session.ClientUpdateService.FireObjectRequiresReload(new ObjectRequiresReloadArgs(args.SessionId, identity, MapIdentity(session, args.User)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectRequiresReload(): Got exception!", Logger.LogLevel.Error, ex);
@@ -303,7 +323,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:ObjectDeleted(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireObjectDeleted(new ObjectDeletedArgs(args, identity));
+        session.ClientUpdateService.FireObjectDeleted(new ObjectDeletedArgs(identity, args.SessionId));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectDeleted(): Got exception!", Logger.LogLevel.Error, ex);
@@ -316,7 +336,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:ObjectCreated(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireObjectCreated(new ObjectCreatedArgs(args, identity));
+        session.ClientUpdateService.FireObjectCreated(new ObjectCreatedArgs(args.SessionId, identity));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectCreated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -328,7 +348,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectBatchUpdated()");
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireBatchObjectUpdate(new ObjectBatchUpdatedArgs(args));
+        session.ClientUpdateService.FireBatchObjectUpdate(new ObjectBatchUpdatedArgs(args.SessionId));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:ObjectBatchUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -343,7 +363,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:NameChanged(): {0}, OldPath:{1}, OldName:{2}", args.Identity.FullTypePath, args.OldPath, args.OldName);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireNameChange(new NameChangedArgs(args, identity));
+        session.ClientUpdateService.FireNameChange(new NameChangedArgs(args.SessionId, identity, (string)args.OldName, (string)args.OldPath, MapIdentity(session, args.User)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:NameChanged(): Got exception!", Logger.LogLevel.Error, ex);
@@ -355,7 +375,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:InvalidSecurity()");
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireInvalidSecurity(new InvalidSecurityArgs(args));
+        session.ClientUpdateService.FireInvalidSecurity(new InvalidSecurityArgs(args.SessionId, MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:InvalidSecurity(): Got exception!", Logger.LogLevel.Error, ex);
@@ -372,7 +392,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
         Logger.DoLog("IClientUpdateServiceCallback:IdentityUpdated(): {0}", args.Identity.FullTypePath);
         var session = SessionManager.GetSessionById(args.SessionId);
         var identity = session.IdentityCache.GetOrCreateIdentityFromDataContract(args.Identity);
-        session.ClientUpdateService.FireIdentityUpdated(new IdentityUpdatedArgs(args, identity));
+        session.ClientUpdateService.FireIdentityUpdated(new IdentityUpdatedArgs(args.SessionId, identity));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:IdentityUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -384,7 +404,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:FolderUpdated(): {0}", args.Folder.Name);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireUpdateFolder(new FolderUpdatedArgs(args));
+        session.ClientUpdateService.FireUpdateFolder(new FolderUpdatedArgs(args.SessionId, MapFolder(session, args.Folder), MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:FolderUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -400,7 +420,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:FolderSecurityUpdated(): {0}", args.Folder.Name);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireUpdateFolderSecurity(new FolderSecurityUpdatedArgs(args));
+        session.ClientUpdateService.FireUpdateFolderSecurity(new FolderSecurityUpdatedArgs(MapFolder(session, args.Folder)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:FolderSecurityUpdated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -412,7 +432,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:FolderDeleted(): {0}", args.Folder.Name);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireFolderDeleted(new FolderDeletedArgs(args));
+        session.ClientUpdateService.FireFolderDeleted(new FolderDeletedArgs(MapFolder(session, args.Folder), args.SessionId, MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:FolderDeleted(): Got exception!", Logger.LogLevel.Error, ex);
@@ -424,7 +444,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:FolderCreated(): {0}", args.Folder.Name);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireFolderCreated(new FolderCreatedArgs(args));
+        session.ClientUpdateService.FireFolderCreated(new FolderCreatedArgs(args.SessionId, MapFolder(session, args.Folder), MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:FolderCreated(): Got exception!", Logger.LogLevel.Error, ex);
@@ -436,7 +456,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:AliasRenamedArgs(): Alias:{0}, FolderType:{1}", args.Alias, args.FolderType);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireAliasRenamed(new AliasRenamedArgs(args));
+        session.ClientUpdateService.FireAliasRenamed(new AliasRenamedArgs(args.SessionId, new Alias(args.Alias), (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.FolderType)args.FolderType, MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:AliasRenamed(): Got exception!", Logger.LogLevel.Error, ex);
@@ -448,7 +468,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:AliasMoved(): Alias:{0}, FolderType:{1}", args.Alias, args.FolderType);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireAliasMoved(new AliasMovedArgs(args));
+        session.ClientUpdateService.FireAliasMoved(new AliasMovedArgs(args.SessionId, new Alias(args.Alias), (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.FolderType)args.FolderType, MapIdentity(session, args.Identity)));
       }
       catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:AliasMoved(): Got exception!", Logger.LogLevel.Error, ex);
@@ -463,7 +483,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.ClientUpdat
       try {
         Logger.DoLog("IClientUpdateServiceCallback:AliasDeleted(): AliasID:{0}, FolderType:{1}", args.AliasID, args.FolderType);
         var session = SessionManager.GetSessionById(args.SessionId);
-        session.ClientUpdateService.FireAliasDeleted(new AliasDeletedArgs(args));
+        session.ClientUpdateService.FireAliasDeleted(new AliasDeletedArgs(args.SessionId, (int)args.AliasID, (global::Cyretix.As.Oib.SiplacePro.Proxy.Types.FolderType)args.FolderType, MapIdentity(session, args.Identity)));
       } catch (System.Exception ex) {
         Logger.DoLog("IClientUpdateServiceCallback:AliasDeleted(): Got exception!", Logger.LogLevel.Error, ex);
       }

@@ -33,6 +33,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
 			this.RemappedAssociationIds.Add(args.AssociationId);
 			Identity = args.Identity;
 		}
+		/// <summary>Wraps a packet from the subscription callback; the flags say whether it is local and whether it goes to the general event.</summary>
+		internal AssociationDeleteArgs(Session session, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.SubscriptionService.AssociationDeleteArgs args, bool bLocalUpdate, bool bGeneralEvent, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
+			: base(session, null, new List<AssociationId>(), bLocalUpdate, bGeneralEvent)
+		{
+			this.AssociationId = (AssociationId)args.AssociationId;
+			this.SubObjectID = args.SubObjectID;
+			this.ObjectType = (ObjectType)args.ObjectType;
+			this.Identity = identity;
+		}
+
 
 		internal AssociationDeleteArgs(AssociationId aid, int nSubObjectId, ObjectType ot, Session session, List<AssociationId> remappedAiDs, bool bLocalUpdate, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
 			: base(session, null, remappedAiDs, bLocalUpdate, false)

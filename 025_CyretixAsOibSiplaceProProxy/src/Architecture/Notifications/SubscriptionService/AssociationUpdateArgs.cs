@@ -17,6 +17,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
 		public readonly int OID;
 		public readonly ObjectType ObjectType;
 		public readonly Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity Identity;
+		/// <summary>Wraps a packet from the subscription callback; the flags say whether it is local and whether it goes to the general event.</summary>
+		internal AssociationUpdateArgs(Session session, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.SubscriptionService.AssociationUpdateArgs args, bool bLocalUpdate, bool bGeneralEvent, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
+			: base(session, null, new List<AssociationId>(), bLocalUpdate, bGeneralEvent)
+		{
+			this.AssociationId = (AssociationId)args.AssociationId;
+			this.OID = args.OID;
+			this.ObjectType = (ObjectType)args.ObjectType;
+			this.Identity = identity;
+		}
+
 		internal AssociationUpdateArgs(AssociationId aid, int nSubObjectId, ObjectType ot, Session session, List<AssociationId> remappedAiDs, bool bLocalUpdate, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
 			: base(session, null, remappedAiDs, bLocalUpdate, false)
 		{

@@ -68,6 +68,18 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
 		public AssociationId AID = AssociationId.Null;
 
 		public AssociationId AssociationId = AssociationId.Null;
+		/// <summary>Wraps a packet from the subscription callback; the flags say whether it is local and whether it goes to the general event.</summary>
+		internal MoveUpdateArgs(Session session, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.SubscriptionService.MoveUpdateArgs args, bool bLocalUpdate, bool bGeneralEvent, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
+			: base(session, null, new List<AssociationId>(), bLocalUpdate, bGeneralEvent)
+		{
+			this.AssociationId = (AssociationId)args.AssociationId;
+			this.AID = this.AssociationId;
+			this.OID = args.OID;
+			this.KeyTo = args.KeyTo;
+			this.ObjectType = (ObjectType)args.ObjectType;
+			this.Identity = identity;
+		}
+
 		internal MoveUpdateArgs(AssociationId aid, int nSubObjectId, int nKeyTo, ObjectType ot, Session session, List<AssociationId> remappedAIDs, bool bLocalUpdate, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
 			: base(session, null, remappedAIDs, bLocalUpdate, false)
 		{

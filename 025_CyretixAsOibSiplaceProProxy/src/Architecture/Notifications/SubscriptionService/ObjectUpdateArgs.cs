@@ -18,6 +18,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
 		/// <summary>
 		/// Association form: the property remap list passed to the base is null.
 		/// </summary>
+		/// <summary>Wraps a packet from the subscription callback; the flags say whether it is local and whether it goes to the general event.</summary>
+		internal ObjectUpdateArgs(Session session, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.SubscriptionService.ObjectUpdateArgs args, bool bLocalUpdate, bool bGeneralEvent, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
+			: base(session, null, new List<AssociationId>(), bLocalUpdate, bGeneralEvent)
+		{
+			this.ObjectType = (ObjectType)args.ObjectType;
+			this.Identity = identity;
+		}
+
 		internal ObjectUpdateArgs(ObjectType ot, Session session, List<AssociationId> remappedAIDs, bool bLocalUpdate, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
 			: base(session, null, remappedAIDs, bLocalUpdate, false)
 		{

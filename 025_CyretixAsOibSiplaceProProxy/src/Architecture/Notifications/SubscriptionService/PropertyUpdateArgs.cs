@@ -35,6 +35,17 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
 			RemappedPropertyIds.Add(args.PropertyId);
 			Identity = args.Identity;
 		}
+		/// <summary>Wraps a packet from the subscription callback; the flags say whether it is local and whether it goes to the general event.</summary>
+		internal PropertyUpdateArgs(Session session, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.SubscriptionService.PropertyUpdateArgs args, bool bLocalUpdate, bool bGeneralEvent, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
+			: base(session, new List<PropertyId>(), null, bLocalUpdate, bGeneralEvent)
+		{
+			this.PropertyId = (PropertyId)args.PropertyId;
+			this.Value = args.Value;
+			this.OID = args.OID;
+			this.ObjectType = (ObjectType)args.ObjectType;
+			this.Identity = identity;
+		}
+
 
 		internal PropertyUpdateArgs(ObjectType ot, PropertyId pid, object objValue, int nSubObjectId, Session session, List<PropertyId> remappedPiDs, bool bLocalUpdate, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
 			: base(session, remappedPiDs, null, bLocalUpdate, false)

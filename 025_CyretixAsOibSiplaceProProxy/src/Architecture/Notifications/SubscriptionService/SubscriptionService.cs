@@ -12,7 +12,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
     /// <summary>
     /// Subscription Service.
     /// </summary>
-    public class SubscriptionService : IDisposable, Interfaces.IProxy
+    public partial class SubscriptionService : IDisposable, Interfaces.IProxy
     {
         private Objects.Session m_Session;
 

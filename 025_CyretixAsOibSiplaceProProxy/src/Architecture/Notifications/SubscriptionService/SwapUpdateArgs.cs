@@ -24,6 +24,18 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
 		/// <summary>
 		/// AID is filled alongside AssociationId so callers on the old name still see the value.
 		/// </summary>
+		/// <summary>Wraps a packet from the subscription callback; the flags say whether it is local and whether it goes to the general event.</summary>
+		internal SwapUpdateArgs(Session session, Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.SubscriptionService.SwapUpdateArgs args, bool bLocalUpdate, bool bGeneralEvent, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
+			: base(session, null, new List<AssociationId>(), bLocalUpdate, bGeneralEvent)
+		{
+			this.AssociationId = (AssociationId)args.AssociationId;
+			this.AID = this.AssociationId;
+			this.OID1 = args.OID1;
+			this.OID2 = args.OID2;
+			this.ObjectType = (ObjectType)args.ObjectType;
+			this.Identity = identity;
+		}
+
 		internal SwapUpdateArgs(AssociationId aid, int nOID1, int nOID2, ObjectType ot, Session session, List<AssociationId> remappedAIDs, bool bLocalUpdate, Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity identity)
 			: base(session, null, remappedAIDs, bLocalUpdate, false)
 		{

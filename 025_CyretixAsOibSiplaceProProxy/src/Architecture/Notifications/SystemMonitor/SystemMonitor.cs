@@ -717,6 +717,38 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.SystemMonit
         /// All events go through here. Started is checked again, so a Stop between building the
         /// args and firing them still drops the event.
         /// </summary>
+        readonly Queue<SystemMonitorUpdateArgs> _packets = new Queue<SystemMonitorUpdateArgs>();
+        bool _bDraining;
+
+        /// <summary>
+        /// Queues a packet from the server callback and delivers queued packets in arrival order;
+        /// a callback that arrives while another is delivering only adds its packet.
+        /// </summary>
+        internal void EnquePacket(SystemMonitorUpdateArgs args)
+        {
+            lock (_packets)
+            {
+                _packets.Enqueue(args);
+                if (_bDraining)
+                    return;
+                _bDraining = true;
+            }
+            while (true)
+            {
+                SystemMonitorUpdateArgs next;
+                lock (_packets)
+                {
+                    if (_packets.Count == 0)
+                    {
+                        _bDraining = false;
+                        return;
+                    }
+                    next = _packets.Dequeue();
+                }
+                FireUpdate(next);
+            }
+        }
+
         internal void FireUpdate(SystemMonitorUpdateArgs args)
         {
             try{

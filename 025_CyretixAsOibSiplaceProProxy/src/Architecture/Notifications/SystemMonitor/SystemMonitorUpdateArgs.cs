@@ -49,6 +49,28 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.SystemMonit
             this.Identity = identity;
         }
 
+        /// <summary>Builds the event from a packet the server's system monitor sent.</summary>
+        internal SystemMonitorUpdateArgs(Session session,
+            Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Notifications.SystemMonitor.SystemMonitorUpdateArgs args,
+            Identity identity)
+            : this(session, null, null, false, identity)
+        {
+            OperationType = (OperationType)(int)args.OperationType;
+            DateTimeStamp = args.DateTimeStamp == null ? DateTime.MinValue : (DateTime)args.DateTimeStamp;
+            User = (string)args.User;
+            ServerObjectId = args.ServerObjectId == null ? 0 : (int)args.ServerObjectId;
+            ServerObjectPathName = (string)args.ServerObjectPathName;
+            OidOrAlias = args.OidOrAlias == null ? 0 : (int)args.OidOrAlias;
+            OidPathName = (string)args.OidPathName;
+            Subobject = args.Subobject == null ? default(ObjectType) : (ObjectType)(int)args.Subobject;
+            PropertyId = args.PropertyId == null ? default(PropertyId) : (PropertyId)(int)args.PropertyId;
+            AssociationId = args.AssociationId == null ? default(AssociationId) : (AssociationId)(int)args.AssociationId;
+            NewValue = args.NewValue == null ? null : args.NewValue.ToString();
+            OldValue = args.OldValue == null ? null : args.OldValue.ToString();
+            ComputerName = (string)args.ComputerName;
+            WindowsUserName = (string)args.WindowsUserName;
+        }
+
         #endregion
     }
 }

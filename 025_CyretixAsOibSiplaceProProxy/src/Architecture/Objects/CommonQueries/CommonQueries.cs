@@ -1,3 +1,4 @@
+using Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Objects.CommonQueries;
 using System;
 using System.Collections.Generic;
 using System.Linq;

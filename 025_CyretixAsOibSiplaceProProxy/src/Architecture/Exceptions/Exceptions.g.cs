@@ -1,0 +1,4 @@
+namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Exceptions
+{
+    public enum SiplaceProInterfaceError {  }
+}

@@ -1,0 +1,4 @@
+namespace Cyretix.As.Oib.SiplacePro.Types
+{
+    public enum ObjectStereotype { StaticObject, Object, String, Int, ServerObject, Double, Bool, Enum, Identity, ReferenceNonServerObject, Char }
+}

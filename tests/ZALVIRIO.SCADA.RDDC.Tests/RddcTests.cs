@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+using ZALVIRIO.SCADA.Common;
+using ZALVIRIO.SCADA.RDDC;
+using ZALVIRIO.SCADA.Common.PlugIn;
+using ZALVIRIO.SCADA.Server;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ZALVIRIO.SCADA.RDDC.Tests
+{
+    /// <summary>
+    /// Runs a project holding the RDDC module as the runner does (ServerHost.LoadProject, Init,
+    /// Start) and reads the node's role through RddcCommand, as RpcInvoke callers do. The process
+    /// holds one ServerHost, so the partner is a plain socket on 127.0.0.1 or absent.
+    /// </summary>
+    public class RddcTests
+    {
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static string CopyProject(int localPort, int remotePort, bool defaultPrimary = true)
+        {
+            Environment.CurrentDirectory = AppContext.BaseDirectory;
+            var source = Path.Combine(AppContext.BaseDirectory, "Project");
+            var dir = Path.Combine(Path.GetTempPath(), "rddc-" + Guid.NewGuid().ToString("N"));
+            foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                var target = Path.Combine(dir, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            var cfg = Path.Combine(dir, "Modules", "RDDC.scfg");
+            File.WriteAllText(cfg, File.ReadAllText(cfg).Replace("17672", localPort.ToString()).Replace("17682", remotePort.ToString())
+                .Replace("\"DefaultPrimary\":true", "\"DefaultPrimary\":" + (defaultPrimary ? "true" : "false")));
+            return Path.Combine(dir, "RDDC.sproj");
+        }
+
+        private static IProject Start(string sproj)
+        {
+            var host = ServerHost.GetInstance();
+            host.Project?.Stop();
+            var project = host.LoadProject(sproj);
+            Assert.NotNull(project);
+            project.Init();
+            Assert.True(project.Start());
+            return project;
+        }
+
+        private static RDDCCommand Command(IProject project) =>
+            (RDDCCommand)project.PlugIns.OfType<RedundancyServer>().Single().Command;
+
+        private static bool WaitFor(Func<bool> condition, int ms)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end && !condition())
+                Thread.Sleep(50);
+            return condition();
+        }
+
+        [Fact]
+        public void PartnerAcceptsButNeverAnswers_NodeBecomesPrimary_ListensOnLocalPort()
+        {
+            // A partner that takes the connection but answers no heartbeat counts as lost, so the
+            // default-primary node takes the primary role at once.
+            var peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            var accepted = new System.Collections.Concurrent.ConcurrentBag<TcpClient>();
+            new Thread(() => { try { while (true) accepted.Add(peer.AcceptTcpClient()); } catch { } }) { IsBackground = true }.Start();
+            int local = FreePort(), remote = ((IPEndPoint)peer.LocalEndpoint).Port;
+            var started = DateTime.Now;
+            var project = Start(CopyProject(local, remote));
+            try
+            {
+                Assert.True((DateTime.Now - started).TotalSeconds < 60);
+                var command = (RDDCCommand)project.Objects["RddcCommand"];
+                Assert.True(WaitFor(() => command.GetCurrentStatus() == ProjectState.Primary, 10000), command.GetCurrentStatus().ToString());
+                Assert.False(command.GetRddcConnectStatus());
+                using var client = new TcpClient();
+                client.Connect(IPAddress.Loopback, local);
+                Assert.True(client.Connected);
+            }
+            finally
+            {
+                project.Stop();
+                peer.Stop();
+            }
+        }
+    
+        [Fact]
+        public void PrimaryAndStandbyPair_StandbyTakesOverWhenPrimaryStops()
+        {
+            int portA = FreePort(), portB = FreePort();
+            var host = ServerHost.GetInstance();
+            host.Project?.Stop();
+            var a = host.LoadProject(CopyProject(portA, portB, true));
+            // The second node is a second Project of the same host: its modules read their own
+            // project, but objects register in the host's project, so B's services see only the
+            // system service and the image sync of modules is not checked here.
+            var b = new Project(host);
+            Assert.True(((IPersistence)b).Load(CopyProject(portB, portA, false)));
+            a.Init();
+            b.Init();
+            var startA = new Thread(() => a.Start());
+            var startB = new Thread(() => b.Start());
+            startA.Start();
+            startB.Start();
+            try
+            {
+                Assert.True(startA.Join(30000) && startB.Join(30000), "start did not finish");
+                var commandA = Command(a);
+                var commandB = Command(b);
+                Assert.True(WaitFor(() => commandA.GetCurrentStatus() == ProjectState.Primary && commandB.GetCurrentStatus() == ProjectState.Standby, 20000),
+                    commandA.GetCurrentStatus() + "/" + commandB.GetCurrentStatus());
+                // The primary counts the link as up once the standby's first request reached its server.
+                Assert.True(WaitFor(() => commandA.GetRddcConnectStatus() && commandB.GetRddcConnectStatus(), 10000));
+
+
+                a.Stop();
+                Assert.True(WaitFor(() => commandB.GetCurrentStatus() == ProjectState.Primary, 20000), commandB.GetCurrentStatus().ToString());
+            }
+            finally
+            {
+                a.Stop();
+                b.Stop();
+            }
+        }
+    }
+}
