@@ -109,5 +109,24 @@ namespace ZALVIRIO.SCADA.HMI.Tests
                 Assert.True(HMIFixture.WaitFor(() => Convert.ToDouble(((ITag)run.Project.Objects["Tag.Demo.Static"]).Value) == 42.5));
             }
         }
+
+        [Fact]
+        public void TagWebSocket_AlarmSubscription_ReceivesAlarmRaisedOnTag()
+        {
+            using (var run = HMIFixture.Start())
+            using (var ws = run.Connect())
+            {
+                ws.Send("{\"method\":\"subscribe\",\"datas\":[\"alarm\"]}");
+                // Alarm.StaticHigh (Modules/Alarm.scfg) fires above 90.
+                ws.Send("{\"method\":\"TopicValueWrite\",\"name\":\"Tag.Demo.Static\",\"property\":null,\"value\":95,\"id\":\"1\"}");
+
+                var msg = ws.NextJson(j => (string)j["desc"] == "topic_data" && j["data"].Any(d => (string)d["datatype"] == "alarm"), 10000);
+                Assert.NotNull(msg);
+                var alarm = msg["data"].First(d => (string)d["datatype"] == "alarm");
+                Assert.Equal("alarm", (string)alarm["key"]);
+                Assert.Equal("Tag.Demo.Static", (string)alarm["value"]["linkTagFullName"]);
+                Assert.Equal("static high", (string)alarm["value"]["alarmContent"]);
+            }
+        }
     }
 }
