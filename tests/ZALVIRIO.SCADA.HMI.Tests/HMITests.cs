@@ -128,5 +128,26 @@ namespace ZALVIRIO.SCADA.HMI.Tests
                 Assert.Equal("static high", (string)alarm["value"]["alarmContent"]);
             }
         }
+
+        [Fact]
+        public void TagWebSocket_SystemEventSubscription_ReceivesRecordedEvent_NotAlarms()
+        {
+            using (var run = HMIFixture.Start())
+            using (var ws = run.Connect())
+            {
+                ws.Send("{\"method\":\"subscribe\",\"datas\":[\"systemevent\"]}");
+                // The alarm on Tag.Demo.Static raises Event.AlarmOn; Notification's Record item fires it as a system event.
+                ws.Send("{\"method\":\"TopicValueWrite\",\"name\":\"Tag.Demo.Static\",\"property\":null,\"value\":95,\"id\":\"1\"}");
+
+                var items = ws.TopicData("systemevent", 3000);
+                var evt = items.FirstOrDefault(d => (string)d["value"]["eventName"] == "AlarmTriggered");
+                Assert.NotNull(evt);
+                Assert.Equal("systemevent", (string)evt["datatype"]);
+                Assert.Equal("Alarm", (string)evt["value"]["moduleName"]);
+                Assert.Contains("static high", (string)evt["value"]["detail"]);
+                // The alarm record itself goes only to alarm subscribers.
+                Assert.DoesNotContain(items, d => d["value"]["alarmContent"] != null);
+            }
+        }
     }
 }

@@ -398,7 +398,7 @@ namespace ZALVIRIO.SCADA.HMI.WebSocketWrapper
                 {
                     data = new AlarmData() { Value = timeData.TimeData };
                 }
-                else if (_supportedSystemEvent)
+                else if (_supportedSystemEvent && timeData.TimeData.GetType().Name != "AlarmRecord")
                 {
                     data = new SystemEventData() { Value = timeData.TimeData };
                 }
