@@ -147,11 +147,11 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
             var tmpTime = DateTime.Now;
 
             var msgLength = ReceiveBuffer.GetAndRemoveRange(0, 8);//消息长度
-            // The 8-byte prefix is ASCII digits, possibly space-padded, giving the body length;
-            // one extra byte is read past it, so "00000120" means 121 bytes follow. A non-numeric
-            // prefix makes int.Parse throw, which Scan catches after those 8 bytes are already
-            // removed.
-            int cmdLength = int.Parse(System.Text.Encoding.ASCII.GetString(msgLength.ToArray()).Trim()) + 1;//命令长度
+            // The 8-byte prefix is the 0x01 start marker and ASCII digits, possibly space-padded,
+            // giving the body length; one extra byte is read past it, so "\x010000120" means 121
+            // bytes follow. A non-numeric prefix makes int.Parse throw, which Scan catches after
+            // those 8 bytes are already removed.
+            int cmdLength = int.Parse(System.Text.Encoding.ASCII.GetString(msgLength.ToArray()).TrimStart('\x01').Trim()) + 1;//命令长度
             int startTemp = ReceiveBuffer.Count;
 
             HandlerBuffer.AddRange(msgLength);
@@ -204,6 +204,16 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
             // Skips the 8-byte prefix and drops the final byte, so only the XML body is decoded;
             // e.g. a 130-byte frame yields 121 bytes.
             message.Decoding(HandlerBuffer.Skip(8).Take(HandlerBuffer.Count - 9).ToList());
+            // Tags whose Register is the command name take the property their RegNo names; a
+            // machine event raises an alarm with its event code.
+            foreach (var item in message.NPMCommand)
+            {
+                var type = item.GetType();
+                UpdateIOTagValue(Addresses.Where(a => a.Value.Register == type.Name && type.GetProperty(a.Value.RegNo) != null)
+                    .Select(a => new IOTagValueInfo(a.Key, type.GetProperty(a.Value.RegNo).GetValue(item))).ToArray());
+                if (item is MachineEvent machineEvent)
+                    AddAlarm(new { ALID = machineEvent.EventCode, ALTX = $"{machineEvent.EventCode}-{machineEvent.EventDetailCode}" });
+            }
         }
         #region 覆盖创建写入命令
         protected override bool CanAddToWriteIoPackage(IOPackage ioPackage, IOAddress ioAddress)
@@ -291,6 +301,12 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
             Channels[0].ChannelConfig.ChannelMode = IOCore.Channel.ChannelMode.Asyn;
             _isWork = true;
             base.Start();
+            if (IsRunning)
+            {
+                LastScanTime = DateTime.Now;
+                _thread = new Thread(Scan);
+                _thread.Start();
+            }
         }
         public override void Stop()
         {

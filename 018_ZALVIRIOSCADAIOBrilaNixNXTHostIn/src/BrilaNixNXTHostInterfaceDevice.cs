@@ -199,6 +199,16 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
             LastScanTime = DateTime.Now;
             //命令名称
             int nameLength = HandlerBuffer.Count;
+            // After the length comes the command as CommandWarp frames it: STX, the tab-separated
+            // text, ETX. The message class named like the command parses the text, and tags whose
+            // Register is that name take the property their RegNo names.
+            var text = System.Text.Encoding.ASCII.GetString(HandlerBuffer.Skip(4).ToArray()).Trim('\x02', '\x03');
+            var type = GetType().Assembly.GetTypes().FirstOrDefault(t => typeof(HostInterfaceCommand).IsAssignableFrom(t) && t.Name == text.Split('\t')[0]);
+            if (type == null)
+                return;
+            var command = Activator.CreateInstance(type, text);
+            UpdateIOTagValue(SVIDToTagId[type.Name].Where(id => type.GetProperty(Addresses[id].RegNo) != null)
+                .Select(id => new IOTagValueInfo(id, type.GetProperty(Addresses[id].RegNo).GetValue(command))).ToArray());
         }
 
         #endregion
@@ -242,6 +252,12 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
             this.SVIDToTagId = this.Addresses.ToLookup(t => t.Value.Register, t => t.Key);
             this.TagSVIDs = this.Addresses.Select(t => t.Value.Register).ToList();
             base.Start();
+            if (IsRunning)
+            {
+                LastScanTime = DateTime.Now;
+                _thread = new Thread(Scan);
+                _thread.Start();
+            }
         }
 
         public override void Stop()

@@ -105,6 +105,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
         /// </summary>
         private static readonly Dictionary<string, ObjectServerType> _dictServerObjectTypes = new Dictionary<string, ObjectServerType>(50);
 
+        static Globals()
+        {
+            Initialize();
+        }
+
         /// <summary>
         /// Builds a legal file name.
         /// </summary>

@@ -170,7 +170,7 @@ namespace ZALVIRIO.SCADA.IO.SECS
                             SessionID = 2
                         };
                         List<byte> data3 = header3.Encoding();
-                        data3.InsertRange(0, BitConverter.GetBytes(data1.Count).Reverse());
+                        data3.InsertRange(0, BitConverter.GetBytes(data3.Count).Reverse());
                         base.IOController.Session.Write(data3.ToArray());
                     }
                     new Thread(QueryVariable).Start();
@@ -297,6 +297,19 @@ namespace ZALVIRIO.SCADA.IO.SECS
                 }
             }
             return new InvokeResult() { IsSuccess = false };
+        }
+
+        /// <summary>
+        /// Oldest received message left in ResponseCommandBuffer (length, header and body), or null; IOCommand.ReadSecsCommandFromBuffer calls it.
+        /// </summary>
+        public byte[] ReadSecsCommandFromBuffer()
+        {
+            foreach (var key in ResponseCommandBuffer.Keys.OrderBy(t => t))
+            {
+                if (ResponseCommandBuffer.TryRemove(key, out var cmd))
+                    return cmd;
+            }
+            return null;
         }
 
         public IEnumerable GetStatusVariableName()
@@ -487,6 +500,11 @@ namespace ZALVIRIO.SCADA.IO.SECS
                             }
                             SVNRWaiter.Set();
                         }
+                        else
+                        {
+                            // Messages the driver does not handle itself (e.g. S2F42 to a command sent through IOCommand.SendSecsCommand) wait for ReadSecsCommandFromBuffer.
+                            ResponseCommandBuffer[DateTime.Now] = HandlerBuffer.ToArray();
+                        }
                         if (reply != null)
                         {
                             reply.Header.DeviceID = header.DeviceID;
@@ -616,7 +634,7 @@ namespace ZALVIRIO.SCADA.IO.SECS
             {
                 if (Channels[0].IsConnected)
                 {
-                    if (new SecsHeader(HandlerBuffer.Skip(4).Take(10).ToList()) { SessionID = Interlocked.Increment(ref sessionId) }.RequireReply)
+                    if (new SecsHeader(cmd.Skip(4).Take(10).ToList()) { SessionID = Interlocked.Increment(ref sessionId) }.RequireReply)
                     {
                         var sendatr = new AutoResetEvent(false);
                         bool success = this.IOController.Session.Write(cmd).IsSuccess;

@@ -1187,7 +1187,7 @@ namespace ZALVIRIO.SCADA.IOCore
             }
 
             var device = _ioLinkServer.DAQManager.FindDevice(deviceFullName);
-            var method = device.GetType().GetMethod("SendCommand");
+            var method = device.GetType().GetMethod("SendCommand", new[] { typeof(byte[]) });
             if (method != null)
             {
                 return method.GetMethodInvoker().Invoke(device, new object[] { cmd });

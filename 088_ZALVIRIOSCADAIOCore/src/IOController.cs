@@ -220,6 +220,26 @@ public class IOController : BaseObject, IController
         });
     }
 
+    /// <summary>
+    /// The listening session accepted a peer. Real devices take the peer's data, and a controller
+    /// still waiting on its listener (IOControllerRunning leaves the devices stopped) now starts
+    /// them as on an opened session.
+    /// </summary>
+    internal void SessionAccepted(Channel.Channel client)
+    {
+        if (ReceiveBuffer == null)
+        {
+            return;
+        }
+
+        client.DataArrived += SessionOnDataArrived;
+        if (IsRunning && Status == ControllerStatus.Starting)
+        {
+            _workThread = new Thread(SessionOpenSuccessHandler);
+            _workThread.Start();
+        }
+    }
+
     #endregion
 
     #region IController

@@ -5,7 +5,7 @@ namespace Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses
     }
     public partial class NamedObjectBase : global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase
     {
-        public dynamic Identity { get; set; }
+        public global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.Objects.Identity Identity { get; set; }
     }
     public abstract partial class NonServerObjectBase : global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NamedObjectBase
     {

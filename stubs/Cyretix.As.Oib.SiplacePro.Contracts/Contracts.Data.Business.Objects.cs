@@ -1835,10 +1835,20 @@ namespace Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects
     public partial class OptimizationLinks : global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NonServerObjectBase
     {
         public dynamic LocationPcbCycles { get; set; }
-        public dynamic PickupLinks { get; set; }
-        public dynamic FiducialLinks { get; set; }
-        public dynamic PlacementLinks { get; set; }
-        public dynamic PanelLinks { get; set; }
+        public global::System.Collections.Generic.List<PickupLink> PickupLinks { get; set; }
+        public global::System.Collections.Generic.List<FiducialLink> FiducialLinks { get; set; }
+        public global::System.Collections.Generic.List<PlacementLink> PlacementLinks { get; set; }
+        public global::System.Collections.Generic.List<PanelLink> PanelLinks { get; set; }
+    }
+    /// <summary>Optimizer links of a recipe: their common values only.</summary>
+    public partial class PanelLink : global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NonServerObjectBase
+    {
+    }
+    public partial class PlacementLink : global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NonServerObjectBase
+    {
+    }
+    public partial class PickupLink : global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NonServerObjectBase
+    {
     }
     public partial class OptimizerData : global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.NonServerObjectBase
     {

@@ -120,6 +120,36 @@ namespace ZALVIRIO.SCADA.Push.Tests
             ["Name"] = "VirtualChannel1"
         };
 
+        /// <summary>The driver listens on 127.0.0.1:port (NetConfig Role: the remote is the client).</summary>
+        public static JObject ListenChannel(int port) => new JObject
+        {
+            ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Net.NetChannel,ZALVIRIO.SCADA.IOCore.dll",
+            ["Name"] = "Net1",
+            ["LocalConfig"] = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Net.NetConfig,ZALVIRIO.SCADA.IOCore.dll",
+                ["Ip"] = "127.0.0.1", ["Port"] = port, ["ProtocolType"] = "Tcp", ["Role"] = "Server"
+            },
+            ["RemoteConfig"] = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Net.NetConfig,ZALVIRIO.SCADA.IOCore.dll",
+                ["Ip"] = "127.0.0.1", ["Port"] = 0, ["ProtocolType"] = "Tcp", ["Role"] = "Client"
+            }
+        };
+
+        /// <summary>Connects as the machine once the driver listens on 127.0.0.1:port.</summary>
+        public static TcpClient ConnectMachine(int port)
+        {
+            TcpClient client = null;
+            Assert.True(WaitFor(() =>
+            {
+                client = new TcpClient();
+                try { client.Connect(IPAddress.Loopback, port); return true; }
+                catch (SocketException) { client.Dispose(); return false; }
+            }));
+            return client;
+        }
+
         /// <summary>The driver is the TCP client of a peer listening on 127.0.0.1:port.</summary>
         public static JObject TcpChannel(int port) => new JObject
         {

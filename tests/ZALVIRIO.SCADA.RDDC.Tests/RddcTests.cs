@@ -9,6 +9,7 @@ using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.RDDC;
 using ZALVIRIO.SCADA.Common.PlugIn;
 using ZALVIRIO.SCADA.Server;
+using ZALVIRIO.SCADA.Permission;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -129,6 +130,51 @@ namespace ZALVIRIO.SCADA.RDDC.Tests
 
                 a.Stop();
                 Assert.True(WaitFor(() => commandB.GetCurrentStatus() == ProjectState.Primary, 20000), commandB.GetCurrentStatus().ToString());
+            }
+            finally
+            {
+                a.Stop();
+                b.Stop();
+            }
+        }
+
+        [Fact]
+        public void StandbyReceivesPrimaryImageAndSubscribedChanges()
+        {
+            int portA = FreePort(), portB = FreePort();
+            var host = ServerHost.GetInstance();
+            host.Project?.Stop();
+            var pathA = CopyProject(portA, portB, true);
+            var permissionA = Path.Combine(Path.GetDirectoryName(pathA), "Modules", "Permission.scfg");
+            File.WriteAllText(permissionA, File.ReadAllText(permissionA).Replace("\"Users\": []",
+                "\"Users\": [{\"Name\":\"Operator\",\"Password\":\"op\",\"UserLevel\":1,\"AutoLogOffInterval\":10}]"));
+            // Objects register in the host's current project while it loads, so each node is
+            // loaded as the host's project in turn; A, loaded last, stays the host's project.
+            var b = host.LoadProject(CopyProject(portB, portA, false));
+            var a = host.LoadProject(pathA);
+            Assert.NotNull(a);
+            Assert.NotNull(b);
+            var usersA = a.PlugIns.OfType<PermissionServer>().Single().PermissionManager;
+            var usersB = b.PlugIns.OfType<PermissionServer>().Single().PermissionManager;
+            Assert.NotNull(usersA.FindUser("Operator"));
+            Assert.Null(usersB.FindUser("Operator"));
+            a.Init();
+            b.Init();
+            var startA = new Thread(() => a.Start());
+            var startB = new Thread(() => b.Start());
+            startA.Start();
+            startB.Start();
+            try
+            {
+                Assert.True(startA.Join(30000) && startB.Join(30000), "start did not finish");
+                var commandB = Command(b);
+                Assert.True(WaitFor(() => Command(a).GetCurrentStatus() == ProjectState.Primary && commandB.GetCurrentStatus() == ProjectState.Standby, 20000),
+                    Command(a).GetCurrentStatus() + "/" + commandB.GetCurrentStatus());
+                // Image: the user that only the primary holds reaches the standby.
+                Assert.True(WaitFor(() => usersB.FindUser("Operator") != null, 10000), "user image not received");
+                // Subscribed change: a property changed on the primary reaches the standby's object.
+                usersA.FindUser("Operator").AutoLogOffInterval = 42;
+                Assert.True(WaitFor(() => usersB.FindUser("Operator")?.AutoLogOffInterval == 42, 10000), "change not received");
             }
             finally
             {

@@ -239,12 +239,12 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
         }
 
         /// <summary>
-        /// DataChange mode keeps only the latest message per key; any other mode buffers every
-        /// message in arrival order.
+        /// ProcessData mode buffers every message in arrival order; any other mode keeps only the
+        /// latest message per key, which is where GetAndClearData reads them.
         /// </summary>
         private void InternalUpdate(Msg msg)
         {
-            if (SubscribeSetting.DataCacheMode == DataCacheMode.LatestData)
+            if (SubscribeSetting.DataCacheMode != DataCacheMode.ProcessData)
             {
                 var data = new LatestDataCache(msg);
                 LatestDataCache[data.Key] = data;

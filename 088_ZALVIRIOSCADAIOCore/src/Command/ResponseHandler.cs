@@ -74,9 +74,9 @@ namespace ZALVIRIO.SCADA.IOCore.Command
 
         internal void CheckReadbuffer()
         {
-            // An activated controller checks according to the device strategy. In any other state,
-            // only a pending invoked command is checked as a poll response.
-            if (_owner.Status == ControllerStatus.Activated)
+            // A running controller (IOController.Start sets Running) checks according to the device
+            // strategy. In any other state, only a pending invoked command is checked as a poll response.
+            if (_owner.Status == ControllerStatus.Running)
             {
                 CheckScanning();
             }

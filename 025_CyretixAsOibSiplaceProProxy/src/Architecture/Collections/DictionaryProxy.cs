@@ -16,7 +16,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections
     /// collection record id); the *Internal methods apply server data without events.
     /// </summary>
     [Serializable]
-    public class DictionaryProxy<TKey, TValue> : Dictionary<TKey, TValue>, InternalIObject
+    public class DictionaryProxy<TKey, TValue> : Dictionary<TKey, TValue>, InternalIObject, DictionaryProxyBase
     {
         [NonSerialized] private readonly CollectionNode _node;
         private readonly Dictionary<TKey, int> _records = new Dictionary<TKey, int>();
@@ -142,6 +142,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections
                 if (EqualityComparer<TValue>.Default.Equals(entry.Value, value))
                     return entry.Key;
             return default(TKey);
+        }
+
+        public void UpdateValue(ICollectionRecord record, object newValue)
+        {
+            foreach (KeyValuePair<TKey, int> entry in _records)
+                if (entry.Value == record.RecordId)
+                {
+                    base[entry.Key] = (TValue)newValue;
+                    return;
+                }
         }
 
         public void ProcessCreateNotification(NotificationCreateSubObject notificationCreate)

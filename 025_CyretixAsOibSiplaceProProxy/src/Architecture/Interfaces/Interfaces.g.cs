@@ -3,6 +3,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces
     public partial interface ICollectionRecord
     {
         string ObjectTypeName { get; }
+        int RecordId { get; }
     }
     public partial interface InternalIObject : global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject
     {

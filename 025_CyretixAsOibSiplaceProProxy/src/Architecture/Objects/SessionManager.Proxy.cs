@@ -297,7 +297,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
 
         private static void SetupDumpBackroundThread()
         {
-            // IsAlive is false once the loop has ended after an abort, so a new thread is started
+            // IsAlive is false once the loop has ended after an interrupt, so a new thread is started
             // instead of reusing a dead one.
             if (s_dumpBackroundThread == null || !s_dumpBackroundThread.IsAlive)
             {
@@ -315,9 +315,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
         {
             if (s_dumpBackroundThread != null)
             {
-                // The abort surfaces as ThreadAbortException inside the loop, which ends it; a
-                // thread blocked in the native wait is aborted only once that wait returns.
-                s_dumpBackroundThread.Abort();
+                // The interrupt surfaces as ThreadInterruptedException inside the loop (at once in
+                // the wait or sleep), which ends it. Thread.Abort is not supported on .NET.
+                s_dumpBackroundThread.Interrupt();
                 s_dumpBackroundThread = null;
             }
         }
@@ -498,14 +498,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
                             DumpProxyCachesOfAllSessions(folderPath, dumpStaticObjectsAsWell);
                         }
                     }
-                    catch (ThreadAbortException)
+                    catch (ThreadInterruptedException)
                     {
-                        Logger.DoLog("EndlessLoopWaitForSpiProxyCacheDumpEvent() got ThreadAbortException, now stopping thread.");
+                        Logger.DoLog("EndlessLoopWaitForSpiProxyCacheDumpEvent() got ThreadInterruptedException, now stopping thread.");
+                        // The loop exits through the dumpEvents flag and the thread returns normally.
                         dumpEvents = false;
-                        // ResetAbort keeps the abort from being re-raised at the end of the catch,
-                        // so the loop exits through the dumpEvents flag and the thread returns
-                        // normally.
-                        Thread.ResetAbort();
                     }
                     catch (Exception ex)
                     {
@@ -599,7 +596,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
                                 Sessions.Remove(sessionInfo);
                             }
                             // Called for each session with a non-null Session but only acts once,
-                            // since the reference is cleared after the first abort.
+                            // since the reference is cleared after the first interrupt.
                             ShutDownDumpBackroundThread();
                         }
                     }

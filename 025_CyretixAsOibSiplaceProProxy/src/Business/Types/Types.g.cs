@@ -63,25 +63,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Types
     public enum OptRestrictionRuleStatus { Undefined }
     public enum OptRestrictionRuleSubTarget { All }
     public enum Orientation90Degrees { Value0 }
-    public partial class PanelLink
-    {
-        public PanelLink(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session p0, dynamic p1, dynamic p2, global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Recipe p3) { }
-    }
     public enum PCBTransportMode {  }
     public enum PickupComponentPresenceCheckMode { PresenceOnly }
-    public partial class PickupLink
-    {
-        public PickupLink(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session p0, dynamic p1, dynamic p2) { }
-    }
     public enum PickupMode { WithContact }
     public enum PickUpPlaceX { Normal }
     public enum PickUpPlaceY { Undefined }
     public enum PlacementAreaPlacementMode { Undefined, Alternating }
     public enum PlacementForceSetting { Standard }
-    public partial class PlacementLink
-    {
-        public PlacementLink(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Session p0, dynamic p1, dynamic p2, global::Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.Recipe p3) { }
-    }
     public enum PlacementPositionInspectionType {  }
     public enum PolarityMarkSide { Unused }
     public enum PolarityMarkType { NoMark }

@@ -20,6 +20,14 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
 
         private Socket _socket;
 
+        /// <summary>
+        /// The peer this listener accepted last. A listening channel has no socket of its own, so
+        /// its controller reads, writes and sees the connection through this peer.
+        /// </summary>
+        private NetChannel _client;
+
+        private NetHandler Peer => _socket == null ? _client?.NetHandler : null;
+
         public TcpServerHandler(IPEndPoint local, IPEndPoint remote) : base(local, remote)
         {
         }
@@ -29,13 +37,13 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
         }
 
 
-        public override int Available => _socket is not { Connected: true } ? 0 : _socket.Available;
+        public override int Available => Peer?.Available ?? (_socket is not { Connected: true } ? 0 : _socket.Available);
 
         /// <summary>
-        /// In listening mode there is no _socket, so the state of the listen socket is checked
-        /// instead.
+        /// In listening mode there is no _socket, so the accepted peer and the listen socket are
+        /// checked instead.
         /// </summary>
-        public override bool IsConnected => _socket is { Connected: true } || _socketListener != null && _socketListener.ListenSocket.Connected;
+        public override bool IsConnected => _socket is { Connected: true } || Peer?.IsConnected == true || _socketListener != null && _socketListener.ListenSocket.Connected;
 
         public override Socket Socket => _socket;
 
@@ -108,6 +116,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
                 clientChannel.Init();
                 (clientChannel.NetHandler as TcpServerHandler)?.SetClientSocket(client);
                 clientChannel.Open();
+                _client = clientChannel;
+                Channel.Owner?.SessionAccepted(clientChannel);
             }
             catch (Exception e)
             {
@@ -144,6 +154,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
                         _socket.Close();
                         _socket = null;
                     }
+                    _client?.Close();
+                    _client = null;
                     if (_socketListener != null)
                     {
                         (Channel.Parent?.Parent as DAQManager)?.RemoveSession(_socketListener.ListenSocket.ConvertToKey());
@@ -175,6 +187,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
         public override InvokeResult Send(byte[] data)
         {
             InvokeResult result = new InvokeResult();
+            if (Peer != null)
+                return Peer.Send(data);
 
             if (data == null || data.Length == 0)
             {
@@ -222,6 +236,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
         /// <returns>实际读取到的数据大小</returns>
         public override int Receive(byte[] buffer, int offset, int size)
         {
+            if (Peer != null)
+                return Peer.Receive(buffer, offset, size);
             if (buffer == null)
             {
                 Logger.Error(" buffer is null");

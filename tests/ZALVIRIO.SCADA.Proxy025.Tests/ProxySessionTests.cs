@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
+using Cyretix.As.Oib.Common.ServiceModel;
+using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects;
+using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
+using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
+using Cyretix.As.Oib.SiplacePro.Proxy.Types;
+using Xunit;
+using Data = Cyretix.As.Oib.SiplacePro.Contracts.Data;
+
+namespace ZALVIRIO.SCADA.Proxy025.Tests
+{
+    /// <summary>The contracts the stand-in line server answers on its one address.</summary>
+    public interface ILineServer : ISession, IBoard { }
+
+    /// <summary>
+    /// Plain in-process stand-in of the SIPLACE Pro line server: a session, one board folder and the boards the
+    /// test puts into it. Every other call is refused.
+    /// </summary>
+    public class LineServer : DispatchProxy
+    {
+        public const int BoardFolderOid = 900, FirstBoardOid = 1000;
+        public readonly List<Data.Business.Objects.Board> Boards = new List<Data.Business.Objects.Board>();
+
+        /// <summary>Puts a board into the board folder under the next OID.</summary>
+        public void AddBoard(string name, double length, double width)
+        {
+            int oid = FirstBoardOid + Boards.Count;
+            var identity = new Data.Architecture.Objects.Identity
+            {
+                OID = oid, ObjectServerType_Int = (int)ObjectServerType.Board, ObjectType_Int = (int)ObjectType.Board,
+                Aliases = new List<Data.Architecture.Objects.Alias> { new Data.Architecture.Objects.Alias { OID = oid, Name = name, FolderID = BoardFolderOid } }
+            };
+            Boards.Add(new Data.Business.Objects.Board { OID = oid, Identity = identity, ObjectType_Int = (int)ObjectType.Board, Length = length, Width = width, EnforcedFiducialCount_Int = 0 });
+        }
+
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            switch (method.Name)
+            {
+                case "LoadData": return new Data.Architecture.Objects.Session { SessionId = "S1", WorkerProcessId = 1, SPIVersion = "1.0", ProductVersion = "1.0", ModelVersion = "1.0", XmlVersion = "1.0", ServerName = "stand-in" };
+                case "GetFolders": return new List<Data.Business.Objects.Folder> { new Data.Business.Objects.Folder { OID = BoardFolderOid, Name = "Boards", ParentId = 0, TypeOfFolder_Int = (int)FolderType.Board, ObjectType_Int = (int)ObjectType.Folder } };
+                case "GetIdentities": return Boards.Select(b => b.Identity).ToList();
+                case "LoadNi": return Boards.Single(b => b.OID == (int)args[0]);
+                default: throw new NotSupportedException("The stand-in line server does not serve " + method.Name);
+            }
+        }
+    }
+
+    public class ProxySessionTests
+    {
+        [Fact]
+        public void SessionReadsBoardFromLineServer()
+        {
+            // The README example: a stand-in line server with one board, a session on it, the board read back.
+            var server = DispatchProxy.Create<ILineServer, LineServer>();
+            ((LineServer)(object)server).AddBoard("MainBoard", 250.5, 120);
+            InProcessServer.Register("inproc://lineserver/SiplacePro", server);
+
+            Session session = SessionManager.GetOrCreateSession(new EndpointAddress("inproc://lineserver/SiplacePro"));
+            var board = (Board)session.GetObject("Boards\\MainBoard", ObjectServerType.Board);
+            Console.WriteLine($"{board.OID}: {board.Length} x {board.Width} mm");
+            session.Dispose();
+
+            Assert.Equal(LineServer.FirstBoardOid, board.OID);
+            Assert.Equal(250.5, board.Length);
+            Assert.Equal(120, board.Width);
+            InProcessServer.Unregister("inproc://lineserver/SiplacePro");
+        }
+    }
+}
