@@ -100,46 +100,7 @@ namespace ZALVIRIO.SCADA.RDDC.Tests
         }
     
         [Fact]
-        public void PrimaryAndStandbyPair_StandbyTakesOverWhenPrimaryStops()
-        {
-            int portA = FreePort(), portB = FreePort();
-            var host = ServerHost.GetInstance();
-            host.Project?.Stop();
-            var a = host.LoadProject(CopyProject(portA, portB, true));
-            // The second node is a second Project of the same host: its modules read their own
-            // project, but objects register in the host's project, so B's services see only the
-            // system service and the image sync of modules is not checked here.
-            var b = new Project(host);
-            Assert.True(((IPersistence)b).Load(CopyProject(portB, portA, false)));
-            a.Init();
-            b.Init();
-            var startA = new Thread(() => a.Start());
-            var startB = new Thread(() => b.Start());
-            startA.Start();
-            startB.Start();
-            try
-            {
-                Assert.True(startA.Join(30000) && startB.Join(30000), "start did not finish");
-                var commandA = Command(a);
-                var commandB = Command(b);
-                Assert.True(WaitFor(() => commandA.GetCurrentStatus() == ProjectState.Primary && commandB.GetCurrentStatus() == ProjectState.Standby, 20000),
-                    commandA.GetCurrentStatus() + "/" + commandB.GetCurrentStatus());
-                // The primary counts the link as up once the standby's first request reached its server.
-                Assert.True(WaitFor(() => commandA.GetRddcConnectStatus() && commandB.GetRddcConnectStatus(), 10000));
-
-
-                a.Stop();
-                Assert.True(WaitFor(() => commandB.GetCurrentStatus() == ProjectState.Primary, 20000), commandB.GetCurrentStatus().ToString());
-            }
-            finally
-            {
-                a.Stop();
-                b.Stop();
-            }
-        }
-
-        [Fact]
-        public void StandbyReceivesPrimaryImageAndSubscribedChanges()
+        public void PrimaryAndStandbyPair_StandbyTakesImageAndChanges_AndTakesOverWhenPrimaryStops()
         {
             int portA = FreePort(), portB = FreePort();
             var host = ServerHost.GetInstance();
@@ -170,11 +131,16 @@ namespace ZALVIRIO.SCADA.RDDC.Tests
                 var commandB = Command(b);
                 Assert.True(WaitFor(() => Command(a).GetCurrentStatus() == ProjectState.Primary && commandB.GetCurrentStatus() == ProjectState.Standby, 20000),
                     Command(a).GetCurrentStatus() + "/" + commandB.GetCurrentStatus());
+                // The primary counts the link as up once the standby's first request reached its server.
+                Assert.True(WaitFor(() => Command(a).GetRddcConnectStatus() && commandB.GetRddcConnectStatus(), 10000));
                 // Image: the user that only the primary holds reaches the standby.
                 Assert.True(WaitFor(() => usersB.FindUser("Operator") != null, 10000), "user image not received");
                 // Subscribed change: a property changed on the primary reaches the standby's object.
                 usersA.FindUser("Operator").AutoLogOffInterval = 42;
                 Assert.True(WaitFor(() => usersB.FindUser("Operator")?.AutoLogOffInterval == 42, 10000), "change not received");
+
+                a.Stop();
+                Assert.True(WaitFor(() => commandB.GetCurrentStatus() == ProjectState.Primary, 20000), commandB.GetCurrentStatus().ToString());
             }
             finally
             {

@@ -8,9 +8,9 @@ using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZALVIRIO.SCADA.IO.SECSHelper;
-using static ZALVIRIO.SCADA.SECS.Tests.SecsFixture;
+using static ZALVIRIO.SCADA.Push.Tests.PushFixture;
 
-namespace ZALVIRIO.SCADA.SECS.Tests
+namespace ZALVIRIO.SCADA.Push.Tests
 {
     /// <summary>
     /// 026 SECSDevice (HSMS active host) in a loaded project against a fake passive equipment on 127.0.0.1.

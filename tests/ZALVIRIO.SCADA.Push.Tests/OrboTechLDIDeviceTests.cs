@@ -5,9 +5,9 @@ using System.Net.Sockets;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
-using static ZALVIRIO.SCADA.SECS.Tests.SecsFixture;
+using static ZALVIRIO.SCADA.Push.Tests.PushFixture;
 
-namespace ZALVIRIO.SCADA.SECS.Tests
+namespace ZALVIRIO.SCADA.Push.Tests
 {
     /// <summary>046 OrboTechLDIDevice in a loaded project, connected to a fake LDI machine on 127.0.0.1.</summary>
     public class OrboTechLDIDeviceTests
