@@ -203,8 +203,8 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
             // text, ETX. The message class named like the command parses the text, and tags whose
             // Register is that name take the property their RegNo names.
             var text = System.Text.Encoding.ASCII.GetString(HandlerBuffer.Skip(4).ToArray()).Trim('\x02', '\x03');
-            var type = GetType().Assembly.GetTypes().FirstOrDefault(t => typeof(HostInterfaceCommand).IsAssignableFrom(t) && t.Name == text.Split('\t')[0]);
-            if (type == null)
+            var type = GetType().Assembly.GetType(typeof(HostInterfaceCommand).Namespace + "." + text.Split('\t')[0]);
+            if (type == null || !typeof(HostInterfaceCommand).IsAssignableFrom(type))
                 return;
             var command = Activator.CreateInstance(type, text);
             UpdateIOTagValue(SVIDToTagId[type.Name].Where(id => type.GetProperty(Addresses[id].RegNo) != null)

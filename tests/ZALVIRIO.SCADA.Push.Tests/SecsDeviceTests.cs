@@ -60,12 +60,7 @@ namespace ZALVIRIO.SCADA.Push.Tests
             private static byte[] ReadExactly(NetworkStream s, int n)
             {
                 var b = new byte[n];
-                for (int got = 0; got < n;)
-                {
-                    int r = s.Read(b, got, n - got);
-                    if (r <= 0) throw new System.IO.EndOfStreamException();
-                    got += r;
-                }
+                s.ReadExactly(b);
                 return b;
             }
 

@@ -7,7 +7,6 @@ using System.Threading;
 using Xunit;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.RDDC;
-using ZALVIRIO.SCADA.Common.PlugIn;
 using ZALVIRIO.SCADA.Server;
 using ZALVIRIO.SCADA.Permission;
 
