@@ -240,11 +240,14 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
         public void IOTRegisterStoresTheRegistrationGetIOTRegisterInfoReadsItAndIOTUnRegisterRemovesIt()
         {
             var callsBefore = _fx.SystemctlCalls().Length;
+            var topic = $"MELLARIA/{ScadaEnvironment.OSCommand.GetUniqueMachineCode()}/PropertyUpdate";
+            var subscribed = _fx.Subscriptions.Count(t => t == topic);
             var register = PostHttp("IOTRegister", new { AccessProtocol = "MQTT", AccessNode = _fx.AccessNodeUrl, UserName = "box1", Pwd = "pw" })["r"];
             Assert.True((bool)register["IsSuccess"]);
             Assert.True(File.Exists(ResourceHelper.IOTRegisterFilePath));
-            // A new registration restarts the runner.
-            GatewayFixture.WaitFor(() => _fx.SystemctlCalls().Length == callsBefore + 2, "the runner's restart");
+            // A new registration restarts the runner and links to the access node's broker (waited for, so that
+            // the next registration does not connect while this one's connect is pending).
+            GatewayFixture.WaitFor(() => _fx.SystemctlCalls().Length == callsBefore + 2 && _fx.Subscriptions.Count(t => t == topic) > subscribed, "the runner's restart and the broker link");
             Assert.Equal(new[] { "stop MELLARIARun", "start MELLARIARun" }, _fx.SystemctlCalls().Skip(callsBefore));
 
             var info = PostHttp("GetIOTRegisterInfo", null)["r"];
