@@ -1,5 +1,6 @@
 // Part of the stand-in for Cyretix.As.Oib.Common: binding and channel helpers of the OIB client parts, built on the
-// .NET WCF client packages (net.tcp, http(s), and the inproc:// transport of InProcess.cs).
+// .NET WCF client packages. net.tcp and http(s) endpoints go over the stand-ins' plain transport (PlainTcp.cs:
+// TCP, one JSON line per call and reply), inproc:// ones over the in-process transport of InProcess.cs.
 using System;
 using System.Collections.Concurrent;
 using System.Configuration;
@@ -26,18 +27,7 @@ namespace Cyretix.As.Oib.Common.Utilities
             Binding binding;
             string scheme = new Uri(endpoint.Replace('\\', '/')).Scheme;
             if (scheme == InProcessServer.Scheme || InProcessServer.IsRegistered(endpoint)) binding = new InProcessBinding();
-            else if (scheme == Uri.UriSchemeNetTcp)
-            {
-                var tcp = new NetTcpBinding(SecurityMode.None, reliable) { MaxReceivedMessageSize = int.MaxValue, MaxBufferSize = int.MaxValue };
-                tcp.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
-                binding = tcp;
-            }
-            else if (scheme == Uri.UriSchemeHttp || scheme == Uri.UriSchemeHttps)
-            {
-                var http = new BasicHttpBinding(scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None) { MaxReceivedMessageSize = int.MaxValue };
-                http.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
-                binding = http;
-            }
+            else if (scheme == Uri.UriSchemeNetTcp || scheme == Uri.UriSchemeHttp || scheme == Uri.UriSchemeHttps) binding = new PlainTcpBinding();
             else throw new ArgumentException("Unsupported endpoint scheme: " + endpoint, nameof(endpoint));
             binding.CloseTimeout = closeTimeout; binding.OpenTimeout = openTimeout; binding.ReceiveTimeout = receiveTimeout; binding.SendTimeout = sendTimeout;
             return binding;

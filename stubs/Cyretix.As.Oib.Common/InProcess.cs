@@ -53,7 +53,10 @@ namespace Cyretix.As.Oib.Common.ServiceModel
     {
         public override string Scheme => InProcessServer.Scheme;
         public override BindingElementCollection CreateBindingElements() =>
-            new BindingElementCollection { new TextMessageEncodingBindingElement(), new InProcessTransportBindingElement() };
+            new BindingElementCollection { new TextMessageEncodingBindingElement(), new InProcessTransportBindingElement(Dispatcher) };
+
+        /// <summary>Takes a request to an address and returns its reply (here: the in-process server's).</summary>
+        protected virtual Func<Uri, Message, Message> Dispatcher => InProcessServer.Dispatch;
 
         /// <summary>Passes call arguments to the server without serialising them (the endpoint must use this binding).</summary>
         internal static void Prepare(ServiceEndpoint endpoint)
@@ -107,16 +110,19 @@ namespace Cyretix.As.Oib.Common.ServiceModel
 
     internal sealed class InProcessTransportBindingElement : TransportBindingElement
     {
+        private readonly Func<Uri, Message, Message> _dispatch;
+        internal InProcessTransportBindingElement(Func<Uri, Message, Message> dispatch) { _dispatch = dispatch; }
         public override string Scheme => InProcessServer.Scheme;
-        public override BindingElement Clone() => new InProcessTransportBindingElement();
+        public override BindingElement Clone() => new InProcessTransportBindingElement(_dispatch);
         public override bool CanBuildChannelFactory<TChannel>(BindingContext context) => typeof(TChannel) == typeof(IRequestChannel);
-        public override IChannelFactory<TChannel> BuildChannelFactory<TChannel>(BindingContext context) => (IChannelFactory<TChannel>)(object)new InProcessChannelFactory(context.Binding);
+        public override IChannelFactory<TChannel> BuildChannelFactory<TChannel>(BindingContext context) => (IChannelFactory<TChannel>)(object)new InProcessChannelFactory(context.Binding, _dispatch);
     }
 
     internal sealed class InProcessChannelFactory : ChannelFactoryBase<IRequestChannel>
     {
-        internal InProcessChannelFactory(IDefaultCommunicationTimeouts timeouts) : base(timeouts) { }
-        protected override IRequestChannel OnCreateChannel(EndpointAddress address, Uri via) => new InProcessRequestChannel(this, address, via);
+        private readonly Func<Uri, Message, Message> _dispatch;
+        internal InProcessChannelFactory(IDefaultCommunicationTimeouts timeouts, Func<Uri, Message, Message> dispatch) : base(timeouts) { _dispatch = dispatch; }
+        protected override IRequestChannel OnCreateChannel(EndpointAddress address, Uri via) => new InProcessRequestChannel(this, address, via, _dispatch);
         protected override void OnOpen(TimeSpan timeout) { }
         protected override IAsyncResult OnBeginOpen(TimeSpan timeout, AsyncCallback callback, object state) => new CompletedAsyncResult(callback, state, null);
         protected override void OnEndOpen(IAsyncResult result) { }
@@ -124,10 +130,11 @@ namespace Cyretix.As.Oib.Common.ServiceModel
 
     internal sealed class InProcessRequestChannel : ChannelBase, IRequestChannel
     {
-        internal InProcessRequestChannel(ChannelManagerBase manager, EndpointAddress address, Uri via) : base(manager) { RemoteAddress = address; Via = via ?? address.Uri; }
+        private readonly Func<Uri, Message, Message> _dispatch;
+        internal InProcessRequestChannel(ChannelManagerBase manager, EndpointAddress address, Uri via, Func<Uri, Message, Message> dispatch) : base(manager) { RemoteAddress = address; Via = via ?? address.Uri; _dispatch = dispatch; }
         public EndpointAddress RemoteAddress { get; }
         public Uri Via { get; }
-        public Message Request(Message message) => InProcessServer.Dispatch(RemoteAddress.Uri, message);
+        public Message Request(Message message) => _dispatch(RemoteAddress.Uri, message);
         public Message Request(Message message, TimeSpan timeout) => Request(message);
         public IAsyncResult BeginRequest(Message message, AsyncCallback callback, object state) => BeginRequest(message, DefaultSendTimeout, callback, state);
         public IAsyncResult BeginRequest(Message message, TimeSpan timeout, AsyncCallback callback, object state)

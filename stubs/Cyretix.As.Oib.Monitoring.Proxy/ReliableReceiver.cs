@@ -1,12 +1,17 @@
 // Part of the stand-in for the OIB Monitoring proxy (outside code, not served by any registry): the event receiver
 // and the board/station event data it hands on. The .NET WCF client packages cannot host a listener, so the
-// receiver takes the notifications in process: whoever sends the monitoring events (the line server's event service,
-// or its stand-in) delivers them with ReliableReceiver.Deliver(callbackEndpoint, data) to the receiver opened there.
+// receiver listens on its callback endpoint's host and port over the stand-ins' plain transport (Cyretix.As.Oib.Common
+// PlainTcp.cs: TCP, one JSON line per call and reply); the line server (or its stand-in, stubs/Cyretix.As.Oib.LineServer)
+// sends each notification there as the action BoardProcessed or StationEvent.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using Cyretix.As.Oib.Common.ServiceModel;
 using Cyretix.As.Oib.Monitoring.Proxy.Business;
 using Cyretix.As.Oib.Monitoring.Proxy.Business.EventArgs;
 
@@ -62,15 +67,29 @@ namespace Cyretix.As.Oib.Monitoring.Proxy.Business.EventArgs
 
 namespace Cyretix.As.Oib.Monitoring.Proxy.Business.BaseClasses
 {
-    /// <summary>Receiver of the monitoring notifications sent to one callback endpoint.</summary>
+    /// <summary>Receiver of the monitoring notifications sent to one callback endpoint. Its listener stays open for the
+    /// process; a later receiver at the same endpoint takes the notifications from then on.</summary>
     public class ReliableReceiver
     {
         private static readonly ConcurrentDictionary<string, ReliableReceiver> s_receivers = new ConcurrentDictionary<string, ReliableReceiver>(StringComparer.OrdinalIgnoreCase);
+        private static readonly ConcurrentDictionary<string, PlainTcpHost> s_listeners = new ConcurrentDictionary<string, PlainTcpHost>(StringComparer.OrdinalIgnoreCase);
 
         public ReliableReceiver(EndpointAddress callbackEndpoint, Binding binding, bool marshalEventsToCreatorThread)
         {
             CallbackEndpointString = callbackEndpoint.Uri.ToString();
             s_receivers[CallbackEndpointString] = this;
+            var uri = callbackEndpoint.Uri;
+            s_listeners.GetOrAdd(CallbackEndpointString, endpoint => new PlainTcpHost(
+                Dns.GetHostAddresses(uri.Host).Where(a => a.AddressFamily == AddressFamily.InterNetwork).Distinct(), uri.Port, new Sink(endpoint)));
+        }
+
+        /// <summary>The actions the line server sends to the callback endpoint.</summary>
+        private sealed class Sink
+        {
+            private readonly string _endpoint;
+            internal Sink(string endpoint) { _endpoint = endpoint; }
+            public bool BoardProcessed(BoardProcessedData data) => Deliver(_endpoint, data);
+            public bool StationEvent(StationEventComposite data) => Deliver(_endpoint, data);
         }
 
         public string CallbackEndpointString { get; }
@@ -78,7 +97,7 @@ namespace Cyretix.As.Oib.Monitoring.Proxy.Business.BaseClasses
         public event EventHandler<StationEventArgs> StationEventReceived;
 
         /// <summary>Delivers a notification to the receiver at the endpoint; false when none listens there.</summary>
-        public static bool Deliver(string callbackEndpoint, object notification)
+        private static bool Deliver(string callbackEndpoint, object notification)
         {
             if (!s_receivers.TryGetValue(new Uri(callbackEndpoint).ToString(), out var receiver)) return false;
             if (notification is BoardProcessedData board) receiver.BoardProcessedEventReceived?.Invoke(receiver, new BoardProcessedEventArgs(board));

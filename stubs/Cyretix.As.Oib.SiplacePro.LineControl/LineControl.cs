@@ -1,7 +1,8 @@
 // Stand-in for the OIB SIPLACE Pro LineControl client (outside code, not served by any registry): the line status
 // data, the line-control service contract and the LineControl client class, with only the members the driver calls.
-// The client calls the service through WCF; a service registered in process (InProcessServer.Register) at the
-// client's address takes the calls there.
+// The client calls the service through WCF over the stand-ins' plain transport (Cyretix.As.Oib.Common PlainTcp.cs:
+// TCP, one JSON line per call and reply), which the line server's stand-in (stubs/Cyretix.As.Oib.LineServer) serves;
+// the net.tcp binding the caller gives is not served by any stand-in.
 using System;
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
@@ -50,8 +51,7 @@ namespace Cyretix.As.Oib.SiplacePro.LineControl.Proxy.Business.Objects
 
         public LineControl(EndpointAddress remoteAddress, Binding binding)
         {
-            if (InProcessServer.IsRegistered(remoteAddress.Uri.ToString())) binding = new InProcessBinding();
-            _factory = new ChannelFactory<ILineControl>(binding, remoteAddress);
+            _factory = new ChannelFactory<ILineControl>(new PlainTcpBinding(), remoteAddress);
             EndpointHelper.ApplyDefaultBehaviors(_factory);
         }
 

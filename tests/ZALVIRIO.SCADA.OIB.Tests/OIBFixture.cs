@@ -1,14 +1,13 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Cyretix.As.Oib.Common.ServiceModel;
-using Cyretix.As.Oib.Monitoring.Proxy.StandIn;
-using Cyretix.As.Oib.SiplacePro.LineControl.StandIn;
+using Cyretix.As.Oib.LineServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZALVIRIO.SCADA.Common;
-using ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy;
+using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IOCore;
 using ZALVIRIO.SCADA.Server;
 
@@ -18,31 +17,30 @@ namespace ZALVIRIO.SCADA.OIB.Tests
 {
     /// <summary>
     /// Runs a copy of the test project with one OIB device (Server 127.0.0.1) in Modules/IOLink.scfg as the runner
-    /// does. The line server's monitoring event service and line-control service are the in-process stand-ins,
-    /// registered at the addresses the device calls.
+    /// does, against the line server's stand-in program (stubs/Cyretix.As.Oib.LineServer) started as the README
+    /// starts it, with line Line1 of stations S1 and S2. The device reaches it over TCP on 127.0.0.1:1405/1406.
     /// </summary>
     internal sealed class OIBRun : IDisposable
     {
         public const string BoardTag = "生产过程数据";
         public const int LocalPort = 15405;
-        public static readonly string ManagerAddress = "http://127.0.0.1:1405/Cyretix.As.Oib.WS.Eventing.Services/SubscriptionManager";
         public static readonly string CallbackAddress = "net.tcp://" + Environment.MachineName + ":" + LocalPort + "/Cyretix.As.Oib.ZALVIRIO.MELLARIA";
-        public static readonly string LineControlAddress = "net.tcp://" + Environment.MachineName + ":1406/Cyretix.As.Oib.SiplacePro.LineControl/Reliable";
 
-        public MonitoringEventService Events { get; } = new MonitoringEventService(ManagerAddress);
-        public LineControlService Line { get; } = new LineControlService();
+        public LineServer Server { get; } = new LineServer("Line1=S1,S2");
+        /// <summary>The program's log lines, from the start on.</summary>
+        public ConcurrentQueue<string> Log { get; } = new ConcurrentQueue<string>();
         public IProject Project { get; private set; }
         public IOCommand IO { get; private set; }
-        public OIBDevice Device => (OIBDevice)IO.GetDAQManager()["Dev1"];
         private readonly string _dir;
 
         public OIBRun()
         {
             Environment.CurrentDirectory = AppContext.BaseDirectory;
             _dir = Path.Combine(Path.GetTempPath(), "oibtest-" + Guid.NewGuid().ToString("N"));
-            InProcessServer.Register(ManagerAddress, Events);
-            InProcessServer.Register(LineControlAddress, Line);
+            Logger.Log.LogChanged += OnLog;
         }
+
+        private void OnLog(object sender, LogEventArgs e) => Log.Enqueue(e.Content);
 
         public void Start()
         {
@@ -90,7 +88,7 @@ namespace ZALVIRIO.SCADA.OIB.Tests
             IO = (IOCommand)Project.Objects["IOCommand"];
         }
 
-        public string[] Calls(string operation) => Events.Calls.Where(c => c.StartsWith(operation + " ")).ToArray();
+        public string[] Calls(string operation) => Server.Events.Calls.Where(c => c.StartsWith(operation + " ")).ToArray();
 
         public static bool WaitFor(Func<bool> condition, int ms = 10000)
         {
@@ -106,8 +104,8 @@ namespace ZALVIRIO.SCADA.OIB.Tests
         public void Dispose()
         {
             Project?.Stop();
-            InProcessServer.Unregister(ManagerAddress);
-            InProcessServer.Unregister(LineControlAddress);
+            Logger.Log.LogChanged -= OnLog;
+            Server.Dispose();
             try { Directory.Delete(_dir, true); } catch (Exception) { }
         }
     }

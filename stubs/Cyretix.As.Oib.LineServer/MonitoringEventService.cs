@@ -1,11 +1,13 @@
 // Plain stand-in for the SIPLACE OIB monitoring event service of the line server (a server that commands placement
 // machines, not rebuilt): an in-memory WS-Eventing subscription manager that records the subscribe/renew/unsubscribe
-// calls, and Publish, which sends a monitoring notification to every live subscription of the topic through the
-// in-process ReliableReceiver. Serve it with InProcessServer.Register(address, new MonitoringEventService(address)).
+// calls, and Publish, which sends a monitoring notification to every live subscription of the topic, at its delivery
+// endpoint, over the stand-ins' plain transport (Cyretix.As.Oib.Common PlainTcp.cs: TCP, one JSON line per call and
+// reply). LineServer serves it on port 1405.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using Cyretix.As.Oib.Monitoring.Proxy.Business.BaseClasses;
+using Cyretix.As.Oib.Common.ServiceModel;
+using Cyretix.As.Oib.Monitoring.Proxy.Business;
 using Cyretix.As.Oib.WS.Eventing.Contracts.Data;
 using Cyretix.As.Oib.WS.Eventing.Contracts.Messages;
 using Cyretix.As.Oib.WS.Eventing.Contracts.Service;
@@ -82,7 +84,13 @@ namespace Cyretix.As.Oib.Monitoring.Proxy.StandIn
         /// <summary>Sends the notification (BoardProcessedData or StationEventComposite) to the live, unpaused subscriptions of the topic; returns how many took it.</summary>
         public int Publish(string topic, object notification) =>
             _subscriptions.Values.Where(s => s.Topic == topic && !s.Paused && (s.Expires == null || s.Expires.Value > DateTime.UtcNow))
-                .Count(s => ReliableReceiver.Deliver(s.Delivery.EndpointSerialiazable.Uri.ToString(), notification));
+                .Count(s => Deliver(s.Delivery.EndpointSerialiazable.Uri, notification));
+
+        private static bool Deliver(Uri endpoint, object notification)
+        {
+            try { return (bool)PlainTcp.Call(endpoint, notification is BoardProcessedData ? "BoardProcessed" : "StationEvent", new[] { notification }, typeof(bool)); }
+            catch (System.ServiceModel.CommunicationException) { return false; }
+        }
 
         private Subscription Find(Identifier id)
         {

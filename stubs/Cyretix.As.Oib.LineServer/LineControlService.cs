@@ -1,6 +1,6 @@
 // Plain stand-in for the SIPLACE Pro line-control service (a server that commands placement machines, not rebuilt):
-// it keeps a run state per line, answers the status from it and records every call. Serve it in process with
-// InProcessServer.Register(address, new LineControlService(...)).
+// it keeps a run state per line, answers the status from it and records every call. LineServer serves it on port
+// 1406 over the stand-ins' plain transport (Cyretix.As.Oib.Common PlainTcp.cs: TCP, one JSON line per call and reply).
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
