@@ -1,11 +1,19 @@
 // Stand-in for GodSharp.Opc.Da: the DA client (one per server, its groups subscribed to their
-// items) and the outputs it hands to the caller's handlers. The client talks to a DaServerStandIn
-// registered under the same host and ProgId; with none there it fails as COM does (E_FAIL).
+// items) and the outputs it hands to the caller's handlers. OPC DA itself is Windows COM; the client
+// reaches the OPC DA server stand-in (stubs/OpcDaServer) over plain TCP on the configured host, port
+// DaTransport.Port (7690), in UTF-8 text lines with tab-separated fields:
+//   client: CONNECT <ProgId>      server: OK, or ERR <reason> (then it closes)
+//   client: READ <item>           server: ITEM <item> <quality> [<value>] (no value: the item is unknown)
+//   server, unasked: ITEM ... when an item changes, SHUTDOWN <reason> when it stops.
+// Where no server answers for the host and ProgId, Connect fails as COM does (E_FAIL).
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
 using GodSharp.Opc.Da.Options;
 
 namespace GodSharp.Opc.Da
@@ -46,53 +54,10 @@ namespace GodSharp.Opc.Da
         public int Error { get; set; }
     }
 
-    /// <summary>
-    /// An OPC DA server in this process: items with value, quality and time stamp. Setting an item
-    /// sends the change to every subscribed group holding it.
-    /// </summary>
-    public class DaServerStandIn : IDisposable
+    /// <summary>The plain transport the DA client shares with the server stand-in (stubs/OpcDaServer).</summary>
+    public static class DaTransport
     {
-        private static readonly ConcurrentDictionary<string, DaServerStandIn> Servers = new ConcurrentDictionary<string, DaServerStandIn>();
-        private readonly ConcurrentDictionary<string, Item> _items = new ConcurrentDictionary<string, Item>();
-        internal event Action<Item> ItemChanged;
-        internal event Action<string> ShuttingDown;
-
-        public DaServerStandIn(string host, string progId)
-        {
-            Host = host;
-            ProgId = progId;
-            if (!Servers.TryAdd(Key(host, progId), this))
-                throw new InvalidOperationException($"{host}/{progId} is already registered");
-        }
-
-        public string Host { get; }
-        public string ProgId { get; }
-
-        private static string Key(string host, string progId) => (host ?? "").ToLowerInvariant() + "/" + progId;
-
-        internal static DaServerStandIn Find(string host, string progId) =>
-            Servers.TryGetValue(Key(host, progId), out var server) ? server : null;
-
-        public void SetItem(string itemName, object value, Quality quality = Quality.Good)
-        {
-            var item = new Item { ItemName = itemName, Value = value, Quality = quality, Timestamp = DateTime.Now };
-            _items[itemName] = item;
-            ItemChanged?.Invoke(item);
-        }
-
-        public object GetItem(string itemName) => _items.TryGetValue(itemName, out var item) ? item.Value : null;
-
-        internal Item Read(string itemName) =>
-            _items.TryGetValue(itemName, out var item) ? item : new Item { ItemName = itemName, Quality = Quality.Bad, Timestamp = DateTime.Now };
-
-        /// <summary>Tells the connected clients the server shuts down, then unregisters it.</summary>
-        public void Shutdown(string reason)
-        {
-            ShuttingDown?.Invoke(reason);
-            Servers.TryRemove(Key(Host, ProgId), out _);
-        }
-
-        public void Dispose() => Servers.TryRemove(Key(Host, ProgId), out _);
+        public const int Port = 7690;
     }
 
     public interface IOpcGroup
@@ -115,72 +80,121 @@ namespace GodSharp.Opc.Da
         public OpcGroup(DaClient client, GroupData group) { _client = client; Group = group; }
         public GroupData Group { get; }
 
-        /// <summary>Sends the current value of every item of the group to the data handler.</summary>
+        /// <summary>Asks the server for the current value of every item of the group; the answers go to the data handler.</summary>
         public void RefreshAsync()
         {
-            if (!_client.Connected)
-                throw Marshal.GetExceptionForHR(unchecked((int)0x80004005));
             foreach (var tag in Group.Tags)
-                _client.Notify(Group, _client.Server.Read(tag.ItemName));
+                _client.Send("READ\t" + tag.ItemName);
         }
     }
 
     internal class DaClient : IOpcDaClient
     {
         private readonly DaClientOptions _options;
+        private readonly object _lock = new object();
+        private TcpClient _tcp;
+        private StreamWriter _writer;
 
         public DaClient(DaClientOptions options) { _options = options; }
 
-        internal DaServerStandIn Server { get; private set; }
-        public bool Connected => Server != null;
+        public bool Connected => _tcp != null;
         public Dictionary<string, IOpcGroup> Groups { get; } = new Dictionary<string, IOpcGroup>();
+
+        private static Exception Fail() => Marshal.GetExceptionForHR(unchecked((int)0x80004005));
 
         public void Connect()
         {
             if (Connected)
                 return;
-            var server = DaServerStandIn.Find(_options.Data.Host, _options.Data.ProgId);
-            if (server == null)
-                throw Marshal.GetExceptionForHR(unchecked((int)0x80004005));
+            var tcp = new TcpClient();
+            StreamReader reader;
+            try
+            {
+                tcp.Connect(_options.Data.Host, DaTransport.Port);
+                reader = new StreamReader(tcp.GetStream(), new UTF8Encoding(false));
+                _writer = new StreamWriter(tcp.GetStream(), new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
+                _writer.WriteLine("CONNECT\t" + _options.Data.ProgId);
+                if (reader.ReadLine() != "OK")
+                    throw Fail();
+            }
+            catch (Exception)
+            {
+                tcp.Dispose();
+                throw Fail();
+            }
             Groups.Clear();
             foreach (var group in _options.Data.Groups)
                 Groups[group.Name] = new OpcGroup(this, group);
-            Server = server;
-            server.ItemChanged += OnItemChanged;
-            server.ShuttingDown += OnShuttingDown;
+            _tcp = tcp;
+            new Thread(() => Receive(tcp, reader)) { IsBackground = true }.Start();
         }
 
-        private void OnItemChanged(Item item)
+        internal void Send(string line)
         {
-            foreach (var group in Groups.Values.Select(g => g.Group).Where(g => g.IsSubscribed))
-                if (group.Tags.Any(t => t.ItemName == item.ItemName))
-                    Notify(group, item);
+            lock (_lock)
+            {
+                if (!Connected)
+                    throw Fail();
+                try { _writer.WriteLine(line); }
+                catch (Exception) { throw Fail(); }
+            }
         }
 
-        internal void Notify(GroupData group, Item item)
+        /// <summary>Hands each item line to the groups holding the item; a SHUTDOWN line or a lost link goes to the shutdown handler.</summary>
+        private void Receive(TcpClient tcp, StreamReader reader)
+        {
+            string reason = "connection to the server lost";
+            try
+            {
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    var fields = line.Split('\t');
+                    if (fields[0] == "SHUTDOWN")
+                    {
+                        reason = fields.Length > 1 ? fields[1] : "";
+                        break;
+                    }
+                    if (fields[0] != "ITEM" || fields.Length < 3)
+                        continue;
+                    var item = new Item { ItemName = fields[1], Quality = (Quality)int.Parse(fields[2]), Value = fields.Length > 3 ? fields[3] : null, Timestamp = DateTime.Now };
+                    foreach (var group in Groups.Values.Select(g => g.Group).Where(g => g.Tags.Any(t => t.ItemName == item.ItemName)))
+                        Notify(group, item);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            if (_tcp != tcp)
+                return;
+            Disconnect();
+            _options.OnServerShutdownHandler?.Invoke(new Server { Host = _options.Data.Host, ProgId = _options.Data.ProgId }, reason);
+        }
+
+        private void Notify(GroupData group, Item item)
         {
             var handle = group.Tags.FirstOrDefault(t => t.ItemName == item.ItemName)?.ClientHandle ?? 0;
-            _options.OnDataChangedHandler?.Invoke(new DataChangedOutput
+            try
             {
-                GroupClientHandle = group.ClientHandle,
-                Data = new Item { ItemName = item.ItemName, ClientHandle = handle, Value = item.Value, Quality = item.Quality, Timestamp = item.Timestamp }
-            });
-        }
-
-        private void OnShuttingDown(string reason)
-        {
-            var server = Server;
-            Disconnect();
-            _options.OnServerShutdownHandler?.Invoke(new Server { Host = server?.Host, ProgId = server?.ProgId }, reason);
+                _options.OnDataChangedHandler?.Invoke(new DataChangedOutput
+                {
+                    GroupClientHandle = group.ClientHandle,
+                    Data = new Item { ItemName = item.ItemName, ClientHandle = handle, Value = item.Value, Quality = item.Quality, Timestamp = item.Timestamp }
+                });
+            }
+            catch (Exception)
+            {
+                // A failing handler does not end the link, as a COM event sink's would not.
+            }
         }
 
         public void Disconnect()
         {
-            if (Server == null)
-                return;
-            Server.ItemChanged -= OnItemChanged;
-            Server.ShuttingDown -= OnShuttingDown;
-            Server = null;
+            lock (_lock)
+            {
+                _tcp?.Dispose();
+                _tcp = null;
+            }
         }
 
         public void Dispose() => Disconnect();

@@ -1,5 +1,5 @@
-// Stand-in for a TDengine server's REST endpoint (taosAdapter), for tests of the TDengine client:
-// an HttpListener on 127.0.0.1 that answers /rest/login/{user}/{password} with a token and runs
+// Stand-in for a TDengine server's REST endpoint (taosAdapter), for the TDengine client (099):
+// an HttpListener on the given host and port (Program.cs starts it) that answers /rest/login/{user}/{password} with a token and runs
 // the SQL the client sends to /rest/sql (header "Authorization: Taosd <token>") on tables kept in
 // memory. Supported: CREATE DATABASE IF NOT EXISTS, CREATE STABLE IF NOT EXISTS (columns and
 // tags), SHOW CREATE STABLE, INSERT INTO db.stable(tbname,...) VALUES (...),..., and
@@ -54,12 +54,12 @@ namespace TDengine
         /// </summary>
         public List<string> Statements { get; } = new List<string>();
 
-        public RestServer(int port, string user = "root", string password = "taosdata")
+        public RestServer(string host, int port, string user = "root", string password = "taosdata")
         {
             Port = port;
             _user = user;
             _password = password;
-            _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            _listener.Prefixes.Add($"http://{host}:{port}/");
             _listener.Start();
             _thread = new Thread(Listen) { IsBackground = true };
             _thread.Start();

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZALVIRIO.SCADA.IOCore.Device;
@@ -49,10 +47,8 @@ namespace ZALVIRIO.SCADA.CNC.Tests
         [Fact]
         public void Syntec_FromIOLinkDevice_LoadsClientLibraryByVersionStartsAndStops()
         {
-            // Where the driver loads the client library from: SyntecLib_<Version>/ in the working directory.
-            var lib = Path.Combine(AppContext.BaseDirectory, "SyntecLib_V4");
-            Directory.CreateDirectory(lib);
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "Syntec.RemoteCNC.dll"), Path.Combine(lib, "Syntec.RemoteCNC.dll"), true);
+            // The driver loads the client library from SyntecLib_<Version>/ in the working directory,
+            // where the build puts it as the runner's publish does.
             StartsPollsAndStops(Device("ZALVIRIO.SCADA.IO.CNC.Syntec.SyntecDevice,ZALVIRIO.SCADA.IO.CNC.dll", "Syntec", "Syntec1", new JObject
             {
                 ["ClassType"] = "ZALVIRIO.SCADA.IO.CNC.Syntec.SyntecConfig,ZALVIRIO.SCADA.IO.CNC.dll",

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -189,28 +190,39 @@ namespace ZALVIRIO.SCADA.HDA.Tests
         }
 
         /// <summary>
-        /// The same storing and querying through TDengine's REST stand-in (its password DES-encrypted
-        /// in the .scfg, as HDAServer.Load reads it).
+        /// The same storing, and the WebAPI history query of two tags, through TDengine's REST
+        /// stand-in started as the README says (its password DES-encrypted in the .scfg, as
+        /// HDAServer.Load reads it).
         /// </summary>
         [Fact]
-        public void TDengine_SimulatorValuesAreStored_AndHistoryQueryReturnsThem()
+        public void TDengine_TwoTagsAreStored_AndWebApiHistoryQueryReturnsThem()
         {
             var port = HDARun.FreePort();
-            using (var server = new global::TDengine.RestServer(port))
-            using (var run = HDARun.Start((r, json) =>
+            using var server = Process.Start(new ProcessStartInfo("dotnet", $"TDengine.dll 127.0.0.1 {port}") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
+            try
             {
-                var db = json["DataSources"][0]["DatabaseConfig"];
-                db["ClientProviderString"] = "ZALVIRIO.SCADA.TDengine.TDengineClient,ZALVIRIO.SCADA.TDengine.dll";
-                db["ConfigProviderString"] = "ZALVIRIO.SCADA.TDengine.Entities.TDengineConnectionConfig,ZALVIRIO.SCADA.TDengine.dll";
-                db["Config"] = JObject.FromObject(new { ServerName = $"http://127.0.0.1:{port}", DatabaseName = "scada", UserName = "root",
-                    Password = ZALVIRIO.SCADA.HDA.Common.SafetyHelper.DesEncrypt("taosdata") });
-            }))
-            {
+                Assert.StartsWith("TDengine REST stand-in", server.StandardOutput.ReadLine());
+                using var run = HDARun.Start((r, json) =>
+                {
+                    var db = json["DataSources"][0]["DatabaseConfig"];
+                    db["ClientProviderString"] = "ZALVIRIO.SCADA.TDengine.TDengineClient,ZALVIRIO.SCADA.TDengine.dll";
+                    db["ConfigProviderString"] = "ZALVIRIO.SCADA.TDengine.Entities.TDengineConnectionConfig,ZALVIRIO.SCADA.TDengine.dll";
+                    db["Config"] = JObject.FromObject(new { ServerName = $"http://127.0.0.1:{port}", DatabaseName = "scada", UserName = "root",
+                        Password = ZALVIRIO.SCADA.HDA.Common.SafetyHelper.DesEncrypt("taosdata") });
+                }, webApi: true);
                 var from = DateTime.Now.AddMinutes(-1);
-                Assert.True(HDARun.WaitFor(() => Values(QueryDb(run, new List<string> { "Tag.Demo.Sine" }), "Sine").Count >= 3), "simulator values reach TDengine");
-                var values = Values(Series(run.Command.QueryToSER(new List<string> { "Tag.Demo.Sine" }, from, DateTime.Now.AddMinutes(1), 100)), "Sine");
-                Assert.True(values.Count >= 3);
-                Assert.All(values, v => Assert.IsType<double>(v));
+                run.Tag("Tag.Demo.Count").UpdateTagValue(5L, 192, DateTime.Now, "test");
+                Assert.True(HDARun.WaitFor(() => Values(QueryDb(run, new List<string> { "Tag.Demo.Sine" }), "Sine").Count >= 3
+                    && Values(QueryDb(run, Count), "Count").Count == 1), "values reach TDengine");
+                var answer = run.Post("dataService/webapi/HDA/QueryToSER",
+                    new JArray(new JArray("Tag.Demo.Sine", "Tag.Demo.Count"), from, DateTime.Now.AddMinutes(1), 100, false));
+                var series = answer["Data"].ToObject<List<Serie>>();
+                Assert.True(Values(series, "Sine").Count >= 3, answer.ToString());
+                Assert.Equal(new object[] { 5L }, Values(series, "Count").ToArray());
+            }
+            finally
+            {
+                server.Kill();
             }
         }
     }

@@ -234,8 +234,11 @@ namespace ZALVIRIO.SCADA.History.Tests
         public void TDengine_StoresTagValues_AndHistoryQueryReturnsThem()
         {
             var port = FreePort();
-            using (var server = new global::TDengine.RestServer(port))
+            // The stand-in started as the README says.
+            using var server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", $"TDengine.dll 127.0.0.1 {port}") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
+            try
             {
+                Assert.StartsWith("TDengine REST stand-in", server.StandardOutput.ReadLine());
                 var config = LoadConfig("ZALVIRIO.SCADA.TDengine.TDengineClient", "ZALVIRIO.SCADA.TDengine.Entities.TDengineConnectionConfig",
                     "ZALVIRIO.SCADA.TDengine.dll", new { ServerName = $"http://127.0.0.1:{port}", DatabaseName = "scada", UserName = "root", Password = "taosdata" });
                 using (var engine = new DBEngine { CacheEnabled = false, DatabaseStrategies = config.DatabaseStrategies, DBClient = config.CreateClient() })
@@ -255,6 +258,10 @@ namespace ZALVIRIO.SCADA.History.Tests
                     Assert.Equal(7L, Rows(series, "T2").Single()[1]);
                     Assert.Equal(3L, engine.Count(new List<string> { "Tag.G1.T1", "Tag.G1.T2" }, now.AddMinutes(-1), now.AddMinutes(1)).Result);
                 }
+            }
+            finally
+            {
+                server.Kill();
             }
         }
     }

@@ -1,5 +1,5 @@
 using System;
-using GodSharp.Opc.Da;
+using System.Diagnostics;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static ZALVIRIO.SCADA.OPC.Tests.OpcFixture;
@@ -8,44 +8,55 @@ namespace ZALVIRIO.SCADA.OPC.Tests
 {
     /// <summary>
     /// The OPC DA driver (082 OpcDaDevice through its OPCServer wrapper) in a project loaded as the
-    /// runner loads it, against the stand-in DA server of the GodSharp stand-in.
+    /// runner loads it, against the OPC DA server stand-in started as the README says
+    /// (dotnet OpcDaServer.dll host ProgId item=value ..., items set on its standard input).
     /// </summary>
     public class OpcDaDriverTests
     {
         private const string DeviceClass = "ZALVIRIO.SCADA.IO.OPCDA.OpcDaDevice,ZALVIRIO.SCADA.IO.OPCDA.dll";
 
         [Fact]
-        public void SubscribedItems_RefreshThenChangesReachTheTags_WithTheirQuality()
+        public void ServerItemsReachTheTags_ChangesFollow_AnUnknownItemIsBad()
         {
-            var progId = "Test.DaServer." + Guid.NewGuid().ToString("N").Substring(0, 6);
-            using var server = new DaServerStandIn("127.0.0.1", progId);
-            server.SetItem("Channel1.Dev.Temp", 12.5);
-            server.SetItem("Channel1.Dev.Run", true);
-            var project = StartDevice(OpcFixture.Device(DeviceClass, "OPCDA", "Da1", new JObject
+            using var server = Process.Start(new ProcessStartInfo("dotnet", "OpcDaServer.dll 127.0.0.1 Test.DaServer Channel1.Dev.Temp=12.5 Channel1.Dev.Run=true")
             {
-                ["ClassType"] = "ZALVIRIO.SCADA.IO.OPCDA.OpcDAConfig,ZALVIRIO.SCADA.IO.OPCDA.dll",
-                ["ServerHost"] = "127.0.0.1",
-                ["ProgramId"] = progId,
-                ["Name"] = "Da"
-            },
-                IoTag("Temp", "DoubleIOTag", "Channel1.Dev.Temp", "Double", "ReadOnly"),
-                IoTag("Run", "BoolIOTag", "Channel1.Dev.Run", "Boolean", "ReadOnly")));
-            var io = Io(project);
+                WorkingDirectory = AppContext.BaseDirectory,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            });
             try
             {
-                // Values set before the connection come with the refresh the watchdog asks for.
-                Assert.True(WaitFor(() => Convert.ToDouble(io.ReadIOTag("IO.Da1.Temp")) == 12.5 && (bool)io.ReadIOTag("IO.Da1.Run")),
-                    $"{io.ReadIOTag("IO.Da1.Temp")} {io.ReadIOTag("IO.Da1.Run")}");
-                Assert.Equal(1, Quality(project, "IO.Da1.Temp"));
+                Assert.StartsWith("OPC DA server", server.StandardOutput.ReadLine());
+                var project = StartDevice(OpcFixture.Device(DeviceClass, "OPCDA", "Da1", new JObject
+                {
+                    ["ClassType"] = "ZALVIRIO.SCADA.IO.OPCDA.OpcDAConfig,ZALVIRIO.SCADA.IO.OPCDA.dll",
+                    ["ServerHost"] = "127.0.0.1",
+                    ["ProgramId"] = "Test.DaServer",
+                    ["Name"] = "Da"
+                },
+                    IoTag("Temp", "DoubleIOTag", "Channel1.Dev.Temp", "Double", "ReadOnly"),
+                    IoTag("Run", "BoolIOTag", "Channel1.Dev.Run", "Boolean", "ReadOnly"),
+                    IoTag("Gone", "DoubleIOTag", "Channel1.Dev.Gone", "Double", "ReadOnly")));
+                var io = Io(project);
+                try
+                {
+                    // Values set before the connection come with the refresh the watchdog asks for.
+                    Assert.True(WaitFor(() => Convert.ToDouble(io.ReadIOTag("IO.Da1.Temp")) == 12.5 && (bool)io.ReadIOTag("IO.Da1.Run")),
+                        $"{io.ReadIOTag("IO.Da1.Temp")} {io.ReadIOTag("IO.Da1.Run")}");
+                    Assert.Equal(1, Quality(project, "IO.Da1.Temp"));
+                    Assert.NotEqual(1, Quality(project, "IO.Da1.Gone"));
 
-                server.SetItem("Channel1.Dev.Temp", 13.75);
-                Assert.True(WaitFor(() => Convert.ToDouble(io.ReadIOTag("IO.Da1.Temp")) == 13.75));
-                server.SetItem("Channel1.Dev.Temp", 14.0, GodSharp.Opc.Da.Quality.Bad);
-                Assert.True(WaitFor(() => Quality(project, "IO.Da1.Temp") != 1), $"{Quality(project, "IO.Da1.Temp")}");
+                    server.StandardInput.WriteLine("Channel1.Dev.Temp=13.75");
+                    Assert.True(WaitFor(() => Convert.ToDouble(io.ReadIOTag("IO.Da1.Temp")) == 13.75));
+                }
+                finally
+                {
+                    project.Stop();
+                }
             }
             finally
             {
-                project.Stop();
+                server.Kill();
             }
         }
     }
