@@ -6,8 +6,10 @@ using ZALVIRIO.SCADA.Common.Log;
 namespace ZALVIRIO.SCADA.Gateway
 {
     /// <summary>
-    /// The service node agent's start: GatewayServiceManager runs until Ctrl+C or SIGTERM, then
-    /// stops. An optional first argument is the address the gateway ports listen on (e.g. 127.0.0.1).
+    /// The service node agent's start (dotnet MELLARIAListener.dll): GatewayServiceManager runs until
+    /// Ctrl+C or SIGTERM, then stops. The environment variable MELLARIA_LISTEN_IP may name the address
+    /// the gateway ports listen on (e.g. 127.0.0.1); it is no argument, since the runner's
+    /// ListenMonitor finds the listener by the last word of its command line.
     /// </summary>
     public static class Program
     {
@@ -19,10 +21,7 @@ namespace ZALVIRIO.SCADA.Gateway
             using var sigTerm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, ctx => { ctx.Cancel = true; stop.Set(); });
 
             var manager = GatewayServiceManager.GetInstance();
-            if (args.Length > 0)
-            {
-                manager.ListenIp = args[0];
-            }
+            manager.ListenIp = Environment.GetEnvironmentVariable("MELLARIA_LISTEN_IP");
             manager.Start();
             Logger.Info("Gateway service node started");
             stop.Wait();

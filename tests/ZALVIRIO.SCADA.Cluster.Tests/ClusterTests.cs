@@ -27,7 +27,8 @@ namespace ZALVIRIO.SCADA.Cluster.Tests
         }
 
         /// <summary>
-        /// A project whose only module is the Edge, pointed at the gateway; its WebAPI port is webApiPort.
+        /// A project with the Edge, pointed at the gateway, and the demo's tags and simulator device; its
+        /// WebAPI port is webApiPort.
         /// </summary>
         private IProject StartEdgeProject(int webApiPort)
         {
@@ -35,7 +36,11 @@ namespace ZALVIRIO.SCADA.Cluster.Tests
             var dir = Path.Combine(Path.GetTempPath(), "edge-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "Modules"));
             File.WriteAllText(Path.Combine(dir, "Edge.sproj"), @"{ ""Name"": ""EdgeDemo"", ""ProjectMode"": ""Runtime"", ""ProjectState"": ""Running"", ""Guid"": """ + Guid.NewGuid() + @""",
-  ""Modules"": [ { ""Name"": ""Edge"", ""IsEnable"": true, ""RunType"": ""ZALVIRIO.SCADA.EdgeGateway.Edge,ZALVIRIO.SCADA.EdgeGateway.dll"", ""RunMode"": ""Single"", ""FileName"": ""Modules/Edge.scfg"", ""RunIndex"": 1 } ] }");
+  ""Modules"": [ { ""Name"": ""Edge"", ""IsEnable"": true, ""RunType"": ""ZALVIRIO.SCADA.EdgeGateway.Edge,ZALVIRIO.SCADA.EdgeGateway.dll"", ""RunMode"": ""Single"", ""FileName"": ""Modules/Edge.scfg"", ""RunIndex"": 1 },
+    { ""Name"": ""TagServer"", ""IsEnable"": true, ""RunType"": ""ZALVIRIO.SCADA.Tag.TagServer,ZALVIRIO.SCADA.Tag.dll"", ""RunMode"": ""Single"", ""FileName"": ""Modules/Tag.scfg"", ""RunIndex"": 2 },
+    { ""Name"": ""IOLinkServer"", ""IsEnable"": true, ""RunType"": ""ZALVIRIO.SCADA.IOCore.IOLinkServer,ZALVIRIO.SCADA.IOCore.dll"", ""RunMode"": ""Single"", ""FileName"": ""Modules/IOLink.scfg"", ""RunIndex"": 3 } ] }");
+            foreach (var file in new[] { "Tag.scfg", "IOLink.scfg" })
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "Demo", "Modules", file), Path.Combine(dir, "Modules", file));
             File.WriteAllText(Path.Combine(dir, "Modules", "Edge.scfg"), @"{ ""HealCheckConfig"": { ""Interval"": 300, ""HeartbeatTimeoutCount"": 3, ""IsReConnect"": true },
   ""RegisterConfig"": { ""RetryInterval"": 300, ""Enabled"": true, ""UserName"": ""MELLARIA"", ""Psw"": ""MELLARIA"",
     ""ServerInfos"": [ { ""Name"": ""Node1"", ""Ip"": ""127.0.0.1"", ""Port"": " + _gw.Port + @" } ] } }");
@@ -66,6 +71,11 @@ namespace ZALVIRIO.SCADA.Cluster.Tests
                 var edge = _gw.Edges().First(e => $"{e["Ip"]}:{e["Port"]}" == key);
                 Assert.Equal(Environment.MachineName, edge["ServerId"].ToString());
                 Assert.Equal("EdgeDemo", edge["EdgeBaseInfo"]?["ProjectName"]?.ToString());
+                // The demo's simulator device, and its four tags beside the Tag module's system tags.
+                var tagCount = ((ZALVIRIO.SCADA.Tag.TagCommand)project.Objects["TagCommand"]).GetTagCount();
+                Assert.True(tagCount > 4);
+                Assert.Equal(1, (int)edge["EdgeBaseInfo"]["DeviceCount"]);
+                Assert.Equal(tagCount, (int)edge["EdgeBaseInfo"]["TagCount"]);
             }
             finally
             {

@@ -32,8 +32,6 @@ namespace ZALVIRIO.SCADA.Cluster.Tests
         public GatewayFixture()
         {
             File.Delete(Path.Combine(Dir, "EdgeInfos.cache"));
-            Directory.CreateDirectory(Path.Combine(Dir, "microApp", "my"));
-            File.WriteAllText(Path.Combine(Dir, "microApp", "my", "index.html"), "<html>management app</html>");
             var config = new JObject
             {
                 ["ServerInfos"] = new JArray(new JObject { ["Name"] = "Node1", ["Ip"] = "127.0.0.1", ["Port"] = Port }),

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using ZALVIRIO.SCADA.ApiCommon.Info;
+using ZALVIRIO.SCADA.Common;
+using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.EdgeGateway.Helper;
 using ZALVIRIO.SCADA.Helper;
 
@@ -48,6 +50,7 @@ namespace ZALVIRIO.SCADA.EdgeGateway.Service
         {
             var listen = BaseService<ListenService>.GetInstance();
             var edge = BaseService<EdgeGatewayManager>.GetInstance().Edge;
+            var project = edge?.ModuleContext?.Host;
             var info = new EdgeGatewayInfo()
             {
                 Ip = listen.ClientIp,
@@ -59,6 +62,8 @@ namespace ZALVIRIO.SCADA.EdgeGateway.Service
                     ProjectName = edge?.ModuleContext?.Host?.Name,
                     ProjectFullPath = edge?.ModuleContext?.HostDir,
                     IsRunning = edge?.IsRunning ?? false,
+                    DeviceCount = GetCount(project, "IOCommand", "GetDeviceCount"),
+                    TagCount = GetCount(project, "TagCommand", "GetTagCount"),
                     ServiceStartTime = _startTime,
                     MachineName = Environment.MachineName,
                     OSVersion = RuntimeInformation.OSDescription,
@@ -69,6 +74,23 @@ namespace ZALVIRIO.SCADA.EdgeGateway.Service
             {
                 ApiHelper.Post("DataCenterService", "SyncEdgeInfo", ApiHelper.ApiRequest(new object[] { info }, item.Token), item.Ip, item.Port, 5000);
             }
+        }
+
+        /// <summary>
+        /// A count from the project's IO or Tag command (all groups and types); 0 when the project has
+        /// no such module.
+        /// </summary>
+        private static int GetCount(IProject project, string commandName, string methodName)
+        {
+            if (project?.Objects != null && project.Objects.TryGetValue(commandName, out var command))
+            {
+                var methodInfo = command.GetType().GetMethod(methodName);
+                if (methodInfo != null)
+                {
+                    return (int)DynamicEmitCalls.GetMethodInvoker(methodInfo).Invoke(command, new object[] { "" });
+                }
+            }
+            return 0;
         }
     }
 }

@@ -115,6 +115,9 @@ namespace ZALVIRIO.SCADA.Gateway.Monitor
                 ListenRunServiceExeName = $"{ListenRunServiceProgressName}.dll";
             }
             _instance = this;
+            _listenThread = new Thread(Listen);
+            _listenThread.IsBackground = true;
+            _listenThread.Start();
         }
         // 运行了的心跳消息
         private bool _oldHeartbeatStatus;

@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Log;
+using ZALVIRIO.SCADA.Gateway.Monitor;
 using ZALVIRIO.SCADA.Server;
 using MELLARIARunner;
 using System;
@@ -57,6 +58,9 @@ namespace ObtaRia
                 // still logged.
                 _serverHost?.Project?.Start();
                 Logger.Info("工程启动完成");
+                // The runner's link to the listener (heartbeat, WebAPI address); null when the
+                // global config turns monitoring off.
+                ListenMonitor.GetInstance();
             }
             catch (Exception e)
             {
