@@ -11,6 +11,7 @@ using MQTTnet;
 using MQTTnet.Server;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using ZALVIRIO.SCADA.Tests;
 using ZALVIRIO.SCADA.Gateway.Helper;
 using ZALVIRIO.SCADA.SuperSocket;
 using ZALVIRIO.SCADA.SuperSocket.Message;
@@ -52,6 +53,8 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
 
         public MqttServer Broker { get; }
         public ConcurrentQueue<string> Subscriptions { get; } = new ConcurrentQueue<string>();
+
+        private readonly FileStream _agentPorts = AgentPorts.Hold();
 
         public GatewayFixture()
         {
@@ -179,6 +182,7 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
             Environment.SetEnvironmentVariable("PATH", _oldPath);
             if (File.Exists(ResourceHelper.IOTRegisterFilePath)) File.Delete(ResourceHelper.IOTRegisterFilePath);
             try { Directory.Delete(TempDir, true); } catch { }
+            _agentPorts.Dispose();
         }
     }
 

@@ -8,6 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using ZALVIRIO.SCADA.Tests;
 using ZALVIRIO.SCADA.SuperSocket;
 
 namespace ZALVIRIO.SCADA.Start.Tests
@@ -84,6 +85,7 @@ namespace ZALVIRIO.SCADA.Start.Tests
         [Fact]
         public void Runner_LinksToTheListenerStartedBesideIt()
         {
+            using var agentPorts = AgentPorts.Hold();
             InstallRunner();
             var listener = Start("MELLARIAListener.dll");
             var runner = Start("MELLARIARun.dll");
