@@ -9,6 +9,7 @@ using ZALVIRIO.SCADA.EventBus;
 using ZALVIRIO.SCADA.EventBus.Interface;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,10 +101,10 @@ namespace ZALVIRIO.SCADA.Recipe
         public bool AddRecipeElement(Element element)
         {
             if (string.IsNullOrEmpty(element.Name) || (Elements[element.Name] != null)) return false;
-            // The message cache is untagged while the collections change and tagged again before
-            // the single Add message is sent, so only that one message comes out of the change.
+            // The thread is tagged (its changes send no message) while the collections change and
+            // untagged before the single Add message is sent, so only that one message comes out.
             var cache = ServerHostManager.GetServerHost().Project.MsgCache;
-            cache.UnTagCurrentThread();
+            cache.TagCurrentThread();
             element.Recipe = this;
             Elements.Add(element);
             // Each existing record gets a slot for the new element so every record keeps one value
@@ -112,7 +113,7 @@ namespace ZALVIRIO.SCADA.Recipe
             {
                 item.AddElement(element);
             }
-            cache.TagCurrentThread();
+            cache.UnTagCurrentThread();
             CollectionMsg msg = new CollectionMsg()
             {
                 MsgSource = nameof(Elements),
@@ -155,14 +156,14 @@ namespace ZALVIRIO.SCADA.Recipe
         {
             if (Records[record.Name] != null) return false;
             var cache = ServerHostManager.GetServerHost().Project.MsgCache;
-            cache.UnTagCurrentThread();
+            cache.TagCurrentThread();
             record.Recipe = this;
             Records.Add(record);
             foreach (var item in Elements)
             {
                 record.AddElement(item);
             }
-            cache.TagCurrentThread();
+            cache.UnTagCurrentThread();
             CollectionMsg msg = new CollectionMsg()
             {
                 MsgSource = nameof(Records),
@@ -179,13 +180,13 @@ namespace ZALVIRIO.SCADA.Recipe
             // Recipe is not set here.
             if (Records[record.Name] != null || Records.Count < index) return false;
             var cache = ServerHostManager.GetServerHost().Project.MsgCache;
-            cache.UnTagCurrentThread();
+            cache.TagCurrentThread();
             Records.Insert(index, record);
             foreach (var item in Elements)
             {
                 record.AddElement(item);
             }
-            cache.TagCurrentThread();
+            cache.UnTagCurrentThread();
             CollectionMsg msg = new CollectionMsg()
             {
                 MsgSource = $"{nameof(Records)};{index}",
@@ -200,13 +201,13 @@ namespace ZALVIRIO.SCADA.Recipe
         {
             if ((element == null) || !Elements.Contains(element)) return false;
             var cache = ServerHostManager.GetServerHost().Project.MsgCache;
-            cache.UnTagCurrentThread();
+            cache.TagCurrentThread();
             Elements.Remove(element);
             foreach (var item in Records)
             {
                 item.RemoveElement(element);
             }
-            cache.TagCurrentThread();
+            cache.UnTagCurrentThread();
             CollectionMsg msg = new CollectionMsg()
             {
                 MsgSource = nameof(Elements),
@@ -230,10 +231,10 @@ namespace ZALVIRIO.SCADA.Recipe
         {
             if ((record == null) || !Records.Contains(record)) return false;
             var cache = ServerHostManager.GetServerHost().Project.MsgCache;
-            cache.UnTagCurrentThread();
+            cache.TagCurrentThread();
             Records.Remove(record);
 
-            cache.TagCurrentThread();
+            cache.UnTagCurrentThread();
             CollectionMsg msg = new CollectionMsg()
             {
                 MsgSource = nameof(Records),
@@ -440,6 +441,18 @@ namespace ZALVIRIO.SCADA.Recipe
         {
             bool resolveSuccessfully = true;
             var collMsg = msg as CollectionMsg;
+            object[] values = null;
+            // An element or record from the partner arrives as JSON: a removed one is this recipe's
+            // of that name, an added one is made here and the record then takes its values.
+            if (collMsg?.Item is JObject item)
+            {
+                var name = item.Value<string>("Name");
+                var description = item.Value<string>("Description") ?? "";
+                values = item["Values"]?.ToObject<object[]>();
+                collMsg.Item = collMsg.EventName == "Remove" ? this[name]
+                    : collMsg.MsgSource == nameof(Elements) ? new Element(this) { Name = name, DataType = item["DataType"]?.ToObject<Type>(), LinkTagFullName = item.Value<string>("LinkTagFullName"), Description = description }
+                    : new Record(this) { Name = name, Description = description };
+            }
             if (collMsg != null)
             {
                 if (collMsg.EventName == "Add")
@@ -451,7 +464,10 @@ namespace ZALVIRIO.SCADA.Recipe
                     }
                     if (collMsg.MsgSource == @"Records" && (collMsg.Item is Record))
                     {
-                        AddRecipeRecord((Record)collMsg.Item);
+                        if (AddRecipeRecord((Record)collMsg.Item) && values != null)
+                        {
+                            ((Record)collMsg.Item).Values = values;
+                        }
                         return resolveSuccessfully;
                     }
                 }

@@ -1,9 +1,11 @@
 using Newtonsoft.Json;
 
 using ZALVIRIO.SCADA.Common;
+using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Command;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Message;
+using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.RDDC;
 using ZALVIRIO.SCADA.Common.Repository;
 using ZALVIRIO.SCADA.Common.Script;
@@ -263,6 +265,11 @@ namespace ZALVIRIO.SCADA.Recipe
         /// <param name="image"></param>
         public void ResolveImage(object image)
         {
+            // The partner's image arrives as the JSON text of the string array ReadImage returns.
+            if (image is string text)
+            {
+                image = JsonHelper.JsonDeserialize<string[]>(text);
+            }
             // Anything other than a string array is ignored and the current tree stays unchanged.
             if (image is string[] recipeGroupStrs)
             {
@@ -282,7 +289,20 @@ namespace ZALVIRIO.SCADA.Recipe
                         RecipeHelper.LoadRecipe(recipeGroupStrs[i], RootGroup, out Recipe recipe, true);
                     }
                 }
+                // The project's objects under the root now name the image's, so the changes that
+                // follow reach them.
+                Register(RootGroup);
+            }
+        }
 
+        private void Register(IBaseObject obj)
+        {
+            ModuleContext.Host.Objects[obj.FullName] = obj;
+            ModuleContext.Host.MsgCache.UnListen(obj);
+            ModuleContext.Host.MsgCache.Listen(obj);
+            foreach (var child in (obj as IObjCollection)?.GetValues() ?? new List<IBaseObject>())
+            {
+                Register(child);
             }
         }
         #endregion

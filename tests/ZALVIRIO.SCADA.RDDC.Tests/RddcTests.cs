@@ -9,6 +9,7 @@ using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.RDDC;
 using ZALVIRIO.SCADA.Server;
 using ZALVIRIO.SCADA.Permission;
+using ZALVIRIO.SCADA.Recipe;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -140,6 +141,92 @@ namespace ZALVIRIO.SCADA.RDDC.Tests
 
                 a.Stop();
                 Assert.True(WaitFor(() => commandB.GetCurrentStatus() == ProjectState.Primary, 20000), commandB.GetCurrentStatus().ToString());
+            }
+            finally
+            {
+                a.Stop();
+                b.Stop();
+            }
+        }
+
+        private const string Setpoints = "Recipe.Line1.Setpoints";
+
+        /// <summary>
+        /// Starts the primary A (prepared by prepareA) and the standby B, waits for their link and
+        /// the image (A's user Operator on B). The node loaded last is the host's project: objects
+        /// made later register there and the recipes write to its tags.
+        /// </summary>
+        private static (IProject a, IProject b) StartPair(Action<string> prepareA, bool standbyIsHost)
+        {
+            int portA = FreePort(), portB = FreePort();
+            var host = ServerHost.GetInstance();
+            host.Project?.Stop();
+            var pathA = CopyProject(portA, portB, true);
+            var modulesA = Path.Combine(Path.GetDirectoryName(pathA), "Modules");
+            File.WriteAllText(Path.Combine(modulesA, "Permission.scfg"), File.ReadAllText(Path.Combine(modulesA, "Permission.scfg")).Replace("\"Users\": []",
+                "\"Users\": [{\"Name\":\"Operator\",\"Password\":\"op\",\"UserLevel\":1,\"AutoLogOffInterval\":10}]"));
+            prepareA(modulesA);
+            var pathB = CopyProject(portB, portA, false);
+            var b = standbyIsHost ? null : host.LoadProject(pathB);
+            var a = host.LoadProject(pathA);
+            b ??= host.LoadProject(pathB);
+            a.Init();
+            b.Init();
+            var startA = new Thread(() => a.Start());
+            startA.Start();
+            b.Start();
+            Assert.True(startA.Join(30000), "start did not finish");
+            Assert.True(WaitFor(() => Command(a).GetCurrentStatus() == ProjectState.Primary && Command(b).GetCurrentStatus() == ProjectState.Standby
+                && b.PlugIns.OfType<PermissionServer>().Single().PermissionManager.FindUser("Operator") != null, 30000), "pair not linked");
+            return (a, b);
+        }
+
+        private static RecipeCommand Recipes(IProject project) => project.PlugIns.OfType<RecipeServer>().Single().RecipeCommand;
+
+        private static PermissionCommand Users(IProject project) => project.PlugIns.OfType<PermissionServer>().Single().PermissionManager.PermissionCommand;
+
+        [Fact]
+        public void RecipeRecordOfThePrimary_ReachesTheStandbyWithTheImage_AndLoadsToItsTags()
+        {
+            var (a, b) = StartPair(modules =>
+            {
+                var rp = Path.Combine(modules, "Recipe", "Recipe_Line1_Setpoints.rp");
+                var lines = File.ReadAllLines(rp);
+                lines[1] += ",Mid";
+                lines[2] += ",Mid load";
+                lines[3] += ",99.5";
+                lines[4] += ",300";
+                File.WriteAllLines(rp, lines);
+            }, true);
+            try
+            {
+                Assert.True(WaitFor(() => Recipes(b).GetRecordNames(Setpoints)?.Contains("Mid") == true, 10000), "recipe image not received");
+                Assert.True(Recipes(b).LoadToTag(Setpoints, "Mid"));
+                Assert.Equal(99.5, Convert.ToDouble(((ITag)b.Objects["Tag.Demo.Static"]).Value));
+            }
+            finally
+            {
+                a.Stop();
+                b.Stop();
+            }
+        }
+
+        [Fact]
+        public void UserAndRecipeRecordAddedOnThePrimaryWhileLinked_ReachTheStandby_AndStayAfterTakeOver()
+        {
+            var (a, b) = StartPair(modules => { }, false);
+            try
+            {
+                var token = Users(a).Login("SysAdmin", "Admin").Message;
+                Assert.True(Users(a).AddUser(token, "Bob", "Bob12345").IsSuccess);
+                Assert.True(Recipes(a).AddRecord(Setpoints, "Mid", new object[] { 99.5, 300 }));
+                Assert.True(WaitFor(() => Users(b).Login("Bob", "Bob12345").IsSuccess, 10000), "user not received");
+                Assert.True(WaitFor(() => Recipes(b).GetRecordNames(Setpoints)?.Contains("Mid") == true, 10000), "record not received");
+
+                a.Stop();
+                Assert.True(WaitFor(() => Command(b).GetCurrentStatus() == ProjectState.Primary, 20000), Command(b).GetCurrentStatus().ToString());
+                Assert.True(Users(b).Login("Bob", "Bob12345").IsSuccess);
+                Assert.Contains("Mid", Recipes(b).GetRecordNames(Setpoints));
             }
             finally
             {

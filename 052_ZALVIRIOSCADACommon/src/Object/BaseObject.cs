@@ -357,6 +357,7 @@ namespace ZALVIRIO.SCADA.Common.Object
         private IBaseObject _parent;
 
         [JsonIgnore]
+        [MessageJsonIgnore]
         public IBaseObject Parent
         {
             get { return _parent; }
