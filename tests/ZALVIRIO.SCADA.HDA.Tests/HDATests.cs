@@ -190,7 +190,7 @@ namespace ZALVIRIO.SCADA.HDA.Tests
         }
 
         /// <summary>
-        /// The same storing, and the WebAPI history query of two tags, through TDengine's REST
+        /// The same storing, and the module's history query of two tags, through TDengine's REST
         /// stand-in started as the README says (its password DES-encrypted in the .scfg, as
         /// HDAServer.Load reads it).
         /// </summary>
@@ -209,15 +209,13 @@ namespace ZALVIRIO.SCADA.HDA.Tests
                     db["ConfigProviderString"] = "ZALVIRIO.SCADA.TDengine.Entities.TDengineConnectionConfig,ZALVIRIO.SCADA.TDengine.dll";
                     db["Config"] = JObject.FromObject(new { ServerName = $"http://127.0.0.1:{port}", DatabaseName = "scada", UserName = "root",
                         Password = ZALVIRIO.SCADA.HDA.Common.SafetyHelper.DesEncrypt("taosdata") });
-                }, webApi: true);
+                });
                 var from = DateTime.Now.AddMinutes(-1);
                 run.Tag("Tag.Demo.Count").UpdateTagValue(5L, 192, DateTime.Now, "test");
                 Assert.True(HDARun.WaitFor(() => Values(QueryDb(run, new List<string> { "Tag.Demo.Sine" }), "Sine").Count >= 3
                     && Values(QueryDb(run, Count), "Count").Count == 1), "values reach TDengine");
-                var answer = run.Post("dataService/webapi/HDA/QueryToSER",
-                    new JArray(new JArray("Tag.Demo.Sine", "Tag.Demo.Count"), from, DateTime.Now.AddMinutes(1), 100, false));
-                var series = answer["Data"].ToObject<List<Serie>>();
-                Assert.True(Values(series, "Sine").Count >= 3, answer.ToString());
+                var series = Series(run.Command.QueryToSER(new List<string> { "Tag.Demo.Sine", "Tag.Demo.Count" }, from, DateTime.Now.AddMinutes(1), 100));
+                Assert.True(Values(series, "Sine").Count >= 3);
                 Assert.Equal(new object[] { 5L }, Values(series, "Count").ToArray());
             }
             finally
