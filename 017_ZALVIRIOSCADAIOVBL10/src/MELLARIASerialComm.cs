@@ -40,10 +40,23 @@ namespace ZALVIRIO.SCADA.IO.VBL10
 		/// </summary>
 		public CommWayState State { get { return CommWayState.ON; } }
 
+		private ConnectStates _connectState;
+
 		/// <summary>
 		/// 接口连接状态
 		/// </summary>
-		public ConnectStates ConnectState { get; set; }
+		public ConnectStates ConnectState
+		{
+			get { return _connectState; }
+			set
+			{
+				if (_connectState != value)
+				{
+					_connectState = value;
+					ConnectStateChanged?.Invoke(this, new ConnectStateChangedEventArgs() { ConnectState = value });
+				}
+			}
+		}
 
 		public event System.EventHandler Connected;
 
@@ -150,7 +163,9 @@ namespace ZALVIRIO.SCADA.IO.VBL10
 			// The buffer must be cleared before the write, or stale bytes could satisfy the match.
 			OnBeginDataReceive();
 			Write(bytesToSend.ToArray());
-			return ReadBytes(responseInfo);
+			var bytes = ReadBytes(responseInfo);
+			ConnectState = bytes != null ? ConnectStates.Connected : ConnectStates.UnConnect;
+			return bytes;
 		}
 
 		public List<byte> ReadBytes(List<byte> bytesToSend, List<CommEndFlag> efs)

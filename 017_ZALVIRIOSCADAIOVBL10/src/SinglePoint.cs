@@ -3,7 +3,7 @@ namespace ZALVIRIO.SCADA.IO.VBL10
     public class SinglePoint
     {
         public long ts { get; set; }
-        public SiglePointValues values { get; set; }
+        public SiglePointValues values { get; set; } = new SiglePointValues();
     }
 
     public class SiglePointValues

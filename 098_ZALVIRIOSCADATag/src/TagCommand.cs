@@ -12,6 +12,7 @@ namespace ZALVIRIO.SCADA.Tag
     using ZALVIRIO.SCADA.Helper;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
 
     /// <summary>
@@ -86,9 +87,7 @@ namespace ZALVIRIO.SCADA.Tag
             ITag tag = _tagServer.TagManager.TagFullNameMap[fullName];
             tag.Value = value;
             tag.UpdateQAndS(timeStamp, qualityStamp);
-            // Compares by reference, so a boxed value type stored as a new box, or a value the tag
-            // converts, reports false even when the write took effect.
-            return tag.Value == value;
+            return Convert.ToString(tag.Value, CultureInfo.InvariantCulture) == Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
         [Script(VisibleLevel.All, new string[] { "写入变量值", "fullName:变量的全路径名（string）", "value:变量值（object）", "返回：是否成功（bool）" })]
@@ -103,9 +102,7 @@ namespace ZALVIRIO.SCADA.Tag
             }
             ITag tag = _tagServer.TagManager.TagFullNameMap[fullName];
             tag.Value = value;
-            // Reference comparison; see the quality-stamped overload, and unlike it this path logs
-            // the missing path.
-            return tag.Value == value;
+            return Convert.ToString(tag.Value, CultureInfo.InvariantCulture) == Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
         [Script(VisibleLevel.All, new string[] { "读变量值", "fullName:变量的全路径名（string）", "返回：变量值（object）" })]

@@ -37,7 +37,7 @@ namespace ZALVIRIO.SCADA.DataService.Tests
         public void ModuleMethodByUrlTakesTheArgumentArrayAndReturnsTheValue()
         {
             // The module name is the command's without "Command"; names are not case-sensitive.
-            Post("dataService/webapi/Tag/WriteTag", "[\"Tag.Demo.Level\", 12.5]");
+            Assert.True(Post("dataService/webapi/Tag/WriteTag", "[\"Tag.Demo.Level\", 12.5]").Value<bool>());
             Assert.Equal(12.5, Post("dataService/webapi/tag/readtag", "[\"Tag.Demo.Level\"]").Value<double>());
             var json = Post("dataService/webapi/ProgramCommand/ConvertToJson", "[{\"a\":1}]").Value<string>();
             Assert.Equal(1, JObject.Parse(json)["a"].Value<int>());

@@ -130,21 +130,31 @@ namespace ZALVIRIO.SCADA.Drivers047.Tests
             }
         }
 
-        private static JObject Vbl10(string comPort, int deviceNo)
+        private static JObject Vbl10(string comPort, int deviceNo, params JObject[] tags)
         {
             return Device("Vbl", "VBL10", "ZALVIRIO.SCADA.IO.VBL10.VBL10Device,ZALVIRIO.SCADA.IO.VBL10.dll", "ZALVIRIO.SCADA.IO.VBL10.VBL10Config,ZALVIRIO.SCADA.IO.VBL10.dll",
-                new JObject { ["DeviceNo"] = deviceNo, ["ComPort"] = comPort, ["StatusScanRate"] = 3, ["WaveScanRate"] = 30 });
+                new JObject { ["DeviceNo"] = deviceNo, ["ComPort"] = comPort, ["StatusScanRate"] = 3, ["WaveScanRate"] = 30 }, tags);
         }
 
         [Fact]
         public void Started_PollsTheCaptureStateRegisterOverThePty()
         {
             using var sensor = new Sensor(7);
-            var project = Start(Vbl10(sensor.DevicePath, 7));
+            lock (sensor.Requests)
+            {
+                sensor.Input[2] = 0x12AB; sensor.Input[3] = 0x0034;
+            }
+            var project = Start(Vbl10(sensor.DevicePath, 7, IoTagOf("StringIOTag", "设备ID", "设备ID", "设备ID"), IoTagOf("StringIOTag", "连接状态", "连接状态", "连接状态")));
+            var io = Io(project);
             try
             {
                 // BeginListen("HR10000", 1000): FC 03 at 10000, one register, unit 7, valid CRC; twice in a few seconds.
                 Assert.True(WaitFor(() => { lock (sensor.Requests) return sensor.Requests.Count(r => r == "7:03:10000:1:ok") >= 2; }, 8000));
+                // The sensor's answer connects the link: the device reads its ID (IR2, IR3) into the tags.
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Vbl.设备ID") == "12AB0034" && (string)io.ReadIOTag("IO.Vbl.连接状态") == "True"));
+                // With the sensor gone the poll gets no answer and the link drops.
+                sensor.Dispose();
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Vbl.连接状态") == "False", 15000));
             }
             finally
             {

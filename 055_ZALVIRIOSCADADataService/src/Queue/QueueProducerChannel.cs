@@ -84,6 +84,7 @@ namespace ZALVIRIO.SCADA.DataService.Queue
         /// </summary>
         internal override void Stop()
         {
+            Dispose();
             ConsumerTopicManager.Clear();
             if (SendClient != null)
             {
@@ -97,7 +98,6 @@ namespace ZALVIRIO.SCADA.DataService.Queue
                 ReceiveClient.Dispose();
                 ReceiveClient = null;
             }
-            Dispose();
         }
         /// <summary>
         /// 发送队列消息
