@@ -1,163 +1,32 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using System.IO.Ports;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Newtonsoft.Json.Linq;
-using Xunit;
 using ZALVIRIO.SCADA.Common;
-using ZALVIRIO.SCADA.IOCore;
 using ZALVIRIO.SCADA.IOCore.Tag;
-using ZALVIRIO.SCADA.Server;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using ZALVIRIO.SCADA.Tests;
 
 namespace ZALVIRIO.SCADA.Mitsubishi.Tests
 {
     /// <summary>
-    /// Runs a copy of the test project with one device in Modules/IOLink.scfg as the runner does:
-    /// working directory at the program's files, ServerHost.LoadProject, Init, Start.
+    /// The Mitsubishi device and tag entries and the tags' write status; the project and channels are
+    /// the shared DriverProjectFixture's.
     /// </summary>
     internal static class PlcFixture
     {
-        public static IProject Start(JObject device)
-        {
-            Environment.CurrentDirectory = AppContext.BaseDirectory;
-            var source = Path.Combine(AppContext.BaseDirectory, "Project");
-            var dir = Path.Combine(Path.GetTempPath(), "mitsutest-" + Guid.NewGuid().ToString("N"));
-            foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(dir, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            var ioLinkFile = Path.Combine(dir, "Modules", "IOLink.scfg");
-            var ioLink = JObject.Parse(File.ReadAllText(ioLinkFile));
-            ((JArray)ioLink["Devices"]).Add(device);
-            File.WriteAllText(ioLinkFile, ioLink.ToString());
-
-            var host = ServerHost.GetInstance();
-            host.Project?.Stop();
-            var project = host.LoadProject(Path.Combine(dir, "IO.sproj"));
-            Assert.NotNull(project);
-            project.Init();
-            Assert.True(project.Start());
-            return project;
-        }
-
-        public static IOCommand Io(IProject project) => (IOCommand)project.Objects["IOCommand"];
-
-        public static ushort Quality(IProject project, string fullName) => ((ITag)project.Objects[fullName]).QualityStamp;
-
         public static WriteValueStatus WriteStatus(IProject project, string fullName) => ((IIOTag)project.Objects[fullName]).WriteValueStatus;
-
-        public static double D(object value) => Convert.ToDouble(value);
-
-        public static bool WaitFor(Func<bool> condition, int ms = 8000)
-        {
-            var end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                try
-                {
-                    if (condition())
-                        return true;
-                }
-                catch (Exception)
-                {
-                }
-                Thread.Sleep(50);
-            }
-            try
-            {
-                return condition();
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
 
         public static JObject Device(string driver, string deviceType, JObject protocolConfig, JObject channel, params JObject[] tags)
         {
             protocolConfig["ClassType"] = $"ZALVIRIO.SCADA.IO.{driver}.{deviceType}Config,ZALVIRIO.SCADA.IO.{driver}.dll";
-            return new JObject
-            {
-                ["ClassType"] = $"ZALVIRIO.SCADA.IO.{driver}.{deviceType}Device,ZALVIRIO.SCADA.IO.{driver}.dll",
-                ["Name"] = "Plc1",
-                ["DeviceType"] = deviceType,
-                ["DeviceGroupName"] = "IO",
-                ["Enable"] = true,
-                ["CommandInterval"] = 30,
-                ["Timeout"] = 500,
-                ["DelayTime"] = 0,
-                ["ReadWriteMode"] = "ReadWrite",
-                ["ProtocolConfig"] = protocolConfig,
-                ["Channels"] = new JArray(channel),
-                ["IoTags"] = new JArray(tags),
-                ["FaultConfig"] = new JObject { ["RetryInterval"] = 1 }
-            };
+            return DriverProjectFixture.Device($"ZALVIRIO.SCADA.IO.{driver}.{deviceType}Device,ZALVIRIO.SCADA.IO.{driver}.dll", deviceType, "Plc1", protocolConfig, channel, tags);
         }
 
         public static JObject Word(string name, string register, string regNo)
-        {
-            var tag = IoTag(name, "Int16IOTag", register, regNo, "Int16");
-            tag["MinValue"] = short.MinValue;   // values are clamped to the tag's range
-            tag["MaxValue"] = short.MaxValue;
-            return tag;
-        }
+            => IoTagJson(name, "Int16IOTag", register, regNo, "Int16", min: short.MinValue, max: short.MaxValue);   // values are clamped to the tag's range
 
-        public static JObject Bit(string name, string register, string regNo) => IoTag(name, "BoolIOTag", register, regNo, "Boolean");
-
-        private static JObject IoTag(string name, string classType, string register, string regNo, string dataType) => new JObject
-        {
-            ["ClassType"] = classType,
-            ["Name"] = name,
-            ["TagType"] = "IO",
-            ["ReadWriteMode"] = "ReadWrite",
-            ["Address"] = new JObject
-            {
-                ["Register"] = register,
-                ["RegNo"] = regNo,
-                ["DataType"] = dataType,
-                ["RwMode"] = "ReadWrite",
-                ["Length"] = 1,
-                ["Cycle"] = 200
-            }
-        };
-
-        public static JObject TcpChannel(int port) => new JObject
-        {
-            ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Net.NetChannel,ZALVIRIO.SCADA.IOCore.dll",
-            ["Name"] = "Net1",
-            ["RemoteConfig"] = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Net.NetConfig,ZALVIRIO.SCADA.IOCore.dll",
-                ["Ip"] = "127.0.0.1",
-                ["Port"] = port,
-                ["ProtocolType"] = "Tcp",
-                ["Role"] = "Server"
-            }
-        };
-
-        public static JObject SerialChannel(string comPort) => new JObject
-        {
-            ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Serial.SerialChannel,ZALVIRIO.SCADA.IOCore.dll",
-            ["Name"] = "Serial1",
-            ["LocalConfig"] = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Serial.SerialConfig,ZALVIRIO.SCADA.IOCore.dll",
-                ["ComPort"] = comPort,
-                ["BaudRate"] = 9600,
-                ["Parity"] = "None",
-                ["DataBits"] = 8,
-                ["StopBits"] = "One"
-            }
-        };
+        public static JObject Bit(string name, string register, string regNo) => IoTagJson(name, "BoolIOTag", register, regNo, "Boolean");
     }
 
     /// <summary>
@@ -191,62 +60,34 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
     /// </summary>
     internal abstract class TcpPlc : IDisposable
     {
-        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
-        private readonly List<Socket> _clients = new List<Socket>();
+        private readonly LoopbackListener _listener;
         public readonly PlcMemory Memory = new PlcMemory();
 
         protected TcpPlc()
         {
-            _listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            _listener = new LoopbackListener(Serve);
         }
 
-        public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+        public int Port => _listener.Port;
 
         protected abstract byte[] Answer(byte[] request);
-
-        private void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    var client = _listener.AcceptSocket();
-                    lock (_clients) _clients.Add(client);
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
 
         private void Serve(Socket client)
         {
             var buffer = new byte[4096];
-            try
+            while (true)
             {
-                while (true)
-                {
-                    int n = client.Receive(buffer);
-                    if (n == 0) return;
-                    if (Memory.Silent) continue;
-                    byte[] reply;
-                    lock (Memory)
-                        reply = Answer(buffer.Take(n).ToArray());
-                    if (reply != null) client.Send(reply);
-                }
-            }
-            catch (Exception)
-            {
+                int n = client.Receive(buffer);
+                if (n == 0) return;
+                if (Memory.Silent) continue;
+                byte[] reply;
+                lock (Memory)
+                    reply = Answer(buffer.Take(n).ToArray());
+                if (reply != null) client.Send(reply);
             }
         }
 
-        public void Dispose()
-        {
-            _listener.Stop();
-            lock (_clients) _clients.ForEach(c => c.Dispose());
-        }
+        public void Dispose() => _listener.Dispose();
     }
 
     /// <summary>
@@ -255,72 +96,36 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
     /// </summary>
     internal abstract class PtyPlc : IDisposable
     {
-        private readonly Process _socat;
-        private readonly SerialPort _port;
-        private volatile bool _running = true;
+        private readonly PtyPair _pty;
         public readonly PlcMemory Memory = new PlcMemory();
-        public readonly string ComPort;
 
         protected PtyPlc()
         {
-            var name = "/tmp/mitsutest-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            ComPort = name + "-a";
-            _socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={name}-a pty,raw,echo=0,link={name}-b")
-            {
-                UseShellExecute = false,
-                RedirectStandardError = true
-            });
-            Assert.True(PlcFixture.WaitFor(() => File.Exists(name + "-a") && File.Exists(name + "-b"), 5000), "socat pty pair");
-            _port = new SerialPort(name + "-b", 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 100 };
-            _port.Open();
-            new Thread(Serve) { IsBackground = true }.Start();
+            _pty = new PtyPair(Received);
         }
+
+        public string ComPort => _pty.ComPort;
 
         /// <summary>The length of the request at the start of the buffer, 0 while incomplete.</summary>
         protected abstract int FrameLength(List<byte> buffer);
 
         protected abstract byte[] Answer(byte[] request);
 
-        private void Serve()
+        private void Received(List<byte> buffer)
         {
-            var buffer = new List<byte>();
-            var chunk = new byte[256];
-            while (_running)
+            int size;
+            while (buffer.Count > 0 && (size = FrameLength(buffer)) > 0)
             {
-                try
-                {
-                    int n = _port.Read(chunk, 0, chunk.Length);
-                    buffer.AddRange(chunk.Take(n));
-                }
-                catch (TimeoutException)
-                {
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                int size;
-                while (buffer.Count > 0 && (size = FrameLength(buffer)) > 0)
-                {
-                    var frame = buffer.Take(size).ToArray();
-                    buffer.RemoveRange(0, size);
-                    if (Memory.Silent) continue;
-                    byte[] reply;
-                    lock (Memory)
-                        reply = Answer(frame);
-                    if (reply != null) _port.Write(reply, 0, reply.Length);
-                }
+                var frame = buffer.Take(size).ToArray();
+                buffer.RemoveRange(0, size);
+                if (Memory.Silent) continue;
+                byte[] reply;
+                lock (Memory)
+                    reply = Answer(frame);
+                if (reply != null) _pty.Write(reply);
             }
         }
 
-        public void Dispose()
-        {
-            _running = false;
-            Thread.Sleep(150);
-            _port.Dispose();
-            if (!_socat.HasExited)
-                _socat.Kill();
-            _socat.Dispose();
-        }
+        public void Dispose() => _pty.Dispose();
     }
 }

@@ -1,156 +1,27 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using System.IO.Ports;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Newtonsoft.Json.Linq;
-using Xunit;
-using ZALVIRIO.SCADA.Common;
-using ZALVIRIO.SCADA.IOCore;
-using ZALVIRIO.SCADA.Server;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using ZALVIRIO.SCADA.Tests;
 
 namespace ZALVIRIO.SCADA.Siemens.Tests
 {
-    /// <summary>
-    /// Runs a copy of the test project with one device in Modules/IOLink.scfg as the runner does:
-    /// working directory at the program's files, ServerHost.LoadProject, Init, Start.
-    /// </summary>
+    /// <summary>The S7 device and tag entries; the project and channels are the shared DriverProjectFixture's.</summary>
     internal static class SiemensFixture
     {
-        public static IProject Start(JObject device)
-        {
-            Environment.CurrentDirectory = AppContext.BaseDirectory;
-            var source = Path.Combine(AppContext.BaseDirectory, "Project");
-            var dir = Path.Combine(Path.GetTempPath(), "s7test-" + Guid.NewGuid().ToString("N"));
-            foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(dir, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            var ioLinkFile = Path.Combine(dir, "Modules", "IOLink.scfg");
-            var ioLink = JObject.Parse(File.ReadAllText(ioLinkFile));
-            ((JArray)ioLink["Devices"]).Add(device);
-            File.WriteAllText(ioLinkFile, ioLink.ToString());
-
-            var host = ServerHost.GetInstance();
-            host.Project?.Stop();
-            var project = host.LoadProject(Path.Combine(dir, "IO.sproj"));
-            Assert.NotNull(project);
-            project.Init();
-            Assert.True(project.Start());
-            return project;
-        }
-
-        public static IOCommand Io(IProject project) => (IOCommand)project.Objects["IOCommand"];
-
-        public static ushort Quality(IProject project, string fullName) => ((ITag)project.Objects[fullName]).QualityStamp;
-
-        public static double D(object value) => Convert.ToDouble(value);
-
-        public static bool WaitFor(Func<bool> condition, int ms = 10000)
-        {
-            var end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                try
-                {
-                    if (condition())
-                        return true;
-                }
-                catch (Exception)
-                {
-                }
-                Thread.Sleep(50);
-            }
-            try { return condition(); } catch (Exception) { return false; }
-        }
-
         /// <summary>A device of the driver named in the registry, with its ClassType and ProtocolConfig.</summary>
         public static JObject Device(string driver, JObject protocolConfig, JObject channel, params JObject[] tags)
         {
             var ns = "ZALVIRIO.SCADA.IO." + driver;
             protocolConfig["ClassType"] = $"{ns}.{driver}Config,{ns}.dll";
             protocolConfig["DeviceNo"] = protocolConfig["DeviceNo"] ?? 2;
-            return new JObject
-            {
-                ["ClassType"] = $"{ns}.{driver}Device,{ns}.dll",
-                ["Name"] = "Plc1",
-                ["DeviceType"] = driver,
-                ["DeviceGroupName"] = "IO",
-                ["Enable"] = true,
-                ["CommandInterval"] = 30,
-                ["Timeout"] = 500,
-                ["DelayTime"] = 0,
-                ["ReadWriteMode"] = "ReadWrite",
-                ["ProtocolConfig"] = protocolConfig,
-                ["Channels"] = new JArray(channel),
-                ["IoTags"] = new JArray(tags),
-                ["FaultConfig"] = new JObject { ["RetryInterval"] = 1 }
-            };
+            return DriverProjectFixture.Device($"{ns}.{driver}Device,{ns}.dll", driver, "Plc1", protocolConfig, channel, tags);
         }
 
         public static JObject IoTag(string name, string classType, string register, string regNo, string dataType,
             string bitNo = null, string exAddress = null, int max = 30000)
-        {
-            return new JObject
-            {
-                ["ClassType"] = classType,
-                ["Name"] = name,
-                ["TagType"] = "IO",
-                ["ReadWriteMode"] = "ReadWrite",
-                ["MinValue"] = -30000,
-                ["MaxValue"] = max,
-                ["Address"] = new JObject
-                {
-                    ["Register"] = register,
-                    ["RegNo"] = regNo,
-                    ["BitNo"] = bitNo,
-                    ["ExAddress"] = exAddress,
-                    ["DataType"] = dataType,
-                    ["RwMode"] = "ReadWrite",
-                    ["Length"] = 1,
-                    ["Cycle"] = 200
-                }
-            };
-        }
-
-        public static JObject TcpChannel(int port) => new JObject
-        {
-            ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Net.NetChannel,ZALVIRIO.SCADA.IOCore.dll",
-            ["Name"] = "Net1",
-            ["RemoteConfig"] = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Net.NetConfig,ZALVIRIO.SCADA.IOCore.dll",
-                ["Ip"] = "127.0.0.1",
-                ["Port"] = port,
-                ["ProtocolType"] = "Tcp",
-                ["Role"] = "Server"
-            }
-        };
-
-        public static JObject SerialChannel(string comPort) => new JObject
-        {
-            ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Serial.SerialChannel,ZALVIRIO.SCADA.IOCore.dll",
-            ["Name"] = "Serial1",
-            ["LocalConfig"] = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.Serial.SerialConfig,ZALVIRIO.SCADA.IOCore.dll",
-                ["ComPort"] = comPort,
-                ["BaudRate"] = 9600,
-                ["Parity"] = "None",
-                ["DataBits"] = 8,
-                ["StopBits"] = "One",
-                ["DtrEnable"] = false,
-                ["RtsEnable"] = false
-            }
-        };
+            => IoTagJson(name, classType, register, regNo, dataType, min: -30000, max: max, bitNo: bitNo, exAddress: exAddress);
     }
 
     /// <summary>
@@ -253,46 +124,16 @@ namespace ZALVIRIO.SCADA.Siemens.Tests
     /// </summary>
     internal sealed class S7Peer : IDisposable
     {
-        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
-        private readonly List<Socket> _clients = new List<Socket>();
+        private readonly LoopbackListener _listener;
         public readonly S7Memory Plc = new S7Memory();
         public byte[] LastConnectRequest;
 
         public S7Peer()
         {
-            _listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            _listener = new LoopbackListener(Serve);
         }
 
-        public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
-
-        private void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    var client = _listener.AcceptSocket();
-                    lock (_clients) _clients.Add(client);
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-
-        private static bool ReadExactly(Socket s, byte[] buffer)
-        {
-            int read = 0;
-            while (read < buffer.Length)
-            {
-                int n = s.Receive(buffer, read, buffer.Length - read, SocketFlags.None);
-                if (n == 0) return false;
-                read += n;
-            }
-            return true;
-        }
+        public int Port => _listener.Port;
 
         private static byte[] Tpkt(IEnumerable<byte> payload)
         {
@@ -304,42 +145,32 @@ namespace ZALVIRIO.SCADA.Siemens.Tests
 
         private void Serve(Socket client)
         {
-            try
+            var header = new byte[4];
+            while (LoopbackListener.ReadExactly(client, header))
             {
-                var header = new byte[4];
-                while (ReadExactly(client, header))
+                var body = new byte[((header[2] << 8) | header[3]) - 4];
+                if (!LoopbackListener.ReadExactly(client, body)) return;
+                if (Plc.Silent) continue;
+                if (body[1] == 0xE0)
                 {
-                    var body = new byte[((header[2] << 8) | header[3]) - 4];
-                    if (!ReadExactly(client, body)) return;
-                    if (Plc.Silent) continue;
-                    if (body[1] == 0xE0)
-                    {
-                        // connection request -> confirm with the same parameters
-                        LastConnectRequest = body;
-                        var cc = body.ToArray();
-                        cc[1] = 0xD0;
-                        cc[2] = body[4]; cc[3] = body[5];
-                        cc[4] = 0; cc[5] = 1;
-                        client.Send(Tpkt(cc));
-                    }
-                    else if (body[1] == 0xF0)
-                    {
-                        var reply = new List<byte> { 2, 0xF0, 0x80 };
-                        reply.AddRange(Plc.Answer(body.Skip(3).ToArray()));
-                        client.Send(Tpkt(reply));
-                    }
+                    // connection request -> confirm with the same parameters
+                    LastConnectRequest = body;
+                    var cc = body.ToArray();
+                    cc[1] = 0xD0;
+                    cc[2] = body[4]; cc[3] = body[5];
+                    cc[4] = 0; cc[5] = 1;
+                    client.Send(Tpkt(cc));
                 }
-            }
-            catch (Exception)
-            {
+                else if (body[1] == 0xF0)
+                {
+                    var reply = new List<byte> { 2, 0xF0, 0x80 };
+                    reply.AddRange(Plc.Answer(body.Skip(3).ToArray()));
+                    client.Send(Tpkt(reply));
+                }
             }
         }
 
-        public void Dispose()
-        {
-            _listener.Stop();
-            lock (_clients) _clients.ForEach(c => c.Dispose());
-        }
+        public void Dispose() => _listener.Dispose();
     }
 
     /// <summary>
@@ -349,93 +180,54 @@ namespace ZALVIRIO.SCADA.Siemens.Tests
     /// </summary>
     internal sealed class PpiSlave : IDisposable
     {
-        private readonly Process _socat;
-        private readonly SerialPort _port;
-        private volatile bool _running = true;
-        private readonly string _name;
+        private readonly PtyPair _pty;
         public readonly S7Memory Plc = new S7Memory();
-        public readonly string ComPort;
         public byte Station = 2;
         public bool BadChecksum;
         private byte[] _pending;
 
         public PpiSlave()
         {
-            _name = "/tmp/s7test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            ComPort = _name + "-a";
-            _socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={_name}-a pty,raw,echo=0,link={_name}-b")
-            {
-                UseShellExecute = false,
-                RedirectStandardError = true
-            });
-            Assert.True(SiemensFixture.WaitFor(() => File.Exists(_name + "-a") && File.Exists(_name + "-b"), 5000), "socat pty pair");
-            _port = new SerialPort(_name + "-b", 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 100 };
-            _port.Open();
-            new Thread(Serve) { IsBackground = true }.Start();
+            _pty = new PtyPair(Received);
         }
+
+        public string ComPort => _pty.ComPort;
 
         private static byte Sum(IEnumerable<byte> bytes) => (byte)bytes.Sum(b => b);
 
-        private void Serve()
+        private void Received(List<byte> buffer)
         {
-            var buffer = new List<byte>();
-            var chunk = new byte[256];
-            while (_running)
+            while (buffer.Count > 0)
             {
-                try
+                if (buffer[0] == 0x10 && buffer.Count >= 6)
                 {
-                    int n = _port.Read(chunk, 0, chunk.Length);
-                    buffer.AddRange(chunk.Take(n));
+                    var poll = buffer.Take(6).ToArray();
+                    buffer.RemoveRange(0, 6);
+                    if (poll[1] != Station || poll[4] != Sum(poll.Skip(1).Take(3)) || _pending == null || Plc.Silent) continue;
+                    var frame = new List<byte> { 0, Station, 0x08 };
+                    frame.AddRange(Plc.Answer(_pending));
+                    _pending = null;
+                    var fcs = (byte)(Sum(frame) + (BadChecksum ? 1 : 0));
+                    frame.InsertRange(0, new byte[] { 0x68, (byte)frame.Count, (byte)frame.Count, 0x68 });
+                    frame.Add(fcs);
+                    frame.Add(0x16);
+                    _pty.Write(frame.ToArray());
                 }
-                catch (TimeoutException)
+                else if (buffer[0] == 0x68 && buffer.Count >= 4 && buffer.Count >= buffer[1] + 6)
                 {
+                    var request = buffer.Take(buffer[1] + 6).ToArray();
+                    buffer.RemoveRange(0, request.Length);
+                    if (request[4] != Station || request[request.Length - 2] != Sum(request.Skip(4).Take(request[1])) || Plc.Silent) continue;
+                    _pending = request.Skip(7).Take(request[1] - 3).ToArray();
+                    _pty.Write(new byte[] { 0xE5 });
                 }
-                catch (Exception)
-                {
-                    return;
-                }
-                while (buffer.Count > 0)
-                {
-                    if (buffer[0] == 0x10 && buffer.Count >= 6)
-                    {
-                        var poll = buffer.Take(6).ToArray();
-                        buffer.RemoveRange(0, 6);
-                        if (poll[1] != Station || poll[4] != Sum(poll.Skip(1).Take(3)) || _pending == null || Plc.Silent) continue;
-                        var frame = new List<byte> { 0, Station, 0x08 };
-                        frame.AddRange(Plc.Answer(_pending));
-                        _pending = null;
-                        var fcs = (byte)(Sum(frame) + (BadChecksum ? 1 : 0));
-                        frame.InsertRange(0, new byte[] { 0x68, (byte)frame.Count, (byte)frame.Count, 0x68 });
-                        frame.Add(fcs);
-                        frame.Add(0x16);
-                        _port.Write(frame.ToArray(), 0, frame.Count);
-                    }
-                    else if (buffer[0] == 0x68 && buffer.Count >= 4 && buffer.Count >= buffer[1] + 6)
-                    {
-                        var request = buffer.Take(buffer[1] + 6).ToArray();
-                        buffer.RemoveRange(0, request.Length);
-                        if (request[4] != Station || request[request.Length - 2] != Sum(request.Skip(4).Take(request[1])) || Plc.Silent) continue;
-                        _pending = request.Skip(7).Take(request[1] - 3).ToArray();
-                        _port.Write(new byte[] { 0xE5 }, 0, 1);
-                    }
-                    else if (buffer[0] != 0x10 && buffer[0] != 0x68)
-                        buffer.RemoveAt(0);
-                    else
-                        break;
-                }
+                else if (buffer[0] != 0x10 && buffer[0] != 0x68)
+                    buffer.RemoveAt(0);
+                else
+                    break;
             }
         }
 
-        public void Dispose()
-        {
-            _running = false;
-            Thread.Sleep(150);
-            _port.Dispose();
-            if (!_socat.HasExited)
-                _socat.Kill();
-            _socat.Dispose();
-            File.Delete(_name + "-a");
-            File.Delete(_name + "-b");
-        }
+        public void Dispose() => _pty.Dispose();
     }
 }
