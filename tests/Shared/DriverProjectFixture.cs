@@ -136,7 +136,7 @@ namespace ZALVIRIO.SCADA.Tests
 
         private static JObject WithoutNulls(JObject json)
         {
-            foreach (var empty in json.Properties().Where(p => p.Value.Type == JTokenType.Null).ToList())
+            foreach (var empty in json.Properties().Where(p => p.Value is JValue { Value: null }).ToList())
                 empty.Remove();
             return json;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZALVIRIO.SCADA.Common;
@@ -9,9 +8,7 @@ using ZALVIRIO.SCADA.IOCore;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.Device;
 using ZALVIRIO.SCADA.IOCore.Tag;
-using ZALVIRIO.SCADA.Server;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using ZALVIRIO.SCADA.Tests;
 
 namespace ZALVIRIO.SCADA.ReportFolder.Tests
 {
@@ -54,33 +51,10 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
                 ["Enable"] = true,
                 ["ReadWriteMode"] = "ReadOnly",
                 ["ProtocolConfig"] = config,
-                ["Channels"] = new JArray(new JObject
-                {
-                    ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.VirtualChannel,ZALVIRIO.SCADA.IOCore.dll",
-                    ["Name"] = "VirtualChannel1"
-                }),
+                ["Channels"] = new JArray(VirtualChannel()),
                 ["IoTags"] = tags
             };
-            var source = Path.Combine(AppContext.BaseDirectory, "Project");
-            var dir = Path.Combine(Path.GetTempPath(), "rfproj-" + Guid.NewGuid().ToString("N"));
-            foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(dir, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            var ioLinkFile = Path.Combine(dir, "Modules", "IOLink.scfg");
-            var ioLink = JObject.Parse(File.ReadAllText(ioLinkFile));
-            ((JArray)ioLink["Devices"]).Add(device);
-            File.WriteAllText(ioLinkFile, ioLink.ToString());
-
-            var host = ServerHost.GetInstance();
-            host.Project?.Stop();
-            var project = host.LoadProject(Path.Combine(dir, "IO.sproj"));
-            Assert.NotNull(project);
-            project.Init();
-            Assert.True(project.Start());
-            return project;
+            return DriverProjectFixture.Start(device);
         }
 
         /// <summary>The saved form of a tag as the driver made it (type, name, range, address).</summary>
@@ -112,23 +86,5 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
         public static object Read(IProject project, string fullName) => ((IOCommand)project.Objects["IOCommand"]).ReadIOTag(fullName);
 
         public static string Text(IProject project, string fullName) => Read(project, fullName)?.ToString();
-
-        public static bool WaitFor(Func<bool> condition, int ms = 8000)
-        {
-            var end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                try
-                {
-                    if (condition())
-                        return true;
-                }
-                catch (Exception)
-                {
-                }
-                Thread.Sleep(50);
-            }
-            return condition();
-        }
     }
 }

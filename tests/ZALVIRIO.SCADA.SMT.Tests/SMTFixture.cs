@@ -1,13 +1,9 @@
 using System;
 using System.IO;
-using System.Threading;
 using Newtonsoft.Json.Linq;
-using Xunit;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.IOCore;
-using ZALVIRIO.SCADA.Server;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using ZALVIRIO.SCADA.Tests;
 
 namespace ZALVIRIO.SCADA.SMT.Tests
 {
@@ -64,59 +60,18 @@ namespace ZALVIRIO.SCADA.SMT.Tests
                 ["DelayTime"] = 0,
                 ["ReadWriteMode"] = "ReadWrite",
                 ["ProtocolConfig"] = config,
-                ["Channels"] = new JArray(new JObject
-                {
-                    ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.VirtualChannel,ZALVIRIO.SCADA.IOCore.dll",
-                    ["Name"] = "VirtualChannel1"
-                }),
+                ["Channels"] = new JArray(VirtualChannel()),
                 ["IoTags"] = ioTags
             };
             if (MesDeviceId != null)
                 device["MesDeviceId"] = MesDeviceId;
 
-            var source = Path.Combine(AppContext.BaseDirectory, "Project");
-            var project = Path.Combine(_dir, "Project");
-            foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(project, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            var ioLinkFile = Path.Combine(project, "Modules", "IOLink.scfg");
-            var ioLink = JObject.Parse(File.ReadAllText(ioLinkFile));
-            ((JArray)ioLink["Devices"]).Add(device);
-            File.WriteAllText(ioLinkFile, ioLink.ToString());
-
-            var host = ServerHost.GetInstance();
-            host.Project?.Stop();
-            Project = host.LoadProject(Path.Combine(project, "IO.sproj"));
-            Assert.NotNull(Project);
-            Project.Init();
-            Assert.True(Project.Start());
-            return (IOCommand)Project.Objects["IOCommand"];
+            Project = DriverProjectFixture.Start(device);
+            return Io(Project);
         }
 
         public static JObject IoTag(string name, string classType, string register, string regNo, string dataType, string tagType = "IO")
-        {
-            return new JObject
-            {
-                ["ClassType"] = classType,
-                ["Name"] = name,
-                ["TagType"] = tagType,
-                ["ReadWriteMode"] = "ReadOnly",
-                ["MinValue"] = 0,
-                ["MaxValue"] = 100000,
-                ["Address"] = new JObject
-                {
-                    ["Register"] = register,
-                    ["RegNo"] = regNo,
-                    ["DataType"] = dataType,
-                    ["RwMode"] = "ReadOnly",
-                    ["Length"] = 1,
-                    ["Cycle"] = 1000
-                }
-            };
-        }
+            => IoTagJson(name, classType, register, regNo, dataType, "ReadOnly", 0, 100000, cycle: 1000, tagType: tagType);
 
         /// <summary>Writes a file into the watched folder (UTF-8, lines joined with CRLF).</summary>
         public string Drop(string name, params string[] lines)
@@ -134,23 +89,7 @@ namespace ZALVIRIO.SCADA.SMT.Tests
             return value;
         }
 
-        public static bool WaitFor(Func<bool> condition, int ms = 12000)
-        {
-            var end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                try
-                {
-                    if (condition())
-                        return true;
-                }
-                catch (Exception)
-                {
-                }
-                Thread.Sleep(50);
-            }
-            return condition();
-        }
+        public static bool WaitFor(Func<bool> condition, int ms = 12000) => DriverProjectFixture.WaitFor(condition, ms);
 
         public void Dispose()
         {
