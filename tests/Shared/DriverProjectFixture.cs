@@ -23,11 +23,11 @@ namespace ZALVIRIO.SCADA.Tests
     internal static class DriverProjectFixture
     {
         /// <summary>
-        /// Runs a copy of the test project (the folder Project beside the tests, its one .sproj) as the
-        /// runner does: working directory at the program's files, Modules/IOLink.scfg as editIoLink
-        /// leaves it, ServerHost.LoadProject, Init, Start.
+        /// Runs a copy of the test project (the folder Project beside the tests, its one .sproj or the
+        /// one named) as the runner does: working directory at the program's files, Modules/IOLink.scfg
+        /// (or the module file named) as editModule leaves it, ServerHost.LoadProject, Init, Start.
         /// </summary>
-        public static IProject StartProject(Action<JObject> editIoLink)
+        public static IProject StartProject(Action<JObject> editModule, string sproj = null, string moduleFile = "IOLink.scfg")
         {
             Environment.CurrentDirectory = AppContext.BaseDirectory;
             var source = Path.Combine(AppContext.BaseDirectory, "Project");
@@ -38,14 +38,14 @@ namespace ZALVIRIO.SCADA.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
-            var ioLinkFile = Path.Combine(dir, "Modules", "IOLink.scfg");
-            var ioLink = JObject.Parse(File.ReadAllText(ioLinkFile));
-            editIoLink(ioLink);
-            File.WriteAllText(ioLinkFile, ioLink.ToString());
+            var moduleFilePath = Path.Combine(dir, "Modules", moduleFile);
+            var module = JObject.Parse(File.ReadAllText(moduleFilePath));
+            editModule(module);
+            File.WriteAllText(moduleFilePath, module.ToString());
 
             var host = ServerHost.GetInstance();
             host.Project?.Stop();
-            var project = host.LoadProject(Directory.GetFiles(dir, "*.sproj").Single());
+            var project = host.LoadProject(sproj == null ? Directory.GetFiles(dir, "*.sproj").Single() : Path.Combine(dir, sproj));
             Assert.NotNull(project);
             project.Init();
             Assert.True(project.Start());
@@ -53,7 +53,7 @@ namespace ZALVIRIO.SCADA.Tests
         }
 
         /// <summary>The test project with one device added to Modules/IOLink.scfg.</summary>
-        public static IProject Start(JObject device) => StartProject(ioLink => ((JArray)ioLink["Devices"]).Add(device));
+        public static IProject Start(JObject device, string sproj = null) => StartProject(ioLink => ((JArray)ioLink["Devices"]).Add(device), sproj);
 
         public static IOCommand Io(IProject project) => (IOCommand)project.Objects["IOCommand"];
 

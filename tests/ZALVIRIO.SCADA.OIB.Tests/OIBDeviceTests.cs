@@ -41,7 +41,7 @@ namespace ZALVIRIO.SCADA.OIB.Tests
             using var run = new OIBRun();
             run.Start();
             // the IO controller starts the device on its own thread
-            Assert.True(OIBRun.WaitFor(() => run.Calls("Subscribe").Length == 1));
+            Assert.True(WaitFor(() => run.Calls("Subscribe").Length == 1));
             var sub = Assert.Single(run.Server.Events.Subscriptions);
             Assert.Equal((LineServerTopic, DeliveryModeType.WSE, new Uri(OIBRun.CallbackAddress)), (sub.Topic, sub.Delivery.DeliveryModeType, sub.Delivery.EndpointSerialiazable.Uri));
 
@@ -50,18 +50,18 @@ namespace ZALVIRIO.SCADA.OIB.Tests
             var t2 = t1.AddMinutes(1);
             Assert.Equal("sent to 1 subscriber(s)", run.Server.Execute("board " + JsonSerializer.Serialize(Board("M-7", "BC-1", 42, 2, t1, ("F1", "PN-1", 3, 40, 1), ("F2", "PN-2", 4, 12, 0)))));
             SMTBoardData board = null;
-            Assert.True(OIBRun.WaitFor(() => (board = run.IO.ReadIOTag("IO.Dev1." + OIBRun.BoardTag) as SMTBoardData)?.Barcode == "BC-1"));
+            Assert.True(WaitFor(() => (board = run.IO.ReadIOTag("IO.Dev1." + OIBRun.BoardTag) as SMTBoardData)?.Barcode == "BC-1"));
             Assert.Equal(("M-7", 2, t1), (board.DeviceId, board.Qty, board.TimeStamp));
             Assert.Equal(new[] { ("42", "F1", "PN-1", "3", "2", 40, 1), ("42", "F2", "PN-2", "4", "2", 12, 0) },
                 board.PickUpDtlInfos.Select(p => (p.BoardId, p.FeederId, p.PN, p.Placholder, p.LenaName, p.PickUpQty, p.LostQty)).ToArray());
             run.Server.Execute("board " + JsonSerializer.Serialize(Board("M-8", "BC-2", 43, 1, t2, ("F9", "PN-9", 7, 5, 2))));
-            Assert.True(OIBRun.WaitFor(() => (board = run.IO.ReadIOTag("IO.Dev1." + OIBRun.BoardTag) as SMTBoardData)?.Barcode == "BC-2"));
+            Assert.True(WaitFor(() => (board = run.IO.ReadIOTag("IO.Dev1." + OIBRun.BoardTag) as SMTBoardData)?.Barcode == "BC-2"));
             Assert.Equal(("M-8", 1, t2, ("43", "F9", "PN-9", "7", "1", 5, 2)), (board.DeviceId, board.Qty, board.TimeStamp,
                 board.PickUpDtlInfos.Select(p => (p.BoardId, p.FeederId, p.PN, p.Placholder, p.LenaName, p.PickUpQty, p.LostQty)).Single()));
 
             // the Program module's script (Project/Modules/Program.scfg) ran StopLine, GetStatus, ContinueLine, GetStatus
             // on Line1, then StopLine on an unknown line: the line server's fault is logged
-            Assert.True(OIBRun.WaitFor(() => run.Log.Any(l => l.Contains("LINECONTROL ERROR: Unknown line NoSuchLine"))));
+            Assert.True(WaitFor(() => run.Log.Any(l => l.Contains("LINECONTROL ERROR: Unknown line NoSuchLine"))));
             Assert.Equal(new[] { "StopLine Line1", "GetLineStatus Line1", "GetLineStatus Line1", "ContinueLine Line1", "GetLineStatus Line1", "GetLineStatus Line1", "StopLine NoSuchLine" },
                 run.Server.Lines.Calls.ToArray());
             var states = run.Log.Where(l => l.Contains("ProcessState:")).Select(l => l.Split('\t').Last()).ToArray();
@@ -86,7 +86,7 @@ namespace ZALVIRIO.SCADA.OIB.Tests
                 Subscribe = new Subscribe { Delivery = new Delivery(DeliveryModeType.WSE, new System.ServiceModel.EndpointAddress(OIBRun.CallbackAddress)), Expires = new Expires(DateTime.UtcNow.AddMinutes(1)) }
             }).Body.Subscription;
             run.Start();
-            Assert.True(OIBRun.WaitFor(() => run.Calls("Renew").Length == 1));
+            Assert.True(WaitFor(() => run.Calls("Renew").Length == 1));
             Assert.Same(old, Assert.Single(run.Server.Events.Subscriptions));
             Assert.Single(run.Calls("Subscribe"));
             Assert.Equal("Renew " + old.Manager.Identifier.Value, Assert.Single(run.Calls("Renew")));

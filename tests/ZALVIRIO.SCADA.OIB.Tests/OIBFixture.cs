@@ -2,16 +2,12 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Cyretix.As.Oib.LineServer;
 using Newtonsoft.Json.Linq;
-using Xunit;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.IOCore;
-using ZALVIRIO.SCADA.Server;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using ZALVIRIO.SCADA.Tests;
 
 namespace ZALVIRIO.SCADA.OIB.Tests
 {
@@ -52,54 +48,13 @@ namespace ZALVIRIO.SCADA.OIB.Tests
                 ["DataFileConfig"] = new JObject { ["LogLocation"] = Path.Combine(_dir, "Data"), ["PathType"] = "Local" },
                 ["HistoryFileConfig"] = new JObject { ["LogLocation"] = Path.Combine(_dir, "History"), ["PathType"] = "Local" }
             };
-            var tag = new JObject
-            {
-                ["ClassType"] = "DynamicIOTag", ["Name"] = BoardTag, ["TagType"] = "InternalTag", ["ReadWriteMode"] = "ReadOnly",
-                ["Address"] = new JObject { ["Register"] = "SMT", ["RegNo"] = BoardTag, ["DataType"] = "Dynamic", ["RwMode"] = "ReadOnly", ["Length"] = 1, ["Cycle"] = 1000 }
-            };
-            var device = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy.OIBDevice,ZALVIRIO.SCADA.IO.CYRETIX.OIB.dll",
-                ["Name"] = "Dev1", ["DeviceType"] = "CYRETIXOIB", ["DeviceGroupName"] = "IO", ["Enable"] = true,
-                ["CommandInterval"] = 30, ["DelayTime"] = 0, ["ReadWriteMode"] = "ReadWrite",
-                ["ProtocolConfig"] = config,
-                ["Channels"] = new JArray(new JObject { ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.VirtualChannel,ZALVIRIO.SCADA.IOCore.dll", ["Name"] = "VirtualChannel1" }),
-                ["IoTags"] = new JArray(tag)
-            };
-            var source = Path.Combine(AppContext.BaseDirectory, "Project");
-            var project = Path.Combine(_dir, "Project");
-            foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(project, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            var ioLinkFile = Path.Combine(project, "Modules", "IOLink.scfg");
-            var ioLink = JObject.Parse(File.ReadAllText(ioLinkFile));
-            ((JArray)ioLink["Devices"]).Add(device);
-            File.WriteAllText(ioLinkFile, ioLink.ToString());
-
-            var host = ServerHost.GetInstance();
-            host.Project?.Stop();
-            Project = host.LoadProject(Path.Combine(project, "IO.sproj"));
-            Assert.NotNull(Project);
-            Project.Init();
-            Assert.True(Project.Start());
-            IO = (IOCommand)Project.Objects["IOCommand"];
+            var tag = IoTagJson(BoardTag, "DynamicIOTag", "SMT", BoardTag, "Dynamic", "ReadOnly", cycle: 1000, tagType: "InternalTag");
+            Project = DriverProjectFixture.Start(Device("ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy.OIBDevice,ZALVIRIO.SCADA.IO.CYRETIX.OIB.dll",
+                "CYRETIXOIB", "Dev1", config, VirtualChannel(), tag));
+            IO = Io(Project);
         }
 
         public string[] Calls(string operation) => Server.Events.Calls.Where(c => c.StartsWith(operation + " ")).ToArray();
-
-        public static bool WaitFor(Func<bool> condition, int ms = 10000)
-        {
-            var end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                try { if (condition()) return true; } catch (Exception) { }
-                Thread.Sleep(50);
-            }
-            return condition();
-        }
 
         public void Dispose()
         {

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using Opc.Ua;
 using Xunit;
 using ZALVIRIO.SCADA.Common;
@@ -29,13 +27,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
             var client = new OpcUaClient();
             try
             {
-                project = Start("Bridge.sproj", modules =>
-                {
-                    var file = Path.Combine(modules, "DataService.scfg");
-                    var json = JObject.Parse(File.ReadAllText(file));
-                    json["DataLinks"][0]["LinkConfig"]["Port"] = uaPort;
-                    File.WriteAllText(file, json.ToString());
-                });
+                project = StartProject(json => json["DataLinks"][0]["LinkConfig"]["Port"] = uaPort, "Bridge.sproj", "DataService.scfg");
                 var channel = (OPCUAServerChannel)((GroupLink)project.Objects["DataService.OPCUALink"]).Channel;
                 Assert.True(WaitFor(() => channel.ServerHasReceiveAddr, 15000), "the bridge answers the config with OK");
 

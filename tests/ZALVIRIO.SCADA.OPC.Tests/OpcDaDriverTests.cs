@@ -27,16 +27,16 @@ namespace ZALVIRIO.SCADA.OPC.Tests
             try
             {
                 Assert.StartsWith("OPC DA server", server.StandardOutput.ReadLine());
-                var project = StartDevice(OpcFixture.Device(DeviceClass, "OPCDA", "Da1", new JObject
+                var project = Start(Device(DeviceClass, "OPCDA", "Da1", new JObject
                 {
                     ["ClassType"] = "ZALVIRIO.SCADA.IO.OPCDA.OpcDAConfig,ZALVIRIO.SCADA.IO.OPCDA.dll",
                     ["ServerHost"] = "127.0.0.1",
                     ["ProgramId"] = "Test.DaServer",
                     ["Name"] = "Da"
-                },
+                }, VirtualChannel(),
                     IoTag("Temp", "DoubleIOTag", "Channel1.Dev.Temp", "Double", "ReadOnly"),
                     IoTag("Run", "BoolIOTag", "Channel1.Dev.Run", "Boolean", "ReadOnly"),
-                    IoTag("Gone", "DoubleIOTag", "Channel1.Dev.Gone", "Double", "ReadOnly")));
+                    IoTag("Gone", "DoubleIOTag", "Channel1.Dev.Gone", "Double", "ReadOnly")), "IO.sproj");
                 var io = Io(project);
                 try
                 {

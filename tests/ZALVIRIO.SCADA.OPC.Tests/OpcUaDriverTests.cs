@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using Opc.Ua;
 using Opc.Ua.Server;
 using Xunit;
+using ZALVIRIO.SCADA.Tests;
 using static ZALVIRIO.SCADA.OPC.Tests.OpcFixture;
 
 namespace ZALVIRIO.SCADA.OPC.Tests
@@ -47,7 +48,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
             node.ClearChangeMasks(null, false);
         }
 
-        private JObject Device(string updateType, params JObject[] tags) => OpcFixture.Device(DeviceClass, "OPCUA", "Ua1", new JObject
+        private JObject Device(string updateType, params JObject[] tags) => DriverProjectFixture.Device(DeviceClass, "OPCUA", "Ua1", new JObject
         {
             ["ClassType"] = "ZALVIRIO.SCADA.IO.OPCUA.OpcUAConfig,ZALVIRIO.SCADA.IO.OPCUA.dll",
             ["ServerHost"] = "127.0.0.1",
@@ -55,15 +56,15 @@ namespace ZALVIRIO.SCADA.OPC.Tests
             ["LoginMode"] = 0,
             ["UseSecurity"] = false,
             ["UpdateType"] = updateType
-        }, tags);
+        }, VirtualChannel(), tags);
 
         [Fact]
         public void CyclicReads_ArrayElement_WritesByTheNodeType()
         {
-            var project = StartDevice(Device("Poll",
+            var project = Start(Device("Poll",
                 IoTag("Temp", "DoubleIOTag", "ns=2;s=Temp", "Double", "ReadOnly"),
                 IoTag("A1", "Int32IOTag", "ns=2;s=Arr[1]", "Int32", "ReadOnly"),
-                IoTag("Sp", "Int32IOTag", "ns=2;s=Setpoint", "Int32")));
+                IoTag("Sp", "Int32IOTag", "ns=2;s=Setpoint", "Int32")), "IO.sproj");
             var io = Io(project);
             try
             {
@@ -86,7 +87,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
         [Fact]
         public void Subscription_ChangesReachTheTags_BadStatusMarksTheQuality()
         {
-            var project = StartDevice(Device("Push", IoTag("Temp", "DoubleIOTag", "ns=2;s=Temp", "Double", "ReadOnly")));
+            var project = Start(Device("Push", IoTag("Temp", "DoubleIOTag", "ns=2;s=Temp", "Double", "ReadOnly")), "IO.sproj");
             var io = Io(project);
             try
             {
