@@ -76,7 +76,11 @@ namespace ZALVIRIO.SCADA.CNC.Tests
         /// <summary>An alarm line: count, date, time, shot, state (1 raised, 0 cleared), number, text.</summary>
         public void Alarm(int state, string number, string text)
         {
-            File.AppendAllText(Path.Combine(Folder, "alarm0001.alr"),
+            // The driver deletes the file after handling its lines: a line added before then is lost, so
+            // the next line waits until the driver has taken the last one.
+            var file = Path.Combine(Folder, "alarm0001.alr");
+            WaitFor(() => !File.Exists(file));
+            File.AppendAllText(file,
                 $"1,{DateTime.Now:yyyyMMdd},{DateTime.Now:HH:mm:ss},0,{state},{number},\"{text}\"\r\n");
         }
 
