@@ -118,10 +118,12 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
             var bak = TempDir("bak");
             var file = Path.Combine(folder, "r1.csv");
             File.WriteAllText(file, "PanelSN:456\n");
+            // Locked before the device starts, so its first scan can't take the file first.
+            var locked = new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
             var project = Start("AOIV5000", "D1", new { FloderPath = folder, FloderPath_Bak = bak, ScanRate = 200 });
             try
             {
-                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                using (locked)
                 {
                     Assert.True(WaitFor(() => Text(project, "IO.D1.Message")?.Contains("正在被占用") == true), Text(project, "IO.D1.Message"));
                     Assert.Null(Text(project, "IO.D1.PanelSN"));
