@@ -219,7 +219,8 @@ namespace ZALVIRIO.SCADA.Gateway
 
                     IRemoteMethod findMethod = null;
 
-                    var m = remoteMethod.Where(t => t.Key.ToLower().Contains(request.RpcPara.MethodName.ToLower())).FirstOrDefault();
+                    var m = remoteMethod.Where(t => t.Key.Equals(request.RpcPara.MethodName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault()
+                        ?? remoteMethod.Where(t => t.Key.ToLower().Contains(request.RpcPara.MethodName.ToLower())).FirstOrDefault();
                     findMethod = (m != null) ? m.FirstOrDefault() : null;
                     if (findMethod == null && remoteMethod.Contains("RpcInvoke"))
                     {

@@ -90,7 +90,7 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
 
         /// <summary>
         /// The runner's WebAPI as the gateway uses it: GetAllApi, Invoke (AddPermission), RpcInvoke
-        /// (PermissionVerification: only AdminToken passes) and one module method; and the access
+        /// (PermissionVerification: only AdminToken passes) and module methods; and the access
         /// node list of the IoT platform.
         /// </summary>
         private async Task ServeRunner()
@@ -108,7 +108,9 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
                 {
                     case "/DataService/WebApi/GetAllApi":
                         answer = "[{\"Url\":\"DataService/WebApi/RpcInvoke\",\"HttpMethod\":\"POST\",\"MethodName\":\"RpcInvoke\"}," +
-                                 "{\"Url\":\"dataService/webapi/Tag/GetTagValue\",\"HttpMethod\":\"POST\",\"MethodName\":\"GetTagValue\"}]";
+                                 "{\"Url\":\"dataService/webapi/Tag/GetTagValue\",\"HttpMethod\":\"POST\",\"MethodName\":\"GetTagValue\"}," +
+                                 "{\"Url\":\"dataService/webapi/Tag/WriteTags\",\"HttpMethod\":\"POST\",\"MethodName\":\"WriteTags\"}," +
+                                 "{\"Url\":\"dataService/webapi/Tag/WriteTag\",\"HttpMethod\":\"POST\",\"MethodName\":\"WriteTag\"}]";
                         break;
                     case "/DataService/WebApi/RpcInvoke":
                         var request = JObject.Parse(body);
@@ -183,44 +185,6 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
             if (File.Exists(ResourceHelper.IOTRegisterFilePath)) File.Delete(ResourceHelper.IOTRegisterFilePath);
             try { Directory.Delete(TempDir, true); } catch { }
             _agentPorts.Dispose();
-        }
-    }
-
-    /// <summary>
-    /// The configuration tool's side of the gateway's RPC link on 127.0.0.1:7668.
-    /// </summary>
-    public sealed class RpcPeer : IDisposable
-    {
-        private readonly SocketClient _client = new SocketClient(new SocketClientConfig { Ip = "127.0.0.1", Port = GatewayFixture.RpcPort });
-        private readonly ConcurrentDictionary<string, TaskCompletionSource<JObject>> _replies = new ConcurrentDictionary<string, TaskCompletionSource<JObject>>();
-
-        public RpcPeer()
-        {
-            _client.MessageRecevied += (s, e) =>
-            {
-                if (e.AppMessage.Content == SocketServer.WelcomeMessage) return;
-                var reply = JObject.Parse(e.AppMessage.Content);
-                _replies.GetOrAdd((string)reply["RequestId"], _ => new TaskCompletionSource<JObject>()).TrySetResult(reply);
-            };
-            Assert.True(_client.Connect());
-        }
-
-        public JObject Call(string method, object[] paras, string token = null)
-        {
-            var id = Guid.NewGuid().ToString("N");
-            var waiter = _replies.GetOrAdd(id, _ => new TaskCompletionSource<JObject>());
-            _client.Send(new
-            {
-                RequestId = id,
-                RpcPara = new { MethodName = method, Paras = paras, Headers = token == null ? null : new { TokenId = token } }
-            });
-            Assert.True(waiter.Task.Wait(15000), "no reply to " + method);
-            return waiter.Task.Result;
-        }
-
-        public void Dispose()
-        {
-            _client.DisConnect();
         }
     }
 }

@@ -18,6 +18,7 @@ using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Gateway.Helper;
 using ZALVIRIO.SCADA.Gateway.Monitor;
+using ZALVIRIO.SCADA.Tests;
 using ZALVIRIO.SCADA.SuperSocket.Rpc;
 using ZALVIRIO.SCADA.Gateway.SystemTag;
 using ZALVIRIO.SCADA.Helper;
@@ -191,6 +192,11 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
             var unknown = peer.Call("InvokeWebAPI", new object[] { new { RequestId = "8", RpcPara = new { MethodName = "NoSuchApi" } } });
             Assert.False((bool)unknown["IsSuccess"]);
             Assert.Contains("NoSuchApi", (string)unknown["Error"]["Message"]);
+
+            // A method asked by its exact name is that one, though WriteTags also contains the name.
+            peer.Call("WriteTag", new object[] { new object[] { "Tag1", 555 } });
+            Assert.Contains(_fx.RunnerRequests, r => r.StartsWith("POST /dataService/webapi/Tag/WriteTag [") && r.Contains("555"));
+            Assert.DoesNotContain(_fx.RunnerRequests, r => r.StartsWith("POST /dataService/webapi/Tag/WriteTags"));
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -8,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Tests;
 using ZALVIRIO.SCADA.SuperSocket;
 
@@ -79,6 +79,37 @@ namespace ZALVIRIO.SCADA.Start.Tests
         }
 
         /// <summary>
+        /// The administrator's token from the runner's WebAPI, once it is up.
+        /// </summary>
+        private static string Login()
+        {
+            using var http = new HttpClient();
+            string token = null;
+            Assert.True(ProjectFixture.WaitFor(() =>
+            {
+                try
+                {
+                    var login = http.PostAsync("http://127.0.0.1:7666/dataService/webapi/Permission/Login",
+                        new StringContent("[\"SysAdmin\",\"Admin\"]", Encoding.UTF8, "application/json")).Result;
+                    token = (string)JObject.Parse(login.Content.ReadAsStringAsync().Result)["Message"];
+                }
+                catch (Exception) { }
+                return token != null;
+            }, 60000), "the administrator logs in at the runner's WebAPI");
+            return token;
+        }
+
+        private static void Stop(params Process[] processes)
+        {
+            foreach (var process in processes)
+            {
+                if (!process.HasExited)
+                    process.Kill(true);
+                process.WaitForExit(10000);
+            }
+        }
+
+        /// <summary>
         /// Listener and runner started as the README says: the runner's heartbeat and WebAPI address
         /// reach the listener, which then checks an admin call's token with the runner.
         /// </summary>
@@ -89,53 +120,57 @@ namespace ZALVIRIO.SCADA.Start.Tests
             InstallRunner();
             var listener = Start("MELLARIAListener.dll");
             var runner = Start("MELLARIARun.dll");
-            var replies = new ConcurrentDictionary<string, JObject>();
-            var rpc = new SocketClient(new SocketClientConfig { Ip = "127.0.0.1", Port = 7668 });
-            rpc.MessageRecevied += (s, e) =>
-            {
-                if (e.AppMessage.Content != SocketServer.WelcomeMessage)
-                {
-                    var reply = JObject.Parse(e.AppMessage.Content);
-                    replies[(string)reply["RequestId"]] = reply;
-                }
-            };
-            JObject Call(string method, string token)
-            {
-                var id = Guid.NewGuid().ToString("N");
-                rpc.Send(new { RequestId = id, RpcPara = new { MethodName = method, Paras = new object[0], Headers = new { TokenId = token } } });
-                Assert.True(ProjectFixture.WaitFor(() => replies.ContainsKey(id), 15000), "a reply to " + method);
-                return replies[id];
-            }
             try
             {
-                using var http = new HttpClient();
-                string token = null;
-                Assert.True(ProjectFixture.WaitFor(() =>
-                {
-                    try
-                    {
-                        var login = http.PostAsync("http://127.0.0.1:7666/dataService/webapi/Permission/Login",
-                            new StringContent("[\"SysAdmin\",\"Admin\"]", Encoding.UTF8, "application/json")).Result;
-                        token = (string)JObject.Parse(login.Content.ReadAsStringAsync().Result)["Message"];
-                    }
-                    catch (Exception) { }
-                    return token != null;
-                }, 60000), "the administrator logs in at the runner's WebAPI");
-                Assert.True(ProjectFixture.WaitFor(() => rpc.Connect(), 30000), "the listener's RPC port");
+                var token = Login();
+                using var rpc = new RpcPeer();
 
                 // Refused until the runner's WebAPI reached the listener; then the runner passes the token.
-                Assert.True(ProjectFixture.WaitFor(() => (bool)Call("GetDownloadProDir", token)["IsSuccess"], 60000), "the admin call passes");
-                var refused = Call("GetDownloadProDir", "not-a-token");
+                Assert.True(ProjectFixture.WaitFor(() => (bool)rpc.Call("GetDownloadProDir", new object[0], token)["IsSuccess"], 60000), "the admin call passes");
+                var refused = rpc.Call("GetDownloadProDir", new object[0], "not-a-token");
                 Assert.False((bool)refused["IsSuccess"]);
                 Assert.Equal("权限校验失败", (string)refused["Error"]["Message"]);
             }
             finally
             {
-                rpc.DisConnect();
-                runner.Kill(true);
-                listener.Kill(true);
-                runner.WaitForExit(10000);
-                listener.WaitForExit(10000);
+                Stop(runner, listener);
+            }
+        }
+
+        /// <summary>
+        /// The listener reports the running program from the runner's own answer (version, device and
+        /// tag counts), checks an update package against that version, and falls back to its own
+        /// answer once the runner is gone.
+        /// </summary>
+        [Fact]
+        public void Listener_ReportsTheRunnersInfo_WhileItRuns()
+        {
+            using var agentPorts = AgentPorts.Hold();
+            InstallRunner();
+            var listener = Start("MELLARIAListener.dll");
+            var runner = Start("MELLARIARun.dll");
+            try
+            {
+                Login();
+                using var rpc = new RpcPeer();
+                JToken info = null;
+                Assert.True(ProjectFixture.WaitFor(() => (bool)(info = rpc.Call("GetGatewayInfo", new object[0])["Data"])["AppRunning"], 60000), "the runner answers");
+                Assert.Equal(AppCommonString.FileVersion, (string)info["FileVersion"]);
+                Assert.Equal(1, (int)info["DeviceCount"]);
+                Assert.True((int)info["VariableCount"] >= 4);
+
+                // A package of a newer version (Newtonsoft.Json's 13.x against 11.1) passes the check.
+                var check = rpc.Call("CheckInstallerVersion", new object[] { Path.Combine(RunnerDir, "Newtonsoft.Json.dll") })["Data"];
+                Assert.True((bool)check["IsSuccess"], (string)check["ErrorMsg"]);
+
+                Stop(runner);
+                var fallback = rpc.Call("GetGatewayInfo", new object[0])["Data"];
+                Assert.False((bool)fallback["AppRunning"]);
+                Assert.Equal(0, (int)fallback["DeviceCount"]);
+            }
+            finally
+            {
+                Stop(runner, listener);
             }
         }
     }

@@ -5,7 +5,9 @@ using System.Reflection;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Newtonsoft.Json.Linq;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
+using ZALVIRIO.SCADA.Helper;
 using ZALVIRIO.SCADA.SuperSocket.Rpc;
 
 namespace ZALVIRIO.SCADA.DataService.WebAPI
@@ -89,6 +91,35 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
                 }
             }
             return Json(list);
+        }
+
+        /// <summary>
+        /// The running program as the gateway agent reports it (its GetGatewayInfo): the fields of the
+        /// agent's own answer for a runner that does not answer, filled from this runner.
+        /// </summary>
+        [HttpGet]
+        public IActionResult GetGateWayInfo()
+        {
+            var authorization = SoftAuthorizationManager.AuthorizationInfo;
+            return Json(new
+            {
+                RepairCount = 1,
+                LicenseMsg = authorization.AuthorizationMsg ?? "",
+                LicenseBegin = authorization.LicenseInfo?.ActiveTime ?? DateTime.MinValue,
+                LicenseEnd = authorization.LicenseInfo?.ExpiryTime ?? DateTime.MinValue,
+                AppRunning = true,
+                Custom = 0,
+                RepairedCount = 0,
+                DeviceCount = WebAPI.RpcInvoke.Invoke("IOCommand", "GetDeviceCount", new object[] { "" }) is int devices ? devices : 0,
+                VariableCount = WebAPI.RpcInvoke.Invoke("TagCommand", "GetTagCount", new object[] { "" }) is int tags ? tags : 0,
+                Version = AppCommonString.ProductVersion,
+                FileVersion = AppCommonString.FileVersion,
+                authorization.AuthorizationStatus,
+                SN = ScadaEnvironment.OSCommand.GetUniqueMachineCode(),
+                OSVersion = ScadaEnvironment.OSCommand.GetOSDescription(),
+                GetLastRunnerInfo = true,
+                ComputerName = Environment.MachineName,
+            });
         }
 
         private static object InvokeModule(string module, string action, object[] args)
