@@ -110,17 +110,33 @@ namespace ZALVIRIO.SCADA.Start.Tests
         }
 
         /// <summary>
-        /// Listener and runner started as the README says: the runner's heartbeat and WebAPI address
-        /// reach the listener, which then checks an admin call's token with the runner.
+        /// Listener and runner started as the README says, both in the runner's folder; test gets the
+        /// runner, and both are stopped after it.
         /// </summary>
-        [Fact]
-        public void Runner_LinksToTheListenerStartedBesideIt()
+        private static void WithListenerAndRunner(Action<Process> test)
         {
             using var agentPorts = AgentPorts.Hold();
             InstallRunner();
             var listener = Start("MELLARIAListener.dll");
             var runner = Start("MELLARIARun.dll");
             try
+            {
+                test(runner);
+            }
+            finally
+            {
+                Stop(runner, listener);
+            }
+        }
+
+        /// <summary>
+        /// Listener and runner started as the README says: the runner's heartbeat and WebAPI address
+        /// reach the listener, which then checks an admin call's token with the runner.
+        /// </summary>
+        [Fact]
+        public void Runner_LinksToTheListenerStartedBesideIt()
+        {
+            WithListenerAndRunner(runner =>
             {
                 var token = Login();
                 using var rpc = new RpcPeer();
@@ -130,11 +146,7 @@ namespace ZALVIRIO.SCADA.Start.Tests
                 var refused = rpc.Call("GetDownloadProDir", new object[0], "not-a-token");
                 Assert.False((bool)refused["IsSuccess"]);
                 Assert.Equal("权限校验失败", (string)refused["Error"]["Message"]);
-            }
-            finally
-            {
-                Stop(runner, listener);
-            }
+            });
         }
 
         /// <summary>
@@ -145,13 +157,9 @@ namespace ZALVIRIO.SCADA.Start.Tests
         [Fact]
         public void Listener_ReportsTheRunnersInfo_WhileItRuns()
         {
-            using var agentPorts = AgentPorts.Hold();
-            InstallRunner();
-            var listener = Start("MELLARIAListener.dll");
-            var runner = Start("MELLARIARun.dll");
-            try
+            WithListenerAndRunner(runner =>
             {
-                Login();
+                Login(); // the runner's WebAPI is up
                 using var rpc = new RpcPeer();
                 JToken info = null;
                 Assert.True(ProjectFixture.WaitFor(() => (bool)(info = rpc.Call("GetGatewayInfo", new object[0])["Data"])["AppRunning"], 60000), "the runner answers");
@@ -167,11 +175,7 @@ namespace ZALVIRIO.SCADA.Start.Tests
                 var fallback = rpc.Call("GetGatewayInfo", new object[0])["Data"];
                 Assert.False((bool)fallback["AppRunning"]);
                 Assert.Equal(0, (int)fallback["DeviceCount"]);
-            }
-            finally
-            {
-                Stop(runner, listener);
-            }
+            });
         }
     }
 }
