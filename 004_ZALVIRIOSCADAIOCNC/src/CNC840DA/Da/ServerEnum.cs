@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 using ZALVIRIO.SCADA.IO.CNC.CNC840DA.OpcRcw.Comn;
 
 namespace ZALVIRIO.SCADA.IO.CNC.CNC840DA.Da
@@ -88,7 +89,8 @@ namespace ZALVIRIO.SCADA.IO.CNC.CNC840DA.Da
             ArrayList classes = new ArrayList();
             int count = 0;
             Guid[] guidArray = new Guid[10];
-            IntPtr ptr = IntPtr.Zero;
+            int guidSize = Marshal.SizeOf(typeof(Guid));
+            IntPtr ptr = Marshal.AllocCoTaskMem(guidSize * guidArray.Length);
             do
             {
                 try
@@ -96,6 +98,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.CNC840DA.Da
                     enumerator.Next(guidArray.Length, ptr, out count);
                     for (int i = 0; i < count; i++)
                     {
+                        guidArray[i] = (Guid)Marshal.PtrToStructure(new IntPtr(ptr.ToInt64() + i * guidSize), typeof(Guid));
                         classes.Add(guidArray[i]);
                     }
                 }
@@ -105,6 +108,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.CNC840DA.Da
                 }
             }
             while (count > 0);
+            Marshal.FreeCoTaskMem(ptr);
             return (Guid[])classes.ToArray(typeof(Guid));
         }
     }
