@@ -24,7 +24,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
 
         private Thread _thread;
 
-        private bool _isWork;
+        private volatile bool _isWork;
 
         /// <summary>
         /// Maps a register name to every tag id bound to it, so one controller value can feed
@@ -177,10 +177,12 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
 
                     if (CNChandl != 0)
                     {
-                        // Only the result of UpdateSpeedAndFeed decides the status below, because
-                        // r is overwritten.
+                        // A failed system info read decides the status below; otherwise the
+                        // result of UpdateSpeedAndFeed does.
                         var r = UpdateInfo();
-                        r = UpdateSpeedAndFeed();
+                        var feedResult = UpdateSpeedAndFeed();
+                        if (r == (short)Focas1.focas_ret.EW_OK)
+                            r = feedResult;
                         UpdateCount();
 
                         UpdateStatus();
@@ -267,6 +269,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
             }
             // Runs once _isWork turns false; the handle may already be zero here.
             Focas1.cnc_freelibhndl(CNChandl);
+            CNChandl = 0;
         }
 
         private void UpdateStatus()
@@ -442,6 +445,8 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
                 if (code != 0)
                 {
                     Logger.Error($"上传程序时链接错误,错误码是{code},位置2");
+                    Focas1.cnc_freelibhndl(hndl);
+                    return null;
                 }
                 ushort len;
                 do
@@ -456,8 +461,14 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
                     }
                 } while (mainPrg.data[len - 1] != '%' && code == 0);
 
+                var uploadCode = code;
                 code = Focas1.cnc_upend(hndl);
                 Focas1.cnc_freelibhndl(hndl);
+                if (uploadCode != 0)
+                {
+                    Logger.Error($"上传程序时链接错误,错误码是{uploadCode},位置3");
+                    return null;
+                }
 
                 return buffer.ToArray();
             }
@@ -495,6 +506,8 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
             if (code != 0)
             {
                 Logger.Error($"上传程序时链接错误,错误码是{code},位置2");
+                Focas1.cnc_freelibhndl(hndl);
+                return null;
             }
             do
             {
@@ -511,11 +524,17 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
                 }
             } while (data[len - 1] != '%' && code == 0);
 
+            var uploadCode = code;
             code = Focas1.cnc_upend3(hndl);
             Focas1.cnc_freelibhndl(hndl);
             if (code != 0)
             {
                 Logger.Error($"上传程序时链接错误,错误码是{code} ,位置3");
+            }
+            if (uploadCode != 0)
+            {
+                Logger.Error($"上传程序时链接错误,错误码是{uploadCode},位置3");
+                return null;
             }
             return buffer.ToArray();
         }
@@ -673,7 +692,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
             Focas1.ODBALMMSG2 msg2 = new Focas1.ODBALMMSG2();
             short type = -1;
             // In and out: the maximum number of alarms to read, then the number actually returned.
-            short maxNum = 1000;
+            short maxNum = 10;
             //报警类型,报警数量,报警表示
             short ret = Focas1.cnc_rdalmmsg2(CNChandl, type, ref maxNum, msg2);
             Dictionary<string, string> alarmList = new Dictionary<string, string>();
@@ -761,8 +780,11 @@ namespace ZALVIRIO.SCADA.IO.CNC.Fanuc
         public override void Stop()
         {
             base.Stop();
-            // Cleared after base.Stop; the thread exits only after its current pass and sleep.
+            // Cleared after base.Stop, then waits for the thread to finish its current pass and sleep.
             _isWork = false;
+            // Not joined when Stop runs on the scan thread itself, which would wait on itself.
+            if (_thread != Thread.CurrentThread)
+                _thread?.Join();
         }
     }
 }
