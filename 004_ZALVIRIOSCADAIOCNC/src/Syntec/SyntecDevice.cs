@@ -19,7 +19,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Syntec
     {
         private Dictionary<string, string> AlarmInfo { get; set; } = new Dictionary<string, string>();
         private Thread _thread;
-        private bool _isWork;
+        private volatile bool _isWork;
         private dynamic CNC { get; set; }
         private ILookup<string, long> tagAddress;
         /// <summary>
@@ -110,6 +110,7 @@ namespace ZALVIRIO.SCADA.IO.CNC.Syntec
                     UpdateStatus();
                     UpdateTime();
                     UpdateCount();
+                    UpdateSpeedAndFeed();
                 }
                 catch (Exception)
                 {
@@ -316,8 +317,11 @@ namespace ZALVIRIO.SCADA.IO.CNC.Syntec
         {
             base.Stop();
 
-            // Set after base.Stop. The scan thread sees it only at its next loop check.
+            // Set after base.Stop, then waits for the scan thread to finish its current cycle and
+            // sleep, unless Stop runs on the scan thread itself.
             _isWork = false;
+            if (_thread != Thread.CurrentThread)
+                _thread?.Join();
         }
     }
 }
