@@ -71,7 +71,7 @@ namespace ZALVIRIO.SCADA.IO.OmronAOI
             var name = Path.GetFileNameWithoutExtension(fileName).Split('_');
             // A name ending in "R" marks the repair-result file; every other file is the first
             // inspection file.
-            bool isR = fileName.Substring(fileName.Length - 1).ToUpper() == "R";
+            bool isR = Path.GetFileNameWithoutExtension(fileName).ToUpper().EndsWith("R");
             // Names with fewer than three underscore parts leave device id, barcode and time
             // unset, but components are still read.
             if (name.Length >= 3)

@@ -119,6 +119,19 @@ namespace ZALVIRIO.SCADA.SMT.Tests
         }
 
         [Fact]
+        public void OmronAoi_RepairFileWithExtension_IsPublished()
+        {
+            using var run = new SMTRun();
+            var io = run.Start("ZALVIRIO.SCADA.IO.OmronAOI.OmronAOIDevice,ZALVIRIO.SCADA.IO.OmronAOI.dll",
+                "ZALVIRIO.SCADA.IO.OmronAOI.OmronAOIConfig,ZALVIRIO.SCADA.IO.OmronAOI.dll", "OmronAOI");
+            // The R before the extension marks the repair file.
+            run.Drop("AOI_01_BC101_R.csv", "header", OmronRow("NG", "OK"));
+            var board = run.Board<AOIBoardData>(io);
+            Assert.NotNull(board);
+            Assert.Equal(("BC101", false, (bool?)true), (board.Barcode, board.TestResult, board.ReviseResult));
+        }
+
+        [Fact]
         public void TriSpi_ResultFile_HeaderFieldsAndDefectLines()
         {
             using var run = new SMTRun { MesDeviceId = "SPI-7" };
