@@ -47,8 +47,9 @@ namespace ZALVIRIO.SCADA.IO.KV5000
                 }
                 else
                 {
-                    // Error codes other than E1, E2 and E5 leave ErrorMsg null, so such replies
-                    // count as success with no data.
+                    // Error codes other than E1, E2 and E5 are reported with the raw reply text
+                    // as the error message.
+                    ErrorMsg = MessageStr.Trim();
                     if (MessageStr.StartsWith("E1"))
                     {
                         ErrorMsg = "E1 命令异常";

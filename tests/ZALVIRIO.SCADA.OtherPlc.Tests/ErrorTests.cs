@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using ZALVIRIO.SCADA.IOCore.Tag;
 using static ZALVIRIO.SCADA.OtherPlc.Tests.PlcFixture;
 
 namespace ZALVIRIO.SCADA.OtherPlc.Tests
@@ -37,6 +38,33 @@ namespace ZALVIRIO.SCADA.OtherPlc.Tests
             GoodThenBad(DriverTests.Kv(peer.Port, IoTag("DM5", "Int16IOTag", "DM", "5", "Int16")), "IO.Kv.DM5", 5, () => kv.Error = true);
             kv.Error = false;
             GoodThenBad(DriverTests.Kv(peer.Port, IoTag("DM5", "Int16IOTag", "DM", "5", "Int16")), "IO.Kv.DM5", 5, () => peer.Silent = true);
+        }
+
+        [Fact]
+        public void KV5000_WriteProtectedReply_MarksWriteBad()
+        {
+            var kv = new KeyenceKv();
+            kv.Dm["DM5"] = 5;
+            // The controller refuses every write with E4 (write-protected) and answers reads as usual.
+            using var peer = new TcpPeer(Peer.Lines((byte)'\n', line => line.StartsWith("WRS") ? "E4\r\n" : kv.Answer(line)));
+            var project = Start(DriverTests.Kv(peer.Port, IoTag("DM5", "Int16IOTag", "DM", "5", "Int16")));
+            try
+            {
+                Assert.True(WaitFor(() => Quality(project, "IO.Kv.DM5") == 1));
+                var statuses = new List<WriteValueStatus>();
+                var tag = (IIOTag)project.Objects["IO.Kv.DM5"];
+                ((System.ComponentModel.INotifyPropertyChanged)tag).PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName == nameof(tag.WriteValueStatus)) lock (statuses) statuses.Add(tag.WriteValueStatus);
+                };
+                Assert.True(Io(project).WriteIOTag("IO.Kv.DM5", 9));
+                Assert.True(WaitFor(() => { lock (statuses) return statuses.Contains(WriteValueStatus.Bad); }), string.Join(",", statuses));
+                Assert.DoesNotContain(WriteValueStatus.Good, statuses);
+            }
+            finally
+            {
+                project.Stop();
+            }
         }
 
         [Fact]
