@@ -36,6 +36,7 @@ namespace ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy
         private Subscriber _subscriber;
         private Subscription _currentSubscription;
         private bool _initial = false;
+        private System.Threading.Timer _renewTimer;
         private LineControl _LineControlProxy;
         public override ProtocolConfig ProtocolConfig { get => OIBServerConfig; set => OIBServerConfig = value as OIBServerConfig; }
         internal OIBServerConfig OIBServerConfig { get; private set; }
@@ -101,16 +102,27 @@ namespace ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy
                     // string is passed to the subscriber.
                     CreateSubscription();
                 }
+                _renewTimer?.Dispose();
+                var renewPeriod = TimeSpan.FromTicks((NewExpiryDate - DateTime.UtcNow).Ticks / 2);
+                _renewTimer = new System.Threading.Timer(OnRenewTimer, null, renewPeriod, renewPeriod);
             }
         }
 
         public override void Stop()
         {
             // Unsubscribe happens here so the server stops sending to a callback that is no longer
-            // listening. The receiver is only dropped, not closed.
+            // listening. The receiver is detached and disposed.
             base.Stop();
+            _renewTimer?.Dispose();
+            _renewTimer = null;
             DeleteSubscription();
             ReleaseLineControlProxy();
+            if (_receiver != null)
+            {
+                _receiver.BoardProcessedEventReceived -= ReceiverOnBoardProcessedEventReceived;
+                _receiver.StationEventReceived -= ReceiverOnStationEventReceived;
+                (_receiver as IDisposable)?.Dispose();
+            }
             _receiver = null;
         }
         /// <summary>
@@ -195,6 +207,7 @@ namespace ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy
             }
             catch (Exception e)
             {
+                _initial = false;
                 Logger.Warn("CYRETIX 初始化失败" + e.Message);
             }
         }
@@ -319,6 +332,18 @@ namespace ZALVIRIO.SCADA.IO.CYRETIX.OIB.Proxy
                 _subscriber.Renew(renewRequest);
                 // The local expiry is updated only after the renew call returns without throwing.
                 _currentSubscription.Expires = newExpiry;
+            }
+        }
+
+        private void OnRenewTimer(object state)
+        {
+            try
+            {
+                RenewSubscription();
+            }
+            catch (Exception e)
+            {
+                Logger.Warn("Renew got exception: " + e);
             }
         }
 
