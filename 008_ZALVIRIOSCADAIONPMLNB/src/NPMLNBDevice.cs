@@ -171,6 +171,11 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
                     // The 5-second limit restarts whenever more bytes arrive, so only a stalled
                     // line ends the wait; the prefix already taken is then lost and the partial
                     // body stays in the buffer.
+                    while (IOController.ReceiveBuffer.Count > 0)
+                    {
+                        int dataLength = IOController.ReceiveBuffer.Count;
+                        ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, dataLength));
+                    }
                     if ((DateTime.Now - tmpTime).TotalSeconds > 5)
                     {
                         break;

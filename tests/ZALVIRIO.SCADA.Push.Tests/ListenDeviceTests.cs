@@ -92,5 +92,30 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 project.Stop();
             }
         }
+
+        [Fact]
+        public void Npm_FrameArrivingInTwoParts_LandsOnTag()
+        {
+            int port = FreePort();
+            var project = Start(Device(
+                "ZALVIRIO.SCADA.IO.NPMLNB.NPMLNBDevice,ZALVIRIO.SCADA.IO.NPMLNB.dll", "NPMLNB", "Npm1",
+                new JObject { ["ClassType"] = "ZALVIRIO.SCADA.IO.NPMLNB.NPMLNBDeviceConfig,ZALVIRIO.SCADA.IO.NPMLNB.dll" },
+                ListenChannel(port),
+                IoTag("Reel", "StringIOTag", "PartsEvent", "ReelID", "String")));
+            var io = Io(project);
+            try
+            {
+                using var machine = ConnectMachine(port);
+                // The length prefix and the start of the body first, the rest of the body later.
+                var frame = NpmFrame("PartsEvent", "<MCNo>3</MCNo><Parts>R-100</Parts><ReelID>REEL-43</ReelID>");
+                Send(machine, frame.Take(40).ToArray());
+                Send(machine, frame.Skip(40).ToArray());
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Npm1.Reel") == "REEL-43"), $"{io.ReadIOTag("IO.Npm1.Reel")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
     }
 }
