@@ -27,10 +27,12 @@ namespace ZALVIRIO.SCADA.IO.Simulator
 
         public override object GetValue(int address)
         {
-            // Flips on every read whose elapsed step count is odd, so the output depends on read
-            // timing as well as time.
-            if (((int)((DateTime.Now - LastDateTimes[address]).TotalMilliseconds / SimulatorConfig.Cycle) & 1) == 1)
+            // Flips when an odd number of steps has elapsed since the last level reference, so the
+            // output depends on time only.
+            var steps = (int)((DateTime.Now - LastDateTimes[address]).TotalMilliseconds / SimulatorConfig.Cycle);
+            if ((steps & 1) == 1)
             {
+                LastDateTimes[address] = LastDateTimes[address].AddMilliseconds(steps * (double)SimulatorConfig.Cycle);
                 if (Values[address] == SimulatorConfig.MinValue)
                 {
                     Values[address] = SimulatorConfig.MaxValue;
