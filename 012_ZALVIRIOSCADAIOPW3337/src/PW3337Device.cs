@@ -115,8 +115,8 @@ namespace ZALVIRIO.SCADA.IO.PW3337
                     continue;
                 }
                 // If a name appears twice, the first parsed value is kept.
-                if (double.TryParse(valueSplit[1], out double outValue) && !result.ContainsKey(tags[valueSplit[0]]))
-                    result.Add(tags[valueSplit[0]], outValue);
+                if (tags.TryGetValue(valueSplit[0], out string tagName) && double.TryParse(valueSplit[1], out double outValue) && !result.ContainsKey(tagName))
+                    result.Add(tagName, outValue);
             }
             // Registers are compared with the mapped names, not the raw reply fields; addresses
             // with no match are set to null with bad quality.

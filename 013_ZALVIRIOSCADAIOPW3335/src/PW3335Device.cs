@@ -50,13 +50,13 @@ namespace ZALVIRIO.SCADA.IO.PW3335
                 string[] kv = s.Split(' ');
                 if (kv.Length >= 2 && kv[0] != "TIME" )
                 {
-                    if( double.TryParse(kv[1],out double result))
+                    if( double.TryParse(kv[1],out double result) && tags.TryGetValue(kv[0], out string tagName))
                     {
-                        // Throws KeyNotFoundException for any key that is not in tags, which fails
-                        // the whole response. Only the first numeric value for each key is kept.
-                        if (!d.ContainsKey(tags[kv[0]]))
+                        // A key that is not in tags is skipped. Only the first numeric value for
+                        // each key is kept.
+                        if (!d.ContainsKey(tagName))
                         {
-                            d.Add(tags[kv[0]], result);
+                            d.Add(tagName, result);
                         }
                     }
                 }

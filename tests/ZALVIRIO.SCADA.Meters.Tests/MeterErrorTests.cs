@@ -8,8 +8,8 @@ using static ZALVIRIO.SCADA.Meters.Tests.MeterDriverTests;
 namespace ZALVIRIO.SCADA.Meters.Tests
 {
     /// <summary>
-    /// Answers the meter drivers must refuse or report: a reading of no known name, a reply that
-    /// does not parse, a wrong identifier, no reply, a packet of another station.
+    /// Answers the meter drivers must refuse or report: a reply that does not parse, a wrong
+    /// identifier, no reply, a packet of another station; a reading of no known name is skipped.
     /// </summary>
     public class MeterErrorTests
     {
@@ -28,12 +28,18 @@ namespace ZALVIRIO.SCADA.Meters.Tests
         }
 
         [Fact]
-        public void PW3335_UnknownFieldInReply_FailsTheRead()
+        public void PW3335_UnknownFieldInReply_KnownReadingsStillLand()
         {
-            var answer = "U +100.02E+0;P +99.500E+0";
-            using var meter = HiokiMeter(() => answer);
-            GoodThenBad(Start(Pw3335(meter.Port, IoTag("U", "DoubleIOTag", "Voltag(V)", "0"))), "IO.Pw5.U",
-                () => answer = "U +100.02E+0;XYZ +1.0E+0");
+            using var meter = HiokiMeter(() => "U +100.02E+0;XYZ +1.0E+0");
+            var project = Start(Pw3335(meter.Port, IoTag("U", "DoubleIOTag", "Voltag(V)", "0")));
+            try
+            {
+                Assert.True(WaitFor(() => D(Io(project).ReadIOTag("IO.Pw5.U")) == 100.02 && Quality(project, "IO.Pw5.U") == 1), $"{Io(project).ReadIOTag("IO.Pw5.U")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
         }
 
         [Fact]
