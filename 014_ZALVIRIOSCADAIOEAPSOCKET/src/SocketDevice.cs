@@ -27,6 +27,12 @@ namespace ZALVIRIO.SCADA.IO.EAP.SOCKET
             { StringFormat.Unicode, "utf-16" },
         };
 
+        static SocketDevice()
+        {
+            // gb2312 is a code-page encoding, which .NET serves only once this provider is registered.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         public override string ClassType { get => typeof(SocketDevice).FullName + "," + typeof(SocketDevice).Assembly.ManifestModule.Name; set { } }
 
         [JsonIgnore]
@@ -120,8 +126,8 @@ namespace ZALVIRIO.SCADA.IO.EAP.SOCKET
             }
             if (SocketConfig.ContentType.ToUpper() == "JSON")
             {
-                // Decoded with Encoding.Default rather than the configured StringFormat encoding.
-                using (StreamReader sr = new StreamReader(st, Encoding.Default))
+                // Decoded with the configured StringFormat encoding, or Encoding.Default if it has no mapping.
+                using (StreamReader sr = new StreamReader(st, stringFormatEncoding.TryGetValue(SocketConfig.StringFormat, out var encodingName) ? Encoding.GetEncoding(encodingName) : Encoding.Default))
                 {
                     var eel = JToken.Parse(sr.ReadToEnd());
 
@@ -147,7 +153,7 @@ namespace ZALVIRIO.SCADA.IO.EAP.SOCKET
             }
             if (SocketConfig.ContentType.ToUpper() == "CSV")
             {
-                using (StreamReader sr = new StreamReader(st, Encoding.Default))
+                using (StreamReader sr = new StreamReader(st, stringFormatEncoding.TryGetValue(SocketConfig.StringFormat, out var encodingName) ? Encoding.GetEncoding(encodingName) : Encoding.Default))
                 {
                     // Splitting on both CR and LF leaves empty entries between CRLF pairs.
                     ioTagValueInfos = EAPDecodeHelper.GetDataTablevalue(CSVHelper.CsvStringToDataTable(sr.ReadToEnd().Split(Environment.NewLine.ToCharArray()), 0), deviceCommand.IoPackage.IoAddresses);

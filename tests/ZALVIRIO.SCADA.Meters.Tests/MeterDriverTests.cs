@@ -121,6 +121,27 @@ namespace ZALVIRIO.SCADA.Meters.Tests
             }
         }
 
+        [Fact]
+        public void EapSocket_Gb2312Reply_DecodedWithTheConfiguredFormat()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            using var machine = new TcpPeer
+            {
+                FrameLength = b => TcpPeer.UpTo(b, 0x03),
+                Reply = request => Encoding.GetEncoding("gb2312").GetBytes("{\"State\":\"运行\"}\u0003")
+            };
+            var project = Start(Eap(machine.Port, IoTag("State", "StringIOTag", "Status", "State")));
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Eap1.State") == "运行"), $"{io.ReadIOTag("IO.Eap1.State")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
         // 85-byte reply to "03 000A 0028": station, 3, 80, data, CRC.
         internal static byte[] DalneNiaReply(byte station, float standardFlow, float temperature, ushort batteryHundredths, string standardVolumeDigits)
         {
