@@ -173,6 +173,11 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
             int preSize = ReceiveBuffer.Count;
             while (true)
             {
+                while (IOController.ReceiveBuffer.Count > 0)
+                {
+                    int count = IOController.ReceiveBuffer.Count;
+                    ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, count));
+                }
                 if (ReceiveBuffer.Count >= length)
                 {
                     byte[] buff = ReceiveBuffer.GetAndRemoveRange(0, length);

@@ -58,6 +58,12 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 Send(machine, NxtFrame("MCSTATECHANGE\t3\t202403-05140811\tLINE1\tNXT-M3\t2\tRUN\tSTOP"));
                 Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Nxt1.State") == "STOP"), $"{io.ReadIOTag("IO.Nxt1.State")}");
                 Assert.Equal("NXT-M3", (string)io.ReadIOTag("IO.Nxt1.Machine"));
+
+                // A body that comes in a later read than its length still lands.
+                var split = NxtFrame("MCSTATECHANGE\t4\t202403-05140912\tLINE1\tNXT-M3\t2\tSTOP\tIDLE");
+                Send(machine, split.Take(4).ToArray());
+                Send(machine, split.Skip(4).ToArray());
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Nxt1.State") == "IDLE"), $"{io.ReadIOTag("IO.Nxt1.State")}");
             }
             finally
             {
