@@ -53,8 +53,7 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
                 $"{LineName}\t{MachineName}\t{ModuleNo}\t");
             //数量
             stringBuilder.Append($"{CHANGECOMPONENTs.Count}\r");
-            // CHANGECOMPONENT does not override ToString, so each row is written as the type name
-            // instead of its field values.
+            // CHANGECOMPONENT overrides ToString, so each row is written as its field values.
             stringBuilder.Append(string.Join("\r", CHANGECOMPONENTs.Select(t => t.ToString())));
             var temp = stringBuilder.ToString();
             SendByte = temp.CommandWarp();
@@ -89,6 +88,11 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public string ReelID { get; set; }
 
         public int Quantity { get; set; }
+
+        public override string ToString()
+        {
+            return $"{StageNo}\t{SlotNo}\t{PartNo}\t{FeederID}\t{ReelID}\t{Quantity}";
+        }
 
     }
 }

@@ -77,5 +77,10 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         /// </summary>
         public string RemainingTime { get; set; }
 
+        public override string ToString()
+        {
+            return $"{StageNo}\t{SlotNo}\t{Result.BoolToResult()}\t{FeederID}\t{ReelID}\t{RemainingTime}";
+        }
+
     }
 }
