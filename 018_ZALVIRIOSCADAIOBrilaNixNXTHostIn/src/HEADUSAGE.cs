@@ -50,10 +50,10 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public int ModuleNo { get; set; }
 
         /// <summary>
-        /// Rows are of type HEADUSAGE itself rather than HeadUsageInfo, so each row is written
-        /// through HEADUSAGE's ToString.
+        /// Rows are of type HeadUsageInfo, so each row is written
+        /// through HeadUsageInfo's ToString.
         /// </summary>
-        public List<HEADUSAGE> HEADUSAGEs { get; set; } = new List<HEADUSAGE>();
+        public List<HeadUsageInfo> HEADUSAGEs { get; set; } = new List<HeadUsageInfo>();
 
         public override List<byte> Encoding()
         {//SeqID	MID	YYYYMMDDHHMMSS WC	MName	MNo	Macinecount
