@@ -77,8 +77,8 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public override List<byte> Encoding()
         {
             StringBuilder sendContent = new StringBuilder();
-            // The name written here is "SETEVACK_ACK", not the name the constructor accepts.
-            sendContent.Append($"{CommandName}_ACK\t" +
+            // The name written here is the name the constructor accepts.
+            sendContent.Append($"{CommandName}\t" +
                 $"{SeqID}\t" +
                 $"{MachineName}\t" +
                 $"{Result.BoolToResult()}");
