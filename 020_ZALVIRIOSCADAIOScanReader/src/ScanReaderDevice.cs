@@ -91,8 +91,8 @@ namespace ZALVIRIO.SCADA.IO.ScanReader
         {
 
 
-            // Takes the whole buffer at once, so each arrival is treated as exactly one complete
-            // frame.
+            // Takes the whole buffer at once and appends it to the pending bytes until a
+            // terminator closes the frame.
             int count = IOController.ReceiveBuffer.Count;
             byte[] data = IOController.ReceiveBuffer.GetAndRemoveRange(0, count);
 
@@ -105,12 +105,28 @@ namespace ZALVIRIO.SCADA.IO.ScanReader
             {
                 EndCode = new byte[] { (byte)ScanReaderConfig.EndChar };
             }
-            // Too short to hold the terminator; the bytes already taken from the buffer are
-            // dropped.
-            if (data == null || count == 0 || count < EndCode.Length)
+            // Nothing arrived; incomplete frames stay pending until the terminator arrives.
+            if (data == null || count == 0)
             {
                 return;
             }
+            if (HandlerBuffer == null)
+            {
+                HandlerBuffer = new List<byte>();
+            }
+            // A start byte begins a new frame, so bytes of a frame that never ended are dropped.
+            if (ScanReaderConfig.StartChar != StartFlag.None && (byte)ScanReaderConfig.StartChar == data[0])
+            {
+                HandlerBuffer.Clear();
+            }
+            HandlerBuffer.AddRange(data);
+            if (HandlerBuffer.Count < EndCode.Length || !HandlerBuffer.Skip(HandlerBuffer.Count - EndCode.Length).SequenceEqual(EndCode))
+            {
+                return;
+            }
+            data = HandlerBuffer.ToArray();
+            count = data.Length;
+            HandlerBuffer.Clear();
             bool isValid = true;
             // With StartChar None any first byte is accepted and no start byte is stripped.
             if (ScanReaderConfig.StartChar == StartFlag.None || (byte)ScanReaderConfig.StartChar == data[0])

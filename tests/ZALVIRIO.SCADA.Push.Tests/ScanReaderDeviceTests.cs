@@ -52,6 +52,10 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 Send("\u0002XY-8\r");        // terminator cut short
                 Send("\u0002CD-5678\r\n");
                 Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Sr1.Barcode") == "CD-5678"), $"{io.ReadIOTag("IO.Sr1.Barcode")}");
+
+                Send("\u0002EF-");          // one barcode in two reads
+                Send("90\r\n");
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Sr1.Barcode") == "EF-90"), $"{io.ReadIOTag("IO.Sr1.Barcode")}");
             }
             finally
             {
