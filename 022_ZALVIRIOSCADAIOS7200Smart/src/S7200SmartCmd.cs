@@ -104,8 +104,9 @@ namespace ZALVIRIO.SCADA.IO.S7200Smart
                     d.Length = d.Data.Count * 8;
                 }
 
-                // Data items are only appended, so calling Encoding twice on a write command sends
-                // the earlier values again.
+                // Data items are cleared first, so calling Encoding twice on a write command sends
+                // only the current values.
+                S7CommBody.DataItems.Clear();
                 S7CommBody.DataItems.Add(d);
             }
             //设置报文长度

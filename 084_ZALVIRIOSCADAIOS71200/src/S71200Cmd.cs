@@ -35,8 +35,8 @@ namespace ZALVIRIO.SCADA.IO.S71200
 
         /// <summary>
         /// Builds the full frame as TPKT, then COTPByte, then the S7 body, and stores it in
-        /// SendByte. Each call replaces the parameter items but DataItems is never cleared, so a
-        /// second write call on the same instance adds a further data item.
+        /// SendByte. Each call replaces the parameter items and the data items, so a second write
+        /// call on the same instance sends only the current values.
         /// </summary>
         public override List<byte> Encoding()
         {
@@ -114,6 +114,7 @@ namespace ZALVIRIO.SCADA.IO.S71200
                 {
                     s7DataItem.Length = s7DataItem.Data.Count * 8;
                 }
+                S7CommBody.DataItems.Clear();
                 S7CommBody.DataItems.Add(s7DataItem);
             }
             var byteList = new List<byte>();
