@@ -81,9 +81,9 @@ namespace ZALVIRIO.SCADA.IO.DVP
                     {
                         // RTU replies are sized from the first 3 bytes. A normal read adds byte
                         // count + 2 check bytes (e.g. s[2]=4 gives 6 more). A write echo adds 5
-                        // more. A function code above 0x80 is an exception reply, which adds 3
+                        // more. A function code above 0x80 is an exception reply, which adds 2
                         // more.
-                        var data = s[1] <= 0x80 ? (cmd.CommandType != CommandType.Write ? s[2] + 2 : 5) : 3;
+                        var data = s[1] <= 0x80 ? (cmd.CommandType != CommandType.Write ? s[2] + 2 : 5) : 2;
                         return data;
                     }
                 };

@@ -254,11 +254,11 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
                 Length = 3,
                 ComputeLengthFromData = s =>
                 {
-                    // A function byte above 128 marks a Modbus exception reply, which has a fixed
-                    // short length.
+                    // A function byte above 128 marks a Modbus exception reply: an exception code
+                    // already read and a two-byte CRC follow.
                     if (s[1] > 128)
                     {
-                        return 3;
+                        return 2;
                     }
                     else
                     {
