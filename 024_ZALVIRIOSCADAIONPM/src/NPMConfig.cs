@@ -198,7 +198,7 @@ namespace ZALVIRIO.SCADA.IO.NPM
         public int TRMiss { get; set; }
 
         /// <summary>
-        /// The device code turns LotBoard into the board ID. LotModule is compared with the last
+        /// The device code turns LotBoard into the board ID. Module is compared with the last
         /// stored Module value to work out the board quantity.
         /// </summary>
         [System.Xml.Serialization.XmlAttribute]

@@ -78,6 +78,8 @@ namespace ZALVIRIO.SCADA.IO.NPM
             if (FileExtension.ToUpper() == ".U01")
             {
                 var ini = new IniHepler(filePath);
+                tmpSmtBoardData.DeviceId = MesDeviceId;
+                tmpSmtBoardData.TimeStamp = File.GetLastWriteTime(filePath);
                 foreach (var item in indexInfo.GetType().GetProperties())
                 {
                     // Every IndexInfo property is a string, so setting the raw value by reflection
@@ -123,8 +125,8 @@ namespace ZALVIRIO.SCADA.IO.NPM
                         return true;
                     }
                     tmpSmtBoardData.DeviceId = MesDeviceId;
-                    // Example: LotModule 120 with a stored value of 100 gives a Qty of 20.
-                    tmpSmtBoardData.Qty = countInfo.LotModule - QtyBuffer[lineName];
+                    // Example: Module 120 with a stored value of 100 gives a Qty of 20.
+                    tmpSmtBoardData.Qty = countInfo.Module - QtyBuffer[lineName];
                     // A negative delta with a newer timestamp means the counter was reset. The
                     // whole buffer is cleared and this file's Module count is used as the
                     // quantity.
@@ -134,7 +136,7 @@ namespace ZALVIRIO.SCADA.IO.NPM
                         tmpSmtBoardData.Qty = countInfo.Module;
                     }
                     tmpSmtBoardData.TimeStamp = currentDataTime.Value;
-                    // The stored value is Module, but the subtraction above uses LotModule.
+                    // The stored value is Module, matching the subtraction above.
                     QtyBuffer[lineName] = countInfo.Module;
 
                     foreach (var PickInf in PickInfs)

@@ -50,6 +50,25 @@ namespace ZALVIRIO.SCADA.SMT.Tests
         }
 
         [Fact]
+        public void Npm_SecondInfFile_QtyIsTheCountSinceTheFirst()
+        {
+            var cache = Path.Combine(AppContext.BaseDirectory, "Cache");
+            if (Directory.Exists(cache))
+                Directory.Delete(cache, true);
+            using var run = new SMTRun();
+            var io = run.Start("ZALVIRIO.SCADA.IO.NPM.NPMDevice,ZALVIRIO.SCADA.IO.NPM.dll",
+                "ZALVIRIO.SCADA.IO.NPM.NPMConfig,ZALVIRIO.SCADA.IO.NPM.dll", "NPM");
+            string[] Inf(int module, int lotModule) => new[] { "<NPM>", "  <Index MJSID=\"PROG1\" />", "  <Time Prod=\"800\" />",
+                $"  <Count Module=\"{module}\" LotModule=\"{lotModule}\" />", "</NPM>" };
+            run.Drop("NPM&LINE1&M1&S&20250102083000&A&B&C.INF", Inf(10, 4));
+            Assert.True(SMTRun.WaitFor(() => File.Exists(Path.Combine(run.History, "NPM&LINE1&M1&S&20250102083000&A&B&C.INF"))));
+            run.Drop("NPM&LINE1&M1&S&20250102084000&A&B&C.INF", Inf(13, 7));
+            SMTBoardData board = null;
+            Assert.True(SMTRun.WaitFor(() => (board = io.ReadIOTag("IO.Dev1." + SMTRun.BoardTag) as SMTBoardData)?.TimeStamp == new DateTime(2025, 1, 2, 8, 40, 0)));
+            Assert.Equal(3, board.Qty);
+        }
+
+        [Fact]
         public void BrilaNixNxt_ProductionLog_BoardBetweenProdStartAndProdEnd()
         {
             using var run = new SMTRun();
