@@ -116,12 +116,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses
         }
 
         /// <summary>
-        /// oldOid is taken from the new id, so the parent's cache entry under the old key is not
-        /// removed by this call; the record is added under the new id.
+        /// oldOid is taken from the current id before it changes, so the parent's cache entry under
+        /// the old key is replaced by one under the new id.
         /// </summary>
         internal override void UpdateRecordId(int nRecordId)
         {
-            var oldOid = nRecordId;
+            var oldOid = m_RecordId;
             m_RecordId = nRecordId;
             if (m_Parent != null)
             {
