@@ -70,6 +70,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
                 }
                 else if(!_cacheOID[nOid].Equals(identity))
                 {
+                    var oldOst = _cacheOID[nOid].ObjectServerType;
+                    if (_cacheOst.ContainsKey(oldOst)) _cacheOst[oldOst].Remove(nOid);
+                    _cacheOID[nOid] = identity;
+                    if (!_cacheOst.ContainsKey(identity.ObjectServerType))
+                    {
+                        _cacheOst.Add(identity.ObjectServerType, new Dictionary<int, Identity>());
+                    }
                     _cacheOst[identity.ObjectServerType][nOid] = identity;
                 }
             }
@@ -339,7 +346,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
             }
 
             // This runs outside the lock, so two callers can each construct an identity for the
-            // same id. Add then keeps the first entry in _cacheOID.
+            // same id. Add then keeps the latest entry in both indexes.
             identity = new Identity(_session, dataIdentity, bAddToIdentityCache);
             return identity;
         }
@@ -448,9 +455,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
 
                             //Remove identity from the cache 
                             _cacheOID.Remove(oldOid);
-                            // The old id must be removed before Add runs. Add ignores an id that
-                            // is already present, and the identity must not stay reachable under
-                            // its old key. The nested lock in Add re-enters the same monitor.
+                            // The old id must be removed before Add runs, because the identity
+                            // must not stay reachable under its old key. The nested lock in Add
+                            // re-enters the same monitor.
                             _cacheOst[identity.ObjectServerType].Remove(oldOid);
 
                             //Add identity to g3 cache
