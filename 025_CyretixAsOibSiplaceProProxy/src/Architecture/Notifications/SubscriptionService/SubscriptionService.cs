@@ -441,7 +441,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 listOfAIDsInThisDelete.Add((AssociationId)remodeledSubObject.AID_Int);
             }
 
-            if (m_setAssociationUpdateSubscriptions.Contains(aid))
+            if (m_listAssociationDeleteSubscriptions.Contains(aid))
             {
                 // Identity is looked up again for every arg. When it is null the arg is skipped
                 // silently, with no log entry and no exception.
@@ -459,7 +459,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
             // now treat the sub-sub objects
             foreach (var remodeledSubObject in remodeledNotificationCreateSubObjects)
             {
-                if (m_setAssociationUpdateSubscriptions.Contains((AssociationId)remodeledSubObject.AID_Int))
+                if (m_listAssociationDeleteSubscriptions.Contains((AssociationId)remodeledSubObject.AID_Int))
                 {
                     // Each subscribed sub-object gets its own copy, so removing its id does not
                     // change the lists already handed to earlier args.
@@ -577,9 +577,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 listOfAIDsInThisMove.Add((AssociationId)remodeledNotificationMoveSubObject.AID_Int);
             }
 
-            // The move gate is the all-moves flag or the association-update subscriptions.
-            // m_setMoveUpdateSubscriptionsOt is not read here.
-            if ((_bSubscribeToMoveUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains(aid)))
+            // The move gate is the all-moves flag, the association-update subscriptions or the
+            // per-type move subscriptions.
+            if ((_bSubscribeToMoveUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains(aid)) || m_setMoveUpdateSubscriptionsOt.Contains(ot))
             {
                 var identity = m_Session.GetIdentityNoRetry(serverId, true);
                 if (identity != null)
@@ -593,7 +593,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
             // now treat the sub-sub objects
             foreach (var remodeledSubObject in remodeledNotificationMoveSubObjects)
             {
-                if ((_bSubscribeToMoveUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains((AssociationId)remodeledSubObject.AID_Int)))
+                if ((_bSubscribeToMoveUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains((AssociationId)remodeledSubObject.AID_Int)) || m_setMoveUpdateSubscriptionsOt.Contains((ObjectType)remodeledSubObject.ObjectType_Int))
                 {
                     var listOfAIDsInThisMoveMinusThisOne = new List<AssociationId>(listOfAIDsInThisMove);
                     listOfAIDsInThisMoveMinusThisOne.Remove((AssociationId)remodeledSubObject.AID_Int);
@@ -618,9 +618,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 listOfAIDsInThisSwap.Add((AssociationId)remodeledNotificationSwapSubObject.AID_Int);
             }
 
-            // The swap gate is the all-swaps flag or the association-update subscriptions.
-            // m_setSwapUpdateSubscriptionsOt is not read here.
-            if ((_bSubscribeToSwapUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains(aid)))
+            // The swap gate is the all-swaps flag, the association-update subscriptions or the
+            // per-type swap subscriptions.
+            if ((_bSubscribeToSwapUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains(aid)) || m_setSwapUpdateSubscriptionsOt.Contains(ot))
             {
                 var identity = m_Session.GetIdentityNoRetry(serverId, true);
                 if (identity != null)
@@ -634,7 +634,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
             // now treat the sub-sub objects
             foreach (var remodeledSubObject in remodeledNotificationSwapSubObjects)
             {
-                if ((_bSubscribeToSwapUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains((AssociationId)remodeledSubObject.AID_Int)))
+                if ((_bSubscribeToSwapUpdateAll) || (m_setAssociationUpdateSubscriptions.Contains((AssociationId)remodeledSubObject.AID_Int)) || m_setSwapUpdateSubscriptionsOt.Contains((ObjectType)remodeledSubObject.ObjectType_Int))
                 {
                     var listOfAIDsInThisSwapMinusThisOne = new List<AssociationId>(listOfAIDsInThisSwap);
                     listOfAIDsInThisSwapMinusThisOne.Remove((AssociationId)remodeledSubObject.AID_Int);
@@ -825,10 +825,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 Logger.DoLog("ProcessCreateSubObjecSubscriptions() firing AssociationUpdate events for {0}", createArgs);
                 listOfArgs.Add(createArgs);
 
-                // The combined event is given listOfArgs, so FireSubscribedAssociationUpdate also
-                // appends these args to it. The Local and Remote calls pass null, so they append
-                // nothing.
-                FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdate, listOfArgs);
+                // The args were already appended above, so the combined, Local and Remote calls
+                // all pass null and append nothing.
+                FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdate, null);
 
                 // Every arg raises the combined event first, then exactly one of Local or Remote,
                 // chosen by bLocal.
@@ -957,9 +956,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                     {
                         listOfArgs.Add(propertyUpdateArgs);
                         Logger.DoLog("ProcessUpdateSubscriptions() firing events for {0}", propertyUpdateArgs);
-                        // The combined event receives listOfArgs and appends to it. The Local and
-                        // Remote calls that follow pass null, so they append nothing.
-                        FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdate, listOfArgs);
+                        // The args were already appended above, so the combined, Local and
+                        // Remote calls all pass null and append nothing.
+                        FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdate, null);
 
                         if (bLocal)
                             FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdateLocal, null);
@@ -993,9 +992,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 {
                     listOfArgs.Add(deleteArgs);
                     Logger.DoLog("ProcessDeleteSubscriptions() firing AssociationDelete events for {0}", deleteArgs);
-                    // The combined event receives listOfArgs and appends to it. The Local and
-                    // Remote calls pass null, so they append nothing.
-                    FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDelete, listOfArgs);
+                    // The args were already appended above, so the combined, Local and Remote
+                    // calls all pass null and append nothing.
+                    FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDelete, null);
                     if (bLocal)
                         FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDeleteLocal, null);
                     else
