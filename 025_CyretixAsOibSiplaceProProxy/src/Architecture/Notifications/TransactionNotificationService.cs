@@ -837,8 +837,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications
                 if (identity != null)
                 {
                     identity.UpdateTimeStamps(notifyCreateSubObj.LastUpdated, notifyCreateSubObj.ObjectCreated, notifyCreateSubObj.Version);
-                    // When the identity is cached, the folder cache is not checked even if the
-                    // object cache missed; server can stay null for folders.
+                    // The identity cache holds no folders, so a cached identity is never a folder
+                    // and the folder cache is checked only when the identity is not cached.
                     bIsFolder = identity.ObjectServerType == ObjectServerType.Folder;
                 }
                 else if (server == null)
@@ -1063,10 +1063,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications
                         }
                     }
 
-                    // Passes the server object, not object2Move; the helper then looks up
-                    // server.Parent, so remodeled moves apply only when the server object sits in
-                    // a list.
-                    ProcessPossibleRemodeledMoves(notificationMoveSubObject, server);
+                    // Passes the moved object; the helper then looks up its parent, so remodeled
+                    // moves apply when the moved object sits in a list.
+                    ProcessPossibleRemodeledMoves(notificationMoveSubObject, object2Move);
 
                     if (!packet.IsLocalUpdate)
                     {
