@@ -108,7 +108,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
                 {
                     // Without an OID 0 placeholder, the root is the first folder with an empty
                     // name and an OID below 100000.
-                    if (kvp.Folder.Name == string.Empty && kvp.Folder.OID < 100000) // identities in root folder
+                    if (kvp.Folder != null && kvp.Folder.Name == string.Empty && kvp.Folder.OID < 100000) // identities in root folder
                     {
                         currentNode = fastTree.RootNode = kvp;
                         break;
