@@ -84,7 +84,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
 
         /// <summary>The class strings resource manager instance to return.</summary>
         private static readonly ResourceManager _modelGeneratedClassStrings = new ResourceManager(
-            baseName: "Cyretix.As.Oib.SiplacePro.Proxy.GeneratedClassStrings",
+            baseName: "Cyretix.As.Oib.SiplacePro.Proxy.Resources.GeneratedClassStrings",
             assembly: Assembly.GetExecutingAssembly());
     }
 }
