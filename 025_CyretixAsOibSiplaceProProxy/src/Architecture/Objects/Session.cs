@@ -3173,7 +3173,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
         if (oldSessionId != SessionId)
         {
           Logger.DoLog(Logger.LogLevel.High, (_workerProcessId != oldPId) 
-            ? "Session.Reinitialize({2}) got changed SessionId (this means a new worker process has started)! Previous SessionId: {0}, new SessionId: {1}, Previous WorkerProcessId: {4}, new WorkerProcessId: {5}" 
+            ? "Session.Reinitialize({2}) got changed SessionId (this means a new worker process has started)! Previous SessionId: {0}, new SessionId: {1}, Previous WorkerProcessId: {3}, new WorkerProcessId: {4}" 
             : "Session.Reinitialize({2}) got changed SessionId but same worker process Id, the SPI Session must have been disposed and newly created! Previous SessionId: {0}, new SessionId: {1}", 
             oldSessionId, SessionId, this, oldPId, _workerProcessId);
         }
