@@ -603,15 +603,18 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects
 
                     // dispose cached information
                     Sessions.Clear();
-                    foreach (var channel in DictChannels)
+                    lock (LockObjectChannels)
                     {
-                        // Abort, not Close, so release does not block on remote peers or throw on
-                        // faulted channels. The factories are removed below but not aborted.
-                        channel.Value?.Abort();
-                    }
+                        foreach (var channel in DictChannels)
+                        {
+                            // Abort, not Close, so release does not block on remote peers or throw on
+                            // faulted channels. The factories are removed below but not aborted.
+                            channel.Value?.Abort();
+                        }
 
-                    DictChannels.Clear();
-                    DictChannelFactories.Clear();
+                        DictChannels.Clear();
+                        DictChannelFactories.Clear();
+                    }
                 }
             }
             catch (Exception ex)
