@@ -1509,7 +1509,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                         continue;
                     }
 
-                    this.GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    this.GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     this.SessionInstance.IsServiceAlive = true;
                     return;
                 }
@@ -2433,13 +2433,13 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                 bDeactivateMechanicalCentering,
                 bDeactivateExternalAirBlastRemoval,
                 bDisableAutomaticNozzleChange,
-                default(int?),
-                default(int?),
+                nComponentPresenceCheckMode,
+                nComponentAbsenceCheckMode,
                 default(bool?),
                 default(int?),
                 default(int?),
-                default(bool?),
-                default(bool?),
+                bOverwriteComponentAbsenceCheckMode,
+                bOverwriteComponentPresenceCheckMode,
                 default(bool?),
                 default(bool?) )
         {
@@ -2458,13 +2458,13 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                 bDeactivateMechanicalCentering,
                 bDeactivateExternalAirBlastRemoval,
                 bDisableAutomaticNozzleChange,
-                default(int?),
-                default(int?),
+                nComponentPresenceCheckMode,
+                nComponentAbsenceCheckMode,
                 default(bool?),
                 default(int?),
                 default(int?),
-                default(bool?),
-                default(bool?),
+                bOverwriteComponentAbsenceCheckMode,
+                bOverwriteComponentPresenceCheckMode,
                 default(bool?),
                 default(bool?),
                 session)
