@@ -452,7 +452,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			{
 				// A null assignment returns early only when no Component is linked. A non-null
 				// value that equals the cached Component is also skipped.
-				if ((_fieldComponent != null && _fieldComponent.Equals(value)) ||
+				if ((Component != null && _fieldComponent.Equals(value)) ||
 				    (!_fieldComponentId.IsLoaded && value == null))
 				    return;
 				ValidateObjectSessionInstances(value);
