@@ -533,7 +533,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
                else
                {
                   // The association id stored at construction is sent as an integer.
-                  this.GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (Int32)this._aid);
+                  this.GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (Int32)this._aid);
 
                   this.SessionInstance.IsServiceAlive = true;
 
