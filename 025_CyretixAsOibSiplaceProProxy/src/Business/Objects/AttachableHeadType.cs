@@ -50,14 +50,16 @@ using ObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseClasses.Obje
             if (data != null)
             {
                 // ActiveSegments is rebuilt here, after the derived LoadData has already run, so
-                // it reflects the same data object. Unlike the other collections,
-                // data.ActiveSegments is iterated without a null check, so a null collection from
-                // the service throws here.
+                // it reflects the same data object. As with the other collections, a null
+                // data.ActiveSegments from the service yields an empty collection.
                 this._fieldActiveSegments = new DictionaryProxy<int, ActiveSegment>(this.SessionInstance, this, false, new List<bool> { false });
-                foreach (var item in data.ActiveSegments)
+                if (data.ActiveSegments != null)
                 {
-                    var value = ObjectInstanceHelper.GetOrCreateStaticNonserver<global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ActiveSegment, ActiveSegment>(this.SessionInstance, item.Value, this._fieldActiveSegments);
-                    this._fieldActiveSegments.AddInternal(item.Key, value);
+                    foreach (var item in data.ActiveSegments)
+                    {
+                        var value = ObjectInstanceHelper.GetOrCreateStaticNonserver<global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.ActiveSegment, ActiveSegment>(this.SessionInstance, item.Value, this._fieldActiveSegments);
+                        this._fieldActiveSegments.AddInternal(item.Key, value);
+                    }
                 }
             }
         }
