@@ -501,7 +501,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			{
 				set
 				{
-				  if (_fieldFilter.Equals(value))
+				  if (String.Equals(_fieldFilter, value))
 				  {
 				    return;
 				  }
@@ -572,7 +572,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			{
 				set
 				{
-				  if (_fieldBarcodeRangeEnd.Equals(value))
+				  if (String.Equals(_fieldBarcodeRangeEnd, value))
 				  {
 				    return;
 				  }
@@ -630,7 +630,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			{
 				set
 				{
-				  if (_fieldBarcodeString.Equals(value))
+				  if (String.Equals(_fieldBarcodeString, value))
 				  {
 				    return;
 				  }
