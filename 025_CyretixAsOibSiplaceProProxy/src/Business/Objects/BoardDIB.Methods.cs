@@ -167,6 +167,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					origValue = OnCustomUndo(propertyId, origValue);
 					break;
 			}
+			up.Value = origValue;
 		}
 
 		#endregion
