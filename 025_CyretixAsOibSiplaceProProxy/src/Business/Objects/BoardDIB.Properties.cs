@@ -730,12 +730,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // The server is updated first. The local state changes only after
                                 // this call has succeeded, so a failed call leaves it as it was.
                                 GetChannel().set_BlobRef(OID, ParentId, ServerObjectId, value.OID);
+								_fieldBlob = Blob;
 								// Set new couple being referenced for this object.
 								_fieldBlobId.SetOID(value.OID, SessionInstance);
 
                                 // The old Blob is recorded for rollback before the field is
-                                // overwritten. If the old one was never loaded, the recorded value
-                                // is null.
+                                // overwritten. If the old one was never loaded, it is built from
+                                // its OID first.
                                 RollbackManager.Set(_fieldBlob, global::Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.BoardDIB_Blob, this);
                                 _fieldBlob = value;
 							}
@@ -743,6 +744,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 // Clearing the blob uses a different server call than set_BlobRef.
                                 GetChannel().set_Blob(OID, ParentId, ServerObjectId, null);
+								_fieldBlob = Blob;
 								// Set couple to null.
 								_fieldBlobId.SetOID(0, SessionInstance);
 
@@ -1414,9 +1416,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			/// <param name="value">New value.</param>
 			set
 			{
-				// Throws a NullReferenceException if the current value is null, for example after
-				// a load or an undo has set it to null.
-				if (_fieldOriginalFileName.Equals(value))
+				// The current value may be null, for example after a load or an undo has set it
+				// to null.
+				if (string.Equals(_fieldOriginalFileName, value))
 				{
 					return;
 				}
