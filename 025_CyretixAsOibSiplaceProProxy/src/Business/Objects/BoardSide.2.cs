@@ -105,9 +105,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							}
 							if(objCoordSys.HasValue)
 							{
-								// This overload assigns the enum directly. The session overload
-								// writes the integer value to CoordSys_Int instead.
-								_dataObj.CoordSys=objCoordSys.Value;
+								// As in the session overload, the enum is sent as its integer
+								// value through CoordSys_Int.
+								_dataObj.CoordSys_Int=(int)objCoordSys.Value;
 							}
 							if(dStandoff.HasValue)
 							{
@@ -131,7 +131,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							}
 							if(objDefaultBoardOrientation.HasValue)
 							{
-								_dataObj.DefaultBoardOrientation=objDefaultBoardOrientation.Value;
+								_dataObj.DefaultBoardOrientation_Int=(int)objDefaultBoardOrientation.Value;
 							}
 							if(strGlobalDetectionInkSpotRef!=null)
 							{
