@@ -845,7 +845,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									// Reports the current association id to the server as an
 									// integer, using the same retry loop as the setters but
 									// without a transaction.
-									GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+									GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 									SessionInstance.IsServiceAlive = true;
 									break;
 								}
