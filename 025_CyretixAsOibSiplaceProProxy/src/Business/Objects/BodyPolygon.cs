@@ -907,7 +907,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 					}
 					// The association id stored by the constructor is sent here. For an object
 					// built without one, _aid keeps its default value.
-					GetChannel().AssociationChanged_Int(ServerObjectId, (int)ParentId, Convert.ToInt32(ServerObjectId), (int)_aid);
+					GetChannel().AssociationChanged_Int((int)OID, (int)ParentId, Convert.ToInt32(ServerObjectId), (int)_aid);
 					SessionInstance.IsServiceAlive = true;
 					break;
 				} catch(CommunicationException ex) {
