@@ -869,9 +869,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         continue;
                     }
 
-                    // The server-object id is passed both as the object id and as the owning
-                    // server object, along with the association id as an int.
-                    GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)this._aid);
+                    // This object's OID is passed with its parent and owning server object,
+                    // along with the association id as an int.
+                    GetChannel().AssociationChanged_Int(OID, this.ParentId, this.ServerObjectId, (int)this._aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }
