@@ -808,7 +808,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                 ReliableChannelHelper.ForceCheckAlive( SessionInstance , ref retryAttempt );
                 continue;
             }
-              GetChannel().AssociationChanged_Int(ServerObjectId,  ParentId,  ServerObjectId, (int) _aid);
+              GetChannel().AssociationChanged_Int(OID,  ParentId,  ServerObjectId, (int) _aid);
             SessionInstance.IsServiceAlive = true;
             break;
           }
