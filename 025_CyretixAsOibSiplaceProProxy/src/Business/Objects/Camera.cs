@@ -605,7 +605,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 
 					// The recorded association of this camera is reported to the server.
-					GetChannel().AssociationChanged_Int( ServerObjectId, ParentId, ServerObjectId, (int)_aid  );
+					GetChannel().AssociationChanged_Int( OID, ParentId, ServerObjectId, (int)_aid  );
 					SessionInstance.IsServiceAlive = true;
 					break;
 				}
