@@ -1043,9 +1043,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else
 					{
-						 // The first argument here is ServerObjectId, whereas the other calls pass
-						 // OID in that position. The association id is sent as its integer value.
-						 GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						 // The first argument here is OID, as in the other calls. The association
+						 // id is sent as its integer value.
+						 GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}
