@@ -893,15 +893,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // entry and the cached board all stay unchanged.
                                 this.GetChannel().set_BoardRefRef(OID, ParentId, ServerObjectId, value.OID);
 
+                                Board previousBoardRef = this.BoardRef;
+
                                 // The coupler is updated before the undo record is written, but
-                                // the record stores the old cached Board instance, not the old
+                                // the record stores the old Board instance, not the old
                                 // OID.
                                 this._fieldBoardRefId.SetOID(value.OID, this.SessionInstance);
 
-                                // The value recorded is _fieldBoardRef. If the board was never
-                                // resolved, this is null even though a reference existed, and undo
-                                // then clears it.
-                                RollbackManager.Set(this._fieldBoardRef, ProxyTypes.PropertyId.ClusterRecipe_BoardRefRef, this);
+                                // The value recorded is the old board, resolved from the coupler
+                                // before it was changed, so undo restores it.
+                                RollbackManager.Set(previousBoardRef, ProxyTypes.PropertyId.ClusterRecipe_BoardRefRef, this);
 
                                 this._fieldBoardRef = value;
 
@@ -913,9 +914,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // OID 0 in the coupler means "no board". The getter depends on
                                 // IsLoaded, so SetOID(0) must leave IsLoaded false for a cleared
                                 // reference to read back as null.
-                                this._fieldBoardRefId.SetOID(0, this.SessionInstance);
+                                RollbackManager.Set(this.BoardRef, ProxyTypes.PropertyId.ClusterRecipe_BoardRefRef, this);
 
-                                RollbackManager.Set(this._fieldBoardRef, ProxyTypes.PropertyId.ClusterRecipe_BoardRefRef, this);
+                                this._fieldBoardRefId.SetOID(0, this.SessionInstance);
 
                                 this._fieldBoardRef = null;
                             }
@@ -1012,9 +1013,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // nothing changed locally.
                                 this.GetChannel().set_Board2RefRef(OID, ParentId, ServerObjectId, value.OID);
 
+                                Board previousBoard2Ref = this.Board2Ref;
+
                                 this._fieldBoard2RefId.SetOID(value.OID, this.SessionInstance);
 
-                                RollbackManager.Set(this._fieldBoard2Ref, ProxyTypes.PropertyId.ClusterRecipe_Board2RefRef, this);
+                                RollbackManager.Set(previousBoard2Ref, ProxyTypes.PropertyId.ClusterRecipe_Board2RefRef, this);
 
                                 this._fieldBoard2Ref = value;
 
@@ -1025,9 +1028,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // Ref-suffixed operation.
                                 this.GetChannel().set_Board2Ref(OID, ParentId, ServerObjectId, null);
 
-                                this._fieldBoard2RefId.SetOID(0, this.SessionInstance);
+                                RollbackManager.Set(this.Board2Ref, ProxyTypes.PropertyId.ClusterRecipe_Board2RefRef, this);
 
-                                RollbackManager.Set(this._fieldBoard2Ref, ProxyTypes.PropertyId.ClusterRecipe_Board2RefRef, this);
+                                this._fieldBoard2RefId.SetOID(0, this.SessionInstance);
 
                                 this._fieldBoard2Ref = null;
                             }
@@ -1343,9 +1346,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
             set
             {
-                // The comparison calls Equals on the cached field, so the cached name must be
-                // non-null for the setter to work. It starts as an empty string.
-                if (this._fieldName.Equals(value))
+                // The comparison uses the static string.Equals, so a null cached name is handled.
+                // It starts as an empty string.
+                if (string.Equals(this._fieldName, value))
                     return;
 
                 using (TransactionScope transactionScope = new TransactionScope(SessionInstance))
