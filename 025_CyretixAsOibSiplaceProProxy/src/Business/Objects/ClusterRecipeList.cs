@@ -555,10 +555,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {
                 // Setting a value equal to the current one does nothing: there is no server call,
-                // no rollback entry and no transaction. A null value throws a
-                // NullReferenceException in Equals only when the current value is null, which
-                // loading a null name from the server can cause.
-                if (_fieldName.Equals(value)) return;
+                // no rollback entry and no transaction. The comparison also handles a current
+                // value of null, which loading a null name from the server can cause.
+                if (string.Equals(_fieldName, value)) return;
                
                 using (TransactionScope scope = new TransactionScope(SessionInstance))
                 {
@@ -621,9 +620,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nRetries);
                         continue; // Restart try/catch
                     }
-                    // The server object id is passed both as the object id and as the server
-                    // object id, and the association id is sent as its integer value.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+                    // The object's own OID, the parent id and the server object id are passed,
+                    // and the association id is sent as its integer value.
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }
