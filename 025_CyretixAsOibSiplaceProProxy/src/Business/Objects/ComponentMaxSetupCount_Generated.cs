@@ -435,8 +435,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         }
 
         /// <summary>
-        /// Reports the current association id to the server; ServerObjectId is passed in the first
-        /// position as well as the third.
+        /// Reports the current association id to the server, keyed by OID, ParentId and
+        /// ServerObjectId.
         /// </summary>
         protected override void OnUpdatedAssociation()
         {
@@ -453,7 +453,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
