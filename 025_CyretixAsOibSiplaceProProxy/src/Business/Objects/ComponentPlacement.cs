@@ -1171,19 +1171,19 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // Null goes through the plain setter, which clears the link on
                                     // the server.
                                     GetChannel().set_ComponentRef(OID, ParentId, ServerObjectId, (int)value.OID);
-                                    // The coupler is updated before the rollback entry, so the
-                                    // entry stores the old Component object, not its id; Undo
-                                    // rebuilds the id from that object.
+                                    // The old Component is resolved and recorded before the
+                                    // coupler is updated, so the entry stores the old Component
+                                    // object, not its id; Undo rebuilds the id from that object.
+                                    RollbackManager.Set(Component, PropertyId.ComponentPlacement_ComponentRef, this);
                                     _fieldComponentId.SetOID(value.OID, SessionInstance);
-                                    RollbackManager.Set(_fieldComponent, PropertyId.ComponentPlacement_ComponentRef, this);
                                     _fieldComponent = value;
                                 }
                                 else
                                 {
                                     GetChannel().set_Component(OID, ParentId, ServerObjectId, null);
                                     // OID 0 means no Component is linked.
+                                    RollbackManager.Set(Component, PropertyId.ComponentPlacement_ComponentRef, this);
                                     _fieldComponentId.SetOID(0, SessionInstance);
-                                    RollbackManager.Set(_fieldComponent, PropertyId.ComponentPlacement_ComponentRef, this);
                                     _fieldComponent = null;
                                 }
                                 SessionInstance.IsServiceAlive = true;
