@@ -412,17 +412,17 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // The id, the undo record and the cached object change only after
                                 // the service call returns. A failed call leaves all three as they
                                 // were, so a retry sends the same request again.
+                                // The undo record stores the previous object, not its id. It is
+                                // null only when the reference was unset.
+                                RollbackManager.Set(BarcodeFiducialType, PropertyId.ComponentShape_BarcodeFiducialTypeRef, this);
                                 _fieldBarcodeFiducialTypeId.SetOID(value.OID, SessionInstance);
-                                // The undo record stores the previous object, not its id. It can
-                                // be null when the reference was unset or not yet resolved.
-                                RollbackManager.Set(_fieldBarcodeFiducialType, PropertyId.ComponentShape_BarcodeFiducialTypeRef, this);
                                 _fieldBarcodeFiducialType = value;
                             }
                             else
                             {
                                 GetChannel().set_BarcodeFiducialType(OID, null);
+                                RollbackManager.Set(BarcodeFiducialType, PropertyId.ComponentShape_BarcodeFiducialTypeRef, this);
                                 _fieldBarcodeFiducialTypeId.SetOID(0, SessionInstance);
-                                RollbackManager.Set(_fieldBarcodeFiducialType, PropertyId.ComponentShape_BarcodeFiducialTypeRef, this);
                                 _fieldBarcodeFiducialType = null;
                             }
                             SessionInstance.IsServiceAlive = true;
