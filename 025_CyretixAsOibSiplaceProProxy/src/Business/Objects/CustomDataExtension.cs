@@ -635,9 +635,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing) ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nCount);
           else
           {
-            // ServerObjectId is passed in the first position where other calls pass OID; the
+            // OID is passed in the first position, as in the other calls; the
             // association id is sent as an int.
-            GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+            GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
             SessionInstance.IsServiceAlive = true;
             break;
           }
