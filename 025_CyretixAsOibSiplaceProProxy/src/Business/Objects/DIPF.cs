@@ -230,13 +230,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		private	void OnBusinessRuleCheckSetPolarityMarkType()
 		{
 			// The polarity mark type is stored on the server sub-object, so its proxy is reloaded
-			// to pick up the change. The polarity mark must be non-null here.
-			_fieldPolarityMark.Reload();
+			// to pick up the change. Without a loaded polarity mark there is nothing to reload.
+			if(_fieldPolarityMark != null) _fieldPolarityMark.Reload();
 			this.SessionInstance.RequiresReloadOnRollback(this);
 		}
 		private	void OnBusinessRuleCheckSetPolarityMarkSide()
 		{
-			_fieldPolarityMark.Reload();
+			if(_fieldPolarityMark != null) _fieldPolarityMark.Reload();
 			this.SessionInstance.RequiresReloadOnRollback(this);
 		}
 		/// <summary>
@@ -2883,7 +2883,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        GetChannel().AssociationChanged_Int(this.ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
