@@ -590,7 +590,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           }
 
           // The association id is sent to the service as a plain int.
-          GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+          GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
           SessionInstance.IsServiceAlive = true;
           break;
         }
