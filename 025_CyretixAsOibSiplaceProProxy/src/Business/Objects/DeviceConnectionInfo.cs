@@ -590,7 +590,7 @@ if (data.OID < 0) {if (SessionInstance.MapOids.ContainsKey( data.OID )) {data.OI
                     else
                     {
                         // The association id is sent to the service as its integer value.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
@@ -883,6 +883,7 @@ if (data.OID < 0) {if (SessionInstance.MapOids.ContainsKey( data.OID )) {data.OI
                     undoValue = OnCustomUndo(propertyId, undoValue);
                     break;
             }
+            undoProperty.Value = undoValue;
         }
         #endregion // Undo
 
