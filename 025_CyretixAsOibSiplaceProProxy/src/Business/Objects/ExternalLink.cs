@@ -498,8 +498,8 @@ public string Description
             set
             {
                 // Setting an equal value does nothing, so no server call is made and no undo entry
-                // is written. A null value never equals the field, so it is sent on.
-                if (_fieldDescription.Equals(value)) return;
+                // is written. A null value equals only a null field; otherwise it is sent on.
+                if (string.Equals(_fieldDescription, value)) return;
                                 using (TransactionScope scope = new TransactionScope(SessionInstance))
                 {
                     // This loop also increments the counter in its header. Each pass therefore
@@ -572,8 +572,8 @@ public string ExternalReference
             }
             set
             {
-                // As with Description, equal values short-circuit and null is always sent.
-                if (_fieldExternalReference.Equals(value)) return;
+                // As with Description, equal values short-circuit and null is sent unless the field is null.
+                if (string.Equals(_fieldExternalReference, value)) return;
                                 using (TransactionScope scope = new TransactionScope(SessionInstance))
                 {
                     for (int retryCount = 0;retryCount<SessionInstance.MaxNumberOfRetryAttempts;retryCount++)
@@ -646,7 +646,7 @@ public string ExternalReference
                     else
                     {
                         // The association id is sent as its integer value.
-                        GetChannel().AssociationChanged_Int(ServerObjectId,ParentId,ServerObjectId,(int)_aid);
+                        GetChannel().AssociationChanged_Int(OID,ParentId,ServerObjectId,(int)_aid);
 
                         SessionInstance.IsServiceAlive = true;
                         return;
