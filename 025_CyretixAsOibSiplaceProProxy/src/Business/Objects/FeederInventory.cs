@@ -555,9 +555,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						ProxyObjects.ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nRetrys);
 					else
 					{
-						// The first argument is ServerObjectId rather than OID, unlike the other
-						// channel calls in this class.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						// The first argument is OID, as in the other channel calls in this class.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}
