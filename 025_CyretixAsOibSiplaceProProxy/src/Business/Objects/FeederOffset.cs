@@ -3225,9 +3225,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref attempts);
                     else
                     {
-                        // ServerObjectId is sent both as the first argument and as the server
-                        // object argument, together with the association id as an int.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid );
+                        // The object's own OID, its parent and its server object are sent,
+                        // together with the association id as an int.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid );
 
                         // Confirms the link is alive.
                         SessionInstance.IsServiceAlive = true;
