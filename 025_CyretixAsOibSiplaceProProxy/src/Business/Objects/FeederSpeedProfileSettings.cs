@@ -477,8 +477,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects{
 		#endregion Public Properties
 
 		/// <summary>
-		/// Tells the server that the association holding this object has changed. ServerObjectId is
-		/// passed both as the object ID and as the server object argument.
+		/// Tells the server that the association holding this object has changed. The object's own
+		/// OID is passed as the object ID and ServerObjectId as the server object argument.
 		/// </summary>
 		protected override void OnUpdatedAssociation()
 		{
@@ -502,7 +502,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects{
 					}
 					else
 					{
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}
