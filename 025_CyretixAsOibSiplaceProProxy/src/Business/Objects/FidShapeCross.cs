@@ -1282,7 +1282,7 @@ public sealed class FidShapeCross : NonServerObjectBase, IDeserializationCallbac
 
                     // The association id is sent as its integer value after the AID has already
                     // been updated locally.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     return;
                 }
