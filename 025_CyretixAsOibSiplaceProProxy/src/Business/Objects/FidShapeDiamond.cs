@@ -1150,7 +1150,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
 					}
 					// Informs the server of the association change, sending the association id as
 					// an int. Retry rules match the setters.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 					SessionInstance.IsServiceAlive = true;
 					return;
 				}
