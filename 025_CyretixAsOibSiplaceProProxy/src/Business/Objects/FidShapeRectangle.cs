@@ -1416,7 +1416,7 @@ Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.FidShapeRectangle data
                     if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing) { ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref i); }
                     else
                     {
-                        GetChannel().AssociationChanged_Int( ServerObjectId, ParentId, ServerObjectId, (int)_aid );
+                        GetChannel().AssociationChanged_Int( OID, ParentId, ServerObjectId, (int)_aid );
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
