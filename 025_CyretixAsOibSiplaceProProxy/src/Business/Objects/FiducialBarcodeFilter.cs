@@ -477,7 +477,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             {
                 // An unchanged value returns early, with no server call, no transaction and no
                 // rollback entry.
-                if (_fieldStart.Equals(value))
+                if (string.Equals(_fieldStart, value))
                     return;
 
                 using (TransactionScope transaction = new TransactionScope(SessionInstance))
@@ -534,7 +534,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             set
             {
                 // Same early return as Start: an equal value causes no server traffic.
-                if (_fieldStop.Equals(value))
+                if (string.Equals(_fieldStop, value))
                     return;
 
                 using (TransactionScope transaction = new TransactionScope(SessionInstance))
