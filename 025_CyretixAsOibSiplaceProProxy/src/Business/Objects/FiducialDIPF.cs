@@ -1177,8 +1177,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         }
 
         /// <summary>
-        /// Sends the current association id to the service. ServerObjectId is passed in both the
-        /// first and the third argument positions.
+        /// Sends the current association id to the service. The OID is passed first and
+        /// ServerObjectId third, as in the other service calls.
         /// </summary>
         protected override void OnUpdatedAssociation()
         {
@@ -1199,7 +1199,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                
                     // The association id is sent as an int. If no association id was ever set,
                     // _aid keeps its default value.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }
