@@ -102,9 +102,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         {
             Logger.DoLog("Folder(session, {0}, {1}) called.", data, loadSecurity);
 
-            LoadData(data, loadSecurity);
-
             TypeOfFolder = (FolderType) data.TypeOfFolder_Int;
+
+            LoadData(data, loadSecurity);
         }
 
         /// <summary>
@@ -352,9 +352,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 ValidateObjectSessionInstances(value);
 
                 // Rejects any assignment that would create a cycle, such as moving a folder under
-                // one of its own descendants. Moving a folder under itself is not caught here,
+                // one of its own descendants. Moving a folder under itself is checked separately,
                 // because IsFolderInParentHierarchy starts from the candidate's parent.
-                if (value != null && value.IsFolderInParentHierarchy(this))
+                if (value != null && (value.Equals(this) || value.IsFolderInParentHierarchy(this)))
                 {
                     throw new ArgumentException("Cannot assign a parent folder that is a sub-folder of the current folder.");
                 }
@@ -1098,9 +1098,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         void LoadData(DCBizObjects.Folder data, bool loadSecurity)
         {
-            // At this point TypeOfFolder has not yet been set from data. The data constructor
-            // assigns it only after LoadData returns, so this check sees the value the property
-            // already holds.
+            // The data constructor assigns TypeOfFolder from data before calling LoadData, so
+            // this check sees that value. Other callers check the value the property already
+            // holds.
             if (!Enum.IsDefined(typeof (FolderType), TypeOfFolder))
             {
                 IsDefined = false;
