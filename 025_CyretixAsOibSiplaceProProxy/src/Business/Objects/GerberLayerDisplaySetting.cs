@@ -815,9 +815,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						continue;
 					}
 					
-					// ServerObjectId is sent in the first position, where other calls send OID.
+					// OID is sent in the first position, as in the other calls.
 					// _aid is sent as its integer value.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 					SessionInstance.IsServiceAlive = true;
 
 					break;
