@@ -888,10 +888,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nRetriesLeft);
                     }
                     else {
-                        // ServerObjectId is passed both as the first argument and as the server
-                        // object id, together with the stored association id as an int. No
+                        // The object's own OID is passed with the parent and server object id,
+                        // together with the stored association id as an int. No
                         // transaction wraps this call.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId,ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId,ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
