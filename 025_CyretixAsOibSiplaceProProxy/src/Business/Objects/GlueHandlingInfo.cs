@@ -625,7 +625,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						ReliableChannelHelper.ForceCheckAlive(this.SessionInstance, ref retryCount);
 						continue;
 					}
-					GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
+					GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int)_aid);
 					this.SessionInstance.IsServiceAlive = true;
 					break;
 				}
