@@ -1514,8 +1514,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		#endregion //Properties
 
 		/// <summary>
-		/// Tells the service that the association id of this object has changed. ServerObjectId is
-		/// passed in both the first and the third position.
+		/// Tells the service that the association id of this object has changed. The OID is passed
+		/// in the first position and ServerObjectId in the third.
 		/// </summary>
 		protected override void OnUpdatedAssociation()
 		{
@@ -1538,7 +1538,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else 
                     {			
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (System.Int32) _aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (System.Int32) _aid);
                         // we assume that the service is back after the call went through
                         SessionInstance.IsServiceAlive = true;
                         return; 
