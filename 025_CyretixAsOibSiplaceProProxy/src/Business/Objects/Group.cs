@@ -1894,7 +1894,7 @@ using Types = Cyretix.As.Oib.SiplacePro.Proxy.Types;
           {
             // Reports the association id this object was attached through, so the server can
             // update the relation.
-            GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+            GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
             SessionInstance.IsServiceAlive = true;
             break;
           }
