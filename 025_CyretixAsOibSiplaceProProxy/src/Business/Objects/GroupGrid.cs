@@ -2465,7 +2465,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     else
                     {
                         // Call corresponding service method
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
