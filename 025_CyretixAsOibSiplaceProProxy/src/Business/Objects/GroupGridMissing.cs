@@ -864,7 +864,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     if (SessionInstance.IsServiceAlive || SessionInstance.IsInitializing)
                     {
                         // Call the service.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
                         SessionInstance.IsServiceAlive = true;
 
                         break; // The service call was successful, so exit the loop.
