@@ -750,9 +750,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 				    	ReliableChannelHelper.ForceCheckAlive(SessionInstance,ref i);
 				    	continue;
 				    }
-	                // ServerObjectId is passed in both the first and the third argument positions.
+	                // The identity is sent as OID, ParentId and ServerObjectId, as in the setters.
 	                // The association id is sent as an int.
-	                GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+	                GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 			    	SessionInstance.IsServiceAlive = true;
 			    	break;
 			    }
