@@ -1113,7 +1113,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 continue;
               }
 
-              GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+              GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
               SessionInstance.IsServiceAlive = true;
               break;
             }
