@@ -805,7 +805,7 @@ if (bFeatureIsBright != null) {data.FeatureIsBright = bFeatureIsBright.Value;}
 							ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref ii);
 							continue;
 						}	
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}
