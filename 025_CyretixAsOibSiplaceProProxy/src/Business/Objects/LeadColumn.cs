@@ -776,8 +776,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		#region Association Methods
         /// <summary>
         /// The server is told that the association of this object changed, passing the recorded
-        /// association id. The server object id is sent both as the first argument and as the
-        /// third.
+        /// association id. This object's OID is sent as the first argument and the server object
+        /// id as the third.
         /// </summary>
         protected override void OnUpdatedAssociation()
         {
@@ -795,7 +795,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, this.ParentId, this.ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
