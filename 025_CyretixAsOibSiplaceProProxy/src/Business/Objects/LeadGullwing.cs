@@ -1166,7 +1166,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
 					// The stored association id is sent as its integer value, so _aid must have
 					// been set by a constructor or by base code.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 					SessionInstance.IsServiceAlive = true;
 					return;
 					}
@@ -1526,6 +1526,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id,value);
                     break;
             }
+            lastOne.Value = value;
         }
 
 
