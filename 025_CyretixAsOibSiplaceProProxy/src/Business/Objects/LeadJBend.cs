@@ -918,7 +918,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           }
           else
           {
-            GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
+            GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int)_aid);
             
             SessionInstance.IsServiceAlive = true;
             break;
