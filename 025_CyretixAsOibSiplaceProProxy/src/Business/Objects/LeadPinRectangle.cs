@@ -1100,10 +1100,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref numAttempt);
 					else
 					{
-						// ServerObjectId is passed as the first and the third argument. The
+						// OID, ParentId and ServerObjectId identify the object. The
 						// association id goes out as its Int32 value.
 						GetChannel().AssociationChanged_Int(
-							ServerObjectId,
+							OID,
 							ParentId,
 							ServerObjectId,
 							(Int32)_aid
