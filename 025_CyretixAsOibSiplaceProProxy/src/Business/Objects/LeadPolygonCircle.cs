@@ -868,9 +868,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         continue;
                     }
 
-                    // ServerObjectId is sent as the first argument, where the other calls send
-                    // OID. The association id goes as its int value.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int) _aid);
+                    // OID is sent as the first argument, as in the other calls. The association
+                    // id goes as its int value.
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int) _aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }
