@@ -1000,9 +1000,9 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                          continue;
                     }
                     
-                    // The first argument is ServerObjectId, where the property setters pass OID;
+                    // The first argument is OID, as in the property setters;
                     // the association id is sent as its integer value.
-                    GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)(_aid));
+                    GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int)(_aid));
                     
                     SessionInstance.IsServiceAlive = true;
                     break;
