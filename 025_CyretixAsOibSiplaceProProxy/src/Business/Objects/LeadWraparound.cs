@@ -1187,7 +1187,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
 
                     // Associate on SPI service
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
                     // Our service calls succeeded, let's make sure we make make it clear to the client
                     // that our SPI service connection is, in fact, alive!
@@ -1560,6 +1560,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     break;
 
             }
+
+            oop.Value = origVal;
         }
 
         #endregion
