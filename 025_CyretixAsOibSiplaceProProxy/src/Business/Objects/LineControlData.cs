@@ -779,7 +779,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         /// <summary>
         /// Tells the server the association id changed, using the same retry rules as Reload. The
-        /// first argument is ServerObjectId where the other calls pass OID.
+        /// first argument is OID, as in the other calls.
         /// </summary>
         protected override void OnUpdatedAssociation()
         {
@@ -800,7 +800,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     else
                     {
                         // _aid is sent as its integer value.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
                         SessionInstance.IsServiceAlive = true;
                         return;
                     }
