@@ -1881,6 +1881,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     valOrig = OnCustomUndo(propertyId, valOrig);
                     break;
            }
+           up.Value = valOrig;
         }
 
         /// <summary>
