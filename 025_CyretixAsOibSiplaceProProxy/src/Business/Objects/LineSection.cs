@@ -671,9 +671,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							continue;
 						}
 
-						// ServerObjectId is passed in the first position where other calls pass
-						// OID.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						// OID is passed in the first position, as in the other calls.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						
 						SessionInstance.IsServiceAlive = true;
 						break;
