@@ -718,7 +718,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         {
           if (SessionInstance.IsServiceAlive || SessionInstance.IsInitializing)
           {
-            GetChannel().AssociationChanged_Int(ServerObjectId,
+            GetChannel().AssociationChanged_Int(OID,
               ParentId, ServerObjectId, (int)_aid);
 
             SessionInstance.IsServiceAlive = true;
