@@ -599,9 +599,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                        ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref retry);
                         continue;
                     }
-                    // The first argument is ServerObjectId, not OID, unlike the other channel
-                    // calls in this class.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    // The first argument is OID, like the other channel calls in this class.
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }
