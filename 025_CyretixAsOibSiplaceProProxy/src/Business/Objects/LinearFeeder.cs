@@ -308,7 +308,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// Creates a feeder of the given type on the session of that type object. initObj must not
 		/// be null, because its session is read before anything else.
 		/// </summary>
-		public LinearFeeder(LinearFeederType initObj)
+		public LinearFeeder(LinearFeederType initObj) : base(initObj.SessionInstance)
 		{
 			using(var tc = new Architecture.Objects.TransactionScope(initObj.SessionInstance))
 			{
@@ -1039,7 +1039,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			// another session is refused up front.
 			set
 			{
-				if (((_fieldType == value) || ((!_fieldTypeId.IsLoaded) && (value == null)))) return;
+				if ((((value != null) && (_fieldType == value)) || ((!_fieldTypeId.IsLoaded) && (value == null)))) return;
 				ValidateObjectSessionInstances(value);				
 				using (var tc = new Architecture.Objects.TransactionScope(SessionInstance))
 				{
@@ -1356,7 +1356,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         // Tells the server that the association this feeder sits in has changed,
                         // identified by the stored association id.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
