@@ -1585,7 +1585,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     }
                     else {
                         // The association id stored for this object is sent as an int.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, ((int) _aid));
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, ((int) _aid));
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
@@ -1955,6 +1955,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     value = OnCustomUndo(id, value);
                     break;
             }
+            up.Value = value;
         }
         #endregion
 
