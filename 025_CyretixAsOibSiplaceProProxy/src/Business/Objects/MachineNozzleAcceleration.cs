@@ -888,8 +888,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         continue;
                     }
 
-                    // ServerObjectId is passed as the first argument as well as the third.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    // This object's OID is passed first, with the server object id third.
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
                     SessionInstance.IsServiceAlive = true;
                     break;
