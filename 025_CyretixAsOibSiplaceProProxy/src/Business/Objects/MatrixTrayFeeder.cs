@@ -2214,7 +2214,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				{
 					// The association id tells the server which parent collection now holds this
 					// object.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid); 
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid); 
 					SessionInstance.IsServiceAlive = true;
 					break;
 				}
