@@ -637,7 +637,7 @@ if (objNextManufacturedJobData != null) data.NextManufacturedJobData = new Cyret
                     if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing) ReliableChannelHelper.ForceCheckAlive(SessionInstance,ref nAttempt);
                     else
                     {
-						GetChannel().AssociationChanged_Int(ServerObjectId,ParentId,ServerObjectId,(int)_aid);
+						GetChannel().AssociationChanged_Int(OID,ParentId,ServerObjectId,(int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						return;
                     }
