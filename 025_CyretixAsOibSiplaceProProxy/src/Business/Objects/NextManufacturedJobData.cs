@@ -642,8 +642,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         public Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Collections.ListProxy<NextManufacturedRecipeDataJob> NextManufacturedJobDataCol => _fieldNextManufacturedJobDataCol;
 
         /// <summary>
-        /// Sends an association change to the server. Note that ServerObjectId is passed in both
-        /// the first and the third position.
+        /// Sends an association change to the server. This object's OID is passed first and
+        /// ServerObjectId third.
         /// </summary>
         protected override void OnUpdatedAssociation()
         {
@@ -659,7 +659,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         // _aid is sent as an int, so the server and the proxy must number the
                         // association ids the same way.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         return;
                     }
