@@ -29,8 +29,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         ListProxy<NextManufacturedRecipeDataPS> _fieldNextManufacturedRecipes;
         /// <summary>
-        /// The path starts as an empty string, which the setter's Equals call on this field depends
-        /// on.
+        /// The path starts as an empty string.
         /// </summary>
         string _fieldProductionScheduleDisplayPath = "";
         #endregion
@@ -589,9 +588,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {                
                 // Setting the current value again returns at once, with no server call and no
-                // rollback entry. A null value is never equal to the field, so it always goes on
-                // to the server.
-                if (_fieldProductionScheduleDisplayPath.Equals(value)) return;
+                // rollback entry. A null value goes on to the server unless the field is also
+                // null.
+                if (string.Equals(_fieldProductionScheduleDisplayPath, value)) return;
                 // The property setter wraps its retry loop in a transaction scope that is
                 // committed only once the loop has ended without an exception.
                 using (TransactionScope scope = new TransactionScope(SessionInstance))
