@@ -1197,9 +1197,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else
 					{
-						// ServerObjectId is passed both as the first and third argument, and the
-						// association id is sent as its integer value.
-						GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
+						// The object is addressed by its OID with its parent and server object ids,
+						// and the association id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						return;
 					}
