@@ -1227,7 +1227,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     else
                     {
                         // The stored association id is sent as its integer value.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int) this._aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int) this._aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
