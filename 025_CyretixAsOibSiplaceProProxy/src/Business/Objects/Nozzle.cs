@@ -551,7 +551,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 
                     // this is non-server, so we always set parent to our parent AND our new associationID
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
                     SessionInstance.IsServiceAlive = true;
 
