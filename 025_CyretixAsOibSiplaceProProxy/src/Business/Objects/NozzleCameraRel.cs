@@ -667,8 +667,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         }
 
         /// <summary>
-        /// Tells the service that the association id of this sub-object has changed. The server
-        /// object id is sent in the first argument's position.
+        /// Tells the service that the association id of this sub-object has changed. This object's
+        /// OID is sent in the first argument's position.
         /// </summary>
         protected override void OnUpdatedAssociation()
         {
@@ -688,7 +688,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         // (int)_aid is taken as it is; _aid is assigned only in the constructors
                         // that receive an association id.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
