@@ -949,9 +949,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref currentCountRetryAttempts);
                     else
                     {
-                        // The first argument is ServerObjectId, where the other calls pass OID.
+                        // The first argument is OID, as in the other calls.
                         // The association id is sent as its integer value.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
