@@ -186,16 +186,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             if (objData != null)
             {
                 // A Ref greater than zero is looked up in the session. Zero or a negative Ref
-                // clears the field, even when LoadData just resolved an object from the embedded
-                // data. Example: OptRestrictionObjectRef = 0 with a Component in
-                // OptRestrictionObject leaves the field null.
+                // keeps the object LoadData just resolved from the embedded data, and clears the
+                // field only when no embedded data was sent. Example: OptRestrictionObjectRef = 0
+                // with a Component in OptRestrictionObject keeps that Component.
                 if (objData.OptRestrictionObjectRef > 0)
                 {
                     // The "as" cast yields null when the session returns an object of another
                     // type, or nothing, for that id. The field is then null as well.
                     _fieldOptRestrictionObject = (SessionInstance.GetObject(objData.OptRestrictionObjectRef) as Business.Interfaces.IRestrictionObjectBase);
                 }
-                else
+                else if (objData.OptRestrictionObject == null)
                 {
                     _fieldOptRestrictionObject = null;
                 }
@@ -203,7 +203,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 {
                     _fieldRestrictionObjectExt = (SessionInstance.GetObject(objData.RestrictionObjectExtRef) as Business.Interfaces.IRestrictionObjectBase);
                 }
-                else
+                else if (objData.RestrictionObjectExt == null)
                 {
                     _fieldRestrictionObjectExt = null;
                 }
@@ -1532,7 +1532,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         // The current association id is sent as an integer, together with the ids
                         // that identify this rule on the server.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
