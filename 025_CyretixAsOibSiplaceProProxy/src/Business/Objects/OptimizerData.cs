@@ -320,7 +320,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                         Architecture.Objects.ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref tries);
                     } else {
                         // The association id is sent as its integer value.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int) this._aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int) this._aid);
                         SessionInstance.IsServiceAlive = true;
                         return;
                     }
