@@ -418,6 +418,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     oValue = OnCustomUndo(propertyId, oValue);
                     break;
             }
+
+            undoProperty.Value = oValue;
         }
 
         /// <summary>
