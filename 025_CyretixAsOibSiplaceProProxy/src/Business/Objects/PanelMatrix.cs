@@ -229,11 +229,15 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                            System.Collections.Generic.KeyValuePair<int, int> currentKey = new System.Collections.Generic.KeyValuePair<int, int>(kvpCollection.Key.Key, kvpCollection.Key.Value);
                            string currentValue = kvpCollection.Value.Value;
                            int version = kvpCollection.Value.Key;
-                           // Unlike the other three dictionaries, which compare key and version,
-                           // this one matches by key only. An existing key therefore keeps its old
-                           // value and version even if the server record differs.
-                           if (!_fieldPanelBarcodeFiducialReferences.ContainsKey(currentKey))
+                           // Like the other three dictionaries, this one matches by key and version.
+                           // A record already present with the same version is left as is.
+                           if (!_fieldPanelBarcodeFiducialReferences.ContainsCollectionRecord(currentKey, version))
                            {
+                               if (_fieldPanelBarcodeFiducialReferences.ContainsKey(currentKey))
+                               {
+                                   _fieldPanelBarcodeFiducialReferences.RemoveInternal(currentKey);
+                                   keysToBeRemoved.Remove(currentKey);
+                               }
                                _fieldPanelBarcodeFiducialReferences.AddInternal(currentKey, currentValue, version);
                            }
                        }
