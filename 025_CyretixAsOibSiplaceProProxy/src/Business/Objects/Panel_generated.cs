@@ -794,9 +794,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else
 					{
-						// ServerObjectId is passed in the first position where the public methods
-						// pass OID. The association id is sent as an int cast of _aid.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						// OID is passed in the first position, as in the public methods. The
+						// association id is sent as an int cast of _aid.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						// Return rather than break: nothing follows the loop, and this exits right
 						// after the first successful notification.
