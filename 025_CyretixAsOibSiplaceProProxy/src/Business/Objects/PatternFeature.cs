@@ -947,7 +947,7 @@ if (data.Edgels != null)
 					}
 
 					//Call: AssociationChanged
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
 					//We managed to reach the server
 					SessionInstance.IsServiceAlive = true;
