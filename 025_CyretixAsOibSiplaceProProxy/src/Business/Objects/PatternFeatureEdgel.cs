@@ -870,9 +870,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				{
 					if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing) { ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref i); continue; }
 
-					// This object's ServerObjectId is passed both as the first argument and as the
-					// third. The association id goes across as an int.
-					GetChannel().AssociationChanged_Int(this.ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					// This object's OID is passed as the first argument and its ServerObjectId as
+					// the third. The association id goes across as an int.
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 					SessionInstance.IsServiceAlive = true;
 					break;
 				}
