@@ -569,9 +569,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else
 					{
-						// The server object id is passed as the first argument instead of this
-						// object's OID, and the association id is sent as its integer value.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						// This object's OID is passed as the first argument, and the association
+						// id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}
