@@ -1153,6 +1153,7 @@ default:
 val = OnCustomUndo(propertyId, val);
 break;
 }
+undoProperty.Value = val;
 }
 #endregion
 
