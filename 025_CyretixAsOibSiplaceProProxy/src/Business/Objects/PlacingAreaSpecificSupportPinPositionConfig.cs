@@ -484,7 +484,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else
 					{
-						GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (Int32)this._aid);
+						GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (Int32)this._aid);
 						this.SessionInstance.IsServiceAlive = true;
 						return;
 					}
