@@ -387,8 +387,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             
             var i = 0; while ( i < SessionInstance.MaxNumberOfRetryAttempts ) {  try {
             if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing) { ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref i); continue; }
-            // ServerObjectId is passed as the first argument here, where the setters pass OID.
-            GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+            // OID is passed as the first argument here, as in the setters.
+            GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
             SessionInstance.IsServiceAlive = true;
             return; 
             } catch ( CommunicationException communicationexceptionCommunication ) { ReliableChannelHelper.HandleCommunicationError(ref i, communicationexceptionCommunication, SessionInstance); }
