@@ -934,7 +934,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
 
                     // The id is sent to the service as a plain Int32.
-                    GetChannel().AssociationChanged_Int(ServerObjectId,ParentId , ServerObjectId, (Int32)_aid);
+                    GetChannel().AssociationChanged_Int(this.OID,ParentId , ServerObjectId, (Int32)_aid);
                     SessionInstance.IsServiceAlive = true;
 
                     return;
