@@ -537,9 +537,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     else
                     {
 
-                        // ServerObjectId is passed both as the first argument and as the third.
+                        // OID, ParentId and ServerObjectId identify the mark on the server.
                         // The association id is sent as its integer value.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
                         SessionInstance.IsServiceAlive = true;
                         break;
