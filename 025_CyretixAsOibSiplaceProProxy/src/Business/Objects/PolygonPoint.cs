@@ -571,8 +571,8 @@ protected override void OnUpdatedAssociation()
           }
           else
           {
-            // ServerObjectId is passed both as the first argument and in the server-object slot.
-            GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+            // The object's own OID is passed first, with the server object id in its own slot.
+            GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
             SessionInstance.IsServiceAlive = true;
             break;
@@ -861,6 +861,7 @@ protected override void OnUpdatedAssociation()
         		oValueToSet = OnCustomUndo( PID, oValueToSet);
           	break;
       }
+      property.Value = oValueToSet;
     }
 
     #endregion - IUndo -
