@@ -1155,7 +1155,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nRetryAttempts);
             continue;
           }
-          GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+          GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
           SessionInstance.IsServiceAlive = true;
           break;
         }
