@@ -1282,7 +1282,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 
 					// Inform the server about the changed association.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
 					SessionInstance.IsServiceAlive = true;
 					break;
 				}
