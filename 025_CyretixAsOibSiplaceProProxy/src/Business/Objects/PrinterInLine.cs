@@ -789,22 +789,22 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								if (value != null)
 								{
 									// Server first, then the local id and cached reference. The
-									// old cached reference goes to rollback before it is replaced.
+									// old reference, resolved from its id, goes to rollback before it is replaced.
 									GetChannel().set_PrinterRef(OID, ParentId, ServerObjectId, value.OID);
+									RollbackManager.Set(Printer, PropertyId.PrinterInLine_PrinterRef, this);
 									_fieldPrinterId.SetOID(value.OID, SessionInstance);
 
-									RollbackManager.Set(_fieldPrinter, PropertyId.PrinterInLine_PrinterRef, this);
 									_fieldPrinter = value;
 								}
 								else
 								{
 									GetChannel().set_Printer(OID, ParentId, ServerObjectId, null);
+									// The rollback entry holds the old Printer reference, resolved
+									// from its id before the id is cleared.
+									RollbackManager.Set(Printer, PropertyId.PrinterInLine_PrinterRef, this);
 									// Id 0 marks that no printer is linked.
 									_fieldPrinterId.SetOID(0, SessionInstance);
 
-									// The rollback entry holds the old Printer reference, which
-									// may still be null if it was never resolved from its id.
-									RollbackManager.Set(_fieldPrinter, PropertyId.PrinterInLine_PrinterRef, this);
 									_fieldPrinter = null;
 								}
 								SessionInstance.IsServiceAlive = true;
@@ -1084,7 +1084,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					else
 					{
 						// Sends the stored association id to the server, cast to int.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}
