@@ -1643,7 +1643,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     // Reports that the association stored in _aid has changed, so the server can
                     // update the parent side.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     return ;
                 }
