@@ -872,9 +872,9 @@ public sealed class ProcessingFeederDivision : NonServerObjectBase, IDeserializa
                 }
                 else
                 {
-                    // The first argument is ServerObjectId, not OID, together with the association
+                    // The first argument is this object's OID, together with the association
                     // id that was kept from construction.
-                    this.GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
+                    this.GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int)_aid);
 
                     this.SessionInstance.IsServiceAlive = true;
                     break;
