@@ -286,10 +286,15 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.Identity tempIdentityKey = SessionInstance.IdentityCache.GetOrCreateIdentityFromDataContract(tempIdentity);
                             DataContract.Business.Objects.RecipeProductionInfo tempRecipeProductionInfo = pairRecipeInformation.Value;
                             RecipeProductionInfo dataRecipeProductionInfo = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.ObjectInstanceHelper.GetOrCreateNonserver<DataContract.Business.Objects.RecipeProductionInfo, RecipeProductionInfo>(SessionInstance, tempRecipeProductionInfo, _fieldRecipeInformation, AssociationId.ProductionData_m_spRecipeInformation, false);
-                            // An existing key keeps its current entry. Only keys that are new to
-                            // the local dictionary are inserted.
+                            // Keys that are new to the local dictionary are inserted. An existing
+                            // key whose entry differs from the incoming one has its entry replaced.
                             if (!_fieldRecipeInformation.ContainsKey(tempIdentityKey))
                             {
+                                _fieldRecipeInformation.AddInternal(tempIdentityKey, dataRecipeProductionInfo);
+                            }
+                            else if (!ReferenceEquals(_fieldRecipeInformation[tempIdentityKey], dataRecipeProductionInfo))
+                            {
+                                _fieldRecipeInformation.RemoveInternal(tempIdentityKey);
                                 _fieldRecipeInformation.AddInternal(tempIdentityKey, dataRecipeProductionInfo);
                             }
 						    }
@@ -449,7 +454,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nAttempts);
                         continue;
                     }
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     return;
                 }
