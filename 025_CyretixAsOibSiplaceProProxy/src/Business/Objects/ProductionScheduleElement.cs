@@ -839,9 +839,9 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             }
             set
             {
-                // Equals is called on the cached string. A field that is null, which can happen
-                // after LoadData or Undo, would make this throw.
-                if (_fieldOrderID.Equals(value))
+                // The static string.Equals is used, so a cached field that is null, which can
+                // happen after LoadData or Undo, compares without throwing.
+                if (string.Equals(_fieldOrderID, value))
                 {
                     return;
                 }
@@ -889,7 +889,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             }
             set
             {
-                if (_fieldOrderID2.Equals(value))
+                if (string.Equals(_fieldOrderID2, value))
                 {
                     return;
                 }
@@ -1327,7 +1327,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     }
                     // Reports a change of this element's association id to the service. It returns
                     // after the first success.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     return;
                 }
