@@ -1204,9 +1204,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
 
                         // The association id stored by the notification constructors is sent as an
-                        // int. Both the object id and the server id arguments come from
+                        // int. The object id comes from OID and the server id from
                         // ServerObjectId.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         // return leaves the loop on success. HandleCommunicationError ends failed
                         // attempts by advancing the counter, or by throwing once the maximum is
