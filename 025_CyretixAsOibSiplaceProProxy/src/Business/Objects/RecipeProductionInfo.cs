@@ -960,9 +960,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						continue;
 					}
 
-					// ServerObjectId is passed both as the first argument and as the third
-					// argument. The association id travels as Int32.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+					// The object's OID is passed first and ServerObjectId third. The association
+					// id travels as Int32.
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
 					SessionInstance.IsServiceAlive = true;
 					break;
 				}
