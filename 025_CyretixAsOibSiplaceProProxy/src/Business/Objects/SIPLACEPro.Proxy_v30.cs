@@ -547,7 +547,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     // Only the association id is sent. The object data is not reloaded, so local
                     // properties stay as they are.
-                    this.GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, ((int)(this._aid)));
+                    this.GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, ((int)(this._aid)));
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }
