@@ -745,7 +745,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                     if (!(SessionInstance.IsServiceAlive) && !(SessionInstance.IsInitializing)) {
                         ProxyArch.Objects.ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nRetryLoop);
                     } else {
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
