@@ -1445,7 +1445,7 @@ using System.Runtime.Serialization; using Cyretix.As.Oib.SiplacePro.Proxy.Archit
                     }
                     else
                     {
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId,(int)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId,(int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

@@ -837,8 +837,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						continue;
 					}
 					
-					// ServerObjectId is sent as the first argument, where other calls send OID.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 					SessionInstance.IsServiceAlive = true; // if you get here = OK
 					break;
 				}

@@ -1100,8 +1100,8 @@ pnStaticTableTravelRangeSelector = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Typ
 					}
 					else
 					{
-						// The first argument here is ServerObjectId, not this object's OID.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid );
+						// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid );
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}

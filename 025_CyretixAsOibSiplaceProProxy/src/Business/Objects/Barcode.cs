@@ -976,9 +976,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref count);
                         else
                         {
-                            // ServerObjectId is passed in the first slot where the other calls
-                            // pass OID; the association id is sent as its int value.
-                            GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                            // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                            GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                             SessionInstance.IsServiceAlive = true;
                             break;
                         }

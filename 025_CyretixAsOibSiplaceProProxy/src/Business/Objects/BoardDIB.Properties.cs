@@ -633,8 +633,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         continue;
                     }
 
-					// ServerObjectId is passed both as the first and as the third argument.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
 					SessionInstance.IsServiceAlive = true;
 

@@ -52,9 +52,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					// flag.
 					if (SessionInstance.IsServiceAlive || SessionInstance.IsInitializing)
 					{							
-						// ServerObjectId is passed twice, once as the affected object and once as
-						// the source. The association id is cast to int for the contract call.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						// A successful call shows the service can be reached, so the flag is set
 						// again before leaving. This lets later calls skip the liveness check.
 						SessionInstance.IsServiceAlive = true;                        

@@ -866,9 +866,8 @@ public DownloadData(Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.LastDownloa
 					}
 					else
 					{
-						// ServerObjectId is passed both as the first argument and as the third.
-						// The association id goes as an int.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)this._aid);
+						// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)this._aid);
 						this.SessionInstance.IsServiceAlive = true;
 						break;
 					}

@@ -1900,10 +1900,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             continue;
                         }
 
-                        // ServerObjectId is passed in the position where the other calls pass OID.
-                        // The association id is sent as its integer value; for objects created
-                        // without an association, _aid keeps its default.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)this._aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)this._aid);
 
                         SessionInstance.IsServiceAlive = true;
 

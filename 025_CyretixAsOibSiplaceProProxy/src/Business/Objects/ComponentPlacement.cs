@@ -2870,9 +2870,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        // The server object id is passed as the first argument and again as the
-                        // server-object argument; the stored association id is sent as an int.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
                         SessionInstance.IsServiceAlive = true;
                         break;

@@ -596,9 +596,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        // ServerObjectId is passed as both the first and third argument, unlike
-                        // property calls that pass OID first.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

@@ -709,9 +709,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nNumberOfAttempts);
 						continue;
 					}
-					// ServerObjectId is passed in the first position, where the other calls pass
-					// OID. The association id says which link changed.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 					SessionInstance.IsServiceAlive = true;
 					break;
 				}

@@ -719,8 +719,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						continue;
 					}
 
-					// ServerObjectId is passed both as the first argument and as the object id;
-					// _aid is sent as its integer value.
+					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
 					GetChannel().  AssociationChanged_Int( ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
 
 					SessionInstance.IsServiceAlive = true;

@@ -1726,7 +1726,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     {
                         // Reports a change of association id (_aid) for this sub-object to the
                         // service, using the same retry rules as the setters.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

@@ -702,9 +702,8 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref tryIndex);
                         continue;
                     }
-                    // The association id is sent as its integer value. The first argument is
-                    // ServerObjectId, not OID.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }

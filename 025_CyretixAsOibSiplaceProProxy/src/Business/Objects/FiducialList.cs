@@ -1163,7 +1163,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
       /// <summary>
       /// Tells the server which parent association now holds this object, using _aid. The first
-      /// argument passed is ServerObjectId, not OID.
+      /// argument passed is OID, as in the other calls.
       /// </summary>
       protected override void OnUpdatedAssociation()
       {
@@ -1189,8 +1189,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             #endregion
 
-            // ServerObjectId is passed in the position where the other channel calls pass OID.
-            this.GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId,
+            // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+            this.GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId,
               (int)_aid);
 
             // The server answered.

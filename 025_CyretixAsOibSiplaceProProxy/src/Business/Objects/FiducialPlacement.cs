@@ -2441,9 +2441,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref attemptNo);
                         continue;
                     }
-                        // ServerObjectId is sent in the first argument, where other calls send the
-                        // OID.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                 }

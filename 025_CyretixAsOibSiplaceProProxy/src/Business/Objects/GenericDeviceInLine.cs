@@ -975,9 +975,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else
 					{
-						// Sends ServerObjectId in the first position where the other calls send
-						// OID, and passes the association id as an int.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}

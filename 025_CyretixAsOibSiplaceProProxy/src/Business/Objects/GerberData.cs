@@ -1430,7 +1430,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					{
 						// Sends the stored association id so the server can update the association
 						// it changed.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}

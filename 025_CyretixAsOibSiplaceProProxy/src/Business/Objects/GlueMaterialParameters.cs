@@ -350,7 +350,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         continue;
                     }
 
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId,
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId,
                                                         (int) _aid);
 
                     SessionInstance.IsServiceAlive = true;

@@ -1423,9 +1423,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        // ServerObjectId is passed twice, once as the first argument and once in
-                        // third position. The current association id is sent as an int.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId,(int)_aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId,(int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

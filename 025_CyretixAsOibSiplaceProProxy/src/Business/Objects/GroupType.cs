@@ -749,9 +749,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        // ServerObjectId is passed in the OID slot here, unlike the other channel
-                        // calls, which pass OID.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break; 
                     }

@@ -801,7 +801,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		            else
 		            {
 						// The association id is sent as its integer value.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
 						SessionInstance.IsServiceAlive = true;
 		                break;

@@ -576,9 +576,8 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 					}
 					else
 					{
-						// ServerObjectId is passed both as the first argument and as the third,
-						// while ParentId is the second.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}

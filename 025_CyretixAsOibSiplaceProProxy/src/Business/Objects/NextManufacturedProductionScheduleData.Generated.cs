@@ -677,7 +677,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     // The association change is sent with the numeric value of _aid, which only
                     // some constructors set.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }

@@ -900,7 +900,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					{
 						// Sends the current association id as an int. It runs with retries and
 						// without a transaction scope.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}

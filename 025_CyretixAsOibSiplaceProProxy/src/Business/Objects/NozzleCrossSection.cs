@@ -840,9 +840,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nIndex);
                         continue;
                     }
-                    // ServerObjectId is passed in both the first and the third position. The aid
-                    // is sent as its underlying int.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId , ServerObjectId , (int)_aid);
+                    // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                    GetChannel().AssociationChanged_Int(OID, ParentId , ServerObjectId , (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     return;
                 }

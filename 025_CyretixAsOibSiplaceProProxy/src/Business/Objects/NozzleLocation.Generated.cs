@@ -558,9 +558,8 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                         continue;
                     }
 
-					// The server-object id is passed as the first argument here, where the other
-					// calls pass OID. The association id is sent as its int value.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
 					break;
 				} catch(CommunicationException ce) {

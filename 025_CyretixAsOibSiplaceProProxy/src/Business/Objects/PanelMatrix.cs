@@ -2322,9 +2322,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        // The server object id is passed in the first slot where other calls pass
-                        // OID. The stored association id is sent as an int.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

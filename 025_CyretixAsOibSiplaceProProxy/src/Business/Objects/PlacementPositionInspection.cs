@@ -1087,9 +1087,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        // ServerObjectId is passed as the first argument where the other channel
-                        // calls pass OID; the association id is sent as an integer.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

@@ -844,9 +844,8 @@ if (!SessionInstance.IsServiceAlive && !SessionInstance.IsInitializing)
 ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nRetryCounter);
 else	
 {
-// ServerObjectId is passed in both the first and the third position, and the association id is
-// sent as its integer value.
-GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
 SessionInstance.IsServiceAlive = true;
 break;
 }

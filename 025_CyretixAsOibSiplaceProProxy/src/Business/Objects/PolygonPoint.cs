@@ -550,7 +550,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 #endregion 
  
 /// <summary>
-/// Tells the server the association changed, using this object's server object id and the stored
+/// Tells the server the association changed, using this object's OID and the stored
 /// association id as an int; the retry rules match the property setters.
 /// </summary>
 protected override void OnUpdatedAssociation()

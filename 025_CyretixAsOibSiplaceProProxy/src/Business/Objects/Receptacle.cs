@@ -1326,10 +1326,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             }
                             else
                             {
-                                // The association change is reported with the stored association
-                                // id cast to int. ServerObjectId is passed in both the first and
-                                // the third position.
-                                GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int) _aid);
+                                // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                                GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int) _aid);
                                 SessionInstance.IsServiceAlive = true;
 
                                 return;

@@ -713,8 +713,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nAttempt);
 						continue;
 					}
-					// ServerObjectId is passed in the first argument, where other calls pass OID.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId ,ServerObjectId, (int) _aid);
+					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+					GetChannel().AssociationChanged_Int(OID, ParentId ,ServerObjectId, (int) _aid);
 					SessionInstance.IsServiceAlive = true;
 					break;
 				}

@@ -1239,9 +1239,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         continue;
                     }
 
-                    // The server-object id is passed both as the first argument and as the
-                    // server-object argument, together with the stored association id cast to int.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int) _aid);
+                    // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int) _aid);
 
                     SessionInstance.IsServiceAlive = true;
 

@@ -2744,7 +2744,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     // The server is told which association of the parent holds this object, using
                     // the id given at construction. Its value is the enum default if no
                     // association id was set.
-                    GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }

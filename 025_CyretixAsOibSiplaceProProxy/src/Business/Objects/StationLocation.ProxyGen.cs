@@ -2036,7 +2036,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					{
 						// The server is told about an association change and receives the stored
 						// association id as an int.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}

@@ -457,7 +457,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (Int32)_aid);
+                        GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (Int32)_aid);
                         SessionInstance.IsServiceAlive = true;
                         return;
                     }

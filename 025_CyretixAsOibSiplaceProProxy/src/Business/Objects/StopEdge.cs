@@ -784,9 +784,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						continue;
 					}
 					
-					// ServerObjectId is passed as the first argument here, whereas the other
-					// service calls pass the OID in that position.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
 					SessionInstance.IsServiceAlive = true;
 					break;				

@@ -768,8 +768,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-                        // ServerObjectId is passed as the first argument here, where the setters
-                        // pass OID; the association id is sent as its integer value.
+                        // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
                         GetChannel().AssociationChanged_Int(
                             ServerObjectId,
                             ParentId,

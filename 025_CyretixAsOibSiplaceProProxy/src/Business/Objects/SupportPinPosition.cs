@@ -1146,7 +1146,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						continue;
 					}
 
-					GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int) this._aid);
+					GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int) this._aid);
 
 					SessionInstance.IsServiceAlive = true;
 					break;

@@ -1531,7 +1531,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     else
                     {
                         // Sends the stored association id as Int32.
-                        this.GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (Int32)_aid);
+                        this.GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (Int32)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }

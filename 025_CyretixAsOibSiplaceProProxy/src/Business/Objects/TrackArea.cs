@@ -1245,7 +1245,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		#endregion
 		#region Associations implementation
 		/// <summary>
-		/// The association change is reported with the server object id both as the object and as
+		/// The association change is reported with the OID as the object and the server object id as
 		/// the server object argument. This call runs without a transaction.
 		/// </summary>
 		protected override void OnUpdatedAssociation()
@@ -1265,7 +1265,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else 
 					{
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 						SessionInstance.IsServiceAlive = true;
 						break;
 					}

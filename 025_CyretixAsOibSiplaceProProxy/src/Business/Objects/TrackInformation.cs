@@ -529,7 +529,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
           }
 
           // The association id is sent as its integer value.
-          GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+          GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 
           SessionInstance.IsServiceAlive = true; return;
         }

@@ -2434,10 +2434,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
  						ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref numRetry);
  						continue;
                     }        
- 					// ServerObjectId is passed as the first argument, where the other calls in
- 					// this class pass OID. The association id stored by the internal constructors
- 					// identifies which link changed.
- 					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+ 					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+ 					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
  					SessionInstance.IsServiceAlive = true;
 					break;
 				}

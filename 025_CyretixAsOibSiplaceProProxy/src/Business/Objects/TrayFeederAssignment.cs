@@ -733,7 +733,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             continue;
           }
           // The association id is sent as its int value.
-          GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, ((int)_aid));
+          GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, ((int)_aid));
           SessionInstance.IsServiceAlive = true;
           break;
         }

@@ -1880,7 +1880,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                        ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref retries); 
                        continue;
                     }
-                    GetChannel().AssociationChanged_Int(this.ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid );
+                    GetChannel().AssociationChanged_Int(this.OID, this.ParentId, this.ServerObjectId, (int)_aid );
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }

@@ -567,7 +567,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					else
 					{
 					// The association change is reported using this object's stored _aid.
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid); SessionInstance.IsServiceAlive = true; return;
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid); SessionInstance.IsServiceAlive = true; return;
 					}
 				}
 				catch (CommunicationException e) { PROXY_HELPERS.ReliableChannelHelper.HandleCommunicationError(ref i, e, SessionInstance); }

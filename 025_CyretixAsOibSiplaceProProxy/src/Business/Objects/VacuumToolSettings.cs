@@ -493,7 +493,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     else
                     {
                         // We need to update the Server about our AssociationID value
-                        GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int) _aid);
+                        GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int) _aid);
 
                         this.SessionInstance.IsServiceAlive = true;
                         return;

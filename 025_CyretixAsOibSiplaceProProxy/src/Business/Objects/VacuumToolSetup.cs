@@ -447,7 +447,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     else
                     {
                         // The association id is sent to the service as an int.
-                        GetChannel().AssociationChanged_Int(ServerObjectId, this.ParentId, this.ServerObjectId, (int) this._aid);
+                        GetChannel().AssociationChanged_Int(OID, this.ParentId, this.ServerObjectId, (int) this._aid);
                         SessionInstance.IsServiceAlive = true;
                         return;
                     }

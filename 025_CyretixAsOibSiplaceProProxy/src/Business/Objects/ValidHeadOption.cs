@@ -857,7 +857,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 		/// <summary>
 		/// Tells the service that the association stored in _aid has changed for this object.
-		/// ServerObjectId is passed both as the first and the third argument.
+		/// OID is passed as the first argument and ServerObjectId as the third.
 		/// </summary>
 		protected override void OnUpdatedAssociation()
 		{
@@ -875,7 +875,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref ___loop);
 						continue; // resend
 					}
-					GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+					GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
 					SessionInstance.IsServiceAlive = true;
 					return; // success
 				}

@@ -609,7 +609,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                     // This call runs without a transaction. The association id is sent to the
                     // server as an integer.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }

@@ -647,9 +647,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         continue;
                     }
 
-                    // ServerObjectId is given both as the first argument and as the server object
-                    // id, with _aid cast to int as the association.
-                    GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (int)_aid);
+                    // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+                    GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (int)_aid);
                     SessionInstance.IsServiceAlive = true;
                     break;
                 }

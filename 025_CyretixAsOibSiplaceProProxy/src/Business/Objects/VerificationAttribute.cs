@@ -492,9 +492,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 					else
 					{
-						// ServerObjectId is passed both as the first argument and as the third;
-						// the association id is sent as its integer value.
-						GetChannel().AssociationChanged_Int(ServerObjectId, ParentId, ServerObjectId, (Int32)_aid);
+						// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
+						GetChannel().AssociationChanged_Int(OID, ParentId, ServerObjectId, (Int32)_aid);
 						SessionInstance.IsServiceAlive = true;
 						return;
 					}
