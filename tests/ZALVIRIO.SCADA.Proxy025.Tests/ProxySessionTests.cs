@@ -71,5 +71,19 @@ namespace ZALVIRIO.SCADA.Proxy025.Tests
             Assert.Equal(120, board.Width);
             InProcessServer.Unregister("inproc://lineserver/SiplacePro");
         }
+
+        [Fact]
+        public void FolderRefusesItselfAsParent()
+        {
+            // A folder made its own parent would leave FullPath and the parent walk looping forever.
+            var server = DispatchProxy.Create<ILineServer, LineServer>();
+            InProcessServer.Register("inproc://lineserver/Folders", server);
+            Session session = SessionManager.GetOrCreateSession(new EndpointAddress("inproc://lineserver/Folders"));
+            Folder boards = session.GetFolder(LineServer.BoardFolderOid);
+
+            Assert.Throws<ArgumentException>(() => boards.ParentFolder = boards);
+            session.Dispose();
+            InProcessServer.Unregister("inproc://lineserver/Folders");
+        }
     }
 }
