@@ -414,10 +414,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <para>Reads the factory repository of the MatrixTrayFeeder instance.</para>
 		/// </summary>
 		/// <param name="initObj">This object will have its values copied into the resource object.</param>
-		public MatrixTrayFeeder(MatrixTrayFeederType initObj)
+		public MatrixTrayFeeder(MatrixTrayFeederType initObj) : base(initObj.SessionInstance)
 		{
-			// The transaction scope and the alive checks use the session of initObj. GetChannel
-			// still resolves through this object's own SessionInstance.
+			// The transaction scope, the alive checks and GetChannel all use the session of
+			// initObj, to which the base class is bound.
 			using (TransactionScope transactionScope = new TransactionScope(initObj.SessionInstance))
 			{
 				for (int loopCount = 0; loopCount < initObj.SessionInstance.MaxNumberOfRetryAttempts; loopCount++)

@@ -829,7 +829,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Session Host must be used if more than one host is open
         /// </summary>
-        public ProcessingFeeder(ProcessingFeederType initObj)
+        public ProcessingFeeder(ProcessingFeederType initObj) : base(initObj.SessionInstance)
         {    
             // The transaction and retry state come from the type's session.
             using (ProxyArch.Objects.TransactionScope transactionScope = new ProxyArch.Objects.TransactionScope(initObj.SessionInstance))

@@ -352,7 +352,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Initializes a new instance of the <see cref="Objects.TapeFeeder"/> class.
         /// </summary>
         /// <param name="initObj">Init object</param>
-        public TapeFeeder(TapeFeederType initObj)
+        public TapeFeeder(TapeFeederType initObj) : base(initObj.SessionInstance)
         {
             using (var scope1 = new TransactionScope(initObj.SessionInstance))
             {

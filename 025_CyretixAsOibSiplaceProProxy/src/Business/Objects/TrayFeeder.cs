@@ -643,11 +643,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// Create a new TrayFeeder object of the given tray feeder type, using the session of the type object.
 		/// </summary>
 		/// <param name="initObj">The tray feeder type used to create the feeder.</param>
-        public TrayFeeder(TrayFeederType initObj)
+        public TrayFeeder(TrayFeederType initObj) : base(initObj.SessionInstance)
         {
-			// This overload uses no base(session) argument. Instead, every transaction, retry
-			// limit and service status check in it uses the type object's session, so initObj must
-			// not be null.
+			// The base class is bound to the type object's session, and every transaction, retry
+			// limit and service status check in it uses that session, so initObj must not be null.
 			using (TransactionScope scope = new TransactionScope(initObj.SessionInstance))
 			{
 				int numRetry = 0;

@@ -294,7 +294,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         }
 
-        public TrayReserve(TrayReserveType initObj)
+        public TrayReserve(TrayReserveType initObj) : base(initObj.SessionInstance)
         {
             using (TransactionScope transactionScope = new TransactionScope(initObj.SessionInstance))
             {
