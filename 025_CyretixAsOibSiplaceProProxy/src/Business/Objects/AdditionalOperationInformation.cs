@@ -446,10 +446,15 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
 
                             SiplacePro.Contracts.Data.Business.Objects.ValidPlacementOption spValue = spKvp.Value;
                             SiplacePro.Proxy.Business.Objects.ValidPlacementOption value = Architecture.Objects.ObjectInstanceHelper.GetOrCreateNonserver<SiplacePro.Contracts.Data.Business.Objects.ValidPlacementOption, SiplacePro.Proxy.Business.Objects.ValidPlacementOption>(SessionInstance, spValue, _fieldValidPlacementOptions, AssociationId.AdditionalOperationInformation_m_spValidPlacementOptions, false);
-                            // A key that is already present keeps its current value object. A
-                            // changed value under an existing key is not swapped in by this merge.
+                            // A new key is added; an existing key whose value object differs from
+                            // the incoming one has its entry replaced.
                             if (!_fieldValidPlacementOptions.ContainsKey(key))
                             {
+                                _fieldValidPlacementOptions.AddInternal(key, value, -1);
+                            }
+                            else if (!ReferenceEquals(_fieldValidPlacementOptions[key], value))
+                            {
+                                _fieldValidPlacementOptions.RemoveInternal(key);
                                 _fieldValidPlacementOptions.AddInternal(key, value, -1);
                             }
                         }

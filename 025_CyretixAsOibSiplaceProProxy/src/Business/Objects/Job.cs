@@ -881,10 +881,15 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 						Component key = (Component)ProxyArch.ObjectInstanceHelper.GetOrCreateServer<DataContracts.Component, Component>(SessionInstance, rawKey);
 						DataContracts.ComponentMaxSetupCount rawValue = (DataContracts.ComponentMaxSetupCount)element.Value;
 						ComponentMaxSetupCount val = (ComponentMaxSetupCount)ProxyArch.ObjectInstanceHelper.GetOrCreateNonserver<DataContracts.ComponentMaxSetupCount,ComponentMaxSetupCount>(SessionInstance, rawValue, _fieldCompMaxSetupCounts, AssociationId.Job_m_spCompMaxSetupCounts, false);
-						// An existing key keeps its current value object. Only keys that are new
-						// to the local dictionary are added here.
-						if (!_fieldCompMaxSetupCounts.ContainsKey(key))//Only add the item if it's not already in the list.
+						// A new key is added; an existing key whose value object differs from the
+						// incoming one has its entry replaced.
+						if (!_fieldCompMaxSetupCounts.ContainsKey(key))
 						{
+							_fieldCompMaxSetupCounts.AddInternal(key, val, -1);
+						}
+						else if (!ReferenceEquals(_fieldCompMaxSetupCounts[key], val))
+						{
+							_fieldCompMaxSetupCounts.RemoveInternal(key);
 							_fieldCompMaxSetupCounts.AddInternal(key, val, -1);
 						}
 					}

@@ -319,6 +319,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 _fieldNozzleAccelerations.AddInternal(tmpNewKey, newValue, -1);
                             }
+                            else if (!ReferenceEquals(_fieldNozzleAccelerations[tmpNewKey], newValue))
+                            {
+                                _fieldNozzleAccelerations.RemoveInternal(tmpNewKey);
+                                _fieldNozzleAccelerations.AddInternal(tmpNewKey, newValue, -1);
+                            }
                         }
                         // Removal runs after the additions, so a key that is still present is
                         // never removed and then added again.

@@ -148,11 +148,15 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     // stale ones.
                     var itemsToBeRemoved = CollectionHelper.GetItemsToBeRemovedSimple<int, int, int, int>(ref _fieldFeederSpeedProfiles, trayReserveType.FeederSpeedProfiles_CR);
 
-                    // Only keys not already present are added; an existing key keeps its current
-                    // value here even if the server sent a different one.
+                    // Records are matched by key and version; an existing key whose record differs
+                    // is replaced with the one the server sent.
                     foreach (var p in trayReserveType.FeederSpeedProfiles_CR)
-                        if (!_fieldFeederSpeedProfiles.ContainsKey(p.Key))
+                        if (!_fieldFeederSpeedProfiles.ContainsCollectionRecord(p.Key, p.Value.Key))
+                        {
+                            if (_fieldFeederSpeedProfiles.ContainsKey(p.Key))
+                                _fieldFeederSpeedProfiles.RemoveInternal(p.Key);
                             _fieldFeederSpeedProfiles.AddInternal(p.Key, p.Value.Value, p.Value.Key);
+                        }
 
                     // Removal runs after the additions and uses the Internal method, so the
                     // dropped keys are not reported back to the server as user removals.

@@ -145,11 +145,16 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							Contracts.Data.Business.Objects.CameraBlobContainer cameraBlobContainerData = data.BlobContainers[key];
 							CameraBlobContainer cameraBlobContainer = ObjectInstanceHelper.GetOrCreateNonserver<Contracts.Data.Business.Objects.CameraBlobContainer, CameraBlobContainer>(SessionInstance, cameraBlobContainerData, _fieldBlobContainers,AssociationId.VisionDataManager_m_spBlobContainers,false);
 
-							// Only missing keys are added. An existing key keeps its current
-							// container instance; GetOrCreateNonserver above is still called for
-							// it with the new data.
+							// Missing keys are added. An existing key whose container instance
+							// differs from the one GetOrCreateNonserver returned for the new data
+							// has its entry replaced.
 							if (! _fieldBlobContainers.ContainsKey(keyTmp))
 							{
+								_fieldBlobContainers.AddInternal(keyTmp,cameraBlobContainer, -1);
+							}
+							else if (!ReferenceEquals(_fieldBlobContainers[keyTmp], cameraBlobContainer))
+							{
+								_fieldBlobContainers.RemoveInternal(keyTmp);
 								_fieldBlobContainers.AddInternal(keyTmp,cameraBlobContainer, -1);
 							}
 						}
