@@ -60,8 +60,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// </summary>
         private DataContractBizTypes.AlternativeSelectionKeyTag _fieldTag = DataContractBizTypes.AlternativeSelectionKeyTag.Extra1;
         /// <summary>
-        /// The empty string matches the DefaultValue attribute on Value, and lets the setter's
-        /// Equals call run before any load.
+        /// The empty string matches the DefaultValue attribute on Value.
         /// </summary>
         private string _fieldValue = "";
 
@@ -412,9 +411,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                // A null value does not equal the current string, so null goes through to the
-                // service rather than being skipped here.
-                if (_fieldValue.Equals(value))
+                // A null value goes through to the service unless the field is null as well.
+                if (string.Equals(_fieldValue, value))
                     return;
 
                 using (ProxyArch.Objects.TransactionScope transactionScope = new Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects.TransactionScope(this.SessionInstance))

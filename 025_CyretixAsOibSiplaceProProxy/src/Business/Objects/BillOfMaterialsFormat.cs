@@ -982,10 +982,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                // String setters call Equals on the current field, so if the field has become null
-                // (for example from a load or update packet carrying null), this line throws
-                // NullReferenceException before any server call.
-                if (_fieldRefDesignatorRangeIndicator.Equals(value))
+                // String setters compare with string.Equals, so a field that has become null (for
+                // example from a load or update packet carrying null) does not throw here.
+                if (string.Equals(_fieldRefDesignatorRangeIndicator, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )
@@ -1039,7 +1038,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                if (_fieldComponentNameRangeIndicator.Equals(value))
+                if (string.Equals(_fieldComponentNameRangeIndicator, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )
@@ -1093,7 +1092,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                if (_fieldComponentSourceFolder.Equals(value))
+                if (string.Equals(_fieldComponentSourceFolder, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )
@@ -1147,7 +1146,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                if (_fieldComponentTargetFolder.Equals(value))
+                if (string.Equals(_fieldComponentTargetFolder, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )
@@ -1201,7 +1200,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                if (_fieldComponentShapeSourceFolder.Equals(value))
+                if (string.Equals(_fieldComponentShapeSourceFolder, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )
@@ -1255,7 +1254,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                if (_fieldComponentShapeTargetFolder.Equals(value))
+                if (string.Equals(_fieldComponentShapeTargetFolder, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )
@@ -1410,7 +1409,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                if (_fieldFieldDelimiter.Equals(value))
+                if (string.Equals(_fieldFieldDelimiter, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )
@@ -1464,7 +1463,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
             set
             {
-                if (_fieldListDelimiter.Equals(value))
+                if (string.Equals(_fieldListDelimiter, value))
                     return;
 
                 using ( TransactionScope transactionScope = new TransactionScope(SessionInstance) )

@@ -720,7 +720,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 if (IsResourceObject) {
                     Logger.DoLog("Blob.CustomFormat: Calling setter on a Resource object will just return. Please adjust the client code to check if IsResourceObject before making calls.", Logger.LogLevel.Warning);
                     return;}
-                if (_fieldCustomFormat.Equals(value)) return;
+                if (string.Equals(_fieldCustomFormat, value)) return;
                 using (var ts = new TransactionScope(this.SessionInstance)) {
                     for (int i = 0; i < SessionInstance.MaxNumberOfRetryAttempts;) {
                         try {
@@ -762,7 +762,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 if (IsResourceObject) {
                     Logger.DoLog("Blob.CustomVersion: Calling setter on a Resource object will just return. Please adjust the client code to check if IsResourceObject before making calls.", Logger.LogLevel.Warning);
                     return;}
-                if (_fieldCustomVersion.Equals(value)) return;
+                if (string.Equals(_fieldCustomVersion, value)) return;
                 using (var ts = new TransactionScope(this.SessionInstance)) {
                     for (int i = 0; i < SessionInstance.MaxNumberOfRetryAttempts;) {
                         try {
@@ -804,7 +804,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 if (IsResourceObject) {
                     Logger.DoLog("Blob.DefaultApplication: Calling setter on a Resource object will just return. Please adjust the client code to check if IsResourceObject before making calls.", Logger.LogLevel.Warning);
                     return;}
-                if (_fieldDefaultApplication.Equals(value)) return;
+                if (string.Equals(_fieldDefaultApplication, value)) return;
                 using (var ts = new TransactionScope(this.SessionInstance)) {
                     for (int i = 0; i < SessionInstance.MaxNumberOfRetryAttempts;) {
                         try {

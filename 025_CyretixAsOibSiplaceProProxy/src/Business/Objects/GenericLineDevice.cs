@@ -1317,7 +1317,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {
                 // transaction required checking
-                if (_fieldIPName.Equals(value)) return;
+                if (string.Equals(_fieldIPName, value)) return;
                 using (TransactionScope ts = new TransactionScope(SessionInstance))
                 {
                     int nRetryAttempts = 0;
@@ -1456,7 +1456,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {
                 // transaction required checking
-                if (_fieldSoftwareVersion.Equals(value)) return;
+                if (string.Equals(_fieldSoftwareVersion, value)) return;
                 using (TransactionScope ts = new TransactionScope(SessionInstance))
                 {
                     int nRetryAttempts = 0;

@@ -459,7 +459,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // Skips the round trip and undo entry when the name is unchanged. The RangeValue
                 // attribute declares at most 256 characters, but this setter does not check the
                 // length.
-                if (_fieldOriginalFileName.Equals(value)) return;
+                if (string.Equals(_fieldOriginalFileName, value)) return;
         using (TransactionScope transactionScope = new TransactionScope(SessionInstance))
         {
             for (int errorCount = 0; errorCount < SessionInstance.MaxNumberOfRetryAttempts; errorCount++)

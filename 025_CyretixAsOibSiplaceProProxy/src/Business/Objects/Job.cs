@@ -46,8 +46,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 		/// </summary>
 		private readonly Architecture.Objects.Coupler _fieldSetupId = new Architecture.Objects.Coupler();
 		/// <summary>
-		/// Starts as "" rather than null, so the Equals check in the OptimizerID setter has an
-		/// instance to call on before the first load.
+		/// Starts as "" rather than null.
 		/// </summary>
 		private string _fieldOptimizerID = "";
 		private DateTime _fieldOptDate;
@@ -1468,7 +1467,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 			set
 			{
 				// Unchanged values skip the server call and the undo record.
-				if (_fieldOptimizerID.Equals(value))
+				if (string.Equals(_fieldOptimizerID, value))
 					return;
 
 				//TransactionScope block

@@ -521,9 +521,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           }
           set
           {
-            // Setting the current value makes no service call and records no undo entry. This
-            // compares with the field's Equals, so the stored value must not be null.
-            if (_fieldLineDisplayPath.Equals(value))
+            // Setting the current value makes no service call and records no undo entry.
+            if (string.Equals(_fieldLineDisplayPath, value))
               return;
             
             using (TransactionScope transactionScope = new TransactionScope(SessionInstance))
@@ -645,7 +644,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           set
           {
             // Repeating the current value is a no-op, so no transaction is opened.
-            if (_fieldMachineID.Equals(value))
+            if (string.Equals(_fieldMachineID, value))
               return;
             
             using (TransactionScope transactionScope = new TransactionScope(SessionInstance))
@@ -881,7 +880,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           set
           {
             // No service call when the value is unchanged.
-            if (_fieldLineControlServerIdent.Equals(value))
+            if (string.Equals(_fieldLineControlServerIdent, value))
               return;
             
             using (TransactionScope transactionScope = new TransactionScope(SessionInstance))
@@ -941,7 +940,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           set
           {
             // StationDataGUID writes also land here, so both properties share this no-op check.
-            if (_fieldDownloadableDeviceDataGUID.Equals(value))
+            if (string.Equals(_fieldDownloadableDeviceDataGUID, value))
               return;
             
             using (TransactionScope transactionScope = new TransactionScope(SessionInstance))
@@ -1000,7 +999,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           set
           {
             // SetupDisplayPath writes also land here, so the check applies to them too.
-            if (_fieldDeviceSetupFullyTypedDisplayPath.Equals(value))
+            if (string.Equals(_fieldDeviceSetupFullyTypedDisplayPath, value))
               return;
             
             using (TransactionScope transactionScope = new TransactionScope(SessionInstance))

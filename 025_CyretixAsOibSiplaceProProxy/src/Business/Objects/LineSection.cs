@@ -542,9 +542,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				set
 				{   
 					// Setting the current value makes no service call and records no undo step.
-					// Equals is called on the field, so a null value compares unequal and is sent
-					// on.
-					if(_fieldName.Equals(value))
+					// A null value is sent on unless the field is null as well.
+					if(string.Equals(_fieldName, value))
 						return;
 
 					using(ProxyArch.TransactionScope transactionScope = new ProxyArch.TransactionScope(SessionInstance))
@@ -602,7 +601,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				get { return _fieldDescription; }
 				set
 				{   
-					if(_fieldDescription.Equals(value))
+					if(string.Equals(_fieldDescription, value))
 						return;
 
 					using(ProxyArch.TransactionScope transactionScope = new ProxyArch.TransactionScope(SessionInstance))

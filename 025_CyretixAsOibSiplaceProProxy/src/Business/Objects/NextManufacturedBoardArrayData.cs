@@ -477,7 +477,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			
 				// Setting an equal value makes no server call, adds no undo entry and opens no
 				// transaction.
-				if( _fieldBoardDisplayPath.Equals(value) )
+				if( string.Equals(_fieldBoardDisplayPath, value) )
 				{
 					return;
 				}

@@ -582,12 +582,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         {
             // This returns the local copy and never calls the server.
             get => _fieldJobDisplayPath;
-            // Setting null throws NullReferenceException at the Equals check, because the field is
-            // never null; LoadData can still make it null if the server sends null.
             set
             {
                 // If the value matches, just return do nothing.
-                if (_fieldJobDisplayPath.Equals(value))
+                if (string.Equals(_fieldJobDisplayPath, value))
                     return;
                 
                 // The scope covers every retry, so the server update and the rollback record are

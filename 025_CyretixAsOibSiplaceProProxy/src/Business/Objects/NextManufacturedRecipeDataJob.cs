@@ -908,9 +908,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			}set
 			{
 				// Unchanged values return early, so no server call, rollback entry or transaction
-				// is made. The field is never null after construction because it starts as an
-				// empty string, but a null value passed here is compared, not rejected.
-				if (_fieldRecipeDisplayPath.Equals(value))
+				// is made. A null value passed here is compared, not rejected.
+				if (string.Equals(_fieldRecipeDisplayPath, value))
 				{					
 					return;
 				}
@@ -1075,9 +1074,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				return _fieldSetupDisplayPath;
 			}set
 			{
-				// Unchanged paths return early; the empty-string default keeps Equals safe on the
-				// field side.
-				if (_fieldSetupDisplayPath.Equals(value))
+				// Unchanged paths return early.
+				if (string.Equals(_fieldSetupDisplayPath, value))
 				{					
 					return;
 				}

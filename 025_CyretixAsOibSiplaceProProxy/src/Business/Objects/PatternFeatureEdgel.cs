@@ -705,10 +705,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			}
 			set
 			{
-				// The equality check is made on the current field, so it relies on that field not
-				// being null. Comparing two equal strings skips the server call, just as the
-				// numeric setters do.
-				if (_fieldVisionInternalProperties.Equals(value))
+				// Comparing two equal strings skips the server call, just as the numeric setters
+				// do.
+				if (string.Equals(_fieldVisionInternalProperties, value))
 				{
 					return;
 				}

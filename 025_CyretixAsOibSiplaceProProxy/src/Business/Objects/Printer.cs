@@ -1011,7 +1011,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				// Assigning the current value makes no service call and records no rollback entry.
 				// A comparison is needed here because undo and rollback write values back that may
 				// already match.
-				if (_fieldIPName.Equals(value))
+				if (string.Equals(_fieldIPName, value))
 				{
 					// Rollback semantics can create the need to compare equality at this level.
 				}
@@ -1360,7 +1360,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			set
 			{ 
 				// As with IPName, assigning an equal string makes no service call.
-				if (_fieldSoftwareVersion.Equals(value))
+				if (string.Equals(_fieldSoftwareVersion, value))
 				{
 					// Rollback semantics can create the need to compare equality at this level.
 				}

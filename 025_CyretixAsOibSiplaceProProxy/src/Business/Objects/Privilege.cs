@@ -732,8 +732,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			set
 			{
 				// An unchanged value makes no server call and creates no rollback entry. A null
-				// value does not match here and is sent to the server.
-				if (_fieldTypeName.Equals(value))
+				// value is sent to the server unless the field is null as well.
+				if (string.Equals(_fieldTypeName, value))
 					return;
 				using (var transactionScope = new ProxyArch.TransactionScope(SessionInstance))
 				{

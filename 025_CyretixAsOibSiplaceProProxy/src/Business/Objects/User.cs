@@ -763,10 +763,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			}
 			set 
 			{				
-				// An equal value returns before any server call or undo entry is made. Equals is
-				// called on the current field, so a field set to null by a load or notification
-				// would throw here.
-				if (_fieldPassword.Equals(value))
+				// An equal value returns before any server call or undo entry is made.
+				if (string.Equals(_fieldPassword, value))
 				{
 					return;
 				}
@@ -827,7 +825,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			}
 			set 
 			{				
-				if (_fieldFirstName.Equals(value))
+				if (string.Equals(_fieldFirstName, value))
 				{
 					return;
 				}
@@ -884,7 +882,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			}
 			set 
 			{				
-				if (_fieldLastName.Equals(value))
+				if (string.Equals(_fieldLastName, value))
 				{
 					return;
 				}

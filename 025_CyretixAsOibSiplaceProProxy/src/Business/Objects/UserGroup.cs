@@ -26,8 +26,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	{
 		private PROXY_COLLECTIONS.ListProxy<Proxy.Business.Objects.User> _fieldUsers;
 		/// <summary>
-		/// Starting from "" rather than null lets the setters call Equals before any data is
-		/// loaded.
+		/// Starts from "" rather than null.
 		/// </summary>
 		private System.String _fieldComment = "";
 		private System.String _fieldName = "";
@@ -461,8 +460,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			set
 			{
 				// Setting the current value again makes no server call and records no undo entry.
-				// A null value never equals the current string, so it is always sent.
-				if (_fieldComment.Equals(value))
+				// A null value is sent unless the field is null as well.
+				if (string.Equals(_fieldComment, value))
 				{
 					// Nothing to do
 					return;
@@ -519,7 +518,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			}
 			set
 			{
-				if (_fieldName.Equals(value))
+				if (string.Equals(_fieldName, value))
 				{
 					// Nothing to do
 					return;

@@ -415,9 +415,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			set
 			{
 				// Setting the same text again returns here without a server call or rollback
-				// entry. A null value throws a NullReferenceException here, because _fieldValue is
-				// never null after construction unless the server sends null.
-				if (_fieldValue.Equals(value))
+				// entry.
+				if (string.Equals(_fieldValue, value))
 				{
 					return;
 				}
