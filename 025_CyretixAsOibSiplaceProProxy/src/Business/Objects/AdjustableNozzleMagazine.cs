@@ -1545,8 +1545,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 case PropertyId.AdjustableNozzleMagazine_TypeRef:
 					Logger.DoLog("Object [" + this.ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" +
 									_fieldType + "] Orig Value = [" + origValue + "].", new object[] {"Undo"});
-					// The value is swapped with the current one, so undoing again would redo. The
-					// swapped value stays in the local variable, however.
+					// The value is swapped with the current one, so undoing again would redo.
 					object currentValue = (object)_fieldType;
 					_fieldType = (NozzleMagazineType) origValue;
 					if (_fieldType != null)
@@ -1573,6 +1572,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     origValue = OnCustomUndo(propertyId, origValue);
                     break;
             }
+			undoProperty.Value = origValue;
         }	
 		
 		

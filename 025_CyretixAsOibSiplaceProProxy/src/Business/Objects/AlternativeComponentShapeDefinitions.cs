@@ -1347,6 +1347,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     orig = OnCustomUndo(prop, orig);
                     break;
             }
+            uProp.Value = orig;
         }
 
         /// <summary>

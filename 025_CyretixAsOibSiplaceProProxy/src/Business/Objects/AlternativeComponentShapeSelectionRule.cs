@@ -784,6 +784,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     varOriginalValue = OnCustomUndo(enumPropertyId, varOriginalValue);
                     break;
             }
+            undoProperty.Value = varOriginalValue;
         }
         #endregion
 

@@ -1429,6 +1429,7 @@ pnStaticTableTravelRangeSelector = (Cyretix.As.Oib.SiplacePro.Proxy.Business.Typ
 					break;
 				}
 			}
+			oUndoProperty.Value = objOriginalValue;
 		}
 
 		// Internal find methods 

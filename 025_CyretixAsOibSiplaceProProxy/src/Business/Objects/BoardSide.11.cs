@@ -246,6 +246,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                oldValue = this.OnCustomUndo(nPropertyID, oldValue);
                break;
          }
+         child.Value = oldValue;
       }
 
       #endregion "Undo"

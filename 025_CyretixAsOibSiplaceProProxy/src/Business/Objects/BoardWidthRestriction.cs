@@ -723,6 +723,7 @@ private Contracts.Service.Business.Objects.IBoardWidthRestriction GetChannel()
 					paramValue = OnCustomUndo(propertyId, paramValue);
 					break;
 			}
+			tmpProperty.Value = paramValue;
 		}
 		
 		public override ProxyArch.Interfaces.IObject InternalFindObject(int nOid)

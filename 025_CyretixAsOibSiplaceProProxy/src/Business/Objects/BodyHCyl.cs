@@ -1102,7 +1102,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 					/// <summary>
 					/// Swaps the stored value with the current field value. The field takes the
-					/// recorded value, and the value it had before is kept in the local variable.
+					/// recorded value, and the value it had before is stored back into the operation.
 					/// Only the first entry of the operation is read. The field is changed locally
 					/// only, with no server call and no transaction.
 					/// </summary>
@@ -1155,6 +1155,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 																value = OnCustomUndo(property, value);
 																break;
 						}
+						change.Value = value;
 					}
 					#endregion
 

@@ -1146,6 +1146,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 					objectValue = OnCustomUndo(propertyId, objectValue);
 					break;
 			}
+			undoProperty.Value = objectValue;
 		}
 		#endregion
 

@@ -1164,6 +1164,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                   break;
                 
             }
+            property.Value = value;
         }
 
         #endregion

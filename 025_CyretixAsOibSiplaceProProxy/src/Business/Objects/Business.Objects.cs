@@ -1209,8 +1209,7 @@ public DownloadData(Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.LastDownloa
 						// Add the new object to the cache.
 						_fieldLastDownloadRecipeData1.AddToServerObjectSubObjectCache(this);
 					}
-					// origValue now holds the replaced value. It is a local variable, so the
-					// caller does not see it.
+					// origValue now holds the replaced value; it is stored back into the operation.
 					origValue = objLastDownloadRecipeData1;
 					break;
 				case PropertyId.DownloadData_LastDownloadRecipeData2:
@@ -1257,6 +1256,7 @@ public DownloadData(Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects.LastDownloa
 					origValue = this.OnCustomUndo(pId, origValue);
 					break;
 			}
+			up.Value = origValue;
 		}
 
 		#endregion

@@ -863,6 +863,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     origVal = OnCustomUndo(id, origVal);
                     break;
 			}
+			undoProp.Value = origVal;
 
 		}
 

@@ -1091,6 +1091,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     objValue = OnCustomUndo(pid, objValue);
                     break;
             }
+            op.Value = objValue;
         }
 
         public override IObject InternalFindObject(int nOid)

@@ -831,6 +831,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     val = OnCustomUndo(id, val);
                     break;
             }
+            property.Value = val;
         }
         #endregion IUndo Overrides
 

@@ -948,6 +948,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						savedValue = OnCustomUndo(id, savedValue);
 					break;
 			}
+			undoProperty.Value = savedValue;
 		}
 
 		#endregion

@@ -985,6 +985,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					origValue = OnCustomUndo(propertyId , origValue);
 					break;
 			}
+			operationItem.Value = origValue;
 		}
 		#endregion
 

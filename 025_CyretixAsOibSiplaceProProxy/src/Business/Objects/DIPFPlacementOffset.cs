@@ -889,6 +889,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           break;
         }
       }
+      prop.Value = value;
     }
 
     #endregion

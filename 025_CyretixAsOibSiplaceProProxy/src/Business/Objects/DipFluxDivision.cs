@@ -747,6 +747,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         currentValue = OnCustomUndo(currentProperty, currentValue);
         break;
       }
+      up.Value = currentValue;
     }
 
     #endregion

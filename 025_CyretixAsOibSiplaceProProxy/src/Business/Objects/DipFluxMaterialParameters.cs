@@ -999,6 +999,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					oValue = OnCustomUndo( propId, oValue );
 					break;
 			}
+			undoProperty.Value = oValue;
 		}
 		#endregion
 		

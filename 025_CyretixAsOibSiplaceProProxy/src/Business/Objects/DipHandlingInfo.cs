@@ -2077,7 +2077,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                         object value = _fieldMode;
                         _fieldMode = (DippingMode) undoValue;
                         // After the swap, undoValue holds the value that was current before the
-                        // undo. This local variable is not written back into the operation.
+                        // undo.
                         undoValue = value;
                     }
                     #endregion SetPrimitive
@@ -2198,6 +2198,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     undoValue = OnCustomUndo(undoPropertyId, undoValue);
                     break;
             }
+            up.Value = undoValue;
         }
 
         #endregion

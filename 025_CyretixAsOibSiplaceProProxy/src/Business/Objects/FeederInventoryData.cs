@@ -1110,8 +1110,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
     /// <summary>
     /// Only the first property of the operation is handled. Each case swaps the current and
-    /// recorded values, so the same entry could serve as its redo value. Here the swapped value
-    /// stays in the local origValue and is not written back to the operation.
+    /// recorded values, so the same entry serves as its redo value.
     /// </summary>
     void IUndo.Undo(UndoOperation operation)
     {
@@ -1176,6 +1175,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             break;
           }
       }
+      prop.Value = origValue;
     }
 
     #endregion

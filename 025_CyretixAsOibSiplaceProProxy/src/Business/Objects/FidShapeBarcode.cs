@@ -1749,6 +1749,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     break;
 
             }
+            up.Value = value;
         }
         #endregion
 

@@ -1721,6 +1721,7 @@ public sealed class FidShapeCross : NonServerObjectBase, IDeserializationCallbac
                 objValue = OnCustomUndo(propId, objValue);
                     break;
             }
+            oProp.Value = objValue;
         }
 
         // Overloaded method from BaseNSObject.

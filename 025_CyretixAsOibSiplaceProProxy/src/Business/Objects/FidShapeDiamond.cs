@@ -1517,6 +1517,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
 					val = OnCustomUndo(propId, val);
 					break;
 			}
+			undoProp.Value = val;
 		}
 
 			#endregion

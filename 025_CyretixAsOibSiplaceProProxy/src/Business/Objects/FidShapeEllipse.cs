@@ -1671,6 +1671,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
 					origValue = OnCustomUndo(propertyId, origValue);
 					break;
 			}
+			undoProperty.Value = origValue;
 		}
 		#region the Find / GetChildObjects - internal methods
 

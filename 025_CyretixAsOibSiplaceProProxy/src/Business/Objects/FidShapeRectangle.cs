@@ -1814,6 +1814,7 @@ Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.FidShapeRectangle data
                     previousValue = OnCustomUndo(id, previousValue);
                     break;
             }
+            property.Value = previousValue;
         }
 #endregion Undo
 

@@ -1729,6 +1729,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                        undoValue = OnCustomUndo(propertyId, undoValue);
                     break;
             }
+            item.Value = undoValue;
            
         }
 

@@ -1719,11 +1719,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
           // Other property ids go to the custom hook.
           default:
-            // The hook's return value is kept only in the local.
             value = OnCustomUndo(propertyId, value);
             break;
 
         }
+        undoProperty.Value = value;
 #endregion
 
       }

@@ -2784,6 +2784,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id, value);
                     break;
             }
+            undoProperty.Value = value;
         }
 
         public override IObject InternalFindObject(int nOid)

@@ -1258,6 +1258,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					fieldObject = OnCustomUndo(eProperty, fieldObject);
 					break;
 			}
+			property.Value = fieldObject;
 		}
 
 		#endregion

@@ -1284,6 +1284,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					objectOrigValue = OnCustomUndo(pId, objectOrigValue);
 					break;
 			}
+			up.Value = objectOrigValue;
 		}
 		#endregion Undo
 

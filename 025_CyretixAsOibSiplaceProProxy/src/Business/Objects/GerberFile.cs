@@ -1583,6 +1583,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     oldValue = OnCustomUndo(propertyId, oldValue);
                     break;
             }
+            rup.Value = oldValue;
         }
 
         /// <summary>

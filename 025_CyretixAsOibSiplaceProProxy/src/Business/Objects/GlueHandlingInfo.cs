@@ -867,6 +867,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					break;
 
 			}
+			undoProperty.Value = value;
 		}
 
 

@@ -1779,6 +1779,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id, value);
                     break;
             }
+            prop.Value = value;
         }
         public override ProxyArch.Interfaces.IObject InternalFindObject(int nOid)
         {

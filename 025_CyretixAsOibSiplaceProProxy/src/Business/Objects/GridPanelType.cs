@@ -2389,6 +2389,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = OnCustomUndo(id, value);
 					break;
 			}
+			op.Value = value;
 		}
 
 		#endregion

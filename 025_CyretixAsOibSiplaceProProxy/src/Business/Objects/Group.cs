@@ -2485,6 +2485,7 @@ using Types = Cyretix.As.Oib.SiplacePro.Proxy.Types;
           break;
         }
       }
+      undoProperty.Value = value;
 
     }
 

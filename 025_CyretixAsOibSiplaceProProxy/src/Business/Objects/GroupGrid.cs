@@ -3025,6 +3025,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     tempVal = OnCustomUndo(eProperty, tempVal);
                     break;
             }
+            property.Value = tempVal;
         }
 
         #endregion

@@ -1238,6 +1238,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 value = OnCustomUndo(id, value);
                 break;
             }
+            property.Value = value;
         }
 
         #endregion Undo functionality

@@ -1043,6 +1043,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     break;
 
             }
+            memento.Value = origValue;
         }
 
         public override IObject InternalFindObject(int nOid)

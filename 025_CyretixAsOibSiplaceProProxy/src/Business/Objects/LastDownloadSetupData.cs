@@ -1460,6 +1460,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
               propertyValue = OnCustomUndo(propertyId, propertyValue);
               break;
           }
+          undoProperty.Value = propertyValue;
         }
 
         public override IObject InternalFindObject(int nOid)

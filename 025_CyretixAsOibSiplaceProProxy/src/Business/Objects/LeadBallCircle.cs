@@ -1187,6 +1187,7 @@ if (bFeatureIsBright != null) {data.FeatureIsBright = bFeatureIsBright.Value;}
 					break;
 				}
 			}
+			property.Value = origValue;
 		}	
 		#endregion IUndo
 

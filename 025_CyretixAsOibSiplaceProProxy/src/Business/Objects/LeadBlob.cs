@@ -1131,6 +1131,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     originalValue = OnCustomUndo(propertyId, originalValue);
 					break;
 			}
+			undoProperty.Value = originalValue;
 		}
 
 		#endregion

@@ -1040,6 +1040,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     OnCustomUndo(propId, oldValue);
                     break;
             }
+            undoProperty.Value = oldValue;
         }
 
         public override IObject FindObject(int nOid)

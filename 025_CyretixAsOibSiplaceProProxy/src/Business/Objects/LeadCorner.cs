@@ -968,6 +968,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     objPropertyValue = OnCustomUndo(nPropertyId, objPropertyValue);
                     break;
             }
+            item.Value = objPropertyValue;
         }
 
         /// <summary>

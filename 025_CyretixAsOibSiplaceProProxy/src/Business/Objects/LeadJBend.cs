@@ -1323,6 +1323,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     objectValue = this.OnCustomUndo ( propertyId, objectValue );
                     break;
 			}
+			undoProperty.Value = objectValue;
 		}
     #endregion
 

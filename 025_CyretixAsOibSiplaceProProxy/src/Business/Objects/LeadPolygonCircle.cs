@@ -1266,6 +1266,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         break;
                     }
             } // switch( undo.Id )...
+            undo.Value = tempVal;
         }
 
         /// <summary>

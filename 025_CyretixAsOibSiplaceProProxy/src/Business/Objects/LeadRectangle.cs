@@ -1419,6 +1419,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     value = OnCustomUndo(id, value);
                     break;
             }
+            command.Value = value;
         }
         #endregion
 

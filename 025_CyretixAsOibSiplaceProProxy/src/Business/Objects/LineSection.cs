@@ -933,6 +933,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	                origValue = OnCustomUndo(id, origValue);
 	            break;
 	        }
+	        prop.Value = origValue;
 		}
 
         #endregion

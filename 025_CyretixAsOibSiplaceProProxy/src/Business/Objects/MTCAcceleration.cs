@@ -815,8 +815,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 				case PropertyId.MTCAcceleration_MaxCarrierYAccel:
 					Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + this.OID + "] " + "PropertyId [" + ePropertyType + "] " + "Value ] [" + _fieldMaxCarrierYAccel  + "] Orig Value = [" + origValue + "].", "Undo");
 					// The current value is kept before the restore and written back into
-					// origValue, so the local holds the value being undone. The operation itself
-					// is not changed by this.
+					// origValue, so the local holds the value being undone.
 					var currentValueMaxCarrierYAccel = _fieldMaxCarrierYAccel;
 					_fieldMaxCarrierYAccel = (double)origValue;
 					origValue = currentValueMaxCarrierYAccel;
@@ -833,6 +832,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 					origValue = OnCustomUndo(ePropertyType, origValue);
 					break;
 			}
+			prop.Value = origValue;
 		}
 
 		public override IObject InternalFindObject(int nOid)

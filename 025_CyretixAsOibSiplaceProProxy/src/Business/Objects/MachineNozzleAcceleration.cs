@@ -1218,6 +1218,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(pid, value);
                     break;
             }
+            undoProperty.Value = value;
         }
         #endregion
 

@@ -961,6 +961,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					break;
 				}
 			}
+        	undoAction.Value = obsoleteValue;
 		}
 
 		#endregion

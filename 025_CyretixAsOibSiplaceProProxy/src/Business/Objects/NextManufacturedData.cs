@@ -976,6 +976,7 @@ if (objNextManufacturedJobData != null) data.NextManufacturedJobData = new Cyret
 					obj = OnCustomUndo(propertyId,obj);
 					break;
 			}
+		    undoProperty.Value = obj;
 		}
 		#endregion
 		#region Internal Overridden object model traversal

@@ -939,6 +939,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id, value);
                     break;
             }
+            undoProperty.Value = value;
         }
         #endregion
 

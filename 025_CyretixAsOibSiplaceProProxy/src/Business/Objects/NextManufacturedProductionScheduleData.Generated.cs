@@ -987,6 +987,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         orig = OnCustomUndo(propertyId, orig);
 						break;
                 }
+                spp.Value = orig;
             }
         
         #endregion            

@@ -1490,8 +1490,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	                Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propId + "] Value ] [" + _fieldRecipeDisplayPath + "] Orig Value = [" + value + "].", "Undo");
 					object oldRecipeDisplayPath = _fieldRecipeDisplayPath;
 					_fieldRecipeDisplayPath = (string) value;
-                    // The displaced current value is put into the local variable only, so it is
-                    // not handed back to the operation for a later redo.
+                    // The displaced current value is handed back to the operation for a later redo.
                     value = oldRecipeDisplayPath;
 					break;
 				case PropertyId.NextManufacturedRecipeDataJob_ReasonForRecipeSelection:
@@ -1507,11 +1506,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = oldSetupDisplayPath;
 					break;
 				default:
-					// Unknown property ids go to OnCustomUndo; its result is likewise kept only in
-					// the local variable.
+					// Unknown property ids go to OnCustomUndo.
 					value = OnCustomUndo(propId, value);
 					break;
 			}
+		    property.Value = value;
 		}
 
 #endregion

@@ -1616,6 +1616,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     originalValue = OnCustomUndo(nPropId, originalValue);
                     break;
             }
+            undoProperty.Value = originalValue;
         }
         #endregion
 

@@ -841,6 +841,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     origValue = OnCustomUndo(id, origValue);
 						break;
 			}
+			undoProperty.Value = origValue;
 		}
 		#endregion
 

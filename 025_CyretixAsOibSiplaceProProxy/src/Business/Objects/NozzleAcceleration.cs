@@ -1205,6 +1205,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = OnCustomUndo(id, value);
 					break;
 			}
+			operationProperty.Value = value;
 		}
 
 

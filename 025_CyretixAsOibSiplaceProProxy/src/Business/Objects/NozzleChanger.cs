@@ -1206,6 +1206,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				    value = OnCustomUndo(propertyId, value);
 					break;
 		    }
+		    undoProperty.Value = value;
         }
 		#endregion
 		

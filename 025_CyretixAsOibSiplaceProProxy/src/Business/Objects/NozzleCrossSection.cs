@@ -1101,8 +1101,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + 
                         p + "] Value ] [" + _fieldShape + "] Orig Value = [" + origValue +
                         "].", "Undo");
-                    // The current value is swapped with the recorded one. origValue is then a
-                    // local and is not returned, so the redo value stays inside this method.
+                    // The current value is swapped with the recorded one, and origValue is stored
+                    // back into the operation as the redo value.
                     object tempShape = _fieldShape;
                     // The cast fails if the recorded value is not boxed as this exact type, for
                     // example an int where a double is expected.
@@ -1153,6 +1153,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     origValue = OnCustomUndo(p, origValue);
                     break;
             }
+            op.Value = origValue;
         }
         public override IObject InternalFindObject(int nOid)
         {

@@ -821,6 +821,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
 					value = OnCustomUndo(id, value);
 					break;
 			}
+			undoProperty.Value = value;
 		}
 
 

@@ -1899,6 +1899,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     objValue = OnCustomUndo(id, objValue);
                     break;
             }
+            up.Value = objValue;
 		}
 
 		///<exclude/>

@@ -2511,6 +2511,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id, value);
                     break;
             }
+            propId.Value = value;
         }
         #endregion Undo Support
         #region Server Object Cache Support

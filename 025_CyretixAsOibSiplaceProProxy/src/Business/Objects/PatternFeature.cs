@@ -1260,6 +1260,7 @@ break;
 					origValue = OnCustomUndo(propertyId, origValue);
 					break;
 			}
+			prop.Value = origValue;
 		}
 		#endregion
 		#endregion

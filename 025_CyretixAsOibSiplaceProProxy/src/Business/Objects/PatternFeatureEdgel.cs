@@ -1212,6 +1212,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						oldValue = OnCustomUndo(propertyId, oldValue);
 						break;
 			}
+			undoProperty.Value = oldValue;
 		}
 
 		#endregion

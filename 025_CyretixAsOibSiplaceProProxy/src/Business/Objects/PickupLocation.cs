@@ -985,6 +985,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id,value);
                     break;
             }
+            undoProperty.Value = value;
         }
         #endregion Undo methods, to allow the proxy to rollback if an error occurs
 

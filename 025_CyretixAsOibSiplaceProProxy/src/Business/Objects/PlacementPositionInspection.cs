@@ -1346,7 +1346,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         #region IUndo Members
         /// <summary>
         /// Only the first property of the operation is read. The field and the undo value are
-        /// swapped, but the swapped value is then discarded.
+        /// swapped, and the swapped value is stored back into the operation.
         /// </summary>
         void IUndo.Undo(Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback.UndoOperation operation)
         {
@@ -1413,6 +1413,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         break;
                     }
             }
+            p.Value = val;
         }
         #endregion
         public override IObject InternalFindObject(Int32 nOid)

@@ -656,6 +656,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id, value);
                     break;
             }
+            toUndo.Value = value;
         }
         /// <summary>
         /// This checks its own OID before delegating. An OID of this object never reaches the hook.

@@ -1356,6 +1356,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								valueObj = OnCustomUndo(propId, valueObj);
 		                        break;
                         }
+			u.Value = valueObj;
 		}
 
 		#endregion

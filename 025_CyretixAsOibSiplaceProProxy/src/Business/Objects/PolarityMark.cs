@@ -782,6 +782,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     originalValueObject = OnCustomUndo(propertyId, originalValueObject);
                     break;
             }
+            first.Value = originalValueObject;
         }
 
         #endregion Interface Members

@@ -1521,6 +1521,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           saveValue = OnCustomUndo(propertyid, saveValue);
           break;
       }
+      undoProperty.Value = saveValue;
     }
     public override global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject InternalFindObject(int nOid)
     {

@@ -1597,7 +1597,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		void IUndo.Undo(UndoOperation operation)
 		{
 			// Only the first property of the operation is handled. The swapped-out current value
-			// is written into objOrgValue but never stored back into the operation.
+			// is written into objOrgValue and stored back into the operation.
 			UndoProperty undoProperty = operation[0];
 			PropertyId Id = undoProperty.Id;
 			object objOrgValue = undoProperty.Value;
@@ -1650,6 +1650,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					objOrgValue = OnCustomUndo(Id, objOrgValue);
 					break;
 			}
+			undoProperty.Value = objOrgValue;
 		}
 
 		#endregion Internal Methods

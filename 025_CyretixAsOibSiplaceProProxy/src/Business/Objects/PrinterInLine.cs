@@ -1352,6 +1352,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						break;
 					}
 			} // switch
+			undoProp.Value = value;
 		} // void Undo(ProxyArch.Rollback.UndoOperation operation)
 		#endregion // IUndo implementation
 		public override IObject InternalFindObject(int nOid)

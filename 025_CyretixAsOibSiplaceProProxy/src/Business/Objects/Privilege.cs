@@ -1333,6 +1333,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					origValue = OnCustomUndo(propertyId, origValue);
 					break;
 			}
+			undoProperty.Value = origValue;
 		}
 		#endregion
 

@@ -997,6 +997,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					revertValue = OnCustomUndo(propertyIdEnum, revertValue);
 					break;
 			}
+			undoProperty.Value = revertValue;
 		}
 
 

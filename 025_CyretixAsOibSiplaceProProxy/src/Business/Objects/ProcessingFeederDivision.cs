@@ -1253,8 +1253,7 @@ public sealed class ProcessingFeederDivision : NonServerObjectBase, IDeserializa
                 Logger.DoLog("Object [" + this.ObjectTypeName + "] OID [" + this.OID + "] PropertyId [" + eId + "] Value ] [" + _fieldFixed + "] Orig Value = [" + value + "].", new object[] { "Undo" });
 
                 // The values are swapped: after the current value is restored from the operation,
-                // the previous current value is written back into value. Since value is a local
-                // copy, that write does not reach the operation.
+                // the previous current value is written back into value.
                 var objTmpFixed = _fieldFixed;
                 _fieldFixed = (bool)value;
                 value = objTmpFixed;
@@ -1309,6 +1308,7 @@ public sealed class ProcessingFeederDivision : NonServerObjectBase, IDeserializa
                 value = this.OnCustomUndo(eId, value);
                 break;
         }
+        undoProperty.Value = value;
     }
 
     public override IObject InternalFindObject(int nOid)

@@ -1624,8 +1624,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     {
                         _fieldRecipeId.SetOID(0, SessionInstance);
                     }
-                    // objProp now holds the value that was replaced. It is only a local variable,
-                    // and this method never passes it anywhere else.
+                    // objProp now holds the value that was replaced.
                     objProp = objTmp;
                     break;
                 }
@@ -1699,6 +1698,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     break;
                 }
             }
+            up.Value = objProp;
         }
         public override IObject InternalFindObject(int nOid)
         {

@@ -1617,6 +1617,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(propertyId, value);
                     break;
             }
+            undoProperty.Value = value;
         }
 
        //-----------------------------------------------------------------------------

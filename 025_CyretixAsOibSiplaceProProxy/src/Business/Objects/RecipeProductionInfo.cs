@@ -1232,6 +1232,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					obj = OnCustomUndo(propId, obj);
 					break;
 			}
+			property.Value = obj;
 		}
 		public override IObject InternalFindObject(int nOid) {
 			try {

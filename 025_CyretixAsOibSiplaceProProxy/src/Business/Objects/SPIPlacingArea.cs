@@ -1187,7 +1187,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         /// <summary>
         /// Only the first property of the operation is used. The value swap records the current
-        /// value in the local variable, but that variable is not written back to the operation.
+        /// value in the local variable, and that variable is written back to the operation.
         /// </summary>
         void ProxyArchInterface.IUndo.Undo(UndoOperation operation)
         {
@@ -1225,6 +1225,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(pid, value);
                     break;
             }
+            prop.Value = value;
         }
 
         /// <summary>

@@ -979,6 +979,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                         break;
                     }
             }
+            undoProperty.Value = objOrigValue;
         }
         
         public override ProxyArch.Interfaces.IObject InternalFindObject(int nOid) {

@@ -934,6 +934,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(id, value);
                     break;
             }
+            undoProp.Value = value;
         }
         #endregion
 

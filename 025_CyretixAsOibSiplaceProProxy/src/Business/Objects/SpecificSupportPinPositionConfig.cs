@@ -740,6 +740,7 @@ Dictionary<ProxyArch.BaseClasses.ServerObjectBase, int> dictServerObjects)
                     origVal = OnCustomUndo(propId, origVal);
                 break;
             }
+            p.Value = origVal;
         }
 
         #region Sub/Server Object Management

@@ -1105,6 +1105,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					oValue = OnCustomUndo(nPropertyId, oValue);
 					break;
 			}
+            undoProperty.Value = oValue;
 		}
 		#endregion
 		#region Referencing and Containment Relationship Methods and Overrides

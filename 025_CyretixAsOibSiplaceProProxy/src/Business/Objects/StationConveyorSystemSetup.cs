@@ -1635,6 +1635,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     item = OnCustomUndo(nPropertyId, item);
                     break;
             }
+            undoProperty.Value = item;
         }
 
         /**

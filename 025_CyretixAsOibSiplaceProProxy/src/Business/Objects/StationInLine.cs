@@ -3210,6 +3210,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     originalValue = OnCustomUndo(propertyId, originalValue);
             	    break;
             }
+            currentState.Value = originalValue;
         } 
     
         // iterates over all objects (including contained objects) to find an object based on the specified OID

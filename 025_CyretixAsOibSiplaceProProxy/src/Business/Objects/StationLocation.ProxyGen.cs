@@ -2607,6 +2607,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					origValue = OnCustomUndo(prop, origValue);
 					break;
 			}
+			undoProperty.Value = origValue;
 		}
 		#endregion
 		#region Internal Methods

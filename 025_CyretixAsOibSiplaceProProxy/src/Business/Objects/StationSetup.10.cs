@@ -284,6 +284,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 			break;	
 		      
 		    }
+			prop.Value = origValue;
 		      
 		}
 		

@@ -1054,6 +1054,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     value = OnCustomUndo(propertyId, value);
                    break;
             }
+            undoData.Value = value;
         }
 		#endregion
 		#endregion

@@ -1219,6 +1219,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     objValue = OnCustomUndo(nPropertyId, objValue);
                     break;
             }
+            property.Value = objValue;
         }
 
         /// <summary>

@@ -1478,6 +1478,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = OnCustomUndo(propId, value);
 					break;
 			}
+			property.Value = value;
 		}
 
 		public override IObject InternalFindObject(int nOid)

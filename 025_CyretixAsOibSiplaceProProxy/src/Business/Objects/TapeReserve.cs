@@ -1930,6 +1930,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         break;
                     }
             }
+            undoProperty.Value = origValue;
         }
         
         //#####################################################################

@@ -1655,6 +1655,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					l_origValue = OnCustomUndo(l_propId, l_origValue);
 					break;
 			}
+			undoProp.Value = l_origValue;
 		}
 		/// <summary>
 		/// The feeder's own subtree is searched before the feeder itself is compared. The custom

@@ -897,6 +897,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
           value = OnCustomUndo(id, value);
           break;
       }
+      prop.Value = value;
     }
 
     #endregion

@@ -1022,6 +1022,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           undoValue = OnCustomUndo(pid, undoValue);
           break;
       }
+      undoProperty.Value = undoValue;
     }
 
     #endregion

@@ -802,6 +802,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				objValue = OnCustomUndo(id, objValue);
 				break;
 			}
+			property.Value = objValue;
 		}
 		
 		public override PROXY_INTERFACES.IObject InternalFindObject(int nOid)

@@ -741,6 +741,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         break;
                     }
             }
+            entry.Value = value;
         }
         #endregion
 

@@ -1189,6 +1189,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					__value = OnCustomUndo(__propId, __value);
 					break;
 			}
+			__prop.Value = __value;
 		}
 		
 		/// <summary>

@@ -937,6 +937,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     _oldValue = OnCustomUndo(_propertyId, _oldValue);
                     break;
             }
+            _undoProperty.Value = _oldValue;
         }
 
         #endregion

@@ -761,6 +761,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = OnCustomUndo(eProperty, value);
 					break;
 			}
+			property.Value = value;
 		}
 
 		public override IObject InternalFindObject(Int32 nOid)

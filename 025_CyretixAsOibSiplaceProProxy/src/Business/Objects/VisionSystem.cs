@@ -615,6 +615,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 				default:         origValue = OnCustomUndo(id, origValue);
 				break;
 			}
+			property.Value = origValue;
 		}
 
 		public override IObject InternalFindObject(int nOid) {

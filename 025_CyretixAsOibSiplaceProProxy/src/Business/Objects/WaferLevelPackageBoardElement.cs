@@ -2148,6 +2148,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     oldPropertyValue = OnCustomUndo(propertyId, oldPropertyValue);
                     break;
             }
+            p.Value = oldPropertyValue;
         }
 
         public override IObject InternalFindObject(int nOid)
