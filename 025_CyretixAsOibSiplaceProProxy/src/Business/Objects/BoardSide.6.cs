@@ -214,10 +214,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             
             set
             {
-                // This Equals is called on the stored string, so the field must never be null or
-                // the setter throws NullReferenceException. The default is "". Passing null
+                // The stored string may be null. The default is "". Passing null
                 // compares as unequal and goes to the server.
-                if (_fieldGlobalInkSpotRef.Equals(value))
+                if (String.Equals(_fieldGlobalInkSpotRef, value))
                 {
                     return;
                 }
@@ -433,9 +432,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             
             set
             {
-                // As with GlobalInkSpotRef, the stored string must not be null because Equals is
-                // called on it.
-                if (_fieldGlobalDetectionInkSpotRef.Equals(value))
+                if (String.Equals(_fieldGlobalDetectionInkSpotRef, value))
                 {
                     return;
                 }

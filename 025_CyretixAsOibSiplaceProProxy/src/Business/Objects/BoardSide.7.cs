@@ -295,7 +295,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // case-sensitive. For example, changing "Line A" to "line a" counts as a change
                 // and is sent to the server. RangeValue(255) is metadata and is not checked in
                 // this setter.
-                if (_fieldProductGroupName.Equals(value)) 
+                if (String.Equals(_fieldProductGroupName, value)) 
                 {
                 }
                 else
@@ -368,7 +368,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // The comparison is ordinal string equality, not GUID equality. The same GUID
                 // written with a different letter case or format is treated as a new value and
                 // sent to the server.
-                if (_fieldGroupGuid.Equals(value)) 
+                if (String.Equals(_fieldGroupGuid, value)) 
                 {
                 }
                 else

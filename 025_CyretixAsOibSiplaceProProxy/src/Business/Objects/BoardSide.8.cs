@@ -570,7 +570,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // The cached field is the receiver of Equals, so an unchanged name returns with no service
         // call. The comparison is ordinal and case-sensitive.
-        if (_fieldName.Equals(value))
+        if (String.Equals(_fieldName, value))
         {
           return;
         }

@@ -34,11 +34,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             get { return _fieldLegalChars; }
             set
             {
-                // The backing field must be non-null here, because Equals is called on it. A null
+                // The backing field may be null here. A null
                 // value differs from any non-empty string, so it goes on to the server. An
                 // unchanged value returns at once: no transaction is opened, no server call is
                 // made and no undo entry is recorded.
-                if (_fieldLegalChars.Equals(value))
+                if (String.Equals(_fieldLegalChars, value))
                     return;
 
                 // The scope groups the server write and its undo entry into one unit for the
@@ -115,9 +115,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             get { return _fieldCommentLine; }
             set
             {
-                // The same null rule as LegalChars applies here. The current field must be
-                // non-null, while a null value is sent on.
-                if (_fieldCommentLine.Equals(value))
+                // The same null rule as LegalChars applies here: a null value is sent on.
+                if (String.Equals(_fieldCommentLine, value))
                     return;
 
                 using (TransactionScope transactionScope = new TransactionScope(SessionInstance))
@@ -642,9 +641,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             get { return _fieldTopName; }
             set
             {
-                // The current top name must be non-null for this comparison. A null value differs
+                // The current top name may be null for this comparison. A null value differs
                 // from any non-empty name and is sent to the server.
-                if (_fieldTopName.Equals(value))
+                if (String.Equals(_fieldTopName, value))
                     return;
 
                 using (TransactionScope transactionScope = new TransactionScope(SessionInstance))

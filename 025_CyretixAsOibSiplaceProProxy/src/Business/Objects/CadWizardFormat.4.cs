@@ -44,7 +44,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // Assigning the current value returns early, with no server call, no transaction
                 // and no undo entry. This keeps redundant assignments, for example from editor
                 // refreshes, out of the undo history.
-                if ((this._fieldBottomName.Equals(value)))
+                if ((String.Equals(this._fieldBottomName, value)))
                 {
                     return;
                 }
@@ -528,7 +528,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             {
                 // The comparison is ordinal and case-sensitive, so for example a comma and a
                 // semicolon count as different delimiters and trigger a server call.
-                if ((this._fieldFieldDelimiter.Equals(value)))
+                if ((String.Equals(this._fieldFieldDelimiter, value)))
                 {
                     return;
                 }
@@ -585,7 +585,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             {
                 // An unchanged folder name returns early. The string comparison is ordinal, so
                 // names that differ only in letter case are sent to the server.
-                if ((this._fieldComponentFolder.Equals(value)))
+                if ((String.Equals(this._fieldComponentFolder, value)))
                 {
                     return;
                 }
@@ -641,7 +641,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {
                 // An unchanged folder returns early, with no transaction and no undo entry.
-                if ((this._fieldPackageFormFolder.Equals(value)))
+                if ((String.Equals(this._fieldPackageFormFolder, value)))
                 {
                     return;
                 }

@@ -46,7 +46,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // An unchanged value returns here, before any server call or rollback record. Assigning
         // the current value again therefore costs nothing and leaves nothing to undo.
-        if (_fieldComponentReadFolder.Equals(value))
+        if (String.Equals(_fieldComponentReadFolder, value))
         {
           return;
         }
@@ -135,7 +135,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // Same steps as ComponentReadFolder: skip if unchanged, write to the server, record the
         // old value for undo, then store the value locally.
-        if (_fieldComponentShapeReadFolder.Equals(value))
+        if (String.Equals(_fieldComponentShapeReadFolder, value))
         {
           return;
         }
@@ -195,7 +195,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // Same transactional retry pattern as the other string settings. The early return keeps
         // the undo history free of no-op entries.
-        if (_fieldCADShape.Equals(value))
+        if (String.Equals(_fieldCADShape, value))
         {
           return;
         }
@@ -255,7 +255,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // Same pattern. An unchanged description triggers no network traffic and no rollback
         // entry.
-        if (_fieldCADDescription.Equals(value))
+        if (String.Equals(_fieldCADDescription, value))
         {
           return;
         }
@@ -313,7 +313,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       set 
       {
         // Same pattern as the other string settings.
-        if (_fieldComponentDescription.Equals(value))
+        if (String.Equals(_fieldComponentDescription, value))
         {
           return;
         }

@@ -1394,7 +1394,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {
                 // Check if value is same as the current value and return from here. No need to sync up.
-                if (_fieldCADShape.Equals(value))
+                if (String.Equals(_fieldCADShape, value))
                     return;
 
                 using (TransactionScope ts = new TransactionScope(SessionInstance))
@@ -1451,7 +1451,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {
                 // Check if value is same as the current value and return from here. No need to sync up.
-                if (_fieldCADDescription.Equals(value))
+                if (String.Equals(_fieldCADDescription, value))
                     return;
 
                 using (TransactionScope ts = new TransactionScope(SessionInstance))
@@ -1508,7 +1508,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             set
             {
                 // Check if value is same as the current value and return from here. No need to sync up.
-                if (_fieldComponentDescription.Equals(value))
+                if (String.Equals(_fieldComponentDescription, value))
                     return;
 
                 using (TransactionScope ts = new TransactionScope(SessionInstance))

@@ -76,7 +76,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // An unchanged value returns before any transaction or remote call, so setting the same
         // text twice costs no round trip and adds no undo entry.
-        if(_fieldDisplayText.Equals(value)) return;
+        if(String.Equals(_fieldDisplayText, value)) return;
         using (TransactionScope transaction = new TransactionScope(SessionInstance))
         {
           // Retry loop: nCount is passed by ref to the helpers, which may advance it, so the loop
@@ -177,9 +177,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       get { return _fieldValue; }
       set
       {
-        // Equals is called on the current field, so this needs the field to be non-null; LoadData
-        // copies the contract's Value unchecked, which may break this if the server sends null.
-        if(_fieldValue.Equals(value)) return;
+        // LoadData copies the contract's Value unchecked, so the current field may be null.
+        if(String.Equals(_fieldValue, value)) return;
         using (TransactionScope transaction = new TransactionScope(SessionInstance))
         {
           for (int nCount = 0; nCount < SessionInstance.MaxNumberOfRetryAttempts; ++nCount)

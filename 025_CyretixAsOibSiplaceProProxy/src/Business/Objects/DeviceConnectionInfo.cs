@@ -453,7 +453,7 @@ if (data.OID < 0) {if (SessionInstance.MapOids.ContainsKey( data.OID )) {data.OI
             {
                 // Same rules as LastConnect. A change goes to the server first, then the old value
                 // is recorded for rollback, then the field is updated.
-                if (_fieldLineControlServerIdent.Equals(value))
+                if (String.Equals(_fieldLineControlServerIdent, value))
                     return;
 
                 using (TransactionScope transaction = new TransactionScope(SessionInstance))
@@ -520,7 +520,7 @@ if (data.OID < 0) {if (SessionInstance.MapOids.ContainsKey( data.OID )) {data.OI
             {
                 // Same rules as LastConnect. A change goes to the server first, then the old value
                 // is recorded for rollback, then the field is updated.
-                if (_fieldMachineID.Equals(value))
+                if (String.Equals(_fieldMachineID, value))
                     return;
 
                 using (TransactionScope transaction = new TransactionScope(SessionInstance))

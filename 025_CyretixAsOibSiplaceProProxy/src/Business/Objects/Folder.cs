@@ -168,7 +168,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
                 // Setting the same name again returns early, which avoids a server call and a
                 // rollback entry that would do nothing.
-                if (_fieldName.Equals(value))
+                if (String.Equals(_fieldName, value))
                     return;
 
                 using (var scope = new TransactionScope(SessionInstance))

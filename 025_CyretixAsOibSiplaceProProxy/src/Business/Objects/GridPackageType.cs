@@ -594,9 +594,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			set
 			{
 			
-				// Equal values return early so that no service call or undo entry is made. A null
-				// value throws from Equals before anything is sent.
-				if (_fieldName.Equals(value) == true)
+				// Equal values return early so that no service call or undo entry is made.
+				if (String.Equals(_fieldName, value) == true)
 				{
 					return; //don't set value since thery are equal
 				}

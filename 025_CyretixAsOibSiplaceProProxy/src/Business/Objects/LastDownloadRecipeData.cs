@@ -37,8 +37,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
             } 
             set {
                 // When the value is already equal, the setter returns without a server round trip
-                // or a rollback entry. If the field were ever null, this Equals call would throw.
-                if (_fieldRecipeDisplayPath.Equals(value))
+                // or a rollback entry; a null field compares too.
+                if (String.Equals(_fieldRecipeDisplayPath, value))
                     return;
                 // All property setters follow the same pattern. The new value is sent to the
                 // server first. The old value is recorded for rollback only after the server
@@ -202,7 +202,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 return _fieldProductionScheduleDisplayName; 
             } 
             set {
-                if (_fieldProductionScheduleDisplayName.Equals(value))
+                if (String.Equals(_fieldProductionScheduleDisplayName, value))
                     return;
                 // Same server-then-rollback-then-field pattern as the other setters.
                 using (var transactionScope = new TransactionScope(SessionInstance)) {
@@ -250,7 +250,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 return _fieldProductionScheduleElementID; 
             } 
             set {
-                if (_fieldProductionScheduleElementID.Equals(value))
+                if (String.Equals(_fieldProductionScheduleElementID, value))
                     return;
                 // Same server-then-rollback-then-field pattern as the other setters.
                 using (var transactionScope = new TransactionScope(SessionInstance)) {
@@ -298,7 +298,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 return _fieldJobDisplayName; 
             } 
             set {
-                if (_fieldJobDisplayName.Equals(value))
+                if (String.Equals(_fieldJobDisplayName, value))
                     return;
                 // Same server-then-rollback-then-field pattern as the other setters.
                 using (var transactionScope = new TransactionScope(SessionInstance)) {
@@ -346,7 +346,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 return _fieldLineDisplayName; 
             } 
             set {
-                if (_fieldLineDisplayName.Equals(value))
+                if (String.Equals(_fieldLineDisplayName, value))
                     return;
                 // Same server-then-rollback-then-field pattern as the other setters.
                 using (var transactionScope = new TransactionScope(SessionInstance)) {
@@ -413,7 +413,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 return _fieldDownloadableDeviceDataGUID; 
             } 
             set {
-                if (_fieldDownloadableDeviceDataGUID.Equals(value))
+                if (String.Equals(_fieldDownloadableDeviceDataGUID, value))
                     return;
                 // Same server-then-rollback-then-field pattern as the other setters.
                 using (var transactionScope = new TransactionScope(SessionInstance)) {
@@ -461,7 +461,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                 return _fieldLineJobGUID; 
             } 
             set {
-                if (_fieldLineJobGUID.Equals(value))
+                if (String.Equals(_fieldLineJobGUID, value))
                     return;
                 // Same server-then-rollback-then-field pattern as the other setters.
                 using (var transactionScope = new TransactionScope(SessionInstance)) {

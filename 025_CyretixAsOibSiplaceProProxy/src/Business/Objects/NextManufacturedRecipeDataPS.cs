@@ -900,7 +900,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             {
             // An unchanged value returns at once, so there is no transaction, no server round trip
             // and no rollback entry. The comparison uses the current field as the receiver.
-            if (!_fieldRecipeDisplayPath.Equals(value))
+            if (!String.Equals(_fieldRecipeDisplayPath, value))
             {
                 // Ensure transaction around this action
                 using (TransactionScope ts = new TransactionScope(this.SessionInstance))
@@ -981,7 +981,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             set
             {
             // Writing the value it already holds makes no server call and opens no transaction.
-            if (!_fieldProductionScheduleElementID.Equals(value))
+            if (!String.Equals(_fieldProductionScheduleElementID, value))
             {
                 // Ensure transaction around this action
                 using (TransactionScope ts = new TransactionScope(this.SessionInstance))
@@ -1121,7 +1121,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             set
             {
             // A repeated value is ignored locally and never reaches the server.
-            if (!_fieldSetupDisplayPath.Equals(value))
+            if (!String.Equals(_fieldSetupDisplayPath, value))
             {
                 // Ensure transaction around this action
                 using (TransactionScope ts = new TransactionScope(this.SessionInstance))

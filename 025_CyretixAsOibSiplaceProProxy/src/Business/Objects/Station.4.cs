@@ -124,7 +124,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				// This uses the same send, record and assign order as SkipPCB. The length limit of
 				// 50 from RangeValue is not checked here, so the string reaches the service as
 				// given.
-				if (_fieldIPName.Equals(value)) return;
+				if (String.Equals(_fieldIPName, value)) return;
 				using (var scope = new TransactionScope(SessionInstance))
 				{
 					// retry loop in case the service is not available

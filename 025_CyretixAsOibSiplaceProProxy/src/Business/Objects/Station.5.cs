@@ -181,7 +181,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			set
 			{
 				// Equal values return early, with no transaction and no remote call.
-				if (_fieldSoftwareVersion.Equals(value)) return;
+				if (String.Equals(_fieldSoftwareVersion, value)) return;
 				using (TransactionScope transaction = new TransactionScope(SessionInstance))
 				{
 					for (int retry = 0; retry < SessionInstance.MaxNumberOfRetryAttempts; )

@@ -548,7 +548,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			{
 				// The comparison is an ordinal string equality on the stored value, so a change in
 				// letter case is sent as a change.
-				if (_fieldSoftwareVersion.Equals(value))
+				if (String.Equals(_fieldSoftwareVersion, value))
 				{
 					return;
 				}
