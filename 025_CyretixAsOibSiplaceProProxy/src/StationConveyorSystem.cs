@@ -929,6 +929,8 @@ using System.Runtime.Serialization; using Cyretix.As.Oib.SiplacePro.Proxy.Archit
                             }
                             else
                             {
+                                // Resolves the old link for undo before the server changes it.
+                                _fieldInputConveyorExtension = InputConveyorExtension;
                                 // A non-null value is linked by its OID through the Ref call. Null
                                 // goes through the plain setter to clear the reference.
                                 if (value != null)
@@ -1062,6 +1064,8 @@ using System.Runtime.Serialization; using Cyretix.As.Oib.SiplacePro.Proxy.Archit
                             }
                             else
                             {
+                                // Resolves the old link for undo before the server changes it.
+                                _fieldOutputConveyorExtension = OutputConveyorExtension;
                                 // Setting uses the Ref call with the OID. Clearing uses the plain
                                 // setter with null.
                                 if (value != null)
@@ -1311,6 +1315,8 @@ using System.Runtime.Serialization; using Cyretix.As.Oib.SiplacePro.Proxy.Archit
                             }
                             else
                             {
+                                // Resolves the old link for undo before the server changes it.
+                                _fieldStaticStationConveyorSystem = StaticStationConveyorSystem;
                                 // Setting links by OID. Null clears through the plain setter.
                                 if (value != null)
                                 {

@@ -115,6 +115,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							// the cache only change after the call returns, so a failed call
 							// leaves local state as it was.
 							GetChannel().set_TypeRef(OID, ParentId, ServerObjectId, value.OID);
+							_fieldType = Type;
 							_fieldTypeId.SetOID(value.OID, SessionInstance);
 							// The rollback entry must be written before _fieldType is overwritten,
 							// because it records the old value that IUndo.Undo restores under
@@ -127,6 +128,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							// Clearing uses set_Type with null, not the Ref variant, because there
 							// is no OID to send. The local link is then reset to OID 0.
 							GetChannel().set_Type(OID, ParentId, ServerObjectId, null);
+							_fieldType = Type;
 							_fieldTypeId.SetOID(0, SessionInstance);
 							RollbackManager.Set(_fieldType,PropertyId.AdjustableNozzleMagazine_TypeRef, this);
 							_fieldType = null;

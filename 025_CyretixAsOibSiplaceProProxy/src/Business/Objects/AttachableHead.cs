@@ -687,6 +687,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								}
 								else
 								{
+									// Resolves the old link for undo before the server changes it.
+									_fieldStaticAttachableHead = StaticAttachableHead;
 									if (value != null)
 									{
 										// The server call comes before the local change, so a

@@ -1357,10 +1357,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // record and cached instance are left untouched and the retry loop
                                 // can repeat the call cleanly.
                                 GetChannel().set_MappingRulesRef(OID, value.OID);
+                                _fieldMappingRules = MappingRules;
                                 _fieldMappingRulesId.SetOID(value.OID, SessionInstance);
                                 // The undo record stores the previous resolved instance, not its
-                                // OID, so undo restores exactly that object; if it was never
-                                // resolved, undo records null and clears the reference.
+                                // OID, so undo restores exactly that object; it is resolved from
+                                // its OID before the coupler changes.
                                 RollbackManager.Set(_fieldMappingRules, PropertyId.BillOfMaterialsFormat_MappingRulesRef, this);
                                 _fieldMappingRules = value;
                             }
@@ -1370,6 +1371,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // set_MappingRulesRef, and the coupler is reset to OID 0 to mark
                                 // the reference as empty.
                                 GetChannel().set_MappingRules(OID, null);
+                                _fieldMappingRules = MappingRules;
                                 _fieldMappingRulesId.SetOID(0, SessionInstance);
                                 RollbackManager.Set(_fieldMappingRules, PropertyId.BillOfMaterialsFormat_MappingRulesRef, this);
                                 _fieldMappingRules = null;

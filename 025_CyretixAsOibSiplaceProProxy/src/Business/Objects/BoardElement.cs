@@ -1028,9 +1028,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     this.GetChannel().set_BoardRef(this.OID, this.ParentId, this.ServerObjectId, value.OID);
                                     // The coupler is updated only after the service accepted the
                                     // change, so a failed call leaves the local link as it was.
+                                    this.m_fieldBoard = Board;
                                     this.m_fieldBoardId.SetOID(value.OID, this.SessionInstance);
-                                    // The previous instance is recorded for undo. It can be null
-                                    // when the board was linked only by coupler.
+                                    // The previous instance, resolved from the coupler before it
+                                    // changed, is recorded for undo.
                                     RollbackManager.Set(m_fieldBoard, PropertyId.BoardElement_BoardRef, this);
                                     m_fieldBoard = value;
                                 }
@@ -1039,6 +1040,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     this.GetChannel().set_Board(this.OID, this.ParentId, this.ServerObjectId, null);
                                     // OID 0 is what the coupler stores when no board is linked.
                                     // Undo restores the same value.
+                                    this.m_fieldBoard = Board;
                                     this.m_fieldBoardId.SetOID(0, this.SessionInstance);
                                     // Clearing is recorded for undo too, so the old board can be
                                     // restored.

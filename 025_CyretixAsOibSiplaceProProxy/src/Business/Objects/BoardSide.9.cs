@@ -100,6 +100,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // the cached list stay unchanged. Local state moves only after the
                                 // service has accepted the change.
                                 GetChannel().set_PlacementListRef(this.OID, base.ParentId, base.ServerObjectId, OID); 
+                                this._fieldPlacementList = PlacementList;
                                 this._fieldPlacementListId.SetOID(value.OID, this.SessionInstance);
                                 // The previous list goes to the rollback manager before the field
                                 // is overwritten. Swapping these lines would record the new value,
@@ -112,6 +113,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 GetChannel().set_PlacementList(this.OID, base.ParentId, base.ServerObjectId, OID); 
                                 // The clearing branch stores OID 0 in the coupler id, the value
                                 // this code writes when no list is linked.
+                                this._fieldPlacementList = PlacementList;
                                 this._fieldPlacementListId.SetOID(0, this.SessionInstance);
                                 this.RollbackManager.Set(this._fieldPlacementList, PropertyId.BoardSide_PlacementListRef, this);
                                 this._fieldPlacementList = null; 

@@ -532,7 +532,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
               {
                 this.GetChannel().set_MappingRulesRef(this.OID, value.OID);
                 // The coupler id is updated before the undo entry is written. The undo entry holds
-                // the previous cached object, which may be null if that object was never read.
+                // the previous object, resolved from the old id first.
+                _fieldMappingRules = MappingRules;
                 _fieldMappingRulesId.SetOID(value.OID, this.SessionInstance);
                 RollbackManager.Set(_fieldMappingRules, PropertyId.CadWizardFormat_MappingRulesRef, this);
                 _fieldMappingRules = value;
@@ -542,6 +543,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 this.GetChannel().set_MappingRules(this.OID, null);
                 // A cleared link is stored as OID 0. The getter then returns null only while the
                 // id is reported as not loaded.
+                _fieldMappingRules = MappingRules;
                 _fieldMappingRulesId.SetOID(0, this.SessionInstance);
                 RollbackManager.Set(_fieldMappingRules, PropertyId.CadWizardFormat_MappingRulesRef, this);
                 _fieldMappingRules = null;

@@ -529,6 +529,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								continue;
 							}
 
+							// Resolves the old link for undo before the server changes it.
+							_fieldStaticCamera = StaticCamera;
 							if (value != null)
 							{
 								// The server is updated first. Local state changes only after the

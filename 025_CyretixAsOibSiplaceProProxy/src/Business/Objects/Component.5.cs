@@ -652,6 +652,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // The coupler id is updated together with the cached object,
                                     // so a later lazy load in the getter resolves the same shape
                                     // the server now holds.
+                                    _fieldComponentShape = ComponentShape;
                                     _fieldComponentShapeId.SetOID(value.OID, SessionInstance);
                                     RollbackManager.Set(_fieldComponentShape, PropertyId.Component_ComponentShapeRef, this);
                                     _fieldComponentShape = value;
@@ -665,6 +666,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // Zero marks the coupler as holding no shape. Clearing it
                                     // keeps the getter from re-creating the old shape from a stale
                                     // id after the cached field is set to null.
+                                    this._fieldComponentShape = ComponentShape;
                                     this._fieldComponentShapeId.SetOID(0, SessionInstance);
                                     RollbackManager.Set(_fieldComponentShape, PropertyId.Component_ComponentShapeRef, this);
                                     _fieldComponentShape = null;

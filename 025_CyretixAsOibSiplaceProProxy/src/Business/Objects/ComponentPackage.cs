@@ -1457,6 +1457,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                               // The server keeps the reference by OID. The coupler is updated so
                               // the lazy getter and lookups resolve to the same object.
                               GetChannel().set_FiducialTypeRef(OID,value.OID);
+                              _fieldFiducialType = FiducialType;
                               _fieldFiducialTypeId.SetOID(value.OID, SessionInstance);
                               // Add to undo for those properties that had local fields modified.
                               RollbackManager.Set(_fieldFiducialType, PropertyId.ComponentPackage_FiducialTypeRef, this);
@@ -1468,6 +1469,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                               // Clearing uses a different server call from setting by reference,
                               // and sets the coupler OID to 0.
                               GetChannel().set_FiducialType(OID,null);
+                              _fieldFiducialType = FiducialType;
                               _fieldFiducialTypeId.SetOID(0, SessionInstance);
                               // Add to undo for those properties that had local fields modified.
                               RollbackManager.Set(_fieldFiducialType, PropertyId.ComponentPackage_FiducialTypeRef, this);
@@ -1692,6 +1694,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             if (value != null)
                             {
                               GetChannel().set_BarcodeFiducialTypeRef(OID,value.OID);
+                              _fieldBarcodeFiducialType = BarcodeFiducialType;
                               _fieldBarcodeFiducialTypeId.SetOID(value.OID, SessionInstance);
                               // Add to undo for those properties that had local fields modified.
                               RollbackManager.Set(_fieldBarcodeFiducialType, PropertyId.ComponentPackage_BarcodeFiducialTypeRef, this);
@@ -1701,6 +1704,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                               
                               GetChannel().set_BarcodeFiducialType(OID,null);
+                              _fieldBarcodeFiducialType = BarcodeFiducialType;
                               _fieldBarcodeFiducialTypeId.SetOID(0, SessionInstance);
                               // Add to undo for those properties that had local fields modified.
                               RollbackManager.Set(_fieldBarcodeFiducialType, PropertyId.ComponentPackage_BarcodeFiducialTypeRef, this);

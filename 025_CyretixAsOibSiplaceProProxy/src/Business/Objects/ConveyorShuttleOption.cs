@@ -532,6 +532,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref nNumberOfAttempts);
 								continue;
 							}
+							// Resolves the old link for undo before the server changes it.
+							_fieldStaticShuttleOption = StaticShuttleOption;
 							if (value != null){
 								// The server is updated first, then the local undo record. If the
 								// call fails, the local state stays as it was.

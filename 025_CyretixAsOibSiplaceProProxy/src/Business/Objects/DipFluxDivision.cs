@@ -459,8 +459,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 continue;
               }
 
-              if (value != null) { GetChannel().set_FluxMaterialRef(OID, ParentId, ServerObjectId, (int?)value.OID); _fieldFluxMaterialId.SetOID(value.OID, SessionInstance); RollbackManager.Set(_fieldFluxMaterial, PropertyId.DipFluxDivision_FluxMaterialRef, this); _fieldFluxMaterial = value; }
-              else { GetChannel().set_FluxMaterial(OID, ParentId, ServerObjectId, (int?)null); _fieldFluxMaterialId.SetOID(0, SessionInstance); RollbackManager.Set(_fieldFluxMaterial, PropertyId.DipFluxDivision_FluxMaterialRef, this); _fieldFluxMaterial = null; }
+              if (value != null) { GetChannel().set_FluxMaterialRef(OID, ParentId, ServerObjectId, (int?)value.OID); _fieldFluxMaterial = FluxMaterial; _fieldFluxMaterialId.SetOID(value.OID, SessionInstance); RollbackManager.Set(_fieldFluxMaterial, PropertyId.DipFluxDivision_FluxMaterialRef, this); _fieldFluxMaterial = value; }
+              else { GetChannel().set_FluxMaterial(OID, ParentId, ServerObjectId, (int?)null); _fieldFluxMaterial = FluxMaterial; _fieldFluxMaterialId.SetOID(0, SessionInstance); RollbackManager.Set(_fieldFluxMaterial, PropertyId.DipFluxDivision_FluxMaterialRef, this); _fieldFluxMaterial = null; }
               SessionInstance.IsServiceAlive = true;
               break;
             }

@@ -1082,6 +1082,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                                 if (value != null)
                                 {
                                     GetChannel().set_AssignedFluxMaterialRef(OID, ParentId, ServerObjectId, value.OID);
+                                    _fieldAssignedFluxMaterial = AssignedFluxMaterial;
                                     _fieldAssignedFluxMaterialId.SetOID(value.OID, SessionInstance);
                                     // The rollback entry stores the previous instance, not its id.
                                     // Undo rebuilds the coupler id from that instance.
@@ -1091,6 +1092,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                                 else
                                 {
                                     GetChannel().set_AssignedFluxMaterial(OID, ParentId, ServerObjectId, null);
+                                    _fieldAssignedFluxMaterial = AssignedFluxMaterial;
                                     _fieldAssignedFluxMaterialId.SetOID(0, SessionInstance);
                                     RollbackManager.Set(_fieldAssignedFluxMaterial, PropertyId.DipHandlingInfo_AssignedFluxMaterialRef, this);
                                     _fieldAssignedFluxMaterial = null;

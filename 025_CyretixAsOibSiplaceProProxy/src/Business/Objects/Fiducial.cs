@@ -790,6 +790,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                    // coupler, the rollback entry and the cached field all stay
                                    // unchanged.
                                    GetChannel().set_TypeRef(OID, ParentId, ServerObjectId,(int?)value.OID);
+                                   _fieldType = Type;
                                    _fieldTypeId.SetOID(value.OID, SessionInstance);
 
                                     // The previous FiducialType instance is recorded for rollback
@@ -802,6 +803,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                    // Clearing uses a different service operation than assigning.
                                    // Zero in the coupler stands for no type.
                                    GetChannel().set_Type(OID, ParentId, ServerObjectId,(int?)null);
+                                   _fieldType = Type;
                                    _fieldTypeId.SetOID(0, SessionInstance);
                                    RollbackManager.Set(_fieldType, PropertyId.Fiducial_TypeRef, this);
                                     _fieldType = null;

@@ -1884,6 +1884,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // A non-null value is sent through the Ref call using its OID.
                                     // Clearing goes through set_FiducialType with null.
                                     GetChannel().set_FiducialTypeRef(OID, ParentId, ServerObjectId, value.OID);
+                                    _fieldFiducialType = FiducialType;
                                     _fieldFiducialTypeId.SetOID(value.OID, SessionInstance);
                                     #region Refresh on Rollback
                                     // The coupler is already updated at this point, but the
@@ -1899,6 +1900,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     GetChannel().set_FiducialType(OID, ParentId, ServerObjectId, null);
                                     // OID 0 is how the coupler is emptied. The undo branch uses
                                     // the same value.
+                                    _fieldFiducialType = FiducialType;
                                     _fieldFiducialTypeId.SetOID(0, SessionInstance);
                                     #region Refresh on Rollback
                                     RollbackManager.Set(_fieldFiducialType, PropertyId.FiducialPlacement_FiducialTypeRef, this);

@@ -466,10 +466,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									// and the cache change only after that call returns. A failed
 									// call therefore leaves local state as it was.
 									GetChannel().set_DeviceRef(OID, ParentId, ServerObjectId, value.OID);
+									_fieldDevice = Device;
 									_fieldDeviceId.SetOID(value.OID, SessionInstance);
 									// Records the previous instance, not its id, so undo can
-									// restore the object. When it was never resolved, null is
-									// recorded.
+									// restore the object. It is resolved from its id before the id
+									// changes.
 									RollbackManager.Set(_fieldDevice, PropertyId.GenericDeviceInLine_DeviceRef, this);
 									_fieldDevice = value;
 								}
@@ -477,6 +478,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									// Clearing uses a different service operation than assigning,
 									// and sets the coupler id to 0.
 									GetChannel().set_Device(OID, ParentId, ServerObjectId, null);
+									_fieldDevice = Device;
 									_fieldDeviceId.SetOID(0, SessionInstance);
 									RollbackManager.Set(_fieldDevice, PropertyId.GenericDeviceInLine_DeviceRef, this);
 									_fieldDevice = null;

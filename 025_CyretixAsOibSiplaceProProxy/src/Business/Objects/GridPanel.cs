@@ -944,6 +944,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 }
                                 else
                                 {
+                                    // Resolves the old link for undo before the server changes it.
+                                    _fieldPanelType = PanelType;
                                     // A non-null value adds a reference by OID through
                                     // set_PanelTypeRef. Null goes through set_PanelType instead.
                                     if (value != null)
@@ -1165,6 +1167,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 }
                                 else
                                 {
+                                    // Resolves the old link for undo before the server changes it.
+                                    _fieldInkspot = Inkspot;
                                     // Add uses set_InkspotRef with the OID of the new placement.
                                     // Remove uses set_Inkspot with null.
                                     if (value != null)

@@ -1413,6 +1413,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 									// the cached field change only after the call succeeds, so a
 									// failed call leaves local state as it was.
 									GetChannel().set_SetupRef (OID, value.OID);
+									_fieldSetup = Setup;
 									_fieldSetupId.SetOID(value.OID, SessionInstance);
 									// The old value is recorded before it is overwritten. Undo
 									// restores exactly that value.
@@ -1424,6 +1425,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 									// Clearing uses a separate server call with null, and the
 									// coupler is reset to OID 0.
 									GetChannel().set_Setup(OID, null);
+									_fieldSetup = Setup;
 									_fieldSetupId.SetOID(0, SessionInstance);
 									RollbackManager.Set(_fieldSetup, PropertyId.Job_SetupRef, this);
 									_fieldSetup = null;
@@ -1646,6 +1648,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 								if (value != null)
 								{
 									GetChannel().set_InventoryRef (OID, value.OID);
+									_fieldInventory = Inventory;
 									_fieldInventoryId.SetOID(value.OID, SessionInstance);
 									RollbackManager.Set(_fieldInventory, PropertyId.Job_InventoryRef, this);
 									_fieldInventory = value;
@@ -1655,6 +1658,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 									// Null clears the reference on the server, and the coupler is
 									// reset to OID 0.
 									GetChannel().set_Inventory(OID, null);
+									_fieldInventory = Inventory;
 									_fieldInventoryId.SetOID(0, SessionInstance);
 									RollbackManager.Set(_fieldInventory, PropertyId.Job_InventoryRef, this);
 									_fieldInventory = null;
@@ -1738,6 +1742,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 								if (value != null)
 								{
 									GetChannel().set_RestrictionRef (OID, value.OID);
+									_fieldRestriction = Restriction;
 									_fieldRestrictionId.SetOID(value.OID, SessionInstance);
 									RollbackManager.Set(_fieldRestriction, PropertyId.Job_RestrictionRef, this);
 									_fieldRestriction = value;
@@ -1745,6 +1750,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 								else
 								{
 									GetChannel().set_Restriction(OID, null);
+									_fieldRestriction = Restriction;
 									_fieldRestrictionId.SetOID(0, SessionInstance);
 									RollbackManager.Set(_fieldRestriction, PropertyId.Job_RestrictionRef, this);
 									_fieldRestriction = null;

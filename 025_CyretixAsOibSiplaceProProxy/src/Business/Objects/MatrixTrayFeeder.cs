@@ -1542,8 +1542,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							// uses the separate set_Type call with null.
 							GetChannel().set_TypeRef(OID, ParentId, ServerObjectId, value.OID);
 							// The coupler id is updated before the rollback entry, but the entry
-							// still gets the old cached object, which may be null if it was never
-							// resolved.
+							// still gets the old object, resolved from the old id first.
+							_fieldType = Type;
 							_fieldTypeId.SetOID(value.OID, SessionInstance);
 							RollbackManager.Set(_fieldType, ProxyTypes::PropertyId.MatrixTrayFeeder_Type, this);
 							_fieldType = value;
@@ -1553,6 +1553,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							GetChannel().set_Type(OID, ParentId, ServerObjectId, null);
 							// Id 0 in the coupler marks "no type". The getter and the search
 							// methods depend on this.
+							_fieldType = Type;
 							_fieldTypeId.SetOID(0, SessionInstance);
 							RollbackManager.Set(_fieldType, ProxyTypes::PropertyId.MatrixTrayFeeder_Type, this);
 							_fieldType = null;

@@ -496,6 +496,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // and cached field are changed only after that call returns; if it
                                 // throws, local state keeps the old type.
                                 GetChannel().set_TypeRef(OID, ParentId, ServerObjectId, value.OID);
+								_fieldType = Type;
 								_fieldTypeId.SetOID(value.OID, SessionInstance);
 								// The previous _fieldType is recorded for undo before it is
 								// overwritten; IUndo.Undo later restores exactly this value.
@@ -507,6 +508,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								// Clearing uses set_Type with null instead of set_TypeRef, and the
 								// coupler is set to OID 0 to mean that no type is linked.
 								GetChannel().set_Type(OID, ParentId, ServerObjectId, null);
+								_fieldType = Type;
 								_fieldTypeId.SetOID(0, SessionInstance);
 								RollbackManager.Set(_fieldType, PropertyId.Nozzle_TypeRef, this);
 								_fieldType = null;

@@ -513,6 +513,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                                     // The coupler OID and the cached object are updated together.
                                     // Lookups that test only the coupler, such as
                                     // InternalFindServerObject, then agree with the getter.
+                                    _fieldNozzleType = NozzleType;
                                     _fieldNozzleTypeId.SetOID(value.OID, SessionInstance);
 								    RollbackManager.Set(_fieldNozzleType, PropertyId.NozzleLocation_NozzleTypeRef, this);
                                     _fieldNozzleType = value;
@@ -520,6 +521,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
 
                                 else {
                                     GetChannel().set_NozzleType(OID, ParentId, ServerObjectId, null);
+                                    _fieldNozzleType = NozzleType;
                                     _fieldNozzleTypeId.SetOID(0, SessionInstance);
 								    RollbackManager.Set(_fieldNozzleType, PropertyId.NozzleLocation_NozzleTypeRef, this);
                                     _fieldNozzleType = null;

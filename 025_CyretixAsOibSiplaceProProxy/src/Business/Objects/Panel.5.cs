@@ -813,6 +813,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // The stored id is updated with the cached object, so the getter's
                                 // lazy load and the setter's no-change check stay in step with
                                 // what the server was sent.
+                                _fieldPlacementList = PlacementList;
                                 _fieldPlacementListId.SetOID(value.OID, SessionInstance);
                                 // Records the previously linked object before it is replaced, so
                                 // undo restores the old link. It comes after the server call, so a
@@ -826,6 +827,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 GetChannel().set_PlacementList(OID, ParentId, ServerObjectId, null);
                                 // Resets the stored id to 0 for a cleared link, matching the null
                                 // sent to the server.
+                                _fieldPlacementList = PlacementList;
                                 _fieldPlacementListId.SetOID(0, SessionInstance);
                                 RollbackManager.Set(_fieldPlacementList, PropertyId.Panel_PlacementListRef, this);
                                 _fieldPlacementList = null;

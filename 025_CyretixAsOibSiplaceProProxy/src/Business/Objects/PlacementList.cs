@@ -1503,6 +1503,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // The server is updated first and the local coupler second, so a failed call
                 // leaves the local state as it was.
                 GetChannel().set_VariantInformationRef(OID, value.OID);
+                _fieldVariantInformation = VariantInformation;
                 _fieldVariantInformationId.SetOID(value.OID, SessionInstance);
                 // The previous instance is recorded for undo before it is overwritten. Undo
                 // restores it through IUndo.Undo.
@@ -1514,6 +1515,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // Clearing the reference uses the by-value setter with null, and the coupler is
                 // reset to OID 0.
                 GetChannel().set_VariantInformation(OID, null);
+                 _fieldVariantInformation = VariantInformation;
                  _fieldVariantInformationId.SetOID(0, SessionInstance);
                 RollbackManager.Set(_fieldVariantInformation, PropertyId.PlacementList_VariantInformationRef, this);
                 _fieldVariantInformation = null;

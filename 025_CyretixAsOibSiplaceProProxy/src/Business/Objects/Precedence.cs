@@ -632,6 +632,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								continue;
 							}
 
+							// Resolves the old link for undo before the server changes it.
+							_fieldPredecessorComponentPlacement = PredecessorComponentPlacement;
 							if (value != null)
 							{
 								// The server is updated before the local state. If the call
@@ -776,6 +778,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								continue;
 							}
 
+							// Resolves the old link for undo before the server changes it.
+							_fieldSuccessorComponentPlacement = SuccessorComponentPlacement;
 							// Mirrors the predecessor setter: the server first, then the id, the
 							// rollback record and the field, in that order.
 							if (value != null)

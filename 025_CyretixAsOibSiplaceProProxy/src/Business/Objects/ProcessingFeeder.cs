@@ -503,6 +503,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // The coupler is updated together with the cached object, so lazy
                                 // loading and server-object searches see the same id as
                                 // _fieldType.
+                                _fieldType = Type;
                                 _fieldTypeId.SetOID(value.OID, SessionInstance);
                                 // The previous object, not its id, is stored for undo, because
                                 // Undo puts the object back and rebuilds the coupler from it.
@@ -513,6 +514,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_Type(OID, ParentId, ServerObjectId, default(int?));
                                 // Zero in the coupler marks that no type is set.
+                                _fieldType = Type;
                                 _fieldTypeId.SetOID(0, SessionInstance);
                                 RollbackManager.Set(_fieldType, Types.PropertyId.ProcessingFeeder_Type, this);
                                 _fieldType = null;

@@ -1221,6 +1221,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // and the local fields overwritten. A failed call therefore
                                     // leaves local state untouched.
                                     GetChannel().set_LineRef(OID, value.OID);
+                                    _fieldLine = Line;
                                     _fieldLineId.SetOID(value.OID, SessionInstance);
                                     // The old value must be recorded before _fieldLine is
                                     // replaced, otherwise undo would restore the new value.
@@ -1232,6 +1233,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     GetChannel().set_Line(OID, null);
                                     // Clearing the line stores OID 0 in the coupler, which is what
                                     // later IsLoaded checks treat as no line.
+                                    _fieldLine = Line;
                                     _fieldLineId.SetOID(0, SessionInstance);
                                     RollbackManager.Set(_fieldLine, PropertyId.ProductionSchedule_LineRef, this);
                                     _fieldLine = null;

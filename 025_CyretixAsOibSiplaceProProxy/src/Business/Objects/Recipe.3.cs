@@ -405,6 +405,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // id is updated before the rollback entry, which records the
                                 // previous Setup object rather than the previous id.
                                 GetChannel().set_SetupRef(OID, value.OID);
+                                _fieldSetup = Setup;
                                 _fieldSetupId.SetOID(value.OID, SessionInstance);
                                 RollbackManager.Set(_fieldSetup, PropertyId.Recipe_SetupRef, this);
                                 _fieldSetup = value;
@@ -412,6 +413,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             else
                             {
                                 GetChannel().set_Setup(OID, null);
+                                _fieldSetup = Setup;
                                 _fieldSetupId.SetOID(0, SessionInstance);
                                 RollbackManager.Set(_fieldSetup, PropertyId.Recipe_SetupRef, this);
                                 _fieldSetup = null;

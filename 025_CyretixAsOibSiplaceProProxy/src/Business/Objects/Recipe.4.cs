@@ -491,15 +491,17 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 this.GetChannel().set_PrinterSetupRef(this.OID, value.OID);
                                 // The id is kept in step with the cache, so later getter reads
                                 // resolve the same object.
+                                this._fieldPrinterSetup = PrinterSetup;
                                 this._fieldPrinterSetupId.SetOID(value.OID, this.SessionInstance);
-                                // This records the previously cached object. It is null when the
-                                // getter never resolved the reference, even if an id was loaded.
+                                // This records the previous object, resolved from its id before
+                                // the id was changed.
                                 this.RollbackManager.Set(this._fieldPrinterSetup, Cyretix.As.Oib.SiplacePro.Proxy.Types.PropertyId.Recipe_PrinterSetupRef, this);
                                 this._fieldPrinterSetup = value;
                             }
                             else
                             {
                                 this.GetChannel().set_PrinterSetup(this.OID, null);
+                                this._fieldPrinterSetup = PrinterSetup;
                                 this._fieldPrinterSetupId.SetOID(0, this.SessionInstance);
                                 // Clearing still records the previous cached object, so a rollback
                                 // can bring the reference back.

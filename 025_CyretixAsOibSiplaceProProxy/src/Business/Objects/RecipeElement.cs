@@ -766,6 +766,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									// The server call runs first. If it throws, the local coupler,
 									// the rollback entry and the cached recipe all stay unchanged.
 									this.GetChannel().set_RecipeRef((int)this.OID,this.ParentId,this.ServerObjectId,value.OID);
+									_fieldRecipe = Recipe;
 									_fieldRecipeId.SetOID(value.OID, SessionInstance);									
 									// The rollback manager records the old recipe before it is
 									// overwritten, so undo restores the value the object had
@@ -778,6 +779,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									// A null recipe clears the link on the server, and the stored
 									// OID goes to 0.
 									this.GetChannel().set_Recipe((int)this.OID,this.ParentId,this.ServerObjectId,null);
+									_fieldRecipe = Recipe;
 									_fieldRecipeId.SetOID(0, SessionInstance);									
 									base.RollbackManager.Set(_fieldRecipe, PropertyId.RecipeElement_RecipeRef, this);														
 									_fieldRecipe = null;									

@@ -477,6 +477,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // the cached instance and the rollback record all stay as they
                                 // were, and the retry loop can try again on a clean state.
                                 this.GetChannel().set_GlueMaterialRef(OID, ParentId, ServerObjectId, value.OID);
+                                this._fieldGlueMaterial = GlueMaterial;
                                 this._fieldGlueMaterialId.SetOID(value.OID, SessionInstance);
                                 // The old instance must be recorded before the field is
                                 // overwritten on the next line. Swapping these two lines would
@@ -491,6 +492,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 this.GetChannel().set_GlueMaterial(OID, ParentId, ServerObjectId, null);
                                 // OID 0 in the coupler means no material is linked. The getter
                                 // then returns null, because it resolves only a loaded coupler.
+                                this._fieldGlueMaterial = GlueMaterial;
                                 this._fieldGlueMaterialId.SetOID(0, SessionInstance);
                                 // The same order applies as in the other branch: the previous
                                 // instance is recorded before the field is cleared.

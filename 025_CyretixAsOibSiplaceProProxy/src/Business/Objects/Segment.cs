@@ -629,6 +629,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                                     // A reference is set through set_NozzleTypeRef by OID, while
                                     // clearing uses set_NozzleType with null.
                                     GetChannel().set_NozzleTypeRef(OID, ParentId, ServerObjectId, value.OID);
+                                    this._fieldNozzleType = NozzleType;
                                     this._fieldNozzleTypeId.SetOID(value.OID, SessionInstance);
                                     // Both branches record the previous instance under the same
                                     // NozzleTypeRef property id, which is what Undo switches on.
@@ -637,6 +638,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                                 }
                                 else {
                                     GetChannel().set_NozzleType(OID, ParentId, ServerObjectId, null);
+                                    this._fieldNozzleType = NozzleType;
                                     this._fieldNozzleTypeId.SetOID(0, SessionInstance);
                                     RollbackManager.Set(this._fieldNozzleType, PropertyId.Segment_NozzleTypeRef, this);
                                     _fieldNozzleType = null;

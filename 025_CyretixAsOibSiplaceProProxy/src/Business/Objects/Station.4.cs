@@ -541,6 +541,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					            ReliableChannelHelper.ForceCheckAlive(SessionInstance, ref attempt);
 					            continue;
 					        }
+					        // Resolves the old link for undo before the server changes it.
+					        _fieldHardwareConfiguration = HardwareConfiguration;
 					        if (value != null) {
 					        	// Setting a link sends only the OID. Clearing uses a different
 					        	// operation that takes null.

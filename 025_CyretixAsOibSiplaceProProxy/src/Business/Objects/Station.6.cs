@@ -276,6 +276,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                                 continue;
                             }
 
+                            // Resolves the old link for undo before the server changes it.
+                            _fieldStaticVisionSystem = StaticVisionSystem;
                             if (!ReferenceEquals(value, null)) {
                                 // The server is updated before any local state, so a communication
                                 // failure here leaves the cached field and OID unchanged for the

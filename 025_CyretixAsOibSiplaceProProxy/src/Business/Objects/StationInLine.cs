@@ -392,6 +392,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // local field replaced. A failed call therefore leaves the local
                                 // state unchanged.
                                 GetChannel().set_StationRef(this.OID, this.ParentId, this.ServerObjectId, value.OID);
+                                _fieldStation = Station;
                                 _fieldStationId.SetOID(value.OID, SessionInstance);
                                 // The previous Station object, not its id, is recorded for undo.
                                 // Undo restores the coupler id from that object.
@@ -402,6 +403,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_Station(this.OID, this.ParentId, this.ServerObjectId, null);
                                 // Clearing the reference sets the coupler id to 0.
+                                _fieldStation = Station;
                                 _fieldStationId.SetOID(0, SessionInstance);
                                 RollbackManager.Set(_fieldStation, ProxyPosterTypes.PropertyId.StationInLine_StationRef, this);
                                 _fieldStation = null;

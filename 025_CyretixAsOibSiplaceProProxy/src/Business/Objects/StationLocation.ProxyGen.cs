@@ -1647,6 +1647,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									GetChannel().set_TableRef(OID, ParentId, ServerObjectId, value.OID);
 									// The coupler id is updated before the undo record, and both
 									// are updated only after the server call has succeeded.
+									_fieldTable = Table;
 									_fieldTableId.SetOID(value.OID, SessionInstance);
 									RollbackManager.Set(this._fieldTable, PropertyId.StationLocation_TableRef, this);
 									_fieldTable = value;
@@ -1656,6 +1657,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 									GetChannel().set_Table(OID, ParentId, ServerObjectId, null);
 									// An id of 0 is how the coupler is cleared here, and Undo uses
 									// the same value.
+									_fieldTable = Table;
 									_fieldTableId.SetOID(0, SessionInstance);
 									RollbackManager.Set(this._fieldTable, PropertyId.StationLocation_TableRef, this);
 									_fieldTable = null;

@@ -199,6 +199,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     // then the cached object. A communication failure therefore leaves the id and
                     // the field unchanged for the retry.
                     GetChannel().set_PCBCameraRef(OID, ParentId, ServerObjectId, value.OID);
+                    _fieldPCBCamera = PCBCamera;
                     _fieldPCBCameraId.SetOID(value.OID, SessionInstance);
                     RollbackManager.Set(_fieldPCBCamera, PropertyId.StationSetup_PCBCameraRef, this);
                     _fieldPCBCamera = value;
@@ -209,6 +210,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     // set_PCBCameraRef. Both record undo under StationSetup_PCBCameraRef.
                     GetChannel().set_PCBCamera(OID, ParentId, ServerObjectId, null);
                     // OID 0 is the value stored for "no camera".
+                    _fieldPCBCamera = PCBCamera;
                     _fieldPCBCameraId.SetOID(0, SessionInstance);
                     RollbackManager.Set(_fieldPCBCamera, PropertyId.StationSetup_PCBCameraRef, this);
                     _fieldPCBCamera = null;

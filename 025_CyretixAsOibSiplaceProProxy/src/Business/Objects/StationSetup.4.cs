@@ -210,6 +210,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							}
 
 
+							// Resolves the old link for undo before the server changes it.
+							_fieldBarcodeSystem = BarcodeSystem;
 							// A non-null scanner is sent to the server by its OID as a reference.
 							// Null goes through the plain setter to clear it.
 							if (value != null)

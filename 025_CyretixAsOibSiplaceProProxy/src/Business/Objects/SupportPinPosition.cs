@@ -1007,6 +1007,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								// The coupler id and the cached object are both updated so the
 								// lazy getter and the find functions agree. The old object is
 								// recorded for undo before the swap.
+								_fieldPinType = PinType;
 								_fieldPinTypeId.SetOID(value.OID, SessionInstance);
 								RollbackManager.Set(_fieldPinType, PropertyId.SupportPinPosition_PinType,this);
 								_fieldPinType = value;
@@ -1015,6 +1016,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 							{
 								this.GetChannel().set_PinType(OID, ParentId, ServerObjectId, null);
 								// Id 0 marks the coupler as unset when the pin type is cleared.
+								_fieldPinType = PinType;
 								_fieldPinTypeId.SetOID(0, SessionInstance);
 								RollbackManager.Set(_fieldPinType, PropertyId.SupportPinPosition_PinType,this);
 								_fieldPinType = null;

@@ -1177,6 +1177,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             // The coupler is updated before the rollback entry is recorded. The
                             // rollback entry holds the previous instance, and Undo rebuilds the
                             // coupler from that instance.
+                            _fieldType = Type;
                             _fieldTypeId.SetOID(value.OID, SessionInstance);
                             RollbackManager.Set(_fieldType, PropertyId.TapeFeeder_Type, this);
                             _fieldType = value;
@@ -1184,6 +1185,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         else
                         {
                                 GetChannel().set_Type(OID,this.ParentId,this.ServerObjectId,null);
+                            _fieldType = Type;
                             _fieldTypeId.SetOID(0, SessionInstance);
                             RollbackManager.Set(_fieldType, PropertyId.TapeFeeder_Type, this);
                             _fieldType = null;

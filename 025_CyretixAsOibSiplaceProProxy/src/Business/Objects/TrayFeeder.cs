@@ -1650,6 +1650,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
  								// before the rollback entry is recorded, and the cached proxy
  								// afterwards.
  								GetChannel().set_TypeRef(OID, ParentId, ServerObjectId, value.OID);
+								_fieldType = Type;
 								_fieldTypeId.SetOID(value.OID, SessionInstance);
 								// The previous proxy object, not its OID, is recorded for
 								// rollback. Undo casts the value back to TrayFeederType and
@@ -1662,6 +1663,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
  								GetChannel().set_Type(OID, ParentId, ServerObjectId, null);
 								// Zero is the coupler value used for "no type". Undo restores the
 								// same value when it swaps a null type back in.
+								_fieldType = Type;
 								_fieldTypeId.SetOID(0, SessionInstance);
 								RollbackManager.Set(_fieldType, PropertyId.TrayFeeder_Type, this);
 								this._fieldType = null;

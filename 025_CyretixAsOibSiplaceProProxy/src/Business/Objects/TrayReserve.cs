@@ -884,6 +884,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // A non-null value is sent by OID through set_TypeRef. A null
                                 // value goes through set_Type, because there is no OID to send.
                                 GetChannel().set_TypeRef(this.OID, this.ParentId, this.ServerObjectId, value.OID);
+                                _fieldType = Type;
                                 _fieldTypeId.SetOID(value.OID, SessionInstance);
                                 // The old object, not its OID, is recorded, so Undo can restore
                                 // the instance and rebuild the coupler from it.
@@ -894,6 +895,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                             {
                                 GetChannel().set_Type(this.OID, this.ParentId, this.ServerObjectId, null);
                                 // OID 0 in the coupler stands for no type.
+                                _fieldType = Type;
                                 _fieldTypeId.SetOID(0, SessionInstance);
                                 RollbackManager.Set(_fieldType, ProxyTypes.PropertyId.TrayReserve_TypeRef, this);
                                 _fieldType = null;

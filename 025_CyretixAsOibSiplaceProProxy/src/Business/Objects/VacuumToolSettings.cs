@@ -428,6 +428,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // and cached reference stay unchanged, so the client never
                                     // shows a value the server rejected.
                                     GetChannel().set_TypeRef(OID, ParentId, ServerObjectId, value.OID);
+                                    _fieldType = Type;
                                     _fieldTypeId.SetOID(value.OID, this.SessionInstance);
                                     // The undo entry records the old reference held in _fieldType
                                     // before it is overwritten, so IUndo.Undo can restore it; the
@@ -441,6 +442,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // set_TypeRef, and the coupler is then reset to OID 0, the
                                     // value the rest of this class treats as "no type".
                                     GetChannel().set_Type(OID, ParentId, ServerObjectId, null);
+                                    _fieldType = Type;
                                     _fieldTypeId.SetOID(0, this.SessionInstance);
                                     RollbackManager.Set(_fieldType, PropertyId.VacuumToolSettings_TypeRef, this);
                                     _fieldType = null;

@@ -380,6 +380,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // the remote call returns, so a communication failure leaves
                                     // the local state unchanged.
                                     GetChannel().set_TypeRef(this.OID, this.ParentId, this.ServerObjectId, value.OID);
+                                    this._fieldType = Type;
                                     this._fieldTypeId.SetOID(value.OID, this.SessionInstance);
 
                                     // The old cached value is recorded for undo before the field
@@ -393,11 +394,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // Clearing goes through a separate remote call with null, and
                                     // the coupler is then reset to OID 0.
                                     GetChannel().set_Type(this.OID, this.ParentId, this.ServerObjectId, null);
+                                    this._fieldType = Type;
                                     this._fieldTypeId.SetOID(0, this.SessionInstance);
 
-                                    // The undo entry holds the previous object, which may itself
-                                    // be null when the coupler was loaded but never resolved
-                                    // through the getter.
+                                    // The undo entry holds the previous object, resolved through
+                                    // the getter before the coupler was reset.
                                     RollbackManager.Set(this._fieldType, PropertyId.VacuumToolSetup_TypeRef, this);
                                     this._fieldType = null;
                                 }

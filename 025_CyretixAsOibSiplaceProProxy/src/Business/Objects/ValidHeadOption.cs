@@ -682,6 +682,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								// the id, then the rollback record of the old object, then the
 								// field. If the call throws, the local state stays unchanged.
 								GetChannel().set_AttachableHeadTypeRef(OID, ParentId, ServerObjectId, value.OID);
+								_fieldAttachableHeadType = AttachableHeadType;
 								_fieldAttachableHeadTypeId.SetOID(value.OID, SessionInstance);
 								RollbackManager.Set(_fieldAttachableHeadType, PropertyId.ValidHeadOption_AttachableHeadTypeRef, this);
 								_fieldAttachableHeadType = value;
@@ -691,6 +692,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 								GetChannel().set_AttachableHeadType(OID, ParentId, ServerObjectId, null);
 								// An id of 0 stands for no head type, and the same convention is
 								// used in Undo.
+								_fieldAttachableHeadType = AttachableHeadType;
 								_fieldAttachableHeadTypeId.SetOID(0, SessionInstance);
 								RollbackManager.Set(_fieldAttachableHeadType, PropertyId.ValidHeadOption_AttachableHeadTypeRef, this);
 								_fieldAttachableHeadType = null;

@@ -539,6 +539,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                 // The coupler is updated only after the server call succeeds. If
                                 // the call throws a communication error, the local state stays as
                                 // it was and the retry loop sends the call again.
+                                _fieldNozzleType = NozzleType;
                                 _fieldNozzleTypeId.SetOID(value.OID, SessionInstance);
 	                            // The previous cached value is recorded before the field is
 	                            // overwritten, so an undo through IUndo.Undo can restore it.
@@ -556,6 +557,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 	                            // 0, which the getter treats as having no related object to
 	                            // resolve.
 	                            GetChannel().set_NozzleType(OID, ParentId, ServerObjectId, null);
+	                            _fieldNozzleType = NozzleType;
 	                            _fieldNozzleTypeId.SetOID(0, SessionInstance);
 	                            RollbackManager.Set(_fieldNozzleType, PropertyId.ValidNozzleType_NozzleTypeRef, this);
 	                            _fieldNozzleType = null;

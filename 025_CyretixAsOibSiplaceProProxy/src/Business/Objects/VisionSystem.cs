@@ -352,6 +352,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 								continue;
 							}
 
+							// Resolves the old link for undo before the server changes it.
+							_fieldStaticVisionSystem = StaticVisionSystem;
 							if (value != null) {
 								GetChannel().set_StaticVisionSystemRef(OID, ParentId, ServerObjectId, value.OID);
 

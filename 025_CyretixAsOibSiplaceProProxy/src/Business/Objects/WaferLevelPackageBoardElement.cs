@@ -651,11 +651,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     // A non-null board is sent by OID, and null is sent through
                                     // set_GridBoard.
                                     GetChannel().set_GridBoardRef(OID,ParentId,ServerObjectId, value.OID);
+                                    _fieldGridBoard = GridBoard;
                                     _fieldGridBoardId.SetOID(value.OID, SessionInstance);
-                                    // The previous cached object is recorded, not the previous
-                                    // OID. If the board had not been resolved yet, the rollback
-                                    // entry is null, and an undo will unlink the board rather than
-                                    // restore it.
+                                    // The previous object is recorded, not the previous OID. It
+                                    // is resolved from the old OID first, so an undo restores the
+                                    // board rather than unlinking it.
                                     RollbackManager.Set(_fieldGridBoard, PropertyId.WaferLevelPackageBoardElement_GridBoardRef, this);
                                     _fieldGridBoard = value;
                                 }
@@ -664,6 +664,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     GetChannel().set_GridBoard(OID,ParentId,ServerObjectId, null);
                                     // OID 0 marks the coupler as empty, which is the state the
                                     // no-op check above tests with IsLoaded.
+                                    _fieldGridBoard = GridBoard;
                                     _fieldGridBoardId.SetOID(0, SessionInstance);
                                     RollbackManager.Set(_fieldGridBoard, PropertyId.WaferLevelPackageBoardElement_GridBoardRef, this);
                                     _fieldGridBoard = null;
