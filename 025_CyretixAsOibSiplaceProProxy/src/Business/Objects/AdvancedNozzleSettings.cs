@@ -1849,7 +1849,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             UndoProperty undoProperty = operation[0];
             PropertyId propertyId = undoProperty.Id;
             // After the swap, origValue holds the value that was current before the undo. It is
-            // only a local variable here, so nothing outside this method receives it.
+            // stored back into the operation at the end.
             object origValue = undoProperty.Value;
 
             switch (propertyId)
@@ -1971,6 +1971,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     origValue = OnCustomUndo(propertyId, origValue);
                     break;
             }
+            undoProperty.Value = origValue;
         }
 
         /// <summary>

@@ -1269,6 +1269,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					propertyValue = OnCustomUndo(id, propertyValue);
 					break;
 			}
+			undoProperty.Value = propertyValue;
 		}
 
 		#endregion

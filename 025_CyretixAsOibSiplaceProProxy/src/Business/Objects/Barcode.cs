@@ -1286,6 +1286,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             val = OnCustomUndo(id, val);
 						break;
 				}
+				pi.Value = val;
 			}
 
 			#endregion Undo

@@ -1164,9 +1164,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 case PropertyId.BodyRect_Angle:
                 {
                     Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + propertyId + "] Value ] [" + _fieldAngle + "] Orig Value = [" + oldValue + "].", "Undo");
-                    // The current value goes back into oldValue after the swap, so a later redo
-                    // can restore it; oldValue is a local, so the swap has no effect outside this
-                    // method.
+                    // The current value goes back into oldValue after the swap and is stored back
+                    // into the operation, so a later redo can restore it.
                     object saveValue = _fieldAngle;
                     // Undo sets the field directly, with no server call and no new rollback entry.
                     _fieldAngle = (double)oldValue;
@@ -1221,6 +1220,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     break;
                 }
             }
+            undoProperty.Value = oldValue;
         }
         
         /// <summary>Looks up the object hierarchy for the child object with the Type ServerObject with the Server Oid.</summary>

@@ -1305,7 +1305,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 				case Types.PropertyId.Carrier_OmitLevel :
 					C.Logger.DoLog(String.Concat(new object[] { "Object [", base.ObjectTypeName, "] OID [", this.OID, "] PropertyId [", propertyId, "] Value ] [", _fieldOmitLevel.ToString(), "] Orig Value = [", orgValue, "]." }), new object[] {"Undo"}); 
 					// The current value is kept so that orgValue holds the value that was
-					// replaced. That value is not used after the switch.
+					// replaced. That value is stored back into the operation after the switch.
 					object oldOmitLevel = _fieldOmitLevel;
 					_fieldOmitLevel = (bool)orgValue;
 					orgValue = oldOmitLevel;
@@ -1327,6 +1327,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					orgValue = OnCustomUndo(propertyId, orgValue);
 					break;
             }
+            property.Value = orgValue;
         }
         #endregion
 		#region CodeGen Passthru Methods

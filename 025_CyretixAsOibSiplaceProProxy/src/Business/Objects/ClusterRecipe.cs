@@ -2458,6 +2458,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         oPreviousValue = OnCustomUndo(propertyId, oPreviousValue);
                         break;
                 }
+                undoProperty.Value = oPreviousValue;
             }
         /// <summary>
         /// A shallow search: this object's own OID, then the custom hook. The referenced boards are

@@ -932,11 +932,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     val = localName;
                     break;
                 default:
-                    // The value returned by the custom hook is stored in val, but nothing in this
-                    // method reads it afterwards.
+                    // The value returned by the custom hook is stored in val and written back into
+                    // the operation.
                     val = OnCustomUndo(id, val); // Should not get here
                     break;
             }
+            property.Value = val;
         }
 
         /// <summary>

@@ -680,6 +680,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     valueOrig = OnCustomUndo(propIdCurrent, valueOrig);
                     break;
             }
+            undoProperty.Value = valueOrig;
         }
 
         public override Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject InternalFindObject (int nOid)

@@ -3289,8 +3289,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + pid + "] Value ] [" + _fieldOffsetY + "] Orig Value = [" + origValue + "].", "Undo");
                         object tempValue = _fieldOffsetY;
                         _fieldOffsetY = (double)origValue;
-                        // The swap only assigns the local parameter copy; the operation itself is
-                        // not modified here.
+                        // The swapped value is stored back into the operation after the switch.
                         origValue = tempValue;
                         break;
                     }
@@ -3498,6 +3497,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         break;
                     }
             }
+            undo.Value = origValue;
         }
         #endregion
 

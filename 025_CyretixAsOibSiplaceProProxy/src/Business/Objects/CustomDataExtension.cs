@@ -833,7 +833,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
     /// <summary>
     /// Only the first property in the operation is undone. The current value is swapped into
-    /// varValue, but varValue is a local here and does not leave the method.
+    /// varValue, which is stored back into the operation.
     /// </summary>
     void IUndo.Undo(UndoOperation operation)
     {
@@ -877,6 +877,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
           break;
         }
       }
+      undoProperty.Value = varValue;
     }
 
     public override IObject InternalFindObject(int nOid)

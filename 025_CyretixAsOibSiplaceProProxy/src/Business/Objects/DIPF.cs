@@ -3482,6 +3482,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					vt = this.OnCustomUndo( propertyId, vt);
 					break;
 			}
+			objUndoProperty.Value = vt;
 		}
 		#endregion private new case members for complete list
 

@@ -992,6 +992,7 @@ public string ExternalReference
                      origValue = OnCustomUndo(id,origValue);
                      break;
             }
+            prop.Value = origValue;
         }
         #endregion
 

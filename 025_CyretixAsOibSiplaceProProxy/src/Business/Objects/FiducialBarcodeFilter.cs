@@ -1000,6 +1000,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                     value = this.OnCustomUndo(propertyId, value);
                     break;
             }
+            undoProperty.Value = value;
 
         }
 

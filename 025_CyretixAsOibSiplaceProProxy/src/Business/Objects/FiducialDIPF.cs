@@ -1528,8 +1528,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         /// <summary>
         /// Swaps the stored value with the current field. Only the first property of the operation
-        /// is read. After the swap, value holds the value being replaced, but it is not written
-        /// back to the operation or used afterwards.
+        /// is read. After the swap, value holds the value being replaced, and it is written
+        /// back to the operation.
         /// </summary>
         void IUndo.Undo(UndoOperation operation)
         {                             
@@ -1593,6 +1593,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     break;
                 }
             }
+            propInfo.Value = value;
         }
 
         /// <exclude />

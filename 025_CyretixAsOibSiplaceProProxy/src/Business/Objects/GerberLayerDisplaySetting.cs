@@ -1176,7 +1176,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
 		/// <summary>
 		/// Only the first property of the operation is used. After the swap, origValue holds the
-		/// value being replaced, but nothing reads it afterwards.
+		/// value being replaced, and it is stored back into the operation.
 		/// </summary>
 		void IUndo.Undo(Architecture.Rollback.UndoOperation operation)
 		{
@@ -1240,6 +1240,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					origValue = OnCustomUndo(propertyId, origValue);
 					break;
 			}
+			up.Value = origValue;
 		}
 
 		#endregion

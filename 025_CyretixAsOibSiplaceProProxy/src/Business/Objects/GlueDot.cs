@@ -1224,6 +1224,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
                     loadedValue = OnCustomUndo(nPropertyId, loadedValue);
                     break;
             }
+            property.Value = loadedValue;
         }
 
         #endregion

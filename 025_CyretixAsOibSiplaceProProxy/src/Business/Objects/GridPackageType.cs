@@ -1939,6 +1939,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					value = OnCustomUndo(propertyId, value);
 					break;
 			}
+			property.Value = value;
 		}
 		#endregion //Undo
         

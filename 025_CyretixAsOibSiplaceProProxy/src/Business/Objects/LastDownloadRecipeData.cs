@@ -1648,8 +1648,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 					// The fields are restored directly, so no server call is made and the setter's
 					// equality check does not apply.
 					_fieldRecipeDisplayPath = (string)value;
-					// The value is swapped with the current field value. Within this method it is
-					// used only by the custom hook in the default case.
+					// The value is swapped with the current field value and stored back into the
+					// operation after the switch.
 					value = objRecipeDisplayPath;
 					break;
 				case PropertyId.LastDownloadRecipeData_DownloadTimeStamp:
@@ -1736,6 +1736,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects {
 					value = OnCustomUndo(id, value);
 					break;
 			}
+			undoProperty.Value = value;
 		}
 		#endregion
 

@@ -1086,8 +1086,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		
 	    /// <summary>
 	    /// Only the first property of the operation is applied. The field is set to the stored
-	    /// value, and the value it held before is kept in val. Unknown ids go to the custom undo
-	    /// hook.
+	    /// value, and the value it held before is stored back into the operation. Unknown ids go
+	    /// to the custom undo hook.
 	    /// </summary>
 	    void IUndo.Undo(UndoOperation operation)
 	    {
@@ -1136,6 +1136,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     break;
                     
                }
+            op.Value = val;
         }
         #endregion
 		#region Internal Methods

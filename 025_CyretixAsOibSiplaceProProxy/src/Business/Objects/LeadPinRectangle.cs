@@ -1529,6 +1529,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					undoValue = OnCustomUndo(propertyId, undoValue);
 					break;
 			} // end of switch block
+			undo.Value = undoValue;
 		} // end of Undo method
 
 
