@@ -105,13 +105,7 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
                     // the buffer is dropped, a reset is requested and this loop ends.
                     if (Channels[0] != null && Channels[0].IsConnected && !((DateTime.Now - LastScanTime).TotalSeconds > 120))
                     {
-                        // Bytes are moved out of the controller's buffer so the controller can
-                        // keep receiving while frames are parsed here.
-                        while (IOController.ReceiveBuffer.Count > 0)
-                        {
-                            int dataLength = IOController.ReceiveBuffer.Count;
-                            ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, dataLength));
-                        }
+                        TakeReceived();
                         GetData();
                     }
                     else
@@ -128,6 +122,19 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
 
                 // Short pause keeps the loop from spinning when no data waits.
                 Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// Bytes are moved out of the controller's buffer so the controller can keep receiving
+        /// while frames are parsed here.
+        /// </summary>
+        private void TakeReceived()
+        {
+            while (IOController.ReceiveBuffer.Count > 0)
+            {
+                int dataLength = IOController.ReceiveBuffer.Count;
+                ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, dataLength));
             }
         }
 
@@ -171,11 +178,7 @@ namespace ZALVIRIO.SCADA.IO.NPMLNB
                     // The 5-second limit restarts whenever more bytes arrive, so only a stalled
                     // line ends the wait; the prefix already taken is then lost and the partial
                     // body stays in the buffer.
-                    while (IOController.ReceiveBuffer.Count > 0)
-                    {
-                        int dataLength = IOController.ReceiveBuffer.Count;
-                        ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, dataLength));
-                    }
+                    TakeReceived();
                     if ((DateTime.Now - tmpTime).TotalSeconds > 5)
                     {
                         break;

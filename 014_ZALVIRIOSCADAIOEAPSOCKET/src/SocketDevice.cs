@@ -93,6 +93,8 @@ namespace ZALVIRIO.SCADA.IO.EAP.SOCKET
             // Strips the trailing end byte; a reply of zero bytes would make Take get a negative
             // count, which yields an empty stream.
             var st = new MemoryStream(data.Take(data.Length - 1).ToArray());
+            // JSON and CSV replies are decoded with the configured StringFormat encoding, or Encoding.Default if it has no mapping.
+            var encoding = stringFormatEncoding.TryGetValue(SocketConfig.StringFormat, out var encodingName) ? Encoding.GetEncoding(encodingName) : Encoding.Default;
 
             List<IOTagValueInfo> ioTagValueInfos = new List<IOTagValueInfo>();
 
@@ -126,8 +128,7 @@ namespace ZALVIRIO.SCADA.IO.EAP.SOCKET
             }
             if (SocketConfig.ContentType.ToUpper() == "JSON")
             {
-                // Decoded with the configured StringFormat encoding, or Encoding.Default if it has no mapping.
-                using (StreamReader sr = new StreamReader(st, stringFormatEncoding.TryGetValue(SocketConfig.StringFormat, out var encodingName) ? Encoding.GetEncoding(encodingName) : Encoding.Default))
+                using (StreamReader sr = new StreamReader(st, encoding))
                 {
                     var eel = JToken.Parse(sr.ReadToEnd());
 
@@ -153,7 +154,7 @@ namespace ZALVIRIO.SCADA.IO.EAP.SOCKET
             }
             if (SocketConfig.ContentType.ToUpper() == "CSV")
             {
-                using (StreamReader sr = new StreamReader(st, stringFormatEncoding.TryGetValue(SocketConfig.StringFormat, out var encodingName) ? Encoding.GetEncoding(encodingName) : Encoding.Default))
+                using (StreamReader sr = new StreamReader(st, encoding))
                 {
                     // Splitting on both CR and LF leaves empty entries between CRLF pairs.
                     ioTagValueInfos = EAPDecodeHelper.GetDataTablevalue(CSVHelper.CsvStringToDataTable(sr.ReadToEnd().Split(Environment.NewLine.ToCharArray()), 0), deviceCommand.IoPackage.IoAddresses);

@@ -134,13 +134,7 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
                         break;
                     }
 
-                    // Drains the controller's buffer into this device's buffer before framing, so
-                    // partial reads build up across passes.
-                    while (IOController.ReceiveBuffer.Count > 0)
-                    {
-                        int count = IOController.ReceiveBuffer.Count;
-                        ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, count));
-                    }
+                    TakeReceived();
 
                     GetData();
                 }
@@ -149,6 +143,19 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
                 }
 
                 System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// Drains the controller's buffer into this device's buffer before framing, so partial
+        /// reads build up across passes.
+        /// </summary>
+        private void TakeReceived()
+        {
+            while (IOController.ReceiveBuffer.Count > 0)
+            {
+                int count = IOController.ReceiveBuffer.Count;
+                ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, count));
             }
         }
 
@@ -173,11 +180,7 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
             int preSize = ReceiveBuffer.Count;
             while (true)
             {
-                while (IOController.ReceiveBuffer.Count > 0)
-                {
-                    int count = IOController.ReceiveBuffer.Count;
-                    ReceiveBuffer.AddRange(IOController.ReceiveBuffer.GetAndRemoveRange(0, count));
-                }
+                TakeReceived();
                 if (ReceiveBuffer.Count >= length)
                 {
                     byte[] buff = ReceiveBuffer.GetAndRemoveRange(0, length);

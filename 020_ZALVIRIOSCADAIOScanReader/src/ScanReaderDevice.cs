@@ -19,7 +19,7 @@ namespace ZALVIRIO.SCADA.IO.ScanReader
         /// Every frame is read from the controller's receive buffer, not from this one.
         /// </summary>
         public ConcurrentList<byte> ReceiveBuffer { get; set; }
-        private List<byte> HandlerBuffer { get; set; }
+        private List<byte> HandlerBuffer { get; set; } = new List<byte>();
         public override string ClassType
         {
             get => typeof(ScanReaderDevice).FullName + "," + typeof(ScanReaderDevice).Assembly.ManifestModule.Name;
@@ -109,10 +109,6 @@ namespace ZALVIRIO.SCADA.IO.ScanReader
             if (data == null || count == 0)
             {
                 return;
-            }
-            if (HandlerBuffer == null)
-            {
-                HandlerBuffer = new List<byte>();
             }
             // A start byte begins a new frame, so bytes of a frame that never ended are dropped.
             if (ScanReaderConfig.StartChar != StartFlag.None && (byte)ScanReaderConfig.StartChar == data[0])
