@@ -56,13 +56,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
             bool general = packet.TriggeredByGeneralEvent;
             bool local = packet.Local;
             if (packet is AssociationDeleteArgs)
-                FireSubscribedAssociationDelete((AssociationDeleteArgs)packet, general ? SubscribedAssociationDelete : local ? SubscribedAssociationDeleteLocal : SubscribedAssociationDeleteRemote, null);
+                FireSubscribedAssociationDelete((AssociationDeleteArgs)packet, general ? SubscribedAssociationDelete : local ? SubscribedAssociationDeleteLocal : SubscribedAssociationDeleteRemote);
             else if (packet is AssociationUpdateArgs)
-                FireSubscribedAssociationUpdate((AssociationUpdateArgs)packet, general ? SubscribedAssociationUpdate : local ? SubscribedAssociationUpdateLocal : SubscribedAssociationUpdateRemote, null);
+                FireSubscribedAssociationUpdate((AssociationUpdateArgs)packet, general ? SubscribedAssociationUpdate : local ? SubscribedAssociationUpdateLocal : SubscribedAssociationUpdateRemote);
             else if (packet is ObjectUpdateArgs)
                 FireSubscribedObjectUpdate((ObjectUpdateArgs)packet, general ? SubscribedObjectUpdate : local ? SubscribedObjectUpdateLocal : SubscribedObjectUpdateRemote);
             else if (packet is PropertyUpdateArgs)
-                FireSubscribedPropertyUpdate((PropertyUpdateArgs)packet, general ? SubscribedPropertyUpdate : local ? SubscribedPropertyUpdateLocal : SubscribedPropertyUpdateRemote, null);
+                FireSubscribedPropertyUpdate((PropertyUpdateArgs)packet, general ? SubscribedPropertyUpdate : local ? SubscribedPropertyUpdateLocal : SubscribedPropertyUpdateRemote);
             else if (packet is SwapUpdateArgs)
                 FireSubscribedSwapUpdate((SwapUpdateArgs)packet, general ? SubscribedSwapUpdate : local ? SubscribedSwapUpdateLocal : SubscribedSwapUpdateRemote);
             else if (packet is MoveUpdateArgs)

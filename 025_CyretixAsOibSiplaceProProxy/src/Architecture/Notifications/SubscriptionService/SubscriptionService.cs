@@ -825,16 +825,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 Logger.DoLog("ProcessCreateSubObjecSubscriptions() firing AssociationUpdate events for {0}", createArgs);
                 listOfArgs.Add(createArgs);
 
-                // The args were already appended above, so the combined, Local and Remote calls
-                // all pass null and append nothing.
-                FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdate, null);
+                FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdate);
 
                 // Every arg raises the combined event first, then exactly one of Local or Remote,
                 // chosen by bLocal.
                 if (bLocal)
-                    FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdateLocal, null);
+                    FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdateLocal);
                 else
-                    FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdateRemote, null);
+                    FireSubscribedAssociationUpdate(createArgs, SubscribedAssociationUpdateRemote);
             }
             var originalOt = (ObjectType)notificationCreate.ObjectType_Int;
             var listOfObjectUpdateArgsTofire = GetObjectUpdateArgsIfSubscribed(originalOt, (IEnumerable<RemodeledNotificationCreateSubObject>)notificationCreate.RemodeledNotificationCreateSubObjects, notificationCreate.ServerId, bLocal);
@@ -956,14 +954,12 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                     {
                         listOfArgs.Add(propertyUpdateArgs);
                         Logger.DoLog("ProcessUpdateSubscriptions() firing events for {0}", propertyUpdateArgs);
-                        // The args were already appended above, so the combined, Local and
-                        // Remote calls all pass null and append nothing.
-                        FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdate, null);
+                        FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdate);
 
                         if (bLocal)
-                            FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdateLocal, null);
+                            FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdateLocal);
                         else
-                            FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdateRemote, null);
+                            FireSubscribedPropertyUpdate((PropertyUpdateArgs)propertyUpdateArgs, SubscribedPropertyUpdateRemote);
                     }
                 var listOfObjectUpdateArgsTofire = GetObjectUpdateArgsIfSubscribed(originalOt, (IEnumerable<RemodeledNotificationUpdatePacket>)packet.RemodeledNotificationUpdatePackets, notificationUpdate.ServerId, bLocal);
                 if (listOfObjectUpdateArgsTofire != null)
@@ -992,13 +988,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 {
                     listOfArgs.Add(deleteArgs);
                     Logger.DoLog("ProcessDeleteSubscriptions() firing AssociationDelete events for {0}", deleteArgs);
-                    // The args were already appended above, so the combined, Local and Remote
-                    // calls all pass null and append nothing.
-                    FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDelete, null);
+                    FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDelete);
                     if (bLocal)
-                        FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDeleteLocal, null);
+                        FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDeleteLocal);
                     else
-                        FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDeleteRemote, null);
+                        FireSubscribedAssociationDelete(deleteArgs, SubscribedAssociationDeleteRemote);
                 }
             var listOfObjectDeleteArgsTofire = GetObjectUpdateArgsIfSubscribed(objectType, (IEnumerable<RemodeledNotificationDeleteSubObject>)remodeledExtensions, nServerObjId, bLocal);
             if (listOfObjectDeleteArgsTofire != null)
@@ -1086,15 +1080,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 }
         }
 
-        private void FireSubscribedAssociationDelete(AssociationDeleteArgs deleteArgs, SubscribedAssociationDeleteEvent eventToFire, List<UpdateEventArgs> listOfArgs)
+        private void FireSubscribedAssociationDelete(AssociationDeleteArgs deleteArgs, SubscribedAssociationDeleteEvent eventToFire)
         {
             try
             {
-                // The args are appended to listOfArgs even when no handler is attached, so the
-                // list reflects every matching change.
-                if (listOfArgs != null)
-                    listOfArgs.Add(deleteArgs);
-
                 if (eventToFire != null)
                 {
                     // When a synchronisation callback is needed, the handler runs through the
@@ -1124,13 +1113,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 Logger.DoLog(Logger.LogLevel.Warn, "{0} callback got exception: {1}", eventToFire, ex);
             }
         }
-        private void FireSubscribedAssociationUpdate(AssociationUpdateArgs updateArgs, SubscribedAssociationUpdateEvent eventToFire, List<UpdateEventArgs> listOfArgs)
+        private void FireSubscribedAssociationUpdate(AssociationUpdateArgs updateArgs, SubscribedAssociationUpdateEvent eventToFire)
         {
             try
             {
-                if (listOfArgs != null)
-                    listOfArgs.Add(updateArgs);
-
                 if (eventToFire != null)
                 {
                     if (m_Session.NeedSendOrPostCallback)
@@ -1151,8 +1137,8 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
             }
         }
         /// <summary>
-        /// Unlike the association and property variants, this method never touches listOfArgs;
-        /// callers add the args themselves.
+        /// Like the other Fire methods, this method never touches listOfArgs; callers add the args
+        /// themselves.
         /// </summary>
         internal void FireSubscribedObjectUpdate(ObjectUpdateArgs args, SubscribedObjectUpdateEvent eventToFire)
         {
@@ -1177,13 +1163,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
                 Logger.DoLog(Logger.LogLevel.Warn, "{0} callback got exception: {1}", eventToFire, ex);
             }
         }
-        internal void FireSubscribedPropertyUpdate(PropertyUpdateArgs updateArgs, SubscribedPropertyUpdateEvent eventToFire, List<UpdateEventArgs> listOfArgs)
+        internal void FireSubscribedPropertyUpdate(PropertyUpdateArgs updateArgs, SubscribedPropertyUpdateEvent eventToFire)
         {
             try
             {
-                if (listOfArgs != null)
-                    listOfArgs.Add(updateArgs);
-
                 if (eventToFire != null)
                 {
                     if (m_Session.NeedSendOrPostCallback)
