@@ -175,8 +175,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         }
 
         /// <summary>
-        /// Returns the restrictions merged across topologies for the given version, or null when
-        /// that version is unknown or the fetch failed. The result is the cached dictionary itself,
+        /// Returns the restrictions of the given version and topology, or the restrictions merged
+        /// across topologies when that topology is not listed, or null when that version is
+        /// unknown or the fetch failed. The result is the cached dictionary itself,
         /// not a copy, so changes made by the caller alter the cache.
         /// </summary>
         public Dictionary<StationRestrictionElements, Dictionary<StationRestrictionElements, ConfigureType>> GetRestrictionCollection(string strSoftwareVersion, StationTopologyConfiguration stationTopologyConfiguration)
@@ -186,6 +187,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                 // Can leave _restrictions null when every retry failed. The ContainsKey call below
                 // then throws NullReferenceException, which is logged and rethrown.
                 PolupateRestrictions();
+                Dictionary<StationTopologyConfiguration, Dictionary<StationRestrictionElements, Dictionary<StationRestrictionElements, ConfigureType>>> topologies;
+                if (this._newRestrictions.TryGetValue(strSoftwareVersion, out topologies) && topologies.ContainsKey(stationTopologyConfiguration))
+                    return topologies[stationTopologyConfiguration];
                 if (this._restrictions.ContainsKey(strSoftwareVersion))
                     return this._restrictions[strSoftwareVersion];
 
