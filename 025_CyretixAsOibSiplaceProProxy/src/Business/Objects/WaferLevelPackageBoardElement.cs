@@ -1741,7 +1741,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     else
                     {
                         // The association id held in _aid is sent as an int.
-                        GetChannel().AssociationChanged_Int(ServerObjectId,ParentId,ServerObjectId,(int)_aid);
+                        GetChannel().AssociationChanged_Int(OID,ParentId,ServerObjectId,(int)_aid);
                         
                         SessionInstance.IsServiceAlive = true;
                         break;
