@@ -181,9 +181,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
                     entry = session.VisionDataManager.InternalFindSubObject(item.Key);
                     if (entry == null)
                     {
-                        // On a miss the object is loaded into the cache, but entry stays null
-                        // here, so this call still logs and skips it.
+                        // On a miss the object is loaded into the cache and then looked up again.
                         session.ObjectCache.GetObject(item.Key, true); // Pre-load object
+                        entry = session.VisionDataManager.InternalFindSubObject(item.Key);
                     }
                 }
                 else
