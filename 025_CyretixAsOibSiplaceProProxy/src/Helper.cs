@@ -116,9 +116,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
                 // Length must be supported, so a stream that cannot seek and has no known length
                 // throws NotSupportedException here.
                 bytes = new byte[stream.Length];
-                // A single Read may return fewer bytes than asked for; the rest of the array then
-                // stays zero.
-                stream.Read(bytes, 0, (int)stream.Length);
+                // A single Read may return fewer bytes than asked for, so read until the array is
+                // full or the stream ends.
+                int total = 0;
+                int read;
+                while (total < bytes.Length && (read = stream.Read(bytes, total, bytes.Length - total)) > 0)
+                {
+                    total += read;
+                }
             }
             else
             {
