@@ -69,7 +69,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
         }
 
         /// <summary>
-        /// Resolution order: session callback base plus appender, then the appSettings base as is,
+        /// Resolution order: session callback base plus appender, then the appSettings base plus appender,
         /// then the matching entry of the configuration section. The result goes through
         /// ReplaceLocalhost in every case.
         /// </summary>
@@ -113,9 +113,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy
                 }
                 else
                 {
-                    // The configured base is returned without the appender, unlike the session
+                    // The configured base is combined with the appender, like the session
                     // base path.
-                    strRet = CallbackEndpointBase;
+                    strRet = CallbackEndpointBase + @"\" + strAppender;
                 }
             }
             
