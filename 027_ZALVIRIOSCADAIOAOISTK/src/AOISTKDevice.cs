@@ -21,6 +21,11 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 
 		private bool isValid = true;
 
+		/// <summary>
+		/// 每次启动递增，旧的循环据此退出
+		/// </summary>
+		private int _runId;
+
         /// <summary>
 		/// 协议配置
 		/// </summary>
@@ -71,6 +76,7 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 				base.Start();
 				if (isValid)
 				{
+					_runId++;
 					_isStop = false;
 					// Both loops run unawaited in the background and end only when Stop sets
 					// _isStop.
@@ -94,6 +100,7 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 
 		private async Task CopyPictureFilesTask()
 		{
+			var runId = _runId;
 			// A missing image folder is only logged; the loop keeps checking it every five
 			// minutes.
 			if(!Directory.Exists(AOISTKDeviceSetting.PictureFloderPath))
@@ -114,7 +121,7 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 					Directory.CreateDirectory(ftpPictureDirectoryPath);
 				}
 			}
-			while (!_isStop)
+			while (!_isStop && runId == _runId)
 			{
 				try
 				{
@@ -166,7 +173,8 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 
 		private async Task FileHandlerTask()
 		{
-			while (!_isStop)
+			var runId = _runId;
+			while (!_isStop && runId == _runId)
 			{
 				try
 				{
@@ -185,10 +193,10 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 						IoTags["当前文件"].UpdateIoTagValue(fileInfo.FullName);
 						IoTags["Message"].UpdateIoTagValue("");
 						// Splitting on the marker drops it, so each piece gets "PanelSN:" back
-						// below; text before the first marker also becomes a record of its own.
+						// below; text before the first marker is skipped.
 						var splitArray= fileText.Split(new string[] { "PanelSN:" }, StringSplitOptions.RemoveEmptyEntries);
 						List<string> fileSplitList= new List<string>();
-						foreach (var item in splitArray)
+						foreach (var item in splitArray.Skip(fileText.StartsWith("PanelSN:") ? 0 : 1))
 						{
 							fileSplitList.Add("PanelSN:" + item.Trim());
 						}
@@ -235,6 +243,7 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 						// scan.
 						Helper.FileCopyAndDel(fileInfo.FullName, AOISTKDeviceSetting.FloderPath_Bak, 3);
 						await Task.Delay(1000);
+						if (_isStop || runId != _runId) break;
 					}
 				}
 				catch (Exception ex)
