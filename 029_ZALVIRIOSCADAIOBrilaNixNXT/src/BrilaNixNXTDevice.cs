@@ -77,9 +77,6 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXT
                     currentBoardData.TimeStamp = DateTime.Now;
 
                     startIndex = i;
-                    // Taken before PRODEND is seen, so a dropped board still becomes the base for
-                    // the next difference.
-                    lastReadCount = int.Parse(currentBoardData.BoardId);
                 }
                 if (line.StartsWith("PRODEND"))
                 {
@@ -97,6 +94,10 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXT
                             Logger.Warn("板号错乱,数据被丢弃，被丢弃的板号是 " + currentBoardData.BoardId);
                         }
                     }
+                    // Taken once PRODEND is seen, so a dropped board still becomes the base for
+                    // the next difference.
+                    if (currentBoardData != null)
+                        lastReadCount = int.Parse(currentBoardData.BoardId);
                     currentBoardData = null;
                     // Reset to 0, not -1, so PDCOUNT2 lines after an end marker still pass the
                     // check below while the current board is null.
