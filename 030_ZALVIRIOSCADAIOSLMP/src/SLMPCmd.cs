@@ -205,7 +205,7 @@ namespace ZALVIRIO.SCADA.IO.SLMP
                     string tempStr = "000000" + ExTool.IntToOct(datamin);
                     ascHeader += tempStr.Substring(tempStr.Length - 6);
                 }
-                else if (RegArea.AddressType == AddressType.十六进制)
+                else if (RegArea.ParentRegArea.AddressType == AddressType.十六进制)
                 {
                     ascHeader += datamin.ToString("X6");
                 }
