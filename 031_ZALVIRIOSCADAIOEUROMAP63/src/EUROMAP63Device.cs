@@ -567,7 +567,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 {
                     try
                     {
-                        if (File.Exists(rspFilePath) && File.ReadAllText(rspFilePath).Length > 5)
+                        if (File.Exists(rspFilePath) && dtBeginTime < File.GetLastWriteTime(rspFilePath) && File.ReadAllText(rspFilePath).Length > 5)
                         {
                             break;
                         }
