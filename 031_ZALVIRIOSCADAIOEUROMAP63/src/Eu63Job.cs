@@ -85,8 +85,6 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
         public JobFileInfo CreateAlarmJob(int sessionId)
         {
             Job = JobType.EVENT;
-            // The second assignment wins, so the returned info carries REPORT, not EVENT.
-            Job = JobType.REPORT;
             string name = "alarm" + sessionId.ToString("D4");
             JobFileInfo jobFile = new JobFileInfo()
             {
@@ -132,9 +130,9 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 ShareFolder = this.ShareFolder
             };
             var content = new StringBuilder();
-            // Here the response goes to the data file itself, the same file GETID writes its
+            // The response goes to the log file, apart from the data file GETID writes its
             // parameter list to.
-            content.AppendLine("JOB " + name + " RESPONSE " + "\"" + jobFile.DataFile + "\";");
+            content.AppendLine("JOB " + name + " RESPONSE " + "\"" + jobFile.LogFile + "\";");
             content.AppendLine("GETID " + "\"" + jobFile.DataFile + "\";");
             try
             {
@@ -220,9 +218,9 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 return null;
             }
             Job = JobType.SET;
-            // Uses the "abort" prefix, so it writes the same file names as CreateAbortJob for the
-            // same session id.
-            string name = "abort" + sessionId.ToString("D4");
+            // Uses the "write" prefix, so its file names differ from those of CreateAbortJob for
+            // the same session id.
+            string name = "write" + sessionId.ToString("D4");
             JobFileInfo jobFile = new JobFileInfo()
             {
                 JobType = this.Job,
