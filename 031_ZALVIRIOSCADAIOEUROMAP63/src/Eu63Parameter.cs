@@ -131,7 +131,7 @@ namespace ZALVIRIO.SCADA.IO.EUROMAP63
                 // Commas between square brackets are first swapped for a placeholder so they do
                 // not split fields, then restored per field; e.g. a type like "[1,5]" stays one
                 // field.
-                string[] values = System.Text.RegularExpressions.Regex.Split(System.Text.RegularExpressions.Regex.Replace(str, @"(?<=\[.{1,}),(?=.{1,}\])", keyReplace), @",");
+                string[] values = System.Text.RegularExpressions.Regex.Split(System.Text.RegularExpressions.Regex.Replace(str, @"(?<=\[[^\[\]]{1,}),(?=[^\[\]]{1,}\])", keyReplace), @",");
 
                 if (values.Length == 7)
                 {
