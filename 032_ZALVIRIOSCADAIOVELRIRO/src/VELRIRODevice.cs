@@ -21,6 +21,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
     {
         private bool isValid = true;
         private bool _isStop;
+        private volatile int _runId;
         private VELRIRODeviceSetting VELRIRODeviceSetting { get; set; }
 
         public override void CreateDefaultAddresses()
@@ -58,6 +59,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     // Both loops are started without being awaited. Errors inside them are caught
                     // and logged by each loop, so the try here only covers base.Start.
                     Task.Run(async () => { await New_FileHandlerTask(); });
@@ -96,7 +98,8 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
 
             }
            
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -140,7 +143,8 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                 Logger.Error("采集文件夹路径与备份文件夹路径不允许在同一路径："+ VELRIRODeviceSetting.FloderPath);
               
             }            
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
