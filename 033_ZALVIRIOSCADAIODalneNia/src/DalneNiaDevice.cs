@@ -142,7 +142,7 @@ namespace ZALVIRIO.SCADA.IO.DalneNia
                 else if (item.Key == "电池电压")
                 {
                     // Two raw bytes read as an unsigned count of hundredths, e.g. 360 gives 3.6.
-                    value = BitConverter.ToUInt16(data, 19) / 100.0f;
+                    value = ((data[19] << 8) | data[20]) / 100.0f;
 
                 }
                 else if (item.Key == "标况体积")

@@ -148,7 +148,7 @@ namespace ZALVIRIO.SCADA.Meters.Tests
             var data = new byte[80];
             BitConverter.GetBytes(standardFlow).Reverse().ToArray().CopyTo(data, 0);
             BitConverter.GetBytes(temperature).Reverse().ToArray().CopyTo(data, 8);
-            BitConverter.GetBytes(batteryHundredths).CopyTo(data, 16);
+            BitConverter.GetBytes(batteryHundredths).Reverse().ToArray().CopyTo(data, 16);
             for (int i = 0; i < 6; i++)
                 data[18 + i] = Convert.ToByte(standardVolumeDigits.Substring(i * 2, 2), 16);
             var reply = new List<byte> { station, 3, 80 };
