@@ -29,6 +29,7 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
         bool isValid = true;        
 
         private bool _isStop { get; set; } = false;
+        private int _runId = 0;
         TPTSMARTDeviceSetting TPTSMARTDeviceSetting { get; set; }
 
         public override void CreateDefaultAddresses()
@@ -66,8 +67,9 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
                 base.Start();
                 if (this.isValid)
                 {
+                    _runId++;
                     _isStop = false;
-                    // Both loops run until Stop sets _isStop; they are not awaited, so their
+                    // Both loops run until Stop sets _isStop or a later Start replaces them; they are not awaited, so their
                     // failures only surface through the logger.
                     Task.Run(async () => { await FileHandlerTask(); });
                     Task.Run(async () => { await DelFilesTask(); });
@@ -86,7 +88,8 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
         /// </summary>
         private async Task DelFilesTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -121,7 +124,8 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
         }
         private async Task FileHandlerTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
