@@ -112,7 +112,7 @@ namespace ZALVIRIO.SCADA.IO.AOI.TRI5DX
                         {
                             // An operator status is read only when the machine flagged a defect;
                             // otherwise ReviseResult stays null.
-                            if (!string.IsNullOrEmpty((string)row["MachineDefectErr"]))
+                            if (!string.IsNullOrEmpty((string)row["MachineDefectErr"]) && !string.IsNullOrEmpty(Convert.ToString(row["Status"])))
                             {
                                 partData.ReviseResult = Convert.ToString(row["Status"]).ToUpper() == "PASS";
                             }
@@ -136,23 +136,15 @@ namespace ZALVIRIO.SCADA.IO.AOI.TRI5DX
                         catch (Exception)
                         {
                         }
-                        // The part result prefers the re-check verdict. A failed part with no
-                        // verdict takes one from the defect column, where only "PASS" clears it.
+                        // The part result prefers the re-check verdict; a part with no verdict
+                        // keeps the machine result and stays waiting for its re-check.
                         if (partData.ReviseResult != null)
                         {
                             partData.Reslut = (bool)partData.ReviseResult;
                         }
                         else
                         {
-                            if (!partData.TestResult)
-                            {
-                                partData.ReviseResult = Convert.ToString(row["MachineDefectErr"]).ToUpper() == "PASS";
-                                partData.Reslut = (bool)partData.ReviseResult;
-                            }
-                            else
-                            {
-                                partData.Reslut = partData.TestResult;
-                            }
+                            partData.Reslut = partData.TestResult;
                         }
                         boardData.PartDetectionInfos.Add(partData);
                     }
