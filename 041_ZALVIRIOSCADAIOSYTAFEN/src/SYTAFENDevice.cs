@@ -70,6 +70,13 @@ namespace ZALVIRIO.SCADA.IO.SYTAFEN
 
         bool _isStop = false;
 
+        /// <summary>
+        /// Bumped by each polling loop as it begins, so an older loop ends; each loop waits for the one before it.
+        /// </summary>
+        int _loopGeneration;
+
+        Task _loopTask;
+
         
         UdpClient udpClient;
 
@@ -114,10 +121,7 @@ namespace ZALVIRIO.SCADA.IO.SYTAFEN
                         }
 
                     }
-                    Task.Run(async () =>
-                    {
-                        await StartSendingAndListening();
-                    });
+                    _loopTask = StartSendingAndListening();
 
                     Log.Logger.Info("[" + Name + "]"+"["+ Description+"]"+ "启动成功");
 
@@ -138,9 +142,14 @@ namespace ZALVIRIO.SCADA.IO.SYTAFEN
 
         private async Task StartSendingAndListening()
         {
+            var generation = ++_loopGeneration;
+            if (_loopTask != null)
+            {
+                await _loopTask;
+            }
             // _isStop is only read between cycles and tags, so Stop takes effect after the current
             // exchange and delays finish.
-            while(!_isStop)
+            while(!_isStop && generation == _loopGeneration)
             {
                 try
                 {
