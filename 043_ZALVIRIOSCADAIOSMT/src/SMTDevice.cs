@@ -187,13 +187,15 @@ namespace ZALVIRIO.SCADA.IO.SMT
                     Addresses.Values.Where(t => t.RegNo == "IO输出状态")
                         .FirstOrDefault();
 
-                // Assumes all three tags exist and the controller is non-null; Stop nulls the
-                // controller while the thread may still be inside one iteration.
+                // Assumes all three tags exist; the controller is read once because Stop nulls
+                // the controller while the thread may still be inside one iteration.
+                var controller = DevcieController;
+                if (controller == null) return;
                 var tagvalues = new[]
                 {
-                    new IOTagValueInfo(useRemoteAddress.TagId, DevcieController.ConnectState),
+                    new IOTagValueInfo(useRemoteAddress.TagId, controller.ConnectState),
                     new IOTagValueInfo(controlAddress.TagId, GetConntrolState()),
-                    new IOTagValueInfo(controlState.TagId, DevcieController.OutPutInfo)
+                    new IOTagValueInfo(controlState.TagId, controller.OutPutInfo)
                 };
 
                 UpdateIOTagValue(tagvalues);
@@ -209,7 +211,7 @@ namespace ZALVIRIO.SCADA.IO.SMT
             if (IsRemoteIOEnable)
             {
                 // A null value means the channel could not be read.
-                var state = DevcieController.GetChannelValue(SMTConfig.RemoteIOConfig.IOChannel);
+                var state = DevcieController?.GetChannelValue(SMTConfig.RemoteIOConfig.IOChannel);
                 if (state != null)
                 {
                     //取反后
