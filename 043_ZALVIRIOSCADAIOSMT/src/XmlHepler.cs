@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -10,6 +11,14 @@ namespace ZALVIRIO.SCADA.IO.SMT
 {
     public static class XmlHepler
     {
+        private static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> RootSerializers =
+            new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
+
+        private static XmlSerializer GetRootSerializer(Type type, string root)
+        {
+            return RootSerializers.GetOrAdd(Tuple.Create(type, root),
+                k => new XmlSerializer(k.Item1, new XmlRootAttribute(k.Item2)));
+        }
         public static string Serializer<T>(this T obj, string root = null)
         {
             // Null input throws rather than returning an empty string.
@@ -25,7 +34,7 @@ namespace ZALVIRIO.SCADA.IO.SMT
             if (string.IsNullOrEmpty(root))
                 serializer = new XmlSerializer(obj.GetType());
             else
-                serializer = new XmlSerializer(obj.GetType(), new XmlRootAttribute(root));
+                serializer = GetRootSerializer(obj.GetType(), root);
 
             // Writing to a StringBuilder yields UTF-16 text, so the Encoding setting has no effect
             // on the returned string.
@@ -64,7 +73,7 @@ namespace ZALVIRIO.SCADA.IO.SMT
                     if (string.IsNullOrEmpty(root))
                         serializer = new XmlSerializer(type);
                     else
-                        serializer = new XmlSerializer(type, new XmlRootAttribute(root));
+                        serializer = GetRootSerializer(type, root);
 
                     return serializer.Deserialize(sr);
                 }
