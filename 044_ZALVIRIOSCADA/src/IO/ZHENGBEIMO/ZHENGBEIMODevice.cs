@@ -219,7 +219,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
                             #region  更新文件解析数据
                             // Cursor is saved only when new rows were read, avoiding a rewrite of
                             // the JSON file on every idle scan.
-                            if (Convert.ToInt32(IoTags[Type + "_当前行"].Value) > startRow)
+                            if (fileInfo.Count > startRow)
                             {
                                 FileParsePositionService.UpdateRow(new Model.FileParsePosition()
                                 {
