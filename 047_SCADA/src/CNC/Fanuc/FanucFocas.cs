@@ -147,11 +147,12 @@ namespace SCADA.CNC.Fanuc
                                     oldtDic.Add(kv.Key, kv.Value);
                                 }
                             }
-                            foreach (var kv in oldtDic)
+                            foreach (var kv in oldtDic.ToList())
                             {
                                 if (alarmInfos.ContainsKey(kv.Key) == false)
                                 {
                                     OnAlarmReset(new Alarm() { AlarmCode = kv.Key, Desc = kv.Value });
+                                    oldtDic.Remove(kv.Key);
                                 }
                             }
                             AlarmInfo = oldtDic;
@@ -164,12 +165,13 @@ namespace SCADA.CNC.Fanuc
                             {
                                 OnAlarmReset(new Alarm() { AlarmCode = kv.Key, Desc = kv.Value });
                             }
+                            AlarmInfo.Clear();
                             ListenReg[AlarmMessage].StringValue = string.Empty;
                         }
                     }
                     else
                     {
-                        state1 = RegState.Good;
+                        state1 = RegState.Bad;
                     }
                     ListenReg[CurrentRunMode].State = state1;
                     ListenReg[Alarm].State = state1;
@@ -296,6 +298,13 @@ namespace SCADA.CNC.Fanuc
                 }
                 catch (Exception ex)
                 {
+                    ConnectState = ConnectStates.UnConnect;
+                    Log?.Error($"Focas 通信错误,错误是 {ex.Message},{Flibhndl}");
+                    if (Flibhndl != 0)
+                    {
+                        Focas1.cnc_freelibhndl(Flibhndl);
+                    }
+                    Flibhndl = 0;
                 }
             }
             return false;
@@ -317,8 +326,8 @@ namespace SCADA.CNC.Fanuc
         }
 
         /// <summary>
-        /// Asks for up to 1000 alarms. num returns the actual count, but only the ten slots of
-        /// ODBALMMSG2 are read. Keys are the alarm type name followed by its number, for example
+        /// Asks for up to 10 alarms, which fills the ten slots of ODBALMMSG2. num returns the
+        /// actual count. Keys are the alarm type name followed by its number, for example
         /// "SV401", and a duplicate key would throw in Add. The first alarm is also written to
         /// AlarmMessage.
         /// </summary>
@@ -326,7 +335,7 @@ namespace SCADA.CNC.Fanuc
         {
             Focas1.ODBALMMSG2 almMsg2 = new Focas1.ODBALMMSG2();
             short alarmNo = -1;
-            short num = 1000;
+            short num = 10;
             var ret = Focas1.cnc_rdalmmsg2(hndl, alarmNo, ref num, almMsg2);
             var alarms = new Dictionary<string, string>();
             // A read error or a count of zero clears AlarmMessage and returns an empty set.
@@ -412,9 +421,13 @@ namespace SCADA.CNC.Fanuc
             var bytes = new List<byte>();
             byte[] codes = new byte[1280];
             int num;
-            // An error from upstart returns null and leaves the session open.
+            // An error from upstart frees the session and returns null.
             var rs = Focas1.cnc_upstart4(hndl, 0, CurrentProgramToTrans);
-            if (rs != Focas1.EW_OK) return null;
+            if (rs != Focas1.EW_OK)
+            {
+                Focas1.cnc_freelibhndl(hndl);
+                return null;
+            }
             do
             {
                 // num is in/out. It asks for up to 1280 bytes and returns the count actually read.
@@ -449,8 +462,8 @@ namespace SCADA.CNC.Fanuc
         /// <returns></returns>
         public bool DownLoadProgram(byte[] data)
         {
-            // Uses a separate session just like upload. A failure at start returns false without
-            // freeing it.
+            // Uses a separate session just like upload. A failure at start frees it and returns
+            // false.
             ushort hndl;
             var r = Focas1.cnc_allclibhndl3(ipaddr, port, 10, out hndl);
             if (r != Focas1.EW_OK)
@@ -462,7 +475,11 @@ namespace SCADA.CNC.Fanuc
             int CodeLength = 0;
             int remainLength = 0;
             var rs = Focas1.cnc_dwnstart3(hndl, 0);
-            if (rs != Focas1.EW_OK) return false;
+            if (rs != Focas1.EW_OK)
+            {
+                Focas1.cnc_freelibhndl(hndl);
+                return false;
+            }
             CodeLength = str.Length;
             while (CodeLength > 0)
             {
@@ -476,7 +493,7 @@ namespace SCADA.CNC.Fanuc
                 }
                 if (rs == Focas1.EW_OK)
                 {
-                    str += remainLength.ToString();
+                    str = str.Substring(remainLength);
                     CodeLength -= remainLength;
                 }
                 if (rs != Focas1.EW_OK)
