@@ -159,9 +159,9 @@ namespace SCADA.CNC.Syntec
                     {
                         state = RegState.Bad;
                     }
-                    // CurrentRunMode gets a value and a timestamp above, but its quality flag is
-                    // never set in this block.
+                    // CurrentRunMode gets a value, a timestamp and a quality flag in this block.
                     this.ListenReg[MainProgram].State = state;
+                    this.ListenReg[CurrentRunMode].State = state;
                     this.ListenReg[CurrentProgram].State = state;
                     this.ListenReg[Status].State = state;
                     this.ListenReg[Alarm].State = state;
@@ -263,10 +263,14 @@ namespace SCADA.CNC.Syntec
             }
             catch (Exception)
             {
+                foreach (var reg in this.ListenReg)
+                {
+                    this.ListenReg[reg.Key].State = RegState.Bad;
+                }
+                this.ConnectState = ConnectStates.UnConnect;
             }
-            // Reached when disconnected or on any exception. An exception does not change
-            // ConnectState or register quality, so values from the last good scan keep their
-            // previous flags.
+            // Reached when disconnected or on any exception. An exception marks every register
+            // bad and sets ConnectState to UnConnect, as a lost connection does.
             return false;
         }
 
