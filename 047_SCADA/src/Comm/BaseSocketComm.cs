@@ -318,8 +318,8 @@ namespace SCADA.Comm
                                     LocalPort = LocalPoint.Port;
                                 }
 
-                                ConnectState = ConnectStates.Connected;
                                 Socket = s;
+                                ConnectState = ConnectStates.Connected;
                                 IsTryConnecting = false;
                                 OnCommInfoChanged();
                                 OnConnected();
@@ -347,6 +347,7 @@ namespace SCADA.Comm
                         Thread.Sleep(100);
                         if (IsPaused)
                         {
+                            IsTryConnecting = false;
                             return;
                         }
 
