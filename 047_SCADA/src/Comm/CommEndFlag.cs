@@ -26,25 +26,27 @@ namespace SCADA.Comm {
 
 		private int EndFlagShowBytes { get; set; }
 		private bool IsEndFlagShown { get; set; } = false;
+		private int EndFlagPosition { get; set; }
 
 
 		/// <summary>
-		/// Called once per arriving chunk. After the end marker appears, each further call counts
-		/// one more byte until EndBytesLength is reached, so with EndBytesLength 2 the second call
-		/// after the marker returns true.
+		/// Called once per arriving chunk. After the end marker appears, FixedEndChar mode waits until
+		/// EndBytesLength bytes follow it; the other modes count each further call as one more byte
+		/// until EndBytesLength is reached.
 		/// </summary>
 		public bool CheckEndFlag(List<byte> source) {
 			if (FixedEndChar != null) {
 				if(IsEndFlagShown) {
 					EndFlagShowBytes++;
-					if(EndFlagShowBytes >= EndBytesLength) {
+					if(EndFlagPosition > 0 && source.Count - EndFlagPosition >= EndBytesLength) {
 						return true;
 					}
 				}
-				if (source.Count >= 1 && source[source.Count - 1] == (byte)FixedEndChar) {
-					if (source.Count >= MinLength) {
+				for (int k = Math.Min(EndBytesLength, source.Count - 1); EndFlagPosition == 0 && k >= 0; k--) {
+					if (source[source.Count - 1 - k] == (byte)FixedEndChar && source.Count - k >= MinLength) {
 						IsEndFlagShown = true;
-						if (EndBytesLength == 0) {
+						EndFlagPosition = source.Count - k;
+						if (k >= EndBytesLength) {
 							return true;
 						}
 					}
@@ -73,16 +75,19 @@ namespace SCADA.Comm {
 						return true;
 					}
 				}
-				// When the tail does not match the markers, this mode returns false at once, and
-				// the FixedLength and CRC checks below are never reached.
+				// When the tail does not match the markers, this mode is skipped, and
+				// the FixedLength and CRC checks below are still tested.
 				if (source.Count >= FixedEndChars.Count) {
+					bool matched = true;
 					for (int i = source.Count - FixedEndChars.Count, j = 0; j < FixedEndChars.Count; j++) {
 						if (source[i + j] != (byte)FixedEndChars[j]) {
-							return false;
+							matched = false;
+							break;
 						}
 					}
-					IsEndFlagShown = true;
-					if (EndBytesLength == 0) 
+					if (matched)
+						IsEndFlagShown = true;
+					if (matched && EndBytesLength == 0) 
 						return true;
 				}
 			}
@@ -108,6 +113,7 @@ namespace SCADA.Comm {
 		public void Reset() {
 			IsEndFlagShown = false;
 			EndFlagShowBytes = 0;
+			EndFlagPosition = 0;
 		}
 	}
 }
