@@ -106,7 +106,7 @@ namespace SCADA.Comm {
 			while (!IsTimeout(timeStart, timeEnd)) {
 				if (dataCount != ReceiveBuffer.Count) {
 					dataCount = ReceiveBuffer.Count;
-					byte[] b = new byte[dataCount];
+					byte[] b = new byte[dataCount - checkStartIndex];
 					ReceiveBuffer.CopyTo(checkStartIndex, b, 0, dataCount - checkStartIndex);
 					for (int i = 0; i < b.Length - endFlags.Length + 1; i++) {
 						for (int j = 0; j < endFlags.Length; j++) {
