@@ -68,9 +68,8 @@ namespace SCADA.Comm {
 					OnBeginDataReceive();
 					int realsize = com.Read(buf, 0, dataArrivedSize);
 
-					// The whole buffer is appended, even if Read returned fewer bytes than
-					// requested.
-					ReceiveBuffer.AddRange(buf);
+					// Only the bytes that Read actually returned are appended.
+					ReceiveBuffer.AddRange(buf.Take(realsize));
 					LastDataReceivedTime = DateTime.UtcNow;
 					OnDataReceived(new DataArrived() { ArrivedDataCount = realsize });
 				}
