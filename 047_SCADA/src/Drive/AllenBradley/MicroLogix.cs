@@ -294,9 +294,8 @@ namespace SCADA.Drive.AllenBradley
             {
                 return false;
             }
-            // The name is reduced to its area part first. Whether that part still contains "/"
-            // decides which area is picked.
-            var regArea = GetRegAreaByName(regName.AreaParse());
+            // Whether the full name contains "/" decides which area is picked.
+            var regArea = GetRegAreaByName(regName);
             if (regArea.AddressWidth == AddressWidth.AddressLayoutBit && @params.Length == 1)
             {
                 if (@params[0] == 0)
