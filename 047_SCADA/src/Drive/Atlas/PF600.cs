@@ -93,9 +93,12 @@ namespace SCADA.Drive.Atlas
             {
                 if (ItemParse(v, out string k, out float f))
                 {
-                    // A key not among the three registers, or an empty key, throws out of this
-                    // handler.
+                    // A key not among the three registers, or an empty key, is skipped.
+                    if (string.IsNullOrEmpty(k))
+                        continue;
                     var key = k.Substring(0, 1).ToUpper() + k.Substring(1);
+                    if (!ListenReg.ContainsKey(key))
+                        continue;
                     // Status is truncated to an integer, so 1.9 becomes 1.
                     if (key == "Status")
                         ListenReg[key].Value = (int)f;
