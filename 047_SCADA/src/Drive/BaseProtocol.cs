@@ -369,16 +369,16 @@ namespace SCADA.Drive
                         if (regItem.ParentReg.Comment.ViewType == RegViewType.String)
                         {
                             // Example: a 20-byte string in 16-bit registers covers 20 / 2 = 10
-                            // addresses; integer division drops an odd trailing byte.
-                            lastLen = regItem.Comment.StringLength.Value / ((int)regItem.ParentReg.RegArea.AddressWidth / 8);
+                            // addresses; an odd trailing byte takes one more address.
+                            lastLen = (int)Math.Ceiling(regItem.Comment.StringLength.Value * 1d / ((int)regItem.ParentReg.RegArea.AddressWidth / 8));
                         }
                         else if (regItem.ParentReg.Comment.ViewType == RegViewType.Double ||
                             regItem.Comment.ViewType == RegViewType.Long ||
                             regItem.Comment.ViewType == RegViewType.ULong)
                         {
-                            // For 64-bit views this divides 8 by the width in bits, not in bytes,
-                            // unlike the branches below.
-                            lastLen = 8 / (int)regItem.ParentReg.RegArea.AddressWidth;
+                            // Example: a 64-bit value in 16-bit registers covers 8 / 2 = 4
+                            // addresses.
+                            lastLen = 8 / ((int)regItem.ParentReg.RegArea.AddressWidth / 8);
                         }
                         else if (regItem.ParentReg.Comment.ViewType == RegViewType.Float ||
                            regItem.Comment.ViewType == RegViewType.Int32 ||
@@ -602,9 +602,12 @@ namespace SCADA.Drive
                             regItem.ErrorMsg = ex.ToString();
                             regItem.Regs.ForEach(t =>
                             {
-                                // Registers must be in ListenReg here, because an unknown name
-                                // throws inside the catch handler.
-                                ListenReg[t.RegName].State = RegState.Bad;
+                                // Registers not in ListenReg are skipped here.
+                                RegInfo regInfo = null;
+                                if (ListenReg.TryGetValue(t.RegName, out regInfo))
+                                {
+                                    regInfo.State = RegState.Bad;
+                                }
                             });
                         }
                         finally
@@ -709,7 +712,7 @@ namespace SCADA.Drive
                 return new ExecuteResult<bool?>() { IsSucceed = false, ErrorMessage = regArea.AreaName + "区,不支持位读" };
             }
             var data = ReadReg(regName);
-            return data == null || data != 1;
+            return data != null && data == 1;
         }
         public Task<ExecuteResult<bool?>> AsyncReadBit(string regName)
         {
@@ -869,19 +872,19 @@ namespace SCADA.Drive
 
                 double reval;
                 // Scales below 1 divide by multiplying with the reciprocal, and scales above 1
-                // multiply. Example: scale 0.1, offset 0, input 12.3 gives 123; a scale of exactly
-                // 1 ignores the offset.
+                // divide. Example: scale 0.1, offset 0, input 12.3 gives 123; a scale of exactly
+                // 1 only removes the offset.
                 if (gwdf.Scale < 1)
                 {
                     reval = (bases - gwdf.Offset.Value) * (1 / gwdf.Scale.Value);
                 }
                 else if (gwdf.Scale > 1)
                 {
-                    reval = (bases - gwdf.Offset.Value) * gwdf.Scale.Value;
+                    reval = (bases - gwdf.Offset.Value) / gwdf.Scale.Value;
                 }
                 else
                 {
-                    reval = bases;
+                    reval = bases - gwdf.Offset.Value;
                 }
 
                 var datas = (int)Math.Round(reval);
