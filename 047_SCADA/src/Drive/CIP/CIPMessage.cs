@@ -70,10 +70,17 @@ namespace SCADA.Drive.CIP
                             ErrorMsg = "收到的CIP数据长度不正确";
                             return;
                         }
-                        MessageItems.Add(new CipMessageItem(resBytes.Skip(sIndex).Take(eIndex - sIndex).ToArray(), false)
+                        var messageItem = new CipMessageItem(resBytes.Skip(sIndex).Take(eIndex - sIndex).ToArray(), false)
                         {
                             Tag = Tags[i]
-                        });
+                        };
+                        if (!messageItem.IsSuccess)
+                        {
+                            ErrorMsg = "标签读取失败：" + Tags[i].TagName;
+                            MessageItems.Clear();
+                            return;
+                        }
+                        MessageItems.Add(messageItem);
                     }
                 }
                 else
@@ -156,7 +163,7 @@ namespace SCADA.Drive.CIP
     }
 
     /// <summary>
-    /// Item layout: status at 0, type code at 4, data from 6, all shifted by 2 when isSignal is
+    /// Item layout: status at 2, type code at 4, data from 6, all shifted by 2 when isSignal is
     /// true. Fewer bytes than the shift plus 5 leave every list empty.
     /// </summary>
     class CipMessageItem
@@ -173,7 +180,10 @@ namespace SCADA.Drive.CIP
             var start = isSignal ? 2 : 0;
             if (bytes == null || bytes.Length < start + 5)
                 return;
-            var cipStatus = bytes[0 + start];
+            var cipStatus = bytes[2 + start];
+            IsSuccess = cipStatus == 0;
+            if (!IsSuccess)
+                return;
             var cipExLen = BitConverter.ToInt16(bytes,2+start);
             this.CipDataType = (CipDataType)bytes[4 + start];
             var datas = bytes.Skip(6+start).ToArray();
