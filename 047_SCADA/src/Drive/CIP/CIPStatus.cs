@@ -38,16 +38,16 @@ namespace SCADA.Drive.CIP
     enum AbCIPServcieCode : byte
     {
         NoneVal_0x00 = 0x00,
-        GetAtrributList_0x01,
-        GetAtrributService_0x03,
-        SetAtrributList_0x04,
-        GetAtrributListAllService_0x05,
-        GetAtrributSigleService_0x0E,
-        SetAtrributSigleService_0x10,
-        ForwardOpenService_0x54,
+        GetAtrributList_0x01 = 0x01,
+        GetAtrributService_0x03 = 0x03,
+        SetAtrributList_0x04 = 0x04,
+        GetAtrributListAllService_0x05 = 0x05,
+        GetAtrributSigleService_0x0E = 0x0E,
+        SetAtrributSigleService_0x10 = 0x10,
+        ForwardOpenService_0x54 = 0x54,
 
-        GetBitData_0x90,
-        SetBitData_0x91
+        GetBitData_0x90 = 0x90,
+        SetBitData_0x91 = 0x91
     }
     /// <summary>
     /// AB PLC 数据类型。
