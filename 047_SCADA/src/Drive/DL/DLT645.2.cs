@@ -205,12 +205,12 @@ namespace SCADA.Drive.DL
                 int baseaddr = BitConverter.ToInt32(bytes.ToArray(), 0);
                 byte[] Datas = body.Skip(15).ToArray();
                 int index = 0;
-                // Sequence elements of this type are 2 bytes each, and only the first byte is used
-                // as the value.
+                // Sequence elements of this type are 2 bytes each, read as a signed
+                // little-endian normalized value.
                 for (int i = 0; i < Datas.Length; i += 2)
                 {
                     var temp = baseaddr + index;
-                    byte value = Datas[i];
+                    short value = BitConverter.ToInt16(Datas, i);
                     float mvalue = value;
                     CreateReg(items, temp, mvalue);
                     index++;
