@@ -97,13 +97,14 @@ namespace SCADA.Drive.DL
         {
             try
             {
-                // The first 14 bytes are read, then the byte at index 13 gives the data length;
-                // adding 2 covers the checksum and the trailing 0x16.
+                // The first 14 bytes are read, then the byte at index 9 gives the data length;
+                // 4 of those data bytes are already read, and adding 2 covers the checksum and
+                // the trailing 0x16.
                 var response = Comm.ReadBytes(CreateCommand(detectionItem.FunctionCode),
                      new ResponseInfo(ResponseType.LengthAndUnknownLength)
                      {
                          Length = 14,
-                         ComputeLengthFromData = (data) => data[13] + 2
+                         ComputeLengthFromData = (data) => data[9] - 4 + 2
                      });
                 if (response == null) return null;
                 byte controlcode = response[8];
@@ -149,7 +150,7 @@ namespace SCADA.Drive.DL
             data.Add(0x11);
             data.Add(0x04);
             var newcode = new List<byte>();
-            foreach (var item in functioncode)
+            foreach (var item in Enumerable.Reverse(functioncode))
             {
                 // Identifier bytes are sent with 0x33 added, and the byte cast wraps any value
                 // above 0xCC.
