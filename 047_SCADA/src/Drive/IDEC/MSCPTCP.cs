@@ -79,7 +79,7 @@ namespace SCADA.Drive.IDEC
                     FourByteSeq = FourByteSeq.ABCD,
                     ASCIIFourByteSeq = FourByteSeq.ABCD,
                     ASCIITowByteSeq = TowByteSeq.AB,
-                    OnceReadCnt = MaxPackageWordLength * 16,
+                    OnceReadCnt = MaxPackageWordLength,
                     RegRanges = new List<RegRange>() { new RegRange(0, 2047) }
                 },
                 new RegArea() {
@@ -91,7 +91,7 @@ namespace SCADA.Drive.IDEC
                     FourByteSeq = FourByteSeq.ABCD,
                     ASCIIFourByteSeq = FourByteSeq.ABCD,
                     ASCIITowByteSeq = TowByteSeq.AB,
-                    OnceReadCnt = MaxPackageWordLength * 16,
+                    OnceReadCnt = MaxPackageWordLength,
                     RegRanges=new List<RegRange>() { new RegRange(0,2047) } },
                 new RegArea() {
                     AreaName = IDECAddressType.TP.ToString(),
@@ -102,7 +102,7 @@ namespace SCADA.Drive.IDEC
                     FourByteSeq = FourByteSeq.ABCD,
                     ASCIIFourByteSeq = FourByteSeq.ABCD,
                     ASCIITowByteSeq = TowByteSeq.AB,
-                    OnceReadCnt = MaxPackageWordLength * 16,
+                    OnceReadCnt = MaxPackageWordLength,
                     RegRanges = new List<RegRange>() { new RegRange(0, 2047)
                     }
                 },
@@ -115,7 +115,7 @@ namespace SCADA.Drive.IDEC
                             FourByteSeq = FourByteSeq.ABCD,
                             ASCIIFourByteSeq = FourByteSeq.ABCD,
                             ASCIITowByteSeq = TowByteSeq.AB,
-                            OnceReadCnt = MaxPackageWordLength * 16,
+                            OnceReadCnt = MaxPackageWordLength,
                             RegRanges = new List<RegRange>() { new RegRange(0,2047) }
                 },
                   new RegArea() {
@@ -222,7 +222,7 @@ namespace SCADA.Drive.IDEC
                 var regRange = TagExtersion.RangeParse(regName, AddressType.DEC);
                // A start plus count is rewritten as an octal-style range string so the range
                // overload does the word alignment.
-               return ReadNReg(regArea.AreaName + ToIDECOctAddr(regRange.Min) + "~" + ToIDECOctAddr(regRange.Min + length - 1));
+               return ReadNReg(regArea.AreaName + ToIDECOctAddr(MsgExtersion.OctToInt(regRange.Min.ToString())) + "~" + ToIDECOctAddr(MsgExtersion.OctToInt(regRange.Min.ToString()) + length - 1));
             }
             else
             {
