@@ -162,7 +162,7 @@ namespace SCADA.Drive.Inovance
                         {
                             string newRegName = $"{cmd.RegArea.AreaName}{mixHexAddress}.{bit}";
                             int index = ((mixHexAddress - cmd.RegRange.Min) * 16) + bit;
-                            reg_dt.Add(newRegName, new RegInfo(this, newRegName, cmd.RegArea, index) { Value = msg.Data[index - (cmd.RegRange.Min * 16)] });
+                            reg_dt.Add(newRegName, new RegInfo(this, newRegName, cmd.RegArea, index) { Value = msg.Data[index] });
                         }
                     }
                 }
