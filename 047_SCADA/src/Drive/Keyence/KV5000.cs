@@ -122,9 +122,9 @@ namespace SCADA.Drive.Keyence
                         int rangeLength = GetMixHexAddress(RegRange.Max) - min + 1;
                         int uintMin = TagExtersion.AddressAlignment(min, AddressAlignmentType.HEX);
 
-                        // The bound stops before max, so the last address of the range gets no
+                        // The bound includes max, so the last address of the range gets an
                         // entry.
-                        for (int i = min; i < Math.Min(max, min + rangeLength); i++)
+                        for (int i = min; i < Math.Min(max + 1, min + rangeLength); i++)
                         {
                             var newRegName = cmd.RegArea.AreaName + GetMixHexAddressStr(i);
                             dt.Add(newRegName, new RegInfo(this, newRegName, cmd.RegArea, i) { Value = msg.Data[i - uintMin] });
@@ -435,6 +435,7 @@ namespace SCADA.Drive.Keyence
                     if (MessageStr.StartsWith("E1")) ErrorMsg = "E1 命令异常";
                     if (MessageStr.StartsWith("E2")) ErrorMsg = "E2 未登录程序";
                     if (MessageStr.StartsWith("E5")) ErrorMsg = "E5 单元错误";
+                    if (ErrorMsg is null) ErrorMsg = MessageStr.Trim();
                 }
             }
             else
