@@ -20,7 +20,7 @@ namespace SCADA.Drive.Koyo
                 {
                     // Data follows only when the byte after ACK is STX; otherwise Data stays as it
                     // was.
-                    if (ResponseMsg[1] == 0x02)
+                    if (ResponseMsg.Count > 1 && ResponseMsg[1] == 0x02)
                     {
                         DataBody = MsgExtersion.SubBody(ResponseMsg, ASCII.STX, ASCII.ETX);  //截取报文体 根据请求数据的长度
                         Data = MsgExtersion.Decoding(DataBody, Protocol, this.RegArea);
