@@ -55,7 +55,7 @@ namespace SCADA.Drive.Mitsubishi
                     var end = regRang.Min + length - 1;
                     // Bit areas count in bits: "D0.E" with length 4 ends at bit 17, written as
                     // "1.1".
-                    regNameRange = regName + $"~{end >> 4}.{end % 16}";
+                    regNameRange = regName + $"~{end >> 4}.{end % 16:X}";
                 }
                 else
                 {
