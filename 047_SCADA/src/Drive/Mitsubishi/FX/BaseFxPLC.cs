@@ -184,7 +184,7 @@ namespace SCADA.Drive.Mitsubishi.FX
                         range = regNameRange.DataRegBitRangeParse(AddressType.DEC);
                         // The read covers the whole words holding the bits; the parent range is
                         // the word span and the child range is the bit span.
-                        bitRange = TagExtersion.RangeParse(Regex.Replace(regNameRange, @"\.[A-Fa-f0-9]{1}", ""), AddressType.DEC);
+                        bitRange = TagExtersion.RangeParse(Regex.Replace(regNameRange, @"\.[A-Fa-f0-9]{1,}", ""), AddressType.DEC);
                         range.ParentRegRang = bitRange;
                     }
                     else
