@@ -94,10 +94,10 @@ namespace SCADA.Drive.Mitsubishi.MC
                 // becomes "4420".
                 cmdStr += string.Join("", SoftCodeDic[RegArea.AreaName].Reverse().Select(t => t.ToString("X2")));
                 cmdStr += Address.ToString("X8");
-                if (RegArea.RegDataType == RegDataType.Bit)
+                if (RegArea.RegDataType == RegDataType.Bit && DataDirect == DataDirect.Read)
                 {
-                    // Bit counts are sent as multiples of 16 in the ASCII frame for reads and
-                    // writes alike.
+                    // Bit counts are sent as multiples of 16 in the ASCII frame for reads; bit
+                    // writes send the number of bits.
                     cmdStr += $"{DataLength / 16:X2}";
                 }
                 else
