@@ -46,9 +46,8 @@ namespace SCADA.Drive.Mitsubishi.QPLC
             if (IsCoded && DataDirect == DataDirect.Read)
                 return SendByte;
 
-            // The list already starts with 0x51,0x01, so the model-specific pair is appended after
-            // it, not in its place.
-            List<byte> sendMsg = new List<byte>() {0x51,0x01 };
+            // The list starts empty, so the model-specific pair is the first thing in the frame.
+            List<byte> sendMsg = new List<byte>();
             if (QModelType == QModelType.QJ71E71)
             {
                 sendMsg.Add(0x51);
