@@ -99,7 +99,7 @@ namespace SCADA.Drive.Mitsubishi.SLMP
 			},
 			new RegArea
 			{
-				AreaName = "SS", AreaDescription = "累计定时器触点", RegSample = "SS0", AddressWidth = AddressWidth.AddressLayoutHalfByte,RegDataType= RegDataType.Word,TowByteSeq = TowByteSeq.BA,ASCIITowByteSeq = TowByteSeq.AB,ASCIIFourByteSeq = FourByteSeq.ABCD,OnceReadCnt = 896*4, RegRanges = new List<RegRange> { new RegRange { Min = 0, Max = 8263 } }
+				AreaName = "SS", AreaDescription = "累计定时器触点", RegSample = "SS0", AddressWidth = AddressWidth.AddressLayoutHalfByte,RegDataType= RegDataType.Bit,TowByteSeq = TowByteSeq.BA,ASCIITowByteSeq = TowByteSeq.AB,ASCIIFourByteSeq = FourByteSeq.ABCD,OnceReadCnt = 896*4, RegRanges = new List<RegRange> { new RegRange { Min = 0, Max = 8263 } }
 			},
 			new RegArea
 			{
@@ -163,7 +163,7 @@ namespace SCADA.Drive.Mitsubishi.SLMP
 			},
 			new RegArea
 			{
-				AreaName = "R", AreaDescription = "文件寄存器(R)" , RegSample = "R0", AddressWidth = AddressWidth.AddressLayoutInt16,RegDataType= RegDataType.Word,TowByteSeq = TowByteSeq.BA,ASCIITowByteSeq = TowByteSeq.AB,ASCIIFourByteSeq = FourByteSeq.ABCD,OnceReadCnt = 950*16, RegRanges = new List<RegRange> { new RegRange { Min = 0, Max = 2047 } }
+				AreaName = "R", AreaDescription = "文件寄存器(R)" , RegSample = "R0", AddressWidth = AddressWidth.AddressLayoutInt16,RegDataType= RegDataType.Word,TowByteSeq = TowByteSeq.BA,ASCIITowByteSeq = TowByteSeq.AB,ASCIIFourByteSeq = FourByteSeq.ABCD,OnceReadCnt = 950, RegRanges = new List<RegRange> { new RegRange { Min = 0, Max = 2047 } }
 			},
 			new RegArea
 			{
@@ -205,10 +205,9 @@ namespace SCADA.Drive.Mitsubishi.SLMP
 				if (regArea.AddressType == AddressType.MixHex)
 				{
 					regRange = regNameRange.DataRegBitRangeParse(regArea.ParentRegArea.AddressType);
-					// The word numbers left after stripping the bit suffix are read as decimal, so
-					// a word area whose addresses are written in hex is parsed differently here
-					// than in RangeParse.
-					var range_t = System.Text.RegularExpressions.Regex.Replace(regNameRange, @"\.[A-Fa-f0-9]{1,}","").RangeParse(AddressType.DEC);
+					// The word numbers left after stripping the bit suffix are read in the
+					// notation of the parent word area.
+					var range_t = System.Text.RegularExpressions.Regex.Replace(regNameRange, @"\.[A-Fa-f0-9]{1,}","").RangeParse(regArea.ParentRegArea.AddressType);
 					regRange.ParentRegRang = range_t;
 				}
 				
