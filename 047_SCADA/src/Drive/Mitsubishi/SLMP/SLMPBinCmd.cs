@@ -23,8 +23,8 @@ namespace SCADA.Drive.Mitsubishi.SLMP
 			sendBody.Add(0x01);
 			sendBody.Add(DataDirect == DataDirect.Read ? (byte)0x04 : (byte)0x14);
 			// Chooses the subcommand byte from the parent area's address width: 1 means bit units
-			// and 0 means word units. Bit, Byte and Int32 widths add no byte here, so the frame
-			// has one byte fewer.
+			// and 0 means word units. Bit, Byte and Int32 widths use word units: a bit-in-word
+			// area is read as whole words.
 			switch (RegArea.ParentRegArea.AddressWidth)
 			{
 				case AddressWidth.AddressLayoutHalfByte:
@@ -34,7 +34,7 @@ namespace SCADA.Drive.Mitsubishi.SLMP
 				case AddressWidth.AddressLayoutBit:
 				case AddressWidth.AddressLayoutByte:
 				case AddressWidth.AddressLayoutInt32: //四字节编码
-					break;
+					sendBody.Add(0x00); break;
 				default:
 					throw new ArgumentOutOfRangeException();
 			}
