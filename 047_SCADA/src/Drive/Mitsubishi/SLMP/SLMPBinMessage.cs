@@ -19,11 +19,11 @@ namespace SCADA.Drive.Mitsubishi.SLMP
         {
             try
             {
-                if (MessageBody?.Count > 0)
+                if (ResponseMsg?.Count > 0)
                 {
                     // A reply shorter than 11 bytes throws out of range here, and the catch below
                     // turns that into ErrorMsg.
-                    if (MessageBody[0] == 0xD0 && MessageBody[9] + MessageBody[10] == 0x00)
+                    if (ResponseMsg[0] == 0xD0 && ResponseMsg[9] + ResponseMsg[10] == 0x00)
                     {
                         DataBody = MsgExtersion.SubBody(ResponseMsg, 11);
                         if (RegArea.AddressType == AddressType.MixHex)
