@@ -574,14 +574,13 @@ namespace SCADA.Drive.Modbus
                     string regKeyFormat;
                     if (IsNumAddress(regNameRange))
                     {
-                        dataaddr = dataaddr + 1;
                         if (isFiveBitAddress)
                         {
-                            regKeyFormat = regArea.AreaName + dataaddr.ToString("X4");
+                            regKeyFormat = regArea.AreaName + (dataaddr + 1).ToString("X4");
                         }
                         else
                         {
-                            regKeyFormat = regArea.AreaName + dataaddr.ToString("D5");
+                            regKeyFormat = regArea.AreaName + (dataaddr + 1).ToString("D5");
                         }
                     }
                     else
