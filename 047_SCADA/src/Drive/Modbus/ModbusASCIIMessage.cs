@@ -34,9 +34,9 @@ namespace SCADA.Drive.Modbus
                 }
                 else
                 {
-                    // For an exception reply this reads only the low hex digit of the function
-                    // code byte, and its value selects the message.
-                    var err = MsgExtersion.HexToInt(MessageStr.Substring(4, 1));
+                    // For an exception reply this reads the exception code byte that follows the
+                    // function code, and its value selects the message.
+                    var err = MsgExtersion.HexToInt(MessageStr.Substring(5, 2));
                     if (err == 1) ErrorMsg = GetType().Name + " 非法数据地址";
                     if (err == 2) ErrorMsg = GetType().Name + " 非法功能码";
                     if (err == 3) ErrorMsg = GetType().Name + " 非法数据";
