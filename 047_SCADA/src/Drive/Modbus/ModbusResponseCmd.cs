@@ -67,7 +67,7 @@ namespace SCADA.Drive.Modbus
                     {
                         tmpSendByte.Add((byte)(DataLength * 2));
                         this.WriteParams.ForEach(t => {
-                            if (this.RegArea.TowByteSeq == TowByteSeq.BA)
+                            if (this.RegArea.TowByteSeq != TowByteSeq.BA)
                             {
                                 tmpSendByte.AddRange(BitConverter.GetBytes((UInt16)t).Reverse());
                             }
