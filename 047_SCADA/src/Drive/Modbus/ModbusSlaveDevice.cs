@@ -83,6 +83,7 @@ namespace SCADA.Drive.Modbus
                     addType = ModbusAddressType.C;
                     break;
                 case ModbusFunCode.ReadInputStatus:
+                    addType = ModbusAddressType.DI;
                     break;
                 case ModbusFunCode.ReadMultipleHoldRegister:
                 case ModbusFunCode.WriteSingleRegister:
