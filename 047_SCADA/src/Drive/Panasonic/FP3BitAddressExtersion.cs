@@ -37,7 +37,7 @@ namespace SCADA.Drive.Panasonic
         /// </summary>
         internal static FPBitReg FPBitRegParse(this string regName)
         {
-            var mtch = Regex.Match(regName, @"\d{0,}[0-9a-fA-F]{1}").Value;
+            var mtch = Regex.Match(regName, @"\d{0,}[0-9a-fA-F]{1}$").Value;
 
             if (mtch.Length > 0)
             {
