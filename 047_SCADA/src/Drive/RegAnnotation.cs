@@ -340,7 +340,7 @@ namespace SCADA.Drive {
                     // Maps the enum name to an Encoding; the case labels are compared with the
                     // upper-cased enum name, and any name that matches no label falls to the
                     // default branch, Encoding.Default.
-                    switch (StringEncoding.ToString().ToUpper()) {
+                    switch (_StringEncoding.ToString().ToUpper()) {
                         case "ASNI":
                             // Encoding.Default is the system ANSI code page on .NET Framework but
                             // UTF-8 on .NET Core, so the same setting can decode bytes differently
