@@ -176,6 +176,8 @@ namespace SCADA.Drive.Remote
             Comment = reg.Comment;
             Reading = reg.Reading;
             State = reg.State;
+            StringValue = reg.StringValue;
+            LastValueChangeTime = reg.LastValueChangeTime;
             Protocol = new PropotcolDto()
             {
                 DeviceID = reg.Protocol.DeviceID,
@@ -436,6 +438,10 @@ namespace SCADA.Drive.Remote
         {
             // ReadNReg is forwarded without the device address.
             var dt = RpcComm.RpcCall<Dictionary<string, RegInfoDto>>("ReadNReg", new object[] { regName, length }, 3000);
+            if (dt == null)
+            {
+                return null;
+            }
             Dictionary<string, RegInfo> dic = dt.ToDictionary(t => t.Key, t => t.Value.ToRegInfo());
             foreach (var key in dic)
             {
