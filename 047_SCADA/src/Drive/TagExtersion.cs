@@ -313,7 +313,7 @@ namespace SCADA.Drive
             switch (addressType)
             {
                 case AddressType.BIN:
-                    return addr.ToString();
+                    return Convert.ToString(addr, 2);
 
                 case AddressType.DEC:
                     return addr.ToString();
