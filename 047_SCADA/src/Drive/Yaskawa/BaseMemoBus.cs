@@ -23,10 +23,10 @@ namespace SCADA.Drive.Yaskawa
                  OCTByteSeq =OCTByteSeq.ABCDEFGH,
                  RegRanges = new List<RegRange>() { new RegRange(0, 65535) }
              } },{ "IW",new RegArea()
-                {/* 02 Discrete Inputs (1x)*/
-                 AreaName = "DI", AreaDescription = "02 Discrete Inputs (1x)",
-                 AddressWidth = AddressWidth.AddressLayoutBit,
-                 RegDataType = RegDataType.Bit,
+                {/* 04 Read Discrete Register(3x)*/
+                 AreaName = "IR", AreaDescription = "04 Read Discrete Register(3x)",
+                 AddressWidth = AddressWidth.AddressLayoutInt16,
+                 RegDataType = RegDataType.Word,
                  FourByteSeq=FourByteSeq.ABCD,
                  OCTByteSeq =OCTByteSeq.ABCDEFGH,
                  RegRanges = new List<RegRange>() { new RegRange(0, 65535) }} },
@@ -155,7 +155,7 @@ namespace SCADA.Drive.Yaskawa
         {
             var cmd = CreateCmd(regName, DataDirect.Write, @params.Length);
             // Bit areas go out as multiple coils and word areas as multiple registers.
-            var regArea = GetRegArea(regName);
+            var regArea = GetRegArea(regName.AreaParse());
             if (regArea.AddressWidth == AddressWidth.AddressLayoutBit)
             {
                 ((BaseModbusCmd)cmd).FunCode = ModbusFunCode.WriteMultipleCoil;
