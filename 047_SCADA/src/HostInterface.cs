@@ -167,9 +167,9 @@ namespace SCADA
                 public override List<byte> Encoding()
                 {
                     StringBuilder sb = new StringBuilder();
-                    // This format writes four fields: name, sequence, machine and module.
-                    sb.Append(string.Format("{0}\t{1}\t{2}\t{3}",
-                        CommandName, SeqID, this.MachineName, this.ModuleNo
+                    // This format writes five fields: name, sequence, result, machine and module.
+                    sb.Append(string.Format("{0}\t{1}\t{2}\t{3}\t{4}",
+                        CommandName, SeqID, Result.BoolToResult(), this.MachineName, this.ModuleNo
                         ));
                     string s = sb.ToString();
                     this.SendByte = NXTHelper.CommandWarp(s);
@@ -316,8 +316,8 @@ namespace SCADA
                 public override List<byte> Encoding()
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(string.Format("{0}\t{1}\t{2}\t{3}",
-                        CommandName, SeqID, this.MachineName, this.ModuleNo
+                    sb.Append(string.Format("{0}\t{1}\t{2}\t{3}\t{4}",
+                        CommandName, SeqID, Result.BoolToResult(), this.MachineName, this.ModuleNo
                         ));
                     string s = sb.ToString();
                     this.SendByte = NXTHelper.CommandWarp(s);
@@ -350,8 +350,8 @@ namespace SCADA
                     }
                     else
                     {
-                        // Parsing starts at the time field, index 2, and the sequence field at
-                        // index 1 is not read. SeqID keeps its default value of 0 after parsing.
+                        // The sequence field at index 1 is read before the time field at index 2.
+                        SeqID = int.Parse(Types[1]);
                         Time = NXTHelper.DateTimePares(Types[2]);
 
                         LineName = (Types[3]);
@@ -465,8 +465,8 @@ namespace SCADA
                 public override List<byte> Encoding()
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(string.Format("{0}\t{1}\t{2}\t{3}",
-                        CommandName, SeqID, this.MachineName, this.ModuleNo
+                    sb.Append(string.Format("{0}\t{1}\t{2}\t{3}\t{4}",
+                        CommandName, SeqID, Result.BoolToResult(), this.MachineName, this.ModuleNo
                         ));
                     string s = sb.ToString();
                     this.SendByte = NXTHelper.CommandWarp(s);
@@ -530,7 +530,7 @@ namespace SCADA
                         CommandName, SeqID, Time, LineName, MachineName, ModuleNo));
                     // The count is followed by '\r', so the first nozzle record starts on a new
                     // line. An empty list sends a count of 0 with no records after it.
-                    sb.Append(string.Format("{0}\r", NozzleUsageInfos.Count));
+                    sb.Append(string.Format("\t{0}\r", NozzleUsageInfos.Count));
 
                     // Records are joined with '\r' and no separator is added after the last one.
                     // Record order follows the list order.
@@ -1758,9 +1758,8 @@ namespace SCADA
                 public override List<byte> Encoding()
                 {
                     StringBuilder sb = new StringBuilder();
-                    // The time here has no format specifier, so it is written in the current
-                    // culture's default DateTime text.
-                    sb.Append(string.Format("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}",
+                    // The time here is written as yyyyMMddHHmmss, like the other messages.
+                    sb.Append(string.Format("{0}\t{1}\t{2:yyyyMMddHHmmss}\t{3}\t{4}\t{5}\t{6}\t{7}",
                         CommandName, SeqID, this.Time, this.LineName, this.MachineName, this.ModuleNo, this.LaneNo, this.ProgramName));
                     string s = sb.ToString();
                     this.SendByte = NXTHelper.CommandWarp(s);
