@@ -46,9 +46,9 @@ namespace SCADA.Instrument.AIP
                 var ir = new SCPICmd("IR") { ParentCmd = section };
                 var scpi_voltage = new SCPICmd("VOLT") { ParentCmd = ac };
                 var scpi_upc = new SCPICmd("UPPC") { ParentCmd = ac };
-                // This node is sent as UPPC, the same header as scpi_upc, so TestTime receives the
-                // upper-current query reply.
-                var scpi_tim = new SCPICmd("UPPC") { ParentCmd = ac };
+                // This node is sent as TTIM, the test-time header, so TestTime receives the
+                // test-time query reply.
+                var scpi_tim = new SCPICmd("TTIM") { ParentCmd = ac };
                 var scpi_loc = new SCPICmd("LOWC") { ParentCmd = ac };
                 var scpi_rtim = new SCPICmd("RTIM") { ParentCmd = ac };
                 var scpi_ftim = new SCPICmd("FTIM") { ParentCmd = ac };
