@@ -50,8 +50,14 @@ namespace SCADA.Instrument.AWA
                 {
                     float value = 0;
                     // The value is the first five characters after the first comma. A reply
-                    // without a comma, or with fewer than five characters there, throws here.
-                    var str = bytes.ListToString().Split(',')[1].Substring(0,5);
+                    // without a comma, or with fewer than five characters there, marks Decibel Bad.
+                    var parts = bytes.ListToString().Split(',');
+                    if (parts.Length < 2 || parts[1].Length < 5)
+                    {
+                        this.ListenReg["Decibel"].State = Drive.RegState.Bad;
+                        return false;
+                    }
+                    var str = parts[1].Substring(0,5);
                     // An unparsable value falls through and returns false, leaving the registers
                     // as they were.
                     if (float.TryParse(str, out value))
