@@ -40,6 +40,11 @@ namespace SCADA.LogAnalysis
         readonly FileChangeWatcher fsw = null;
 
         /// <summary>
+        /// 文件系统监视器。
+        /// </summary>
+        readonly FileSystemWatcher watcher;
+
+        /// <summary>
         /// 初始化一个新的 FileChangeWatcher实例。
         /// </summary>
         /// <param name="filePath">监视的文件的路径。</param>
@@ -53,7 +58,7 @@ namespace SCADA.LogAnalysis
             FileName = Path.GetFileName(filePath);
 
             // Watches every file with the same extension in that folder, not only the named file.
-            FileSystemWatcher fs = new FileSystemWatcher(WatchPath)
+            FileSystemWatcher fs = watcher = new FileSystemWatcher(WatchPath)
             {
                 NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite,
                 Filter = "*" + Path.GetExtension(filePath),
@@ -73,7 +78,7 @@ namespace SCADA.LogAnalysis
             tm.Enabled = true;
             tm.AutoReset = false;
 
-            FileSystemWatcher fs = new FileSystemWatcher(path, filter)
+            FileSystemWatcher fs = watcher = new FileSystemWatcher(path, filter)
             {
                 NotifyFilter = NotifyFilters.DirectoryName | NotifyFilters.FileName | NotifyFilters.LastWrite | NotifyFilters.Size,
                 EnableRaisingEvents = true //启用件系统组件开始监视目录  
@@ -88,17 +93,23 @@ namespace SCADA.LogAnalysis
         /// <param name="e"></param>
         private void Tm_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            lock (changeFile)
+            try
             {
-                while (changeFile.Count > 0)
+                lock (changeFile)
                 {
-                    var file = changeFile.Dequeue();
-                    LogCaptrued?.Invoke(this, new FileSystemEventArgs(WatcherChangeTypes.All, Path.GetDirectoryName(file), Path.GetFileName(file)));
+                    while (changeFile.Count > 0)
+                    {
+                        var file = changeFile.Dequeue();
+                        LogCaptrued?.Invoke(this, new FileSystemEventArgs(WatcherChangeTypes.All, Path.GetDirectoryName(file), Path.GetFileName(file)));
+                    }
                 }
             }
-            // Re-arm only while not disposed; with AutoReset off this keeps the one-second polling
-            // going.
-            tm.Enabled = tm.Enabled = !IsDisposed;
+            finally
+            {
+                // Re-arm only while not disposed; with AutoReset off this keeps the one-second polling
+                // going.
+                tm.Enabled = tm.Enabled = !IsDisposed;
+            }
         }
 
         /// <summary>
@@ -124,6 +135,7 @@ namespace SCADA.LogAnalysis
         public override void Dispose()
         {
             fsw?.Dispose();
+            watcher?.Dispose();
             IsDisposed = true;
             tm.Enabled = false;
         }
