@@ -30,6 +30,11 @@ namespace SCADA.LogAnalysis
         readonly FileChangeWatcher fsw = null;
 
         /// <summary>
+        /// 文件创建的监视器。
+        /// </summary>
+        readonly FileSystemWatcher fs;
+
+        /// <summary>
         /// 初始化一个新的FileCreateWatcher。
         /// </summary>
         /// <param name="path">监视的文件夹。</param>
@@ -41,7 +46,7 @@ namespace SCADA.LogAnalysis
             tm.Enabled = true;
             tm.AutoReset = false;
 
-            FileSystemWatcher fs = new FileSystemWatcher(path, filter)
+            fs = new FileSystemWatcher(path, filter)
             {
                 NotifyFilter = NotifyFilters.DirectoryName | NotifyFilters.FileName | NotifyFilters.Size,
                 EnableRaisingEvents = true //启用件系统组件开始监视目录  
@@ -51,18 +56,24 @@ namespace SCADA.LogAnalysis
 
         private void Tm_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            lock (changeFile)
+            try
             {
-                while (changeFile.Count > 0)
+                lock (changeFile)
                 {
-                    var file = changeFile.Dequeue();
-                    // Events are raised while the queue is locked, so a slow handler holds up new
-                    // file notifications.
-                    LogCaptrued?.Invoke(this, new FileSystemEventArgs(WatcherChangeTypes.All, Path.GetDirectoryName(file), Path.GetFileName(file)));
+                    while (changeFile.Count > 0)
+                    {
+                        var file = changeFile.Dequeue();
+                        // Events are raised while the queue is locked, so a slow handler holds up new
+                        // file notifications.
+                        LogCaptrued?.Invoke(this, new FileSystemEventArgs(WatcherChangeTypes.All, Path.GetDirectoryName(file), Path.GetFileName(file)));
+                    }
                 }
             }
-            // Re-arming stops once disposed, so no further passes run.
-            tm.Enabled = !IsDisposed;
+            finally
+            {
+                // Re-arming stops once disposed, so no further passes run.
+                tm.Enabled = !IsDisposed;
+            }
         }
 
         /// <summary>
@@ -91,6 +102,7 @@ namespace SCADA.LogAnalysis
             IsDisposed = true;
             tm.Enabled = false;
             fsw?.Dispose();
+            fs?.Dispose();
         }
     }
 }
