@@ -61,12 +61,11 @@ namespace SCADA.LogAnalysis
         public virtual List<T> Resolve()
         {
             var result = new List<T>();
-            // -1 means "to the end"; note this writes EndLine, so later changes to Body keep the
-            // old limit.
-            if(EndLine==-1)  EndLine = Body.Length;
+            // -1 means "to the end"; the limit is taken from the current Body on each call.
+            int endLine = EndLine == -1 ? Body.Length : EndLine;
             // StartLine -1 clamps to 0, and an EndLine past the end clamps to Body.Length, so
             // out-of-range bounds never throw.
-            for (int i = Math.Max(0, StartLine); i < Math.Min(EndLine, Body.Length); i++)
+            for (int i = Math.Max(0, StartLine); i < Math.Min(endLine, Body.Length); i++)
             {
                 // StartIndex must not exceed any scanned line's length, or Substring throws.
                 string strl = Body[i].Substring(Math.Max(StartIndex, 0));
