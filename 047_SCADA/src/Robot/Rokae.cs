@@ -5,6 +5,7 @@ namespace SCADA.Robot
     using SCADA.Drive;
     using System;
     using System.ComponentModel;
+    using System.Globalization;
     using System.Linq;
     using System.Text;
 
@@ -53,7 +54,7 @@ namespace SCADA.Robot
 
                     for (int i = 0; i < 6; i++)
                     {
-                        ListenReg[$"J{i + 1}Torque"].Double = double.Parse(strs[i]);
+                        ListenReg[$"J{i + 1}Torque"].Double = double.Parse(strs[i], CultureInfo.InvariantCulture);
                         ListenReg[$"J{i + 1}Torque"].LastUpdateTime = DateTime.Now;
                     }
                     ConnectState = ConnectStates.Connected;
@@ -72,7 +73,7 @@ namespace SCADA.Robot
 
                     for (int i = 0; i < 6; i++)
                     {
-                        ListenReg[$"J{i + 1}Angle"].Double = double.Parse(strs[i]);
+                        ListenReg[$"J{i + 1}Angle"].Double = double.Parse(strs[i], CultureInfo.InvariantCulture);
                         ListenReg[$"J{i + 1}Angle"].LastUpdateTime = DateTime.Now;
                     }
                     ConnectState = ConnectStates.Connected;
