@@ -238,9 +238,9 @@ namespace SCADA.SECS
                 }
                 else if (this.FormatCode == SECSFormatCode.Int64)
                 {
-                    // Through dynamic, the GetBytes overload is chosen by Message's runtime type.
-                    // The byte width therefore follows the stored value's type, not FormatCode.
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes((dynamic)this.Message)).Reverse());
+                    // The value is converted to long first, so the byte width follows FormatCode,
+                    // not the stored value's type.
+                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToInt64(this.Message))).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.Int32)
                 {
@@ -248,7 +248,7 @@ namespace SCADA.SECS
                 }
                 else if (this.FormatCode == SECSFormatCode.Int16)
                 {
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes((dynamic)this.Message)).Reverse());
+                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToInt16(this.Message))).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.SByte)
                 {
