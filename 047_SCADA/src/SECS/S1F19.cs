@@ -47,7 +47,7 @@ namespace SCADA.SECS
                 // allowed but null entries throw.
                 MessageBody.SubMessageBody.Add(new MessageBody
                 {
-                    FormatCode = SECSFormatCode.Bin,
+                    FormatCode = SECSFormatCode.List,
                     SubMessageBody = OBJID.Select(t => new MessageBody
                     {
                         FormatCode = SECSEx.TypeToFormatCode(t.GetType()),
@@ -56,7 +56,7 @@ namespace SCADA.SECS
                 });
                 MessageBody.SubMessageBody.Add(new MessageBody
                 {
-                    FormatCode = SECSFormatCode.Bin,
+                    FormatCode = SECSFormatCode.List,
                     SubMessageBody = ATTRID.Select(t => new MessageBody
                     {
                         FormatCode = SECSEx.TypeToFormatCode(t.GetType()),
