@@ -26,7 +26,7 @@ namespace SCADA.SECS
         /// <summary>
         /// 錯誤代碼
         /// </summary>
-        public List<Error> ERRs { get; set; }
+        public List<Error> ERRs { get; set; } = new List<Error>();
 
         public S4F20() { }
 
@@ -46,8 +46,7 @@ namespace SCADA.SECS
                 }).ToList();
         }
         /// <summary>
-        /// The body is built only when absent, so properties edited after parsing are ignored. A
-        /// null ERRs throws here.
+        /// The body is built only when absent, so properties edited after parsing are ignored.
         /// </summary>
         public override List<byte> Encoding()
         {
