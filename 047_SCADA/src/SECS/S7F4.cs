@@ -10,7 +10,7 @@ namespace SCADA.SECS
 
         public S7F4(List<byte> bytes) : base(bytes)
         {
-            ACKC7 = MessageBody.Message;
+            ACKC7 = MessageBody.Message[0];
         }
 
         /// <summary>
