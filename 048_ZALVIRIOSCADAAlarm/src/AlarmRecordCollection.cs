@@ -92,10 +92,13 @@ namespace ZALVIRIO.SCADA.Alarm
 
                 foreach (var item in delAlarms)
                 {
-                    // The alarm is added to active before it is removed from temp, so a lookup by
-                    // key still finds it during the move.
-                    AddAlarm(item.Key, item.Value);
-                    AlarmTempCollection.TryRemove(item.Key);
+                    // The alarm is removed from temp and added to active under the lock, so a
+                    // recovery update cannot run between the two steps.
+                    lock (_obj)
+                    {
+                        if (AlarmTempCollection.TryRemove(item.Key))
+                            AddAlarm(item.Key, item.Value);
+                    }
                 }
             }
             catch (Exception e)
@@ -210,7 +213,12 @@ namespace ZALVIRIO.SCADA.Alarm
             if (alarmRecord.AlarmStatus <= AlarmStatus.AutoRecovery) return;
             // An alarm still in the delay buffer is dropped without any event, so it never becomes
             // visible.
-            if (AlarmTempCollection.TryRemove(key))
+            bool removedFromTemp;
+            lock (_obj)
+            {
+                removedFromTemp = AlarmTempCollection.TryRemove(key);
+            }
+            if (removedFromTemp)
             {
                 return;
             }
@@ -312,11 +320,10 @@ namespace ZALVIRIO.SCADA.Alarm
                     {
                         if (DateTime.TryParse(key.Value.ToString(), out var dtValue2))
                         {
-                            // The format uses a 12-hour "hh" and no AM/PM, so 01:00:00 and
-                            // 13:00:00 on the same day compare as equal. Fractions of a second are
-                            // ignored.
-                            if (!Equals(dtValue1.ToString("yyyy-MM-dd : hh:mm:ss"),
-                                dtValue2.ToString("yyyy-MM-dd : hh:mm:ss")))
+                            // The format uses a 24-hour "HH", so 01:00:00 and 13:00:00 on the
+                            // same day differ. Fractions of a second are ignored.
+                            if (!Equals(dtValue1.ToString("yyyy-MM-dd : HH:mm:ss"),
+                                dtValue2.ToString("yyyy-MM-dd : HH:mm:ss")))
                             {
                                 isFind = false;
                                 break;
