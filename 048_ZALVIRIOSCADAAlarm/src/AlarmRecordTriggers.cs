@@ -78,9 +78,9 @@ namespace ZALVIRIO.SCADA.Alarm
                     Thread.Sleep(100);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                Logger.WarnException(e);
             }
             
         }
