@@ -16,6 +16,7 @@ namespace ZALVIRIO.SCADA.Alarm
     public class AlarmSubscribeManager : BaseObjCollection<AlarmSubCollection>
     {
         private static long AutoID = 1;
+        private static readonly object IdLock = new object();
         // 本系统所有客户端订阅的报警，ID-客户端
         private ConcurrentDictionary<long, AlarmSubCollection> _alarmSubscribeCollection;
         /// <summary>
@@ -71,11 +72,17 @@ namespace ZALVIRIO.SCADA.Alarm
             {
                 // Starts at the static counter and skips IDs already taken. For example, with
                 // AutoID = 3 and IDs 3 and 4 in use, the new ID is 5 and AutoID becomes 6.
-                long id = GenerateID(AutoID);
-                AutoID = id + 1;
-                // The new collection's constructor already starts its 10-minute pull timeout
-                // before the add.
-                if (AlarmSubscribeCollection.TryAdd(id, new AlarmSubCollection(id, this)))
+                long id;
+                bool added;
+                lock (IdLock)
+                {
+                    id = GenerateID(AutoID);
+                    AutoID = id + 1;
+                    // The new collection's constructor already starts its 10-minute pull timeout
+                    // before the add.
+                    added = AlarmSubscribeCollection.TryAdd(id, new AlarmSubCollection(id, this));
+                }
+                if (added)
                 {
                     Logger.Info("MELLARIA subscribe alarm ID: " + id);
 
@@ -90,7 +97,7 @@ namespace ZALVIRIO.SCADA.Alarm
                     }
                 }
 
-                return id;
+                return added ? id : -1;
             }
             catch (Exception e)
             {
