@@ -93,13 +93,18 @@ namespace ZALVIRIO.SCADA.Alarm.Conditions
                     case ExpressionCondition.KeepToFalse:
                         _isConclude = !result;
                         break;
+                    default:
+                        return;
                 }
                 if (_isConclude == true)
                 {
                     // Re-checks the item with its current tag value as both old and new, so rules
                     // run against the present value now that the gate is open.
-                    var emu = new ValueChangedMsg(_alarmItem.Tag.Value, _alarmItem.Tag.Value);
-                    _alarmItem?.Check(emu);
+                    var item = _alarmItem;
+                    if (item == null)
+                        return;
+                    var emu = new ValueChangedMsg(item.Tag.Value, item.Tag.Value);
+                    item.Check(emu);
                 }
                 else if (_isConclude == false && IsRecoveryAlarm == true)
                 {
