@@ -23,16 +23,15 @@ namespace ZALVIRIO.SCADA.Alarm.Rules
         }
 
         /// <summary>
-        /// Unlike the base Check, Enable is not tested here, so disabled child items are checked
-        /// too. Every item is evaluated without stopping early, so each one can update its own
-        /// record.
+        /// Like the base Check, disabled child items are skipped. Every enabled item is evaluated
+        /// without stopping early, so each one can update its own record.
         /// </summary>
         public override bool Check(ValueChangedMsg msg, AlarmItem alarm)
         {
             var isAlarm=false;
             foreach (var rule in ChildRules)
             {
-                if (rule.Check(msg, alarm))
+                if (rule.Enable && rule.Check(msg, alarm))
                 {
                     isAlarm = true;                  
                 }
