@@ -250,7 +250,7 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
                 if (Parent == null || alarm == null)
                     return null;
 
-                string alarmKey = AlarmHelper.GetDefaultKey(alarm.FullName, Parent.Name, Name);
+                string alarmKey = AlarmHelper.GetDefaultKey(alarm.FullName, (Parent as IAlarmRule).AlarmRuleType.ToString(), Name);
                 return alarm.GetAlarmServer().AlarmManager.AlarmRecordCollection.GetAlarmRecord(alarmKey);
             }
             catch (Exception e)
