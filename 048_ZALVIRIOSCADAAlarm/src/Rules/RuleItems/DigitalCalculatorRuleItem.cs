@@ -52,9 +52,8 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
         {
             lock (_checkLock)
             {
-                // This is a reference comparison on boxed values, so it only catches the same
-                // object being passed, not equal values.
-                if (msg.OldValue == msg.Value)
+                // This compares the boxed values by value, so an equal repeated value is skipped.
+                if (Equals(msg.OldValue, msg.Value))
                     return true;
 
                 if (bool.TryParse(Convert.ToString(msg.Value), out bool result))
