@@ -226,10 +226,10 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
             base.InitValue();
             if (Convert.ToString(NoChangeLowLimit).StartsWith("IO") || Convert.ToString(NoChangeLowLimit).StartsWith("Tag"))
             {
-                LowLimitLinkTag = AlarmHelper.GetTag(NoChangeLowLimit.ToString());
-                if (LowLimitLinkTag != null && LowLimitLinkTag is IRealTag)
+                NoChangedLimitLinkTag = AlarmHelper.GetTag(NoChangeLowLimit.ToString());
+                if (NoChangedLimitLinkTag != null && NoChangedLimitLinkTag is IRealTag)
                 {
-                    Value = Convert.ToDouble(LowLimitLinkTag.Value);
+                    NoChangeLimitValue = (int)Convert.ToDouble(NoChangedLimitLinkTag.Value);
                     NoChangedLimitLinkTag.ValueChanged += new EventHandler<TagChangedEventArgs>(NoChangeLimitLinkTag_ValueChanged);
                 }
                 else
