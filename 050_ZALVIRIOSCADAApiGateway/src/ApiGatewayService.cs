@@ -224,7 +224,9 @@ namespace ZALVIRIO.SCADA.ApiGateway
         {
             _hmiServer.Stop();
             _thread?.Stop();
+            StopServer();
             StopService();
+            _isStart = false;
             return true;
         }
 
