@@ -57,7 +57,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.HMI
                     if (!Check(path))
                     {
                         //将path中的前边的文件目录名过滤掉
-                        path = path.Substring(_config.RequestPath.Length);
+                        path = "/" + path.Substring(_config.RequestPath.Length).TrimStart('/');
                         //拼接组合后为文件完整路径
                         string filePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), _config.RootDir) + path;
 
