@@ -35,7 +35,10 @@ namespace ZALVIRIO.SCADA.ApiGateway.HMI
         {
             string path = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), _hmiConfig.RootDir);
 
-            app.UseDeveloperExceptionPage();
+            if (string.Equals(System.Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), "Development", System.StringComparison.OrdinalIgnoreCase))
+            {
+                app.UseDeveloperExceptionPage();
+            }
             app.UseRequestUrlRewirte();
 
             if (Directory.Exists(path))
