@@ -53,7 +53,17 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
                 string Content;
                 // GetResponse throws WebException for a non-success status, so that body is never
                 // read or deserialized.
-                using (StreamReader streamReader = new StreamReader(request.GetResponse().GetResponseStream()))
+                WebResponse response;
+                try
+                {
+                    response = request.GetResponse();
+                }
+                catch (WebException we)
+                {
+                    if (we.Response != null) we.Response.Close();
+                    throw;
+                }
+                using (StreamReader streamReader = new StreamReader(response.GetResponseStream()))
                 {
                     Content = streamReader.ReadToEnd();
                 }
