@@ -136,13 +136,12 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
         /// </summary> 
         public static void CreateTransaction(Action action)
         {
-            // This using only disposes a null reference. The client created on the next line is
-            // not disposed here.
-            using (var redisClient = (IRedisClient)null)
+            // This using returns the pooled client that runs the transaction to the pool.
+            using (var redisClient = GetIRedisClient())
             {
                 try
                 {
-                    using (var trans = GetIRedisClient().CreateTransaction())
+                    using (var trans = redisClient.CreateTransaction())
                     {
                         try
                         {
@@ -200,9 +199,8 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
             {
                 if (redisClient != null)
                 {
-                    // The lock key is deleted again after release, including when the action or
-                    // the acquire threw. This runs even if the lock was never obtained.
-                    redisClient.Remove(lockName);
+                    // The lock key is released by the using block; only the client is returned
+                    // here.
                     redisClient?.Dispose();
                 }
             }
@@ -232,7 +230,6 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
             {
                 if (redisClient != null)
                 {
-                    redisClient.Remove(lockName);
                     redisClient?.Dispose();
                 }
             }
@@ -674,7 +671,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
             try
             {
                 redisClient = GetIRedisClient();
-                var list = redisClient.GetRangeFromSortedSet(key, 0, redisClient.Sets[key].Count).Select
+                var list = redisClient.GetAllItemsFromSet(key).Select
                 (t =>
                 {
                     return JsonSerializer.DeserializeFromString<T>(t);
