@@ -22,6 +22,8 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
 
         private static readonly Dictionary<string, MethodInvokeInfo> cmdMethodDic = new Dictionary<string, MethodInvokeInfo>(StringComparer.OrdinalIgnoreCase);
 
+        private static volatile bool methodsInitialized;
+
         #endregion Fields
 
         private ApiProxyService ApiProxyService;
@@ -83,13 +85,13 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
         }
         private void InitMethods()
         {
-            if (cmdMethodDic.Any())
+            if (methodsInitialized)
             {
                 return;
             }
             lock (LockObj)
             {
-                if (cmdMethodDic.Any())
+                if (methodsInitialized)
                 {
                     return;
                 }
@@ -149,6 +151,8 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
                         //do nothing
                     }
                 }
+
+                methodsInitialized = true;
             }
         }
 
