@@ -48,12 +48,11 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
         }
 
         /// <summary>
-        /// 校验集合的文本表示不为空.
+        /// 校验集合不为null或空.
         /// </summary>
         public static ICollection<T> NotNullOrEmpty<T>(ICollection<T> value, string parameterName)
         {
-            var text = value.ToString();
-            if (string.IsNullOrEmpty(text))
+            if (value == null || value.Count == 0)
             {
                 throw new ArgumentException(parameterName + " can not be null or empty!", parameterName);
             }
