@@ -7,6 +7,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
 
     using Microsoft.AspNetCore.Builder;
     using Microsoft.AspNetCore.Cors.Infrastructure;
+    using Microsoft.AspNetCore.Hosting;
     using Microsoft.AspNetCore.Http;
 
 
@@ -29,7 +30,11 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
 
         public void Configure(IApplicationBuilder app)
         {
-            app.UseDeveloperExceptionPage();
+            var env = app.ApplicationServices.GetService<IHostingEnvironment>();
+            if (env != null && env.IsDevelopment())
+            {
+                app.UseDeveloperExceptionPage();
+            }
             app.UseCors("any");
            
             app.UseMvc(s =>
