@@ -190,7 +190,17 @@ namespace ZALVIRIO.SCADA.Cache
         {
             indexMutex.WaitOne();
             // FileMode.Create truncates first, so the file holds exactly the new JSON.
-            using (FileStream fs = new FileStream(IndexFilePath, FileMode.Create, FileAccess.Write, FileShare.Write))
+            FileStream fs;
+            try
+            {
+                fs = new FileStream(IndexFilePath, FileMode.Create, FileAccess.Write, FileShare.Write);
+            }
+            catch
+            {
+                indexMutex.ReleaseMutex();
+                throw;
+            }
+            using (fs)
             {
                 try
                 {
@@ -367,9 +377,10 @@ namespace ZALVIRIO.SCADA.Cache
                     break;
             }
             // The window starts Overtime units before now and is stepped an hour at a time. The
-            // step comes before the check, so the hour containing the start is skipped. For
-            // example, 90 minutes at 10:20 starts at 08:50 and checks hours 9 and 10 only.
-            DateTime validTime = dt.AddMinutes(-span.TotalMinutes);
+            // step comes before the check, so stepping begins one hour early and the hour
+            // containing the start is checked. For example, 90 minutes at 10:20 starts at 08:50
+            // and checks hours 8, 9 and 10.
+            DateTime validTime = dt.AddMinutes(-span.TotalMinutes).AddHours(-1);
             List<string> filePaths = new List<string>();
             while (validTime <= dt)
             {
@@ -386,7 +397,7 @@ namespace ZALVIRIO.SCADA.Cache
             filePaths = filePaths.Select(t => t.Replace("\\", "/")).ToList();
             // Matching is done on the file name only. Paths are normalized to "/" first so
             // LastIndexOf finds the name. The result is sorted by the full path string, and
-            // ClearCache deletes the first entry.
+            // ClearCache deletes the entry with the oldest write time.
             filePaths = filePaths.Where(t => regex.IsMatch(t.Substring(t.LastIndexOf("/") + 1))).OrderBy(t => t).ToList();
             return filePaths;
         }
@@ -416,7 +427,7 @@ namespace ZALVIRIO.SCADA.Cache
             }
             // Same window as GetValidFiles, but any file in an hour folder counts, without the
             // name filter.
-            DateTime validTime = dt.AddMinutes(-span.TotalMinutes);
+            DateTime validTime = dt.AddMinutes(-span.TotalMinutes).AddHours(-1);
             while (validTime <= dt)
             {
                 validTime = validTime.AddHours(1);
@@ -944,10 +955,10 @@ namespace ZALVIRIO.SCADA.Cache
                                 decimal curDeadLine = (int)Math.Floor((1 - ((double)drives.TotalFreeSpace / (double)drives.TotalSize)) * 100);
                                 if (curDeadLine > item.CacheDeadLine)
                                 {
-                                    // Only one file is deleted per key per pass, the first in path
-                                    // order. Because the pass runs once a minute, a full disk
+                                    // Only one file is deleted per key per pass, the oldest by
+                                    // write time. Because the pass runs once a minute, a full disk
                                     // drains one file per minute per key.
-                                    string delFile = paths.FirstOrDefault();
+                                    string delFile = paths.OrderBy(t => File.GetLastWriteTime(t)).FirstOrDefault();
                                     if (fileLocks.TryGetValue(delFile, out object lockObj))
                                     {
                                         if (lockObj != null)
@@ -980,7 +991,7 @@ namespace ZALVIRIO.SCADA.Cache
                             {
                                 // As with the disk rule, at most one file per key is removed per
                                 // pass, even when the total stays over the limit.
-                                string delFile = paths.FirstOrDefault();
+                                string delFile = paths.OrderBy(t => File.GetLastWriteTime(t)).FirstOrDefault();
                                 if (fileLocks.TryGetValue(delFile, out object lockObj))
                                 {
                                     if (lockObj != null)
@@ -1078,12 +1089,12 @@ namespace ZALVIRIO.SCADA.Cache
                         }
                         // Takes the digits directly before the "_index" suffix, which is the stamp
                         // written by Cache.
-                        partern = @"[\d]+(?=_)";
+                        partern = @"(?<=^" + Regex.Escape(cacheIndex.Data[i].Key) + @")[\d]+(?=_)";
                         Regex dateregex = new Regex(partern);
                         //删除超时文件
                         foreach (var file in overtimeDirs)
                         {
-                            long fileDate = Convert.ToInt64(dateregex.Match(file).Value);
+                            long fileDate = Convert.ToInt64(dateregex.Match(Path.GetFileName(file)).Value);
                             if (fileDate <= validDate)
                             {
                                 var lockObj = GetFilelock(file);
