@@ -73,9 +73,8 @@ namespace ZALVIRIO.SCADA.Common.Collection
 
         public bool Remove(T item)
         {
-            if (item == null) return false;
+            if (item == null || !_collectionList.Remove(item)) return false;
             item.Renamed -= item_Renamed;
-            _collectionList.Remove(item);
             // The key is the current Name; the Renamed handler keeps the dictionary keyed by
             // current names.
             _collectionDictionary.TryRemove(item.Name, out var t);
@@ -154,8 +153,8 @@ namespace ZALVIRIO.SCADA.Common.Collection
         object IList.this[int index]
         {
             get => _collectionList[index];
-            // This updates only the list; the dictionary, Parent and notifications are untouched.
-            set => _collectionList[index] = Cast(value);
+            // This replaces the child in both the list and the dictionary, as the typed indexer does.
+            set => ReplaceAt(index, Cast(value));
         }
 
         public bool IsReadOnly { get; private set; }
@@ -218,8 +217,26 @@ namespace ZALVIRIO.SCADA.Common.Collection
         public T this[int index]
         {
             get => _collectionList[index];
-            // Setting by index changes the list only, not the name dictionary.
-            set => _collectionList[index] = value;
+            // Setting by index detaches the old child and indexes the new one by name.
+            set => ReplaceAt(index, value);
+        }
+
+        private void ReplaceAt(int index, T item)
+        {
+            if (item == null)
+                throw new ArgumentNullException("item");
+            T old = _collectionList[index];
+            if (ReferenceEquals(old, item))
+                return;
+            if (string.IsNullOrEmpty(item.Name) || (item.Name != old.Name && _collectionDictionary.ContainsKey(item.Name)))
+                throw new Exception("name is null or name already exists");
+            old.Renamed -= item_Renamed;
+            _collectionDictionary.TryRemove(old.Name, out _);
+            (_parent as ICollectionNotify)?.NotifyItemRemoved(old);
+            old.Parent = null;
+            item.Parent = _parent;
+            _collectionList[index] = item;
+            AddItemToDictionary(item);
         }
 
         #endregion
