@@ -39,8 +39,8 @@ namespace ZALVIRIO.SCADA.Common.Helper
         {
             using (var provider = HashAlgorithm.Create())
             {
-                using (var fs1 = new FileStream(fileName1, FileMode.Open))
-                using (var fs2 = new FileStream(fileName2, FileMode.Open))
+                using (var fs1 = new FileStream(fileName1, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (var fs2 = new FileStream(fileName2, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     var hash1 = provider.ComputeHash(fs1);
                     var hash2 = provider.ComputeHash(fs2);
