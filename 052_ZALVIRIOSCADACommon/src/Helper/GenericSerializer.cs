@@ -213,7 +213,7 @@ namespace ZALVIRIO.SCADA.Common.Helper
             if (File.Exists(fileName))
                 File.Delete(fileName);
 
-            DirectoryInfo folder = new DirectoryInfo(Path.GetDirectoryName(fileName));
+            DirectoryInfo folder = new DirectoryInfo(Path.GetDirectoryName(Path.GetFullPath(fileName)));
             if (!folder.Exists)
                 folder.Create();
 
