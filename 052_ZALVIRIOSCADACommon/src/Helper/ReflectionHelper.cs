@@ -62,11 +62,13 @@ namespace ZALVIRIO.SCADA.Common.Helper
                         }
                         else if (src is IDictionary dictionary)
                         {
-                            // The key is looked up as the bracket text. It is then converted to
-                            // the dictionary's first generic argument for the read.
-                            if (dictionary.Contains(itemIndex))
+                            // The bracket text is converted to the dictionary's first generic
+                            // argument, and that key is used for the lookup and the read.
+                            var keyTypes = src.GetType().GetGenericArguments();
+                            object key = keyTypes.Length > 0 ? ChangeType(itemIndex, keyTypes[0]) : itemIndex;
+                            if (key != null && dictionary.Contains(key))
                             {
-                                return dictionary[Convert.ChangeType(itemIndex, src.GetType().GetGenericArguments()[0])];
+                                return dictionary[key];
                             }
                         }
                     }
@@ -81,9 +83,11 @@ namespace ZALVIRIO.SCADA.Common.Helper
                         }
                         else if (val is IDictionary dictionary)
                         {
-                            if (dictionary.Contains(itemIndex))
+                            var keyTypes = val.GetType().GetGenericArguments();
+                            object key = keyTypes.Length > 0 ? ChangeType(itemIndex, keyTypes[0]) : itemIndex;
+                            if (key != null && dictionary.Contains(key))
                             {
-                                return dictionary[Convert.ChangeType(itemIndex, val.GetType().GetGenericArguments()[0])];
+                                return dictionary[key];
                             }
                         }
                     }
