@@ -50,7 +50,7 @@ namespace ZALVIRIO.SCADA.Common.Log
                 if (logrows.Length > 3 &&
                     DateTime.TryParse(logrows[0] + ":" + logrows[1] + ":" + logrows[2], out triggerTime))
                 {
-                    content = logrows[3].TrimStart(' ');
+                    content = string.Join(":", logrows, 3, logrows.Length - 3).TrimStart(' ');
                 }
                 else
                 {
