@@ -280,6 +280,10 @@ namespace ZALVIRIO.SCADA.Common.Object
                         Add(FullName, this);
                     }
                 }
+                else if (!(this is IServer) && !string.IsNullOrEmpty(_name))
+                {
+                    Add(FullName, this);
+                }
             }
         }
 
