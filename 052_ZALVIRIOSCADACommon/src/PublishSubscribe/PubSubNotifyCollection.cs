@@ -223,12 +223,12 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
         /// </summary>
         public virtual IBaseObject DeepClone()
         {
-            return JsonHelper.JsonDeserialize(JsonHelper.JsonSerialize(this), GetType()) as BaseObject;
+            return JsonHelper.JsonDeserialize(JsonHelper.JsonSerialize(this), GetType()) as IBaseObject;
         }
 
         public virtual IBaseObject ShallowClone()
         {
-            return Clone() as BaseObject;
+            return Clone() as IBaseObject;
         }
     }
 }
