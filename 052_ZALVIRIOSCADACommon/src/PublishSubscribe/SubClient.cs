@@ -69,18 +69,25 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
             List<Msg> results = null;
             if (SubscribeSetting.DataCacheMode == DataCacheMode.ProcessData)
             {
-                if (Data.Count > 0)
+                lock (SyncLock)
                 {
-                    results = Data;
-                    Data = new List<Msg>();
+                    if (Data.Count > 0)
+                    {
+                        results = Data;
+                        Data = new List<Msg>();
+                    }
                 }
             }
             else
             {
                 // Returns one message per key, ordered by timestamp with the oldest first.
                 results = new List<Msg>();
-                var dataDic = this.LatestDataCache;
-                LatestDataCache = new ConcurrentDictionary<string, LatestDataCache>();
+                ConcurrentDictionary<string, LatestDataCache> dataDic;
+                lock (SyncLock)
+                {
+                    dataDic = this.LatestDataCache;
+                    LatestDataCache = new ConcurrentDictionary<string, LatestDataCache>();
+                }
                 foreach (var item in dataDic.Values.OrderBy(item=>item.Data.TimeStamp))
                 {
                     results.Add(item.Data);
@@ -119,6 +126,7 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
             {
                 if ((Parent as SubClientManager).Project.State != ProjectState.Running)
                 {
+                    _timer?.Change(pushSubscribeSetting.Interval, -1);
                     return;
                 }
 
@@ -247,11 +255,11 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
             if (SubscribeSetting.DataCacheMode != DataCacheMode.ProcessData)
             {
                 var data = new LatestDataCache(msg);
-                LatestDataCache[data.Key] = data;
+                lock (SyncLock) { LatestDataCache[data.Key] = data; }
             }
             else
             {
-                Data.Add(msg);
+                lock (SyncLock) { Data.Add(msg); }
             }
 
             if (!SubscribeSetting.IsMELLARIASubscribe())
