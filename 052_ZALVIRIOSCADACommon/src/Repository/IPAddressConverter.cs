@@ -44,7 +44,11 @@ namespace ZALVIRIO.SCADA.Common.Repository
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             var jToken = JToken.Load(reader);
-            // Parse throws on a malformed address or on a JSON null.
+            if (jToken.Type == JTokenType.Null)
+            {
+                return null;
+            }
+            // Parse throws on a malformed address.
             return IPAddress.Parse(jToken.Value<string>());
         }
     }
