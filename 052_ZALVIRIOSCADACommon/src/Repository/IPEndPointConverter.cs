@@ -34,6 +34,10 @@ namespace ZALVIRIO.SCADA.Common.Repository
         /// </summary>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
             JObject jsonObject = JObject.Load(reader);
             IPAddress address = jsonObject["Address"].ToObject<IPAddress>(serializer);
             int port = jsonObject["Port"].Value<int>();
