@@ -192,12 +192,12 @@ namespace ZALVIRIO.SCADA.Database
         {
             if (_cacheManager != null && CacheEnabled)
             {
-                _cacheManager.AddCache(insertObj);
+                _cacheManager.AddCache(insertObj, tableName);
                 return true;
             }
             else
             {
-                return DBClient.Insert<T>(insertObj);
+                return DBClient.InsertRange(new T[] { insertObj }, tableName);
             }
         }
 
@@ -550,7 +550,7 @@ namespace ZALVIRIO.SCADA.Database
                 }
                 catch (Exception e)
                 {
-                    _log.Error("GetCache Error:" + e.Message + "," + e.StackTrace);
+                    _log?.Error("GetCache Error:" + e.Message + "," + e.StackTrace);
                 }
                 return result;
             });
