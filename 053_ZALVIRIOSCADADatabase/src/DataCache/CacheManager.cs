@@ -29,9 +29,10 @@ namespace ZALVIRIO.SCADA.Database.DataCache
 
         private bool _disconnected = true;
 
-        private bool _queueProcessThreadEnded;
+        // True until the thread is started, so Stop does not wait for a thread that never ran.
+        private bool _queueProcessThreadEnded = true;
 
-        private bool _autoSubmitThreadEnded;
+        private bool _autoSubmitThreadEnded = true;
 
         private readonly ConcurrentQueue<MearsurementDatas> _caches = new ConcurrentQueue<MearsurementDatas>();
 
@@ -120,11 +121,11 @@ namespace ZALVIRIO.SCADA.Database.DataCache
             _cacheFilePath = cacheFilePath;
             _offlineEnabled = offlineEnabled;
             _Measurements = Measurements;
-            _moudleName = Measurements.FirstOrDefault();
+            _moudleName = Measurements?.FirstOrDefault();
             // This runs before Init moves _cacheFilePath into the Caches subfolder, so the
-            // project-level check watches the project path. It also overwrites StorageDir and
-            // CheckInterval on the shared DiskSpaceLimit object, so CreateDiskLimitManager below
-            // receives the same object with those values.
+            // project-level check watches the project path. It sets StorageDir and
+            // CheckInterval on its own copy of the DiskSpaceLimit object, so CreateDiskLimitManager
+            // below receives the original values.
             _projectdiskManager = CreateProjectDicskManager(databaseStrategies?.DiskSpaceLimit, notifier);
 
             // Database disk monitoring applies only to a local InfluxDB service. Pruning there
@@ -176,12 +177,14 @@ namespace ZALVIRIO.SCADA.Database.DataCache
                     DataRecoveryManager = new DataRecoveryManager(_dBClient, _log, _cacheFileManager, _cacheFilePath, _databaseStrategies?.RpName);
                 }
                 var _queueProcessThread = new Thread(QueueProcess) { IsBackground = true };
+                _queueProcessThreadEnded = false;
                 _queueProcessThread.Start();
                 var _autoSubmitThread = new Thread(AutoSubmit)
                 {
                     Priority = ThreadPriority.Highest,
                     IsBackground = true
                 };
+                _autoSubmitThreadEnded = false;
                 _autoSubmitThread.Start();
                 if (_databaseStrategies != null && _databaseStrategies.AutoEnabled == true)
                 {
@@ -448,7 +451,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
             {
                 return new List<CacheFileInfo>();
             }
-            merge = DataRecoveryManager.GetRecoveryFailed();
+            merge = DataRecoveryManager?.GetRecoveryFailed() ?? new List<string>();
             var memoryFieldName = GetMemoryFileName();
             var deleteFaildName = FileHelper.GetDeleteFailed(_cacheFilePath);
 
@@ -739,9 +742,9 @@ namespace ZALVIRIO.SCADA.Database.DataCache
         {
             _diskLimitManager?.Stop();
             _exit = true;
-            // This loop waits only while a thread has already ended, so it usually falls straight
-            // through and the flush below can run alongside the last thread iterations.
-            while (_queueProcessThreadEnded || _autoSubmitThreadEnded)
+            // This loop waits until both worker threads have ended, so the flush below does not
+            // run alongside their last iterations.
+            while (!_queueProcessThreadEnded || !_autoSubmitThreadEnded)
             {
                 Thread.Sleep(200);
             }
@@ -753,13 +756,17 @@ namespace ZALVIRIO.SCADA.Database.DataCache
                 HandleAutoSubmit();
             }
 
-            // Loops until the queue is empty. If the oldest file is not in memory, nothing is
-            // dequeued and Stop keeps waiting.
+            // Loops until the queue is empty. If the oldest file is not in memory, the next
+            // queued buffer's file is registered for later replay.
             while (_caches?.Count > 0)
             {
                 if (CheckCacheState(out string firstFileName2))
                 {
                     HandleAutoSubmit();
+                }
+                else if (_caches.TryDequeue(out MearsurementDatas pending))
+                {
+                    _cacheFileManager.Add(pending?.CacheFileInfo?.FullName);
                 }
                 Thread.Sleep(10);
             }
@@ -881,6 +888,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
         {
             if (diskSpaceLimit != null)
             {
+                diskSpaceLimit = JsonConvert.DeserializeObject<DiskSpaceLimit>(JsonConvert.SerializeObject(diskSpaceLimit));
                 diskSpaceLimit.StorageDir = _cacheFilePath;
                 diskSpaceLimit.CheckInterval = 1;
             }
