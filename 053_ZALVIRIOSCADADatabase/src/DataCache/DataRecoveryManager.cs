@@ -462,9 +462,8 @@ namespace ZALVIRIO.SCADA.Database.DataCache
         }
 
         /// <summary>
-        /// Each call reads at most one marker file, the first one that opens. It returns right
-        /// after it, and also returns as soon as a listed marker is missing. Markers that throw
-        /// while being read are passed over.
+        /// Each call reads every marker file that opens. A listed marker that is missing is
+        /// skipped. Markers that throw while being read are passed over.
         /// </summary>
         private List<string> GetDeletFaildFiels()
         {
@@ -478,7 +477,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
                     {
                         if (!File.Exists(item.FullName))
                         {
-                            return faildResult;
+                            continue;
                         }
                         using (FileStream faildFileStream = new FileStream(item.FullName, FileMode.Open, FileAccess.Read))
                         {
@@ -501,7 +500,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
                             {
                                 FileHelper.DeleteFile(item.FullName);
                             }
-                            return faildResult;
+                            continue;
                         }
                     }
                     catch (Exception)
