@@ -14,7 +14,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
         public const string DiskSpaceCeilingReached = "DiskSpaceCeilingReached";
 
         private static object _lock = new object();
-        private static Dictionary<string, DiskLimitManager> _instances;
+        private static Dictionary<string, DiskLimitManager> _instances = new Dictionary<string, DiskLimitManager>();
 
         public static DiskLimitManager GetDiskLimitManager(IDBClient dBClient, DiskSpaceLimit diskSpaceLimit, IDbLog dbLog)
         {
@@ -61,7 +61,7 @@ namespace ZALVIRIO.SCADA.Database.DataCache
         {
             lock (_lock)
             {
-                // _instances is only assigned here, so Reset must run before either getter.
+                // A fresh dictionary means the next getter call builds a new manager.
                 _instances = new Dictionary<string, DiskLimitManager>();
             }
         }
