@@ -93,7 +93,7 @@ namespace ZALVIRIO.SCADA.Database.OfflineCache
             {
                 // Expects the name as module_time: the module must not contain '_', and a name
                 // with no '_' makes the index below throw.
-                string[] fileInfoArray = _fileName.Split('_');
+                string[] fileInfoArray = Path.GetFileNameWithoutExtension(_fileName).Split('_');
                 _moudleName = fileInfoArray[0];
                 UnixTimeInMillis = UtilConvert.ObjToLong(fileInfoArray[1]);
                 _timeStamp = UtilConvert.FromUnixTime(UnixTimeInMillis);
