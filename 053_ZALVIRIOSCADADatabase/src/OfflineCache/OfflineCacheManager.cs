@@ -117,7 +117,9 @@ namespace ZALVIRIO.SCADA.Database.OfflineCache
             }
                 try
                 {
-                    fileStream = new FileStream(fullName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+                    // Unbuffered, so a failed write leaves nothing pending and the stream stays
+                    // usable for later points.
+                    fileStream = new FileStream(fullName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.Read, 0);
                     isFileOpen = true;
                 }
                 catch(Exception ex)
@@ -143,9 +145,8 @@ namespace ZALVIRIO.SCADA.Database.OfflineCache
             }
             catch (Exception e)
             {
-                // On a write error the stream is released and the exception is logged, not
-                // rethrown.
-                fileStream?.Dispose();
+                // On a write error the exception is logged, not rethrown. The stream stays open,
+                // so later points reach the file once the error clears.
                 _log?.Warn("离线文件写入失败:"+e.Message+",堆栈信息:"+e.StackTrace);
             }
         }
@@ -348,6 +349,10 @@ namespace ZALVIRIO.SCADA.Database.OfflineCache
         private void CreateDir(string parentName)
         {
             string path = Path.GetDirectoryName(parentName);
+            if (string.IsNullOrEmpty(path))
+            {
+                return;
+            }
             if (!Directory.Exists(path))
             {
                 CreateDir(path);
