@@ -186,6 +186,7 @@ namespace ZALVIRIO.SCADA.DataHelper.Utilities
                     if (!dayTemp.GetDirectories().Any())
                     {
                         DeleteFolder(dayTemp.FullName);
+                        continue;
                     }
 
                     var hourDirs = dayTemp.GetDirectories().OrderBy(m => m.CreationTime);
@@ -196,6 +197,7 @@ namespace ZALVIRIO.SCADA.DataHelper.Utilities
                         if (!hourTmp.GetDirectories().Any())
                         {
                             DeleteFolder(hourTmp.FullName);
+                            continue;
                         }
                         // Only minute folders with name + 1 below the current local minute are
                         // checked. At minute 30 that is 0..28, in every hour folder. A name that
