@@ -32,6 +32,8 @@ namespace ZALVIRIO.SCADA.DataService.Cache
 
         private DateTime _lastTime = DateTime.MinValue;
 
+        private readonly object _fileLock = new object();
+
         internal CacheConfig CacheConfig { get; set; }
 
         public CacheClient(CacheConfig cacheConfig, string fileName)
@@ -159,7 +161,8 @@ namespace ZALVIRIO.SCADA.DataService.Cache
                 // Newlines are stripped so that each message takes exactly one line, which
                 // LoadCacheFiles reads line by line.
                 content = content.Replace(Environment.NewLine, "") + Environment.NewLine;
-                File.AppendAllText(path, content);
+                lock (_fileLock)
+                    File.AppendAllText(path, content);
             }
             catch (Exception ex)
             {
@@ -211,6 +214,7 @@ namespace ZALVIRIO.SCADA.DataService.Cache
             List<T> allMessages = new List<T>();
             string[] files = Directory.GetFiles(FilePath, "*.smsg");
 
+            lock (_fileLock)
             foreach (var file in files)
             {
                 try
@@ -250,6 +254,9 @@ namespace ZALVIRIO.SCADA.DataService.Cache
 
         public void Dispose()
         {
+            IsStarted = false;
+            ThreadSend?.Stop();
+            ThreadSend = null;
             this.SaveCollection?.Dispose();
             this.SaveCollection = null;
             _timerClose.Dispose();
