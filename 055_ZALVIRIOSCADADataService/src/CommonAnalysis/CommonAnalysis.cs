@@ -281,10 +281,10 @@ namespace ZALVIRIO.SCADA.DataService.CommonAnalysis
                         }
                         else
                         {
-                                var pInfo = obj.GetType().GetPropertyInfo(propertyName);
+                                var pInfo = obj.GetType().GetPropertyInfo(propertyNames[0]);
                                 if (pInfo == null)
                                 {
-                                        var field = obj.GetType().GetFieldInfo(propertyName);
+                                        var field = obj.GetType().GetFieldInfo(propertyNames[0]);
                                         if (field != null)
                                         {
                                                 return field?.GetValue(obj);
@@ -454,8 +454,8 @@ namespace ZALVIRIO.SCADA.DataService.CommonAnalysis
 
                 /// <summary>
                 /// Records each variable-symbol pair as start position mapped to the following
-                /// character, then recurses on the rest. Positions in later calls are relative to
-                /// the substring, not to the original string. dic must be supplied by the caller,
+                /// character, then recurses on the rest. Positions found in later calls are shifted
+                /// so that they are relative to the original string. dic must be supplied by the caller,
                 /// because one created here is lost.
                 /// </summary>
                 public static void GetIndexAndChar(
@@ -482,10 +482,15 @@ namespace ZALVIRIO.SCADA.DataService.CommonAnalysis
                                 index++;
                         }
 
-                        if (list.Count == 0) return;
+                        if (list.Count < 2) return;
 
                         dic.Add(list[0], list[1] + 1 >= str.Length ? '*' : str[list[1] + 1]);
-                        GetIndexAndChar(str.Substring(index), variableSymbol, dic);
+                        var rest = new Dictionary<int, char>();
+                        GetIndexAndChar(str.Substring(index), variableSymbol, rest);
+                        foreach (var kv in rest)
+                        {
+                                dic.Add(kv.Key + index, kv.Value);
+                        }
                 }
 
                 /// <summary>
