@@ -14,6 +14,8 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
     public class MqttChannel : BaseDataServiceChannel
     {
         private bool _isStart;
+        private volatile Thread _reconnectThread;
+        private readonly object _clientLock = new object();
         public MqttClient MqttClient;
         private MqttLinkConfig _config;
 
@@ -50,6 +52,7 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
             MqttClient.Start();
             _isStart = true;
             Thread thread = new Thread(OnTrick);
+            _reconnectThread = thread;
             thread.Start();
 
             if (!string.IsNullOrWhiteSpace(_config.IsLinkMQTTStatus))
@@ -69,11 +72,14 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
 
         internal override void Stop()
         {
-            if (MqttClient != null)
+            lock (_clientLock)
             {
-                MqttClient.Stop();
-                MqttClient.Dispose();
-                MqttClient = null;
+                if (MqttClient != null)
+                {
+                    MqttClient.Stop();
+                    MqttClient.Dispose();
+                    MqttClient = null;
+                }
             }
             ItemDictionary.Clear();
             TopicAndQos.Clear();
@@ -120,7 +126,7 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
         /// </summary>
         private void OnTrick()
         {
-            while (_isStart)
+            while (_isStart && Thread.CurrentThread == _reconnectThread)
             {
                 Connect();
                 Thread.Sleep(_config.ReconnectInterval);
@@ -132,29 +138,33 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
         /// </summary>
         private void Connect()
         {
-            try 
-            { 
-                if (!IsConnect)
-                {
-                    // Always disconnects before connecting again, so a half-open client is reset.
-                    MqttClient.Disconnect();
-                    MqttClient.Connect();
-                }
-            }
-            catch 
-            { 
-            }
-            finally
+            lock (_clientLock)
             {
-                // Runs even after a failed connect, so the cache is replayed and the status tag
-                // stays current on every pass.
-                if (IsConnect)
-                {
-                    MqttClient.LoadCacheMsg();
+                if (MqttClient == null) return;
+                try 
+                { 
+                    if (!IsConnect)
+                    {
+                        // Always disconnects before connecting again, so a half-open client is reset.
+                        MqttClient.Disconnect();
+                        MqttClient.Connect();
+                    }
                 }
-                if (_connTag != null)
+                catch 
+                { 
+                }
+                finally
                 {
-                    _connTag.Value = IsConnect;
+                    // Runs even after a failed connect, so the cache is replayed and the status tag
+                    // stays current on every pass.
+                    if (IsConnect)
+                    {
+                        MqttClient.LoadCacheMsg();
+                    }
+                    if (_connTag != null)
+                    {
+                        _connTag.Value = IsConnect;
+                    }
                 }
             }
         }
