@@ -22,6 +22,7 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
         /// runs only while it stays true.
         /// </summary>
         private bool _isStarted = true;
+        private volatile Thread _trickThread;
         private SocketClient _socketClient;
         /// <summary>
         /// Cleared by SendClient.OnConnected before the address setup is sent, and set when the
@@ -59,9 +60,10 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
             }
 
             Log.Logger.Info($"{DataLink?.FullName}开启");
-            // Each Start launches a new reconnect thread, so calling Start twice without Stop
-            // leaves two loops running.
+            // Each Start launches a new reconnect thread; a loop from an earlier Start ends after
+            // its current pass.
             var thread = new Thread(OnTrick);
+            _trickThread = thread;
             thread.Start();
         }
 
@@ -84,7 +86,7 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
 
         private void OnTrick()
         {
-            while (_isStarted)
+            while (_isStarted && _trickThread == Thread.CurrentThread)
             {
                 try
                 {
