@@ -67,7 +67,7 @@ namespace ZALVIRIO.SCADA.DataService.Queue
                 IgnoreLastConsumedOffset = true,
                 RetryMessageInterval = _config.ReceiveMessageCount,
                 MessageHandleMode = MessageHandleMode.Parallel,
-                ConsumeFromWhere = _config.ReceiveMode == ReceiveMode.FirstOffSet ? ConsumeFromWhere.LastOffset : ConsumeFromWhere.FirstOffset
+                ConsumeFromWhere = _config.ReceiveMode == ReceiveMode.FirstOffSet ? ConsumeFromWhere.FirstOffset : ConsumeFromWhere.LastOffset
             };
             _setting.SocketSetting.ReconnectToServerInterval = _config.ReconnectInterval * 1000;
             _consumer = new Consumer(_config.ReceiveGroup, _setting, _config.ReceiveName);
@@ -91,22 +91,30 @@ namespace ZALVIRIO.SCADA.DataService.Queue
         private void Ontrick(object state)
         {
             var timeoutCancellationTokenSource = new CancellationTokenSource();
-            try
+            Task.Factory.StartNew(() =>
             {
-                Task.Factory.StartNew(() =>
+                try
                 {
                     var messages = _consumer.PullMessages(_config.ReceiveMessageCount, _config.ReceiveTimeOut, timeoutCancellationTokenSource.Token);
                     ReceiveMessage(messages);
-                });
-            }
-            catch (Exception ex)
-            {
-                if (_consumer != null && !_consumer.IsStart)
-                {
-                    _consumer.Start();
                 }
-                Logger.WarnException(ex);
-            }
+                catch (Exception ex)
+                {
+                    try
+                    {
+                        var consumer = _consumer;
+                        if (consumer != null && !consumer.IsStart)
+                        {
+                            consumer.Start();
+                        }
+                    }
+                    catch (Exception startEx)
+                    {
+                        Logger.WarnException(startEx);
+                    }
+                    Logger.WarnException(ex);
+                }
+            });
         }
         /// <summary>
         /// 消息消费
