@@ -41,6 +41,8 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
 
         private ITag _connTag;
 
+        private volatile Thread _loopThread;
+
         public RabbitMQSendClient SendClient { get; set; }
 
         public EventingBasicConsumer RecClient { get; set; }
@@ -104,6 +106,7 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
             // A foreground thread: it keeps the process alive until Stop clears _isStarted and the
             // current sleep ends.
             Thread thread = new Thread(OnTrick);
+            _loopThread = thread;
             thread.Start();
 
             // The status tag path is optional; an unknown path or a non-tag object only logs and
@@ -141,7 +144,7 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
         /// </summary>
         private void OnTrick()
         {
-            while (_isStarted)
+            while (_isStarted && _loopThread == Thread.CurrentThread)
             {
                 try
                 {
@@ -216,8 +219,8 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
         }
 
         /// <summary>
-        /// A channel or connection is only closed and nulled while still open; an already closed
-        /// one stays referenced until replaced by Connect.
+        /// A channel is only closed and nulled while still open; an already closed one stays
+        /// referenced until replaced by Connect. The connection is always released.
         /// </summary>
         private void Cleanup()
         {
@@ -268,16 +271,28 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
                         {
                             Logger.Error(DataLink?.FullName + "重新连接，正在尝试关闭之前的连接，但遇到错误：" + ioe.Message);
                         }
-                        // Unhooked so the shutdown caused by this close, or by a stale connection,
-                        // cannot mark a new connection as down.
-                        _rabbitMQConnection.ConnectionShutdown -= Connection_ConnectionShutdown;
-                        _rabbitMQConnection = null;
-
-                        if (RecClient != null)
+                    }
+                    else
+                    {
+                        // A connection that is not open may still be recovering; aborting ends that.
+                        try
                         {
-                            RecClient.Received -= Consumer_Received;
-                            RecClient = null;
+                            _rabbitMQConnection.Abort();
                         }
+                        catch (Exception ioe)
+                        {
+                            Logger.Error(DataLink?.FullName + "重新连接，正在尝试关闭之前的连接，但遇到错误：" + ioe.Message);
+                        }
+                    }
+                    // Unhooked so the shutdown caused by this close, or by a stale connection,
+                    // cannot mark a new connection as down.
+                    _rabbitMQConnection.ConnectionShutdown -= Connection_ConnectionShutdown;
+                    _rabbitMQConnection = null;
+
+                    if (RecClient != null)
+                    {
+                        RecClient.Received -= Consumer_Received;
+                        RecClient = null;
                     }
                 }
             }
