@@ -177,6 +177,7 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
                 if (_alarmCommand != null)
                 {
                     _alarmCommand.UnsubscribeAlarm(_alarmSub);
+                    _alarmSub = -1;
                 }
             }
         }
