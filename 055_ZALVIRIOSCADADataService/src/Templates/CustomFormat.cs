@@ -83,8 +83,8 @@ namespace ZALVIRIO.SCADA.DataService.Templates
             {
                 return;
             }
-            //解决字符串中标签出现在倒数第四位之前第一位后最后一位之后，解决逗号分隔符标签前一位和后一位有逗号分隔时出错问题
-            string[] splitStr = Format.Replace("{", "").Replace("}", "").Replace("\r\n", "").Replace("\t", "").Replace("\\", "").Replace("\n", "").Trim().Split(',');
+            //解决字符串中标签出现在倒数第四位之前第一位后最后一位之后，解决分隔符标签前一位和后一位有分隔符分隔时出错问题
+            string[] splitStr = Format.Replace("{", "").Replace("}", "").Replace("\r\n", "").Replace("\t", "").Replace("\\", "").Replace("\n", "").Trim().Split(MessageSplitSymbol);
             for (int i = splitStr.Length - 1; i >= 0; i--)
             {
                 var value = CommonAnalysis.CommonAnalysis.GetIndexTuple(splitStr[i], VariableSymbol);
