@@ -119,7 +119,7 @@ namespace ZALVIRIO.SCADA.DataService.Templates
 
         public void TemplateCompatible()
         {
-            if (TopicTemplate == null && !string.IsNullOrEmpty(TopicString))
+            if (_topicFormat == null && !string.IsNullOrEmpty(TopicString))
             {
                 TopicTemplate = new CustomFormat()
                 {
@@ -131,7 +131,7 @@ namespace ZALVIRIO.SCADA.DataService.Templates
                 };
             }
 
-            if (MessageTemplate == null && !string.IsNullOrEmpty(MessageString))
+            if (_messageFormat == null && !string.IsNullOrEmpty(MessageString))
             {
                 MessageTemplate = new CustomFormat()
                 {
