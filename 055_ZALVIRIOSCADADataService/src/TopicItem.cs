@@ -111,11 +111,10 @@ namespace ZALVIRIO.SCADA.DataService
             {
                 return;
             }
-            // The topic is formatted before Tag is resolved, so a topic template sees a null Tag
-            // on first Init.
-            FormatTopic();
+            // The topic is formatted after Tag is resolved, so a topic template sees the bound Tag.
             if (string.IsNullOrEmpty(FullTagPath))
             {
+                FormatTopic();
                 return;
             }
             IBaseObject baseObject = null;
@@ -130,6 +129,7 @@ namespace ZALVIRIO.SCADA.DataService
             {
                 Logger.Warn($"Topic link {FullTagPath} not find");
             }
+            FormatTopic();
         }
 
         internal override void Start(DataLink link)

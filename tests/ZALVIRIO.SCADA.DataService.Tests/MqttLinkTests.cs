@@ -44,6 +44,17 @@ namespace ZALVIRIO.SCADA.DataService.Tests
         }
 
         [Fact]
+        public void TopicTemplateWithATagVariableTakesTheBoundTag()
+        {
+            Assert.True(DataServiceFixture.WaitFor(() => Tag("Tag.Demo.MqttOnline").Value is true));
+            Tag("Tag.Demo.Temp").Value = 22.75;
+
+            // Topic template "bytag/$key$" of the item TempByKey: $key$ is its tag's full name.
+            Assert.True(DataServiceFixture.WaitFor(() => _fx.Published.Any(m => m.Topic == "bytag/Tag.Demo.Temp" && double.Parse(m.Payload, System.Globalization.CultureInfo.InvariantCulture) == 22.75)),
+                "published: " + string.Join(" | ", _fx.Published.Select(m => m.Topic + " " + m.Payload)));
+        }
+
+        [Fact]
         public void ValuesOfALostBrokerGoToTheDiskCacheAndOutOnReconnect()
         {
             Assert.True(DataServiceFixture.WaitFor(() => Tag("Tag.Demo.MqttOnline").Value is true));
