@@ -50,14 +50,14 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
                 }
                 else
                 {
+                    if (request.Method == HttpMethod.Get || request.Method == HttpMethod.Put || request.Method == HttpMethod.Delete || request.Method == HttpMethod.Post)
+                    {
+                        ValidateRequestHeader(request);
+                    }
                     return base.SendAsync(request, cancellationToken).ContinueWith(t =>
                     {
                         HttpResponseMessage resp = t.Result;
                         resp.Headers.Add(AccessControlAllowOrigin, request.Headers.GetValues(Origin).First());
-                        if (request.Method == HttpMethod.Get || request.Method == HttpMethod.Put || request.Method == HttpMethod.Delete)
-                        {
-                            ValidateRequestHeader(request);
-                        }
                         return resp;
                     }, cancellationToken);
                 }
@@ -65,7 +65,7 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
             else
             {
                 //检查CSRFToken
-                if (request.Method == HttpMethod.Get || request.Method == HttpMethod.Put || request.Method == HttpMethod.Delete)
+                if (request.Method == HttpMethod.Get || request.Method == HttpMethod.Put || request.Method == HttpMethod.Delete || request.Method == HttpMethod.Post)
                 {
                     ValidateRequestHeader(request);
                 }
