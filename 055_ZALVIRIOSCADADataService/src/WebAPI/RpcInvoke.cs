@@ -179,9 +179,9 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
                     }
 
                 }
-                commandMethods = methods.ToLookup(t => t.MethodName);
+                var lookup = methods.ToLookup(t => t.MethodName);
 
-                foreach (var grouping in commandMethods)
+                foreach (var grouping in lookup)
                 {
 
                     foreach (var item in grouping.ToLookup(t => t.MethodInfo.GetParameters().Length).Where(t => t.Count() > 1))
@@ -202,6 +202,7 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
                         Logger.Exception(ex);
                     }
                 }
+                commandMethods = lookup;
             }
         }
 
