@@ -38,7 +38,7 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
                     for (int i = 0; i < paras.Length; i++)
                     {
                         var tp = paras[i].ParameterType;
-                        if (((object[])msg.Paras)[i].GetType() != tp)
+                        if (((object[])msg.Paras)[i] != null && ((object[])msg.Paras)[i].GetType() != tp)
                         {
                             //参数类型转换
                             var jsonstr = JsonHelper.JsonSerialize(((object[])msg.Paras)[i]);
