@@ -177,6 +177,7 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
             try
             {
                 _isStart = false;
+                _scanIp = false;
                 StopServer();
             }
             catch
