@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using ZALVIRIO.SCADA.EventBus.Interface;
+using ZALVIRIO.SCADA.EventBus.Log;
 
 namespace ZALVIRIO.SCADA.EventBus
 {
@@ -93,7 +94,11 @@ namespace ZALVIRIO.SCADA.EventBus
                 }
                 // The same info is appended again on each bind, so repeated binds add duplicates
                 // here; delivery below removes duplicate sessions.
-                this.EventMaps[guid].Add(eventInfo);
+                var clientList = this.EventMaps[guid];
+                lock (clientList)
+                {
+                    clientList.Add(eventInfo);
+                }
 
 
                 if (!this.SessionMaps.ContainsKey(eventInfo))
@@ -101,9 +106,13 @@ namespace ZALVIRIO.SCADA.EventBus
                     this.SessionMaps.TryAdd(eventInfo, new List<string>());
                 }
                 // A session is listed at most once per client info.
-                if (!this.SessionMaps[eventInfo].Contains(sessionId))
+                var sessionList = this.SessionMaps[eventInfo];
+                lock (sessionList)
                 {
-                    this.SessionMaps[eventInfo].Add(sessionId);
+                    if (!sessionList.Contains(sessionId))
+                    {
+                        sessionList.Add(sessionId);
+                    }
                 }
             }
 
@@ -126,11 +135,19 @@ namespace ZALVIRIO.SCADA.EventBus
                 if (this.EventMaps.ContainsKey(guid))
                 {
                     var eventInfos = this.EventMaps[guid];
-                    foreach (var eventInfo in eventInfos)
+                    List<IEventClientInfo> eventInfoList;
+                    lock (eventInfos)
                     {
-                        if (this.SessionMaps.ContainsKey(eventInfo) && this.SessionMaps[eventInfo].Contains(sessionId))
+                        eventInfoList = eventInfos.ToList();
+                    }
+                    foreach (var eventInfo in eventInfoList)
+                    {
+                        if (this.SessionMaps.TryGetValue(eventInfo, out List<string> sessionList))
                         {
-                            this.SessionMaps[eventInfo].Remove(sessionId);
+                            lock (sessionList)
+                            {
+                                sessionList.Remove(sessionId);
+                            }
                         }
                     }
                 }
@@ -215,31 +232,48 @@ namespace ZALVIRIO.SCADA.EventBus
                         }
                         while (tempMsgs.TryTake(out EventMsg msg))
                         {
-                            if (this.EventMaps.TryGetValue(msg.Guid, out List<IEventClientInfo> clientInfos))
+                            try
                             {
-                                List<string> sessions = new List<string>();
-                                foreach (var clientInfo in clientInfos)
+                                if (this.EventMaps.TryGetValue(msg.Guid, out List<IEventClientInfo> clientInfos))
                                 {
-                                    // A null filter means the client takes every trigger of that
-                                    // event.
-                                    if (clientInfo.EventArgsFilter == null ||
-                                        clientInfo.EventArgsFilter.ArgsFilter(msg.EventData))
+                                    List<IEventClientInfo> clientInfoList;
+                                    lock (clientInfos)
                                     {
-                                        if (this.SessionMaps.TryGetValue(clientInfo, out List<string> sessionArr))
+                                        clientInfoList = clientInfos.ToList();
+                                    }
+                                    List<string> sessions = new List<string>();
+                                    foreach (var clientInfo in clientInfoList)
+                                    {
+                                        // A null filter means the client takes every trigger of that
+                                        // event.
+                                        if (clientInfo.EventArgsFilter == null ||
+                                            clientInfo.EventArgsFilter.ArgsFilter(msg.EventData))
                                         {
-                                            foreach (var s in sessionArr)
+                                            if (this.SessionMaps.TryGetValue(clientInfo, out List<string> sessionArr))
                                             {
-                                                // A session that matches through several client
-                                                // infos is sent each message once.
-                                                if (!sessions.Contains(s))
+                                                List<string> sessionList;
+                                                lock (sessionArr)
                                                 {
-                                                    sessions.Add(s);
+                                                    sessionList = sessionArr.ToList();
+                                                }
+                                                foreach (var s in sessionList)
+                                                {
+                                                    // A session that matches through several client
+                                                    // infos is sent each message once.
+                                                    if (!sessions.Contains(s))
+                                                    {
+                                                        sessions.Add(s);
+                                                    }
                                                 }
                                             }
                                         }
                                     }
+                                    sessions.ForEach(session => { this.SessionManager.Send(session, msg.Guid, msg.EventData); });
                                 }
-                                sessions.ForEach(session => { this.SessionManager.Send(session, msg.Guid, msg.EventData); });
+                            }
+                            catch (Exception ex)
+                            {
+                                Logger.Exception(ex);
                             }
                         }
                     }
