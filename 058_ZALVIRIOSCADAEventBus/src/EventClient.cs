@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using ZALVIRIO.SCADA.EventBus.Interface;
+using ZALVIRIO.SCADA.EventBus.Log;
 using System.Threading;
 
 namespace ZALVIRIO.SCADA.EventBus
@@ -94,8 +95,8 @@ namespace ZALVIRIO.SCADA.EventBus
         }
 
         /// <summary>
-        /// Same swap-and-drain polling as EventBus.DealEvent, every 100 ms; errors are swallowed
-        /// and the rest of the batch dropped.
+        /// Same swap-and-drain polling as EventBus.DealEvent, every 100 ms; a session's trigger error
+        /// is logged and the rest of the batch is still sent.
         /// </summary>
         private void Receive()
         {
@@ -114,7 +115,14 @@ namespace ZALVIRIO.SCADA.EventBus
                         {
                             foreach (var session in Sessions.Values)
                             {
-                                session.Trigger(msg.Guid, msg.EventData);
+                                try
+                                {
+                                    session.Trigger(msg.Guid, msg.EventData);
+                                }
+                                catch (Exception ex)
+                                {
+                                    Logger.Exception(ex);
+                                }
                             }
                         }
                     }
