@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using ZALVIRIO.SCADA.EventBus.Interface;
+using ZALVIRIO.SCADA.EventBus.Log;
 
 namespace ZALVIRIO.SCADA.EventBus
 {
@@ -76,8 +77,8 @@ namespace ZALVIRIO.SCADA.EventBus
         }
 
         /// <summary>
-        /// Same swap-and-drain loop as EventBus.DealEvent; a failing session stops the rest of that
-        /// batch.
+        /// Same swap-and-drain loop as EventBus.DealEvent; a failing session is logged and skipped
+        /// for that message, and the rest of the batch is still forwarded.
         /// </summary>
         private void Send()
         {
@@ -97,7 +98,14 @@ namespace ZALVIRIO.SCADA.EventBus
                         {
                             foreach (var session in Sessions.Values)
                             {
-                                session.Trigger(msg.EventInfo, msg.EventData);
+                                try
+                                {
+                                    session.Trigger(msg.EventInfo, msg.EventData);
+                                }
+                                catch (Exception ex)
+                                {
+                                    Logger.Exception(ex);
+                                }
                             }
                         }
                     }
