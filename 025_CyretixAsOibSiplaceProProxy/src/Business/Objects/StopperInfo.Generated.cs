@@ -770,7 +770,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         // OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
                         GetChannel().AssociationChanged_Int(
-                            ServerObjectId,
+                            OID,
                             ParentId,
                             ServerObjectId,
                             (int)_aid);
