@@ -36,9 +36,8 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public override List<byte> Encoding()
         {
             StringBuilder stringBuilder = new StringBuilder();
-            // Result is not written, so a parsed value would not be encoded back, and position 2
-            // ends up holding MachineName.
-            stringBuilder.Append($"{CommandName}\t{SeqID}\t{MachineName}\t{ModuleNo}");
+            // The field order matches the parser's positions 0 to 4.
+            stringBuilder.Append($"{CommandName}\t{SeqID}\t{Result.BoolToResult()}\t{MachineName}\t{ModuleNo}");
             var temp = stringBuilder.ToString();
             SendByte = temp.CommandWarp();
             return SendByte;

@@ -36,8 +36,8 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public override List<byte> Encoding()
         {
             StringBuilder stringBuilder = new StringBuilder();
-            // Result is left out here, so the encoded layout differs from the parsed one.
-            stringBuilder.Append($"{CommandName}\t{SeqID}\t{MachineName}\t{ModuleNo}");
+            // The field order matches the parser's positions 0 to 4.
+            stringBuilder.Append($"{CommandName}\t{SeqID}\t{Result.BoolToResult()}\t{MachineName}\t{ModuleNo}");
             var temp = stringBuilder.ToString();
             SendByte = temp.CommandWarp();
             return SendByte;
