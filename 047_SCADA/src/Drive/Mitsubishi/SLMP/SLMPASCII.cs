@@ -111,10 +111,9 @@ namespace SCADA.Drive.Mitsubishi.SLMP
                     content += "0000";
                     break;
                 case AddressWidth.AddressLayoutBit:
-                    break;
                 case AddressWidth.AddressLayoutByte:
-                    break;
                 case AddressWidth.AddressLayoutInt32:
+                    content += "0000";
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
