@@ -862,19 +862,18 @@ namespace SCADA.Drive
                 double to_write_value;
                 if (Comment.Scale < 1)//作用是对于小数进行展宽
                 {
-                    // This inverts the read formula for scales below 1. With Scale 0.1 and Offset
-                    // 2, "12.3" becomes (12.3 - 2) * 10 = 103, which reads back as 12.3. A Scale
-                    // of exactly 1 ignores Offset entirely. Offset must have a value whenever
-                    // Scale differs from 1.
+                    // This inverts the read formula. With Scale 0.1 and Offset 2, "12.3" becomes
+                    // (12.3 - 2) * 10 = 103, which reads back as 12.3. A Scale of exactly 1 only
+                    // removes Offset. Offset must have a value whenever Scale differs from 1.
                     to_write_value = (d_writeValue - Comment.Offset.Value) * (1 / Comment.Scale.Value);
                 }
                 else if (Comment.Scale > 1)//作用是对于小数进行展宽
                 {
-                    to_write_value = (d_writeValue - Comment.Offset.Value) * Comment.Scale.Value;
+                    to_write_value = (d_writeValue - Comment.Offset.Value) / Comment.Scale.Value;
                 }
                 else
                 {
-                    to_write_value = d_writeValue;//认为读的时候已经放大或缩小倍数了，这里不再对值进行处理
+                    to_write_value = d_writeValue - Comment.Offset.Value;
                 }
 
 
