@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using SCADA.Comm;
+using SCADA.Drive;
 using SCADA.Drive.Modbus;
 using Xunit;
 
@@ -131,6 +132,34 @@ namespace ZALVIRIO.SCADA.SCADA047.Tests
                 Assert.NotNull(regs);
                 Assert.Empty(regs);
                 Assert.Null(modbus.ReadReg("HR10").ReturnValue);
+            }
+            finally
+            {
+                modbus.Dispose();
+                comm.Dispose();
+            }
+        }
+
+        [Theory]
+        [InlineData(10d, 0d, "100", 10)]
+        [InlineData(1d, 5d, "12", 7)]
+        public void ScaledWriteSendsRawValue(double scale, double offset, string text, int raw)
+        {
+            // The engineering value reads as raw * Scale + Offset, so a write sends (text - Offset) / Scale.
+            using var slave = new FakeSlave(pdu =>
+                pdu[1] == 0x10 ? new byte[] { pdu[0], 0x10, pdu[2], pdu[3], pdu[4], pdu[5] } : pdu);
+            var comm = Connect(slave.Port);
+            var modbus = new ModbusTcp(comm, 1);
+            try
+            {
+                modbus.RegAnnotations["HR0"] = new RegAnnotation() { RegName = "HR0", Scale = scale, Offset = offset };
+
+                Assert.True(modbus.WriteMulReg(new Dictionary<string, string> { { "HR0", text } }));
+
+                var request = Assert.Single(slave.Requests);
+                // FC 06 carries the value at 4..5, FC 16 at 7..8.
+                int at = request[1] == 0x06 ? 4 : 7;
+                Assert.Equal(raw, (request[at] << 8) | request[at + 1]);
             }
             finally
             {
