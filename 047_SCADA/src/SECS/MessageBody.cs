@@ -264,7 +264,7 @@ namespace SCADA.SECS
                 }
                 else if (this.FormatCode == SECSFormatCode.UInt64)
                 {
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes((dynamic)this.Message)).Reverse());
+                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToUInt64(this.Message))).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.UInt32)
                 {
@@ -272,7 +272,7 @@ namespace SCADA.SECS
                 }
                 else if (this.FormatCode == SECSFormatCode.UInt16)
                 {
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes((dynamic)this.Message)).Reverse());
+                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToUInt16(this.Message))).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.Byte)
                 {
