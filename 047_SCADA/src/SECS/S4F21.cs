@@ -81,7 +81,7 @@ namespace SCADA.SECS
         /// Acknowledge flag, followed in the body by the error list.
         /// </summary>
         public bool TRACK { get; set; }
-        public List<Error> ERRs { get; set; }
+        public List<Error> ERRs { get; set; } = new List<Error>();
 
         public S4F22() { }
         public S4F22(List<byte> bytes) : base(bytes)
@@ -101,7 +101,7 @@ namespace SCADA.SECS
         {
             if (MessageBody == null)
             {
-                // ERRs must be non-null for Select. An empty list encodes as an empty error list.
+                // An empty ERRs encodes as an empty error list.
                 MessageBody = new MessageBody
                 {
                     SubMessageBody = new List<MessageBody> 
@@ -134,7 +134,7 @@ namespace SCADA.SECS
         public string TRJOBNAME { get; set; }
         public byte TRJOBMS { get; set; }
         public bool TRACK { get; set; }
-        public List<Error> ERRs { get; set; }
+        public List<Error> ERRs { get; set; } = new List<Error>();
         public S4F23() { }
         /// <summary>
         /// TRACK and the error list are not top-level items. They sit together in a nested list at
