@@ -24,8 +24,14 @@ namespace SCADA.LogAnalysis
 
         private void Tm_Elapsed(object sender, ElapsedEventArgs e)
         {
-            LogCaptrued?.Invoke(this, new FileSystemEventArgs(WatcherChangeTypes.All, Path.GetDirectoryName(FilePath), Path.GetFileName(FilePath))); ;
-            (sender as Timer).Enabled = !IsDisposed;
+            try
+            {
+                LogCaptrued?.Invoke(this, new FileSystemEventArgs(WatcherChangeTypes.All, Path.GetDirectoryName(FilePath), Path.GetFileName(FilePath))); ;
+            }
+            finally
+            {
+                (sender as Timer).Enabled = !IsDisposed;
+            }
         }
 
         /// <summary>
