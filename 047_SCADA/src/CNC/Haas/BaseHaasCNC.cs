@@ -1,6 +1,7 @@
 using SCADA.Comm;
 using SCADA.Drive;
 using System;
+using System.Globalization;
 using System.Text;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -116,7 +117,7 @@ namespace SCADA.CNC.Haas
                 msg = GetMacroValue(3027);
                 if (msg != null)
                 {
-                    ListenReg[ActSpindleSpeed].Int32 = (int)float.Parse(msg.Value);
+                    ListenReg[ActSpindleSpeed].Int32 = (int)float.Parse(msg.Value, CultureInfo.InvariantCulture);
                     ListenReg[ActSpindleSpeed].LastUpdateTime = readDateTime;
                 }
                 msg = GetMacroValue(3004);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Text;
 
 using SCADA.Comm;
@@ -128,7 +129,7 @@ namespace SCADA.Instrument.AIP
                 {
                     // The reply is trimmed before conversion; text that T cannot parse throws to
                     // the caller.
-                    return (T)Convert.ChangeType(readBytes.ListToString().Trim(), typeof(T));              
+                    return (T)Convert.ChangeType(readBytes.ListToString().Trim(), typeof(T), CultureInfo.InvariantCulture);              
                 }
                 else
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO.Ports;
 
 using SCADA.Attr;
@@ -60,7 +61,7 @@ namespace SCADA.Instrument.AWA
                     var str = parts[1].Substring(0,5);
                     // An unparsable value falls through and returns false, leaving the registers
                     // as they were.
-                    if (float.TryParse(str, out value))
+                    if (float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     {
                         this.ListenReg["Decibel"].Float = value;
                         this.ListenReg["Decibel"].State = Drive.RegState.Good;

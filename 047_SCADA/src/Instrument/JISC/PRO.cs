@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 
@@ -60,8 +61,8 @@ namespace SCADA.Instrument.JISC
                     string sladj = System.Text.Encoding.ASCII.GetString(data, 0, 8);
                     string stadj = System.Text.Encoding.ASCII.GetString(data, 10, 8);
 
-                    float dus = float.Parse(sladj);
-                    float dut = float.Parse(stadj);
+                    float dus = float.Parse(sladj, CultureInfo.InvariantCulture);
+                    float dut = float.Parse(stadj, CultureInfo.InvariantCulture);
 
                     this.ListenReg["弹力"].Float = dus;
                     this.ListenReg["行程"].Float = dut;

@@ -4,6 +4,7 @@ using SCADA.Drive;
 using SCADA.Instrument.Base;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace SCADA.Instrument.ShinKO
 {
@@ -48,7 +49,7 @@ namespace SCADA.Instrument.ShinKO
                 string recivied = e.ReceiveMsg.Trim();
                 // "12.34kgST" gives weight 12.34, unit "kg", state "ST". Text shorter than 4
                 // characters throws and is only traced.
-                float weight = float.Parse(recivied.Substring(0, recivied.Length - 4));
+                float weight = float.Parse(recivied.Substring(0, recivied.Length - 4), CultureInfo.InvariantCulture);
                 string unit = recivied.Substring(recivied.Length - 4, 2);
                 string state = recivied.Substring(recivied.Length - 2, 2);
                 // Relies on State, Data and Unit already being registered in ListenReg by the base
