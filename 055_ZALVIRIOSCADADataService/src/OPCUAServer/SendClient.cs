@@ -58,6 +58,7 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
         private readonly OPCUAServerLinkConfig _config;
 
         private bool _isStarted;
+        private volatile Thread _scanThread;
 
         internal override void Start()
         {
@@ -66,6 +67,7 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
             _isStarted = true;
             OutPutAbandonLog = new OutPutAbandonLog(_groupLink?.FullName, this);
             var thread = new Thread(Scan);
+            _scanThread = thread;
             thread.Start();
             CacheClient?.Start();
         }
@@ -133,7 +135,7 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
 
         private void Scan()
         {
-            while (_isStarted)
+            while (_isStarted && _scanThread == Thread.CurrentThread)
             {
                 try
                 {

@@ -27,6 +27,7 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
         private readonly GroupLink _groupLink;
         private readonly RabbitMQLinkConfig _config;
         private bool _isStarted;
+        private volatile Thread _scanThread;
         private RabbitMQChannel _rabbitMQChannel;
         public IModel SendChannel { get; set; }
 
@@ -67,6 +68,7 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
             OutPutAbandonLog = new OutPutAbandonLog(_groupLink?.FullName, this);
 
             Thread thread = new Thread(Scan);
+            _scanThread = thread;
             thread.Start();
 
             CacheClient?.Start();
@@ -79,7 +81,7 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
         /// </summary>
         private void Scan()
         {
-            while (_isStarted)
+            while (_isStarted && _scanThread == Thread.CurrentThread)
             {
                 try
                 {
