@@ -53,17 +53,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
                 string Content;
                 // GetResponse throws WebException for a non-success status, so that body is never
                 // read or deserialized.
-                WebResponse response;
-                try
-                {
-                    response = request.GetResponse();
-                }
-                catch (WebException we)
-                {
-                    if (we.Response != null) we.Response.Close();
-                    throw;
-                }
-                using (StreamReader streamReader = new StreamReader(response.GetResponseStream()))
+                using (StreamReader streamReader = new StreamReader(GetResponse(request).GetResponseStream()))
                 {
                     Content = streamReader.ReadToEnd();
                 }
@@ -100,7 +90,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
                 newStream.Close();
 
                 string Content;
-                using (StreamReader streamReader = new StreamReader(request.GetResponse().GetResponseStream()))
+                using (StreamReader streamReader = new StreamReader(GetResponse(request).GetResponseStream()))
                 {
                     Content = streamReader.ReadToEnd();
                 }
@@ -136,7 +126,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
                 newStream.Close();
 
                 string Content;
-                using (StreamReader streamReader = new StreamReader(request.GetResponse().GetResponseStream()))
+                using (StreamReader streamReader = new StreamReader(GetResponse(request).GetResponseStream()))
                 {
                     Content = streamReader.ReadToEnd();
                 }
@@ -149,6 +139,22 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
                 Logger.Warn(e.Message);
             }
             return default(T);
+        }
+
+        /// <summary>
+        /// An error reply's response is closed before the WebException goes on to the caller.
+        /// </summary>
+        static WebResponse GetResponse(WebRequest request)
+        {
+            try
+            {
+                return request.GetResponse();
+            }
+            catch (WebException we)
+            {
+                if (we.Response != null) we.Response.Close();
+                throw;
+            }
         }
     }
 }
