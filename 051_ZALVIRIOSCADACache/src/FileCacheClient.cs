@@ -111,6 +111,22 @@ namespace ZALVIRIO.SCADA.Cache
             }
         }
         /// <summary>
+        /// Opens the index file; when it can't be opened the index mutex is released before the
+        /// exception goes on.
+        /// </summary>
+        FileStream OpenIndexFile(FileMode mode, FileAccess access, FileShare share)
+        {
+            try
+            {
+                return new FileStream(IndexFilePath, mode, access, share);
+            }
+            catch
+            {
+                indexMutex.ReleaseMutex();
+                throw;
+            }
+        }
+        /// <summary>
         /// 索引文件初始化，如果不存在索引文件进行创建
         /// </summary>
         public void CacheIndexInit()
@@ -125,7 +141,7 @@ namespace ZALVIRIO.SCADA.Cache
             }
             // The Mutex is unnamed, so it only orders threads in this process.
             indexMutex.WaitOne();
-            using (FileStream fs = new FileStream(IndexFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (FileStream fs = OpenIndexFile(FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
             {
                 try
                 {
@@ -190,17 +206,7 @@ namespace ZALVIRIO.SCADA.Cache
         {
             indexMutex.WaitOne();
             // FileMode.Create truncates first, so the file holds exactly the new JSON.
-            FileStream fs;
-            try
-            {
-                fs = new FileStream(IndexFilePath, FileMode.Create, FileAccess.Write, FileShare.Write);
-            }
-            catch
-            {
-                indexMutex.ReleaseMutex();
-                throw;
-            }
-            using (fs)
+            using (FileStream fs = OpenIndexFile(FileMode.Create, FileAccess.Write, FileShare.Write))
             {
                 try
                 {
@@ -473,7 +479,7 @@ namespace ZALVIRIO.SCADA.Cache
             // The entry is removed from the index only. The key's files stay on disk until
             // ClearAllCache.
             cacheIndex.Data.Remove(detail);
-            using (FileStream fs = new FileStream(IndexFilePath, FileMode.Create, FileAccess.Write, FileShare.Write))
+            using (FileStream fs = OpenIndexFile(FileMode.Create, FileAccess.Write, FileShare.Write))
             {
                 try
                 {
