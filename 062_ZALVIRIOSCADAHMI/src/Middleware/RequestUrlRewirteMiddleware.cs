@@ -37,7 +37,7 @@ namespace ZALVIRIO.SCADA.HMI.Middleware
                 if (!Check(path))
                 {
                     var tempConf = _config;
-                    path = path.Substring(tempConf.RequestPath.Length);
+                    path = "/" + path.Substring(tempConf.RequestPath.Length).TrimStart('/');
                     var newPath = System.IO.Path.Combine(System.Environment.CurrentDirectory, tempConf.RootDir) + path;
                     if (!System.IO.File.Exists(newPath))
                     {
