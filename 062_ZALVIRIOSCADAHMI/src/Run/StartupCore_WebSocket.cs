@@ -24,7 +24,10 @@ namespace ZALVIRIO.SCADA.HMI.Run
 
         public void Configure(IApplicationBuilder app, IHostingEnvironment env, IServiceProvider serviceProvider)
         {
-            app.UseDeveloperExceptionPage();
+            if (env.IsDevelopment())
+            {
+                app.UseDeveloperExceptionPage();
+            }
             app.UseWebSockets();
             app.MapWebSocketManager("", serviceProvider.GetService<WebSocketHandler>());
         }

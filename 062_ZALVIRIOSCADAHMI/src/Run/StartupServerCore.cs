@@ -25,7 +25,10 @@ namespace ZALVIRIO.SCADA.HMI.Run
         public void Configure(IApplicationBuilder app)
         {
             var rootPath = Path.Combine(Directory.GetCurrentDirectory(), _hmiConfig.RootDir);
-            app.UseDeveloperExceptionPage();
+            if (string.Equals(System.Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), "Development", System.StringComparison.OrdinalIgnoreCase))
+            {
+                app.UseDeveloperExceptionPage();
+            }
             app.UseCors("any");
             app.UseRequestUrlRewirte();
            
