@@ -116,6 +116,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service
 
         public override bool Stop()
         {
+            IsRunning = false;
             _server?.Close();
             _server = null;
 
