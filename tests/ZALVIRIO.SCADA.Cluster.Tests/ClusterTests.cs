@@ -145,6 +145,21 @@ namespace ZALVIRIO.SCADA.Cluster.Tests
         }
 
         [Fact]
+        public void RestartService_BringsTheNodeBackUp()
+        {
+            bool Served()
+            {
+                try { return GatewayFixture.Http.GetStringAsync($"http://127.0.0.1:{_gw.HmiPort}/MELLARIA/").Result.Contains("management app"); }
+                catch (Exception) { return false; }
+            }
+
+            var rs = _gw.Post("apigateway/ClusterService/PointRestartService", new { Paras = new object[0] });
+            Assert.True(rs.Value<bool>("IsSuccess"));
+            Assert.True(GatewayFixture.WaitFor(() => !Served(), 3000), "the restart stops the node");
+            Assert.True(GatewayFixture.WaitFor(() => Served() && _gw.Login() != null, 20000), "the node is back after the restart");
+        }
+
+        [Fact]
         public void ManagementApp_IsServedUnderMELLARIA()
         {
             var page = GatewayFixture.Http.GetStringAsync($"http://127.0.0.1:{_gw.HmiPort}/MELLARIA/").Result;
