@@ -99,6 +99,21 @@ namespace ZALVIRIO.SCADA.IOT.Tests
             Assert.True(File.Exists(second));
         }
 
+        [Fact]
+        public void MinuteKey_FindsFilesOfTheCurrentHour()
+        {
+            using var client = new FileCacheClient("Window", "Proj", _dir);
+            var now = DateTime.Now;
+            client.CreateCache(new CacheConfig { Key = "min", CacheType = CacheType.List, IntervalType = IntervalType.Minute, OverTime = 5 });
+            var dir = HourDir(client, "min", now);
+            Directory.CreateDirectory(dir);
+            var file = Path.Combine(dir, "min" + now.ToString("yyMMddHHmm") + "_0.smsg").Replace("\\", "/");
+            File.WriteAllText(file, "{}");
+
+            Assert.True(client.Next("min"));
+            Assert.Equal(new[] { file }, client.GetValidFiles("min"));
+        }
+
         private static bool Wait(Func<bool> condition, int ms = 10000)
         {
             var end = DateTime.Now.AddMilliseconds(ms);
