@@ -489,7 +489,7 @@ namespace ZALVIRIO.SCADA.Database
             }
             catch (Exception e)
             {
-                _log.Error("GetCache Error:" + e.Message + "," + e.StackTrace);
+                _log?.Error("GetCache Error:" + e.Message + "," + e.StackTrace);
             }
             return null;
         }
