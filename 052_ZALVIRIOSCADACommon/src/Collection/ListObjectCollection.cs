@@ -53,11 +53,9 @@ namespace ZALVIRIO.SCADA.Common.Collection
         public bool Remove(T item)
         {
             // The parent is notified while the item still has its Parent, then the item is
-            // detached and disposed. This happens and true is returned even if the item was not in
-            // the list.
-            if (item == null) return false;
+            // detached and disposed. An item not in the list is left alone and false is returned.
+            if (item == null || !_collectionList.Remove(item)) return false;
             item.Renamed -= item_Renamed;
-            _collectionList.Remove(item);
             (_parent as BaseObjCollection<T>)?.NotifyItemRemoved(item);
             item.Parent = null;
             item.Dispose();
