@@ -197,6 +197,45 @@ namespace ZALVIRIO.SCADA.History.Tests
         }
 
         /// <summary>
+        /// A restart while the server is still down: the cache file the first run left is pending
+        /// when the second run stops. Stopping must end, and the second run's points must stay in
+        /// its cache file for a later replay.
+        /// </summary>
+        [Fact]
+        public void Stop_WithOlderCacheFilePendingAndServerDown_EndsAndKeepsPoints()
+        {
+            var dbName = "history_test_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var cacheDir = Path.Combine(Path.GetTempPath(), dbName);
+            var log = new TestLog();
+            ZALVIRIO.SCADA.Database.DataCache.DiskLimitManagerFactory.Reset();
+            var serverName = $"http://127.0.0.1:{FreePort()}";
+            DBEngine NewEngine()
+            {
+                var config = LoadConfig("ZALVIRIO.SCADA.InfluxDB.InfluxDbClient", "ZALVIRIO.SCADA.InfluxDB.Configuration.InfluxDbConnectionConfig",
+                    "ZALVIRIO.SCADA.InfluxDB.dll", new { ServerName = serverName, DatabaseName = dbName });
+                config.DatabaseStrategies.CacheTime = 1;
+                return new DBEngine(log) { OfflineEnabled = true, DatabaseStrategies = config.DatabaseStrategies, CacheFilePath = cacheDir, Measurements = new List<string> { "TagServer" }, DBClient = config.CreateClient() };
+            }
+            var now = DateTime.UtcNow;
+            try
+            {
+                using (var engine = NewEngine())
+                {
+                    Assert.True(engine.InsertPoint(TagPoint("TagRecord_FLOAT", "Tag.G1.T1", 1.5, now.AddSeconds(-2))));
+                }
+                var engine2 = NewEngine();
+                Assert.True(engine2.InsertPoint(TagPoint("TagRecord_FLOAT", "Tag.G1.T1", 2.5, now.AddSeconds(-1))));
+                var stop = System.Threading.Tasks.Task.Run(() => engine2.Dispose());
+                Assert.True(stop.Wait(TimeSpan.FromSeconds(30)), "Stop did not end");
+                Assert.Equal(2, CachedLines(cacheDir).Count(l => l.StartsWith("TagRecord_FLOAT,Name=T1,ParentPath=Tag.G1 ")));
+            }
+            finally
+            {
+                try { Directory.Delete(cacheDir, true); } catch (IOException) { }
+            }
+        }
+
+        /// <summary>
         /// The aggregation job's set-up: a retention policy (days, only ever lengthened) and a
         /// continuous query into it.
         /// </summary>
