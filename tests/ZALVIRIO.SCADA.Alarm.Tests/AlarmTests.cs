@@ -114,6 +114,44 @@ namespace ZALVIRIO.SCADA.Alarm.Tests
         }
 
         [Fact]
+        public void DigitalPreset_SameValueWrittenAgain_KeepsTheOneActiveRecord()
+        {
+            var project = Start();
+            var alarms = Alarms(project);
+            var tags = Tags(project);
+            var sub = alarms.SubscribeAlarm();
+            var seen = new List<AlarmRecord>();
+
+            tags.WriteTag("Tag.Demo.Door", true);
+            Assert.NotNull(WaitRecord(alarms, sub, seen, r => Active(r, "Alarm.DoorOpen")));
+            tags.WriteTag("Tag.Demo.Door", true);
+            tags.WriteTag("Tag.Demo.Door", true);
+            System.Threading.Thread.Sleep(1500);
+            seen.AddRange(alarms.GetAllAlarmRecords(sub));
+            Assert.DoesNotContain(seen, r => Recovered(r, "Alarm.DoorOpen"));
+            Assert.Single(seen, r => Active(r, "Alarm.DoorOpen"));
+            Assert.Equal(1, alarms.GetAlarmCount());
+            project.Stop();
+        }
+
+        [Fact]
+        public void AnalogLimit_RuleWithItsOwnName_RecoversWhenBackInside()
+        {
+            var project = Start();
+            var alarms = Alarms(project);
+            var tags = Tags(project);
+            var sub = alarms.SubscribeAlarm();
+            var seen = new List<AlarmRecord>();
+
+            tags.WriteTag("Tag.Demo.Oven", 95.0);
+            Assert.NotNull(WaitRecord(alarms, sub, seen, r => Active(r, "Alarm.OvenHigh")));
+            tags.WriteTag("Tag.Demo.Oven", 80.0);
+            Assert.NotNull(WaitRecord(alarms, sub, seen, r => Recovered(r, "Alarm.OvenHigh")));
+            Assert.Equal(0, alarms.GetAlarmCount());
+            project.Stop();
+        }
+
+        [Fact]
         public void ExpressionCondition_GatesTheAlarm()
         {
             var project = Start();
