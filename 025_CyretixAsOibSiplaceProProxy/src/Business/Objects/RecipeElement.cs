@@ -1291,7 +1291,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						else
 						{
 							
-							this.GetChannel().AssociationChanged_Int(this.ServerObjectId,this.ParentId,this.ServerObjectId,(int)this._aid);
+							this.GetChannel().AssociationChanged_Int(this.OID,this.ParentId,this.ServerObjectId,(int)this._aid);
 							this.SessionInstance.IsServiceAlive = true;
 
 							break;
