@@ -84,6 +84,16 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
             Run("AOISTK", "a.txt", block + "\r\n", null,
                 ("PanelSN", "S1"), ("Side", "TOP"), ("BeginTime", "BeginTime 10:00"), ("ReportResult", "NG"), ("Data", "R1 NG"));
         }
+
+        [Fact]
+        public void AOISTK_BlankLineBeforeFirstPanel()
+        {
+            var block = string.Join("\r\n", new[] { "PanelSN:S2", "PanelID:P2", "ModelName:M2", "ProgName:G2", "Side:BOT", "Lane:2",
+                "MachineName:STK", "Operator:op", "InspectionDate:2024", "BeginTime 11:00", "EndTime 11:01", "ReportResult:OK",
+                "ConfirmedResult:OK", "TotalComponent:50", "ReportFailComponent:0", "ConfirmedFailComponent:0", "C1 OK" });
+            Run("AOISTK", "a.txt", "\r\n" + block + "\r\n", null,
+                ("PanelSN", "S2"), ("Side", "BOT"), ("ReportResult", "OK"), ("Data", "C1 OK"));
+        }
             [Fact]
         public void BRAVOVO_CsvRows()
         {
