@@ -43,7 +43,10 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
         }
         public void Configure(IApplicationBuilder app)
         {
-            app.UseDeveloperExceptionPage();
+            if (string.Equals(System.Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), "Development", System.StringComparison.OrdinalIgnoreCase))
+            {
+                app.UseDeveloperExceptionPage();
+            }
             app.UseCors(x => x.AllowAnyMethod().AllowAnyHeader().SetIsOriginAllowed(origin => true).AllowCredentials());
             app.UseMvc(s =>
             {
