@@ -261,28 +261,17 @@ namespace ZALVIRIO.SCADA.DataService.RabbitMQ
 
                 if (_rabbitMQConnection != null)
                 {
-                    if (_rabbitMQConnection.IsOpen)
-                    {
-                        try
-                        {
-                            _rabbitMQConnection.Close();
-                        }
-                        catch (Exception ioe)
-                        {
-                            Logger.Error(DataLink?.FullName + "重新连接，正在尝试关闭之前的连接，但遇到错误：" + ioe.Message);
-                        }
-                    }
-                    else
+                    try
                     {
                         // A connection that is not open may still be recovering; aborting ends that.
-                        try
-                        {
+                        if (_rabbitMQConnection.IsOpen)
+                            _rabbitMQConnection.Close();
+                        else
                             _rabbitMQConnection.Abort();
-                        }
-                        catch (Exception ioe)
-                        {
-                            Logger.Error(DataLink?.FullName + "重新连接，正在尝试关闭之前的连接，但遇到错误：" + ioe.Message);
-                        }
+                    }
+                    catch (Exception ioe)
+                    {
+                        Logger.Error(DataLink?.FullName + "重新连接，正在尝试关闭之前的连接，但遇到错误：" + ioe.Message);
                     }
                     // Unhooked so the shutdown caused by this close, or by a stale connection,
                     // cannot mark a new connection as down.
