@@ -1,6 +1,7 @@
 namespace ZALVIRIO.SCADA.ApiGateway.HMI
 {
     using Microsoft.AspNetCore.Builder;
+    using Microsoft.AspNetCore.Hosting;
 
 
     using Microsoft.Extensions.FileProviders;
@@ -31,11 +32,11 @@ namespace ZALVIRIO.SCADA.ApiGateway.HMI
         /// </summary>
         /// <param name="app">
         /// </param>
-        public void Configure(IApplicationBuilder app)
+        public void Configure(IApplicationBuilder app, IHostingEnvironment env)
         {
             string path = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), _hmiConfig.RootDir);
 
-            if (string.Equals(System.Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), "Development", System.StringComparison.OrdinalIgnoreCase))
+            if (env.IsDevelopment())
             {
                 app.UseDeveloperExceptionPage();
             }

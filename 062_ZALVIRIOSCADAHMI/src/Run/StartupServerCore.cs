@@ -1,6 +1,7 @@
 using ZALVIRIO.SCADA.HMI.Common;
 using ZALVIRIO.SCADA.HMI.Middleware;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Cors.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
 using ZALVIRIO.SCADA.Common.Log;
@@ -22,10 +23,10 @@ namespace ZALVIRIO.SCADA.HMI.Run
           options.AddPolicy("any", build => { build.AllowAnyHeader().AllowAnyMethod().SetIsOriginAllowed(_ => true).AllowCredentials(); }));
         }
 
-        public void Configure(IApplicationBuilder app)
+        public void Configure(IApplicationBuilder app, IHostingEnvironment env)
         {
             var rootPath = Path.Combine(Directory.GetCurrentDirectory(), _hmiConfig.RootDir);
-            if (string.Equals(System.Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), "Development", System.StringComparison.OrdinalIgnoreCase))
+            if (env.IsDevelopment())
             {
                 app.UseDeveloperExceptionPage();
             }

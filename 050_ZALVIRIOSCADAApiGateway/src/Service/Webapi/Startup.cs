@@ -28,10 +28,9 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service.Webapi
                     options.SerializerSettings.ContractResolver = new DefaultContractResolver());
         }
 
-        public void Configure(IApplicationBuilder app)
+        public void Configure(IApplicationBuilder app, IHostingEnvironment env)
         {
-            var env = app.ApplicationServices.GetService<IHostingEnvironment>();
-            if (env != null && env.IsDevelopment())
+            if (env.IsDevelopment())
             {
                 app.UseDeveloperExceptionPage();
             }
