@@ -50,6 +50,21 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
         #endregion
 
         #region Internal Methods
+        /// <summary>
+        /// The per-type dictionary of the given server type, created on first use. Callers hold
+        /// the session lock.
+        /// </summary>
+        private Dictionary<int, Identity> OstBucket(ObjectServerType ost)
+        {
+            Dictionary<int, Identity> bucket;
+            if (!_cacheOst.TryGetValue(ost, out bucket))
+            {
+                bucket = new Dictionary<int, Identity>();
+                _cacheOst.Add(ost, bucket);
+            }
+            return bucket;
+        }
+
         internal void Add(int nOid, Identity identity)
         {
             //Don't add folders to identity cache
@@ -61,23 +76,14 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
                 {
                     _cacheOID.Add(nOid, identity);
 
-                    if (!_cacheOst.ContainsKey(identity.ObjectServerType))
-                    {
-                        _cacheOst.Add(identity.ObjectServerType, new Dictionary<int, Identity>());
-                    }
-
-                    _cacheOst[identity.ObjectServerType].Add(nOid, identity);
+                    OstBucket(identity.ObjectServerType).Add(nOid, identity);
                 }
                 else if(!_cacheOID[nOid].Equals(identity))
                 {
                     var oldOst = _cacheOID[nOid].ObjectServerType;
                     if (_cacheOst.ContainsKey(oldOst)) _cacheOst[oldOst].Remove(nOid);
                     _cacheOID[nOid] = identity;
-                    if (!_cacheOst.ContainsKey(identity.ObjectServerType))
-                    {
-                        _cacheOst.Add(identity.ObjectServerType, new Dictionary<int, Identity>());
-                    }
-                    _cacheOst[identity.ObjectServerType][nOid] = identity;
+                    OstBucket(identity.ObjectServerType)[nOid] = identity;
                 }
             }
         }
@@ -419,13 +425,10 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
                     //Add the pending deleted objects back to cache 
                     if (!_cacheOID.ContainsKey(item.Key)) _cacheOID.Add(item.Key, item.Value);
 
-                    if (!_cacheOst.ContainsKey(item.Value.ObjectServerType))
+                    var bucket = OstBucket(item.Value.ObjectServerType);
+                    if (!bucket.ContainsKey(item.Key))
                     {
-                        _cacheOst.Add(item.Value.ObjectServerType, new Dictionary<int, Identity>());
-                    }
-                    if (!_cacheOst[item.Value.ObjectServerType].ContainsKey(item.Key))
-                    {
-                        _cacheOst[item.Value.ObjectServerType].Add(item.Key, item.Value);
+                        bucket.Add(item.Key, item.Value);
                     }
                 }
 
