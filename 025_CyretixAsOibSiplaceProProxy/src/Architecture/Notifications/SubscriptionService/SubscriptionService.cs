@@ -1137,8 +1137,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Notifications.Subscriptio
             }
         }
         /// <summary>
-        /// Like the other Fire methods, this method never touches listOfArgs; callers add the args
-        /// themselves.
+        /// As with the other Fire methods, callers add the args to their own lists.
         /// </summary>
         internal void FireSubscribedObjectUpdate(ObjectUpdateArgs args, SubscribedObjectUpdateEvent eventToFire)
         {
