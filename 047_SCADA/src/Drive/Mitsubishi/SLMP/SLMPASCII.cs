@@ -108,8 +108,6 @@ namespace SCADA.Drive.Mitsubishi.SLMP
                     content += "0001";
                     break;
                 case AddressWidth.AddressLayoutInt16:
-                    content += "0000";
-                    break;
                 case AddressWidth.AddressLayoutBit:
                 case AddressWidth.AddressLayoutByte:
                 case AddressWidth.AddressLayoutInt32:

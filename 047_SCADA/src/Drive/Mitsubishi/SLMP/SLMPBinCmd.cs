@@ -30,7 +30,6 @@ namespace SCADA.Drive.Mitsubishi.SLMP
 				case AddressWidth.AddressLayoutHalfByte:
 					sendBody.Add(0x01);break;
 				case AddressWidth.AddressLayoutInt16:
-					sendBody.Add(0x00); break;
 				case AddressWidth.AddressLayoutBit:
 				case AddressWidth.AddressLayoutByte:
 				case AddressWidth.AddressLayoutInt32: //四字节编码
