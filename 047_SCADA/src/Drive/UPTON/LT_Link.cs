@@ -185,7 +185,11 @@ namespace SCADA.Drive.UPTON
                                 
                                 while (true)
                                 {
-                                    var ret = ReadLocked(() => Comm.ReadBytes(new ResponseInfo(ResponseType.EndFlag) { EndFlags = new byte[] { 0x0d, 0x0a } }));
+                                    List<byte> ret;
+                                    lock (Comm)
+                                    {
+                                        ret = Comm.ReadBytes(new ResponseInfo(ResponseType.EndFlag) { EndFlags = new byte[] { 0x0d, 0x0a } });
+                                    }
                                     if (ret != null)
                                     {
                                         string line = ret.ListToString().Trim();
@@ -278,14 +282,6 @@ namespace SCADA.Drive.UPTON
                 TestCompleted?.Invoke(this, null);
             }
             return false;
-        }
-
-        private T ReadLocked<T>(Func<T> read)
-        {
-            lock (Comm)
-            {
-                return read();
-            }
         }
 
         public decimal GetValue( int command)
