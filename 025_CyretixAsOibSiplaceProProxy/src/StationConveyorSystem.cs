@@ -1842,6 +1842,7 @@ using System.Runtime.Serialization; using Cyretix.As.Oib.SiplacePro.Proxy.Archit
                     objValue = OnCustomUndo(propertyId, objValue);
                     break;
             }
+            undoProperty.Value = objValue;
         }
 
         #endregion

@@ -1037,7 +1037,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     oldValue = tmpColor;
                     break;
                 default:
-                    OnCustomUndo(propId, oldValue);
+                    oldValue = OnCustomUndo(propId, oldValue);
                     break;
             }
             undoProperty.Value = oldValue;

@@ -835,8 +835,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                                     + (propertyId + ("] Value ] [" 
                                     + (this._fieldGlueMaterial + ("] Orig Value = [" 
                                     + (origValue + "].")))))))))), "Undo");
-                    // The value being replaced is kept in e and written back into origValue. Both
-                    // are locals, so this swap has no effect outside the method.
+                    // The value being replaced is kept in e and stored back into the undo property.
                     object e = this._fieldGlueMaterial;
                     // The instance and the coupler are restored together, so the getter and the
                     // searches agree after the undo. A null original value resets the coupler to
@@ -850,11 +849,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     {
                         this._fieldGlueMaterialId.SetOID(0, SessionInstance);
                     }
-                    origValue = e;
+                    property.Value = e;
                     return;
             }
             // Properties this class does not handle are passed on to the custom undo.
-            origValue = OnCustomUndo(propertyId, origValue);
+            property.Value = OnCustomUndo(propertyId, origValue);
         }
          
         public override Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces.IObject InternalFindObject(int nOid)

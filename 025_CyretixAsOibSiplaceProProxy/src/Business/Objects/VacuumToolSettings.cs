@@ -800,6 +800,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     Logger.DoLog("Object [" + ObjectTypeName + "] OID [" + OID + "] PropertyId [" + property + "] Value " +
                                 "] [" + _fieldType + "] Orig Value = [" + origValue + "].", "Undo");
                     // Undo changes local state only; no server call is made.
+                    undoProperty.Value = _fieldType;
                     _fieldType = (VacuumToolType) origValue;
                     if (_fieldType != null)
                     {
@@ -813,7 +814,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     return;
             } 
-            OnCustomUndo(property, origValue);
+            undoProperty.Value = OnCustomUndo(property, origValue);
         }
         #endregion
 
