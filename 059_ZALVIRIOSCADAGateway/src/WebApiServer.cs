@@ -204,7 +204,12 @@ namespace ZALVIRIO.SCADA.Gateway
             {
                 return new List<string> { "+" };
             }
-            return new List<string> { ScadaEnvironment.IsLinux() ? "+" : "127.0.0.1" };
+            var ips = new List<string> { ScadaEnvironment.IsLinux() ? "+" : "127.0.0.1" };
+            if (!ScadaEnvironment.IsLinux() && !ip.StartsWith("127") && IsLocalhostIp(ip))
+            {
+                ips.Add(ip);
+            }
+            return ips;
         }
 
         /// <summary>
