@@ -552,9 +552,9 @@ namespace ZALVIRIO.SCADA.HDA
                 var database = DbEngineInit(str);
                 if (database != null)
                 {
-                    // The paths and time range pick only the engine. The query reads every
-                    // StateRecord row, with no time filter or limit.
-                    var resultmodel = database.DBClient.Query<DeviceStateData>($"SELECT * FROM \"StateRecord\"");
+                    // The paths pick only the engine. The query reads StateRecord rows within the
+                    // time range, limited to maxCount when it is positive.
+                    var resultmodel = database.DBClient.Query<DeviceStateData>($"SELECT * FROM \"StateRecord\" WHERE time >= '{startTime:o}' AND time <= '{endTime:o}'{(isDesc == true ? " ORDER BY time DESC" : "")}{(maxCount > 0 ? $" LIMIT {maxCount}" : "")}");
                     result.Data = resultmodel;
                 }
             }
