@@ -37,9 +37,10 @@ namespace ZALVIRIO.SCADA.HDA.Manager
         Dictionary<string, RPConfig> RPConfigs_dic = new Dictionary<string, RPConfig>();
         Dictionary<string, DataAggregation> DataAggregation_dic = new Dictionary<string, DataAggregation>();
 
-        public AggregationsWorker(DataAggregationSource dataAggregationSource)
+        public AggregationsWorker(DataAggregationSource dataAggregationSource, IProject project)
         {
             _dataAggregationSource = dataAggregationSource;
+            _project = project;
             Init();
         }
         public AggregationsWorker(Dictionary<string, RPConfig> rPConfigs_dic, Dictionary<string, DataAggregation> dataAggregation_dic)

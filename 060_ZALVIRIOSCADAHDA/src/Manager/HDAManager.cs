@@ -93,7 +93,7 @@ namespace ZALVIRIO.SCADA.HDA.Manager
 
             if (_config.DataAggregationSource != null)
             {
-                _aggregationsWorker = new AggregationsWorker(_config.DataAggregationSource);
+                _aggregationsWorker = new AggregationsWorker(_config.DataAggregationSource, _project);
                 _aggregationsWorker.Start();
             }
 
