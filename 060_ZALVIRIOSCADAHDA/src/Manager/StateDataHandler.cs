@@ -40,6 +40,7 @@ namespace ZALVIRIO.SCADA.HDA.Manager
         {
             if (obj.IsStateRecord)
             {
+                lock (DeviceState_Dic)
                 if (obj is TagChangedDispatcherValue tagValue)
                 {
                     StringBuilder stringBuilder = new StringBuilder();
@@ -74,7 +75,7 @@ namespace ZALVIRIO.SCADA.HDA.Manager
                         // Compares stored string to the new value's string; the first record
                         // stores Vale.ToString() unguarded, so a null value there throws before
                         // anything is stored.
-                        if (!deviceData.Value.Equals(tagValue.Vale?.ToString()))// value change
+                        if (!string.Equals(deviceData.Value, tagValue.Vale?.ToString()))// value change
                         {
                             // Saves the finished state with its closing end time; this must run
                             // before TimeStamp and Value are overwritten, because the record
@@ -84,7 +85,7 @@ namespace ZALVIRIO.SCADA.HDA.Manager
                             // The new state starts at the trigger time, and its end time is set to
                             // now so it is open-ended until extended.
                             deviceData.TimeStamp = obj.TriggerTime;
-                            deviceData.Value = tagValue.Vale.ToString();
+                            deviceData.Value = tagValue.Vale?.ToString();
                             deviceData.EndTimeStamp = DateTime.UtcNow;
 
                             SaveDeviceRecord(deviceData);
@@ -156,11 +157,11 @@ namespace ZALVIRIO.SCADA.HDA.Manager
 
         /// <summary>
         /// Runs on the background thread while DeviceStateRecord may add entries on the caller's
-        /// thread; the dictionary has no lock, so an add during this loop can make enumeration
-        /// throw.
+        /// thread; both lock the dictionary, so an add cannot happen during this loop.
         /// </summary>
         private void UpdateStateInterval()
         {
+            lock (DeviceState_Dic)
             foreach (var item in DeviceState_Dic)
             {
                 var item_Value = item.Value;
