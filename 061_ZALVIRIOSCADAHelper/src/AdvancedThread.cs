@@ -130,6 +130,11 @@ namespace ZALVIRIO.SCADA.Helper
                 }
                 catch (Exception)
                 {
+                    _exeCount = Math.Max(0, _sleepTime / _defalutSleepTime - 1);
+                    if (_sleepTime > 0)
+                    {
+                        Thread.Sleep(Math.Min(_sleepTime, _defalutSleepTime));
+                    }
                 }
             }
         }
