@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections.Generic;
 using NPOI.SS.UserModel;
 using System.IO;
 using ZALVIRIO.SCADA.Common.Repository;
@@ -94,6 +95,7 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
                 if (sheet != null)
                 {
                     int cellCount;
+                    Dictionary<int, int> colMap = new Dictionary<int, int>();
                     // With a title, row 0 holds only the title in its first cell, row 1 holds the
                     // column names, and data begins two rows after the first row.
                     if (isFirstRowHeader)
@@ -117,6 +119,7 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
                                 {
                                     System.Data.DataColumn column = new System.Data.DataColumn(cellVal);
                                     data.Columns.Add(column);
+                                    colMap[j] = data.Columns.Count - 1;
                                 }
                             }
                         }
@@ -136,6 +139,7 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
                                 {
                                     System.Data.DataColumn column = new System.Data.DataColumn(cellVal);
                                     data.Columns.Add(column);
+                                    colMap[j] = data.Columns.Count - 1;
                                 }
                             }
                         }
@@ -154,12 +158,13 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
                             if (row == null) continue; //没有数据的行默认是null　　　　　　　
 
                             System.Data.DataRow dataRow = data.NewRow();
-                            // Each cell is stored by its sheet index, so a row with more cells
-                            // than headers, or skipped blank headers, can throw.
+                            // Each cell is stored in the column made from the header cell at its
+                            // sheet index; cells without a header column are skipped.
                             for (int j = row.FirstCellNum; j < cellCount; ++j)
                             {
-                                if (row.GetCell(j) != null) //同理，没有数据的单元格都默认是null
-                                    dataRow[j] = row.GetCell(j).ToString();
+                                int col;
+                                if (row.GetCell(j) != null && colMap.TryGetValue(j, out col)) //同理，没有数据的单元格都默认是null
+                                    dataRow[col] = row.GetCell(j).ToString();
                             }
                             data.Rows.Add(dataRow);
                         }
