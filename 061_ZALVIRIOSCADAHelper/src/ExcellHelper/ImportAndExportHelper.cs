@@ -413,9 +413,16 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
                         //如果是需要验证的话则要进行合法性检验
                         if (columnInfo.Rule != null && !columnInfo.Rule.IsValidValue(value, out errInfo))
                         {
-                            // On this early return the compatibility restore below is skipped, so
-                            // the definitions keep PropertyName as their DisplayName.
+                            // On this early return the cached DisplayNames are put back first, so
+                            // the definitions do not keep PropertyName as their DisplayName.
                             outMsg = string.Format("第{0}行[{1}]非法({2})，未能通过合法性校验", dataTable.Rows.IndexOf(dataRow) + 1, columnInfo.DisplayName, errInfo);
+                            if (oriColInfoNames != null && oriColInfoNames.Count > 0)
+                            {
+                                for (int i = 0; i < oriColInfoNames.Count; i++)
+                                {
+                                    columnInfos[i].DisplayName = oriColInfoNames[i];
+                                }
+                            }
                             return null;
                         }
                         if (columnInfo.Converter != null)
