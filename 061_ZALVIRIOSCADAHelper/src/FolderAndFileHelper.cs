@@ -354,8 +354,8 @@ namespace ZALVIRIO.SCADA.Helper
         public string ErrorMsg { get; set; }
 
         /// <summary>
-        /// The mount directory for the source share. It is set empty and never assigned a mount, so
-        /// Close skips it unless that changes.
+        /// The Linux mount point for the source share; when not empty, Close unmounts and
+        /// deletes it.
         /// </summary>
         private string _linuxTmpMountDir = null;
 
@@ -395,9 +395,14 @@ namespace ZALVIRIO.SCADA.Helper
                 int bufferSize = 2048;
                 byte[] buffer = new byte[bufferSize];
                 // For a local source, GetSourceStream returns null when the file is missing, and
-                // the first Read then throws into the outer catch, which sets ErrorMsg.
+                // the copy stops with ErrorMsg set before the destination is opened.
                 using (Stream from = GetSourceStream())
                 {
+                    if (from == null)
+                    {
+                        ErrorMsg = SourceFileName + " can not find";
+                        return false;
+                    }
                     using (Stream to = GetDestStream())
                     {
                         int numBytes;
@@ -432,6 +437,7 @@ namespace ZALVIRIO.SCADA.Helper
             catch (Exception ex)
             {
                 ErrorMsg = ex.Message;
+                Close();
                 return false;
             }
         }
@@ -448,7 +454,7 @@ namespace ZALVIRIO.SCADA.Helper
                 {
                     return null;
                 }
-                return new FileStream(SourceFileName, FileMode.Open);
+                return new FileStream(SourceFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             }
             else if (SourcePathType == PathType.Share)
             {
@@ -472,6 +478,25 @@ namespace ZALVIRIO.SCADA.Helper
                         throw new Exception();
                     }
                 }
+                else
+                {
+                    while (SourceFileName.StartsWith("/"))
+                    {
+                        SourceFileName = SourceFileName.Remove(0, 1);
+                    }
+
+                    string dir = SourceFileName.Split('/')[0];
+                    SourceFileName = SourceFileName.Remove(0, dir.Length + 1);
+
+                    this._linuxTmpMountDir = System.IO.Path.Combine(ScadaEnvironment.OSCommand.GetSystemTmpDir(), "MELLARIA_" + Guid.NewGuid());
+                    ScadaEnvironment.OSCommand.CreateMountDir(this._linuxTmpMountDir);
+
+                    if (!FolderAndFileHelper.ConnectShareFolder_Linux(SourceIP, SourceUserName, SourcePassward, dir, this._linuxTmpMountDir))
+                    {
+                        ErrorMsg = "Can not connet to SourceIP:" + SourceIP;
+                        throw new Exception();
+                    }
+                }
 
                 while (SourceFileName.StartsWith("/"))
                 {
@@ -484,8 +509,7 @@ namespace ZALVIRIO.SCADA.Helper
                 }
                 else
                 {
-                    // On Linux the path is joined to _linuxTmpMountDir, which is empty at this
-                    // point, so the path resolves relative to the working directory.
+                    // On Linux the path is joined to _linuxTmpMountDir, where the share is mounted.
                     SourceFileName = System.IO.Path.Combine(_linuxTmpMountDir, SourceFileName);
                 }
 
