@@ -99,7 +99,7 @@ namespace ZALVIRIO.SCADA.Helper.OS
             { Logger.Error("Read Hardware infomation timeout 10s"); }
             Logger.Trace("CPU ID: " + _envContext.CpuId);
             Logger.Trace("MotherBoard ID: " + _envContext.MotherBoardId);
-            Logger.Trace("Mac Address: " + String.Join(";", _envContext.NetAdapterMacAddress));
+            Logger.Trace("Mac Address: " + String.Join(";", _envContext.NetAdapterMacAddress ?? new List<string>()));
             Logger.Trace(string.Format("Read Hardware infomation Consume time(ms): {0}", sw.ElapsedMilliseconds));
         }
 
@@ -347,8 +347,9 @@ namespace ZALVIRIO.SCADA.Helper.OS
                 {
                     using (StreamReader procDfStandardOutput = process.StandardOutput)
                     {
+                        string output = procDfStandardOutput.ReadToEnd().Trim();
                         process.WaitForExit();
-                        return procDfStandardOutput.ReadToEnd().Trim();
+                        return output;
                     }
                 }
             }
@@ -1080,7 +1081,7 @@ namespace ZALVIRIO.SCADA.Helper.OS
             }
             //大前提方法当前是服务器模式
 
-            if (ntpContext.EnableNTPClient)
+            if (ntpContext.EnableNTPServer)
             {
                 List<string> appendedText = new List<string>();
 
@@ -1244,7 +1245,7 @@ namespace ZALVIRIO.SCADA.Helper.OS
                 return;
             }
             string strData = string.Empty;
-            using (var streamReader = new StreamReader(filePath, Encoding.UTF8))
+            using (var streamReader = new StreamReader(File.Exists(filePath) ? (Stream)File.OpenRead(filePath) : new MemoryStream(), Encoding.UTF8))
             {
                 strData = streamReader.ReadToEnd();
                 foreach (var line in lines)
@@ -1289,8 +1290,8 @@ namespace ZALVIRIO.SCADA.Helper.OS
         {
             // Server mode is checked first. The client state is read only when the ntp server is
             // not running.
-            ntpContext.EnableNTPServer = CheckEnableNTPServer_Linux(ntpContext);
             ntpContext.EnableNTPClient = false;
+            ntpContext.EnableNTPServer = CheckEnableNTPServer_Linux(ntpContext);
             if (!ntpContext.EnableNTPServer)
             {
                 ntpContext.EnableNTPClient = CheckEnableNTPClient_Linux(ntpContext);
