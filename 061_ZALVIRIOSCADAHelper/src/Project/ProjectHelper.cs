@@ -539,6 +539,8 @@ namespace ZALVIRIO.SCADA.Helper.Project
         /// <param name="fileFullName"></param>
         public static async void UploadProject(string fileFullName)
         {
+            try
+            {
             HttpClient httpClient = new HttpClient();
             if (!File.Exists(fileFullName))
             {
@@ -560,6 +562,11 @@ namespace ZALVIRIO.SCADA.Helper.Project
                     };
                     await httpClient.PostAsync("https://localhost:7778/api/File/UploadFile", content);
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                Logger.Exception(new Exception($"上传工程文件出错,原因{ex.Message}"));
             }
         }
 
@@ -643,14 +650,15 @@ namespace ZALVIRIO.SCADA.Helper.Project
             var projectSubDirs  = Directory.GetDirectories(projectDir);
             if ( projectSubDirs!= null && projectSubDirs.Count() > 0)
             {
-                // The first top-level folder of the package is taken as the project name, and the
-                // config path is built from it.
+                // The first top-level folder of the package is taken as a provisional project
+                // name.
                 projectName = Path.GetFileName(projectSubDirs[0]);
             }
 
             if (HasProjectFilePath(projectDir))
             {
                 //工程打包文件中字节包含了工程文件夹
+                projectName = Path.GetFileNameWithoutExtension(GetProjectFilePath(projectDir));
                 ProjectCopyTo(projectDir, targetPath);               
             }
             else
