@@ -198,9 +198,9 @@ namespace ZALVIRIO.SCADA.Helper.ZipHelper
 
             if (list != null)
             {
-                // Filter prefixes are given a trailing backslash; an entry named with "/"
-                // separators only matches if its name also uses backslashes.
-                list = list.Select(l => l.EndsWith("\\") ? l : l + "\\");
+                // Filter prefixes are given "/" separators and a trailing "/"; entry names are
+                // compared with "/" separators too.
+                list = list.Select(l => l.Replace('\\', '/')).Select(l => l.EndsWith("/") ? l : l + "/");
             }
 
             //解压文件夹为空时默认与压缩文件同一级目录下，跟压缩文件同名的文件夹 
@@ -227,7 +227,7 @@ namespace ZALVIRIO.SCADA.Helper.ZipHelper
                 while ((theEntry = zipStream.GetNextEntry()) != null) //读取压缩文件的每一个文件(夹)
                 {
                     //存在解压列表且不存在于该列表
-                    if (list != null && list.All(l => !theEntry.Name.StartsWith(l)))
+                    if (list != null && list.All(l => !theEntry.Name.Replace('\\', '/').StartsWith(l)))
                     {
                         continue;
                     }
@@ -320,7 +320,7 @@ namespace ZALVIRIO.SCADA.Helper.ZipHelper
                     {
                         Directory.CreateDirectory(tempPath);
                     }
-                    if (filePath != string.Empty)
+                    if (theEntry.IsFile)
                     {
                         zipStream.Password = ZipKey;
                         using (var streamWriter = File.Create(filePath))        //定义解压文件目录
@@ -375,7 +375,7 @@ namespace ZALVIRIO.SCADA.Helper.ZipHelper
                     {
                         Directory.CreateDirectory(tempPath);
                     }
-                    if (filePath != string.Empty)
+                    if (theEntry.IsFile)
                     {
                         using (var streamWriter = File.Create(filePath))        //定义解压文件目录
                         {
@@ -432,7 +432,7 @@ namespace ZALVIRIO.SCADA.Helper.ZipHelper
                     {
                         Directory.CreateDirectory(tempPath);
                     }
-                    if (filePath != string.Empty)
+                    if (theEntry.IsFile)
                     {
                         using (var streamWriter = File.Create(filePath))        //定义解压文件目录
                         {
