@@ -69,7 +69,7 @@ namespace ZALVIRIO.SCADA.HMI
             }
             foreach (var subFile in SubFiles)
             {
-                if ((subFile.FileType | hmiFileType) > 0)
+                if ((subFile.FileType & hmiFileType) > 0)
                 {
                     files.Add(subFile);
                 }
