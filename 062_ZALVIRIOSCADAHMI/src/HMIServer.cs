@@ -112,20 +112,23 @@ namespace ZALVIRIO.SCADA.HMI
                 HMIServers.Add(hmiServerConfig.Port, hmiRun);
             }
             _hmiService.Start();
+            var allStarted = true;
             foreach (var kv in HMIServers)
             {
                 try
                 {
                     kv.Value.Start();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    allStarted = false;
+                    Logger.Error($"HMI server on port {kv.Key} failed to start: {ex}");
                 }
             }
 
             HMIDevService.SwitchProject("7683", ServerHostManager.GetServerHost().Project.ProjectDir);
 
-            return true;
+            return allStarted;
         }
 
         /// <summary>

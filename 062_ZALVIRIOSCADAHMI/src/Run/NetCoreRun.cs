@@ -82,7 +82,9 @@ namespace ZALVIRIO.SCADA.HMI.Run
         {
            
             _fileServerWebHost = CreateWebHostBuilderFileServer().Build();
-            _fileServerWebHost.RunAsync();
+            // A failed start (e.g. the port is in use) has faulted the task when RunAsync returns;
+            // Wait(0) throws it to HMIServer.Start, which logs it.
+            _fileServerWebHost.RunAsync().Wait(0);
 
         }
         public void Stop()
