@@ -62,7 +62,7 @@ namespace ZALVIRIO.SCADA.HMI.Middleware
             {
                 return true;
             }
-            if (tempConf.RequestPath.Length > path.Length)
+            if (tempConf.RequestPath.Length > path.Length || !path.StartsWith(tempConf.RequestPath, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
