@@ -13,6 +13,7 @@ namespace ZALVIRIO.SCADA.HMI.WebSocketWrapper.NetCore
         public override bool Connected => _webSocket.State == WebSocketState.Open;
 
         private bool _running = true;
+        private readonly SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
         public NetCoreWebSocket(WebSocket webSocket,WebSocketHandler wsHandle)
         {
             _webSocket = webSocket;
@@ -31,7 +32,15 @@ namespace ZALVIRIO.SCADA.HMI.WebSocketWrapper.NetCore
             try
             {
                 byte[] data = Encoding.UTF8.GetBytes(message);
-                await _webSocket.SendAsync(new ArraySegment<byte>(data, 0, data.Length), WebSocketMessageType.Text, true, CancellationToken.None).ConfigureAwait(false);
+                await _sendLock.WaitAsync().ConfigureAwait(false);
+                try
+                {
+                    await _webSocket.SendAsync(new ArraySegment<byte>(data, 0, data.Length), WebSocketMessageType.Text, true, CancellationToken.None).ConfigureAwait(false);
+                }
+                finally
+                {
+                    _sendLock.Release();
+                }
             }
             catch (Exception ex)
             {
