@@ -46,6 +46,7 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
             }
         }
         private bool _isStop = false;
+        private int _runId = 0;
         public override void Start()
         {
             try
@@ -54,6 +55,7 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     // Both loops run unawaited. Each catches its own exceptions, so a failure
                     // never reaches this catch.
                     Task.Run(async () => { await FileHandlerTask(); });
@@ -69,7 +71,8 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
 
         private async Task DelFilesTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -107,7 +110,8 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
 
         private async Task FileHandlerTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -133,9 +137,9 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
                         {
                             if (!string.IsNullOrEmpty(lines[i]))
                             {
-                                // Only the text between the first and second colon becomes the
-                                // value. "BeginTime:10:30" yields "10".
-                                var columns = lines[i].Split(':');
+                                // All text after the first colon becomes the
+                                // value. "BeginTime:10:30" yields "10:30".
+                                var columns = lines[i].Split(new[] { ':' }, 2);
                                 if (columns.Length > 1)
                                 {
                                     IoTags[columns[0]]?.UpdateIoTagValue(columns[1], 0 + 1, curTime);
