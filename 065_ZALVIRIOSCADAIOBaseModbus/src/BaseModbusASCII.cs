@@ -9,13 +9,13 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
     public abstract class BaseModbusASCII: BaseModbus
     {
         /// <summary>
-        /// Builds a ModbusRtuCommand, not a ModbusASCIICommand, so frames from this class are
-        /// encoded in binary with a CRC.
+        /// Builds a ModbusASCIICommand, so frames from this class are
+        /// encoded as ASCII hex with an LRC.
         /// </summary>
         protected override BaseModbusCommand CreateCmd(string RegName, 
             CommandType DataDirect = ZALVIRIO.SCADA.IOCore.Command.CommandType.Read, int DataLength = 1)
         {
-            BaseModbusCommand cmd = new ModbusRtuCommand()
+            BaseModbusCommand cmd = new ModbusASCIICommand()
             {
                 DeviceAddress = PlcProtocolConfig.DeviceNo,
                 RegArea = GetRegArea(ExTool.AreaParse(RegName)),
