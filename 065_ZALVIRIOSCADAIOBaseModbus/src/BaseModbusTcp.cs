@@ -13,8 +13,8 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
         protected override BaseModbusCommand CreateCmd(string RegName, 
             CommandType DataDirect = ZALVIRIO.SCADA.IOCore.Command.CommandType.Read, int DataLength = 1)
         {
-            // Builds a ModbusRtuCommand, so frames from this class carry a CRC and no MBAP header.
-            BaseModbusCommand cmd = new ModbusRtuCommand()
+            // Builds a ModbusTcpCommand, so frames from this class carry the MBAP header and no CRC.
+            BaseModbusCommand cmd = new ModbusTcpCommand()
             {
                 DeviceAddress = PlcProtocolConfig.DeviceNo,
                 RegArea = GetRegArea(ExTool.AreaParse(RegName)),
