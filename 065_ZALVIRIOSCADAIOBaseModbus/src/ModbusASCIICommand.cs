@@ -40,8 +40,8 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                         sendStr += DataLength.ToString("X4");
                         sendStr += (DataLength * 2).ToString("X2");
                     }
-                    // Every write parameter is emitted as four hex digits, including coil bytes.
-                    WriteParams.ForEach(t => { sendStr += t.ToString("X4"); });
+                    // Every write parameter is emitted as four hex digits, except coil bytes, which take two.
+                    WriteParams.ForEach(t => { sendStr += t.ToString(this.ModbusCmdCode == ModbusCmdCode.WriteMultipleCoil ? "X2" : "X4"); });
                 }
             }
             else
