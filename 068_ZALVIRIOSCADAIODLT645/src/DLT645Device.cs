@@ -206,10 +206,11 @@ namespace ZALVIRIO.SCADA.IO.DLT645
                 // Bytes are stored low first, so the loop walks from the last byte back to the
                 // first; each byte minus 0x33 is taken as two BCD digits printed with "X2".
                 var vv = dataList[DetectionItem.ByteCount - i - 1] - 0x33;
-                // Only registers whose name ends in "有功功率" have a sign bit, in the most
+                // Only registers whose name ends in "有功功率" or "无功功率" have a sign bit, in the most
                 // significant byte, which is the first one handled; the other items are read as
                 // unsigned.
-                if (deviceCommand.IoPackage.IoAddresses[0].Register.EndsWith("有功功率") && i == 0)
+                if ((deviceCommand.IoPackage.IoAddresses[0].Register.EndsWith("有功功率")
+                    || deviceCommand.IoPackage.IoAddresses[0].Register.EndsWith("无功功率")) && i == 0)
                 {
                     if ((vv >> 7) == 1)  //第一个字节的最高位为数据符号（正：0；负：1），其它位数值表示数据的绝对值
                     {
