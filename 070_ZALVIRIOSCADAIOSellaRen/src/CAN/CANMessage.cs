@@ -13,8 +13,8 @@ namespace ZALVIRIO.SCADA.IO.SellaRen.CAN
 
     public override void Decoding(List<byte> ResponseMsg)
     {
-      // A null or empty reply gets the empty-message error.
-      if (ResponseMsg?.Count > 0)
+      // A null, empty or status-less reply gets the empty-message error.
+      if (ResponseMsg?.Count > 1)
       {
         // Byte 1 is the status: zero means success, and any other value is reported in MessageStr
         // as two hex digits.
