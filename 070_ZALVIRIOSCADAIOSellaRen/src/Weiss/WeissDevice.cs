@@ -208,6 +208,8 @@ namespace ZALVIRIO.SCADA.IO.SellaRen.Weiss
                             // The pass goes on to the next tag, and only the missing timestamp
                             // update shows the failure.
                             tcpClient.Connect(WeissConfig.HostIp, WeissConfig.Port);
+                            // Bounded by the ten-second offline threshold used below.
+                            tcpClient.ReceiveTimeout = 10000;
 
                             var RegNo = t.Address.RegNo;
                             var Register = t.Address.Register;
