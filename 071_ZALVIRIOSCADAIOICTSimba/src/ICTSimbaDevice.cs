@@ -124,14 +124,20 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
                             // it is released.
                             throw new Exception("[" + item + "]正在被占用");
                         }
-                        // An empty file makes First throw, and the file is never moved, so the
-                        // same error comes back on every scan.
-                        var contens = File.ReadLines(item).First();
+                        // An empty file, or one whose first line has fewer than ten fields, is
+                        // moved to the backup folder without updating the column tags.
+                        var contens = File.ReadLines(item).FirstOrDefault();
+                        var arr = contens?.Split(',');
+                        if (arr == null || arr.Length < 10)
+                        {
+                            Logger.Error("[" + Name + "]文件格式错误:" + item);
+                            IoTags["Message"].UpdateIoTagValue("[" + item + "]文件格式错误", 1, dt);
+                            Helper.FileCopy(item, ICTSimbaDeviceSetting.FloderPath_Bak);
+                            Helper.FileDel(item, 3);
+                            continue;
+                        }
                         IoTags["当前文件"].UpdateIoTagValue(item, 1, dt);
                         IoTags["Message"].UpdateIoTagValue("", 1, dt);
-                        // At least ten fields are required: fewer makes arr[9] throw after the
-                        // earlier column tags were already updated, and the file is left in place.
-                        var arr = contens.Split(',');
                         IoTags["FirstColumn"].UpdateIoTagValue(arr[0], 1, dt);
                         IoTags["SecondColumn"].UpdateIoTagValue(arr[1], 1, dt);
                         IoTags["ThirdColumn"].UpdateIoTagValue(arr[2], 1, dt);
