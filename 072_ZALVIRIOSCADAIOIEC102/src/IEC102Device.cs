@@ -195,6 +195,7 @@ namespace ZALVIRIO.SCADA.IO.IEC102
             if (IsRunning)
             {
                 LastScanTime = DateTime.Now;
+                regCmdIndex.Clear();
                 // Scan starts before regCmdIndex is filled. A value that arrives before the map is
                 // ready matches no tag and is dropped.
                 _thread = new Thread(Scan);
