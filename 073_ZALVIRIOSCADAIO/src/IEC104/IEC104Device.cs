@@ -86,6 +86,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                 20
             };
             comm.SendBytes(command1.ToArray());
+            sendIndex = 1;
 
         }
 
@@ -152,8 +153,8 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                     // An S frame (control byte 1) is sent roughly every three seconds. Its receive
                     // sequence number is the last seen I-frame number plus one, shifted left one
                     // bit and little-endian. For example, sIndex 5 gives 6 << 1 = 12, which goes
-                    // out as bytes 12, 0. GetData also pushes this timer forward on every frame,
-                    // so an S frame only goes out after three quiet seconds.
+                    // out as bytes 12, 0. Received frames do not push this timer forward, so
+                    // received I frames are acknowledged at least every three seconds.
                     if ((DateTime.Now - lastSframeSendTime).TotalSeconds > 3)
                     {
                         lastSframeSendTime = DateTime.Now;
@@ -208,8 +209,15 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                         0,
                         0,
                         0,
-                        20
+                        5
                     };
+                            byte[] ns = BitConverter.GetBytes((short)(sendIndex << 1));
+                            byte[] nr = BitConverter.GetBytes((short)(((sIndex + 1) & 0x7FFF) << 1));
+                            command[2] = ns[0];
+                            command[3] = ns[1];
+                            command[4] = nr[0];
+                            command[5] = nr[1];
+                            sendIndex = (sendIndex + 1) & 0x7FFF;
                             comm.SendBytes(command.ToArray());
                         }
                         
@@ -242,8 +250,6 @@ namespace ZALVIRIO.SCADA.IO.IEC104
             {
                 throw;
             }
-            // Any incoming frame postpones the next S frame.
-            lastSframeSendTime = DateTime.Now;
             //可变结构限定词 SQ
             int SQ = body[7] >> 7;
             //I帧
@@ -398,15 +404,15 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                 var ioTagDic = this.IoTags.Values.ToLookup(t => t.Address.RegNo);
                 int index = 0;
                 List<IOTagValueInfo> valueInfos = new List<IOTagValueInfo>();
-                // When SQ=1 each normalized element is treated as two bytes. Only the low byte is
-                // taken as the value, and the quality is always reported as Good.
+                // When SQ=1 each normalized element is treated as two bytes. Both bytes are read
+                // as a little-endian value, and the quality is always reported as Good.
                 for (int i = 0; i < bodyContent.Length; i += 2)
                 {
                     int addres = start + index;
                     string regNo = addres.ToString();
                     object value = null;
                     DataQuality dataQuality = DataQuality.Good;
-                    value = bodyContent[i];
+                    value = BitConverter.ToInt16(bodyContent, i);
                     if (ioTagDic.Contains(regNo.ToString()))
                     {
                         foreach (var tag in ioTagDic[regNo])
@@ -496,6 +502,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
         /// acknowledges that number plus one.
         /// </summary>
         private int sIndex { get; set;} = 1;
+        private int sendIndex;
         private DateTime lastYaoMaiTime { get;  set; }
         private DateTime lastSframeSendTime { get; set; }
 
