@@ -60,7 +60,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 				// expected to come from configuration.
 				if (ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
 				{
-					base.CreateDefaultAddresses();
+					this.CreateDefaultAddresses();
 				}
 			}
 		}
