@@ -57,6 +57,8 @@ namespace ZALVIRIO.SCADA.IO.KGYS
 
         private bool _isStop = false;
 
+        private int _runId = 0;
+
         public override void Start()
         {
             try
@@ -65,6 +67,7 @@ namespace ZALVIRIO.SCADA.IO.KGYS
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     // Both loops run until Stop sets _isStop; the flag is read only at the top of
                     // each pass, so a loop may finish its current delay first.
                     Task.Run(async () => await this.FileHandlerTask());
@@ -80,7 +83,8 @@ namespace ZALVIRIO.SCADA.IO.KGYS
 
         private async Task DelFilesTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -119,7 +123,8 @@ namespace ZALVIRIO.SCADA.IO.KGYS
 
         private async Task FileHandlerTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
