@@ -96,9 +96,9 @@ namespace ZALVIRIO.SCADA.IO.MC
             #endregion
             if (IsIncluedCheckSum)
             {
-                // The checksum is computed over everything built so far, including the leading
+                // The checksum is computed over everything built so far, excluding the leading
                 // ENQ. It must be appended after all data and before the CR LF.
-                result += result.CheckSum();
+                result += result.Substring(1).CheckSum();
             }
             if (MCType == MCTypes.Format4)
             {
