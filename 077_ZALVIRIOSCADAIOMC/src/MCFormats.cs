@@ -8,11 +8,11 @@ namespace ZALVIRIO.SCADA.IO.MC
         /// <summary>
         /// 格式1
         /// </summary>
-        Format1 = MCTypes.Format1,
+        Format1 = (int)MCTypes.Format1,
         /// <summary>
         /// 格式4
         /// </summary>
-        Format4 = MCTypes.Format4
+        Format4 = (int)MCTypes.Format4
     }
 
     /// <summary>
