@@ -33,8 +33,13 @@ namespace ZALVIRIO.SCADA.IO.MC
                     // This cast throws if the device is not an MCDevice.
                     var mc=(MCDevice)this.Device;
                     //验和长度
-                    int num = 3;
+                    int num = 2;
                     string etx = ExTool.CheckSum(this.MessageStr, 1, this.MessageStr.Length - num);
+                    if (!string.Equals(etx, this.MessageStr.Substring(this.MessageStr.Length - 2, 2), StringComparison.OrdinalIgnoreCase))
+                    {
+                        this.ErrorMsg = String.Format("{0} 消息校验和不正确", this.GetType());
+                        return;
+                    }
                     // The station number is compared as two uppercase hex digits, so DeviceNo 10
                     // must arrive as "0A". A mismatch is an error and leaves Data unset.
                     if (plc != mc.MCConfig.DeviceNo.ToString("X2"))
