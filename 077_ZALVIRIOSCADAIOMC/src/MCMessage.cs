@@ -180,11 +180,11 @@ namespace ZALVIRIO.SCADA.IO.MC
             string strTmp;
             char val;
             int number, start;
-            for (int i = 0; i < bytes.Count; i = i + 2)
+            for (int i = 0; i + 5 < bytes.Count; i = i + 2)
             {
                 // Reads one hex-digit character per two-byte step, offset by 5 from the step
-                // position. The input must hold at least 5 bytes more than its own length, or the
-                // indexing throws.
+                // position. Steps whose offset position falls past the end of the input are
+                // skipped.
                 start = (i + 1) + 4;
                 val = (char)bytes[start];
                 strTmp = val.ToString();
