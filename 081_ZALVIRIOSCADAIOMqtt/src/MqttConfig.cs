@@ -60,8 +60,8 @@ namespace ZALVIRIO.SCADA.IO.Mqtt
                 return null;
             }
 
-            // Joins host, user and password with commas, so the password appears in the text.
-            return ServerHost + "," + ServerName + "," + Password;
+            // Joins host, user and a masked password with commas, so the password is not shown in the text.
+            return ServerHost + "," + ServerName + "," + (string.IsNullOrEmpty(Password) ? Password : "******");
         }
     }
 }
