@@ -119,7 +119,7 @@ namespace ZALVIRIO.SCADA.IO.OPCDA
                     ConnectWithApiNet();
                 }
                 LastChangeTime = DateTime.Now;
-                return _opcServer.Connected;
+                return _opcServer != null && _opcServer.Connected;
             }
             LastChangeTime = DateTime.Now;
             return true;
@@ -330,6 +330,7 @@ namespace ZALVIRIO.SCADA.IO.OPCDA
             catch (Exception ex)
             {
                 Logger.Warn($"{_opcDaDevice.FullName} Disconnect fail:{ex}");
+                isDisconnect = false;
             }
         }
         private void DisposeOpcServer()
