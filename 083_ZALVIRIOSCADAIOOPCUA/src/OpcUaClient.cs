@@ -28,13 +28,13 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
         public string Text { get; set; }
 
         /// <summary>
-        /// The time and text are only shown when there is no error; an error gives just the "[异常]"
+        /// The time and text are shown after a "[正常]" or "[异常]"
         /// prefix.
         /// </summary>
         public override string ToString()
         {
             var head = !Error ? "[正常]" : "[异常]";
-            return head + (!Error ? Time.ToString("  yyyy-MM-dd HH:mm:ss  ") + Text : "");
+            return head + Time.ToString("  yyyy-MM-dd HH:mm:ss  ") + Text;
         }
     }
 
