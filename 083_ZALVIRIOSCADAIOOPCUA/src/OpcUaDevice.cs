@@ -319,9 +319,11 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
                     return typeof(bool);
 
                 case "sbyte":
+                case "SByte":
                     return typeof(sbyte);
 
                 case "byte":
+                case "Byte":
                     return typeof(byte);
 
                 case "Int16":
