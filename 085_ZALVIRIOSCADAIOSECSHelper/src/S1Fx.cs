@@ -37,9 +37,9 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
     {
         public S1F1()
         {
-            // This clears the reply flag even though function 1 is odd, so the base rule is
-            // overridden after the base constructor runs.
-            Header.RequireReply = false;
+            // This sets the reply flag for the primary request after the base constructor runs,
+            // so the equipment must answer.
+            Header.RequireReply = true;
         }
         public S1F1(List<byte> bytes) : base(bytes)
         {
