@@ -130,6 +130,8 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
                         ret.Message = Convert.ToBoolean(temp.FirstOrDefault());
                     else if (ret.FormatCode == SecsFormatCode.String)
                         ret.Message = System.Text.Encoding.UTF8.GetString(temp.ToArray());
+                    else if (temp.Count == 0)
+                        ret.Message = null;
                     else if (ret.FormatCode == SecsFormatCode.Int64)
                         ret.Message = BitConverter.ToInt64(temp.ToArray().Reverse().ToArray(), 0);
                     else if (ret.FormatCode == SecsFormatCode.Int32)
