@@ -185,9 +185,8 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
                     ATTRDATA = SECSEx.MessageToObject(p.SubMessageBody[1]),
                 }).ToList()
             }).ToList();
-            // The direct byte cast only works if Message already holds a boxed byte; otherwise it
-            // throws.
-            OBJACK = (byte)MessageBody.SubMessageBody[1].SubMessageBody[0].Message;
+            // OBJACK is a U1 item (as Encoding writes it) or a one-byte binary item.
+            OBJACK = (byte)SECSEx.MessageToObject(MessageBody.SubMessageBody[1].SubMessageBody[0]);
             Errors = MessageBody.SubMessageBody[1].SubMessageBody[1].SubMessageBody.Select(t => new SECSError
             {
                 ErrorCode = (byte)SECSEx.MessageToObject(t.SubMessageBody[0]),
