@@ -18,6 +18,7 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
     {
         private bool isValid = true;
         private bool _isStop;
+        private int _runId;
 
         /// <inheritdoc />
         public SYROTRODevice() { }
@@ -57,6 +58,7 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     Task.Run(async () => { await FileHandlerTask(); });
                     Task.Run(async () => { await GetEqpStatusTask(); });
                     Task.Run(async () => { await DelFilesTask(); });
@@ -72,7 +74,8 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
         /// <inheritdoc />
         private async Task DelFilesTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -108,7 +111,8 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
         /// <inheritdoc />
         private async Task FileHandlerTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -132,19 +136,25 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
                         var FileColumn = File.ReadLines(file, Encoding.Default).ToList();
                         // Line 0 is skipped; line 1 holds the space-separated column names that
                         // become tag names, and data rows start at line 2. A file with fewer than
-                        // two lines throws here and the loop retries it on the next scan.
-                        var strCol = FileColumn[1];
-                        if (strCol == null) throw new Exception($"[{file}]无法获取列信息");
-                        // Columns are matched to row values by position only; a row with more
-                        // fields than the header throws and stops the whole batch, leaving this
-                        // and later files in place.
+                        // two lines is logged and moved to the backup folder unread.
+                        var strCol = FileColumn.Count > 1 ? FileColumn[1] : null;
+                        if (strCol == null)
+                        {
+                            Logger.Error($"[{Name}]FileHandler报错:[{file}]无法获取列信息");
+                            IoTags["Message"].UpdateIoTagValue($"[{file}]无法获取列信息");
+                            Helper.FileCopy(file, SYROTRODeviceSetting.FloderPath_Bak);
+                            Helper.FileDel(file, 3);
+                            continue;
+                        }
+                        // Columns are matched to row values by position only; fields beyond
+                        // the header's columns are ignored.
                         var iCols = strCol.Split(' ');
                         for (int i = 2; i < FileColumn.Count; i++)
                         {
                             if (!string.IsNullOrEmpty(FileColumn[i]))
                             {
                                 var strRows = FileColumn[i].Split(' ');
-                                for (int j = 0; j < strRows.Length; j++)
+                                for (int j = 0; j < strRows.Length && j < iCols.Length; j++)
                                 {
                                     var iColName = iCols[j];
                                     // Columns with no matching tag are skipped. Each row
@@ -187,7 +197,8 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
         /// </summary>
         private async Task GetEqpStatusTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
