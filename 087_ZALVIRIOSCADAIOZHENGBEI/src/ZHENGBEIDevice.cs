@@ -161,9 +161,9 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                             //获取文件上一次行数及时间
                             var onePositionArray = FileParsePositionService.GetCursorRowOrDate(csvFullName);
                             // GetCursorRowOrDate returns "row,time". A file with no record yields
-                            // ",", so the time falls back to midnight today and the ID compare is
-                            // against an empty string.
-                            var onebeforeParseTime = String.IsNullOrEmpty(onePositionArray.Split(',')[1]) ? DateTime.Now.Date : Convert.ToDateTime(onePositionArray.Split(',')[1]);
+                            // ",", so the time falls back to the earliest possible date and the ID
+                            // compare is against an empty string.
+                            var onebeforeParseTime = String.IsNullOrEmpty(onePositionArray.Split(',')[1]) ? DateTime.MinValue : Convert.ToDateTime(onePositionArray.Split(',')[1]);
 
                             // The whole file is re-read on every scan, and rows are filtered by
                             // time and ID rather than by a byte offset.
@@ -180,11 +180,13 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                             // access throws; the exception is caught per file and only logged.
                             int ColumnIndexTime = Array.IndexOf(ColumnNames, "时间");
 
+                            var rowPushed = false;
                             for (int i = 1; i < allRows.Count; i++)
                             {
                                 if (string.IsNullOrEmpty(allRows[i])) continue;//跳过空行
 
                                 var rowValues = allRows[i].Split(',');
+                                if (rowValues.Length <= Math.Max(ColumnIndexTime, ColumnIndexID)) continue;
                                 if (rowValues[ColumnIndexTime] == null) continue;
                                 if (rowValues[ColumnIndexID] == null) continue;
                                 // Only rows strictly later than the stored time pass, so rows
@@ -193,6 +195,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                                 // This compares against the stored ID, which is the last ID
                                 // written, not a row number.
                                 if (rowValues[ColumnIndexID].ToString() == onePositionArray.Split(',')[0]) continue;
+                                rowPushed = true;
 
                                 //更新对应标签
                                 for (var j = 0; j < rowValues.Length; j++)
@@ -207,7 +210,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                             }
 
                             //更新上行
-                            if (Convert.ToDateTime(IoTags[Type + "_时间"].Value) > onebeforeParseTime)
+                            if (rowPushed && Convert.ToDateTime(IoTags[Type + "_时间"].Value) > onebeforeParseTime)
                             {
                                 if (IoTags[Type + "_ID"].Value.ToString() != onePositionArray.Split(',')[0])
                                 {
