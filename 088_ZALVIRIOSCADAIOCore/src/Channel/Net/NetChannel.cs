@@ -125,6 +125,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
             if (!InitIpEndPoints())
                 return;
             // The protocol always follows the remote config.
+            if (_localExConfig == null)
+                _localExConfig = new NetConfig { ProtocolType = _remoteExConfig.ProtocolType };
             _localExConfig.ProtocolType = _remoteExConfig.ProtocolType;
             switch (_localExConfig.ProtocolType)
             {
