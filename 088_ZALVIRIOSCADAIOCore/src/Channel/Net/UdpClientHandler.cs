@@ -81,7 +81,10 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
                 if (_socket != null)
                 {
                     (Channel.Parent?.Parent as DAQManager)?.RemoveSession(_socket.ConvertToKey());
-                    _socket.Shutdown(SocketShutdown.Both);
+                    if (_socket.Connected)
+                    {
+                        _socket.Shutdown(SocketShutdown.Both);
+                    }
                     _socket.Close();
                     _socket = null;
                 }
