@@ -20,6 +20,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
 
         private Socket _socket;
 
+        private IPEndPoint _clientRemoteEndPoint;
+
         private readonly List<byte> _receivedData;//接收到的数据
         private readonly object _receiveBufferLock;
         private readonly Queue<byte[]> _receiveDatas;
@@ -31,11 +33,12 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
             _receiveDatas = new Queue<byte[]>();
         }
         /// <summary>
-        /// The remote endpoint argument is not stored.
+        /// The remote endpoint argument is stored as the reply target.
         /// </summary>
         public void SetClientSocket(Socket clientSocket, IPEndPoint remotEndPoint)
         {
             _socket = clientSocket;
+            _clientRemoteEndPoint = remotEndPoint;
         }
 
 
@@ -188,7 +191,7 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
             {
                 if (_socket != null)
                 {
-                    int bytesSend = _socket.SendTo(data, SocketFlags.None, RemoteIpEndPoint);
+                    int bytesSend = _socket.SendTo(data, SocketFlags.None, _clientRemoteEndPoint ?? RemoteIpEndPoint);
                     if (bytesSend <= 0)
                     {
                         result.IsSuccess = false;
