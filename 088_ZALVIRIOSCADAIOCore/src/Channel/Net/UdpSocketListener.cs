@@ -33,7 +33,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
             {
                 // The socket is IPv4 only, so an IPv6 local endpoint will not fit this socket.
                 ListenSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                ListenSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, true);
+                ListenSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                ListenSocket.Bind(LocalIpEndPoint);
                 _acceptSae = new SocketAsyncEventArgs();
                 _acceptSae.Completed += eventArgs_Completed;
                 // ReceiveFromAsync needs a RemoteEndPoint of the socket's address family; the call
@@ -46,7 +47,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
                 _acceptSae.SetBuffer(buffer, 0, buffer.Length);
                 // Only one receive is in flight at a time. Each completion starts the next receive
                 // on the same event args.
-                ListenSocket.ReceiveFromAsync(_acceptSae);
+                if (!ListenSocket.ReceiveFromAsync(_acceptSae))
+                    eventArgs_Completed(ListenSocket, _acceptSae);
 
                 return true;
             }
@@ -114,7 +116,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
                 // the receive.
                 try
                 {
-                   ListenSocket.ReceiveFromAsync(e);
+                   if (!ListenSocket.ReceiveFromAsync(e))
+                       eventArgs_Completed(ListenSocket, e);
                 }
                 catch (Exception ex)
                 {
