@@ -127,8 +127,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Serial
                     });
                 }
                 // Only the channel that opens the port registers the session and subscribes to
-                // DataReceived. If the port is already open, this channel drops its reference and
-                // still returns success.
+                // DataReceived. If the port is already open, this channel keeps the shared reference
+                // and returns success.
                 if (!_serialPort.IsOpen) {
                     _serialPort.Open();
                     (Parent?.Parent as DAQManager)?.AddSession(_serialPort.PortName, this, false);
@@ -136,7 +136,7 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Serial
                     Status = ChannelStatus.Normal;
                 }
                 else
-                    _serialPort = null;
+                    Status = ChannelStatus.Normal;
             }
             catch (Exception ex)
             {
@@ -163,6 +163,13 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Serial
                 // changes nothing.
                 if (_serialPort == null)
                     return result;
+                // A channel that reuses another channel's port only drops its reference.
+                if (Parent?.Parent is DAQManager daqManager && daqManager.Sessions.ContainsKey(_serialPort.PortName)
+                    && !ReferenceEquals(daqManager.Sessions[_serialPort.PortName], this)) {
+                    _serialPort = null;
+                    Status = ChannelStatus.UnKnown;
+                    return result;
+                }
                 (Parent?.Parent as DAQManager)?.RemoveSession(_serialPort.PortName);
                 _serialPort.DataReceived -= SerialDataReceived;
                 _serialPort.Dispose();
