@@ -20,6 +20,7 @@ namespace ZALVIRIO.SCADA.IOCore.Command
     {
         private Timer _executeCommandTimer;
         private bool _isTimerCallbackEnd;
+        private readonly object _callbackLock = new object();
         private readonly IOController _owner;
 
         public CommandInvokeHandler(IOController ioController)
@@ -65,7 +66,11 @@ namespace ZALVIRIO.SCADA.IOCore.Command
                 
             }
             // Another callback is still running the command loop, so this tick is skipped.
-            if(!_isTimerCallbackEnd)return;
+            lock (_callbackLock)
+            {
+                if(!_isTimerCallbackEnd)return;
+                _isTimerCallbackEnd = false;
+            }
             lastCommandExcuteTime = DateTime.Now;
             try
             {
