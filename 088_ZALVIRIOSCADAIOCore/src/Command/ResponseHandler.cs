@@ -21,6 +21,7 @@ namespace ZALVIRIO.SCADA.IOCore.Command
         private bool _isRunning = false;
         private ControlStrategy _commType;
         private bool _isTimerCallbackEnd = false;
+        private readonly object _callbackLock = new object();
         private DeviceCommand _deviceCommand;
 
         public ResponseHandler(IOController ioController)
@@ -44,15 +45,19 @@ namespace ZALVIRIO.SCADA.IOCore.Command
             if (!_owner.Session.IsSingleThread)
             {
                 _isTimerCallbackEnd = true;
-                // The callback runs every 20 ms on a pool thread. A slow check can overlap the
-                // next tick, because the flag is never cleared before work begins.
+                // The callback runs every 20 ms on a pool thread. A tick that arrives during a
+                // slow check returns at once, because the flag is cleared before work begins.
                 _responseCheckTimer = new Timer(ExecuteCommandCallback, null, 0, 20);
             }
         }
 
         private void ExecuteCommandCallback(object state)
         {
-            if (!_isTimerCallbackEnd) return;
+            lock (_callbackLock)
+            {
+                if (!_isTimerCallbackEnd) return;
+                _isTimerCallbackEnd = false;
+            }
 
             try
             {
@@ -249,10 +254,9 @@ namespace ZALVIRIO.SCADA.IOCore.Command
                             return false;
                         }
 
-                        // keyFeature.Key is used both as a buffer offset and as an index into
-                        // KeyFeatures. The value compared therefore comes from the entry at that
-                        // index, not from the loop variable.
-                        if (_owner.ReceiveBuffer.Count > keyFeature.Key && _owner.ReceiveBuffer[keyFeature.Key] == pushResponseInfo.KeyFeatures[keyFeature.Key].Value)
+                        // keyFeature.Key is used as a buffer offset, and the byte there is compared
+                        // with the loop variable's value.
+                        if (_owner.ReceiveBuffer.Count > keyFeature.Key && _owner.ReceiveBuffer[keyFeature.Key] == keyFeature.Value)
                             return true;
                     }
                 }
@@ -484,7 +488,7 @@ namespace ZALVIRIO.SCADA.IOCore.Command
                     {
                         dataCount = _owner.ReceiveBuffer.Count;
 
-                        byte[] recv = new byte[dataCount];
+                        byte[] recv = new byte[dataCount - checkStartIndex];
                         _owner.ReceiveBuffer.CopyTo(checkStartIndex, recv, 0, dataCount - checkStartIndex);
                         string responseDataStr = BitConverter.ToString(recv);
                         string endFlagsStr = BitConverter.ToString(endFlags);
