@@ -117,6 +117,8 @@ namespace ZALVIRIO.SCADA.IOCore.Config
 
         private List<string> _files;
 
+        private bool _isCustom;
+
         /// <summary>
         /// 驱动名称
         /// </summary>
@@ -228,9 +230,9 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                 Description = description,
                 Files = files
             });
-            // Only IODrives.syscfg is written, yet the list also holds the entries read from
-            // CustomIODrives.syscfg, so those are copied into it.
-            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers, false);
+            // Only IODrives.syscfg is written, so the entries read from CustomIODrives.syscfg are
+            // left out of it.
+            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
             try
             {
                 jsonOperator.Save();
@@ -265,7 +267,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                     iODrivers.Remove(iODrivers[i]);
                 }
             }
-            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers, false);
+            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
             try
             {
                 jsonOperator.Save();
@@ -299,6 +301,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
             var dic = jsonOperator1.Model as List<IODriveInfo> ?? new List<IODriveInfo>();
             // Built-in drivers come first, then custom ones, so lookups by name return the
             // built-in entry when both exist.
+            customIoDrivers.ForEach(m => m._isCustom = true);
             dic.AddRange(customIoDrivers);
             return dic;
         }
@@ -369,17 +372,19 @@ namespace ZALVIRIO.SCADA.IOCore.Config
             List<IODriveInfo> iODrivers = GetAllDrives();
             foreach (var drive in iODrivers)
             {
+                var names = new List<string>();
                 foreach (var file in drive.Files)
                 {
                     // Every driver sharing a file lists itself too, so a file used by one driver
                     // yields a single name.
                     var list = GetShadedDllNames(file);
-                    // Each pass overwrites the value, so only the last file of a driver decides
+                    // Each pass adds the names for this file, so all files of a driver decide
                     // ShareDllNames.
-                    drive.ShareDllNames = string.Join(",", list.ToArray());
+                    names = names.Union(list).ToList();
+                    drive.ShareDllNames = string.Join(",", names.ToArray());
                 }
             }
-            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers, false);
+            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
             try
             {
                 jsonOperator.Save();
@@ -442,7 +447,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                     iODrivers.Remove(iODrivers[i]);
                 }
             }
-            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers, false);
+            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
             try
             {
                 jsonOperator.Save();
@@ -463,7 +468,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
             var result = true;
             // ShareDllNames holds comma-separated driver names; a single name means only this
             // driver uses the file, so it may be deleted.
-            var drives = new List<string>(driveInfo.ShareDllNames.Split(','));
+            var drives = new List<string>(driveInfo.ShareDllNames?.Split(',') ?? GetShadedDllNames(file).ToArray());
             if (drives.Count == 1)
                 return result;
             else if (drives.Count >= 1 && drives != null)
@@ -473,7 +478,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                     var drives2 = GetAllDrives();
                     var ioDriveInfo = drives2.FirstOrDefault(m => m.Name == drive);
                     if (ioDriveInfo == null)
-                        return result;
+                        continue;
                     foreach (var i in ioDriveInfo.Files)
                     {
                         // Any listed driver that still has the file blocks deletion.
