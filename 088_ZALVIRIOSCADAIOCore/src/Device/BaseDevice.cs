@@ -1003,8 +1003,8 @@ namespace ZALVIRIO.SCADA.IOCore.Device
 
         /// <summary>
         /// One poll pass. The reentrancy flag keeps passes from overlapping, and nothing runs
-        /// unless the device is running, Scanning and enabled. A write-only device skips both the
-        /// write flush and polling here.
+        /// unless the device is running, Scanning and enabled. A write-only device only flushes
+        /// buffered writes here and skips polling.
         /// </summary>
         private void CycleCheck()
         {
@@ -1015,6 +1015,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
 
             if (ReadWriteMode == ReadWriteMode.WriteOnly)
             {
+                CheckWriteValueBuffer();
                 return;
             }
 
@@ -1144,7 +1145,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                     return false;
                 }
 
-                if (IoPackageCmdInfos.ContainsKey(ioPackage))
+                if (IoPackageCmdInfos != null && IoPackageCmdInfos.ContainsKey(ioPackage))
                 {
                     foreach (var deviceCommand in CreateDeviceCommands(ioPackage, IoPackageCmdInfos[ioPackage].ToArray()))
                     {
@@ -1983,7 +1984,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                 }
             }
 
-            var packages = CreateIoPackages(CommandType.Write, addresses);
+            var packages = CreateIoPackages(CommandType.Write, addresses.Take(index).ToArray());
             if (packages == null || packages.Count <= 0)
             {
                 return false;
@@ -2024,7 +2025,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                 }
             }
 
-            var packages = CreateIoPackages(CommandType.Write, addresses);
+            var packages = CreateIoPackages(CommandType.Write, addresses.Take(index).ToArray());
             if (packages == null || packages.Count <= 0)
             {
                 return false;
