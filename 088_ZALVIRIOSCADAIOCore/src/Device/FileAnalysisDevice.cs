@@ -86,7 +86,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         private void Scan(object obj)
         {
             Thread.Sleep(5000);
-            while (_isWork)
+            while (_isWork && ReferenceEquals(_thread, Thread.CurrentThread))
             {
                 try
                 {
@@ -183,6 +183,10 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                     using (var buffer = new StreamReader(stream))
                     {
                         int oldCount = LogBuffer.Count;
+                        if (stream.Length < OffsetPostion)
+                        {
+                            OffsetPostion = 0;
+                        }
                         stream.Position = OffsetPostion;
                         string line;
                         while ((line = buffer.ReadLine()) != null)
