@@ -399,7 +399,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                             }
                             if (item.DataType == DataType.ULong)
                             {
-                                iOTagValueInfos.Add(new IOTagValueInfo(item.TagId, msg.Data[offset]));
+                                iOTagValueInfos.Add(new IOTagValueInfo(item.TagId, BitConverter.ToUInt32(BitConverter.GetBytes(msg.Int32[offset]), 0)));
                                 break;
                             }
                             // Inside case 32 the width is always 32, so only the 32-bit branch
