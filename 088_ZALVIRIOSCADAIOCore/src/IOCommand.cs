@@ -269,7 +269,7 @@ namespace ZALVIRIO.SCADA.IOCore
             }
             foreach (var ioController in _ioLinkServer.DAQManager.IOControllers)
             {
-                if (ioController.ChannelMonitor != null)
+                if (ioController.ChannelMonitor == null)
                 {
                     ioController.ChannelMonitor = new TraceChannelMonitor();
                 }
@@ -1764,7 +1764,7 @@ namespace ZALVIRIO.SCADA.IOCore
         [APIAttribute]
         public Dictionary<string, RunState> GetDeviceRunState(List<string> deviceFullNames)
         {
-            return deviceFullNames.Select(t => GetDevcieById(t)).ToDictionary(t => t.FullName, t => t.DeviceRunState);
+            return deviceFullNames.Select(t => GetDevcieById(t)).Where(t => t != null).ToDictionary(t => t.FullName, t => t.DeviceRunState);
         }
 
         /// <summary>
@@ -1813,7 +1813,7 @@ namespace ZALVIRIO.SCADA.IOCore
         [APIAttribute]
         public Dictionary<string, bool> GetDeviceIsOnLine(List<string> deviceFullNames)
         {
-            return deviceFullNames.Select(t => GetDevcieById(t)).ToDictionary(t => t.FullName, t => t.DeviceStatus == DeviceStatus.Scanning);
+            return deviceFullNames.Select(t => new { Name = t, Device = GetDevcieById(t) }).ToDictionary(t => t.Device?.FullName ?? t.Name, t => t.Device?.DeviceStatus == DeviceStatus.Scanning);
         }
 
         /// <summary>
@@ -1988,6 +1988,7 @@ namespace ZALVIRIO.SCADA.IOCore
                 {
                     for (int i = 0; i < device.IoTags.Count; i++)
                     {
+                        hmiData.TotalCount++;
                         if (i >= skipCount && i < skipCount + maxResultCount)
                         {
                             var iotag = device.IoTags[i];
@@ -1998,7 +1999,6 @@ namespace ZALVIRIO.SCADA.IOCore
                                 Type = iotag.ValueType.Name,
                                 Desc = iotag.Description,
                             };
-                            hmiData.TotalCount++;
                             entity.Properties.Add(property);
                         }
                     }
