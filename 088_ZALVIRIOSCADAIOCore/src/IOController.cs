@@ -969,6 +969,15 @@ public class IOController : BaseObject, IController
             deviceCommand.IsRespond = false;
             WriteCommandBuffer.Insert(0, deviceCommand);
         }
+        else
+        {
+            foreach (var address in deviceCommand.IoPackage.IoAddresses)
+            {
+                RemoveWriteTag(address.TagId);
+            }
+
+            device.UpdateTagWriteStatus(deviceCommand.IoPackage.IoAddresses, WriteValueStatus.Bad);
+        }
     }
 
     internal DeviceCommand GetInvokeCmd()
