@@ -120,7 +120,7 @@ namespace ZALVIRIO.SCADA.IOCore.RDDC
             {
                 if (devices[nextIndex].Enable)
                     return devices[nextIndex];
-                nextIndex = nextIndex == devices.Count - 1 ? 0 : nextIndex + 1;
+                nextIndex = nextIndex == devices.Count - 1 ? (curIndex < 0 ? curIndex : 0) : nextIndex + 1;
             }
             return null;
         }
