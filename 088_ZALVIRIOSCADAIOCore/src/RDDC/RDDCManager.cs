@@ -341,10 +341,11 @@ namespace ZALVIRIO.SCADA.IOCore.RDDC
                 nextChannel = state.DefaultChannel ?? state.Channels[0];
             }
 
-            // The controller is replaced before the event is built, so SourceChannel already
-            // reports the new session.
+            // The current session is kept before the controller is replaced, so SourceChannel
+            // reports the channel that was left.
+            var sourceChannel = device.IOController.Session;
             device.IOController = nextChannel.Owner;
-            OnChannelSwitched(new ChannelSwitchedEventArgs { SourceChannel = device.IOController.Session, TargetChannel = nextChannel, Device = device, SwitchReason = switchReason });
+            OnChannelSwitched(new ChannelSwitchedEventArgs { SourceChannel = sourceChannel, TargetChannel = nextChannel, Device = device, SwitchReason = switchReason });
             return true;
         }
 
