@@ -497,8 +497,8 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             {
                 var oldValue = _value;
 
-                // The raw value is stored, not the validated valueCast.
-                _value = value;
+                // The validated valueCast is stored.
+                _value = valueCast;
 
                 OnPropertyChanged(nameof(Value));
                 //如果变量值改变则改变ts
@@ -547,7 +547,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
             {
                 var oldValue = _value;
 
-                _value = value;
+                _value = valueCast;
 
                 OnPropertyChanged(nameof(Value));
 
