@@ -56,9 +56,8 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     tagValue = engineerValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    // Linear scaling in Int32 with integer division; the product of the two spans
-                    // can overflow on wide ranges.
-                    tagValue = (MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue;
+                    // Linear scaling with integer division; the spans are multiplied in 64 bits.
+                    tagValue = (Int32)(((long)MaxValue - MinValue) * ((long)engineerValue - MinEngineerValue) / ((long)MaxEngineerValue - MinEngineerValue) + MinValue);
                     break;
                 case IoDataConverterMode.Sqrt:
                     tagValue = (Int32)Math.Sqrt(engineerValue);
@@ -117,11 +116,16 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = tagValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    engineerValue = (MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue;
+                    engineerValue = (Int32)(((long)MaxEngineerValue - MinEngineerValue) * ((long)tagValue - MinValue) / ((long)MaxValue - MinValue) + MinEngineerValue);
                     break;
                 case IoDataConverterMode.Sqrt:
-                    // Squared in Int32, so a large raw value overflows before Cast can check it.
-                    Int32 tmpValue = tagValue * tagValue;
+                    // Squared in 64 bits; a square beyond the Int32 range fails.
+                    long square = (long)tagValue * tagValue;
+                    if (square > Int32.MaxValue)
+                    {
+                        return false;
+                    }
+                    Int32 tmpValue = (Int32)square;
                     if (Cast(tmpValue, out Int32 outValue))
                     {
                         engineerValue = outValue;
