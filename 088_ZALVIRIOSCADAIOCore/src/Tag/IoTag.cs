@@ -290,9 +290,9 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                 case IoDataConverterMode.Linear:
                     return true;
                 case IoDataConverterMode.Sqrt:
-                    // Sqrt squares the value, for example 3.0 becomes 9.0. The unboxing cast
-                    // succeeds only when tagvalue is a boxed double; any other type throws.
-                    linkTagValue = (double)tagvalue * (double)tagvalue;
+                    // Sqrt squares the value, for example 3.0 becomes 9.0. The value is converted
+                    // to double first, so integer and float tags are handled as well.
+                    linkTagValue = Convert.ToDouble(tagvalue) * Convert.ToDouble(tagvalue);
                     return true;
                 case IoDataConverterMode.ValueTable:
                     return true;
@@ -345,8 +345,9 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     }
                     else
                     {
-                        if (!ExecuteExpression(IOTagToEngineerExpression, out tagvalue))
+                        if (!ExecuteExpression(IOTagToEngineerExpression, out T exprValue))
                             return false;
+                        tagvalue = exprValue;
                     }
                     return true;
                 case IoDataConverterMode.BCD8421:
@@ -442,20 +443,20 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     return true;
                 }
                 T t=default(T);
+                var castOk = false;
                 // A BigInteger result is converted through its decimal string, because Cast may
                 // not handle BigInteger directly. For example, 12345 becomes "12345" and is then
                 // cast to T.
                 if(obj is BigInteger)
                 {
                     BigInteger valueStr=(BigInteger)obj;
-                    // The result of Cast is ignored, so an unconvertible result yields default(T)
-                    // and still returns true.
-                    Cast(valueStr.ToString(),out t);
+                    // An unconvertible result yields default(T) and returns false.
+                    castOk = Cast(valueStr.ToString(),out t);
                 }    
                 else
-                    Cast(obj,out t);
+                    castOk = Cast(obj,out t);
                 returnValue = t;
-                return true;
+                return castOk;
             }
             catch (Exception ex)
             {
