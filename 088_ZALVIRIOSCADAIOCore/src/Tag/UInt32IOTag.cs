@@ -54,9 +54,13 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     tagValue = engineerValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    // Unsigned arithmetic: an engineering value below MinEngineerValue wraps
-                    // instead of going negative.
-                    tagValue = (MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue;
+                    // Worked in decimal so it cannot wrap; a result outside UInt32 fails.
+                    decimal linearValue = Decimal.Truncate(((decimal)MaxValue - MinValue) * ((decimal)engineerValue - MinEngineerValue) / ((decimal)MaxEngineerValue - MinEngineerValue)) + MinValue;
+                    if (linearValue < UInt32.MinValue || linearValue > UInt32.MaxValue)
+                    {
+                        return false;
+                    }
+                    tagValue = (UInt32)linearValue;
                     break;
                 case IoDataConverterMode.Sqrt:
                     tagValue = (UInt32)Math.Sqrt(engineerValue);
@@ -116,10 +120,9 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = (MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue;
                     break;
                 case IoDataConverterMode.Sqrt:
-                    // Squared in UInt32, so it wraps rather than failing once the raw value is
-                    // above 65535.
-                    UInt32 tmpValue = tagValue * tagValue;
-                    if (Cast(tmpValue, out UInt32 outValue))
+                    // Squared in UInt64; fails once the square no longer fits in UInt32.
+                    UInt64 tmpValue = (UInt64)tagValue * tagValue;
+                    if (tmpValue <= UInt32.MaxValue && Cast((UInt32)tmpValue, out UInt32 outValue))
                     {
                         engineerValue = outValue;
                     }
