@@ -56,8 +56,15 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     break;
                 case IoDataConverterMode.Linear:
                     // Unsigned 64-bit linear scaling; an engineering value below its minimum
-                    // wraps.
-                    tagValue = (MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue;
+                    // or an out-of-range product fails the conversion.
+                    try
+                    {
+                        tagValue = checked((MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue);
+                    }
+                    catch (OverflowException)
+                    {
+                        return false;
+                    }
                     break;
                 case IoDataConverterMode.Sqrt:
                     // Math.Sqrt works in double, so values above 2^53 lose precision before the
