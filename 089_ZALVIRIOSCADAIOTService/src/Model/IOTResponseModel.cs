@@ -33,6 +33,13 @@ namespace ZALVIRIO.SCADA.IOTService.Model
             // Params always gets code, msg, error and process, so receivers can rely on those four
             // keys. DataType is left null.
             Data = new IOTResponseDtlModel();
+            if (value != null)
+            {
+                foreach (var item in value)
+                {
+                    Data.Params[item.Key] = item.Value == null ? JValue.CreateNull() : JToken.FromObject(item.Value);
+                }
+            }
             Data.Params["code"] = code;
             Data.Params["msg"] = msg;
             Data.Params["error"] = error;
