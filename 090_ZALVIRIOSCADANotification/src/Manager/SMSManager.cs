@@ -140,7 +140,9 @@ namespace ZALVIRIO.SCADA.Notification.Manager
                     var contact = project.Objects[receive] as Contact;
                     if (contact != null && NotificationManager.CheckTime(contact))
                     {
-                        receives.Add(contact.Phones[0].PhoneNumber);
+                        var phone = contact.Phones?.FirstOrDefault();
+                        if (phone != null)
+                            receives.Add(phone.PhoneNumber);
                     }
                 }
                 else
