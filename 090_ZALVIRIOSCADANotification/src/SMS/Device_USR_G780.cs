@@ -28,16 +28,14 @@ namespace ZALVIRIO.SCADA.Notification.SMS
         {
             try
             {
-                // Reset first; only sp_DataReceived sets it on an ok reply. TestConnection never
-                // subscribes that handler, so unless SendMessage runs at the same time this
-                // returns false.
+                // Reset first; set below when the reply read back contains ok.
                 _connection = false;
                  _serialPort.Open();
                  if (_serialPort.IsOpen)
                  {
                      _serialPort.Write("AT\r");
                      Thread.Sleep(500);
-                     _serialPort.ReadExisting();
+                     _connection = _serialPort.ReadExisting().ToLower().Contains("ok");
                  }
                  else
                  {
