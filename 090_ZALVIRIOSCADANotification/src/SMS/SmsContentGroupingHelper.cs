@@ -65,7 +65,7 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 			{
 				string modeStr = null;
 				string text;
-				// A chunk over 160 chars that is not pure ASCII gets a null mode.
+				// A 160-char chunk that is not pure ASCII is cut back to a 70-char part.
 				if (content.Length > MaxAsciiLimit)
 				{
 					text = content.Substring(0, MaxAsciiLimit);
@@ -73,6 +73,11 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 					if (IsAscii(text))
 					{
 						modeStr = AsciiMode;
+					}
+					else
+					{
+						text = content.Substring(0, MaxUcs2Limit);
+						modeStr = (IsAscii(text) ? AsciiMode : Ucs2Mode);
 					}
 				}
 				else
