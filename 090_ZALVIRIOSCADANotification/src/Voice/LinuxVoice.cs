@@ -20,8 +20,16 @@ namespace ZALVIRIO.SCADA.Notification.Voice
         {
             StopPlay();
             StopSpeak();
-            for (int i = 0; i < 5; i++)
-                Beep(5000, 300);
+            try
+            {
+                for (int i = 0; i < 5; i++)
+                    Beep(5000, 300);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+                Logger.WarnException(e);
+            }
         }
 
         public void StopBeep()
