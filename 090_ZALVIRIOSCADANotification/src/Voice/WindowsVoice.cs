@@ -18,7 +18,7 @@ namespace ZALVIRIO.SCADA.Notification.Voice
         
         public WindowsVoice()
         {
-            // Rate 2 is used only until Speak swaps in a new voice at Rate 1, which also drops the
+            // Rate 2 is used only until Speak swaps in a new voice at Rate 1; the new one keeps the
             // voice chosen by SelectVoice.
             _spVoice = new SpVoice {Rate = 2};
             _spVoiceClass = new SpVoiceClass();
@@ -101,7 +101,7 @@ namespace ZALVIRIO.SCADA.Notification.Voice
                 // Speaks synchronously with the default flags, so the caller blocks until speech
                 // ends. The speakFlag and language arguments are ignored.
                 StopSpeak();
-                _spVoice = new SpVoice { Rate = 1 };
+                _spVoice = new SpVoice { Rate = 1, Voice = _spVoice.Voice };
                 _spVoice.Speak(text, SpeechVoiceSpeakFlags.SVSFDefault);
             }
             catch (Exception e)
