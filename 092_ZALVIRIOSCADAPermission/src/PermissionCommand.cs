@@ -286,6 +286,12 @@ namespace ZALVIRIO.SCADA.Permission
                     return result;
                 }
 
+                if (!VerifyUserLevel(tokenId, user))
+                {
+                    result.Message = "user level is not enough";
+                    return result;
+                }
+
                 var permissions = PermissionManager?.GetAllPermissions();
                 if (permissions != null)
                     foreach (var permission in permissions)
@@ -554,9 +560,11 @@ namespace ZALVIRIO.SCADA.Permission
 
             try
             {
+                var granted = false;
                 foreach (var t in users)
                     if (VerifyUserLevel(tokenId, t))
                     {
+                        granted = true;
                         if (permissions != null)
                             foreach (var permission in permissions)
                                 if (permission.Name == permissionName)
@@ -567,8 +575,8 @@ namespace ZALVIRIO.SCADA.Permission
                     }
                         
 
-                result.IsSuccess = true;
-                result.Message = "unGrant success";
+                result.IsSuccess = granted;
+                result.Message = granted ? "unGrant success" : "user level is not enough";
             }
             catch
             {
@@ -593,7 +601,11 @@ namespace ZALVIRIO.SCADA.Permission
 
             try
             {
-                foreach (var permissionsName in permissionsNames) GrantPermission(tokenId, new List<string> { name }, permissionsName);
+                foreach (var permissionsName in permissionsNames)
+                {
+                    var grantResult = GrantPermission(tokenId, new List<string> { name }, permissionsName);
+                    if (!grantResult.IsSuccess) return grantResult;
+                }
 
                 result.IsSuccess = true;
                 result.Message = "addGrant success";
@@ -922,7 +934,6 @@ namespace ZALVIRIO.SCADA.Permission
                     if (t.Users.ContainsKey(name))
                     {
                         t.UnGrant(name);
-                        break;
                     }
 
             var user = GetUser(name);
