@@ -80,7 +80,7 @@ namespace ZALVIRIO.SCADA.Permission
 
                 return false;
             }
-            return false;
+            return true;
         }
 
         public override bool Start()
