@@ -31,7 +31,7 @@ namespace ZALVIRIO.SCADA.Permission
                     return;
                 }
 
-                _password = value.Length > 31 ? value : Md5Password(value);
+                _password = Md5Password(value);
                 OnPropertyChanged(nameof(Password));
             }
         }
@@ -71,7 +71,7 @@ namespace ZALVIRIO.SCADA.Permission
         {
             Parent = parent;
             Name = name;
-            Password = password;
+            Password = HashPassword(password);
             UserLevel = level;
             Description = description;
         }
@@ -89,7 +89,7 @@ namespace ZALVIRIO.SCADA.Permission
 
         public InvokeResult ResetPassword(string newPassword)
         {
-            Password = Md5Password(newPassword);
+            Password = HashPassword(newPassword);
             return new InvokeResult { IsSuccess = true, Message = "password is update" };
         }
 
@@ -108,7 +108,7 @@ namespace ZALVIRIO.SCADA.Permission
                     np = newPassword;
                 }
 
-                Password = np;
+                Password = HashPassword(np);
                 ret.Message = "password is updated!";
             }
             else
@@ -141,7 +141,7 @@ namespace ZALVIRIO.SCADA.Permission
             {
                 if (DateTime.Now > UnLockTime)
                 {
-                    if (Md5Password(cpassword) != Password)
+                    if (HashPassword(cpassword) != Password)
                     {
                         ret.IsSuccess = false;
                         ret.Message = "用户名或密码错误";
@@ -225,12 +225,19 @@ namespace ZALVIRIO.SCADA.Permission
             {
                 if (str.Length == 32)
                     return str;
-                byte[] buffer = Encoding.Default.GetBytes(str.Trim());
-                MD5CryptoServiceProvider md5CryptoServiceProvider = new MD5CryptoServiceProvider();
-                return BitConverter.ToString(md5CryptoServiceProvider.ComputeHash(buffer)).Replace("-", "").ToLower();
+                return HashPassword(str);
             }
             else
                 return null;
+        }
+
+        private string HashPassword(string str)
+        {
+            if (str == null)
+                return null;
+            byte[] buffer = Encoding.Default.GetBytes(str.Trim());
+            MD5CryptoServiceProvider md5CryptoServiceProvider = new MD5CryptoServiceProvider();
+            return BitConverter.ToString(md5CryptoServiceProvider.ComputeHash(buffer)).Replace("-", "").ToLower();
         }
         #endregion
 
