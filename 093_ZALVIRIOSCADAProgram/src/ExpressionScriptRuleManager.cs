@@ -26,6 +26,11 @@ namespace ZALVIRIO.SCADA.Program
         ConcurrentDictionary<string, ExpressionCode> _expressions = new ConcurrentDictionary<string, ExpressionCode>();
 
         /// <summary>
+        /// Identifies the current pair of scan threads; threads of an earlier Start end on their next pass.
+        /// </summary>
+        volatile int _runId;
+
+        /// <summary>
         /// 启动
         /// </summary>
         public bool IsStarted { get; set; }
@@ -48,8 +53,9 @@ namespace ZALVIRIO.SCADA.Program
             // Guards against starting a second pair of scan threads.
             if (IsStarted) return;
             IsStarted = true;
-            new Thread(new ParameterizedThreadStart(SleepScan)).Start();
-            new Thread(new ParameterizedThreadStart(ScriptScan)).Start();
+            int runId = ++_runId;
+            new Thread(new ParameterizedThreadStart(SleepScan)).Start(runId);
+            new Thread(new ParameterizedThreadStart(ScriptScan)).Start(runId);
         }
 
         /// <summary>
@@ -66,7 +72,7 @@ namespace ZALVIRIO.SCADA.Program
 
         private void SleepScan(Object obj)
         {
-            while (IsStarted)
+            while (IsStarted && (int)obj == _runId)
             {
                 try
                 {
@@ -109,7 +115,7 @@ namespace ZALVIRIO.SCADA.Program
 
         private void ScriptScan(Object obj)
         {
-            while (IsStarted)
+            while (IsStarted && (int)obj == _runId)
             {
                 try
                 {
@@ -129,9 +135,8 @@ namespace ZALVIRIO.SCADA.Program
                         catch (Exception excp)
                         {
                             Logger.Warn("script rule error: " + script.Expression);
-                            // Rethrowing stops the rest of this batch. Those rules are not checked
-                            // again until SleepScan queues them anew, after the 2 s pause below.
-                            throw new Exception(excp.ToString());
+                            // The error is logged and the rest of this batch is still checked.
+                            Logger.WarnException(excp);
                         }
                     }
                     Thread.Sleep(100);
