@@ -112,6 +112,7 @@ namespace ZALVIRIO.SCADA.Program
         internal void ExecuteScript(ScriptsRule.EventSender eventSender)
         {
             string eventParatemer = string.Empty;
+            _sender = eventSender;
 
             if (eventSender != null)
             {
