@@ -91,8 +91,8 @@ namespace ZALVIRIO.SCADA.Program
         }
 
         /// <summary>
-        /// Paths are normalised to forward slashes on Linux for the repository, yet existence is
-        /// checked on the raw name; a missing file keeps the default empty group.
+        /// Paths are normalised to forward slashes on Linux before the existence check and the
+        /// repository load; a missing file keeps the default empty group.
         /// </summary>
         public override bool Load(string fileName)
         {
@@ -101,7 +101,7 @@ namespace ZALVIRIO.SCADA.Program
             {
                 FileName = fileName.Replace("\\", "/");
             }
-            if (File.Exists(fileName))
+            if (File.Exists(FileName))
             {
                 Repository = new JsonRepository(FileName);
                 Repository.Load(typeof(ProgramGroup));
