@@ -170,7 +170,7 @@ namespace ZALVIRIO.SCADA.Program.ScriptPools
 
         /// <summary>
         /// Aborts the running thread and starts a new one; scripts still queued are kept and run on
-        /// the new thread.
+        /// the new thread. Where the abort is refused, the running thread is kept and none is added.
         /// </summary>
         public void StopCurrentScript()
         {
@@ -181,6 +181,7 @@ namespace ZALVIRIO.SCADA.Program.ScriptPools
             catch (Exception e)
             {
                 Logger.Info(e.ToString());
+                return;
             }
             _thread = new Thread(Excuete);
             _thread.Start();
