@@ -47,6 +47,23 @@ namespace ZALVIRIO.SCADA.Program.ScriptsRule
             }
         }
 
+        public override void Stop()
+        {
+            var tempProject = ServerHostManager.GetServerHost().Project;
+
+            foreach (var item in Events)
+            {
+                if (tempProject.Objects.ContainsKey(item))
+                {
+                    EventItem eventItem = tempProject.Objects[item] as EventItem;
+                    if (eventItem != null)
+                    {
+                        eventItem.Notices.Remove(EventHandle);
+                    }
+                }
+            }
+        }
+
         /// <summary>
         /// Filters by full name because one handler may be attached to several event items.
         /// </summary>
