@@ -98,6 +98,7 @@ namespace ZALVIRIO.SCADA.RDDC.Common
         {
             this._timeout = ConnectTimeout;
             this._startTime = DateTime.Now;
+            this._base_Acked = false;
             if (CommandAction == AsyncCommandAction.Operation)
             {
                 headers["Base"] = NameHelper.GRUBTEST;
@@ -198,11 +199,14 @@ namespace ZALVIRIO.SCADA.RDDC.Common
             {
                 // The first Base_ACK does not complete the task. It restarts the clock with
                 // OperationTimeout and waits for the real reply.
-                if (this.CommandAction == AsyncCommandAction.Operation && headers.TryGetValue("Base_ACK", out string baseValue) && !_base_Acked)
+                if (this.CommandAction == AsyncCommandAction.Operation && headers.TryGetValue("Base_ACK", out string baseValue))
                 {
-                    _base_Acked = true;
-                    this._startTime = DateTime.Now;
-                    this._timeout = OperationTimeout;                    
+                    if (!_base_Acked)
+                    {
+                        _base_Acked = true;
+                        this._startTime = DateTime.Now;
+                        this._timeout = OperationTimeout;
+                    }
                     return;
                 }                
                 this._timer.Dispose();
