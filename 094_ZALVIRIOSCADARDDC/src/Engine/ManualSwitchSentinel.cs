@@ -101,7 +101,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                         return _container.CreateAsyncCommand(_client).Execute(
                             EngineHelper.CreateHandlerHeaders(HandlerKeys.RddcStart_Handle, string.Empty), null,
                             AsyncCommandAction.Operation, _cts.Token);
-                    }).ContinueWith(task =>
+                    }).Unwrap().ContinueWith(task =>
                     {
                         _container.Monitor.Record("ManualSwitchSentinel Start 23");
                         if (task.Status != TaskStatus.RanToCompletion)
@@ -149,9 +149,13 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
             }
             catch (ObjectDisposedException)
             {
+                _container.RddcLock?.ReleaseLock("LOCK_1", true);
+                _internalCallback(null);
             }
             catch (Exception)
             {
+                _container.RddcLock?.ReleaseLock("LOCK_1", true);
+                _internalCallback(null);
                 // Errors are swallowed once the session is no longer running, because a teardown
                 // racing the switch is expected. While the session runs they propagate.
                 if (_container.RddcSession?.Running != true)
