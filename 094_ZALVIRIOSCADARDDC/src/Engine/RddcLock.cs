@@ -111,7 +111,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
             if (fromLocal)
             {
                 // Loops until the lock is won or refused. A foreign holder is waited on in 500 ms
-                // steps, while the Sleep keeps _lockObj held.
+                // steps, with _lockObj released during each wait.
                 while (true)
                 {
                     lock (_lockObj)
@@ -127,7 +127,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                             else if (sentinel == Sentinel.ManualSwitchSentinel &&
                                      li.Sentinel == Sentinel.ManualSwitchSentinel)
                                 return false;
-                            Thread.Sleep(500);
+                            System.Threading.Monitor.Wait(_lockObj, 500);
                             continue;
                         }
                         else
