@@ -505,6 +505,17 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
 
             _cts.Cancel();
             _autoResetEvent.WaitOne(5000);
+            object[] pending;
+            lock (_porterQueue)
+            {
+                pending = new object[_porterQueue.Count];
+                _porterQueue.CopyTo(pending, 0);
+                _porterQueue.Clear();
+            }
+            if (pending.Length > 0)
+            {
+                _container.BusinessHandle.InternalWrite(pending);
+            }
             IRddcSession session = _container.RddcSession;
             if (_clientGrub.IsConnected() && session != null && session.SubscribedId > 0)
             {
