@@ -63,21 +63,19 @@ namespace ZALVIRIO.SCADA.RDDC
         public bool RddcSwitch()
         {
             // Toggles the role: Primary goes to standby, Standby goes to primary, any other state
-            // is refused. The return value is true even when the called switch method itself
-            // declined.
+            // is refused. The return value is the result reported by the called switch method.
             if (_redundancyServer.Status != SCADA_Common.ControllerStatus.Running)
                 return false;
             if (_serviceManager.RDDCState == SCADA_Common.ProjectState.Primary)
-                SwitchToStandby();
+                return SwitchToStandby();
             else if(_serviceManager.RDDCState == SCADA_Common.ProjectState.Standby)
-                SwitchToPrimary();
+                return SwitchToPrimary();
             else
             {
                 // Switching and Unknown states land here.
                 Logger.Info("当前无法切换");
                 return false;
             }
-            return true;
         }
 
         /// <summary>
