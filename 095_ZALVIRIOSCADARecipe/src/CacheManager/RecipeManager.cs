@@ -212,6 +212,7 @@ namespace ZALVIRIO.SCADA.Recipe.CacheManager
                 var model = RecipeDataCache.CreateRecipe(value.GetT(item));
                 models.Add(model);
             }
+            AddRecipeList(keys.Select(k => value.GetT(k)).Where(t => t != null).ToList());
             // Entries are removed only after every one has been converted.
             foreach (var item in keys)
             {
