@@ -598,14 +598,15 @@ namespace ZALVIRIO.SCADA.Server
             {
                 return false;
             }
-            // An existing Repository is reused and not pointed at fileName, so fileName only takes
-            // effect when no repository has been loaded yet.
+            // The project is always written to fileName. An existing Repository is kept for Save;
+            // the new one is adopted only when no repository has been loaded yet.
+            IRepository repository = new JsonRepository(fileName);
             if (Repository == null)
             {
-                Repository = new JsonRepository(fileName);
+                Repository = repository;
             }
-            Repository.Model = ProjectInfo;
-            Repository.Save();
+            repository.Model = ProjectInfo;
+            repository.Save();
             return true;
         }
 
