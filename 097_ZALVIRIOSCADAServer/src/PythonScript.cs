@@ -130,7 +130,7 @@ namespace ZALVIRIO.SCADA.Server
             // scope, which belongs to the earlier engine.
             if (!this.Scopes.ContainsKey(DefaultScopeName))
             {
-                var scope = PythonEngine.CreateScope(variables);
+                var scope = variables != null ? PythonEngine.CreateScope(variables) : PythonEngine.CreateScope();
                 this.Scopes.TryAdd(DefaultScopeName, scope);
             }
 
