@@ -174,8 +174,7 @@ namespace ZALVIRIO.SCADA.Server
             try
             {
                 object result = null;
-                // Execution on one engine is serialized here. The generic Execute below takes no
-                // lock.
+                // Execution on one engine is serialized here, as in the generic Execute below.
                 lock (pythonScript)
                 {
                     // Each call gets a fresh scope seeded from MapObject, so variables set by one
@@ -234,10 +233,12 @@ namespace ZALVIRIO.SCADA.Server
             var pythonScript = Engines[key];
             try
             {
-                // Unlike the non-generic Execute, no lock is taken here, so concurrent calls with
-                // the same key run on the same engine at the same time.
-                var scope = pythonScript.CreateScope(pythonScript.MapObject);
-                return pythonScript.Execute<TR>(expression, scope);
+                // As in the non-generic Execute, execution on one engine is serialized here.
+                lock (pythonScript)
+                {
+                    var scope = pythonScript.CreateScope(pythonScript.MapObject);
+                    return pythonScript.Execute<TR>(expression, scope);
+                }
             }
             catch (SyntaxErrorException e)
             {
