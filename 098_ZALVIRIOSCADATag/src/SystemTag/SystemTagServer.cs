@@ -580,7 +580,7 @@ namespace ZALVIRIO.SCADA.Tag.SystemTag
                 _day?.SetSystemTagValue(DateTime.Now.Day);
                 _dayofWeek?.SetSystemTagValue((long)DateTime.Now.DayOfWeek);
                 _authorizationStatus?.SetSystemTagValue((byte)SoftAuthorizationManager.AuthorizationInfo.AuthorizationStatus);
-                if (DateTime.Now.Hour > 12)
+                if (DateTime.Now.Hour >= 12)
                 {
                     _isAM?.SetSystemTagValue(false);
                 }
