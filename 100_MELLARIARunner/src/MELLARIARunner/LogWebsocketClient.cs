@@ -18,8 +18,7 @@ namespace MELLARIARunner
         private readonly Uri _url;
         private readonly int _port;
         /// <summary>
-        /// _isStart is never reset to false in the code shown, so the connect, receive and send
-        /// loops keep running after Stop.
+        /// _isStart is reset to false by Stop, which ends the connect, receive and send loops.
         /// </summary>
         private bool _isStart = false;
         private DateTime _hasSubTime;
@@ -60,7 +59,7 @@ namespace MELLARIARunner
         {
             try
             {
-                if (_clientWebSocket.State != WebSocketState.Open)
+                if (_isStart && _clientWebSocket.State != WebSocketState.Open)
                 {
                     // A closed or aborted ClientWebSocket cannot connect again, so a fresh one
                     // takes its place.
@@ -133,11 +132,15 @@ namespace MELLARIARunner
                         while (!result.EndOfMessage);
 
                         ms.Seek(0, SeekOrigin.Begin);
-                        // A non-text frame such as a close ends the receive loop for good; it is
-                        // not restarted on reconnect.
+                        // A non-text frame is skipped; a close frame is acknowledged so that
+                        // Connect can replace the socket, and the loop keeps reading after reconnect.
                         if (result.MessageType != WebSocketMessageType.Text)
                         {
-                            break;
+                            if (result.MessageType == WebSocketMessageType.Close)
+                            {
+                                await _clientWebSocket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "Acknowledge Close frame", CancellationToken.None);
+                            }
+                            continue;
                         }
 
                         using var reader = new StreamReader(ms, Encoding.UTF8);
@@ -240,6 +243,7 @@ namespace MELLARIARunner
 
         public void Stop()
         {
+            _isStart = false;
             Disconnect();
         }
 
