@@ -54,18 +54,16 @@ namespace ObtaRia
                 }
 
                 Logger.Info("工程正在启动");
-                // If loading failed, Project is null and this line does nothing, yet "工程启动完成" is
-                // still logged.
                 _serverHost?.Project?.Start();
                 Logger.Info("工程启动完成");
-                // The runner's link to the listener (heartbeat, WebAPI address); null when the
-                // global config turns monitoring off.
-                ListenMonitor.GetInstance();
             }
             catch (Exception e)
             {
                 Logger.Error($"工程启动失败：{e}");
             }
+            // The runner's link to the listener (heartbeat, WebAPI address); null when the
+            // global config turns monitoring off.
+            ListenMonitor.GetInstance();
         }
 
         /// <summary>
@@ -98,16 +96,17 @@ namespace ObtaRia
                 // Any error raised by the server host ends the whole process with exit code 0.
                 _serverHost.Error += ServerHost_Error;
                 _serverHost.LoadProject(projectPath);
-                // A failed load is only logged; Init below still runs and is skipped through the
-                // null-conditional calls.
+                // A failed load is passed on to StartServer, which logs it and skips Init and
+                // Start.
                 if (_serverHost.Project == null)
                 {
-                    Logger.Exception(new Exception("工程加载失败"));
+                    throw new Exception("工程加载失败");
                 }
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
 
             try
