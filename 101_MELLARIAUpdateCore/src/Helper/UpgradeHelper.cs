@@ -252,7 +252,7 @@ namespace MELLARIAUpdateCore.Helper
                     else
                     {
                         DirectoryInfo d1 = new DirectoryInfo(d);
-                        if (d1.GetFiles().Length != 0)
+                        if (d1.GetFileSystemInfos().Length != 0)
                         {
                             RmdirFolder(d1.FullName);////递归删除子文件夹
                         }
