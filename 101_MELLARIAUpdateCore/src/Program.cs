@@ -112,10 +112,26 @@ namespace MELLARIAUpdateCore
                     StopMELLARIAGreen();
                     StartupMELLARIA();
                 }
+                else
+                {
+                    LogHelper.Error("更新SMDC失败，启动SMDC");
+                    RestoreConfig();
+                    SetMqttAck(_requestId);
+                    StartupMELLARIA();
+                }
             }
             catch (Exception ex)
             {
                 LogHelper.Error("Upgrade:" + ex.ToString());
+                try
+                {
+                    StartupMELLARIA();
+                }
+                catch (Exception startEx)
+                {
+                    LogHelper.Error("StartupMELLARIA:" + startEx.ToString());
+                }
+                throw;
             }
         }
         /// <summary>
