@@ -58,7 +58,7 @@ namespace ZALVIRIO.SCADA.HDA.Manager
                             ParentPath = tagValue.ParentPath,
                             Name = tagValue.Name,
                             TimeStamp = obj.TriggerTime,// take trigger time
-                            Value = obj.Vale.ToString(),
+                            Value = obj.Vale?.ToString(),
                             MeasurementName = measurementName
                         };
 
@@ -72,9 +72,8 @@ namespace ZALVIRIO.SCADA.HDA.Manager
                         // deciding whether the value changed.
                         deviceData.EndTimeStamp = obj.TriggerTime.ToUniversalTime();
 
-                        // Compares stored string to the new value's string; the first record
-                        // stores Vale.ToString() unguarded, so a null value there throws before
-                        // anything is stored.
+                        // Compares stored string to the new value's string; a null value is
+                        // kept as null, as in the first record.
                         if (!string.Equals(deviceData.Value, tagValue.Vale?.ToString()))// value change
                         {
                             // Saves the finished state with its closing end time; this must run
