@@ -518,7 +518,7 @@ namespace ZALVIRIO.SCADA.Helper
                     throw new FileNotFoundException(SourceFileName + " can not find");
                 }
 
-                return new FileStream(SourceFileName, FileMode.Open);
+                return new FileStream(SourceFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             }
             else if (SourcePathType == PathType.FTP)
