@@ -190,6 +190,26 @@ namespace ZALVIRIO.SCADA.HDA.Tests
         }
 
         /// <summary>
+        /// The module's state query gives the state records of the asked time range only.
+        /// </summary>
+        [Fact]
+        public void InfluxDB_StateQueryReturnsTheStatesOfTheTimeRange()
+        {
+            using (var run = HDARun.Start((r, json) =>
+            {
+                HDARun.Influx_("CREATE DATABASE " + r.DbName);
+                var lines = string.Join("\n", new[] { ("Old", 120), ("New", 1) }.Select(s =>
+                    $"StateRecord,Name={s.Item1},ParentPath=Tag.Demo Value=\"1\" {new DateTimeOffset(DateTime.UtcNow.AddMinutes(-s.Item2)).ToUnixTimeMilliseconds()}"));
+                using (var http = new System.Net.Http.HttpClient())
+                    Assert.True(http.PostAsync($"{HDARun.Influx}/write?db={r.DbName}&precision=ms", new System.Net.Http.StringContent(lines)).Result.IsSuccessStatusCode);
+            }))
+            {
+                var states = (List<ZALVIRIO.SCADA.HDA.Manager.DeviceStateData>)run.Command.QueryState(Count, DateTime.Now.AddMinutes(-10), DateTime.Now.AddMinutes(1), 0).Data;
+                Assert.Equal(new[] { "New" }, states.Select(s => s.Name).ToArray());
+            }
+        }
+
+        /// <summary>
         /// The same storing, and the module's history query of two tags, through TDengine's REST
         /// stand-in started as the README says (its password DES-encrypted in the .scfg, as
         /// HDAServer.Load reads it).
