@@ -84,7 +84,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.HMI
             
             if (hmiConfig.RequestPath.ToLower() == path.ToLower() || (hmiConfig.RequestPath.ToLower() + "/" == path.ToLower())) return true;
  
-            if (hmiConfig.RequestPath.Length > path.Length) return true;
+            if (hmiConfig.RequestPath.Length > path.Length || !path.StartsWith(hmiConfig.RequestPath, System.StringComparison.OrdinalIgnoreCase)) return true;
 
             return false;
         }
