@@ -52,6 +52,19 @@ namespace ZALVIRIO.SCADA.HMI.Tests
         }
 
         [Fact]
+        public void HmiApp_PathOutsideRequestPath_IsNotRewrittenToTheApp()
+        {
+            using (var run = HMIFixture.Start())
+            using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) })
+            {
+                Get(run.AppPort, "/MELLARIA/");
+                var request = new HttpRequestMessage(HttpMethod.Get, $"http://127.0.0.1:{run.AppPort}/other/page");
+                request.Headers.Add("Accept", "text/html");
+                Assert.Equal(System.Net.HttpStatusCode.NotFound, http.SendAsync(request).Result.StatusCode);
+            }
+        }
+
+        [Fact]
         public void TagWebSocket_SendsSummaryOnConnect_AndAnswersHeartbeat()
         {
             using (var run = HMIFixture.Start())
@@ -107,6 +120,21 @@ namespace ZALVIRIO.SCADA.HMI.Tests
                 Assert.Equal("7", (string)answer["id"]);
                 Assert.True((bool)answer["isSucceed"]);
                 Assert.True(HMIFixture.WaitFor(() => Convert.ToDouble(((ITag)run.Project.Objects["Tag.Demo.Static"]).Value) == 42.5));
+            }
+        }
+
+        [Fact]
+        public void TagWebSocket_TopicValueWrite_ToUnknownName_AnswersNotSucceeded()
+        {
+            using (var run = HMIFixture.Start())
+            using (var ws = run.Connect())
+            {
+                ws.Send("{\"method\":\"TopicValueWrite\",\"name\":\"Tag.Demo.Missing\",\"property\":null,\"value\":1,\"id\":\"8\"}");
+
+                var answer = ws.NextJson(j => (string)j["desc"] == "TopicValueWrite");
+                Assert.NotNull(answer);
+                Assert.Equal("8", (string)answer["id"]);
+                Assert.False((bool)answer["isSucceed"]);
             }
         }
 
