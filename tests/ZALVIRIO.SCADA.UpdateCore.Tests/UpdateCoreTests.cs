@@ -101,6 +101,22 @@ namespace ZALVIRIO.SCADA.UpdateCore.Tests
         }
 
         [Fact]
+        public void Upgrade_WithPackageOfUnknownType_RestartsProgramsAndAcksFailure()
+        {
+            File.WriteAllText(AppFile, "v1");
+            var package = Path.Combine(work, "package.tar.gz");
+            File.WriteAllText(package, "v2");
+
+            Run("upgrade", package, "req-bad");
+
+            Assert.Equal("v1", File.ReadAllText(AppFile));
+            var ack = JObject.Parse(File.ReadAllText(Ack));
+            Assert.Equal("req-bad", (string)ack["requestId"]);
+            Assert.False((bool)ack["isSuccess"]);
+            Assert.Contains("systemctl start MELLARIARun", Log());
+        }
+
+        [Fact]
         public void Restore_PutsBackNewestBackup()
         {
             File.WriteAllText(AppFile, "current");
