@@ -24,6 +24,7 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
         private bool isValid = true;
 
         private bool _isStop = false;
+        private int _runId = 0;
 
         private ICTSimbaDeviceSetting ICTSimbaDeviceSetting { get; set; }
 
@@ -57,6 +58,7 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     // Both loops are started without being awaited, so Start returns at once and
                     // their exceptions are caught only inside each loop.
                     Task.Run(async () => { await FileHandlerTask(); });
@@ -72,7 +74,8 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
 
         private async Task DelFilesTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -106,7 +109,8 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
         }
         private async Task FileHandlerTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
