@@ -44,6 +44,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		/// pass and sleep, so shutdown can lag by up to one ScanRate.
 		/// </summary>
 		bool _isStop;
+		int _runId;
 		public override void Init()
 		{
 			base.Init();
@@ -73,6 +74,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 				if (isValid)
 				{
 					_isStop = false; 
+					_runId++;
 					// Only one of the two log readers is started. The status-file reader always
 					// runs alongside it.
 					if (!JTMCEDeviceSetting.GetLastOneDay)
@@ -101,6 +103,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		/// </summary>
 		private void FileHandler_New()
 		{
+			var runId = _runId;
 			Thread fileHandlerThread = new Thread(() =>
 			{
 				if (!Directory.Exists(JTMCEDeviceSetting.FloderPath))
@@ -108,7 +111,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 					Logger.Error("未找到文件夹路径：" + JTMCEDeviceSetting.FloderPath + ",请检查(" + Name + ")日志路径是否正确！！！");
 				}
 
-				while (!_isStop)
+				while (!_isStop && runId == _runId)
 				{
 					try
 					{
@@ -200,6 +203,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		/// </summary>
 		private void FileHandler_GetLastOneDay()
 		{
+			var runId = _runId;
 			Thread fileHandlerThread = new Thread(() =>
 			{
 				if (!Directory.Exists(JTMCEDeviceSetting.FloderPath))
@@ -207,7 +211,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 					Logger.Error("未找到文件夹路径：" + JTMCEDeviceSetting.FloderPath + ",请检查(" + Name + ")日志路径是否正确！！！");
 				}
 
-				while (!_isStop)
+				while (!_isStop && runId == _runId)
 				{
 					try
 					{
@@ -377,6 +381,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		//获取设备状态
 		private void CheckEquStatus()
 		{
+			var runId = _runId;
 			new Thread(() =>
 			{
 				if (!Directory.Exists(JTMCEDeviceSetting.EquStatusFloderPath))
@@ -384,7 +389,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 					Logger.Error("未找到文件夹路径：" + JTMCEDeviceSetting.EquStatusFloderPath + ",请检查(" + Name + ")日志路径是否正确！！！");
 				}
 
-				while (!_isStop)
+				while (!_isStop && runId == _runId)
 				{
 					try
 					{
