@@ -40,7 +40,7 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
         public void AOIV5000_KeyValueLines()
         {
             Run("AOIV5000", "r1.csv", "PanelSN:123\nReportResult:PASS\nBeginTime:10:30\n", null,
-                ("PanelSN", "123"), ("ReportResult", "PASS"), ("BeginTime", "10"));
+                ("PanelSN", "123"), ("ReportResult", "PASS"), ("BeginTime", "10:30"));
         }
 
         [Fact]
