@@ -51,6 +51,27 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
         }
 
         [Fact]
+        public void ICTSimba_EmptyFileMovedToBackup_NewerFileRead()
+        {
+            var folder = TempDir("in");
+            var bak = TempDir("bak");
+            File.WriteAllText(Path.Combine(folder, "a.dcl"), "");
+            System.Threading.Thread.Sleep(100);
+            File.WriteAllText(Path.Combine(folder, "b.dcl"), "a,b,c,d,e,f,g,h,i,j\n");
+            var project = Start("ICTSimba", "D1", new { FloderPath = folder, FloderPath_Bak = bak, ScanRate = 200 });
+            try
+            {
+                Assert.True(WaitFor(() => Text(project, "IO.D1.Message") == "OK"), Text(project, "IO.D1.Message"));
+                Assert.Equal("j", Text(project, "IO.D1.TenthColumn"));
+                Assert.True(WaitFor(() => !File.Exists(Path.Combine(folder, "a.dcl")) && File.Exists(Path.Combine(bak, "a.dcl"))));
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
         public void KGYS_HeaderAndRows_LastRowWins()
         {
             Run("KGYS", "p.csv", "BarCode,CycleTime,Other\nB1,10,x\nB2,12,y\n", null,
