@@ -141,7 +141,7 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
 
     /// <summary>
     /// FX MC dedicated protocol, format 1 (ENQ station "FF" BR/WR/BW/WW ...) peer; answers STX..ETX
-    /// sum, ACK, or NAK with EndCode as its error code.
+    /// sum (one off with BadCheck), ACK, or NAK with EndCode as its error code.
     /// </summary>
     internal sealed class McPlc : TcpPlc
     {
@@ -184,7 +184,8 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
                     return Encoding.ASCII.GetBytes($"\x06{Station}FF");
             }
             var body = $"{Station}FF{text}\x03";
-            return Encoding.ASCII.GetBytes("\x02" + body + Sum(body));
+            // BadCheck spoils the sum by one.
+            return Encoding.ASCII.GetBytes("\x02" + body + Sum(body + (Memory.BadCheck ? "\x01" : "")));
         }
 
         public static string Sum(string text) => (Encoding.ASCII.GetBytes(text).Sum(b => b) & 0xFF).ToString("X2");

@@ -180,6 +180,14 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
         }
 
         [Fact]
+        public void MC_BadChecksum_MarksReadBad()
+        {
+            using var plc = new McPlc();
+            plc.Memory.Words("D")[0] = 42;
+            ReadGoesBad(Device("MC", "MC", new JObject { ["DeviceNo"] = 0 }, TcpChannel(plc.Port), Word("D0", "D", "0")), () => plc.Memory.BadCheck = true);
+        }
+
+        [Fact]
         public void FX_BadChecksum_MarksReadBad()
         {
             using var plc = new FxPlc();
