@@ -62,6 +62,79 @@ namespace ZALVIRIO.SCADA.Drivers047.Tests
             };
         }
 
+        private static Newtonsoft.Json.Linq.JObject Rtu(FakePeer peer, params Newtonsoft.Json.Linq.JObject[] tags) =>
+            Device("Rtu", "IEC104", "ZALVIRIO.SCADA.IO.IEC104.IEC104Device,ZALVIRIO.SCADA.IO.dll", "ZALVIRIO.SCADA.IO.IEC104.IEC104Config,ZALVIRIO.SCADA.IO.dll",
+                new Newtonsoft.Json.Linq.JObject { ["IpAddress"] = "127.0.0.1", ["Port"] = peer.Port }, tags);
+
+        /// <summary>Answers STARTDT act and hands each received I frame (APCI and ASDU, no 0x68 and length) to answer.</summary>
+        private static Action<NetworkStream> Answering(Func<byte[], byte[][]> answer)
+        {
+            return stream =>
+            {
+                while (true)
+                {
+                    var head = FakePeer.Read(stream, 2);
+                    var apdu = FakePeer.Read(stream, head[1]);
+                    if (head[1] == 4 && apdu[0] == 0x07)
+                        stream.Write(new byte[] { 0x68, 0x04, 0x0B, 0x00, 0x00, 0x00 });
+                    else if ((apdu[0] & 1) == 0)
+                        foreach (var frame in answer(apdu))
+                            stream.Write(frame);
+                }
+            };
+        }
+
+        [Fact]
+        public void NormalizedValuesInSequence_ReadBothBytes()
+        {
+            using var peer = new FakePeer(Answering(apdu =>
+            {
+                if (apdu[4] != 100)
+                    return new byte[0][];
+                // Type 21 with SQ=1: two values from IOA 400 on.
+                var frame = IFrame(21, 20, 0, Ioa(400, BitConverter.GetBytes((short)1234).Concat(BitConverter.GetBytes((short)-2)).ToArray()));
+                frame[7] = 0x82;
+                return new[] { frame };
+            }));
+            var project = Start(Rtu(peer, IoTagOf("Int32IOTag", "A", "遥测", "400"), IoTagOf("Int32IOTag", "B", "遥测", "401")));
+            try
+            {
+                var io = Io(project);
+                Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Rtu.A")) == 1234 && D(io.ReadIOTag("IO.Rtu.B")) == -2), $"{io.ReadIOTag("IO.Rtu.A")} {io.ReadIOTag("IO.Rtu.B")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
+        public void CounterInterrogation_CarriesSequenceNumbersAndGeneralRequest()
+        {
+            byte[] ci = null;
+            using var peer = new FakePeer(Answering(apdu =>
+            {
+                if (apdu[4] == 100)
+                    return new[] { IFrame(13, 20, 0, Ioa(100, BitConverter.GetBytes(1f).Append((byte)0).ToArray())),
+                        IFrame(13, 20, 1, Ioa(100, BitConverter.GetBytes(2f).Append((byte)0).ToArray())) };
+                if (apdu[4] == 101)
+                    ci = apdu;
+                return new byte[0][];
+            }));
+            var project = Start(Rtu(peer, IoTagOf("DoubleIOTag", "P", "遥测", "100"), IoTagOf("Int32IOTag", "Energy", "遥脉", "300")));
+            try
+            {
+                Assert.True(WaitFor(() => ci != null, 25000));
+                // N(S) 1 after the general interrogation, N(R) 2 after two received I frames, QCC 5.
+                Assert.Equal(new byte[] { 2, 0, 4, 0 }, ci.Take(4).ToArray());
+                Assert.Equal(5, ci[13]);
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
         [Fact]
         public void Interrogations_FillTagsByIoa()
         {
