@@ -149,7 +149,13 @@ namespace ZALVIRIO.SCADA.IO.KGYS
                         var columnLine = lines.FirstOrDefault();
                         if (columnLine == null)
                         {
-                            throw new Exception($"[{file}]无法获取列信息");
+                            // An empty file goes to the backup folder, so it does not hold back
+                            // the newer files on every scan.
+                            Logger.Error("[" + this.Name + "]无法获取列信息:" + file);
+                            IoTags["Message"].UpdateIoTagValue($"[{file}]无法获取列信息", 1, DateTime.Now);
+                            Helper.FileCopy(file, KGYSDeviceSetting.FloderPath_Bak);
+                            Helper.FileDel(file, 3);
+                            continue;
                         }
                         var columns = columnLine.Split(',');
                         // Row 0 is the header. Every later row overwrites the same tags, so after
