@@ -146,10 +146,14 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
     internal sealed class McPlc : TcpPlc
     {
         public string Station = "00";
+        /// <summary>Checks the request's sum (station number to last data character) and NAKs a wrong one.</summary>
+        public bool CheckRequestSum;
 
         protected override byte[] Answer(byte[] req)
         {
             string s = Encoding.ASCII.GetString(req);
+            if (CheckRequestSum && Sum(s.Substring(1, s.Length - 3)) != s.Substring(s.Length - 2))
+                return Encoding.ASCII.GetBytes($"\x15{Station}FF02");
             string cmd = s.Substring(5, 2);
             string dev;
             int addr;

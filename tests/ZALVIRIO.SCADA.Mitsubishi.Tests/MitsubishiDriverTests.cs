@@ -180,6 +180,22 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
         }
 
         [Fact]
+        public void MC_PlcCheckingRequestSum_AnswersRead()
+        {
+            using var plc = new McPlc { CheckRequestSum = true };
+            plc.Memory.Words("D")[0] = 42;
+            var project = Start(Device("MC", "MC", new JObject { ["DeviceNo"] = 0 }, TcpChannel(plc.Port), Word("D0", "D", "0")));
+            try
+            {
+                Assert.True(WaitFor(() => D(Io(project).ReadIOTag("IO.Plc1.D0")) == 42 && Quality(project, "IO.Plc1.D0") == 1));
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
         public void MC_BadChecksum_MarksReadBad()
         {
             using var plc = new McPlc();
