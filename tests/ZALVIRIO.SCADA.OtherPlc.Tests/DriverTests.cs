@@ -225,6 +225,31 @@ namespace ZALVIRIO.SCADA.OtherPlc.Tests
         }
     
         [Fact]
+        public void Weiss_SilentChamber_GoesOffline()
+        {
+            using var peer = new TcpPeer(Peer.Lines(0x0D, line => null));
+            var weiss = Device(Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissDevice", "ZALVIRIO.SCADA.IO.SellaRen"), "Weiss", "Weiss",
+                new JObject
+                {
+                    ["ClassType"] = Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissConfig", "ZALVIRIO.SCADA.IO.SellaRen"),
+                    ["HostIp"] = "127.0.0.1",
+                    ["Port"] = peer.Port
+                },
+                new JObject { ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.VirtualChannel,ZALVIRIO.SCADA.IOCore.dll", ["Name"] = "V1" },
+                IoTag("TEMPERATURE_ACTUAL_VALUE", "StringIOTag", "1", "11004", "String", exAddress: "1", tagType: "Variable"));
+            var project = Start(weiss);
+            try
+            {
+                Assert.True(WaitFor(() => Io(project).GetDeviceStatus("IO.Weiss") == (int)ZALVIRIO.SCADA.IOCore.Device.DeviceStatus.Error, 25000),
+                    $"{Io(project).GetDeviceStatus("IO.Weiss")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
         public void Micro500_OpensCipConnection_ReadsAndWritesIntegersAndBits()
         {
             var plc = new PcccPlc();
