@@ -71,7 +71,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
         public override string ToString()
         {
             // Each login mode appends the URL once, plus whichever credential fields are set,
-            // joined by commas. Note that Password and CertKey are shown in clear text.
+            // joined by commas. Password and CertKey are shown masked.
             var sb = new StringBuilder();
             if (this.LoginMode == LoginMode.Anonymous)
             {
@@ -83,7 +83,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
                 {
                     sb.Append(UAUrl);
                     sb.Append(",");
-                    sb.Append(CertKey);
+                    sb.Append("******");
                 }
                 if (string.IsNullOrEmpty(CertKey) && !string.IsNullOrEmpty(CertPath))
                 {
@@ -97,7 +97,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
                     sb.Append(",");
                     sb.Append(CertPath);
                     sb.Append(",");
-                    sb.Append(CertKey);
+                    sb.Append("******");
                 }
                 if (string.IsNullOrEmpty(CertPath) && string.IsNullOrEmpty(CertKey))
                 {
@@ -110,7 +110,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
                 {
                     sb.Append(UAUrl);
                     sb.Append(",");
-                    sb.Append(Password);
+                    sb.Append("******");
                 }
                 if (string.IsNullOrEmpty(Password) && !string.IsNullOrEmpty(UserName))
                 {
@@ -124,7 +124,7 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
                     sb.Append(",");
                     sb.Append(UserName);
                     sb.Append(",");
-                    sb.Append(Password);
+                    sb.Append("******");
                 }
                 if (string.IsNullOrEmpty(UserName) && string.IsNullOrEmpty(Password))
                 {
