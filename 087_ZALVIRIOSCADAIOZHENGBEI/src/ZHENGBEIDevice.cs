@@ -28,6 +28,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
      
         private Thread _thread;
         private bool _isStop;
+        private int _runId;
         public override void CreateDefaultAddresses()
         {
 
@@ -67,6 +68,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                     FileParsePositionService = new FileParsePositionService(Path.Combine(dllPath, "FileParsePosition"), Name + ".json");
 
                     _isStop = false;
+                    _runId++;
                     this._thread = new Thread(FileHandler) { IsBackground = true };
                     this._thread.Start();
                     Logger.Info("[" + Name + "][" + Description + "]启动成功");
@@ -80,7 +82,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
 
         private void FileHandler()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 string tDay;
                 Regex fileNameRegex;
