@@ -35,5 +35,25 @@ namespace ZALVIRIO.SCADA.Push.Tests
             Assert.Equal("H", back.MDLN);
             Assert.Equal("2", back.SOFTREV);
         }
+
+        [Fact]
+        public void ZeroLengthNumericItem_Decodes()
+        {
+            // S1F4, device 1: L2 <U4> (no values) <A "x">
+            var bytes = new List<byte> { 0, 0, 0, 17, 0x00, 0x01, 0x01, 0x04, 0, 0, 0, 0, 0, 3, 0x01, 2, 0xB1, 0, 0x41, 1, (byte)'x' };
+            var message = new SxFx(bytes);
+            Assert.Null((object)message.MessageBody.SubMessageBody[0].Message);
+            Assert.Equal("x", (string)message.MessageBody.SubMessageBody[1].Message);
+        }
+
+        [Fact]
+        public void S14F2_ObjackAsU1OrBinary_Decodes()
+        {
+            var encoded = new S14F2 { Objs = new List<AttrObject>(), OBJACK = 1 }.Encoding();
+            Assert.Equal(1, new S14F2(encoded).OBJACK);
+            // S14F2 from equipment: L2 <L0> L2 <B 1> <L0>
+            var bytes = new List<byte> { 0, 0, 0, 21, 0x00, 0x01, 0x0E, 0x02, 0, 0, 0, 0, 0, 5, 0x01, 2, 0x01, 0, 0x01, 2, 0x21, 1, 1, 0x01, 0 };
+            Assert.Equal(1, new S14F2(bytes).OBJACK);
+        }
     }
 }
