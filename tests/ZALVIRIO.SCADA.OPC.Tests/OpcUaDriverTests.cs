@@ -19,6 +19,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
         private readonly StandardServer _server = new StandardServer();
         private readonly BaseDataVariableState _temp;
         private readonly BaseDataVariableState _setpoint;
+        private readonly BaseDataVariableState _mode;
 
         public OpcUaDriverTests()
         {
@@ -26,6 +27,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
             _temp = Node(nodes, "ns=2;s=Temp", 21.5);
             _setpoint = Node(nodes, "ns=2;s=Setpoint", 0);
             Node(nodes, "ns=2;s=Arr", new[] { 4, 5, 6 });
+            _mode = Node(nodes, "ns=2;s=Mode", (byte)0);
             _server.AddNodeManager(nodes);
             _server.Start($"opc.tcp://localhost:{_port}");
         }
@@ -77,6 +79,23 @@ namespace ZALVIRIO.SCADA.OPC.Tests
                 Assert.True(io.WriteIOTag("IO.Ua1.Sp", 42));
                 // The node keeps its own type (Int32), read from its Value attribute.
                 Assert.True(WaitFor(() => Equals(_setpoint.Value, 42)), $"{_setpoint.Value} ({_setpoint.Value?.GetType()})");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
+        public void Write_ByteNode_KeepsTheByteType()
+        {
+            var project = Start(Device("Poll", IoTag("Mode", "Int32IOTag", "ns=2;s=Mode", "Int32")), "IO.sproj");
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => Quality(project, "IO.Ua1.Mode") == 1), $"{Quality(project, "IO.Ua1.Mode")}");
+                Assert.True(io.WriteIOTag("IO.Ua1.Mode", 7));
+                Assert.True(WaitFor(() => Equals(_mode.Value, (byte)7)), $"{_mode.Value} ({_mode.Value?.GetType()})");
             }
             finally
             {
