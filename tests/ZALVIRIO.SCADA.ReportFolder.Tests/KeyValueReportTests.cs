@@ -134,6 +134,13 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
             Run("SYROTRO", "s.dat", "SYROTRO LOG\nMCNo Lane PartsName\nM1 1 R100\nM1 2 C200\n", new { EquStatusFloderPath = TempDir("sta") },
                 ("MCNo", "M1"), ("Lane", "2"), ("PartsName", "C200"));
         }
+
+        [Fact]
+        public void SYROTRO_RowLongerThanHeader_ExtraFieldsIgnored()
+        {
+            Run("SYROTRO", "s.dat", "SYROTRO LOG\nMCNo Lane\nM1 1 R100\n", new { EquStatusFloderPath = TempDir("sta") },
+                ("MCNo", "M1"), ("Lane", "1"));
+        }
             [Fact]
         public void VELRIRO_BoardDataJson()
         {
