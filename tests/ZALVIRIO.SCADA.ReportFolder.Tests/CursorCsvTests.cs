@@ -71,5 +71,25 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
                 project.Stop();
             }
         }
+
+        [Fact]
+        public void ZHENGBEI_PartlyWrittenLastRow_EarlierRowsRead()
+        {
+            var bei = TempDir("bei");
+            var name = "Zb" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var t = DateTime.Now.AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss");
+            var file = Path.Combine(ShiftFolder(bei), "DataCellInfoGARRILIO5D_182_18BB_01F.csv");
+            File.WriteAllText(file, $"时间,ID,质量\n{t},7,A\n{t}");
+            var project = Start("ZHENGBEI", name, new { ZhengFloderPath = TempDir("zheng"), BeiFloderPath = bei, ScanRate = 1 });
+            try
+            {
+                Assert.True(WaitFor(() => Text(project, $"IO.{name}.背检_Message") == "OK"), Text(project, $"IO.{name}.背检_Message"));
+                Assert.Equal("7", Text(project, $"IO.{name}.背检_ID"));
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
     }
 }
