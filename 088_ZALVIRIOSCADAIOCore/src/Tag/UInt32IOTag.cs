@@ -117,7 +117,12 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = tagValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    engineerValue = (MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue;
+                    decimal linearEngineerValue = Decimal.Truncate(((decimal)MaxEngineerValue - MinEngineerValue) * ((decimal)tagValue - MinValue) / ((decimal)MaxValue - MinValue)) + MinEngineerValue;
+                    if (linearEngineerValue < UInt32.MinValue || linearEngineerValue > UInt32.MaxValue)
+                    {
+                        return false;
+                    }
+                    engineerValue = (UInt32)linearEngineerValue;
                     break;
                 case IoDataConverterMode.Sqrt:
                     // Squared in UInt64; fails once the square no longer fits in UInt32.

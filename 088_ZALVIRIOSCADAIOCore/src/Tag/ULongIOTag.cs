@@ -124,12 +124,19 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = tagValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    engineerValue = (MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue;
+                    try
+                    {
+                        engineerValue = checked((MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue);
+                    }
+                    catch (OverflowException)
+                    {
+                        return false;
+                    }
                     break;
                 case IoDataConverterMode.Sqrt:
-                    // Squared in UInt64, so it wraps once the raw value is above 2^32 - 1.
-                    UInt64 squared = tagValue * tagValue;
-                    if (Cast(squared, out UInt64 outValue))
+                    // Squared in UInt128; fails once the square no longer fits in UInt64.
+                    UInt128 squared = (UInt128)tagValue * tagValue;
+                    if (squared <= UInt64.MaxValue && Cast((UInt64)squared, out UInt64 outValue))
                     {
                         engineerValue = outValue;
                     }
