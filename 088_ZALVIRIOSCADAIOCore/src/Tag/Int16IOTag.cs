@@ -62,7 +62,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     // Linear scaling from the engineering range to the raw range, with integer
                     // division; e.g. engineering 0..100 to raw 0..4000 maps 25 to 1000. Equal
                     // engineering bounds divide by zero.
-                    tagValue = (Int16)((MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue);
+                    tagValue = (Int16)((long)(MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue);
                     break;
                 case IoDataConverterMode.Sqrt:
                     // Truncates the square root toward zero, so 10 becomes 3.
@@ -126,7 +126,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                 case IoDataConverterMode.Linear:
                     // Inverse of the linear scaling; raw 1000 in 0..4000 maps back to 25 in
                     // 0..100.
-                    engineerValue = (Int16)((MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue);
+                    engineerValue = (Int16)((long)(MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue);
                     break;
                 case IoDataConverterMode.Sqrt:
                     // Squares in int so the product cannot wrap in Int16; Cast rejects results

@@ -65,9 +65,8 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     tagValue = engineerValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    // With the default full range, MaxValue - MinValue overflows Int64, so linear
-                    // scaling needs a narrower range.
-                    tagValue = (MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue;
+                    // Worked in Int128, so the default full range does not overflow.
+                    tagValue = (Int64)(((Int128)MaxValue - MinValue) * ((Int128)engineerValue - MinEngineerValue) / ((Int128)MaxEngineerValue - MinEngineerValue) + MinValue);
                     break;
                 case IoDataConverterMode.Sqrt:
                     tagValue = (Int64)Math.Sqrt(engineerValue);
@@ -126,12 +125,16 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = tagValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    engineerValue = (MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue;
+                    engineerValue = (Int64)(((Int128)MaxEngineerValue - MinEngineerValue) * ((Int128)tagValue - MinValue) / ((Int128)MaxValue - MinValue) + MinEngineerValue);
                     break;
                 case IoDataConverterMode.Sqrt:
-                    // Squared in Int64, so a raw value above about 3.04e9 overflows before Cast
-                    // sees it.
-                    Int64 tmpValue = (Int64)tagValue * (Int64)tagValue;
+                    // Squared in Int128; a square beyond the Int64 range fails.
+                    Int128 square = (Int128)tagValue * tagValue;
+                    if (square > Int64.MaxValue)
+                    {
+                        return false;
+                    }
+                    Int64 tmpValue = (Int64)square;
                     if (Cast(tmpValue, out Int64 outValue))
                     {
                         engineerValue = outValue;

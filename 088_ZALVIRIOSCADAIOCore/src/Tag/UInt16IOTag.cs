@@ -57,7 +57,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                 case IoDataConverterMode.Linear:
                     // Linear scaling in int arithmetic, truncated, then cast to UInt16; e.g.
                     // engineering 0..100 to raw 0..4000 maps 50 to 2000.
-                    tagValue = (UInt16)((MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue);
+                    tagValue = (UInt16)((long)(MaxValue - MinValue) * (engineerValue - MinEngineerValue) / (MaxEngineerValue - MinEngineerValue) + MinValue);
                     break;
                 case IoDataConverterMode.Sqrt:
                     tagValue = (UInt16)Math.Sqrt(engineerValue);
@@ -116,7 +116,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = tagValue;
                     break;
                 case IoDataConverterMode.Linear:
-                    engineerValue = (UInt16)((MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue);
+                    engineerValue = (UInt16)((long)(MaxEngineerValue - MinEngineerValue) * (tagValue - MinValue) / (MaxValue - MinValue) + MinEngineerValue);
                     break;
                 case IoDataConverterMode.Sqrt:
                     // Squares in int; Cast refuses results above UInt16, e.g. 300 squared is
