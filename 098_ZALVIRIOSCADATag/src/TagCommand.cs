@@ -675,6 +675,7 @@ namespace ZALVIRIO.SCADA.Tag
                 hmiData.Items.Add(entity);
 
                 List<ITag> tagList = _tagServer.TagManager.TagFullNameMap.Values.ToList();
+                hmiData.TotalCount = tagList.Count;
                 for (int i = 0; i < tagList.Count; i++)
                 {
                     if (i < skipCount)
@@ -704,8 +705,6 @@ namespace ZALVIRIO.SCADA.Tag
                         Desc = tag.Description
                     };
 
-                    // TotalCount counts only the returned page, not every matching tag.
-                    hmiData.TotalCount++;
                     entity.Properties.Add(entityProperty);
                 }
 
@@ -724,6 +723,7 @@ namespace ZALVIRIO.SCADA.Tag
 
             Entity entity1 = new Entity { Name = tagGroup.Name, Properties = new List<EntityProperty>() };
             hmiData.Items.Add(entity1);
+            hmiData.TotalCount = tagGroup.Tags.Count;
 
             for (int i = 0; i < tagGroup.Tags.Count; i++)
             {
@@ -751,7 +751,6 @@ namespace ZALVIRIO.SCADA.Tag
                     Desc = tag.Description
                 };
 
-                hmiData.TotalCount++;
                 entity1.Properties.Add(entityProperty);
             }
 
