@@ -96,6 +96,34 @@ namespace ZALVIRIO.SCADA.IO.Tests
         }
 
         [Fact]
+        public void DeviceStateQueries_WithAnUnknownDevicePath_ReportTheKnownDevice()
+        {
+            var project = IOFixture.Start();
+            var io = Io(project);
+            Assert.True(IOFixture.WaitFor(() => io.GetDeviceStatus("IO.Sim1") == (int)DeviceStatus.Scanning));
+            var names = new List<string> { "IO.Sim1", "IO.NoSuchDevice" };
+
+            var online = io.GetDeviceIsOnLine(names);
+            Assert.True(online["IO.Sim1"]);
+            Assert.False(online["IO.NoSuchDevice"]);
+            Assert.Equal(new[] { "IO.Sim1" }, io.GetDeviceRunState(names).Keys);
+        }
+
+        [Fact]
+        public void PropertySearch_TotalCountIsEveryTag_NotThePage()
+        {
+            var project = IOFixture.Start();
+
+            var ioPage = Io(project).SearchProperties("IO.Sim1", 0, 2);
+            Assert.Equal(2, ioPage.Data.Items.Single().Properties.Count);
+            Assert.Equal(Io(project).GetIOTagCount(), ioPage.Data.TotalCount);
+
+            var tagPage = Tags(project).SearchProperties("Tag.Demo", 0, 2);
+            Assert.Equal(2, tagPage.Data.Items.Single().Properties.Count);
+            Assert.Equal(4, tagPage.Data.TotalCount);
+        }
+
+        [Fact]
         public void TagCommand_ReadsWritesAndSearches()
         {
             var project = IOFixture.Start();
