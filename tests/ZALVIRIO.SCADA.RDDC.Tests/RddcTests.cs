@@ -98,6 +98,29 @@ namespace ZALVIRIO.SCADA.RDDC.Tests
                 peer.Stop();
             }
         }
+
+        [Fact]
+        public void ScriptSwitch_WithoutPartner_IsRefused()
+        {
+            // The partner takes the connection but never answers, so there is no one to hand the
+            // role to: the switch the script asks for is refused and the script is told so.
+            var peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            new Thread(() => { try { while (true) peer.AcceptTcpClient(); } catch { } }) { IsBackground = true }.Start();
+            var project = Start(CopyProject(FreePort(), ((IPEndPoint)peer.LocalEndpoint).Port));
+            try
+            {
+                var command = (RDDCCommand)project.Objects["RddcCommand"];
+                Assert.True(WaitFor(() => command.GetCurrentStatus() == ProjectState.Primary, 10000), command.GetCurrentStatus().ToString());
+                Assert.False(command.RddcSwitch());
+                Assert.Equal(ProjectState.Primary, command.GetCurrentStatus());
+            }
+            finally
+            {
+                project.Stop();
+                peer.Stop();
+            }
+        }
     
         [Fact]
         public void PrimaryAndStandbyPair_StandbyTakesImageAndChanges_AndTakesOverWhenPrimaryStops()
