@@ -199,7 +199,9 @@ namespace ZALVIRIO.SCADA.Notification.Manager
                     var contact = project.Objects[receive] as Contact;
                     if (contact != null && NotificationManager.CheckTime(contact))
                     {
-                        receives.Add(contact.Emails[0].Address);
+                        var email = contact.Emails?.FirstOrDefault();
+                        if (email != null)
+                            receives.Add(email.Address);
                     }
                 }
                 else
@@ -243,7 +245,9 @@ namespace ZALVIRIO.SCADA.Notification.Manager
                     var contact = project.Objects[receive] as Contact;
                     if (contact != null && NotificationManager.CheckTime(contact))
                     {
-                        receives.Add(contact.Emails[0].Address);
+                        var email = contact.Emails?.FirstOrDefault();
+                        if (email != null)
+                            receives.Add(email.Address);
                     }
                 }
                 else
