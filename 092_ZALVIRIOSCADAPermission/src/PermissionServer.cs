@@ -141,7 +141,7 @@ namespace ZALVIRIO.SCADA.Permission
             bool ret;
             try
             {
-                if (!File.Exists(fileName))
+                if (!File.Exists(FileName))
                 {
                     PermissionManager = new PermissionManager { Name = "PermissionManager", Parent = this };
                 }
