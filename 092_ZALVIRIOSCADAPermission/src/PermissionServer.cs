@@ -69,7 +69,7 @@ namespace ZALVIRIO.SCADA.Permission
 
                 if (PermissionManager.FindUser("SysAdmin") == null)
                 {
-                    return PermissionManager.RootUserGroup.AddUser("SysAdmin", "Admin", PermissionManager.RootUserGroup, Level.SysAdministrator, string.Empty) == null;
+                    return PermissionManager.RootUserGroup.AddUser("SysAdmin", "Admin", PermissionManager.RootUserGroup, Level.SysAdministrator, string.Empty) != null;
                 }
 
                 #endregion
