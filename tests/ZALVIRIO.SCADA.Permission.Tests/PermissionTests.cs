@@ -176,6 +176,73 @@ namespace ZALVIRIO.SCADA.Permission.Tests
         }
 
         [Fact]
+        public void NormalUser_CannotGrantItselfAPermission()
+        {
+            var project = Start(CopyProject());
+            var command = Command(project);
+            var admin = Login(command, Admin, AdminPassword);
+            Assert.True(command.AddPermission(new List<string> { "Operate" }, "Administrator").IsSuccess);
+            Assert.True(command.AddUser(admin, "op", "pw").IsSuccess);
+            var op = Login(command, "op", "pw");
+
+            Assert.False(command.UpdateUserInfos(op, "op", new List<string> { "Operate" }).IsSuccess);
+            Assert.False(command.Grant(op, "op", new List<string> { "Operate" }).IsSuccess);
+            Assert.False(command.VerifyUserPermission(op, "Operate"));
+            project.Stop();
+        }
+
+        [Fact]
+        public void DeletedUser_LosesAllItsPermissions()
+        {
+            var project = Start(CopyProject());
+            var command = Command(project);
+            var admin = Login(command, Admin, AdminPassword);
+            Assert.True(command.AddPermission(new List<string> { "Operate", "Confirm" }, "Administrator").IsSuccess);
+            Assert.True(command.AddUser(admin, "op", "pw").IsSuccess);
+            Assert.True(command.Grant(admin, "op", new List<string> { "Operate", "Confirm" }).IsSuccess);
+
+            Assert.True(command.DeleteUser(admin, "op").IsSuccess);
+            Assert.True(command.AddUser(admin, "op", "pw").IsSuccess);
+            var op = Login(command, "op", "pw");
+            Assert.False(command.VerifyUserPermission(op, "Operate"));
+            Assert.False(command.VerifyUserPermission(op, "Confirm"));
+            project.Stop();
+        }
+
+        [Fact]
+        public void PasswordsOf32CharsOrMore_LogIn_TheStoredHashDoesNot()
+        {
+            var project = Start(CopyProject());
+            var command = Command(project);
+            var admin = Login(command, Admin, AdminPassword);
+            var longPassword = "pw-" + new string('a', 37);
+            var exactPassword = "pw-" + new string('b', 29);
+            Assert.True(command.AddUser(admin, "op", longPassword).IsSuccess);
+            Assert.True(command.AddUser(admin, "op2", exactPassword).IsSuccess);
+
+            var hash = ((PermissionServer)project.Objects["PermissionServer"]).PermissionManager.FindUser(Admin).Password;
+            Assert.False(command.Login(Admin, hash).IsSuccess);
+            Login(command, "op", longPassword);
+            Login(command, "op2", exactPassword);
+            project.Stop();
+        }
+
+        [Fact]
+        public void ProjectWithBackslashModulePath_KeepsItsUsers()
+        {
+            var sproj = CopyProject();
+            File.WriteAllText(sproj, File.ReadAllText(sproj).Replace("Modules/Permission.scfg", "Modules\\\\Permission.scfg"));
+            var project = Start(sproj);
+            var command = Command(project);
+            var admin = Login(command, Admin, AdminPassword);
+            Assert.True(command.AddUser(admin, "op", "pw").IsSuccess);
+
+            project = Start(sproj);
+            Login(Command(project), "op", "pw");
+            project.Stop();
+        }
+
+        [Fact]
         public void LicenceUserLimit_RefusesLoginsBeyondIt()
         {
             var project = Start(CopyProject());
