@@ -66,6 +66,48 @@ namespace ZALVIRIO.SCADA.Notification.Tests
         }
 
         [Fact]
+        public void ContactWithoutPhoneOrMail_IsSkipped_TheOtherContactIsStillSent()
+        {
+            using var sink = new SmtpSink();
+            using var modem = new PtyModem();
+            var project = Start(sink.Port, modem.ModemPort);
+            try
+            {
+                var command = (NotificationCommand)project.Objects["NotificationCommand"];
+                Assert.True(command.TriggerNotification("Notification.SmsAnnCal", "pump stopped"));
+                Assert.True(WaitFor(() => !modem.Lines.IsEmpty, 3000), "the modem got nothing");
+                modem.Lines.TryPeek(out var line);
+                Assert.Equal("adminAT+SMSEND=10010,pump stopped", System.Text.Encoding.ASCII.GetString(line).TrimEnd());
+
+                Assert.True(command.TriggerNotification("Notification.MailCalAnn", "pump stopped"));
+                Assert.True(WaitFor(() => !sink.Messages.IsEmpty), "no mail reached the sink");
+                sink.Messages.TryPeek(out var mail);
+                Assert.Equal(new[] { "ann@localhost" }, mail.Recipients);
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
+        public void BeepNotice_IsTakenWithoutThrowingToTheCaller()
+        {
+            using var sink = new SmtpSink();
+            using var modem = new PtyModem();
+            var project = Start(sink.Port, modem.ModemPort);
+            try
+            {
+                var command = (NotificationCommand)project.Objects["NotificationCommand"];
+                Assert.True(command.TriggerNotification("Notification.Beep1", "pump stopped"));
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
         public void NoticeToMissingContact_IsReportedAndNotSent_UnknownItemIsRefused()
         {
             using var sink = new SmtpSink();
