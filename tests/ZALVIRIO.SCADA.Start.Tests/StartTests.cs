@@ -84,6 +84,20 @@ namespace ZALVIRIO.SCADA.Start.Tests
         }
 
         [Fact]
+        public void ProgramModuleWithBackslashPath_LoadsItsPrograms()
+        {
+            var sproj = ProjectFixture.CopyDemo(dir =>
+            {
+                var file = Path.Combine(dir, "Demo.sproj");
+                File.WriteAllText(file, File.ReadAllText(file).Replace("Modules/Program.scfg", "Modules\\\\Program.scfg"));
+            });
+            var project = ProjectFixture.Load(sproj);
+            project.Init();
+            Assert.True(project.Objects.ContainsKey("Program.Hello"));
+            project.Stop();
+        }
+
+        [Fact]
         public void ServerHost_CreatesSavesAndLoadsProjects_AndReportsBadPaths()
         {
             Environment.CurrentDirectory = AppContext.BaseDirectory;
