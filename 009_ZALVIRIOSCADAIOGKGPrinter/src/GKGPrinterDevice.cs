@@ -26,6 +26,7 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
         /// </summary>
         private bool isValid = true;
         private bool _isStop = false;
+        private int _runId;
         private GKGPrinterDeviceSetting GKGPrinterDeviceSetting { get; set; }
 
 
@@ -77,6 +78,7 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     Task.Run(async () =>
                     {
                         await FileHandlerTask();
@@ -101,7 +103,8 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
         /// </summary>
         private async Task DelFilesTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -141,7 +144,8 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
         /// </summary>
         private async Task FileHandlerTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
