@@ -26,6 +26,7 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
         /// </summary>
         bool isValid = true;
         private bool _isStop;
+        private int _runId;
         private BRAVOVODeviceSetting BRAVOVODeviceSetting { get; set; }
         public override void CreateDefaultAddresses()
         {
@@ -63,6 +64,7 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     // Both loops run unawaited, so exceptions escaping them are not seen here;
                     // each loop catches its own errors to keep running.
                     var task = Task.Run(async () =>
@@ -87,7 +89,8 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
         {
             // Stop only sets the flag, so a loop ends after its current delay finishes, up to an
             // hour for this one.
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -123,7 +126,8 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
         }
         private async Task New_FileHandlerTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
