@@ -41,6 +41,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
         /// Set by Stop to end the scan loop after its current pass.
         /// </summary>
         private bool _isStop;
+        private int _runId;
 
 
         /// <summary>
@@ -98,6 +99,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
                     FileParsePositionService = new FileParsePositionService(Path.Combine(dirPath, "FileParsePosition"), Name + ".json");
 
                     this._isStop = false;
+                    this._runId++;
                     this._thread = new Thread(FileHandler) { IsBackground = true };
                     this._thread.Start();
 
@@ -115,7 +117,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
         private void FileHandler()
         {
 
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
 
 
