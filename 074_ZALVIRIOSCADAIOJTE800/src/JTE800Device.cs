@@ -22,6 +22,7 @@ namespace ZALVIRIO.SCADA.IO.JTE800
         /// </summary>
         bool isValid = true;
         private bool _isStop;
+        private int _runId;
 
         private JTE800DeviceSetting JTE800DeviceSetting { get; set; }
 
@@ -58,6 +59,7 @@ namespace ZALVIRIO.SCADA.IO.JTE800
                 if (isValid)
                 {
                     _isStop = false;
+                    _runId++;
                     // Both loops are fire-and-forget. Stop only sets _isStop, so each loop exits
                     // after its current delay, up to an hour for DelFilesTask.
                     Task.Run(async () => { await FileHandlerTask(); });
@@ -73,7 +75,8 @@ namespace ZALVIRIO.SCADA.IO.JTE800
 
         async Task DelFilesTask()
         {
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
@@ -113,7 +116,8 @@ namespace ZALVIRIO.SCADA.IO.JTE800
         async Task FileHandlerTask()
         {
 
-            while (!_isStop)
+            var runId = _runId;
+            while (!_isStop && runId == _runId)
             {
                 try
                 {
