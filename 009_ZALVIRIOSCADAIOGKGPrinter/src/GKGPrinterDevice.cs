@@ -167,11 +167,15 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
                         IoTags["当前文件"].UpdateIoTagValue(path, (ushort)QualityStatus.Good, datime);
                         IoTags["Message"].UpdateIoTagValue("", (ushort)QualityStatus.Good, datime);
                         // Row 6 (zero-based) holds the column headers, and rows 7 and 8 hold the
-                        // two data rows; a shorter file throws IndexOutOfRangeException.
-                        var line = lines[6];
+                        // two data rows; a file without the header row goes to the backup folder.
+                        var line = lines.ElementAtOrDefault(6);
                         if (line == null)
                         {
-                            throw new Exception($"[{path}]无法获取列信息");
+                            Logger.Error($"[{Name}]FileHandler报错:[{path}]无法获取列信息");
+                            IoTags["Message"].UpdateIoTagValue($"[{path}]无法获取列信息", (ushort)QualityStatus.Good, datime);
+                            Helper.FileCopy(path, GKGPrinterDeviceSetting.FloderPath_Bak);
+                            Helper.FileDel(path, 3);
+                            continue;
                         }
 
                         var columns = line.Split(',');
