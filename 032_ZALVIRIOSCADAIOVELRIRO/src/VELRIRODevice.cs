@@ -167,6 +167,13 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                             var _fileData = File.ReadAllText(file.FullName);
                             IoTags["当前文件"].UpdateIoTagValue(Path.GetDirectoryName(file.FullName), 1, DateTime.Now);
                             IoTags["Message"].UpdateIoTagValue(String.Empty, 1, DateTime.Now);
+                            if (string.IsNullOrWhiteSpace(_fileData))
+                            {
+                                Logger.Error($"[{Name}]FileHandler报错:[{file.FullName}]文件为空");
+                                IoTags["Message"].UpdateIoTagValue($"[{file.FullName}]文件为空", 1, DateTime.Now);
+                                Helper.FileCopyAndDel(file.FullName, VELRIRODeviceSetting.FloderPath_Bak, 3);
+                                continue;
+                            }
                             // Files that contain "board_data" anywhere in their text are treated
                             // as multi-board results. All other files are read as single-board
                             // Root results.
