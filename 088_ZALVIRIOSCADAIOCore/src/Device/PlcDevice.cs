@@ -394,7 +394,7 @@ namespace ZALVIRIO.SCADA.IOCore.Device
                         case 32:
                             if (item.DataType == DataType.BCD)
                             {
-                                iOTagValueInfos.Add(new IOTagValueInfo(item.TagId, uint.Parse(msg.Data[offset].ToString("X8"))));
+                                iOTagValueInfos.Add(new IOTagValueInfo(item.TagId, uint.Parse(msg.Int32[offset].ToString("X8"))));
                                 break;
                             }
                             if (item.DataType == DataType.ULong)
