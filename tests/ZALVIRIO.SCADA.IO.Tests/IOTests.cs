@@ -192,6 +192,26 @@ namespace ZALVIRIO.SCADA.IO.Tests
         }
 
         [Fact]
+        public void DriverRegistry_RegisterKeepsCustomDriversOutOfTheBuiltInFile()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "drives-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "IODrives.syscfg"), Path.Combine(dir, "IODrives.syscfg"));
+            File.WriteAllText(Path.Combine(dir, "CustomIODrives.syscfg"), "[{\"Name\":\"Custom1\",\"FilePath\":\"Custom1.dcfg\"}]");
+            var old = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                Assert.True(IODriveInfo.RegisterDrive("Fake", "Fake.dcfg", "Maker", "Test", "fake driver", new List<string>()));
+                Assert.Single(IODriveInfo.GetAllDrives(), d => d.Name == "Custom1");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old;
+            }
+        }
+
+        [Fact]
         public void SystemTags_VersionAndCounts_LicenceCountSeesDevicesAndTags()
         {
             var project = IOFixture.Start();
