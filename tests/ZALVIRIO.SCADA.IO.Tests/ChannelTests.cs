@@ -155,5 +155,50 @@ namespace ZALVIRIO.SCADA.IO.Tests
             Assert.Equal("udp!", Encoding.ASCII.GetString(buffer));
             project.Stop();
         }
+
+        [Fact]
+        public void UdpClient_Close_ReleasesItsPort()
+        {
+            var localPort = FreeUdpPort();
+            var project = IOFixture.Start(AddDevice("UdpStop", Net("Udp", "Client", localPort), Net("Udp", "Server", FreeUdpPort())));
+            var channel = ChannelOf(project, "UdpStop");
+            Assert.True(IOFixture.WaitFor(() => channel.Status == ChannelStatus.Normal));
+
+            Assert.True(channel.Close().IsSuccess);
+            using var again = new UdpClient(new IPEndPoint(IPAddress.Loopback, localPort));
+            project.Stop();
+        }
+
+        [Fact]
+        public void UdpListener_ReceivesDatagramsOnItsPort()
+        {
+            var port = FreeUdpPort();
+            var listener = new UdpSocketListener(new IPEndPoint(IPAddress.Loopback, port));
+            var received = new System.Threading.ManualResetEventSlim();
+            object receivedState = null;
+            listener.NewClientAccepted += (source, client, state) => { receivedState = state; received.Set(); };
+            Assert.True(listener.Start());
+            using var peer = new UdpClient();
+            peer.Send(new byte[] { 1, 2 }, 2, new IPEndPoint(IPAddress.Loopback, port));
+            Assert.True(received.Wait(5000));
+            Assert.Equal(new byte[] { 1, 2 }, ((object[])receivedState)[0]);
+            listener.Stop();
+        }
+
+        [Fact]
+        public void UdpServerChild_RepliesToThePeerThatSent()
+        {
+            using var peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            using var configured = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            using var server = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            server.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            var handler = new UdpServerHandler((IPEndPoint)server.LocalEndPoint, (IPEndPoint)configured.Client.LocalEndPoint);
+            handler.SetClientSocket(server, (IPEndPoint)peer.Client.LocalEndPoint);
+
+            Assert.True(handler.Send(Encoding.ASCII.GetBytes("ack")).IsSuccess);
+            peer.Client.ReceiveTimeout = 5000;
+            IPEndPoint from = null;
+            Assert.Equal("ack", Encoding.ASCII.GetString(peer.Receive(ref from)));
+        }
     }
 }
