@@ -65,6 +65,18 @@ namespace ZALVIRIO.SCADA.IO.Tests
         }
 
         [Fact]
+        public void WriteOnlyDevice_SendsTheWritesItCached()
+        {
+            var project = IOFixture.Start(ioLink => ioLink["Devices"][0]["ReadWriteMode"] = "WriteOnly");
+            var io = Io(project);
+            Assert.True(IOFixture.WaitFor(() => io.GetDeviceStatus("IO.Sim1") == (int)DeviceStatus.Scanning));
+
+            Assert.True(io.WriteIOTag("IO.Sim1.Static", 77.0));
+            // The cached write is sent, so the tag does not stay Writing.
+            Assert.True(IOFixture.WaitFor(() => ((IOCore.Tag.IIOTag)project.Objects["IO.Sim1.Static"]).WriteValueStatus != IOCore.Tag.WriteValueStatus.Writing));
+        }
+
+        [Fact]
         public void IOCommand_ReadsWritesAndControlsDevices()
         {
             var project = IOFixture.Start();
