@@ -46,6 +46,33 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
         }
 
         [Fact]
+        public void Dvp_Rtu_ReadsAnUnsignedLongFromTwoRegisters()
+        {
+            using var slave = new RtuSlave();
+            slave.Slave.Holding[4096 + 10] = 0x5678;   // D10, the low word
+            slave.Slave.Holding[4096 + 11] = 0x0001;   // D11, the high word
+            var config = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IO.DVP.DVPConfig,ZALVIRIO.SCADA.IO.DVP.dll",
+                ["DeviceNo"] = 1,
+                ["CommunicationModel"] = "RTU"
+            };
+            var device = Device("ZALVIRIO.SCADA.IO.DVP.DVPDevice,ZALVIRIO.SCADA.IO.DVP.dll", "DVP", "Dvp2", config, SerialChannel(slave.ComPort),
+                IoTag("D10", "ULongIOTag", "D", "10", "ULong", length: 2, max: 1000000));
+            device["DeviceModels"] = "DVP";
+            var project = Start(device);
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Dvp2.D10")) == 0x15678), $"{io.ReadIOTag("IO.Dvp2.D10")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
         public void DranoTia_Rtu_ReadsIpAndPortSettings_WritesPort()
         {
             using var slave = new RtuSlave();
