@@ -33,5 +33,16 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
                 Assert.Equal(502, net.Port);
             }
         }
+
+        [Fact]
+        public void DefaultNetChannel_InitBuildsItsClientHandler()
+        {
+            Environment.CurrentDirectory = AppContext.BaseDirectory;
+            var device = CreateInstanceHelper.CreateInstance<BaseDevice>(DriveInfo.GetDriveInfo("Modbus").RunType);
+            device.DeviceType = "Modbus";
+            var channel = (NetChannel)device.CreateDefalutChannel();
+            channel.Init();
+            Assert.IsType<TcpClientHandler>(channel.NetHandler);
+        }
     }
 }
