@@ -50,9 +50,9 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
         /// <param name="state">状态</param>
         protected void OnNewClientAcceptedAsync(Socket socket, object state)
         {
-            // Unlike OnNewClientAccepted, this raises the event on a pool thread, always passes
-            // null in place of the state argument, and does not guard against a null handler list.
-            Task.Factory.StartNew(() => NewClientAccepted.Invoke(this, socket, null));
+            // Unlike OnNewClientAccepted, this raises the event on a pool thread and does not
+            // guard against a null handler list.
+            Task.Factory.StartNew(() => NewClientAccepted.Invoke(this, socket, state));
         }
 
         /// <summary>
