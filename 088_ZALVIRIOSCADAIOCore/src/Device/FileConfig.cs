@@ -26,11 +26,11 @@ namespace ZALVIRIO.SCADA.IOCore.Device
 
         public override string ToString()
         {
-            // Non-local settings append the user name and password as extra comma-separated
-            // fields.
+            // Non-local settings append the user name and a masked password as extra
+            // comma-separated fields.
             if (NeedPassword == true)
             {
-                return string.Format("{0},{1},{2},{3}", PathType, LogLocation, UserName, Password);
+                return string.Format("{0},{1},{2},{3}", PathType, LogLocation, UserName, string.IsNullOrEmpty(Password) ? Password : "******");
             }
             else
             {
