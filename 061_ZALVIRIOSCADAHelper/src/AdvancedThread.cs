@@ -111,8 +111,15 @@ namespace ZALVIRIO.SCADA.Helper
                     // slices, so the action runs about every 2000 ms plus its run time.
                     if (_exeCount == 0)
                     {
-                        _action?.Invoke();
-                        _action1?.Invoke(_parameter);
+                        // A failing action still waits out its period below, like a good run.
+                        try
+                        {
+                            _action?.Invoke();
+                            _action1?.Invoke(_parameter);
+                        }
+                        catch (Exception)
+                        {
+                        }
                         _exeCount = _sleepTime / _defalutSleepTime;
                         _exeCount = _exeCount < 0 ? 0 : _exeCount;
                     }
@@ -130,11 +137,6 @@ namespace ZALVIRIO.SCADA.Helper
                 }
                 catch (Exception)
                 {
-                    _exeCount = Math.Max(0, _sleepTime / _defalutSleepTime - 1);
-                    if (_sleepTime > 0)
-                    {
-                        Thread.Sleep(Math.Min(_sleepTime, _defalutSleepTime));
-                    }
                 }
             }
         }
