@@ -506,13 +506,7 @@ public class IOController : BaseObject, IController
             {
                 var read = reads[i];
                 var dev = Devices[read.DeviceId];
-                foreach (var address in read.IoPackage.IoAddresses)
-                {
-                    //如果失败，取消写标签
-                    RemoveWriteTag(address.TagId);
-                }
-
-                dev.UpdateTagWriteStatus(read.IoPackage.IoAddresses, WriteValueStatus.Bad);
+                FailWrite(read, dev);
                 Logger.Error($"寄存器 {read.IoPackage.IoAddresses.FirstOrDefault()?.RegNo},写失败,位置 9");
             }
         }
@@ -971,13 +965,22 @@ public class IOController : BaseObject, IController
         }
         else
         {
-            foreach (var address in deviceCommand.IoPackage.IoAddresses)
-            {
-                RemoveWriteTag(address.TagId);
-            }
-
-            device.UpdateTagWriteStatus(deviceCommand.IoPackage.IoAddresses, WriteValueStatus.Bad);
+            FailWrite(deviceCommand, device);
         }
+    }
+
+    /// <summary>
+    /// A write that failed for good: its tags are cancelled and marked Bad.
+    /// </summary>
+    private void FailWrite(DeviceCommand deviceCommand, BaseDevice device)
+    {
+        foreach (var address in deviceCommand.IoPackage.IoAddresses)
+        {
+            //如果失败，取消写标签
+            RemoveWriteTag(address.TagId);
+        }
+
+        device.UpdateTagWriteStatus(deviceCommand.IoPackage.IoAddresses, WriteValueStatus.Bad);
     }
 
     internal DeviceCommand GetInvokeCmd()
