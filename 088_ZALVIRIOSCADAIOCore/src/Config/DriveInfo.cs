@@ -230,8 +230,14 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                 Description = description,
                 Files = files
             });
-            // Only IODrives.syscfg is written, so the entries read from CustomIODrives.syscfg are
-            // left out of it.
+            return SaveBuiltInDrives(iODrivers);
+        }
+
+        /// <summary>
+        /// Writes IODrives.syscfg. The entries read from CustomIODrives.syscfg are left out of it.
+        /// </summary>
+        private static bool SaveBuiltInDrives(List<IODriveInfo> iODrivers)
+        {
             JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
             try
             {
@@ -267,16 +273,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                     iODrivers.Remove(iODrivers[i]);
                 }
             }
-            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
-            try
-            {
-                jsonOperator.Save();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return SaveBuiltInDrives(iODrivers);
         }
         /// <summary>
         /// 获取已安装的设备驱动列表
@@ -384,16 +381,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                     drive.ShareDllNames = string.Join(",", names.ToArray());
                 }
             }
-            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
-            try
-            {
-                jsonOperator.Save();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return SaveBuiltInDrives(iODrivers);
         }
         /// <summary>
         /// 获取DLL文件共享的驱动
@@ -447,16 +435,7 @@ namespace ZALVIRIO.SCADA.IOCore.Config
                     iODrivers.Remove(iODrivers[i]);
                 }
             }
-            JsonRepository jsonOperator = new JsonRepository("IODrives.syscfg", iODrivers.Where(m => !m._isCustom).ToList(), false);
-            try
-            {
-                jsonOperator.Save();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return SaveBuiltInDrives(iODrivers);
         }
 
         /// <summary>
