@@ -195,6 +195,17 @@ namespace ZALVIRIO.SCADA.OtherPlc.Tests
             }
         }
 
+        /// <summary>A Weiss chamber at the peer's port, with the actual temperature tag.</summary>
+        static JObject Weiss(int port) => Device(Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissDevice", "ZALVIRIO.SCADA.IO.SellaRen"), "Weiss", "Weiss",
+            new JObject
+            {
+                ["ClassType"] = Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissConfig", "ZALVIRIO.SCADA.IO.SellaRen"),
+                ["HostIp"] = "127.0.0.1",
+                ["Port"] = port
+            },
+            new JObject { ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.VirtualChannel,ZALVIRIO.SCADA.IOCore.dll", ["Name"] = "V1" },
+            IoTag("TEMPERATURE_ACTUAL_VALUE", "StringIOTag", "1", "11004", "String", exAddress: "1", tagType: "Variable"));
+
         [Fact]
         public void Weiss_ReadsChamberValuesOverItsOwnConnections()
         {
@@ -203,16 +214,7 @@ namespace ZALVIRIO.SCADA.OtherPlc.Tests
                 var fields = line.Split('?');   // 0xB6 separators read as ASCII
                 return fields[0] == "11004" && fields.Length > 2 && fields[2] == "1" ? "1?23.5\r\n" : "1?0\r\n";
             }));
-            var weiss = Device(Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissDevice", "ZALVIRIO.SCADA.IO.SellaRen"), "Weiss", "Weiss",
-                new JObject
-                {
-                    ["ClassType"] = Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissConfig", "ZALVIRIO.SCADA.IO.SellaRen"),
-                    ["HostIp"] = "127.0.0.1",
-                    ["Port"] = peer.Port
-                },
-                new JObject { ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.VirtualChannel,ZALVIRIO.SCADA.IOCore.dll", ["Name"] = "V1" },
-                IoTag("TEMPERATURE_ACTUAL_VALUE", "StringIOTag", "1", "11004", "String", exAddress: "1", tagType: "Variable"));
-            var project = Start(weiss);
+            var project = Start(Weiss(peer.Port));
             try
             {
                 Assert.True(WaitFor(() => (string)Io(project).ReadIOTag("IO.Weiss.TEMPERATURE_ACTUAL_VALUE") == "23.5"),
@@ -228,16 +230,7 @@ namespace ZALVIRIO.SCADA.OtherPlc.Tests
         public void Weiss_SilentChamber_GoesOffline()
         {
             using var peer = new TcpPeer(Peer.Lines(0x0D, line => null));
-            var weiss = Device(Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissDevice", "ZALVIRIO.SCADA.IO.SellaRen"), "Weiss", "Weiss",
-                new JObject
-                {
-                    ["ClassType"] = Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissConfig", "ZALVIRIO.SCADA.IO.SellaRen"),
-                    ["HostIp"] = "127.0.0.1",
-                    ["Port"] = peer.Port
-                },
-                new JObject { ["ClassType"] = "ZALVIRIO.SCADA.IOCore.Channel.VirtualChannel,ZALVIRIO.SCADA.IOCore.dll", ["Name"] = "V1" },
-                IoTag("TEMPERATURE_ACTUAL_VALUE", "StringIOTag", "1", "11004", "String", exAddress: "1", tagType: "Variable"));
-            var project = Start(weiss);
+            var project = Start(Weiss(peer.Port));
             try
             {
                 Assert.True(WaitFor(() => Io(project).GetDeviceStatus("IO.Weiss") == (int)ZALVIRIO.SCADA.IOCore.Device.DeviceStatus.Error, 25000),
