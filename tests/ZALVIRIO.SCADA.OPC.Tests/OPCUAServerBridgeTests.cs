@@ -31,8 +31,12 @@ namespace ZALVIRIO.SCADA.OPC.Tests
                 var channel = (OPCUAServerChannel)((GroupLink)project.Objects["DataService.OPCUALink"]).Channel;
                 Assert.True(WaitFor(() => channel.ServerHasReceiveAddr, 15000), "the bridge answers the config with OK");
 
-                // The bridge serves the link's items as nodes "link.item".
+                // The bridge serves the link's items as nodes "link.item". The link first replays the
+                // values it cached before it connected; a value set before that replay lands would be
+                // overwritten by it, so the test waits for both nodes to hold their first value.
+                var nodes = new[] { "ns=2;s=OPCUALink.Counter", "ns=2;s=OPCUALink.Level" };
                 Assert.True(WaitFor(() => { client.ConnectServer($"opc.tcp://127.0.0.1:{uaPort}"); return client.Connected; }));
+                Assert.True(WaitFor(() => client.ReadNodes(nodes).All(v => StatusCode.IsGood(v.StatusCode))), "the cached start values reach the nodes");
                 var counter = (ITag)project.Objects["Tag.Demo.Counter"];
                 var level = (ITag)project.Objects["Tag.Demo.Level"];
                 counter.Value = 5.0;
@@ -42,7 +46,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
                 {
                     if (!client.Connected)
                         client.ConnectServer($"opc.tcp://127.0.0.1:{uaPort}");
-                    var values = client.ReadNodes(new[] { "ns=2;s=OPCUALink.Counter", "ns=2;s=OPCUALink.Level" });
+                    var values = client.ReadNodes(nodes);
                     seen = $"{values[0].Value} {values[1].Value} {values[0].StatusCode}";
                     return Equals(values[0].Value, 5.0) && Equals(values[1].Value, 7.5) && StatusCode.IsGood(values[0].StatusCode);
                 }), "data batches update the nodes: " + seen);
