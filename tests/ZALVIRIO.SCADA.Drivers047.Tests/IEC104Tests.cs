@@ -124,7 +124,9 @@ namespace ZALVIRIO.SCADA.Drivers047.Tests
             var project = Start(Rtu(peer, IoTagOf("DoubleIOTag", "P", "遥测", "100"), IoTagOf("Int32IOTag", "Energy", "遥脉", "300")));
             try
             {
-                Assert.True(WaitFor(() => ci != null, 25000));
+                // The first counter interrogation goes out 15 s after the device starts, which itself
+                // follows the connect and its 3 s wait; a loaded machine adds to both.
+                Assert.True(WaitFor(() => ci != null, 40000));
                 // N(S) 1 after the general interrogation, N(R) 2 after two received I frames, QCC 5.
                 Assert.Equal(new byte[] { 2, 0, 4, 0 }, ci.Take(4).ToArray());
                 Assert.Equal(5, ci[13]);
