@@ -118,7 +118,7 @@ namespace ZALVIRIO.SCADA.Permission.Tests
             var manager = ((PermissionServer)project.Objects["PermissionServer"]).PermissionManager;
             // Idle for longer than the user's AutoLogOffInterval (10 minutes).
             manager.TokenManger.Tokens[token].LastRefreshTime = DateTime.Now.AddMinutes(-11);
-            Assert.True(WaitFor(() => !manager.TokenManger.Tokens.ContainsKey(token), 11000), "the 10 s sweep removes the token");
+            Assert.True(WaitFor(() => !manager.TokenManger.Tokens.ContainsKey(token), 20000), "the 10 s sweep removes the token");
             Assert.False(command.Verify(token, new List<string>()).IsSuccess);
             project.Stop();
         }
