@@ -26,7 +26,6 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
         /// </summary>
         private bool isValid = true;
         private bool _isStop = false;
-        private int _runId;
         private GKGPrinterDeviceSetting GKGPrinterDeviceSetting { get; set; }
 
 
@@ -78,14 +77,14 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
+                    var runId = RunId;
                     Task.Run(async () =>
                     {
-                        await FileHandlerTask();
+                        await FileHandlerTask(runId);
                     });
                     Task.Run(async () =>
                     {
-                        await DelFilesTask();
+                        await DelFilesTask(runId);
                     });
                     Logger.Info($"[{Name}][{this.Description}]启动成功");
                 }
@@ -101,10 +100,9 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
         /// Deletes backup files older than LogSaveDays by last write time; a file that is locked is
         /// skipped and retried on the next hourly pass.
         /// </summary>
-        private async Task DelFilesTask()
+        private async Task DelFilesTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -142,10 +140,9 @@ namespace ZALVIRIO.SCADA.IO.GKGPrinter
         /// Handles the matching CSV files oldest first by creation time, and any exception ends the
         /// whole batch for this scan.
         /// </summary>
-        private async Task FileHandlerTask()
+        private async Task FileHandlerTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

@@ -26,7 +26,6 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
         /// </summary>
         bool isValid = true;
         private bool _isStop;
-        private int _runId;
         private BRAVOVODeviceSetting BRAVOVODeviceSetting { get; set; }
         public override void CreateDefaultAddresses()
         {
@@ -64,16 +63,16 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
+                    var runId = RunId;
                     // Both loops run unawaited, so exceptions escaping them are not seen here;
                     // each loop catches its own errors to keep running.
                     var task = Task.Run(async () =>
                     {
-                        await New_FileHandlerTask();
+                        await New_FileHandlerTask(runId);
                     });
                     var task2 = Task.Run(async () =>
                     {
-                        await DelFilesTask();
+                        await DelFilesTask(runId);
                     });
                     Log.Logger.Info($"[{Name}][{Description}]启动成功");
                 }
@@ -85,12 +84,11 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
 
 
         }
-        private async Task DelFilesTask()
+        private async Task DelFilesTask(int runId)
         {
             // Stop only sets the flag, so a loop ends after its current delay finishes, up to an
             // hour for this one.
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -124,10 +122,9 @@ namespace ZALVIRIO.SCADA.IO.BRAVOVO
                 }
             }
         }
-        private async Task New_FileHandlerTask()
+        private async Task New_FileHandlerTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

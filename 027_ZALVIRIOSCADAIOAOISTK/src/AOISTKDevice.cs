@@ -21,11 +21,6 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 
 		private bool isValid = true;
 
-		/// <summary>
-		/// 每次启动递增，旧的循环据此退出
-		/// </summary>
-		private int _runId;
-
         /// <summary>
 		/// 协议配置
 		/// </summary>
@@ -76,18 +71,18 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 				base.Start();
 				if (isValid)
 				{
-					_runId++;
+					var runId = RunId;
 					_isStop = false;
 					// Both loops run unawaited in the background and end only when Stop sets
 					// _isStop.
 					Task.Run(async () =>
 					{
-						await FileHandlerTask();
+						await FileHandlerTask(runId);
 					});
 
 					Task.Run(async () =>
 					{
-						await CopyPictureFilesTask();
+						await CopyPictureFilesTask(runId);
 					});
 					Logger.Fatal("[" + Name + "][" + Description + "]启动成功");
 				}
@@ -98,9 +93,8 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 			}
 		}
 
-		private async Task CopyPictureFilesTask()
+		private async Task CopyPictureFilesTask(int runId)
 		{
-			var runId = _runId;
 			// A missing image folder is only logged; the loop keeps checking it every five
 			// minutes.
 			if(!Directory.Exists(AOISTKDeviceSetting.PictureFloderPath))
@@ -121,7 +115,7 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 					Directory.CreateDirectory(ftpPictureDirectoryPath);
 				}
 			}
-			while (!_isStop && runId == _runId)
+			while (!_isStop && runId == RunId)
 			{
 				try
 				{
@@ -171,10 +165,9 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 			}
 		}
 
-		private async Task FileHandlerTask()
+		private async Task FileHandlerTask(int runId)
 		{
-			var runId = _runId;
-			while (!_isStop && runId == _runId)
+			while (!_isStop && runId == RunId)
 			{
 				try
 				{
@@ -243,7 +236,7 @@ namespace ZALVIRIO.SCADA.IO.AOISTK
 						// scan.
 						Helper.FileCopyAndDel(fileInfo.FullName, AOISTKDeviceSetting.FloderPath_Bak, 3);
 						await Task.Delay(1000);
-						if (_isStop || runId != _runId) break;
+						if (_isStop || runId != RunId) break;
 					}
 				}
 				catch (Exception ex)

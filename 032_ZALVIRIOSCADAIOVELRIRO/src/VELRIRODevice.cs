@@ -21,7 +21,6 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
     {
         private bool isValid = true;
         private bool _isStop;
-        private volatile int _runId;
         private VELRIRODeviceSetting VELRIRODeviceSetting { get; set; }
 
         public override void CreateDefaultAddresses()
@@ -59,11 +58,11 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
+                    var runId = RunId;
                     // Both loops are started without being awaited. Errors inside them are caught
                     // and logged by each loop, so the try here only covers base.Start.
-                    Task.Run(async () => { await New_FileHandlerTask(); });
-                    Task.Run(async () => { await CopyPictureFilesTask(); });
+                    Task.Run(async () => { await New_FileHandlerTask(runId); });
+                    Task.Run(async () => { await CopyPictureFilesTask(runId); });
                     Logger.Info($"[{Name}][{Description}]启动成功");
                 }
             }
@@ -73,7 +72,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
             }
         }
 
-        private async Task CopyPictureFilesTask()
+        private async Task CopyPictureFilesTask(int runId)
         {
             // A missing path is only logged here. The loop checks the path again on every pass, so
             // a folder that appears later is still picked up.
@@ -98,8 +97,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
 
             }
            
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -129,7 +127,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
             }
         }
 
-        private async Task New_FileHandlerTask()
+        private async Task New_FileHandlerTask(int runId)
         {
 
             if (!Directory.Exists(VELRIRODeviceSetting.FloderPath))
@@ -143,8 +141,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                 Logger.Error("采集文件夹路径与备份文件夹路径不允许在同一路径："+ VELRIRODeviceSetting.FloderPath);
               
             }            
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

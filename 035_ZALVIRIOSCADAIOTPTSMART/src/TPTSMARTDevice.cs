@@ -29,7 +29,6 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
         bool isValid = true;        
 
         private bool _isStop { get; set; } = false;
-        private int _runId = 0;
         TPTSMARTDeviceSetting TPTSMARTDeviceSetting { get; set; }
 
         public override void CreateDefaultAddresses()
@@ -67,12 +66,12 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
                 base.Start();
                 if (this.isValid)
                 {
-                    _runId++;
+                    var runId = RunId;
                     _isStop = false;
                     // Both loops run until Stop sets _isStop or a later Start replaces them; they are not awaited, so their
                     // failures only surface through the logger.
-                    Task.Run(async () => { await FileHandlerTask(); });
-                    Task.Run(async () => { await DelFilesTask(); });
+                    Task.Run(async () => { await FileHandlerTask(runId); });
+                    Task.Run(async () => { await DelFilesTask(runId); });
                     Logger.Info($"[{this.Name}][{this.Description}]启动成功");
                 }
             }
@@ -86,10 +85,9 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
         /// Hourly sweep that deletes backup files whose last write is more than LogSaveDays old;
         /// locked files wait for a later pass.
         /// </summary>
-        private async Task DelFilesTask()
+        private async Task DelFilesTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -122,10 +120,9 @@ namespace ZALVIRIO.SCADA.IO.TPTSMART
                 }
             }
         }
-        private async Task FileHandlerTask()
+        private async Task FileHandlerTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

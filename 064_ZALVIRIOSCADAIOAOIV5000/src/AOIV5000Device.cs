@@ -46,7 +46,6 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
             }
         }
         private bool _isStop = false;
-        private int _runId = 0;
         public override void Start()
         {
             try
@@ -55,11 +54,11 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
+                    var runId = RunId;
                     // Both loops run unawaited. Each catches its own exceptions, so a failure
                     // never reaches this catch.
-                    Task.Run(async () => { await FileHandlerTask(); });
-                    Task.Run(async () => { await DelFilesTask(); });
+                    Task.Run(async () => { await FileHandlerTask(runId); });
+                    Task.Run(async () => { await DelFilesTask(runId); });
                     Logger.Info($"[{Name}][{Description}]启动成功");
                 }
             }
@@ -69,10 +68,9 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
             }
         }
 
-        private async Task DelFilesTask()
+        private async Task DelFilesTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -108,10 +106,9 @@ namespace ZALVIRIO.SCADA.IO.AOIV5000
             }
         }
 
-        private async Task FileHandlerTask()
+        private async Task FileHandlerTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

@@ -24,7 +24,6 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
         private bool isValid = true;
 
         private bool _isStop = false;
-        private int _runId = 0;
 
         private ICTSimbaDeviceSetting ICTSimbaDeviceSetting { get; set; }
 
@@ -58,11 +57,11 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
+                    var runId = RunId;
                     // Both loops are started without being awaited, so Start returns at once and
                     // their exceptions are caught only inside each loop.
-                    Task.Run(async () => { await FileHandlerTask(); });
-                    Task.Run(async () => { await DelFilesTask(); });
+                    Task.Run(async () => { await FileHandlerTask(runId); });
+                    Task.Run(async () => { await DelFilesTask(runId); });
                     Logger.Info($"[{Name}][{Description}]启动成功");
                 }
             }
@@ -72,10 +71,9 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
             }
         }
 
-        private async Task DelFilesTask()
+        private async Task DelFilesTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -107,10 +105,9 @@ namespace ZALVIRIO.SCADA.IO.ICTSimba
                 }
             }
         }
-        private async Task FileHandlerTask()
+        private async Task FileHandlerTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

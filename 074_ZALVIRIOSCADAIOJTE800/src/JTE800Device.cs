@@ -22,7 +22,6 @@ namespace ZALVIRIO.SCADA.IO.JTE800
         /// </summary>
         bool isValid = true;
         private bool _isStop;
-        private int _runId;
 
         private JTE800DeviceSetting JTE800DeviceSetting { get; set; }
 
@@ -59,11 +58,11 @@ namespace ZALVIRIO.SCADA.IO.JTE800
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
+                    var runId = RunId;
                     // Both loops are fire-and-forget. Stop only sets _isStop, so each loop exits
                     // after its current delay, up to an hour for DelFilesTask.
-                    Task.Run(async () => { await FileHandlerTask(); });
-                    Task.Run(async () => { await DelFilesTask(); });
+                    Task.Run(async () => { await FileHandlerTask(runId); });
+                    Task.Run(async () => { await DelFilesTask(runId); });
                     Logger.Info($"[{Name}][{Description}]启动成功");
                 }
             }
@@ -73,10 +72,9 @@ namespace ZALVIRIO.SCADA.IO.JTE800
             }
         }
 
-        async Task DelFilesTask()
+        async Task DelFilesTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -113,11 +111,10 @@ namespace ZALVIRIO.SCADA.IO.JTE800
         /// <summary>
         /// Files are taken oldest-created first so tags end on the newest status.
         /// </summary>
-        async Task FileHandlerTask()
+        async Task FileHandlerTask(int runId)
         {
 
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

@@ -44,7 +44,6 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		/// pass and sleep, so shutdown can lag by up to one ScanRate.
 		/// </summary>
 		bool _isStop;
-		int _runId;
 		public override void Init()
 		{
 			base.Init();
@@ -74,7 +73,6 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 				if (isValid)
 				{
 					_isStop = false; 
-					_runId++;
 					// Only one of the two log readers is started. The status-file reader always
 					// runs alongside it.
 					if (!JTMCEDeviceSetting.GetLastOneDay)
@@ -103,7 +101,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		/// </summary>
 		private void FileHandler_New()
 		{
-			var runId = _runId;
+			var runId = RunId;
 			Thread fileHandlerThread = new Thread(() =>
 			{
 				if (!Directory.Exists(JTMCEDeviceSetting.FloderPath))
@@ -111,7 +109,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 					Logger.Error("未找到文件夹路径：" + JTMCEDeviceSetting.FloderPath + ",请检查(" + Name + ")日志路径是否正确！！！");
 				}
 
-				while (!_isStop && runId == _runId)
+				while (!_isStop && runId == RunId)
 				{
 					try
 					{
@@ -203,7 +201,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		/// </summary>
 		private void FileHandler_GetLastOneDay()
 		{
-			var runId = _runId;
+			var runId = RunId;
 			Thread fileHandlerThread = new Thread(() =>
 			{
 				if (!Directory.Exists(JTMCEDeviceSetting.FloderPath))
@@ -211,7 +209,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 					Logger.Error("未找到文件夹路径：" + JTMCEDeviceSetting.FloderPath + ",请检查(" + Name + ")日志路径是否正确！！！");
 				}
 
-				while (!_isStop && runId == _runId)
+				while (!_isStop && runId == RunId)
 				{
 					try
 					{
@@ -381,7 +379,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 		//获取设备状态
 		private void CheckEquStatus()
 		{
-			var runId = _runId;
+			var runId = RunId;
 			new Thread(() =>
 			{
 				if (!Directory.Exists(JTMCEDeviceSetting.EquStatusFloderPath))
@@ -389,7 +387,7 @@ namespace ZALVIRIO.SCADA.IO.JTMCE
 					Logger.Error("未找到文件夹路径：" + JTMCEDeviceSetting.EquStatusFloderPath + ",请检查(" + Name + ")日志路径是否正确！！！");
 				}
 
-				while (!_isStop && runId == _runId)
+				while (!_isStop && runId == RunId)
 				{
 					try
 					{

@@ -57,8 +57,6 @@ namespace ZALVIRIO.SCADA.IO.KGYS
 
         private bool _isStop = false;
 
-        private int _runId = 0;
-
         public override void Start()
         {
             try
@@ -67,11 +65,11 @@ namespace ZALVIRIO.SCADA.IO.KGYS
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
+                    var runId = RunId;
                     // Both loops run until Stop sets _isStop; the flag is read only at the top of
                     // each pass, so a loop may finish its current delay first.
-                    Task.Run(async () => await this.FileHandlerTask());
-                    Task.Run(async () => await this.DelFilesTask());
+                    Task.Run(async () => await this.FileHandlerTask(runId));
+                    Task.Run(async () => await this.DelFilesTask(runId));
                     Logger.Info(String.Format("[{0}][{1}]启动成功", this.Name, this.Description));
                 }
             }
@@ -81,10 +79,9 @@ namespace ZALVIRIO.SCADA.IO.KGYS
             }
         }
 
-        private async Task DelFilesTask()
+        private async Task DelFilesTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -121,10 +118,9 @@ namespace ZALVIRIO.SCADA.IO.KGYS
             }
         }
 
-        private async Task FileHandlerTask()
+        private async Task FileHandlerTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

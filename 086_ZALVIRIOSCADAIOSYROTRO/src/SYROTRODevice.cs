@@ -18,7 +18,6 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
     {
         private bool isValid = true;
         private bool _isStop;
-        private int _runId;
 
         /// <inheritdoc />
         public SYROTRODevice() { }
@@ -58,10 +57,10 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
                 if (isValid)
                 {
                     _isStop = false;
-                    _runId++;
-                    Task.Run(async () => { await FileHandlerTask(); });
-                    Task.Run(async () => { await GetEqpStatusTask(); });
-                    Task.Run(async () => { await DelFilesTask(); });
+                    var runId = RunId;
+                    Task.Run(async () => { await FileHandlerTask(runId); });
+                    Task.Run(async () => { await GetEqpStatusTask(runId); });
+                    Task.Run(async () => { await DelFilesTask(runId); });
                     Logger.Info($"[{Name}][{Description}]启动成功");
                 }
             }
@@ -72,10 +71,9 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
         }
 
         /// <inheritdoc />
-        private async Task DelFilesTask()
+        private async Task DelFilesTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -109,10 +107,9 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
         }
 
         /// <inheritdoc />
-        private async Task FileHandlerTask()
+        private async Task FileHandlerTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {
@@ -195,10 +192,9 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
         /// Same pattern as the data-file loop but for status XML files; both loops back up into the
         /// same folder.
         /// </summary>
-        private async Task GetEqpStatusTask()
+        private async Task GetEqpStatusTask(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 try
                 {

@@ -28,7 +28,6 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
      
         private Thread _thread;
         private bool _isStop;
-        private int _runId;
         public override void CreateDefaultAddresses()
         {
 
@@ -68,8 +67,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                     FileParsePositionService = new FileParsePositionService(Path.Combine(dllPath, "FileParsePosition"), Name + ".json");
 
                     _isStop = false;
-                    _runId++;
-                    this._thread = new Thread(FileHandler) { IsBackground = true };
+                    var runId = RunId;
+                    this._thread = new Thread(() => FileHandler(runId)) { IsBackground = true };
                     this._thread.Start();
                     Logger.Info("[" + Name + "][" + Description + "]启动成功");
                 }
@@ -80,10 +79,9 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
             }
         }
 
-        private void FileHandler()
+        private void FileHandler(int runId)
         {
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
                 string tDay;
                 Regex fileNameRegex;

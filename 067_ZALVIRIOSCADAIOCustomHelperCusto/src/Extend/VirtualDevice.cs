@@ -23,6 +23,19 @@ namespace ZALVIRIO.SCADA.IO.CustomHelper.Extend
         [JsonIgnore]
         public override ControlStrategy ControlType => ControlStrategy.EventPush;
 
+        /// <summary>
+        /// Counts the starts. A driver hands the value read after base.Start to the loops it
+        /// launches, and each loop runs only while it still equals RunId, so the loops of an
+        /// earlier start end even when Stop and Start follow each other quickly.
+        /// </summary>
+        protected int RunId { get; private set; }
+
+        public override void Start()
+        {
+            RunId++;
+            base.Start();
+        }
+
         protected override bool CanAddToReadIoPackage(IOPackage ioPackage, IOAddress ioAddress)
         {
             return ioAddress.Register == ioPackage.Register;

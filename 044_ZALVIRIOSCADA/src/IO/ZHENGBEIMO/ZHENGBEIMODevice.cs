@@ -41,7 +41,6 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
         /// Set by Stop to end the scan loop after its current pass.
         /// </summary>
         private bool _isStop;
-        private int _runId;
 
 
         /// <summary>
@@ -99,8 +98,8 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
                     FileParsePositionService = new FileParsePositionService(Path.Combine(dirPath, "FileParsePosition"), Name + ".json");
 
                     this._isStop = false;
-                    this._runId++;
-                    this._thread = new Thread(FileHandler) { IsBackground = true };
+                    var runId = RunId;
+                    this._thread = new Thread(() => FileHandler(runId)) { IsBackground = true };
                     this._thread.Start();
 
                     Logger.Info("[" + this.Name + "][" + this.Description + "]启动成功");
@@ -114,11 +113,10 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEIMO
 
         }
 
-        private void FileHandler()
+        private void FileHandler(int runId)
         {
 
-            var runId = _runId;
-            while (!_isStop && runId == _runId)
+            while (!_isStop && runId == RunId)
             {
 
 
