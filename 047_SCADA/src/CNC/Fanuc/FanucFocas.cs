@@ -72,6 +72,7 @@ namespace SCADA.CNC.Fanuc
             }
             if (Flibhndl != 0)
             {
+                string error;
                 try
                 {
                     short ret = 0;
@@ -287,25 +288,22 @@ namespace SCADA.CNC.Fanuc
                     }
                     else
                     {
-                        ConnectState = ConnectStates.UnConnect;
-                        Log?.Error($"Focas 通信错误,错误是 {(Focas1.focas_ret)ret},{Flibhndl}");
-                        if (Flibhndl != 0)
-                        {
-                            Focas1.cnc_freelibhndl(Flibhndl);
-                        }
-                        Flibhndl = 0;
+                        error = ((Focas1.focas_ret)ret).ToString();
                     }
                 }
                 catch (Exception ex)
                 {
-                    ConnectState = ConnectStates.UnConnect;
-                    Log?.Error($"Focas 通信错误,错误是 {ex.Message},{Flibhndl}");
-                    if (Flibhndl != 0)
-                    {
-                        Focas1.cnc_freelibhndl(Flibhndl);
-                    }
-                    Flibhndl = 0;
+                    error = ex.Message;
                 }
+                // A failed cnc_exeprgname and an exception during the scan both drop the session
+                // the same way; only the logged error differs.
+                ConnectState = ConnectStates.UnConnect;
+                Log?.Error($"Focas 通信错误,错误是 {error},{Flibhndl}");
+                if (Flibhndl != 0)
+                {
+                    Focas1.cnc_freelibhndl(Flibhndl);
+                }
+                Flibhndl = 0;
             }
             return false;
         }

@@ -249,28 +249,19 @@ namespace SCADA.CNC.Syntec
                     // failure shows only in the register quality flags.
                     return true;
                 }
-                else
-                {
-                    // Writes through the indexer by key rather than through the enumerated item,
-                    // so only the register state changes and the collection itself is not
-                    // modified.
-                    foreach (var reg in this.ListenReg)
-                    {
-                        this.ListenReg[reg.Key].State = RegState.Bad;
-                    }
-                    this.ConnectState = ConnectStates.UnConnect;
-                }
             }
             catch (Exception)
             {
-                foreach (var reg in this.ListenReg)
-                {
-                    this.ListenReg[reg.Key].State = RegState.Bad;
-                }
-                this.ConnectState = ConnectStates.UnConnect;
             }
-            // Reached when disconnected or on any exception. An exception marks every register
-            // bad and sets ConnectState to UnConnect, as a lost connection does.
+            // Reached when disconnected or on any exception; both mark every register bad and set
+            // ConnectState to UnConnect. Writes through the indexer by key rather than through the
+            // enumerated item, so only the register state changes and the collection itself is
+            // not modified.
+            foreach (var reg in this.ListenReg)
+            {
+                this.ListenReg[reg.Key].State = RegState.Bad;
+            }
+            this.ConnectState = ConnectStates.UnConnect;
             return false;
         }
 
