@@ -220,9 +220,10 @@ namespace SCADA.Drive.IDEC
             if (regArea.AddressType == AddressType.MixOct)
             {
                 var regRange = TagExtersion.RangeParse(regName, AddressType.DEC);
+                int startAddress = MsgExtersion.OctToInt(regRange.Min.ToString());
                // A start plus count is rewritten as an octal-style range string so the range
                // overload does the word alignment.
-               return ReadNReg(regArea.AreaName + ToIDECOctAddr(MsgExtersion.OctToInt(regRange.Min.ToString())) + "~" + ToIDECOctAddr(MsgExtersion.OctToInt(regRange.Min.ToString()) + length - 1));
+               return ReadNReg(regArea.AreaName + ToIDECOctAddr(startAddress) + "~" + ToIDECOctAddr(startAddress + length - 1));
             }
             else
             {
