@@ -213,16 +213,11 @@ namespace ZALVIRIO.SCADA.Alarm
             if (alarmRecord.AlarmStatus <= AlarmStatus.AutoRecovery) return;
             // An alarm still in the delay buffer is dropped without any event, so it never becomes
             // visible.
-            bool removedFromTemp;
             lock (_obj)
             {
-                removedFromTemp = AlarmTempCollection.TryRemove(key);
+                if (AlarmTempCollection.TryRemove(key)) return;
             }
-            if (removedFromTemp)
-            {
-                return;
-            }
-            else if (this.AlarmCollection.TryRemove(key))
+            if (this.AlarmCollection.TryRemove(key))
             {
                 if (alarmRecord.AlarmStatus > AlarmStatus.AutoRecovery)
                 {
