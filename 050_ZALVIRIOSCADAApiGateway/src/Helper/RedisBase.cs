@@ -197,12 +197,9 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
             }
             finally
             {
-                if (redisClient != null)
-                {
-                    // The lock key is released by the using block; only the client is returned
-                    // here.
-                    redisClient?.Dispose();
-                }
+                // The lock key is released by the using block; only the client is returned
+                // here.
+                redisClient?.Dispose();
             }
         }
 
@@ -228,10 +225,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
             }
             finally
             {
-                if (redisClient != null)
-                {
-                    redisClient?.Dispose();
-                }
+                redisClient?.Dispose();
             }
         }
 
