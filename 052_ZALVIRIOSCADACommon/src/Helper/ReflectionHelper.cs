@@ -62,14 +62,7 @@ namespace ZALVIRIO.SCADA.Common.Helper
                         }
                         else if (src is IDictionary dictionary)
                         {
-                            // The bracket text is converted to the dictionary's first generic
-                            // argument, and that key is used for the lookup and the read.
-                            var keyTypes = src.GetType().GetGenericArguments();
-                            object key = keyTypes.Length > 0 ? ChangeType(itemIndex, keyTypes[0]) : itemIndex;
-                            if (key != null && dictionary.Contains(key))
-                            {
-                                return dictionary[key];
-                            }
+                            return GetDictionaryItem(dictionary, itemIndex);
                         }
                     }
                     else
@@ -83,12 +76,7 @@ namespace ZALVIRIO.SCADA.Common.Helper
                         }
                         else if (val is IDictionary dictionary)
                         {
-                            var keyTypes = val.GetType().GetGenericArguments();
-                            object key = keyTypes.Length > 0 ? ChangeType(itemIndex, keyTypes[0]) : itemIndex;
-                            if (key != null && dictionary.Contains(key))
-                            {
-                                return dictionary[key];
-                            }
+                            return GetDictionaryItem(dictionary, itemIndex);
                         }
                     }
 
@@ -145,6 +133,20 @@ namespace ZALVIRIO.SCADA.Common.Helper
                     GetPropertyInfo(src, propertyItems[0])?.SetValue(src, value, null);
                 }
             }
+        }
+        /// <summary>
+        /// The bracket text is converted to the dictionary's first generic argument, and that key
+        /// is used for the lookup and the read. A missing key gives null.
+        /// </summary>
+        private static object GetDictionaryItem(IDictionary dictionary, string itemIndex)
+        {
+            var keyTypes = dictionary.GetType().GetGenericArguments();
+            object key = keyTypes.Length > 0 ? ChangeType(itemIndex, keyTypes[0]) : itemIndex;
+            if (key != null && dictionary.Contains(key))
+            {
+                return dictionary[key];
+            }
+            return null;
         }
         private static PropertyInfo GetPropertyInfo(object src, string propertyName)
         {

@@ -260,13 +260,13 @@ namespace ZALVIRIO.SCADA.Common.Object
                     }
                 }
 
-                if (!(this is IServer) && !string.IsNullOrEmpty(_name))
-                {
-                    Remove(FullName, this);
-                }
-
                 if (IsValidName(value) && IsUniqueName(value, Parent as IObjCollection))
                 {
+                    if (!(this is IServer) && !string.IsNullOrEmpty(_name))
+                    {
+                        Remove(FullName, this);
+                    }
+
                     string oldName = _name;
 
                     UidResource.RemoveChildGroupObject(this as IObjCollection);
@@ -279,10 +279,6 @@ namespace ZALVIRIO.SCADA.Common.Object
                     {
                         Add(FullName, this);
                     }
-                }
-                else if (!(this is IServer) && !string.IsNullOrEmpty(_name))
-                {
-                    Add(FullName, this);
                 }
             }
         }

@@ -124,15 +124,11 @@ namespace ZALVIRIO.SCADA.Common.PublishSubscribe
             if (SubscribeSetting is PushSubSetting pushSubscribeSetting &&
                 pushSubscribeSetting.PublishMode == PublishMode.Interval)
             {
-                if ((Parent as SubClientManager).Project.State != ProjectState.Running)
-                {
-                    _timer?.Change(pushSubscribeSetting.Interval, -1);
-                    return;
-                }
-
-                // The push runs on a task so a slow receiver does not hold up the timer. When
-                // pushing is not possible, the data stays cached for the next round.
-                if (pushSubscribeSetting.PushDataAction?.CanPush() ?? false)
+                // The push runs on a task so a slow receiver does not hold up the timer. While the
+                // project is not running, or when pushing is not possible, the data stays cached
+                // for the next round.
+                if ((Parent as SubClientManager).Project.State == ProjectState.Running &&
+                    (pushSubscribeSetting.PushDataAction?.CanPush() ?? false))
                 {
                     var subMessage = new SubscribedMessage
                     {
