@@ -117,10 +117,7 @@ namespace ZALVIRIO.SCADA.DataService.Cache
         {
             try
             {
-                IsStarted = false;
-                ThreadSend?.Stop();
-                ThreadSend = null;
-                // Dispose also stops the purge timer.
+                // Dispose stops the worker and the purge timer.
                 Dispose();
                 SaveCollection?.Dispose();
             }

@@ -463,6 +463,19 @@ namespace ZALVIRIO.SCADA.DataService.CommonAnalysis
                     char variableSymbol,
                     Dictionary<int, char> dic)
                 {
+                        GetIndexAndChar(str, variableSymbol, dic, 0);
+                }
+
+                /// <summary>
+                /// str is the rest of the original string from offset on; its positions are shifted
+                /// by offset as they are added, so every level adds to the one dic.
+                /// </summary>
+                private static void GetIndexAndChar(
+                    string str,
+                    char variableSymbol,
+                    Dictionary<int, char> dic,
+                    int offset)
+                {
                         if (string.IsNullOrEmpty(str)) return;
                         if (dic == null)
                         {
@@ -484,13 +497,8 @@ namespace ZALVIRIO.SCADA.DataService.CommonAnalysis
 
                         if (list.Count < 2) return;
 
-                        dic.Add(list[0], list[1] + 1 >= str.Length ? '*' : str[list[1] + 1]);
-                        var rest = new Dictionary<int, char>();
-                        GetIndexAndChar(str.Substring(index), variableSymbol, rest);
-                        foreach (var kv in rest)
-                        {
-                                dic.Add(kv.Key + index, kv.Value);
-                        }
+                        dic.Add(offset + list[0], list[1] + 1 >= str.Length ? '*' : str[list[1] + 1]);
+                        GetIndexAndChar(str.Substring(index), variableSymbol, dic, offset + index);
                 }
 
                 /// <summary>

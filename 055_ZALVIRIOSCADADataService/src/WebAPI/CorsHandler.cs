@@ -20,6 +20,12 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
             bool isCorsRequest = request.Headers.Contains(Origin);
             bool isPreflightRequest = request.Method == HttpMethod.Options;
 
+            //检查CSRFToken
+            if (request.Method == HttpMethod.Get || request.Method == HttpMethod.Put || request.Method == HttpMethod.Delete || request.Method == HttpMethod.Post)
+            {
+                ValidateRequestHeader(request);
+            }
+
             if (isCorsRequest)
             {
                 if (isPreflightRequest)
@@ -50,10 +56,6 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
                 }
                 else
                 {
-                    if (request.Method == HttpMethod.Get || request.Method == HttpMethod.Put || request.Method == HttpMethod.Delete || request.Method == HttpMethod.Post)
-                    {
-                        ValidateRequestHeader(request);
-                    }
                     return base.SendAsync(request, cancellationToken).ContinueWith(t =>
                     {
                         HttpResponseMessage resp = t.Result;
@@ -64,11 +66,6 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
             }
             else
             {
-                //检查CSRFToken
-                if (request.Method == HttpMethod.Get || request.Method == HttpMethod.Put || request.Method == HttpMethod.Delete || request.Method == HttpMethod.Post)
-                {
-                    ValidateRequestHeader(request);
-                }
                 return base.SendAsync(request, cancellationToken);
             }
         }
