@@ -418,10 +418,7 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
                             outMsg = string.Format("第{0}行[{1}]非法({2})，未能通过合法性校验", dataTable.Rows.IndexOf(dataRow) + 1, columnInfo.DisplayName, errInfo);
                             if (oriColInfoNames != null && oriColInfoNames.Count > 0)
                             {
-                                for (int i = 0; i < oriColInfoNames.Count; i++)
-                                {
-                                    columnInfos[i].DisplayName = oriColInfoNames[i];
-                                }
+                                RestoreDisplayNames(columnInfos, oriColInfoNames);
                             }
                             return null;
                         }
@@ -441,18 +438,11 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
 
                 #region 兼容性还原
 
-                // The names are restored by position, which relies on the list order being the
-                // same as when the names were cached.
                 if (oriColInfoNames != null && oriColInfoNames.Count > 0)
                 {
                     Logger.Info("从excel导入存在列标题兼容性问题，导入成功后还原成最新的列标题");
                     //过来兼容性还原成最新的列标题
-                    int index = 0;
-                    foreach (ColumnInfo cInfo in columnInfos)
-                    {
-                        cInfo.DisplayName = oriColInfoNames[index];
-                        index++;
-                    }
+                    RestoreDisplayNames(columnInfos, oriColInfoNames);
                     Logger.Info("从excel导入存在列标题兼容性问题，导入成功后还原成最新的列标题_成功");
                 }
                 #endregion
@@ -469,16 +459,26 @@ namespace ZALVIRIO.SCADA.Helper.ExcellHelper
                 {
                     Logger.Info("从excel导入存在列标题兼容性问题，导入出错后还原成最新的列标题");
                     //过来兼容性还原成最新的列标题
-                    int index = 0;
-                    foreach (string oriColInfoName in oriColInfoNames)
-                    {
-                        columnInfos[index].DisplayName = oriColInfoName;
-                        index++;
-                    }
+                    RestoreDisplayNames(columnInfos, oriColInfoNames);
                     Logger.Info("从excel导入存在列标题兼容性问题，导入出错后还原成最新的列标题_成功");
                 }
                 #endregion
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// 还原缓存的列标题
+        /// </summary>
+        /// <param name="columnInfos">列转换信息</param>
+        /// <param name="oriColInfoNames">缓存的原列标题</param>
+        private static void RestoreDisplayNames(List<ColumnInfo> columnInfos, List<string> oriColInfoNames)
+        {
+            // The names are restored by position, which relies on the list order being the
+            // same as when the names were cached.
+            for (int i = 0; i < oriColInfoNames.Count; i++)
+            {
+                columnInfos[i].DisplayName = oriColInfoNames[i];
             }
         }
         #endregion

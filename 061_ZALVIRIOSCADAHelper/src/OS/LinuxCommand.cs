@@ -1244,25 +1244,21 @@ namespace ZALVIRIO.SCADA.Helper.OS
             {
                 return;
             }
-            string strData = string.Empty;
-            using (var streamReader = new StreamReader(File.Exists(filePath) ? (Stream)File.OpenRead(filePath) : new MemoryStream(), Encoding.UTF8))
+            string strData = File.Exists(filePath) ? File.ReadAllText(filePath, Encoding.UTF8) : string.Empty;
+            foreach (var line in lines)
             {
-                strData = streamReader.ReadToEnd();
-                foreach (var line in lines)
+                if (!string.IsNullOrEmpty(line))
                 {
-                    if (!string.IsNullOrEmpty(line))
+                    // Each line is added on its own line, but only a leading separator is ever
+                    // inserted. Lines added after one another are joined with a newline,
+                    // because the text then no longer ends with one.
+                    if (!strData.EndsWith(Environment.NewLine))
                     {
-                        // Each line is added on its own line, but only a leading separator is ever
-                        // inserted. Lines added after one another are joined with a newline,
-                        // because the text then no longer ends with one.
-                        if (!strData.EndsWith(Environment.NewLine))
-                        {
-                            strData = strData + Environment.NewLine + line;
-                        }
-                        else
-                        {
-                            strData += line;
-                        }
+                        strData = strData + Environment.NewLine + line;
+                    }
+                    else
+                    {
+                        strData += line;
                     }
                 }
             }

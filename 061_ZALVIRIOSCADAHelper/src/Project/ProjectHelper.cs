@@ -647,14 +647,6 @@ namespace ZALVIRIO.SCADA.Helper.Project
         {
             string projectDir = UnzipProject(sourcePath);
             string projectName = "";
-            var projectSubDirs  = Directory.GetDirectories(projectDir);
-            if ( projectSubDirs!= null && projectSubDirs.Count() > 0)
-            {
-                // The first top-level folder of the package is taken as a provisional project
-                // name.
-                projectName = Path.GetFileName(projectSubDirs[0]);
-            }
-
             if (HasProjectFilePath(projectDir))
             {
                 //工程打包文件中字节包含了工程文件夹
