@@ -98,7 +98,7 @@ namespace ZALVIRIO.SCADA.IO.MC
             {
                 // The checksum is computed over everything built so far, excluding the leading
                 // ENQ. It must be appended after all data and before the CR LF.
-                result += result.Substring(1).CheckSum();
+                result += result.CheckSum(1);
             }
             if (MCType == MCTypes.Format4)
             {
