@@ -324,14 +324,13 @@ namespace ZALVIRIO.SCADA.IO.OPCDA
                 _opcServer?.Disconnect();
                 _opcServer?.Dispose();
                 Logger.Info($"设备 {_opcDaDevice.FullName}断开opcda 连接");
-                // Clearing the flag is what lets the waiting loop in CheckDisconnect finish early.
-                isDisconnect = false;
             }
             catch (Exception ex)
             {
                 Logger.Warn($"{_opcDaDevice.FullName} Disconnect fail:{ex}");
-                isDisconnect = false;
             }
+            // Clearing the flag is what lets the waiting loop in CheckDisconnect finish early.
+            isDisconnect = false;
         }
         private void DisposeOpcServer()
         {
