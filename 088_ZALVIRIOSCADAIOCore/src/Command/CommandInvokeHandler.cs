@@ -74,7 +74,6 @@ namespace ZALVIRIO.SCADA.IOCore.Command
             lastCommandExcuteTime = DateTime.Now;
             try
             {
-                _isTimerCallbackEnd = false;
                 ExecuteDeviceCommand();
             }
             catch (Exception ex)

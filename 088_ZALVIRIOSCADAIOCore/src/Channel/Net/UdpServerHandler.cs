@@ -20,8 +20,6 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
 
         private Socket _socket;
 
-        private IPEndPoint _clientRemoteEndPoint;
-
         private readonly List<byte> _receivedData;//接收到的数据
         private readonly object _receiveBufferLock;
         private readonly Queue<byte[]> _receiveDatas;
@@ -33,12 +31,12 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
             _receiveDatas = new Queue<byte[]>();
         }
         /// <summary>
-        /// The remote endpoint argument is stored as the reply target.
+        /// The remote endpoint argument replaces RemoteIpEndPoint as the reply target.
         /// </summary>
         public void SetClientSocket(Socket clientSocket, IPEndPoint remotEndPoint)
         {
             _socket = clientSocket;
-            _clientRemoteEndPoint = remotEndPoint;
+            RemoteIpEndPoint = remotEndPoint;
         }
 
 
@@ -191,7 +189,7 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Net
             {
                 if (_socket != null)
                 {
-                    int bytesSend = _socket.SendTo(data, SocketFlags.None, _clientRemoteEndPoint ?? RemoteIpEndPoint);
+                    int bytesSend = _socket.SendTo(data, SocketFlags.None, RemoteIpEndPoint);
                     if (bytesSend <= 0)
                     {
                         result.IsSuccess = false;

@@ -133,10 +133,8 @@ namespace ZALVIRIO.SCADA.IOCore.Channel.Serial
                     _serialPort.Open();
                     (Parent?.Parent as DAQManager)?.AddSession(_serialPort.PortName, this, false);
                     _serialPort.DataReceived += SerialDataReceived;
-                    Status = ChannelStatus.Normal;
                 }
-                else
-                    Status = ChannelStatus.Normal;
+                Status = ChannelStatus.Normal;
             }
             catch (Exception ex)
             {
