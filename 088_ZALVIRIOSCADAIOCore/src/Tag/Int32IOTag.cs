@@ -119,14 +119,9 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = (Int32)(((long)MaxEngineerValue - MinEngineerValue) * ((long)tagValue - MinValue) / ((long)MaxValue - MinValue) + MinEngineerValue);
                     break;
                 case IoDataConverterMode.Sqrt:
-                    // Squared in 64 bits; a square beyond the Int32 range fails.
+                    // Squared in 64 bits; Cast rejects a square beyond the Int32 range.
                     long square = (long)tagValue * tagValue;
-                    if (square > Int32.MaxValue)
-                    {
-                        return false;
-                    }
-                    Int32 tmpValue = (Int32)square;
-                    if (Cast(tmpValue, out Int32 outValue))
+                    if (Cast(square, out Int32 outValue))
                     {
                         engineerValue = outValue;
                     }

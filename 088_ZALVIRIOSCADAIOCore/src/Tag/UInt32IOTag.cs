@@ -125,9 +125,9 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                     engineerValue = (UInt32)linearEngineerValue;
                     break;
                 case IoDataConverterMode.Sqrt:
-                    // Squared in UInt64; fails once the square no longer fits in UInt32.
+                    // Squared in UInt64; Cast rejects a square that no longer fits in UInt32.
                     UInt64 tmpValue = (UInt64)tagValue * tagValue;
-                    if (tmpValue <= UInt32.MaxValue && Cast((UInt32)tmpValue, out UInt32 outValue))
+                    if (Cast(tmpValue, out UInt32 outValue))
                     {
                         engineerValue = outValue;
                     }
