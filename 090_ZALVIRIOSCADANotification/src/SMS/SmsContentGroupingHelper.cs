@@ -65,20 +65,12 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 			{
 				string modeStr = null;
 				string text;
-				// A 160-char chunk that is not pure ASCII is cut back to a 70-char part.
-				if (content.Length > MaxAsciiLimit)
+				// A 160-char chunk is taken only when it is pure ASCII; otherwise the part is cut
+				// back to at most 70 chars.
+				if (content.Length > MaxAsciiLimit && IsAscii(content.Substring(0, MaxAsciiLimit)))
 				{
 					text = content.Substring(0, MaxAsciiLimit);
-
-					if (IsAscii(text))
-					{
-						modeStr = AsciiMode;
-					}
-					else
-					{
-						text = content.Substring(0, MaxUcs2Limit);
-						modeStr = (IsAscii(text) ? AsciiMode : Ucs2Mode);
-					}
+					modeStr = AsciiMode;
 				}
 				else
 				{
