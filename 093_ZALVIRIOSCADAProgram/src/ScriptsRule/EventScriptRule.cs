@@ -24,10 +24,10 @@ namespace ZALVIRIO.SCADA.Program.ScriptsRule
         public List<string> Events { get => _events ?? (_events = new List<string>()); set => _events = value; }
 
         /// <summary>
-        /// Names that are missing or not event items are skipped; the Contains check prevents
-        /// double subscription across restarts.
+        /// The project's event items named in Events. Names that are missing or not event items
+        /// are skipped.
         /// </summary>
-        public override void Start()
+        private IEnumerable<EventItem> GetEventItems()
         {
             var tempProject = ServerHostManager.GetServerHost().Project;
 
@@ -38,29 +38,31 @@ namespace ZALVIRIO.SCADA.Program.ScriptsRule
                     EventItem eventItem = tempProject.Objects[item] as EventItem;
                     if (eventItem != null)
                     {
-                        if (!eventItem.Notices.Contains(EventHandle))
-                        {
-                            eventItem.Notices.Add(EventHandle);
-                        }
+                        yield return eventItem;
                     }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The Contains check prevents double subscription across restarts.
+        /// </summary>
+        public override void Start()
+        {
+            foreach (var eventItem in GetEventItems())
+            {
+                if (!eventItem.Notices.Contains(EventHandle))
+                {
+                    eventItem.Notices.Add(EventHandle);
                 }
             }
         }
 
         public override void Stop()
         {
-            var tempProject = ServerHostManager.GetServerHost().Project;
-
-            foreach (var item in Events)
+            foreach (var eventItem in GetEventItems())
             {
-                if (tempProject.Objects.ContainsKey(item))
-                {
-                    EventItem eventItem = tempProject.Objects[item] as EventItem;
-                    if (eventItem != null)
-                    {
-                        eventItem.Notices.Remove(EventHandle);
-                    }
-                }
+                eventItem.Notices.Remove(EventHandle);
             }
         }
 
