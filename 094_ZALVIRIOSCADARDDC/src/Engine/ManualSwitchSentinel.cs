@@ -147,18 +147,14 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                         });
                 }
             }
-            catch (ObjectDisposedException)
+            catch (Exception ex)
             {
                 _container.RddcLock?.ReleaseLock("LOCK_1", true);
                 _internalCallback(null);
-            }
-            catch (Exception)
-            {
-                _container.RddcLock?.ReleaseLock("LOCK_1", true);
-                _internalCallback(null);
-                // Errors are swallowed once the session is no longer running, because a teardown
-                // racing the switch is expected. While the session runs they propagate.
-                if (_container.RddcSession?.Running != true)
+                // ObjectDisposedException is always swallowed. Other errors are swallowed once the
+                // session is no longer running, because a teardown racing the switch is expected.
+                // While the session runs they propagate.
+                if (ex is ObjectDisposedException || _container.RddcSession?.Running != true)
                     return;
                 else
                     throw;

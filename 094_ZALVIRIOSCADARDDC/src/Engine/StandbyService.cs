@@ -163,6 +163,19 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                    StandbyService_LoopGetSubscribed == operate;
         }
 
+        private object[] TakePorterQueue()
+        {
+            object[] objs;
+            lock (_porterQueue)
+            {
+                objs = new object[_porterQueue.Count];
+                _porterQueue.CopyTo(objs, 0);
+                _porterQueue.Clear();
+            }
+
+            return objs;
+        }
+
         private void Loop(object subId)
         {
             while (_running)
@@ -172,13 +185,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                 {
                     if (_porterQueue.Count > 0)
                     {
-                        object[] objs;
-                        lock (_porterQueue)
-                        {
-                            objs = new object[_porterQueue.Count];
-                            _porterQueue.CopyTo(objs, 0);
-                            _porterQueue.Clear();
-                        }
+                        object[] objs = TakePorterQueue();
 
                         _container.BusinessHandle.InternalWrite(objs);
                         Thread.Sleep(0);
@@ -505,13 +512,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
 
             _cts.Cancel();
             _autoResetEvent.WaitOne(5000);
-            object[] pending;
-            lock (_porterQueue)
-            {
-                pending = new object[_porterQueue.Count];
-                _porterQueue.CopyTo(pending, 0);
-                _porterQueue.Clear();
-            }
+            object[] pending = TakePorterQueue();
             if (pending.Length > 0)
             {
                 _container.BusinessHandle.InternalWrite(pending);
