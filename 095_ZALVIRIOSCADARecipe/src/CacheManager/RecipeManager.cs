@@ -203,15 +203,9 @@ namespace ZALVIRIO.SCADA.Recipe.CacheManager
         private void Task_ReceivedEvent(object sender, CacheItemArg<RecipeCollection> e)
         {
             var value = e.Item;
-            List<RecipeModel> models = new List<RecipeModel>();
             // The keys are copied to a list first so entries can be removed without changing the
             // collection being enumerated.
             List<string> keys = value.BaseCollection.Keys.ToList();
-            foreach (var item in keys)
-            {
-                var model = RecipeDataCache.CreateRecipe(value.GetT(item));
-                models.Add(model);
-            }
             AddRecipeList(keys.Select(k => value.GetT(k)).Where(t => t != null).ToList());
             // Entries are removed only after every one has been converted.
             foreach (var item in keys)
