@@ -1,197 +1,87 @@
-using ZALVIRIO.SCADA.Common.Log;
-using ZALVIRIO.SCADA.IOCore.Command;
-using ZALVIRIO.SCADA.IOCore.Config;
-using ZALVIRIO.SCADA.IOCore.Execption;
-using ZALVIRIO.SCADA.IOCore.ExTool;
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using Register = ZALVIRIO.SCADA.IOCore.Tag.Register;
+using ZALVIRIO.SCADA.IOCore.Device;
+using ZALVIRIO.SCADA.IOCore.Command;
+using ZALVIRIO.SCADA.IOCore.ExTool;
+using ZALVIRIO.SCADA.IOCore.Config;
+using ZALVIRIO.SCADA.Common;
 
 namespace ZALVIRIO.SCADA.IO.MC
 {
     /// <summary>
-    /// Parses and validates one reply from the controller for a given register area.
+    /// MC协议的消息对象，
+    /// 需求：分析响应报文的格式是否正常
+    /// 组装应答消息的数据
     /// </summary>
     public class MCMessage : PlcResponseCommand
     {
-        public MCMessage(MCDevice device, ZALVIRIO.SCADA.IOCore.Device.RegArea regArea)
+        public MCMessage(PlcDevice device, RegArea tagArea) :
+            base(device, tagArea)
+        { }
+        public override void Decoding(List<byte> responseMsg)
         {
-            MCDevice = device;
-            RegArea = regArea;
-        }
-
-        private MCDevice MCDevice { get; set; }
-
-        /// <summary>
-        /// 错误提示
-        /// </summary>
-        public string ErrorMsg { get; private set; }
-
-        /// <exception cref="IoException"></exception>
-        public override bool GetBool(int index)
-        {
-            this.CheckIndex(index);
-            // Register-hex areas use no shift. Any other area must appear in FxAddrBit for the
-            // configured model, or the lookup throws.
-            int shift = AddressData.IsRegisterHex(RegArea.AreaName) ? 0 : AddressShift.FxAddrBit[MCDevice.MCConfig.DeviceType][(FxAddressTypes)Enum.Parse(typeof(FxAddressTypes), RegArea.AreaName)];
-            if ((index + shift < 0) || (index + shift >= MessageBody.Count * 2))
+            // A null list gives a null Count, which compares as false, so null and empty replies
+            // both report the empty message.
+            if (responseMsg?.Count > 0)
             {
-                throw new IoException("寄存器起始地址+下标不能小于0或大于缓存数据", null, TransErrorLevel.Defeat);
-            }
-            // Each data byte is treated as holding two bits, at bit 0 and bit 4. For example, a
-            // shifted index of 5 reads bit 4 of byte 2.
-            int n = (index + shift) % 2 * 4;
-            int DataRow = (index + shift) / 2;
-            //计算下标 在databuffer中的下标
-            return MessageBody.Count <= DataRow ? false : (MessageBody[DataRow] >> n & 1) == 1;
-        }
-
-        /// <summary>
-        /// 得到16位有符号整型
-        /// </summary>
-        /// <returns>16位有符号整型</returns>
-        public override int GetInt(int index)
-        {
-            this.CheckIndex(index);
-            // The index is treated as 1-based, so index 1 reads bytes 0 and 1, and index 0 gives a
-            // negative offset.
-            int h = (index - 1) * 2;
-            return MessageBody.TransToInt(h, 2);
-        }
-
-        /// <summary>
-        /// 得到32位有符号浮点整型
-        /// </summary>
-        /// <returns>32位有符号整型</returns>
-        public override int GetInt32(int index)
-        {
-            this.CheckIndex(index);
-            // Index 2 reads the four bytes starting at 0.
-            int h = (index - 2) * 2;
-            return MessageBody.TransToInt(h, 4);
-        }
-
-        public override string GetString(int index, int Leng)
-        {
-            return ConvertToStr(GetQgBytes(index * 2, Leng), Leng);
-        }
-
-        public override bool Validate()
-        {
-            TransErrorLevel level = TransErrorLevel.NoError;
-            string text = null;
-            bool result;
-            Exception ex = null;
-            try
-            {
-                // A reply of a single byte is either ACK (6), which counts as success, or NAK
-                // (21), which counts as failure. Any other single byte falls through to the checks
-                // for the string format.
-                if (MessageBody.Count == 1)
+                //否定应答格式                15 XX XX 0d 0A 
+                //肯定应答格式                02 D(1)...D(n) 03 SM SM 0D 0A 
+                if (responseMsg[0] == 0x02)
                 {
-                    if (MessageBody[0] == 6)
+                    //第2到3位是PLC编号
+                    string plc = this.MessageStr.Substring(1, 2);
+                    // This cast throws if the device is not an MCDevice.
+                    var mc=(MCDevice)this.Device;
+                    //验和长度
+                    int num = 2;
+                    string etx = ExTool.CheckSum(this.MessageStr, 1, this.MessageStr.Length - num);
+                    if (!string.Equals(etx, this.MessageStr.Substring(this.MessageStr.Length - 2, 2), StringComparison.OrdinalIgnoreCase))
                     {
-                        result = true;
-                        return result;
+                        this.ErrorMsg = String.Format("{0} 消息校验和不正确", this.GetType());
+                        return;
                     }
-                    if (MessageBody[0] == 21)
+                    // The station number is compared as two uppercase hex digits, so DeviceNo 10
+                    // must arrive as "0A". A mismatch is an error and leaves Data unset.
+                    if (plc != mc.MCConfig.DeviceNo.ToString("X2"))
                     {
-                        level = TransErrorLevel.Defeat;
-                        text = "没收到回应信息值为0x06 " + MessageBody.ToHexString();
-                        result = false;
-                        return result;
+                        this.ErrorMsg = String.Format("{0} 消息中设备地址不正确", this.GetType());
+                        return;
                     }
+                    this.DataBody = ExTool.SubBody(responseMsg, ASCII.ETX, 5);
+                    this.Data = ExTool.Decoding(this.DataBody, this.Device, this.RegArea);
+                    return;
+
+                }
+                //否定应答格式                15 XX XX 0d 0A 
+                else if (responseMsg[0] == 0x15)
+                {
+                    // A reply whose first byte is neither 0x02 nor 0x15 changes nothing.
+                    this.ErrorMsg = String.Format("{0} 返回错误,PLC拒绝接收数据", this.GetType());
                 }
 
-                switch (MCDevice.MCConfig.StringFormat)
-                {
-                    case StringFormat.ASCII:
-                        {
-                            if (MessageBody.Count < 5)
-                            {
-                                level = ((MessageBody.Count >= 1) ? TransErrorLevel.OverTime : TransErrorLevel.NoData);
-                                text = string.Format("PLC一般数据返回报文长度错误：{0}", MessageBody.ToHexString());
-                                result = false;
-                                return result;
-                            }
-                            try
-                            {
-                                string response = System.Text.Encoding.ASCII.GetString(MessageBody.ToArray());
-                                // In ASCII format, characters 3 and 4 hold the exit code in hex.
-                                // The message text is looked up in ErrorDictionary, and a code
-                                // missing from it throws, which the catch below treats as a
-                                // failure.
-                                string exitCode = response.Substring(3, 2);
-                                bool flag6 = exitCode != "0x00" && exitCode != "00";
-                                if (flag6)
-                                {
-                                    int errorCode = Convert.ToInt32(exitCode, 16);
-                                    ex = new PlcException(string.Format("PLC返回状态未完成，状态码：0x{0}", exitCode)+ "(" + ExTool.ErrorDictionary[errorCode] + ")")
-                                    {
-                                        ErrorCode = errorCode
-                                    };
-                                    result = false;
-                                    return result;
-                                }
-                            }
-                            catch (Exception er)
-                            {
-                                Logger.Error($"寄存器{RegArea.AreaDescription}：地址{RegAddr}数据校验验证并发生异常：{er.Message}");
-                                result = false;
-                                return result;
-                            }
+            }
+            else
+            {
+                this.ErrorMsg = String.Format("{0} 返回的消息为空", this.GetType());
+            }
 
-                            break;
-                        }
-                    case StringFormat.Binary: return true;
-                }
-                return true;
-            }
-            catch (Exception e)
-            {
-                Logger.Error($"寄存器{RegArea.AreaDescription}：地址{RegAddr}数据校验验证并发生异常：{e.Message}");
-                result = false;
-            }
-            finally
-            {
-                // The exception is raised from finally, so it is logged or thrown after result has
-                // been set, whichever return path was taken.
-                if (ex != null)
-                {
-                    ExTool.LogAndThrowExceptionIfNeeded(level, text, ex);
-                }
-            }
-            return result;
+
         }
-
-        /// <summary>
-        /// Takes len words, which is two bytes each, starting at byte start.
-        /// </summary>
-        public List<byte> GetQgBytes(int start, int len) => MessageBody.GetRange(start, len * 2);
-
-        /// <summary>
-        /// ascii转换
-        /// </summary>
-        /// <returns></returns>
-        public static string ConvertToStr(List<byte> bytes, int len)
+        private static Dictionary<byte, string> _errorCode = new Dictionary<byte, string>()
         {
-            List<byte> temp = new List<byte>();
-            string strTmp;
-            char val;
-            int number, start;
-            for (int i = 0; i + 5 < bytes.Count; i = i + 2)
-            {
-                // Reads one hex-digit character per two-byte step, offset by 5 from the step
-                // position. Steps whose offset position falls past the end of the input are
-                // skipped.
-                start = (i + 1) + 4;
-                val = (char)bytes[start];
-                strTmp = val.ToString();
-                number = Convert.ToInt32(strTmp, 16);
-                temp.Add((byte)number);
-            }
-            return System.Text.Encoding.ASCII.GetString(temp.ToArray());
-        }
+        {0x50,"0x50 副标题的命令/响应种类不是规定的代码"},
+        {0x54,"0x54 在操作设置的参数[通信数据格式]中,选择了无法转换为二进制的ASCII码数据"},
+        {0x56,"0x56 对方设备指定的软元件有误"},
+        {0x57,"0x57 对方设备指定的命令点数超过各处理中的最大处理点数"},
+        {0x58,"0x58 随访设备指定的命令的起始软元件号超出科指定的范围,位元件用命令中制定了字软元件,字软元件用了非16的倍数的数值指定了位软原件"},
+        {0x5B,"0x5B 可编程控制器和以太网模块无法通信"},
+        {0x60,"0x60 以太网模块和可编程控制器的通信时间超过监视定时器值"},
+        {0x10,"0x10 PC号错误"},
+        {0x11,"0x11 模式错误"},
+        {0x18,"0x18 远程错误"},
+
+        {0x01,"" }
+        };
+
     }
 }
