@@ -12,7 +12,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Xunit;
 using Data = Cyretix.As.Oib.SiplacePro.Contracts.Data;
 
-namespace ZALVIRIO.SCADA.Proxy025.Tests
+namespace ZALVIRIO.SCADA.SiplaceProProxy.Tests
 {
     /// <summary>The contracts the stand-in line server answers on its one address.</summary>
     public interface ILineServer : ISession, IBoard { }
@@ -58,7 +58,7 @@ namespace ZALVIRIO.SCADA.Proxy025.Tests
         {
             // The README example: a stand-in line server with one board, a session on it, the board read back.
             var server = DispatchProxy.Create<ILineServer, LineServer>();
-            ((LineServer)(object)server).AddBoard("MainBoard", 250.5, 120);
+            ((LineServer)server).AddBoard("MainBoard", 250.5, 120);
             InProcessServer.Register("inproc://lineserver/SiplacePro", server);
 
             Session session = SessionManager.GetOrCreateSession(new EndpointAddress("inproc://lineserver/SiplacePro"));

@@ -12,7 +12,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Xunit;
 using Data = Cyretix.As.Oib.SiplacePro.Contracts.Data;
 
-namespace ZALVIRIO.SCADA.Proxy025.Tests
+namespace ZALVIRIO.SCADA.SiplaceProProxy.Tests
 {
     public interface IPrinterLineServer : ISession, IPrinter { }
 
@@ -59,7 +59,7 @@ namespace ZALVIRIO.SCADA.Proxy025.Tests
                 printer.IPName = "10.0.0.7";
 
                 Assert.Equal("10.0.0.7", printer.IPName);
-                Assert.Contains("set_IPName", ((PrinterLineServer)(object)server).Calls);
+                Assert.Contains("set_IPName", ((PrinterLineServer)server).Calls);
                 session.Dispose();
             }
             finally
