@@ -9,7 +9,7 @@ using SCADA.Drive;
 using SCADA.Drive.Modbus;
 using Xunit;
 
-namespace ZALVIRIO.SCADA.SCADA047.Tests
+namespace ZALVIRIO.SCADA.SCADALibrary.Tests
 {
     /// <summary>
     /// 047's Modbus master (ModbusTcp over TcpComm) against a fake Modbus-TCP slave on 127.0.0.1.

@@ -5,7 +5,7 @@ using System.Threading;
 using SCADA.LogAnalysis;
 using Xunit;
 
-namespace ZALVIRIO.SCADA.SCADA047.Tests
+namespace ZALVIRIO.SCADA.SCADALibrary.Tests
 {
     /// <summary>
     /// 047's log capture: a resolver read against one log file after another, and a folder watcher
