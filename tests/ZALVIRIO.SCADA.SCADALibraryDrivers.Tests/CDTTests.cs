@@ -5,9 +5,9 @@ using System.Net.Sockets;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
-using static ZALVIRIO.SCADA.Drivers047.Tests.DriverProject;
+using static ZALVIRIO.SCADA.SCADALibraryDrivers.Tests.DriverProject;
 
-namespace ZALVIRIO.SCADA.Drivers047.Tests
+namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
 {
     /// <summary>
     /// 066 CDT: a telecontrol unit on 127.0.0.1 pushes frames cyclically; the driver decodes the

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using Xunit;
-using static ZALVIRIO.SCADA.Drivers047.Tests.DriverProject;
+using static ZALVIRIO.SCADA.SCADALibraryDrivers.Tests.DriverProject;
 
-namespace ZALVIRIO.SCADA.Drivers047.Tests
+namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
 {
     /// <summary>
     /// 073 IEC 104 master against a small controlled station on 127.0.0.1: STARTDT, general

@@ -9,9 +9,9 @@ using SCADA.Drive.Modbus;
 using Xunit;
 using ZALVIRIO.SCADA.IO.VBL10;
 using ZALVIRIO.SCADA.IOCore.Channel.Serial;
-using static ZALVIRIO.SCADA.Drivers047.Tests.DriverProject;
+using static ZALVIRIO.SCADA.SCADALibraryDrivers.Tests.DriverProject;
 
-namespace ZALVIRIO.SCADA.Drivers047.Tests
+namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
 {
     /// <summary>
     /// 017 VBL10 vibration sensor over a socat pty pair: the driver's own serial link

@@ -5,7 +5,7 @@ using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.IOCore.Config;
 using ZALVIRIO.SCADA.IOCore.Device;
 
-namespace ZALVIRIO.SCADA.Drivers047.Tests
+namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
 {
     /// <summary>
     /// The driver registry the runner ships (IODrives.syscfg and the .dcfg files): each driver here

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Tests;
 
-namespace ZALVIRIO.SCADA.Drivers047.Tests
+namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
 {
     /// <summary>
     /// The device and tag entries of the drivers under test and their tags; the project (Tag and IO

@@ -4,9 +4,9 @@ using System.Linq;
 using System.Net.Sockets;
 using Newtonsoft.Json.Linq;
 using Xunit;
-using static ZALVIRIO.SCADA.Drivers047.Tests.DriverProject;
+using static ZALVIRIO.SCADA.SCADALibraryDrivers.Tests.DriverProject;
 
-namespace ZALVIRIO.SCADA.Drivers047.Tests
+namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
 {
     /// <summary>
     /// 072 IEC 102 energy meter on 127.0.0.1: handshake on connect, then record queries 0x10, 0x11,

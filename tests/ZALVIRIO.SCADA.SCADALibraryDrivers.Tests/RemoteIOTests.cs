@@ -5,9 +5,9 @@ using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 using ZALVIRIO.SCADA.IO.DeviceIOControl;
-using static ZALVIRIO.SCADA.Drivers047.Tests.DriverProject;
+using static ZALVIRIO.SCADA.SCADALibraryDrivers.Tests.DriverProject;
 
-namespace ZALVIRIO.SCADA.Drivers047.Tests
+namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
 {
     /// <summary>
     /// 045 RemoteIO (as 043's SMT device uses it) against a Modbus-TCP remote-IO box on 127.0.0.1:
