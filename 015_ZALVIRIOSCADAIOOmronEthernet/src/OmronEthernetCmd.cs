@@ -69,7 +69,7 @@ namespace ZALVIRIO.SCADA.IO.OmronEthernet
                     }
                 });
             }
-            buffer.AddRange(BitConverter.GetBytes((short)CmdIndex).Reverse());
+            buffer.AddRange(BitConverter.GetBytes(CmdIndex).Reverse());
             buffer.AddRange(order);
             buffer.AddRange(reg);
             buffer.AddRange(writeData);
