@@ -238,7 +238,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			{
 				 	// Starts at 0. This value is returned unless a server call succeeds and
 				 	// replaces it.
-				 	Int32 returnVal = ((Int32)(0));
+				 	Int32 returnVal = 0;
 				for (int i = 0; i < SessionInstance.MaxNumberOfRetryAttempts; i++)
 				{
 					try
@@ -543,7 +543,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 			get 
 			{
-				 	Boolean returnVal = ((Boolean)(false));
+				 	Boolean returnVal = false;
 				for (int i = 0; i < SessionInstance.MaxNumberOfRetryAttempts; i++)
 				{
 					try
@@ -590,7 +590,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
 			get 
 			{
-				 	Boolean returnVal = ((Boolean)(false));
+				 	Boolean returnVal = false;
 				for (int i = 0; i < SessionInstance.MaxNumberOfRetryAttempts; i++)
 				{
 					try

@@ -63,9 +63,9 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
         private bool _fieldDisableAutomaticNozzleChange = false;
 
 
-        private int _fieldComponentPresenceCheckMode = (int) (0);
+        private int _fieldComponentPresenceCheckMode = 0;
 
-        private int _fieldComponentAbsenceCheckMode = (int) (0);
+        private int _fieldComponentAbsenceCheckMode = 0;
 
         /// <summary>
         /// 100 ms, matching the DefaultValue attribute of ComponentPickupWaitingTime. It stays in
@@ -666,7 +666,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
         // <summary>
         // Defines the presence check mode. Bit set of ComponentPresenceChecking
         // </summary>
-        [DefaultValue((int) (0))]
+        [DefaultValue(0)]
         [Model(true)]
         [Documentation("Defines the presence check mode. Bit set of ComponentPresenceChecking")]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -724,7 +724,7 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
         // <summary>
         // Defines the absence check mode. Bit set of ComponentPresenceChecking
         // </summary>
-        [DefaultValue((int) (0))]
+        [DefaultValue(0)]
         [Model(true)]
         [Documentation("Defines the absence check mode. Bit set of ComponentPresenceChecking")]
         [PropertyStereoType(PropertyType.Primitive)]

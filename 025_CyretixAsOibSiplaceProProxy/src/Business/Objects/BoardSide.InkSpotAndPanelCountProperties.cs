@@ -132,7 +132,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // This is the value returned if the retry loop ends without a successful call, so false
         // can mean either "not mirrored" or "no answer".
-        System.Boolean returnValue = (System.Boolean)false;
+        System.Boolean returnValue = false;
         Int32 retryCount = 0;
         while (retryCount < SessionInstance.MaxNumberOfRetryAttempts)
         {
@@ -791,7 +791,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
       {
         // This value is returned when no answer arrives, so false is also the result of exhausted
         // retries.
-        System.Boolean returnValue = (System.Boolean)false;
+        System.Boolean returnValue = false;
         Int32 retryCount = 0;
         while (retryCount < SessionInstance.MaxNumberOfRetryAttempts)
         {

@@ -2816,13 +2816,13 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// for Siplace, [50, 3000]
         /// for DEK, [50, 510]
         /// </summary>
-        private double _fieldCombinedBoardLength = (double)(50.0);
+        private double _fieldCombinedBoardLength = 50.0;
         /// <summary>
         /// Board Width (Y) in mm for the board combined by Board 1 or Board 2
         /// for Siplace, [50, 3000]
         /// for DEK, [38, 510] ?
         /// </summary>
-        private double _fieldCombinedBoardWidth = (double)(50.0);
+        private double _fieldCombinedBoardWidth = 50.0;
         /// <summary>
         /// Omits a recipe if a cluster is calculated.
         /// </summary>

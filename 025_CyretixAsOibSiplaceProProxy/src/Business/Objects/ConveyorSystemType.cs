@@ -36,9 +36,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 
         internal override void LoadDataFromBase(global::Cyretix.As.Oib.SiplacePro.Contracts.Data.Architecture.BaseClasses.ObjectBase data)
         {
-            var temp = data as ConveyorSystemType_DS;
-            if (temp != null)
-                LoadData(temp);
+            var typedData = data as ConveyorSystemType_DS;
+            if (typedData != null)
+                LoadData(typedData);
         }
 
         internal void LoadData(ConveyorSystemType_DS data)

@@ -890,44 +890,44 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					{
 						if(_fieldBody != null && _fieldBody.OID == data.Body.OID)
 						{
-							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyRect)(DataContractBizObjects.BodyRect)data.Body);
+							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyRect)data.Body);
 						}
 						else
 						{
-							_fieldBody = (BodyRect)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyRect, BodyRect>(SessionInstance, (DataContractBizObjects.BodyRect)(DataContractBizObjects.BodyRect)data.Body, this);
+							_fieldBody = (BodyRect)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyRect, BodyRect>(SessionInstance, (DataContractBizObjects.BodyRect)data.Body, this);
 						}
 					}
 					if(data.Body.ObjectType_Int == (int)ProxyTypes.ObjectType.BodyHCyl)
 					{
 						if(_fieldBody != null && _fieldBody.OID == data.Body.OID)
 						{
-							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyHCyl)(DataContractBizObjects.BodyHCyl)data.Body);
+							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyHCyl)data.Body);
 						}
 						else
 						{
-							_fieldBody = (BodyHCyl)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyHCyl, BodyHCyl>(SessionInstance, (DataContractBizObjects.BodyHCyl)(DataContractBizObjects.BodyHCyl)data.Body, this);
+							_fieldBody = (BodyHCyl)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyHCyl, BodyHCyl>(SessionInstance, (DataContractBizObjects.BodyHCyl)data.Body, this);
 						}
 					}
 					if(data.Body.ObjectType_Int == (int)ProxyTypes.ObjectType.BodyVCyl)
 					{
 						if(_fieldBody != null && _fieldBody.OID == data.Body.OID)
 						{
-							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyVCyl)(DataContractBizObjects.BodyVCyl)data.Body);
+							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyVCyl)data.Body);
 						}
 						else
 						{
-							_fieldBody = (BodyVCyl)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyVCyl, BodyVCyl>(SessionInstance, (DataContractBizObjects.BodyVCyl)(DataContractBizObjects.BodyVCyl)data.Body, this);
+							_fieldBody = (BodyVCyl)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyVCyl, BodyVCyl>(SessionInstance, (DataContractBizObjects.BodyVCyl)data.Body, this);
 						}
 					}
 					if(data.Body.ObjectType_Int == (int)ProxyTypes.ObjectType.BodyPolygon)
 					{
 						if(_fieldBody != null && _fieldBody.OID == data.Body.OID)
 						{
-							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyPolygon)(DataContractBizObjects.BodyPolygon)data.Body);
+							_fieldBody.LoadDataFromBase((DataContractBizObjects.BodyPolygon)data.Body);
 						}
 						else
 						{
-							_fieldBody = (BodyPolygon)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyPolygon, BodyPolygon>(SessionInstance, (DataContractBizObjects.BodyPolygon)(DataContractBizObjects.BodyPolygon)data.Body, this);
+							_fieldBody = (BodyPolygon)ProxyArchObjects.ObjectInstanceHelper.GetOrCreateUnion<DataContractBizObjects.BodyPolygon, BodyPolygon>(SessionInstance, (DataContractBizObjects.BodyPolygon)data.Body, this);
 						}
 					}
 				}	

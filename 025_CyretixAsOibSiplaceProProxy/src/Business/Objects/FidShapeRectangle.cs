@@ -1475,43 +1475,43 @@ Cyretix.As.Oib.SiplacePro.Contracts.Data.Business.Objects.FidShapeRectangle data
                                     case PropertyId.FidShapeRectangle_FeatureIsBright :
                         // The casts assume the packet's NewValue is boxed as the exact field type.
                         // A packet with another numeric type throws InvalidCastException.
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_FeatureIsBright, version, ref _fieldFeatureIsBright, (System.Boolean) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_FeatureIsBright, version, ref _fieldFeatureIsBright, (System.Boolean) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_Width :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_Width, version, ref _fieldWidth, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_Width, version, ref _fieldWidth, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_Length :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_Length, version, ref _fieldLength, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_Length, version, ref _fieldLength, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_SizeTolX :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_SizeTolX, version, ref _fieldSizeTolX, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_SizeTolX, version, ref _fieldSizeTolX, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_SizeTolY :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_SizeTolY, version, ref _fieldSizeTolY, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_SizeTolY, version, ref _fieldSizeTolY, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_Open :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_Open, version, ref _fieldOpen, (System.Boolean) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_Open, version, ref _fieldOpen, (System.Boolean) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_Thickness :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_Thickness, version, ref _fieldThickness, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_Thickness, version, ref _fieldThickness, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_ThicknessTol :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_ThicknessTol, version, ref _fieldThicknessTol, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_ThicknessTol, version, ref _fieldThicknessTol, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_Color :
                         _fieldColor = packet.ColorValue;
                         break;
                     case PropertyId.FidShapeRectangle_OffsetX :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_OffsetX, version, ref _fieldOffsetX, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_OffsetX, version, ref _fieldOffsetX, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_OffsetY :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_OffsetY, version, ref _fieldOffsetY, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_OffsetY, version, ref _fieldOffsetY, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_Rounding :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_Rounding, version, ref _fieldRounding, (System.Double) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_Rounding, version, ref _fieldRounding, (System.Double) packet.NewValue);
                         break;
                     case PropertyId.FidShapeRectangle_Notch :
-                        SetVersionAndUpdate((PropertyId) PropertyId.FidShapeRectangle_Notch, version, ref _fieldNotch, (System.Boolean) packet.NewValue);
+                        SetVersionAndUpdate(PropertyId.FidShapeRectangle_Notch, version, ref _fieldNotch, (System.Boolean) packet.NewValue);
                         break;
                     // Property ids this class does not know are passed on to the custom hook
                     // instead of being dropped.

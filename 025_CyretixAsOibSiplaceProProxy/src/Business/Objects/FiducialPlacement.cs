@@ -445,7 +445,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// The field is loaded by OnLoadData, kept current by OnCustomProcessUpdateNotification and
         /// restored by OnCustomUndo, not by the generated switch statements.
         /// </summary>
-        [DefaultValue((bool)(true))]
+        [DefaultValue(true)]
         [Documentation("Specify UseMaxFieldOfView")]
         [Model(true)]
         [Obsolete("FiducialPlacement.UseMaxFieldOfView property was removed in OIB 3.2 (SIPLACE Pro 11.1.0.20)")]
@@ -894,7 +894,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        [DefaultValue((bool)(false))]
+        [DefaultValue(false)]
         [Documentation("If True, determines if a fiducial placement is assigned to a Panel fiducial.  Default: False.")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -943,7 +943,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        [DefaultValue((bool)(false))]
+        [DefaultValue(false)]
         [Documentation("True if the object will be skipped during placement process.  Default: False.  Note: Using an inkspot means the placement machine makes the decision to place/not place at runtime depending on whether it finds the inkspot or not.")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -992,7 +992,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        [DefaultValue((bool)(false))]
+        [DefaultValue(false)]
         [Documentation("True indicates if a fiducial position is assigned to a local fiducial.  Default: False.")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -1090,7 +1090,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        [DefaultValue((bool)(false))]
+        [DefaultValue(false)]
         [Documentation("True indicates that fiducial is for printing purposes only.  Default: False")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -1140,7 +1140,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         }
 
         [RangeValue(0.1, 5)]
-        [DefaultValue((double)(1.5))]
+        [DefaultValue(1.5)]
         [Documentation("Value will only be evaluated if FiducialPlacement is of type fiducial (not inkspot) and if the ToleranceMode is either Limited or AllowMultipleMeasurement.")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -1189,7 +1189,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        [DefaultValue((bool)(false))]
+        [DefaultValue(false)]
         [Documentation("Explicitly limit the set of fiducials on a board, that are measured in the first step, in order to determine the board position in the placement area. This might be necessary in case there are fiducial positions existing on a board, that might be not measurable during the production phase. e.g. Fiducails that are covered by components or panels that are not present in the current PCB (work piece holders).")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -1932,7 +1932,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
             }
         }
 
-        [DefaultValue((bool)(false))]
+        [DefaultValue(false)]
         [Documentation("Determines if the exact position of the fiducial  needs to be taught by the station software.")]
         [Model(true)]
         [PropertyStereoType(PropertyType.Primitive)]
@@ -2190,7 +2190,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// The server sends and receives the mode as an int. The getter returns Undefined if no
         /// attempt succeeded.
         /// </summary>
-        [DefaultValue((FiducialPositionToleranceMode)FiducialPositionToleranceMode.UseFieldOfView)]
+        [DefaultValue(FiducialPositionToleranceMode.UseFieldOfView)]
         [Documentation("Determines how the station will measure a fiducial: Default 'FieldOfView': the station will perform one measurement and use the field of view of the PCB camera to detect the fiducial. In case there are other interfering structures near to the fiducial on the PCB it is possible to reduce the tolerance by setting the ToleranceMode to 'Limited'. In case position of fiducial is very inaccurate, the mode can be switched to 'Allow multiple measurement'. This will trigger a station running station software version 707 or higher to perform several measurements with the PCB camera to cover a larger area.")]
         [Model(false)]
         public Cyretix.As.Oib.SiplacePro.Proxy.Business.Types.FiducialPositionToleranceMode ToleranceMode

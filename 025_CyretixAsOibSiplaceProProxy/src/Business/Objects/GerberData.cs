@@ -647,7 +647,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		///<summary>
 		///The Offset value in the X direction.
 		///</summary>
-		[RangeValue( (int)(-2000), (int)(2000))]
+		[RangeValue( -2000, 2000)]
 		[Documentation("The Offset value in the X direction.")]
 		[Model(false)]
 		public System.Double OffsetX
@@ -730,7 +730,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		///<summary>
 		///The Image Offset value in the Y direction.
 		///</summary>
-		[RangeValue( (int)(-2000), (int)(2000))]
+		[RangeValue( -2000, 2000)]
 		[Documentation("The Image Offset value in the Y direction.")]
 		[Model(false)]
 		public System.Double OffsetY
@@ -810,7 +810,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		///<summary>
 		///The Scale value in percent. This will present the Gerber image with this scaling factor (shrink or enlarge the image) in the drawing engine (or equivalent).
 		///</summary>
-		[RangeValue( (int)(1), (int)(1000))]
+		[RangeValue( 1, 1000)]
 		[Documentation("The Scale value in percent. This will present the Gerber image with this scaling factor (shrink or enlarge the image) in the drawing engine (or equivalent).")]
 		[Model(false)]
 		public System.Double Scale

@@ -741,7 +741,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Pitch of the rows (in Y direction) in mm.
 		/// </summary>
-		[RangeValue((double)(0.000000), (double)(99999.000000))]
+		[RangeValue(0.000000, 99999.000000)]
 		[DefaultValue(5)]
 		[Documentation("Pitch of the rows (in Y direction) in mm.")]
 		[Model(true)]
@@ -810,7 +810,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Pitch of the columns (in X direction) in mm.
 		/// </summary>
-		[RangeValue((double)(0.000000), (double)(99999.000000))]
+		[RangeValue(0.000000, 99999.000000)]
 		[DefaultValue(5)]
 		[Documentation("Pitch of the columns (in X direction) in mm.")]
 		[Model(true)]
@@ -935,7 +935,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Size of a package in X
 		/// </summary>
-		[RangeValue((double)(0.000000), (double)(99999.000000))]
+		[RangeValue(0.000000, 99999.000000)]
 		[DefaultValue(4)]
 		[Documentation("Size of a package in X")]
 		[Model(true)]
@@ -997,7 +997,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Size of the package itself in Y direction.
 		/// </summary>
-		[RangeValue((double)(0.000000), (double)(99999.000000))]
+		[RangeValue(0.000000, 99999.000000)]
 		[DefaultValue(4)]
 		[Documentation("Size of the package itself in Y direction.")]
 		[Model(true)]
@@ -1195,7 +1195,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// The level of transparency. Is evaluated if Transparent property is set to true.
 		/// </summary>
-		[RangeValue((double)(0.000000), (double)(100.000000))]
+		[RangeValue(0.000000, 100.000000)]
 		[DefaultValue(50)]
 		[Documentation("The level of transparency. Is evaluated if Transparent property is set to true.")]
 		[Model(true)]
@@ -1344,7 +1344,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Size of the outline shape in X direction.
 		/// </summary>
-		[RangeValue((double)(0.000000), (double)(2000.000000))]
+		[RangeValue(0.000000, 2000.000000)]
 		[DefaultValue(0)]
 		[Documentation("Size of the outline shape in X direction.")]
 		[Model(true)]
@@ -1407,7 +1407,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Size of the outline shape in Y direction.
 		/// </summary>
-		[RangeValue((double)(0.000000), (double)(2000.000000))]
+		[RangeValue(0.000000, 2000.000000)]
 		[DefaultValue(0)]
 		[Documentation("Size of the outline shape in Y direction.")]
 		[Model(true)]
@@ -1469,7 +1469,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Shifts the package array by an X offset
 		/// </summary>
-		[RangeValue((double)(-2000.000000), (double)(2000.000000))]
+		[RangeValue(-2000.000000, 2000.000000)]
 		[DefaultValue(0)]
 		[Documentation("Shifts the package array by an X offset")]
 		[Model(true)]
@@ -1531,7 +1531,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Shifts the package array by an Y offset
 		/// </summary>
-		[RangeValue((double)(-2000.000000), (double)(2000.000000))]
+		[RangeValue(-2000.000000, 2000.000000)]
 		[DefaultValue(0)]
 		[Documentation("Shifts the package array by an Y offset")]
 		[Model(true)]
@@ -1769,7 +1769,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Number of rows (m) in this matrix. Rows represent Packages with respect to the y-Axis.
 		/// </summary>
-		[RangeValue((int)(1), (int)(999999))]
+		[RangeValue(1, 999999)]
 		[DefaultValue(1)]
 		[Documentation("Number of rows (m) in this matrix. Rows represent Packages with respect to the y-Axis.")]
 		[Model(false)]
@@ -1818,7 +1818,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// <summary>
 		/// Number of columns (n) in this matrix. Rows represent Packages with respect to the x-Axis.
 		/// </summary>
-		[RangeValue((int)(1), (int)(999999))]
+		[RangeValue(1, 999999)]
 		[DefaultValue(1)]
 		[Documentation("Number of columns (n) in this matrix. Rows represent Packages with respect to the x-Axis.")]
 		[Model(false)]

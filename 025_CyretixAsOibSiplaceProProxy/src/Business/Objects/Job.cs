@@ -1797,7 +1797,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 		/// A bit field. Each bit is one download setting, so callers should combine flags, not
 		/// replace the whole value.
 		/// </summary>
-		[DefaultValue((int)0)]
+		[DefaultValue(0)]
 		[Documentation("Bit wise coded download settings (DownloadSetting) which is used in line control.")]
 		[Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
 		[ProxyArchAttributes.PropertyStereoType(PropertyType.Primitive)]

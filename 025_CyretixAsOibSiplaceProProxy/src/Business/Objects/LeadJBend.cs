@@ -565,7 +565,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /**
      * Illumination values between -1 (dull) and 100 (reflective) to be used with a placement machine vision system.  Default = -1.
      */
-    [RangeValue((int)-1, (int)100)]
+    [RangeValue(-1, 100)]
     [DefaultValue(-1)]
     [Documentation ( "Illumination values between -1 (dull) and 100 (reflective) to be used with a placement machine vision system.  Default = -1." )]
     [Model(true)]
@@ -631,7 +631,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /**
      * Permissible length tolerance of a component's leads permitted by the vision system (in mm's).  Excessively small tolerances result in unusually high rejection rates while larger tolerances can result in skewing.
      */
-    [RangeValue((double)0.0, (double)100.0)]
+    [RangeValue(0.0, 100.0)]
     [DefaultValue(0.2)]
     [Documentation ( "Permissible length tolerance of a component's leads permitted by the vision system (in mm's).  Excessively small tolerances result in unusually high rejection rates while larger tolerances can result in skewing." )]
     [Model(true)]
@@ -697,7 +697,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /**
      * Permissible width tolerance of a component's leads permitted by the vision system (in mm's).  Excessively small tolerances result in unusually high rejection rates while larger tolerances can result in skewing.
      */
-    [RangeValue((double)0.0, (double)100.0)]
+    [RangeValue(0.0, 100.0)]
     [DefaultValue(0.05)]
     [Documentation ( "Permissible width tolerance of a component's leads permitted by the vision system (in mm's).  Excessively small tolerances result in unusually high rejection rates while larger tolerances can result in skewing." )]
     [Model(true)]
@@ -763,7 +763,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /**
      * Overall width of a lead, which connects a component to a pad, in mm's.
      */
-    [RangeValue((double)0.0, (double)300.0)]
+    [RangeValue(0.0, 300.0)]
     [DefaultValue(0.3)]
     [Documentation ( "Overall width of a lead, which connects a component to a pad, in mm's." )]
     [Model(true)]
@@ -829,7 +829,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     /**
      * Overall length of a lead in mm's.
      */
-    [RangeValue((double)0.0, (double)300.0)]
+    [RangeValue(0.0, 300.0)]
     [DefaultValue(1.6)]
     [Documentation ( "Overall length of a lead in mm's." )]
     [Model(true)]

@@ -40,8 +40,8 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
                 private bool _fieldFeatureIsBright = true;     //default value 
                 private double _fieldSizeX = 2;     //default value 
                 private double _fieldSizeY = 0.15;     //default value 
-                private double _fieldSizeTolX = (double) 0.2;     //default value 
-                private double _fieldSizeTolY = (double) 0.05;     //default value 
+                private double _fieldSizeTolX = 0.2;     //default value 
+                private double _fieldSizeTolY = 0.05;     //default value 
                 private System.Drawing.Color _fieldColor ;
                 #endregion
 

@@ -1534,9 +1534,9 @@ using NonServerObjectBase = Cyretix.As.Oib.SiplacePro.Proxy.Architecture.BaseCla
             else {
                 iComponentShape = null;
             }
-            double dAngle = (double) dPickupAngle;
-            int proxyReturn = (int) 0;
-            int nPUPValue = (int) 0;
+            double dAngle = dPickupAngle;
+            int proxyReturn = 0;
+            int nPUPValue = 0;
                 using (Architecture.Objects.TransactionScope transactionScope = new Architecture.Objects.TransactionScope(SessionInstance)) {
                     int nRetry = 0;
                      while (nRetry < SessionInstance.MaxNumberOfRetryAttempts) {

@@ -33,14 +33,14 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 		/// Original Value prior to any change is stored in the rollback manager if
 		/// enlisted in a transaction.
 		/// </summary>
-		private double _fieldMaxCarrierYAccel = (double)1.5;
+		private double _fieldMaxCarrierYAccel = 1.5;
 
 		/// <summary>
 		/// Backing field for property: MaxCarrierZAccel.
 		/// Original Value prior to any change is stored in the rollback manager if
 		/// enlisted in a transaction.
 		/// </summary>
-		private double _fieldMaxCarrierZAccel = (double)0.8;
+		private double _fieldMaxCarrierZAccel = 0.8;
 
 		#endregion
 
@@ -430,7 +430,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 		/// <summary>
 		/// Describes the rate at which levels in a matrix tray changer move horizontally to facilitate component pick up.
 		/// </summary>
-		[DefaultValue((double)1.5)]
+		[DefaultValue(1.5)]
 		[RangeValue(0.1, 1.5)]
 		[Documentation("Describes the rate at which levels in a matrix tray changer move horizontally to facilitate component pick up.")]
 		[Model(true)]
@@ -498,7 +498,7 @@ using Logger = Cyretix.As.Oib.Common.Proxy.Logging.Logger;
 		/// <summary>
 		/// Describes the rate at which levels in a matrix tray changer move vertically to facilitate component pick up.
 		/// </summary>
-		[DefaultValue((double)0.8)]
+		[DefaultValue(0.8)]
 		[RangeValue(0.1, 0.8)]
 		[Documentation("Describes the rate at which levels in a matrix tray changer move vertically to facilitate component pick up.")]
 		[Model(true)]

@@ -23,7 +23,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
     {
         #region Private Fields
         /// <summary>Duplicate ID</summary>
-        private int _fieldDuplicateId = (int)0;
+        private int _fieldDuplicateId = 0;
         /// <summary>Link to all associated panels.Note: A panel is a portion of a printed circuit board, which is either a logical division of one board or one of several smaller boards made from one board.</summary>
         private Panel _fieldPanel;
         /// <summary>Offset X vector relative to the parent object in mm's.  The x direction is parallel to the direction the board moves through the printer/placement machine.Default: 0.0 mm.</summary>
@@ -31,9 +31,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>Offset Y vector relative to the parent object in mm's.  The Y direction is perpendicular to the direction the board moves through the printer/placement machine.Default: 0.0 mm.</summary>
         private double _fieldOffsetY = (double)0;
         /// <summary>X coordinate of the original panel from which matrix is created.  Default: 1</summary>
-        private int _fieldOriginalPanelPosX = (int)1;
+        private int _fieldOriginalPanelPosX = 1;
         /// <summary>Y coordinate of the original panel from which matrix is created.  Default: 1</summary>
-        private int _fieldOriginalPanelPosY = (int)1;
+        private int _fieldOriginalPanelPosY = 1;
         /// <summary>Link to different inkspots on the current panel matrix.</summary>
         private DictionaryProxy<System.Collections.Generic.KeyValuePair<int,int>,string> _fieldPanelInkSpotReferences;
         /// <summary>Links to a list of uniquely-named panels on a board side or panel (for traceability purposes).  Note: Not to be confused with IPanel's Name property, which is obsolete.</summary>
@@ -43,9 +43,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>A Link to a list of excluded panels in a panelmatrix by column and row.</summary>
         private DictionaryProxy<System.Collections.Generic.KeyValuePair<int,int>,bool> _fieldOmittedPanels;
         /// <summary>Number of columns (n) in this matrix. Columns represent Panels/Receptacles with respect to the x-Axis.</summary>
-        private int _fieldColumns = (int)1;
+        private int _fieldColumns = 1;
         /// <summary>Number of rows (m) in this matrix. Rows represent Panels with respect to the y-Axis.</summary>
-        private int _fieldRows = (int)1;
+        private int _fieldRows = 1;
         #endregion //Private Fields
         #region Construction and Destrucion
         /// <summary>The Constructor creates a new instance of this proxy object type based on the supplied data parameters for both client- and server-side objects..</summary>

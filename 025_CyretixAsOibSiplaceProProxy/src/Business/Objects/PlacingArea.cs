@@ -73,7 +73,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Accessor method of the PCBPositionRecognitionGantry property.
         /// </summary>
         /// <value>Type Int32.</value>
-        [global::System.ComponentModel.DefaultValue((int)0)]
+        [global::System.ComponentModel.DefaultValue(0)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Read only.  A return value of '1' indicates the current gantry is equipped with a PCB camera to measure board fiducials.  Default = 0Note: If the station is equipped with two gantries, the other gantry assists in the component pick-up process.")]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Primitive)]
@@ -91,7 +91,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Accessor method of the PCBChangingTime property.
         /// </summary>
         /// <value>Type Int32.</value>
-        [global::System.ComponentModel.DefaultValue((int)0)]
+        [global::System.ComponentModel.DefaultValue(0)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Read only.  Time required to move a board into and out of a placing area via conveyor.")]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Primitive)]
@@ -109,7 +109,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Accessor method of the SubID property.
         /// </summary>
         /// <value>Type Int32.</value>
-        [global::System.ComponentModel.DefaultValue((int)0)]
+        [global::System.ComponentModel.DefaultValue(0)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("For internal use.  Use when working with restrictions, which store information about interoperability relationships between equipment (e.g., which TableTypes are allowed for each StationType). Read only.")]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Primitive)]
@@ -145,7 +145,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Accessor method of the MaxStopEdgeCount property.
         /// </summary>
         /// <value>Type Int32.</value>
-        [global::System.ComponentModel.DefaultValue((int)1)]
+        [global::System.ComponentModel.DefaultValue(1)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Documentation("Maximum StopEdge Count")]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.Model(true)]
         [global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Attributes.PropertyStereoType(global::Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Types.PropertyType.Primitive)]

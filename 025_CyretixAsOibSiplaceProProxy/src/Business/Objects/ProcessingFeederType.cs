@@ -209,7 +209,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		#region Attributes
 
 		[Documentation("Bit field which codes process material types, which are compatible with this device")]
-		[DefaultValue((int)(0))]
+		[DefaultValue(0)]
 		[Model(true)]
 		[PropertyStereoType(PropertyType.Primitive)]
 		public int SupportedProcessMaterialSubclasses
@@ -261,7 +261,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			get { return _fieldSubclass; } 
 		}
 		[Documentation("Read-only.  Required for backward compatibility with the Line Computer.")]
-		[DefaultValue((int)(0))]
+		[DefaultValue(0)]
 		[Model(true)]
 		[PropertyStereoType(PropertyType.Primitive)]
 		public int Code
@@ -269,7 +269,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			get { return _fieldCode; } 
 		}
 		[Documentation("Read-only.  Different feeders have different widths and, therefore, require different feeder track steps when placing a feeder on a table.  For instance, a 12mm feeder is 6-tracks wide and has a track step of '6' while a 24mm feeder is 9-tracks wide and has a track step of '3.'Used to prevent feeders from being installed on incompatible tracks.")]
-		[DefaultValue((int)(1))]
+		[DefaultValue(1)]
 		[Model(true)]
 		[PropertyStereoType(PropertyType.Primitive)]
 		public int TrackStep
@@ -277,7 +277,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			get { return _fieldTrackStep; } 
 		}
 		[Documentation("Read only. Number of tracks that the feeder will occupy.")]
-		[DefaultValue((int)(1))]
+		[DefaultValue(1)]
 		[RangeValue(1,999)]
 		[Model(true)]
 		[PropertyStereoType(PropertyType.Primitive)]
@@ -377,7 +377,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			get { return _fieldSupports0201; } 
 		}
 		[Documentation("Determines the group of alternative feeders")]
-		[DefaultValue((int)(0))]
+		[DefaultValue(0)]
 		[Model(true)]
 		[PropertyStereoType(PropertyType.Primitive)]
 		public int FeederGroup
@@ -424,7 +424,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			get { return _fieldSupports01005; } 
 		}
 		[Documentation("Count of tracks, which are additional to the track count blocked on the right side of the feeder.")]
-		[DefaultValue((int)(0))]
+		[DefaultValue(0)]
 		[Model(true)]
 		[PropertyStereoType(PropertyType.Primitive)]
 		public int BlockedTracksRight

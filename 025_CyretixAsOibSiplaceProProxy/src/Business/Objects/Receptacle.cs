@@ -615,7 +615,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 			                    // The old value is recorded before the field is overwritten, so an
 			                    // undo can restore it. This runs after the channel call, so a call
 			                    // that throws leaves neither a rollback entry nor a changed field.
-			                    RollbackManager.Set(_fieldOffsetZeroPointX, (PropertyId) PropertyId.Receptacle_OffsetZeroPointX, this);
+			                    RollbackManager.Set(_fieldOffsetZeroPointX, PropertyId.Receptacle_OffsetZeroPointX, this);
 			                    _fieldOffsetZeroPointX = value;
 						        SessionInstance.IsServiceAlive = true;
                                     break;
@@ -673,7 +673,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					        else
 					        {
 						        GetChannel().set_OffsetZeroPointY(OID, ParentId, ServerObjectId, (double) value);
-			                    RollbackManager.Set(_fieldOffsetZeroPointY, (PropertyId) PropertyId.Receptacle_OffsetZeroPointY, this);
+			                    RollbackManager.Set(_fieldOffsetZeroPointY, PropertyId.Receptacle_OffsetZeroPointY, this);
 			                    _fieldOffsetZeroPointY = value;
 						        SessionInstance.IsServiceAlive = true;
                                     break;
@@ -731,7 +731,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					        else
 					        {
 						        GetChannel().set_OffsetZeroPointZ(OID, ParentId, ServerObjectId, (double) value);
-			                    RollbackManager.Set(_fieldOffsetZeroPointZ, (PropertyId) PropertyId.Receptacle_OffsetZeroPointZ, this);
+			                    RollbackManager.Set(_fieldOffsetZeroPointZ, PropertyId.Receptacle_OffsetZeroPointZ, this);
 			                    _fieldOffsetZeroPointZ = value;
 						        SessionInstance.IsServiceAlive = true;
                                     break;
@@ -1061,7 +1061,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 						        // The colour is passed to the channel without a cast. The contract
 						        // takes System.Drawing.Color directly.
 						        GetChannel().set_Color(OID, ParentId, ServerObjectId, value);
-			                    RollbackManager.Set(_fieldColor, (PropertyId) PropertyId.Receptacle_Color, this);
+			                    RollbackManager.Set(_fieldColor, PropertyId.Receptacle_Color, this);
 			                    _fieldColor = value;
 						        SessionInstance.IsServiceAlive = true;
                                     break;

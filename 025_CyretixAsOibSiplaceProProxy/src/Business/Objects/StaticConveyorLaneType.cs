@@ -62,7 +62,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// The sub-lane count starts at 1, the lower end of the RangeValue on SubLaneCount, so an
 		/// object built with the default constructor already describes one undivided lane.
 		/// </summary>
-		private Int32 _fieldSubLaneCount = ((Int32)(1));
+		private Int32 _fieldSubLaneCount = 1;
 		private Double _fieldSubLaneSeperationDistance = default(Double);
 
 		#region ========= CONSTRUCTORS =========
@@ -230,7 +230,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[PropertyStereoType(PropertyType.Primitive)]
 		[Documentation("Identifier of the lane. Per standard the lanes are numbered from right to left.")]
 		[Model(true)]
-		[System.ComponentModel.DefaultValue(((Int32)(0)))]
+		[System.ComponentModel.DefaultValue(0)]
 		public Int32 ConveyorLaneId { get { return _fieldConveyorLaneId; }}
 		
 		/// <summary>
@@ -240,7 +240,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[PropertyStereoType(PropertyType.Primitive)]
 		[Documentation("Minimal position of the right rail")]
 		[Model(true)]
-		[System.ComponentModel.DefaultValue(((Int32)(0)))]
+		[System.ComponentModel.DefaultValue(0)]
 		public Double MinimumPositionRightRail { get { return _fieldMinimumPositionRightRail; }}
 		
 		/// <summary>
@@ -250,7 +250,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[PropertyStereoType(PropertyType.Primitive)]
 		[Documentation("Maximal position of the right rail")]
 		[Model(true)]
-		[System.ComponentModel.DefaultValue(((Int32)(0)))]
+		[System.ComponentModel.DefaultValue(0)]
 		public Double MaximumPositionRightRail { get { return _fieldMaximumPositionRightRail; }}
 		
 		/// <summary>
@@ -260,7 +260,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[PropertyStereoType(PropertyType.Primitive)]
 		[Documentation("Minimal position of the left rail")]
 		[Model(true)]
-		[System.ComponentModel.DefaultValue(((Int32)(0)))]
+		[System.ComponentModel.DefaultValue(0)]
 		public Double MinimumPositionLeftRail { get { return _fieldMinimumPositionLeftRail; }}
 		
 		/// <summary>
@@ -270,7 +270,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[PropertyStereoType(PropertyType.Primitive)]
 		[Documentation("Maximal position of the left rail")]
 		[Model(true)]
-		[System.ComponentModel.DefaultValue(((Int32)(0)))]
+		[System.ComponentModel.DefaultValue(0)]
 		public Double MaximumPositionLeftRail { get { return _fieldMaximumPositionLeftRail; }}
 		
 		/// <summary>
@@ -307,11 +307,11 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		/// In the case the conveyor lane can be divided into 2 (or more) sub lanes. 
 		/// Sub lanes are not able to transport the PCBs independently from each other.
 		/// </summary>
-		[RangeValue(((Int32)(1)), ((Int32)(10)))]
+		[RangeValue(1, 10)]
 		[PropertyStereoType(PropertyType.Primitive)]
 		[Documentation("In the case the conveyor lane can be divided into 2 (or more) sub lanes. Sub lanes are not able to transport the PCBs independently from each other.")]
 		[Model(true)]
-		[System.ComponentModel.DefaultValue(((Int32)(1)))]
+		[System.ComponentModel.DefaultValue(1)]
 		public Int32 SubLaneCount { get { return _fieldSubLaneCount; }}
 		
 		/// <summary>
@@ -321,7 +321,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 		[PropertyStereoType(PropertyType.Primitive)]
 		[Documentation("The distance between two sub lanes.")]
 		[Model(true)]
-		[System.ComponentModel.DefaultValue(((Int32)(0)))]
+		[System.ComponentModel.DefaultValue(0)]
 		public Double SubLaneSeperationDistance { get { return _fieldSubLaneSeperationDistance; }}
 		#endregion
 

@@ -1389,7 +1389,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Attribute enables or disables the possibility to enter PCB barcodes manually on the station. 
         /// This feature is supported with station software version 603 and later.
         /// </summary>
-        [System.ComponentModel.DefaultValue((bool)false)]
+        [System.ComponentModel.DefaultValue(false)]
         [ProxyArchAttr.Documentation(@"Attribute enables or disables the possibility to enter PCB barcodes manually on the station. This feature is supported with station software version 603 and later.")]
         [ProxyArchAttr.Model(true)]
         [ProxyArchAttr.PropertyStereoType(ProxyArchTypes.PropertyType.Primitive)]
@@ -1460,7 +1460,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Attribute enables or disables the possibility to enter PCB barcodes manually on the station. This feature is supported with station software version 603 and later.
         /// </summary>
-        [System.ComponentModel.DefaultValue((bool)false)]
+        [System.ComponentModel.DefaultValue(false)]
         [ProxyArchAttr.Documentation(@"Attribute enables or disables the possibility to enter PCB barcodes manually on the station. This feature is supported with station software version 603 and later.")]
         [ProxyArchAttr.Model(true)]
         [ProxyArchAttr.PropertyStereoType(ProxyArchTypes.PropertyType.Primitive)]
@@ -1515,7 +1515,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// In case the type supports the inverted line orientation, this can be switched on here
         /// </summary>
-        [System.ComponentModel.DefaultValue((bool)false)]
+        [System.ComponentModel.DefaultValue(false)]
         [ProxyArchAttr.Documentation(@"In case the type supports the inverted line orientation, this can be switched on here")]
         [ProxyArchAttr.Model(true)]
         [ProxyArchAttr.PropertyStereoType(ProxyArchTypes.PropertyType.Primitive)]

@@ -144,7 +144,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// value is a double, so 1999.5 lies inside the range and 2000.1 does not. Access follows
         /// the same retry and transaction pattern as LongBoardStopperOffsetRear.
         /// </summary>
-        [RangeValue((int)-2000, (int)2000)]
+        [RangeValue(-2000, 2000)]
         [Model(false)]
         public double LBOPosition11 {
             get {
@@ -239,7 +239,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// get_ and set_ pair on the channel, so the called names must match the property when code
         /// is copied between them.
         /// </summary>
-        [RangeValue((int)-2000, (int)2000)]
+        [RangeValue(-2000, 2000)]
         [Model(false)]
         public double LBOPosition12 {
             get {
@@ -323,7 +323,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Same range and access pattern as LBOPosition11, with its own channel calls.
         /// </summary>
-        [RangeValue((int)-2000, (int)2000)]
+        [RangeValue(-2000, 2000)]
         [Model(false)]
         public double LBOPosition21 {
             get {
@@ -407,7 +407,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// <summary>
         /// Same range and access pattern as LBOPosition11, with its own channel calls.
         /// </summary>
-        [RangeValue((int)-2000, (int)2000)]
+        [RangeValue(-2000, 2000)]
         [Model(false)]
         public double LBOPosition22 {
             get {
@@ -492,7 +492,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Reverse-area position with the same -2000 to 2000 range and the same retry and
         /// transaction pattern as LBOPosition11.
         /// </summary>
-        [RangeValue((int)-2000, (int)2000)]
+        [RangeValue(-2000, 2000)]
         [Model(false)]
         public double LBOPositionReverseArea1 {
             get {
@@ -577,7 +577,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         /// Reverse-area position with the same -2000 to 2000 range and the same retry and
         /// transaction pattern as LBOPosition11.
         /// </summary>
-        [RangeValue((int)-2000, (int)2000)]
+        [RangeValue(-2000, 2000)]
         [Model(false)]
         public double LBOPositionReverseArea2 {
             get {

@@ -54,7 +54,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
         private double _fieldMinimumRadiusAccuracy = (double) 1;    
         private DictionaryProxy<int, string> _fieldComments;    
         private RotationSymetricOutline _fieldRotationSymetricalOutline;    
-        private int _fieldStationDeviceId = (int) 0;    
+        private int _fieldStationDeviceId = 0;    
         private ListProxy<ExternalLink> _fieldExternalLinks;    
 
         #endregion
