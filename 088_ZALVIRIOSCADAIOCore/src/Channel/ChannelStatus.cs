@@ -22,7 +22,7 @@ namespace ZALVIRIO.SCADA.IOCore.Channel
         /// </summary>
         Standby,
 
-        // The device-side channel states (formerly a second enum in Device/) and other callers' names.
+        // The device-side channel states and other callers' names.
         Communicate = Normal,
         Error = Failure,
         Interrupt = 4,

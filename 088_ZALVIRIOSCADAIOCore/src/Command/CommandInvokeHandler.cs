@@ -137,7 +137,7 @@ namespace ZALVIRIO.SCADA.IOCore.Command
             DateTime startDateTime = DateTime.Now;
             // The loop is capped at about 1 s per call, so a timer tick or single-thread caller
             // gets control back even while commands keep arriving.
-            while (CanExecuteCommand() && ((TimeSpan)(DateTime.Now - startDateTime)).TotalSeconds <= 1)
+            while (CanExecuteCommand() && (DateTime.Now - startDateTime).TotalSeconds <= 1)
             {
                 var deviceCmds = _owner.GetInvokeCommand();
 

@@ -77,7 +77,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                             tempree = engineerValue;
                         else if (!ExecuteExpression(EngineerToIOTagExpression, out tempree))
                             return false;
-                        tagValue = (sbyte)tempree;
+                        tagValue = tempree;
                     }
                     break;
                 default:
@@ -144,7 +144,7 @@ namespace ZALVIRIO.SCADA.IOCore.Tag
                         if (string.IsNullOrEmpty(IOTagToEngineerExpression))
                             tempree = tagValue;
                         else if (!ExecuteExpression(IOTagToEngineerExpression, out tempree)) return false;
-                        engineerValue = (sbyte)tempree;
+                        engineerValue = tempree;
                     }
                     break;
                 default:
