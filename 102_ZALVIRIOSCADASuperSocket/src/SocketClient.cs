@@ -141,8 +141,7 @@ namespace ZALVIRIO.SCADA.SuperSocket
         /// </summary>
         public void Send<T>(T obj)
         {
-            object content = obj;
-            Send(new MessageRequestInfo { Content = content as string ?? JsonHelper.JsonSerialize(obj) });
+            Send(new MessageRequestInfo { Content = obj as string ?? JsonHelper.JsonSerialize(obj) });
         }
 
         public void Send(Dictionary<string, string> headers, string content)
