@@ -1017,11 +1017,11 @@ namespace SCADA.Drive
                         double tempf = 0;
                         if (gwdf.ByteSequence != 0 && gwdf.ByteSequence != (int)reg.RegArea.OCTByteSeq && reg.IsModbus)
                         {
-                            tempf = BitConverter.ToDouble(TagExtersion.OCTByteSwap(BitConverter.GetBytes((double)datas), byteLength), 0);
+                            tempf = BitConverter.ToDouble(TagExtersion.OCTByteSwap(BitConverter.GetBytes(datas), byteLength), 0);
                         }
                         else
                         {
-                            tempf = (double)datas;
+                            tempf = datas;
                         }
                         return new List<object>() { tempf };
                     case RegViewType.String:

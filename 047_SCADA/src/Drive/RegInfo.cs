@@ -1086,7 +1086,7 @@ namespace SCADA.Drive
 
                             if (Comment.ByteSequence != 0 && Comment.ByteSequence != (int?)RegArea?.OCTByteSeq && IsModbus)
                             {
-                                dWVal = BitConverter.ToDouble(BitConverter.GetBytes((double)destVal).OCTByteSwap(dateLength), 0);
+                                dWVal = BitConverter.ToDouble(BitConverter.GetBytes(destVal).OCTByteSwap(dateLength), 0);
                             }
                             else
                             {

@@ -58,13 +58,13 @@ namespace SCADA.LogAnalysis
             FileName = Path.GetFileName(filePath);
 
             // Watches every file with the same extension in that folder, not only the named file.
-            FileSystemWatcher fs = watcher = new FileSystemWatcher(WatchPath)
+            watcher = new FileSystemWatcher(WatchPath)
             {
                 NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite,
                 Filter = "*" + Path.GetExtension(filePath),
                 EnableRaisingEvents = true //启用件系统组件开始监视目录  
             };
-            fs.Changed += Fs_Changed;
+            watcher.Changed += Fs_Changed;
         }
 
         /// <summary>
@@ -78,12 +78,12 @@ namespace SCADA.LogAnalysis
             tm.Enabled = true;
             tm.AutoReset = false;
 
-            FileSystemWatcher fs = watcher = new FileSystemWatcher(path, filter)
+            watcher = new FileSystemWatcher(path, filter)
             {
                 NotifyFilter = NotifyFilters.DirectoryName | NotifyFilters.FileName | NotifyFilters.LastWrite | NotifyFilters.Size,
                 EnableRaisingEvents = true //启用件系统组件开始监视目录  
             };
-            fs.Changed += Fs_Changed;
+            watcher.Changed += Fs_Changed;
         }
 
         /// <summary>

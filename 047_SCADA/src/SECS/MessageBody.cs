@@ -240,7 +240,7 @@ namespace SCADA.SECS
                 {
                     // The value is converted to long first, so the byte width follows FormatCode,
                     // not the stored value's type.
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToInt64(this.Message))).Reverse());
+                    tempListCmd.AddRange(BitConverter.GetBytes(Convert.ToInt64(this.Message)).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.Int32)
                 {
@@ -248,7 +248,7 @@ namespace SCADA.SECS
                 }
                 else if (this.FormatCode == SECSFormatCode.Int16)
                 {
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToInt16(this.Message))).Reverse());
+                    tempListCmd.AddRange(BitConverter.GetBytes(Convert.ToInt16(this.Message)).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.SByte)
                 {
@@ -264,7 +264,7 @@ namespace SCADA.SECS
                 }
                 else if (this.FormatCode == SECSFormatCode.UInt64)
                 {
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToUInt64(this.Message))).Reverse());
+                    tempListCmd.AddRange(BitConverter.GetBytes(Convert.ToUInt64(this.Message)).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.UInt32)
                 {
@@ -272,7 +272,7 @@ namespace SCADA.SECS
                 }
                 else if (this.FormatCode == SECSFormatCode.UInt16)
                 {
-                    tempListCmd.AddRange(((byte[])BitConverter.GetBytes(Convert.ToUInt16(this.Message))).Reverse());
+                    tempListCmd.AddRange(BitConverter.GetBytes(Convert.ToUInt16(this.Message)).Reverse());
                 }
                 else if (this.FormatCode == SECSFormatCode.Byte)
                 {

@@ -366,7 +366,7 @@ namespace SCADA.SECS
             PORTACCESS = MessageBody.SubMessageBody[1].Message;
             // Each port number keeps its received payload as an object, so re-encoding picks the
             // format from that payload's runtime type.
-            PTNs = MessageBody.SubMessageBody[2].SubMessageBody.Select(t => (object)t.Message).ToList();
+            PTNs = MessageBody.SubMessageBody[2].SubMessageBody.Select(t => t.Message).ToList();
         }
 
         public override List<byte> Encoding()

@@ -61,7 +61,7 @@ namespace SCADA.Drive.Delta
             BaseCmd cmd = GetBufferCmd(key);
             if (cmd == null)
             {
-                cmd = CreateCmd(regNameRange, DataDirect: DataDirect.Read, DataLength: (int)range.RangeLength);
+                cmd = CreateCmd(regNameRange, DataDirect: DataDirect.Read, DataLength: range.RangeLength);
                 cmd.RegRange = range;
                 CmdBuffer.TryAdd(key, cmd);
             }
