@@ -1,6 +1,5 @@
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.EventBus;
-using ZALVIRIO.SCADA.EventBus.Interface;
 
 namespace ZALVIRIO.SCADA.Alarm.Helper
 {
@@ -20,7 +19,7 @@ namespace ZALVIRIO.SCADA.Alarm.Helper
             var eventServer = ServerHostManager.GetServerHost().Project.EventManager.EventServer;
             foreach (var eventName in new[] { AlarmTriggered, AlarmRecovered, AlarmAcked })
             {
-                eventServer.Register((IEventInfo)new EventInfo() { ModuleName = ModuleName, EventName = eventName });
+                eventServer.Register(new EventInfo() { ModuleName = ModuleName, EventName = eventName });
             }
         }
     }

@@ -1,6 +1,5 @@
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.EventBus;
-using ZALVIRIO.SCADA.EventBus.Interface;
 
 namespace ZALVIRIO.SCADA.Alarm.Helper
 {
@@ -23,8 +22,8 @@ namespace ZALVIRIO.SCADA.Alarm.Helper
 
             };
 
-            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register((IEventInfo)eventInfo);
-            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register((IEventInfo)eventInfo);
+            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register(eventInfo);
+            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register(eventInfo);
         }
     }
 }
