@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using ZALVIRIO.SCADA.ApiCommon.Info;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.EdgeGateway.Config;
 using ZALVIRIO.SCADA.EdgeGateway.Helper;
@@ -70,7 +71,7 @@ namespace ZALVIRIO.SCADA.EdgeGateway.Service
             {
                 Logger.Debug("Edge: WebAPI配置读取失败 " + e.Message);
             }
-            return new WebapiConfig("127.0.0.1", 7666);
+            return new WebapiConfig("127.0.0.1", DefaultPortInfos.DefaultWebApi);
         }
 
         private void Register()
