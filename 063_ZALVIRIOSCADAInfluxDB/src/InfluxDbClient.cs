@@ -1089,8 +1089,7 @@ namespace ZALVIRIO.SCADA.InfluxDB
                 // This reads the count from the first series only, third column, so only the first
                 // measurement that returned data is counted. An empty result throws inside the
                 // task.
-                var value = (long)series[0].Values[0][2];
-                return (long)value;
+                return (long)series[0].Values[0][2];
             });
         }
 
