@@ -25,10 +25,10 @@ namespace ZALVIRIO.SCADA.IO.SellaRen.CAN
           this.Data = ExTool.Decoding(this.DataBody, this.Device, this.RegArea.ParentRegArea);
         }
         else
-          this.MessageStr = string.Format("{0} 返回错误,错误码是{1}", (object) this.GetType(), (object) ResponseMsg[1].ToString("X2"));
+          this.MessageStr = string.Format("{0} 返回错误,错误码是{1}", this.GetType(), ResponseMsg[1].ToString("X2"));
       }
       else
-        this.MessageStr = string.Format("{0} 返回的消息为空", (object) this.GetType());
+        this.MessageStr = string.Format("{0} 返回的消息为空", this.GetType());
     }
   }
 }
