@@ -299,7 +299,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                                 value = BitConverter.ToInt32(bodyContent, i);
                             }
                             DataQuality dataQuality = bodyContent[i + 4] == 0 ? DataQuality.Good : DataQuality.Bad;
-                            if (ioTagDic.Contains(regNo.ToString()))
+                            if (ioTagDic.Contains(regNo))
                             {
                                 foreach (var tag in ioTagDic[regNo])
                                 {
@@ -363,7 +363,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                                     continue;
                                 }
                             }
-                            if (ioTagDic.Contains(regNo.ToString()))
+                            if (ioTagDic.Contains(regNo))
                             {
                                 foreach (var tag in ioTagDic[regNo])
                                 {
@@ -413,7 +413,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                     object value = null;
                     DataQuality dataQuality = DataQuality.Good;
                     value = BitConverter.ToInt16(bodyContent, i);
-                    if (ioTagDic.Contains(regNo.ToString()))
+                    if (ioTagDic.Contains(regNo))
                     {
                         foreach (var tag in ioTagDic[regNo])
                         {
@@ -447,7 +447,7 @@ namespace ZALVIRIO.SCADA.IO.IEC104
                     object value = null;
                     DataQuality dataQuality = DataQuality.Good;
                     value = BitConverter.ToInt16(bodyContent, i + 3);
-                    if (ioTagDic.Contains(regNo.ToString()))
+                    if (ioTagDic.Contains(regNo))
                     {
                         foreach (var tag in ioTagDic[regNo])
                         {
