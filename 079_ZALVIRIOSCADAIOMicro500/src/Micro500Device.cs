@@ -199,7 +199,7 @@ namespace ZALVIRIO.SCADA.IO.Micro500
             };
         }
 
-        /// <summary>Sends one frame during Connect and waits up to Timeout for the whole reply.</summary>
+        /// <summary>Sends one frame during Connect and waits up to twice Timeout (3 s when unset) for the whole reply.</summary>
         private byte[] Exchange(List<byte> request)
         {
             var buffer = IOController.ReceiveBuffer;
