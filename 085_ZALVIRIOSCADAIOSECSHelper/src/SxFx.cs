@@ -236,7 +236,7 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
                                    {
                                        SubMessageBody=new List<SecsBody>
                                        {
-                                           SECSEx.ObjToMessage((object)t.ErrorCode),
+                                           SECSEx.ObjToMessage(t.ErrorCode),
                                            SECSEx.ObjToMessage(t.ErrorText)
                                        }
                                    }).ToList()
