@@ -40,7 +40,7 @@ namespace ZALVIRIO.SCADA.IO.SYROTRO
                 SYROTRODeviceSetting = ProtocolConfig as SYROTRODeviceSetting;
                 if (SYROTRODeviceSetting == null)
                 { isValid = false; Logger.Info($"[{Name}]未找到协议配置SXTPDeviceSetting"); return; }
-                // Default tags from the column model are only created in develop run mode.
+                // Default tags from the column model are only created in Designer run mode.
                 if(ServerHostManager.GetServerHost().RunMode == RunMode.Designer)
                 {
                     base.CreateDefaultAddresses();
