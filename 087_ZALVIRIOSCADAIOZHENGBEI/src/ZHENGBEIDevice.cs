@@ -195,7 +195,7 @@ namespace ZALVIRIO.SCADA.IO.ZHENGBEI
                                 if (Convert.ToDateTime(rowValues[ColumnIndexTime]) <= onebeforeParseTime) continue;
                                 // This compares against the stored ID, which is the last ID
                                 // written, not a row number.
-                                if (rowValues[ColumnIndexID].ToString() == onePositionArray.Split(',')[0]) continue;
+                                if (rowValues[ColumnIndexID] == onePositionArray.Split(',')[0]) continue;
                                 rowPushed = true;
 
                                 //更新对应标签
