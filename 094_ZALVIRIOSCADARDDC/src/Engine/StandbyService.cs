@@ -185,9 +185,7 @@ namespace ZALVIRIO.SCADA.RDDC.Engine
                 {
                     if (_porterQueue.Count > 0)
                     {
-                        object[] objs = TakePorterQueue();
-
-                        _container.BusinessHandle.InternalWrite(objs);
+                        _container.BusinessHandle.InternalWrite(TakePorterQueue());
                         Thread.Sleep(0);
                         if (_porterQueue.Count > 0)
                         {
