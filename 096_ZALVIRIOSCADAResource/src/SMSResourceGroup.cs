@@ -29,14 +29,12 @@ namespace ZALVIRIO.SCADA.Resource
 
         public override List<string> GetKeys()
         {
-            var result = ShortMessages.Keys;
-            return result;
+            return ShortMessages.Keys;
         }
 
         public override List<IBaseObject> GetValues()
         {
-            var result = ShortMessages.Values.OfType<IBaseObject>().ToList();
-            return result;
+            return ShortMessages.Values.OfType<IBaseObject>().ToList();
         }
 
         public override bool IsUniqueName(string name, IObjCollection parent)
