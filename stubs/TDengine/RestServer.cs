@@ -180,7 +180,7 @@ namespace TDengine
                     var row = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
                     for (int i = 0; i < names.Count; i++)
                     {
-                        row[names[i]] = string.Equals(names[i], "time", StringComparison.OrdinalIgnoreCase) ? (object)ToTime(tuple[i]) : tuple[i];
+                        row[names[i]] = string.Equals(names[i], "time", StringComparison.OrdinalIgnoreCase) ? ToTime(tuple[i]) : tuple[i];
                     }
                     if (!row.ContainsKey("time")) return Error("Primary timestamp column can not be null");
                     stable.Rows.Add(row);
@@ -222,7 +222,7 @@ namespace TDengine
             }
             var columns = stable.Columns.Concat(stable.Tags).ToList();
             var data = rows.Select(r => columns.Select(c => c.Type == "TIMESTAMP"
-                    ? (object)((DateTimeOffset)r[c.Name]).ToOffset(ServerZone).ToString("yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture)
+                    ? ((DateTimeOffset)r[c.Name]).ToOffset(ServerZone).ToString("yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture)
                     : Convert(r.GetValueOrDefault(c.Name), c.Type)).ToArray()).ToArray();
             return new { code = 0, column_meta = columns.Select(c => new object[] { c.Name, c.Type, c.Length }).ToArray(), data, rows = data.Length };
         }
