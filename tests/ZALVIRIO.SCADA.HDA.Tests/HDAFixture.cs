@@ -94,18 +94,18 @@ namespace ZALVIRIO.SCADA.HDA.Tests
         public void Dispose()
         {
             Project?.Stop();
-            Influx_("DROP DATABASE \"" + DbName + "\"");
+            InfluxQuery("DROP DATABASE \"" + DbName + "\"");
             try { Directory.Delete(Dir, true); } catch (Exception) { }
         }
 
         /// <summary>
         /// InfluxQL straight to the server (checks and clean-up, not the code under test).
         /// </summary>
-        public static string Influx_(string q, string db = null)
+        public static string InfluxQuery(string query, string db = null)
         {
             using (var http = new HttpClient())
             {
-                var content = new FormUrlEncodedContent(new Dictionary<string, string> { ["q"] = q, ["db"] = db ?? "" });
+                var content = new FormUrlEncodedContent(new Dictionary<string, string> { ["q"] = query, ["db"] = db ?? "" });
                 return http.PostAsync(Influx + "/query", content).Result.Content.ReadAsStringAsync().Result;
             }
         }

@@ -57,7 +57,7 @@ namespace ZALVIRIO.SCADA.HDA.Tests
                 // Stored: the simulator's values of Tag.Demo.Sine, as TagRecord_FLOAT rows.
                 Assert.True(HDARun.WaitFor(() => Values(QueryDb(run, new List<string> { "Tag.Demo.Sine" }), "Sine").Count >= 3),
                     "simulator values reach InfluxDB");
-                Assert.Contains("TagRecord_FLOAT", HDARun.Influx_("SHOW MEASUREMENTS", run.DbName));
+                Assert.Contains("TagRecord_FLOAT", HDARun.InfluxQuery("SHOW MEASUREMENTS", run.DbName));
 
                 // Over the WebAPI as a client calls the module's command: series for the tag path.
                 var answer = run.Post("dataService/webapi/HDA/QueryToSER",
@@ -126,12 +126,12 @@ namespace ZALVIRIO.SCADA.HDA.Tests
                 });
             }))
             {
-                Assert.Contains(run.DbName, HDARun.Influx_("SHOW DATABASES"));
-                Assert.Contains("[\"rp_hda\",\"48h0m0s\"", HDARun.Influx_("SHOW RETENTION POLICIES ON " + run.DbName));
-                Assert.True(HDARun.WaitFor(() => HDARun.Influx_("SHOW CONTINUOUS QUERIES").Contains("INTO " + run.DbName + ".rp_30d.TagRecord_FLOAT_1m")),
+                Assert.Contains(run.DbName, HDARun.InfluxQuery("SHOW DATABASES"));
+                Assert.Contains("[\"rp_hda\",\"48h0m0s\"", HDARun.InfluxQuery("SHOW RETENTION POLICIES ON " + run.DbName));
+                Assert.True(HDARun.WaitFor(() => HDARun.InfluxQuery("SHOW CONTINUOUS QUERIES").Contains("INTO " + run.DbName + ".rp_30d.TagRecord_FLOAT_1m")),
                     "aggregation job creates the continuous query");
-                Assert.Contains("[\"rp_30d\",\"720h0m0s\"", HDARun.Influx_("SHOW RETENTION POLICIES ON " + run.DbName));
-                Assert.True(HDARun.WaitFor(() => HDARun.Influx_("SELECT count(*) FROM rp_hda.TagRecord_FLOAT", run.DbName).Contains("TagRecord_FLOAT")), "stored in rp_hda");
+                Assert.Contains("[\"rp_30d\",\"720h0m0s\"", HDARun.InfluxQuery("SHOW RETENTION POLICIES ON " + run.DbName));
+                Assert.True(HDARun.WaitFor(() => HDARun.InfluxQuery("SELECT count(*) FROM rp_hda.TagRecord_FLOAT", run.DbName).Contains("TagRecord_FLOAT")), "stored in rp_hda");
 
                 var from = DateTime.Now.AddMinutes(-1);
                 var count = run.Tag("Tag.Demo.Count");
@@ -174,15 +174,15 @@ namespace ZALVIRIO.SCADA.HDA.Tests
             using (var run = HDARun.Start((r, json) =>
             {
                 Ceiling(json, 0);
-                HDARun.Influx_("CREATE DATABASE " + r.DbName);
+                HDARun.InfluxQuery("CREATE DATABASE " + r.DbName);
                 var lines = string.Join("\n", new[] { 30, 20, 10, 0 }.Select(days =>
                     $"TagRecord_INT,Name=Old{days},ParentPath=Tag.Demo Value={days}i,QualityStamp=192i {new DateTimeOffset(DateTime.UtcNow.AddDays(-days).AddMinutes(-1)).ToUnixTimeMilliseconds()}"));
                 using (var http = new System.Net.Http.HttpClient())
                     Assert.True(http.PostAsync($"{HDARun.Influx}/write?db={r.DbName}&precision=ms", new System.Net.Http.StringContent(lines)).Result.IsSuccessStatusCode);
             }))
             {
-                Assert.True(HDARun.WaitFor(() => !HDARun.Influx_("SELECT * FROM TagRecord_INT", run.DbName).Contains("Old30")), "oldest shards dropped");
-                var left = HDARun.Influx_("SELECT * FROM TagRecord_INT", run.DbName);
+                Assert.True(HDARun.WaitFor(() => !HDARun.InfluxQuery("SELECT * FROM TagRecord_INT", run.DbName).Contains("Old30")), "oldest shards dropped");
+                var left = HDARun.InfluxQuery("SELECT * FROM TagRecord_INT", run.DbName);
                 Assert.Contains("Old10", left);
                 Assert.Contains("Old0", left);
                 Assert.True(HDARun.WaitFor(() => Values(QueryDb(run, new List<string> { "Tag.Demo.Sine" }), "Sine").Count > 0), "storing goes on");
@@ -197,7 +197,7 @@ namespace ZALVIRIO.SCADA.HDA.Tests
         {
             using (var run = HDARun.Start((r, json) =>
             {
-                HDARun.Influx_("CREATE DATABASE " + r.DbName);
+                HDARun.InfluxQuery("CREATE DATABASE " + r.DbName);
                 var lines = string.Join("\n", new[] { ("Old", 120), ("New", 1) }.Select(s =>
                     $"StateRecord,Name={s.Item1},ParentPath=Tag.Demo Value=\"1\" {new DateTimeOffset(DateTime.UtcNow.AddMinutes(-s.Item2)).ToUnixTimeMilliseconds()}"));
                 using (var http = new System.Net.Http.HttpClient())

@@ -121,7 +121,7 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
                 Assert.True(WaitFor(() => Quality(project, "IO.Plc1.D0") == 1));
                 var statuses = new System.Collections.Generic.List<WriteValueStatus>();
                 var tag = (IIOTag)project.Objects["IO.Plc1.D1"];
-                ((System.ComponentModel.INotifyPropertyChanged)tag).PropertyChanged += (s, e) =>
+                tag.PropertyChanged += (s, e) =>
                 {
                     if (e.PropertyName == nameof(IIOTag.WriteValueStatus)) lock (statuses) statuses.Add(tag.WriteValueStatus);
                 };

@@ -53,7 +53,7 @@ namespace ZALVIRIO.SCADA.OtherPlc.Tests
                 Assert.True(WaitFor(() => Quality(project, "IO.Kv.DM5") == 1));
                 var statuses = new List<WriteValueStatus>();
                 var tag = (IIOTag)project.Objects["IO.Kv.DM5"];
-                ((System.ComponentModel.INotifyPropertyChanged)tag).PropertyChanged += (s, e) =>
+                tag.PropertyChanged += (s, e) =>
                 {
                     if (e.PropertyName == nameof(tag.WriteValueStatus)) lock (statuses) statuses.Add(tag.WriteValueStatus);
                 };

@@ -13,23 +13,23 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
     public class RecipeTests
     {
         private const string Setpoints = "Recipe.Line1.Setpoints";
-        private readonly RecipeProject _p;
+        private readonly RecipeProject _project;
 
-        public RecipeTests(RecipeProject p)
+        public RecipeTests(RecipeProject project)
         {
-            _p = p;
+            _project = project;
         }
 
-        private JToken Call(string action, params object[] args) => _p.Call("Recipe", action, args);
+        private JToken Call(string action, params object[] args) => _project.Call("Recipe", action, args);
 
-        private string RecipeFile(string name) => Path.Combine(_p.Dir, "Modules", "Recipe", name);
+        private string RecipeFile(string name) => Path.Combine(_project.Dir, "Modules", "Recipe", name);
 
         [Fact]
         public void RecipeIsCreatedChangedAndDeletedOverTheWebApi()
         {
             const string cleaning = "Recipe.Line2.Cleaning";
-            var added = _p.Listen("RecipeAdded");
-            var deleted = _p.Listen("RecipeDeleted");
+            var added = _project.Listen("RecipeAdded");
+            var deleted = _project.Listen("RecipeDeleted");
             Assert.True(Call("CreateRecipe", cleaning, "cleaning").Value<bool>());
             Assert.Contains(cleaning, Call("GetRecipeNames").ToObject<string[]>());
             Assert.True(RecipeProject.WaitFor(() => added.Any(a => a.FullName == cleaning)));
@@ -61,12 +61,12 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
         [Fact]
         public void DownloadWritesTheRecordToTheTags()
         {
-            var downloaded = _p.Listen("RecipeDownloaded");
+            var downloaded = _project.Listen("RecipeDownloaded");
             Assert.True(Call("LoadToTag", Setpoints, "High").Value<bool>());
             // Written through the Tag module to the Simulator device and read back from it.
-            Assert.True(RecipeProject.WaitFor(() => _p.Call("Tag", "ReadTag", "Tag.Demo.Static").Value<double>() == 250.75));
+            Assert.True(RecipeProject.WaitFor(() => _project.Call("Tag", "ReadTag", "Tag.Demo.Static").Value<double>() == 250.75));
             // The counter counts on from the written start.
-            Assert.True(RecipeProject.WaitFor(() => _p.Call("Tag", "ReadTag", "Tag.Demo.Increase").Value<int>() is >= 600 and < 700));
+            Assert.True(RecipeProject.WaitFor(() => _project.Call("Tag", "ReadTag", "Tag.Demo.Increase").Value<int>() is >= 600 and < 700));
             Assert.Equal("High", Call("GetCurrentRecordName", Setpoints).Value<string>());
             Assert.True(RecipeProject.WaitFor(() => downloaded.Any(a => a.FullName == Setpoints)));
             Assert.True(Call("LoadToTagIsSucceed", Setpoints).Value<bool>());
@@ -78,7 +78,7 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
         public void DownloadOfARecipeNamingAMissingTagIsReported()
         {
             const string faulty = "Recipe.Line3.Faulty";
-            var failed = _p.Listen("RecipeDownloadFailed");
+            var failed = _project.Listen("RecipeDownloadFailed");
             Assert.True(Call("CreateRecipe", faulty, "").Value<bool>());
             Assert.True(Call("AddElement", faulty, "Level", 3, "Tag.Demo.Static", "").Value<bool>());
             Assert.True(Call("AddElement", faulty, "Speed", 3, "Tag.Demo.Missing", "").Value<bool>());
@@ -87,7 +87,7 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
             Assert.False(Call("LoadToTag", faulty, "R1").Value<bool>());
             Assert.True(RecipeProject.WaitFor(() => failed.OfType<EventValueArg>().Any(a => a.FullName == faulty && (string)a.Value == "Tag.Demo.Missing")));
             // Nothing of the record was written.
-            Assert.NotEqual(33.0, _p.Call("Tag", "ReadTag", "Tag.Demo.Static").Value<double>());
+            Assert.NotEqual(33.0, _project.Call("Tag", "ReadTag", "Tag.Demo.Static").Value<double>());
             Assert.Equal("", Call("GetCurrentRecordName", faulty).Value<string>());
         }
 
@@ -103,7 +103,7 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
             Assert.True(Call("RemoveRecord", night, "R2").Value<bool>());
 
             // The host's load of the module file, as at project start.
-            var server = _p.Project.PlugIns.OfType<RecipeServer>().Single();
+            var server = _project.Project.PlugIns.OfType<RecipeServer>().Single();
             Assert.True(server.Load(server.FileName));
 
             Assert.Contains(night, Call("GetRecipeNames").ToObject<string[]>());
