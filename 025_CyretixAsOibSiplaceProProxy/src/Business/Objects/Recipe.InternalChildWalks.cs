@@ -4,7 +4,7 @@ using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 
 namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 {
-    /// <summary>Child walks of Recipe, over the same members as its InternalFindObjectDeep (Recipe.6.cs).</summary>
+    /// <summary>Child walks of Recipe, over the same members as its InternalFindObjectDeep (Recipe.NotificationsFindAndUndo.cs).</summary>
     public sealed partial class Recipe
     {
         private IEnumerable<object> ChildMembers()
