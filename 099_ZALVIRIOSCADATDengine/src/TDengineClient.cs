@@ -634,8 +634,6 @@ namespace ZALVIRIO.SCADA.TDengine
         private List<string> ConditionsToSql(List<string> objectPaths, DateTime startTime, DateTime endTime, bool? _isDesc, int maxCount, int offset, string rpName = "autogen")
         {
             // The callers have already moved the times to the server's UTC+8.
-            var searchStart = startTime;
-            var stopTime = endTime;
             if (objectPaths.Count == 0)
                 return null;
             List<string> sqlList = new List<string>();
@@ -652,7 +650,7 @@ namespace ZALVIRIO.SCADA.TDengine
             for (int i = 0; i < 4; i++)
             {
                 _TagType = TagType + tdengineDataType[i];
-                sql = $@"select * from `{_TDengineConfiguration.DatabaseName}`.`{_TagType}` where time >='{searchStart.ToString("yyyy-MM-dd HH:mm:ss")}' and time< '{stopTime.ToString("yyyy-MM-dd HH:mm:ss")}' and({keyW})"
+                sql = $@"select * from `{_TDengineConfiguration.DatabaseName}`.`{_TagType}` where time >='{startTime.ToString("yyyy-MM-dd HH:mm:ss")}' and time< '{endTime.ToString("yyyy-MM-dd HH:mm:ss")}' and({keyW})"
                       + $"order by time {timeStr} limit {maxCount} offset {offset};";
                 sqlList.Add(sql);              
             }
@@ -665,8 +663,6 @@ namespace ZALVIRIO.SCADA.TDengine
         private List<string> ConditionsToSql(string tableName, DateTime startTime, DateTime endTime, bool? _isDesc, int maxCount, int offset = 0, string rpName = "autogen")
         {
             // The callers have already moved the times to the server's UTC+8.
-            var searchStart = startTime;
-            var stopTime = endTime;
             List<string> sqlList = new List<string>();
 
             string timeStr = GetOrderEnum(_isDesc);
@@ -678,7 +674,7 @@ namespace ZALVIRIO.SCADA.TDengine
             for (int i = 0; i < 4; i++)
             {
                 _TagType = TagType + tdengineDataType[i];
-                sql = $@"select * from {QuoteIdentifier(_TDengineConfiguration.DatabaseName)}.{QuoteIdentifier(_TagType)} where time >='{searchStart.ToString("yyyy-MM-dd HH:mm:ss")}' and time< '{stopTime.ToString("yyyy-MM-dd HH:mm:ss")}'"
+                sql = $@"select * from {QuoteIdentifier(_TDengineConfiguration.DatabaseName)}.{QuoteIdentifier(_TagType)} where time >='{startTime.ToString("yyyy-MM-dd HH:mm:ss")}' and time< '{endTime.ToString("yyyy-MM-dd HH:mm:ss")}'"
                       + $"order by time {timeStr} limit {maxCount} offset {offset};";
                 sqlList.Add(sql);
             }
@@ -719,8 +715,6 @@ namespace ZALVIRIO.SCADA.TDengine
         {
 
             // The callers have already moved the times to the server's UTC+8.
-            var searchStart = startTime;
-            var stopTime = endTime;
             if (objectPaths.Count == 0)
                 return null;
             List<string> sqlList = new List<string>();
@@ -734,7 +728,7 @@ namespace ZALVIRIO.SCADA.TDengine
             for (int i = 0; i < 4; i++)
             {
                 _TagType = TagType + tdengineDataType[i];
-                sql = $@"select count(*) from `{_TDengineConfiguration.DatabaseName}`.`{_TagType}` where time >='{searchStart.ToString("yyyy-MM-dd HH:mm:ss")}' and time< '{stopTime.ToString("yyyy-MM-dd HH:mm:ss")}' and({keyW});";
+                sql = $@"select count(*) from `{_TDengineConfiguration.DatabaseName}`.`{_TagType}` where time >='{startTime.ToString("yyyy-MM-dd HH:mm:ss")}' and time< '{endTime.ToString("yyyy-MM-dd HH:mm:ss")}' and({keyW});";
 
 
                 sqlList.Add(sql);
