@@ -3,7 +3,6 @@ using ZALVIRIO.SCADA.Common.Collection;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Helper;
-using ZALVIRIO.SCADA.EventBus.Interface;
 using ZALVIRIO.SCADA.EventBus;
 using ZALVIRIO.SCADA.Common;
 using System;
@@ -60,11 +59,11 @@ namespace ZALVIRIO.SCADA.Permission
                     NotifyItemRemoved(token);
                     Logger.Info(token.UserName + " 已退出");
 
-                    ServerHostManager.GetServerHost().Project.EventManager.EventServer.Trigger((IEventInfo)new EventInfo()
+                    ServerHostManager.GetServerHost().Project.EventManager.EventServer.Trigger(new EventInfo()
                     {
                         ModuleName = "Permission",
                         EventName = "Logout"
-                    }, (IEventData)new EventArg()
+                    }, new EventArg()
                     {
                         FullName = token.User.FullName
                     });

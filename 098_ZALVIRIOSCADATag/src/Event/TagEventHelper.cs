@@ -1,6 +1,5 @@
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.EventBus;
-using ZALVIRIO.SCADA.EventBus.Interface;
 using System;
 using System.Collections.Generic;
 
@@ -40,8 +39,8 @@ namespace ZALVIRIO.SCADA.Tag.Event
             };
             // Both events are registered on the same event server, so each lookup must reach the
             // same server host.
-            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register((IEventInfo)valueChanged);
-            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register((IEventInfo)operationValueChanged);
+            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register(valueChanged);
+            ServerHostManager.GetServerHost().Project.EventManager.EventServer.Register(operationValueChanged);
         }
     }
 }
