@@ -30,34 +30,34 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 
 		public string Default7BitEncoded(string content, string udh)
 		{
-			string text;
+			string result;
 			// A 6-byte header (12 hex chars) takes the padded path so the septets start on a
 			// septet boundary after it.
 			if (string.IsNullOrEmpty(udh) || udh.Length / 2 != 6)
 			{
-				string text2 = BitConverter.ToString(OctetsToSeptets(Encoding.ASCII.GetBytes(content)));
-				text2 = text2.Replace("-", string.Empty);
-				text = string.Format("{0:X2}{1}", content.Length + ((string.IsNullOrEmpty(udh)) ? 0 : (udh.Length / 2 + 1)), udh + text2);
+				string septetsHex = BitConverter.ToString(OctetsToSeptets(Encoding.ASCII.GetBytes(content)));
+				septetsHex = septetsHex.Replace("-", string.Empty);
+				result = string.Format("{0:X2}{1}", content.Length + ((string.IsNullOrEmpty(udh)) ? 0 : (udh.Length / 2 + 1)), udh + septetsHex);
 			}
 			else
 			{
 				// Seven zero bytes pack into exactly six octets, so dropping the first six packed
 				// octets leaves the content aligned after the header plus one fill bit.
-				byte[] array = new byte[7];
+				byte[] padding = new byte[7];
 				byte[] bytes = Encoding.ASCII.GetBytes(content);
-				byte[] array2 = new byte[array.Length + content.Length];
-				Array.Copy(array, array2, array.Length);
-				Array.Copy(bytes, 0, array2, array.Length, bytes.Length);
-				byte[] array3 = OctetsToSeptets(array2);
-				byte[] array4 = new byte[array3.Length - 6];
-				Array.Copy(array3, 6, array4, 0, array4.Length);
-				string text3 = BitConverter.ToString(array4);
-				text3 = text3.Replace("-", string.Empty);
+				byte[] paddedContent = new byte[padding.Length + content.Length];
+				Array.Copy(padding, paddedContent, padding.Length);
+				Array.Copy(bytes, 0, paddedContent, padding.Length, bytes.Length);
+				byte[] packed = OctetsToSeptets(paddedContent);
+				byte[] packedContent = new byte[packed.Length - 6];
+				Array.Copy(packed, 6, packedContent, 0, packedContent.Length);
+				string septetsHex = BitConverter.ToString(packedContent);
+				septetsHex = septetsHex.Replace("-", string.Empty);
 				// In 7-bit mode the length counts septets: content chars plus header octets plus
 				// one, so 153 chars with a 6-byte header gives 153 + 7 = 160 (A0).
-				text = string.Format("{0:X2}{1}", content.Length + udh.Length / 2 + 1, udh + text3);
+				result = string.Format("{0:X2}{1}", content.Length + udh.Length / 2 + 1, udh + septetsHex);
 			}
-			return text;
+			return result;
 		}
 
 		public string EncodedCenterNumber(string srvCenterNumber)
@@ -127,14 +127,14 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 				smsInfo.TargerNumber = smsInfo.TargerNumber.Remove(0, 1);
 			}
 			string udh = (smsInfo.Sum > 1 && smsInfo.CombiningMessage) ? GetUserDataHead(smsInfo.Tag, smsInfo.Sum, smsInfo.Random) : string.Empty;
-			string text = (smsInfo.DataEncodingMode == SmsDataEncoding.Default7bitPdu) ? Default7BitEncoded(smsInfo.Message, udh) : Ucs2Encoded(smsInfo.Message, udh);
+			string userData = (smsInfo.DataEncodingMode == SmsDataEncoding.Default7bitPdu) ? Default7BitEncoded(smsInfo.Message, udh) : Ucs2Encoded(smsInfo.Message, udh);
 			// "51" sets the UDH-present bit for linked parts, "11" is a plain submit; the address
 			// length is the digit count, not the octet count.
-			string text2 = $"{EncodedCenterNumber(smsInfo.CenterNumber)}{((smsInfo.CombiningMessage && smsInfo.Sum > 1) ? "51" : "11")}00{$"{smsInfo.TargerNumber.Length:X2}"}91{EncodedNumber(smsInfo.TargerNumber)}00{EncodeMode(smsInfo.DataEncodingMode)}00{text}";
+			string pdu = $"{EncodedCenterNumber(smsInfo.CenterNumber)}{((smsInfo.CombiningMessage && smsInfo.Sum > 1) ? "51" : "11")}00{$"{smsInfo.TargerNumber.Length:X2}"}91{EncodedNumber(smsInfo.TargerNumber)}00{EncodeMode(smsInfo.DataEncodingMode)}00{userData}";
 			// AT+CMGS takes the PDU length without the service centre part, in octets (hex chars /
 			// 2).
-			nLength = $"{(text2.Length - EncodedCenterNumber(smsInfo.CenterNumber).Length) / 2:D2}";
-			return text2;
+			nLength = $"{(pdu.Length - EncodedCenterNumber(smsInfo.CenterNumber).Length) / 2:D2}";
+			return pdu;
 		}
 
 		private string EncodeMode(SmsDataEncoding smsDataEncoding)
@@ -161,41 +161,41 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 		/// </summary>
 		private byte[] OctetsToSeptets(byte[] octetsArray)
 		{
-			int num = octetsArray.Length;
-			byte[] array = new byte[num + 1];
-			Array.Copy(octetsArray, array, num);
-			num = array.Length;
+			int length = octetsArray.Length;
+			byte[] padded = new byte[length + 1];
+			Array.Copy(octetsArray, padded, length);
+			length = padded.Length;
 
 			MemoryStream memoryStream = new MemoryStream();
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < length; i++)
 			{
 				// Every eighth char is fully absorbed into the previous seven and emits no octet.
-				int num2 = i % 8;
-				if (num2 != 7)
+				int shift = i % 8;
+				if (shift != 7)
 				{
-					int num3;
+					int lowBits;
 					int num4;
 					int num5;
-					if (i == num - 1)
+					if (i == length - 1)
 					{
-						num3 = 0;
+						lowBits = 0;
 					}
 					else
 					{
-						num3 = (array[i + 1] & PowSum(0, num2));
-						byte[] array2 = array;
+						lowBits = (padded[i + 1] & PowSum(0, shift));
+						byte[] array2 = padded;
 						num4 = i + 1;
-						array2[num4] -= (byte)num3;
+						array2[num4] -= (byte)lowBits;
 					}
-					byte[] array3 = array;
+					byte[] array3 = padded;
 					num4 = i;
-					array3[num4] /= (byte)Math.Pow(2.0, num2);
-					byte[] array4 = array;
+					array3[num4] /= (byte)Math.Pow(2.0, shift);
+					byte[] array4 = padded;
 					num5 = i;
-					array4[num5] += (byte)(Math.Pow(2.0, 7 - num2) * (double)num3);
-					if (num - i > 1)
+					array4[num5] += (byte)(Math.Pow(2.0, 7 - shift) * (double)lowBits);
+					if (length - i > 1)
 					{
-						memoryStream.WriteByte(array[i]);
+						memoryStream.WriteByte(padded[i]);
 					}
 				}
 			}
@@ -204,13 +204,13 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 
 		private int PowSum(int startBit, int n)
 		{
-			int num = 0;
+			int sum = 0;
 
-			for (int num2 = n; num2 >= startBit; num2--)
+			for (int bit = n; bit >= startBit; bit--)
 			{
-				num += (int)Math.Pow(2.0, num2);
+				sum += (int)Math.Pow(2.0, bit);
 			}
-			return num;
+			return sum;
 		}
 
 		private string GetUserDataHead(int i, int sum, int flag)

@@ -220,32 +220,32 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 
 		private string WriteDataInTextMode(string targetNum, string content, int retryCount)
 		{
-			string text;
+			string result;
 			if (retryCount > _sendOption.MaxRetryCount)
 			{
 				Logger.Warn(string.Format("RetryCountExceeded", _sendOption.MaxRetryCount));
-				text = null;
+				result = null;
 			}
 			else
 			{
-				string text2 = targetNum;
-				if (text2.StartsWith("+"))
+				string numberWithoutPlus = targetNum;
+				if (numberWithoutPlus.StartsWith("+"))
 				{
-					text2 = text2.Remove(0, 1);
+					numberWithoutPlus = numberWithoutPlus.Remove(0, 1);
 				}
 				// The "+" is removed and re-added so the number is sent with exactly one.
-				string str = $"AT+CMGS=\"+{text2}\"\r";
+				string str = $"AT+CMGS=\"+{numberWithoutPlus}\"\r";
 				_serialPort.Write(str);
 				Thread.Sleep(300);
 
-				string text3 = _serialPort.ReadExisting();
+				string reply = _serialPort.ReadExisting();
 				// Waits once more if neither the ">" prompt nor ERROR has arrived after 300 ms.
-				if (!text3.Contains(">") && !text3.Contains("ERROR"))
+				if (!reply.Contains(">") && !reply.Contains("ERROR"))
 				{
 					Thread.Sleep(500);
-					text3 += _serialPort.ReadExisting();
+					reply += _serialPort.ReadExisting();
 				}
-				if (text3.Contains(">") && !text3.Contains("ERROR"))
+				if (reply.Contains(">") && !reply.Contains("ERROR"))
 				{
 					// Writes the body in SendDataLength pieces with pauses between them.
 					if (_sendOption.IsGrouping)
@@ -263,22 +263,22 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 					// Ctrl-Z ends the message body and triggers the send.
 					_serialPort.Write("\u001a");
 					Thread.Sleep(3000);
-					text3 = _serialPort.ReadExisting();
+					reply = _serialPort.ReadExisting();
 					// Polling starts at 3 to count the 3 s already waited, so MaxWaitTime caps the
 					// total seconds.
 					for (int i = 3; i <= _sendOption.MaxWaitTime; i++)
 					{
-						if (text3.Contains("OK") || text3.Contains("ERROR"))
+						if (reply.Contains("OK") || reply.Contains("ERROR"))
 						{
 							break;
 						}
 						Thread.Sleep(1000);
-						text3 += _serialPort.ReadExisting();
+						reply += _serialPort.ReadExisting();
 					}
 				}
 				// A reply that does not start with the body triggers a retry while attempts remain
 				// and the modem answers AT.
-				if (!text3.Trim().StartsWith(content))
+				if (!reply.Trim().StartsWith(content))
 				{
 					retryCount++;
 					if (retryCount <= _sendOption.MaxRetryCount && TestConnect())
@@ -286,33 +286,33 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 						return WriteDataInTextMode(targetNum, content, retryCount);
 					}
 				}
-				OutPutSendResult(text3, targetNum, content, content);
-				text = text3;
+				OutPutSendResult(reply, targetNum, content, content);
+				result = reply;
 			}
-			return text;
+			return result;
 		}
 
 		private string WriteData(string message, string length, int retryCount)
 		{
-			string text;
+			string result;
 			if (retryCount > _sendOption.MaxRetryCount)
 			{
-				string text2 = string.Format("RetryCountExceeded", _sendOption.MaxRetryCount);
-				Logger.Warn(text2);
-				text = text2;
+				string warning = string.Format("RetryCountExceeded", _sendOption.MaxRetryCount);
+				Logger.Warn(warning);
+				result = warning;
 			}
 			else
 			{
 				_serialPort.Write($"AT+CMGS={length}\r");
 				Thread.Sleep(300);
 
-				string text3 = _serialPort.ReadExisting();
-				if (!text3.Contains(">") && !text3.Contains("ERROR"))
+				string reply = _serialPort.ReadExisting();
+				if (!reply.Contains(">") && !reply.Contains("ERROR"))
 				{
 					Thread.Sleep(500);
-					text3 += _serialPort.ReadExisting();
+					reply += _serialPort.ReadExisting();
 				}
-				if (text3.Contains(">") && !text3.Contains("ERROR"))
+				if (reply.Contains(">") && !reply.Contains("ERROR"))
 				{
 					if (_sendOption.IsGrouping)
 					{
@@ -328,18 +328,18 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 					}
 					_serialPort.Write("\u001a");
 					Thread.Sleep(3000);
-					text3 = _serialPort.ReadExisting();
+					reply = _serialPort.ReadExisting();
 					for (int i = 3; i <= _sendOption.MaxWaitTime; i++)
 					{
-						if (text3.Contains("OK") || text3.Contains("ERROR"))
+						if (reply.Contains("OK") || reply.Contains("ERROR"))
 						{
 							break;
 						}
 						Thread.Sleep(1000);
-						text3 += _serialPort.ReadExisting();
+						reply += _serialPort.ReadExisting();
 					}
 				}
-				if (!text3.Trim().StartsWith(message))
+				if (!reply.Trim().StartsWith(message))
 				{
 					retryCount++;
 					if (retryCount <= _sendOption.MaxRetryCount && TestConnect())
@@ -347,9 +347,9 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 						return WriteData(message, length, retryCount);
 					}
 				}
-				text = text3;
+				result = reply;
 			}
-			return text;
+			return result;
 		}
 
 		private bool TestConnect()
