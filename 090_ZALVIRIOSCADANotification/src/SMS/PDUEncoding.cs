@@ -174,8 +174,6 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 				if (shift != 7)
 				{
 					int lowBits;
-					int num4;
-					int num5;
 					if (i == length - 1)
 					{
 						lowBits = 0;
@@ -183,16 +181,10 @@ namespace ZALVIRIO.SCADA.Notification.SMS
 					else
 					{
 						lowBits = (padded[i + 1] & PowSum(0, shift));
-						byte[] array2 = padded;
-						num4 = i + 1;
-						array2[num4] -= (byte)lowBits;
+						padded[i + 1] -= (byte)lowBits;
 					}
-					byte[] array3 = padded;
-					num4 = i;
-					array3[num4] /= (byte)Math.Pow(2.0, shift);
-					byte[] array4 = padded;
-					num5 = i;
-					array4[num5] += (byte)(Math.Pow(2.0, 7 - shift) * (double)lowBits);
+					padded[i] /= (byte)Math.Pow(2.0, shift);
+					padded[i] += (byte)(Math.Pow(2.0, 7 - shift) * (double)lowBits);
 					if (length - i > 1)
 					{
 						memoryStream.WriteByte(padded[i]);
