@@ -498,21 +498,21 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
             sw.WriteLine("<ServerObjects_{0}>", copyMapServerObjects.Count);
             sw.Flush();
 
-            var list = new SortedDictionary<string, SortedDictionary<int, NamedObjectBase>>();
+            var serverObjectsByType = new SortedDictionary<string, SortedDictionary<int, NamedObjectBase>>();
             foreach (var item in copyMapServerObjects)
             {
-                if (!list.ContainsKey(item.Value.GetType().Name))
+                if (!serverObjectsByType.ContainsKey(item.Value.GetType().Name))
                 {
-                    list.Add(item.Value.GetType().Name, new SortedDictionary<int, NamedObjectBase>());
+                    serverObjectsByType.Add(item.Value.GetType().Name, new SortedDictionary<int, NamedObjectBase>());
                 }
 
-                if (!list[item.Value.GetType().Name].ContainsKey(item.Key))
+                if (!serverObjectsByType[item.Value.GetType().Name].ContainsKey(item.Key))
                 {
-                    list[item.Value.GetType().Name].Add(item.Key, item.Value);
+                    serverObjectsByType[item.Value.GetType().Name].Add(item.Key, item.Value);
                 }
             }
 
-            foreach (var item in list)
+            foreach (var item in serverObjectsByType)
             {
                 sw.WriteLine("<{0}_{1}>", item.Key, item.Value.Count);
                 foreach (var kvp in item.Value)
@@ -532,21 +532,21 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
             sw.WriteLine("</ServerObjects_{0}>", copyMapServerObjects.Count);
             sw.WriteLine("<NonServerReferences_{0}>", copyMapNonServerReferences.Count);
             sw.Flush();
-            var list2 = new SortedDictionary<string, SortedDictionary<int, NonServerObjectBase>>();
+            var nonServerObjectsByType = new SortedDictionary<string, SortedDictionary<int, NonServerObjectBase>>();
             foreach (var item in copyMapNonServerReferences)
             {
-                if (!list2.ContainsKey(item.Value.GetType().Name))
+                if (!nonServerObjectsByType.ContainsKey(item.Value.GetType().Name))
                 {
-                    list2.Add(item.Value.GetType().Name, new SortedDictionary<int, NonServerObjectBase>());
+                    nonServerObjectsByType.Add(item.Value.GetType().Name, new SortedDictionary<int, NonServerObjectBase>());
                 }
 
-                if (!list2[item.Value.GetType().Name].ContainsKey(item.Key))
+                if (!nonServerObjectsByType[item.Value.GetType().Name].ContainsKey(item.Key))
                 {
-                    list2[item.Value.GetType().Name].Add(item.Key, item.Value);
+                    nonServerObjectsByType[item.Value.GetType().Name].Add(item.Key, item.Value);
                 }
             }
 
-            foreach (var kvp in list2)
+            foreach (var kvp in nonServerObjectsByType)
             {
                 sw.WriteLine("<{0}_{1}>", kvp.Key, kvp.Value.Count);
                 foreach (var item in kvp.Value)
@@ -563,21 +563,21 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
             sw.WriteLine("</NonServerReferences_{0}>", copyMapNonServerReferences.Count);
             sw.WriteLine("<NonServerNewlyCreated_{0}>", copyMapNonServerNewlyCreated.Count);
             sw.Flush();
-            list2 = new SortedDictionary<string, SortedDictionary<int, NonServerObjectBase>>();
+            nonServerObjectsByType = new SortedDictionary<string, SortedDictionary<int, NonServerObjectBase>>();
             foreach (var item in copyMapNonServerNewlyCreated)
             {
-                if (!list2.ContainsKey(item.Value.GetType().Name))
+                if (!nonServerObjectsByType.ContainsKey(item.Value.GetType().Name))
                 {
-                    list2.Add(item.Value.GetType().Name, new SortedDictionary<int, NonServerObjectBase>());
+                    nonServerObjectsByType.Add(item.Value.GetType().Name, new SortedDictionary<int, NonServerObjectBase>());
                 }
 
-                if (!list2[item.Value.GetType().Name].ContainsKey(item.Key))
+                if (!nonServerObjectsByType[item.Value.GetType().Name].ContainsKey(item.Key))
                 {
-                    list2[item.Value.GetType().Name].Add(item.Key, item.Value);
+                    nonServerObjectsByType[item.Value.GetType().Name].Add(item.Key, item.Value);
                 }
             }
 
-            foreach (var kvp in list2)
+            foreach (var kvp in nonServerObjectsByType)
             {
                 sw.WriteLine("<{0}_{1}>", kvp.Key, kvp.Value.Count);
                 foreach (var item in kvp.Value)
@@ -616,7 +616,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
             sw.WriteLine("</NewlyCreatedCouplers_{0}>", copyListNewlyCreatedCouplers.Count);
             sw.WriteLine("<CollectionRecords_{0}>", copyMapCollectionRecords.Count);
             sw.Flush();
-            var list3 = new SortedDictionary<string, SortedDictionary<int, ICollectionRecord>>();
+            var collectionRecordsByType = new SortedDictionary<string, SortedDictionary<int, ICollectionRecord>>();
             foreach (var item in copyMapCollectionRecords)
             {
                 // Characters from generic type names are replaced with underscores so the name can
@@ -625,18 +625,18 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
                 type = type.Replace(">", "_");
                 type = type.Replace(",", "_");
                 type = type.Replace(" ", "_");
-                if (!list3.ContainsKey(type))
+                if (!collectionRecordsByType.ContainsKey(type))
                 {
-                    list3.Add(type, new SortedDictionary<int, ICollectionRecord>());
+                    collectionRecordsByType.Add(type, new SortedDictionary<int, ICollectionRecord>());
                 }
 
-                if (!list3[type].ContainsKey(item.Key))
+                if (!collectionRecordsByType[type].ContainsKey(item.Key))
                 {
-                    list3[type].Add(item.Key, item.Value);
+                    collectionRecordsByType[type].Add(item.Key, item.Value);
                 }
             }
 
-            foreach (var kvp in list3)
+            foreach (var kvp in collectionRecordsByType)
             {
                 sw.WriteLine("<{0}_{1}>", kvp.Key, kvp.Value.Count);
                 foreach (var item in kvp.Value)
