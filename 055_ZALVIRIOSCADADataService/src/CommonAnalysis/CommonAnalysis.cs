@@ -577,8 +577,8 @@ namespace ZALVIRIO.SCADA.DataService.CommonAnalysis
                                 {
                                         if (SpecialList.Contains(item1.Value.Trim().ToLower()))
                                         {
-                                                var str1 = SpecialAnalysis(item1.Value.Trim().ToLower(), tag);
-                                                resultList.Add(str1);
+                                                var specialValue = SpecialAnalysis(item1.Value.Trim().ToLower(), tag);
+                                                resultList.Add(specialValue);
                                         }
                                         else
                                         {
