@@ -138,7 +138,7 @@ namespace ZALVIRIO.SCADA.ApiGateway
             config.NLogConfig = new NLogConfig()
             {
                 Ip = "127.0.0.1",
-                Port = 7670
+                Port = ZALVIRIO.SCADA.Common.DefaultPortInfos.LogServicePort
             };
             return JsonHelper.JsonSerialize(config);
         }

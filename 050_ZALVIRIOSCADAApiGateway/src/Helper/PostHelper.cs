@@ -1,4 +1,5 @@
 using ZALVIRIO.SCADA.ApiCommon;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using System;
 using System.IO;
@@ -109,7 +110,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Helper
         /// Fixed 5000 ms timeout; the edge service path is
         /// /dataService/webapi/moduleName/methodName on port 7666 by default.
         /// </summary>
-        public T PostEdge<T>(string moduleName, string methodName, Object paras, string ip = "127.0.0.1", int port = 7666)
+        public T PostEdge<T>(string moduleName, string methodName, Object paras, string ip = "127.0.0.1", int port = DefaultPortInfos.DefaultWebApi)
         {
             try
             {

@@ -45,7 +45,7 @@ namespace ZALVIRIO.SCADA.ApiGateway.Service
 
                 IPAddress _localIpAddress = IPAddress.Parse(localIp);
                 //获取本机ip的网络端点
-                IPEndPoint _localEp = new IPEndPoint(_localIpAddress, 7670);
+                IPEndPoint _localEp = new IPEndPoint(_localIpAddress, ZALVIRIO.SCADA.Common.DefaultPortInfos.LogServicePort);
 
                 _server = new UdpClient(_localEp);//创建服务器,接收数据包
 
