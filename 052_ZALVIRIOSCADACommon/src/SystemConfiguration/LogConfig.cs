@@ -19,7 +19,7 @@ namespace ZALVIRIO.SCADA.Common.SystemConfiguration
             this.MELLARIALogServerIp= AddressIPUtil.GetLocalIPV4();
             // Same value as DefaultPortInfos.LogServicePort, but written as a literal, so changing
             // one does not change the other.
-            this.MELLARIALogServerPort = 7670;
+            this.MELLARIALogServerPort = DefaultPortInfos.LogServicePort;
         }
         /// <summary>
         /// 是否接收日志
