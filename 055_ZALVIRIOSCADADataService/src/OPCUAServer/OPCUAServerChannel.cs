@@ -130,7 +130,7 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
             {
                 // The helper is always reached on the local loopback at port 7678; the Port
                 // setting in the link config is not used here.
-                var config = new SocketClientConfig { Ip = "127.0.0.1",Port = 7678,IsLongConnection = true };
+                var config = new SocketClientConfig { Ip = "127.0.0.1",Port = DefaultPortInfos.OpcUAServerRecPort,IsLongConnection = true };
                 _socketClient = new SocketClient(config);
                 // Handlers are attached to each new SocketClient; old clients are only
                 // disconnected, never unsubscribed.

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.SuperSocket;
 using System.Runtime.Serialization;
 
@@ -35,7 +36,7 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
             set { }
         }
 
-        public int Port { get; set; } = 7666;
+        public int Port { get; set; } = DefaultPortInfos.DefaultWebApi;
 
         public string Ip { get; set; } = "127.0.0.1";
 
