@@ -52,7 +52,7 @@ namespace ZALVIRIO.SCADA.Gateway
         private DateTime lastDisConnectReportTime = DateTime.Now.AddDays(-1);
         private TimeSpan disConnectedNotifyInterval = TimeSpan.FromMinutes(10);
 
-        private WebapiConfig RunnerWebApiConfig { get; set; } = new WebapiConfig("127.0.0.1", 7666);
+        private WebapiConfig RunnerWebApiConfig { get; set; } = new WebapiConfig("127.0.0.1", DefaultPortInfos.DefaultWebApi);
 
         private WebApi webApi;
 
@@ -85,7 +85,7 @@ namespace ZALVIRIO.SCADA.Gateway
         /// <summary>
         /// 启动服务，开始监听端口
         /// </summary>
-        public void Start(int port = 7668)
+        public void Start(int port = DefaultPortInfos.TCPGatewayPort)
         {
             var socketConfig = new SocketServerConfig
             {

@@ -1,3 +1,4 @@
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.Gateway.Model;
 using ZALVIRIO.SCADA.Gateway.Monitor;
@@ -45,7 +46,7 @@ namespace ZALVIRIO.SCADA.Gateway
             MonitorInfluxdb = MonitorInfluxdb.GetInstance();
             GatewayService = new GatewayService();
             // The network service always listens on fixed port 7668.
-            GatewayService.Start(7668);
+            GatewayService.Start(DefaultPortInfos.TCPGatewayPort);
             GatewayFileTransfer = new GatewayFileTransfer();
             GatewayDiscover = new GatewayDiscover(ListenIp);
 
