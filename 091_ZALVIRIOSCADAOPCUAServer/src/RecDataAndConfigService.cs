@@ -1,4 +1,5 @@
 using Newtonsoft.Json.Linq;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Helper;
 using ZALVIRIO.SCADA.Common.Log;
 using ZALVIRIO.SCADA.SuperSocket;
@@ -49,7 +50,7 @@ namespace ZALVIRIO.SCADA.OPCUAServer
 
             //启动与SMDC通信的服务
             var config = new SocketServerConfig()
-            { ListenPort = 7678, IsEnableHeartBeat = false };
+            { ListenPort = DefaultPortInfos.OpcUAServerRecPort, IsEnableHeartBeat = false };
             this._sockectServer = new SocketServer(config);
             this._sockectServer.NewSessionConnected += _socketServer_NewSessionConnected;
             this._sockectServer.MessageRecevied += SockectServer_MessageRecevied;
