@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Object;
 
 namespace ZALVIRIO.SCADA.RDDC.Model
@@ -27,7 +28,7 @@ namespace ZALVIRIO.SCADA.RDDC.Model
         /// 端口
         /// </summary>
         [JsonProperty]
-        public int Port { get; set; } = 7672;
+        public int Port { get; set; } = DefaultPortInfos.RedundantPort;
     }
     /// <summary>
     /// IP和Port的设置类
