@@ -17,8 +17,6 @@ namespace ZALVIRIO.SCADA.Common.SystemConfiguration
             // The local log folder lives under the per-user application data folder.
             LocalLogPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),"SIESCADA");
             this.MELLARIALogServerIp= AddressIPUtil.GetLocalIPV4();
-            // Same value as DefaultPortInfos.LogServicePort, but written as a literal, so changing
-            // one does not change the other.
             this.MELLARIALogServerPort = DefaultPortInfos.LogServicePort;
         }
         /// <summary>
