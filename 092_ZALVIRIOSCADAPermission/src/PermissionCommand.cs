@@ -334,7 +334,6 @@ namespace ZALVIRIO.SCADA.Permission
                 return conlistUser.Select(t => new
                 {
                     UserName = t.Name,
-                    Password = t.Password,
                     UserLevel = t.UserLevel,
                     Permissions = t.Permissions.Select(p => p.Name).ToList(),
                     AutoLogOffInterval = t.AutoLogOffInterval,

@@ -133,6 +133,9 @@ namespace ZALVIRIO.SCADA.Permission.Tests
 
             Assert.True(command.AddUser(admin, "op", "pw1").IsSuccess);
             Assert.False(command.AddUser(admin, "op", "pw1").IsSuccess);
+            // The administrator's list of the users below it holds no stored password.
+            var listed = Assert.Single(Newtonsoft.Json.Linq.JArray.FromObject(command.GetUserInfos(admin)), u => (string)u["UserName"] == "op");
+            Assert.Null(listed["Password"]);
             var op = Login(command, "op", "pw1");
             Assert.False(command.ModifyPassword(op, "bad", "pw2").IsSuccess);
             Assert.True(command.ModifyPassword(op, "pw1", "pw2").IsSuccess);
