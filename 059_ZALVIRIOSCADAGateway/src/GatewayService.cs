@@ -73,6 +73,15 @@ namespace ZALVIRIO.SCADA.Gateway
             { _permissionFrontStr + nameof(UpLoadProject), ZALVIRIO.SCADA.Permission.Level.Administrator },
             { _permissionFrontStr + nameof(StopRunner), ZALVIRIO.SCADA.Permission.Level.Administrator },
             { _permissionFrontStr + nameof(RestartRunner), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(DownLoadProject), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(UpdateSoftware), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(UpdateWinPackage), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(SetIp), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(EnableDHCP), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(SetNTP), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(RestartSSHServer), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(StopWebApiServer), ZALVIRIO.SCADA.Permission.Level.Administrator },
+            { _permissionFrontStr + nameof(Stop), ZALVIRIO.SCADA.Permission.Level.Administrator },
         };
 
         /// <summary>
@@ -185,7 +194,8 @@ namespace ZALVIRIO.SCADA.Gateway
                 if (request?.RequestId != null)
                 {
 
-                    var methodName = request.RpcPara.MethodName;
+                    var methodName = (remoteMethod.FirstOrDefault(t => t.Key.Equals(request.RpcPara.MethodName, StringComparison.OrdinalIgnoreCase))
+                        ?? remoteMethod.FirstOrDefault(t => t.Key.ToLower().Contains(request.RpcPara.MethodName.ToLower())))?.Key ?? request.RpcPara.MethodName;
                     if (_permission.ContainsKey(_permissionFrontStr + methodName))//如果包含就是需要权限的方法
                     {
                         var per = _permission.Where(t => t.Key.EndsWith(methodName)).FirstOrDefault();
@@ -513,7 +523,7 @@ namespace ZALVIRIO.SCADA.Gateway
                     {
                         string cfgDir = Path.GetDirectoryName(zipFilePath);
 
-                        if (!string.IsNullOrEmpty(cfgDir) && Directory.Exists(cfgDir))
+                        if (!string.IsNullOrEmpty(cfgDir) && Directory.Exists(cfgDir) && Path.GetFullPath(cfgDir).StartsWith(Path.Combine(Path.GetFullPath(ScadaEnvironment.OSCommand.GetSystemTmpDir()), "MELLARIA_ProDir_")))
                         {
                             Directory.Delete(cfgDir, true);
                         }
@@ -938,7 +948,7 @@ namespace ZALVIRIO.SCADA.Gateway
                 });
                 if (r is Response<Object> result1)
                 {
-                    if (result1.Error.SearchError("Method is not found", true) || result1.Error.SearchError("WebApi Request Timeout", true) || true.Equals(result1.Data))//后台方法没有找到  WebApi请求超时、
+                    if (result1.Error.SearchError("Method is not found", true) || true.Equals(result1.Data))//后台方法没有找到
                     {
                         result.IsSuccess = true;
                     }

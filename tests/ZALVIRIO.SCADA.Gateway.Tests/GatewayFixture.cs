@@ -35,6 +35,8 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
     {
         public const int RpcPort = 7668;
         public const string AdminToken = "admin-token";
+        /// <summary>A token whose verification the fake runner answers only after the gateway's 10 s wait.</summary>
+        public const string SlowToken = "slow-token";
 
         private readonly string _oldPath;
         private readonly HttpListener _http = new HttpListener();
@@ -90,7 +92,7 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
 
         /// <summary>
         /// The runner's WebAPI as the gateway uses it: GetAllApi, Invoke (AddPermission), RpcInvoke
-        /// (PermissionVerification: only AdminToken passes) and module methods; and the access
+        /// (PermissionVerification: only AdminToken passes, SlowToken answers late) and module methods; and the access
         /// node list of the IoT platform.
         /// </summary>
         private async Task ServeRunner()
@@ -114,6 +116,7 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
                         break;
                     case "/DataService/WebApi/RpcInvoke":
                         var request = JObject.Parse(body);
+                        if ((string)request["RpcPara"]["Paras"]?[0] == SlowToken) Thread.Sleep(11000);
                         answer = (string)request["RpcPara"]["MethodName"] == "PermissionVerification"
                             ? "{\"IsSuccess\":true,\"Data\":" + ((string)request["RpcPara"]["Paras"][0] == AdminToken ? "true" : "false") + "}"
                             : "{\"IsSuccess\":false,\"Error\":{\"Message\":\" method signature not found\",\"Code\":1}}";

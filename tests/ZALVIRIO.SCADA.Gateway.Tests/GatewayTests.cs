@@ -128,9 +128,13 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
             Directory.CreateDirectory(downloadDir);
             var downZip = Path.Combine(downloadDir, "DemoDown.zip");
             GatewayZip.Compress(source, downZip, true, false);
+            // The same zip in a folder that is no download folder.
+            var otherDir = Path.Combine(_fx.TempDir, "Other");
+            Directory.CreateDirectory(otherDir);
+            File.Copy(downZip, Path.Combine(otherDir, "DemoDown.zip"));
             var callsBefore = _fx.SystemctlCalls().Length;
 
-            var download = peer.Call("DownLoadProject", new object[] { downZip })["Data"];
+            var download = peer.Call("DownLoadProject", new object[] { downZip }, GatewayFixture.AdminToken)["Data"];
 
             Assert.True((bool)download["IsSuccess"]);
             var installed = Path.Combine(ScadaEnvironment.OSCommand.GetGatewayOutputBaseDir(), "DemoDown", "Demo.sproj");
@@ -139,6 +143,12 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
             Assert.Equal(installed, ServerHostManager.GetCurrentProject());
             Assert.Equal(new[] { "stop MELLARIARun", "stop MELLARIARun", "start MELLARIARun" }, _fx.SystemctlCalls().Skip(callsBefore));
             GatewayFixture.WaitFor(() => !Directory.Exists(downloadDir), "the download folder's removal");
+
+            callsBefore = _fx.SystemctlCalls().Length;
+            Assert.True((bool)peer.Call("DownLoadProject", new object[] { Path.Combine(otherDir, "DemoDown.zip") }, GatewayFixture.AdminToken)["Data"]["IsSuccess"]);
+            GatewayFixture.WaitFor(() => _fx.SystemctlCalls().Skip(callsBefore).Contains("start MELLARIARun"), "the second restart");
+            Thread.Sleep(500);
+            Assert.True(File.Exists(Path.Combine(otherDir, "DemoDown.zip")), "a folder the gateway did not hand out is kept");
         }
 
         [Fact]
@@ -170,6 +180,10 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
             Assert.False((bool)reply["IsSuccess"]);
             Assert.Equal("权限校验失败", (string)reply["Error"]["Message"]);
             Assert.Contains(_fx.RunnerRequests, r => r.Contains("PermissionVerification") && r.Contains("not-a-token"));
+            // The name in other case, a project download and a verification that times out are refused too.
+            Assert.False((bool)peer.Call("stoprunner", new object[0], "not-a-token")["IsSuccess"]);
+            Assert.False((bool)peer.Call("DownLoadProject", new object[] { Path.Combine(_fx.TempDir, "none.zip") })["IsSuccess"]);
+            Assert.False((bool)peer.Call("StopRunner", new object[0], GatewayFixture.SlowToken)["IsSuccess"]);
             Thread.Sleep(500);
             Assert.Equal(callsBefore, _fx.SystemctlCalls().Length);
         }
