@@ -143,6 +143,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
             }            
             while (!_isStop && runId == RunId)
             {
+                string parsingFile = null;
                 try
                 {
                     if (Directory.Exists(VELRIRODeviceSetting.FloderPath))
@@ -171,6 +172,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                                 Helper.FileCopyAndDel(file.FullName, VELRIRODeviceSetting.FloderPath_Bak, 3);
                                 continue;
                             }
+                            parsingFile = file.FullName;
                             // Files that contain "board_data" anywhere in their text are treated
                             // as multi-board results. All other files are read as single-board
                             // Root results.
@@ -185,7 +187,7 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                                 // Each tag keeps only the last value written. For every board and
                                 // component the tags are overwritten in turn, so once the loop
                                 // ends they show the final item. A null board_data or comp_data
-                                // throws, and the file stays in place.
+                                // throws, and the file goes to the backup folder.
                                 foreach (var _board_dataItem in _board_data_Root.board_data)
                                 {
                                     IoTags["board_robot_result"].UpdateIoTagValue(_board_dataItem.board_robot_result, 1, DateTime.Now);
@@ -219,10 +221,11 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                                     IoTags["comp_image"].UpdateIoTagValue(_Comp_dataItem.comp_image, 1, DateTime.Now);
                                 }
                             }
-                            // "OK" is set only after every tag is written. The file is moved
-                            // afterwards, so a file that fails to parse stays in the folder and is
-                            // retried on every scan.
+                            // "OK" is set only after every tag is written. A file that fails to
+                            // parse is moved to the backup folder as well, with its error in
+                            // Message, so the newer files are read on the next scan.
                             IoTags["Message"].UpdateIoTagValue("OK", 1, DateTime.Now);
+                            parsingFile = null;
                             Helper.FileCopyAndDel(file.FullName, VELRIRODeviceSetting.FloderPath_Bak, 3);
                             // A one-second pause between files gives subscribers time to see each
                             // file's values before the next file overwrites them.
@@ -235,6 +238,10 @@ namespace ZALVIRIO.SCADA.IO.VELRIRO
                     Logger.Fatal($"[{Name}]FileHandler报错:" + ex.Message);
                     // Message holds the last error text until the next file resets it to empty.
                     IoTags["Message"]?.UpdateIoTagValue(ex.Message, 1, DateTime.Now);
+                    if (parsingFile != null)
+                    {
+                        Helper.FileCopyAndDel(parsingFile, VELRIRODeviceSetting.FloderPath_Bak, 3);
+                    }
 
                     if (ex is DirectoryNotFoundException || ex is IOException)
                     {

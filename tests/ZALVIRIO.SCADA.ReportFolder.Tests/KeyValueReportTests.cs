@@ -149,6 +149,27 @@ namespace ZALVIRIO.SCADA.ReportFolder.Tests
             Run("VELRIRO", "v.json", json, null,
                 ("pcb_project_name", "P1"), ("pcb_sn", "SN1"), ("board_sn", "B1"), ("comp_designator", "R1"), ("comp_robot_code", "Missing"));
         }
+
+        [Fact]
+        public void VELRIRO_FileWithoutCompData_MovedToBackup_NewerFileRead()
+        {
+            var folder = TempDir("in");
+            var bak = TempDir("bak");
+            File.WriteAllText(Path.Combine(folder, "a.json"), "{\"pcb_project_name\":\"P0\",\"board_sn\":\"B0\"}");
+            System.Threading.Thread.Sleep(100);
+            File.WriteAllText(Path.Combine(folder, "b.json"), "{\"pcb_project_name\":\"P1\",\"board_sn\":\"B1\",\"comp_data\":[{\"comp_designator\":\"R1\"}]}");
+            var project = Start("VELRIRO", "D1", new { FloderPath = folder, FloderPath_Bak = bak, ScanRate = 200 });
+            try
+            {
+                Assert.True(WaitFor(() => Text(project, "IO.D1.Message") == "OK"), Text(project, "IO.D1.Message"));
+                Assert.Equal("B1", Text(project, "IO.D1.board_sn"));
+                Assert.True(WaitFor(() => !File.Exists(Path.Combine(folder, "a.json")) && File.Exists(Path.Combine(bak, "a.json"))));
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
             [Fact]
         public void LockedFile_ReportedInMessage_ReadOnceReleased()
         {
