@@ -207,9 +207,9 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
                 if (commandType == CommandType.Write)
                 {
                     //写入值类型,2bite高字
-                    if (ioPackage.Register == "Port" || ioPackage.Register == "WorkModel")
+                    if (ioPackage.Register == "Port" || ioPackage.Register == "WorkModel" || ioPackage.Register == "ProgramPort" || ioPackage.Register == "Version" || ioPackage.Register == "Progress" || ioPackage.Register == "WorkState")
                     {
-                        // Port and WorkModel write one 16-bit word from the first address's value.
+                        // The one-register settings write one 16-bit word from the first address's value.
                         ioPackage.IoAddresses[0].GetWriteValue(out ushort val);
                         list = new List<int>() { val };
                     }

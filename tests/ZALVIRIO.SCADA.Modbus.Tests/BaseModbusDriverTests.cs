@@ -73,7 +73,7 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
         }
 
         [Fact]
-        public void DranoTia_Rtu_ReadsIpAndPortSettings_WritesPort()
+        public void DranoTia_Rtu_ReadsIpAndPortSettings_WritesOneRegisterSettings()
         {
             using var slave = new RtuSlave();
             new ushort[] { 192, 168, 1, 20 }.CopyTo(slave.Slave.Holding, 6);   // IP in HR6..9
@@ -85,7 +85,9 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
             };
             var project = Start(Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", "Dt1", config, SerialChannel(slave.ComPort),
                 IoTag("IP", "StringIOTag", "IP", "0", "String"),
-                IoTag("Port", "Int32IOTag", "Port", "0", "Int32")));
+                IoTag("Port", "Int32IOTag", "Port", "0", "Int32"),
+                IoTag("ProgramPort", "Int32IOTag", "ProgramPort", "0", "Int32"),
+                IoTag("WorkState", "Int32IOTag", "WorkState", "0", "Int32")));
             var io = Io(project);
             try
             {
@@ -93,6 +95,10 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
                     $"{io.ReadIOTag("IO.Dt1.IP")} {io.ReadIOTag("IO.Dt1.Port")}");
                 Assert.True(io.WriteIOTag("IO.Dt1.Port", 8080));
                 Assert.True(WaitFor(() => slave.Slave.Holding[10] == 8080 && D(io.ReadIOTag("IO.Dt1.Port")) == 8080));
+                // The other one-register settings are written the same way.
+                Assert.True(io.WriteIOTag("IO.Dt1.ProgramPort", 9999));
+                Assert.True(io.WriteIOTag("IO.Dt1.WorkState", 2));
+                Assert.True(WaitFor(() => slave.Slave.Holding[11] == 9999 && slave.Slave.Holding[20] == 2), $"{slave.Slave.Holding[11]} {slave.Slave.Holding[20]}");
             }
             finally
             {
