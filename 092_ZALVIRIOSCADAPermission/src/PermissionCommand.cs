@@ -640,14 +640,18 @@ namespace ZALVIRIO.SCADA.Permission
 
             try
             {
+                var ungranted = false;
                 foreach (var t in users)
                     if (VerifyUserLevel(tokenId, t))
+                    {
+                        ungranted = true;
                         foreach (var permission in permissions)
                             if (permission.Name == permissionName)
                                 permission.UnGrant(t.Name);
+                    }
 
-                result.IsSuccess = true;
-                result.Message = "unGrant success";
+                result.IsSuccess = ungranted;
+                result.Message = ungranted ? "unGrant success" : "user level is not enough";
             }
             catch
             {

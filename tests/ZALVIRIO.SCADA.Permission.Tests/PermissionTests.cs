@@ -191,6 +191,11 @@ namespace ZALVIRIO.SCADA.Permission.Tests
             Assert.False(command.UpdateUserInfos(op, "op", new List<string> { "Operate" }).IsSuccess);
             Assert.False(command.Grant(op, "op", new List<string> { "Operate" }).IsSuccess);
             Assert.False(command.VerifyUserPermission(op, "Operate"));
+            // Nor take one from a user of its own level.
+            Assert.True(command.AddUser(admin, "op2", "pw").IsSuccess);
+            Assert.True(command.Grant(admin, "op2", new List<string> { "Operate" }).IsSuccess);
+            Assert.False(command.Revoke(op, new List<string> { "op2" }, "Operate").IsSuccess);
+            Assert.True(command.VerifyUserPermission(Login(command, "op2", "pw"), "Operate"));
             project.Stop();
         }
 
