@@ -105,6 +105,13 @@ namespace ZALVIRIO.SCADA.Gateway.Tests
         }
 
         [Fact]
+        public void DeleteLogTmpFileThatSucceedsAnswersSuccess()
+        {
+            using var peer = new RpcPeer();
+            Assert.True((bool)peer.Call("DeleteLogTmpFile", new object[0])["Data"]["IsSuccess"]);
+        }
+
+        [Fact]
         public void UpLoadProjectZipsTheProjectAndDownLoadProjectInstallsAndRestartsIt()
         {
             using var peer = new RpcPeer();
