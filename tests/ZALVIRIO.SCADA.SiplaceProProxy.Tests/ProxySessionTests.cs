@@ -51,6 +51,26 @@ namespace ZALVIRIO.SCADA.SiplaceProProxy.Tests
         }
     }
 
+    public interface IVisionLineServer : IPrinterLineServer, IVisionDataManager, ICameraBlobContainer { }
+
+    /// <summary>The printer stand-in that also serves the vision data manager and new blob containers.</summary>
+    public class VisionLineServer : PrinterLineServer
+    {
+        public object[] AssociationArgs;
+
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            switch (method.Name)
+            {
+                case "GetVisionDataManager": return new Data.Business.Objects.VisionDataManager { OID = 950, ObjectType_Int = (int)ObjectType.VisionDataManager };
+                case "Create": return new Data.Business.Objects.CameraBlobContainer { OID = 3000, ObjectType_Int = (int)ObjectType.CameraBlobContainer };
+                case "AssociationChanged_Int": AssociationArgs = args; return null;
+                case "BlobContainersAdd": return null;
+                default: return base.Invoke(method, args);
+            }
+        }
+    }
+
     public class ProxySessionTests
     {
         [Fact]
@@ -84,6 +104,22 @@ namespace ZALVIRIO.SCADA.SiplaceProProxy.Tests
             Assert.Throws<ArgumentException>(() => boards.ParentFolder = boards);
             session.Dispose();
             InProcessServer.Unregister("inproc://lineserver/Folders");
+        }
+
+        [Fact]
+        public void BlobContainerAssociationIsSentUnderItsOwnOid()
+        {
+            var server = DispatchProxy.Create<IVisionLineServer, VisionLineServer>();
+            InProcessServer.Register("inproc://visionserver/SiplacePro", server);
+            Session session = SessionManager.GetOrCreateSession(new EndpointAddress("inproc://visionserver/SiplacePro"));
+            var printer = (Printer)session.GetObject("Printers\\Printer1", ObjectServerType.Printer);
+            var container = new CameraBlobContainer(session);
+
+            session.VisionDataManager.BlobContainers.Add(printer.Identity, container);
+
+            Assert.Equal(container.OID, ((VisionLineServer)server).AssociationArgs[0]);
+            session.Dispose();
+            InProcessServer.Unregister("inproc://visionserver/SiplacePro");
         }
     }
 }

@@ -958,7 +958,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                     }
                     else
                     {
-		                GetChannel().AssociationChanged_Int( ServerObjectId, ParentId, ServerObjectId, (int)_aid ); 
+		                GetChannel().AssociationChanged_Int( OID, ParentId, ServerObjectId, (int)_aid ); 
                         SessionInstance.IsServiceAlive = true;
                         return;
                     }

@@ -720,7 +720,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
 					}
 
 					// OID is passed in the first position, as in the other calls; the association id is sent as its integer value.
-					GetChannel().  AssociationChanged_Int( ServerObjectId, this.ParentId, this.ServerObjectId, (int)_aid);
+					GetChannel().  AssociationChanged_Int( OID, this.ParentId, this.ServerObjectId, (int)_aid);
 
 					SessionInstance.IsServiceAlive = true;
 					break;

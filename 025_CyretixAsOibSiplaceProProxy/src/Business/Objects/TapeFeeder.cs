@@ -1569,7 +1569,7 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects
                         {
                         // The association id is sent as an int, using the value stored in _aid at
                         // construction.
-                        GetChannel().AssociationChanged_Int(base.ServerObjectId,base.ParentId,ServerObjectId,(int)_aid);
+                        GetChannel().AssociationChanged_Int(OID,base.ParentId,ServerObjectId,(int)_aid);
                         SessionInstance.IsServiceAlive = true;
                         break;
                     }
