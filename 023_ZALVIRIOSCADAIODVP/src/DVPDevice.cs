@@ -41,11 +41,12 @@ namespace ZALVIRIO.SCADA.IO.DVP
             int startaddr = GetPackageAddr(ioPackage);
             RegRange range = new RegRange(startaddr, startaddr + ioPackage.Length - 1);
             // Bit reads are widened to whole-word boundaries. The command therefore starts at the
-            // aligned range and covers its aligned length.
+            // aligned range and covers its aligned length; the start is written in the area's radix
+            // (octal for X/Y), the one CreateCmd parses it in.
             if (Area.ParentRegArea.RegDataType == RegDataType.Bit && commandType == CommandType.Read)
             {
                 range = ExTool.AddressAlignment(range, AddressAlignmentType.WORD);
-                cmd = CreateCmd(Area.ParentRegArea.AreaName + startaddr.ToString(), commandType, range.RangeLength);
+                cmd = CreateCmd(Area.ParentRegArea.AreaName + (Area.ParentRegArea.AddressType == AddressType.OCT ? startaddr.IntToOct() : startaddr.ToString()), commandType, range.RangeLength);
             }
             else
             {

@@ -19,6 +19,8 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
             using var slave = new RtuSlave();
             slave.Slave.Holding[4096 + 3] = 1500;   // D3 of a DVP is holding register 4099
             slave.Slave.Coils[2048 + 5] = true;     // M5 is coil 2053
+            slave.Slave.Coils[2048 + 49] = true;    // M49, in a package that starts at M45
+            slave.Slave.Inputs[1024 + 16] = true;   // X20 (octal) is discrete input 1040
             var config = new JObject
             {
                 ["ClassType"] = "ZALVIRIO.SCADA.IO.DVP.DVPConfig,ZALVIRIO.SCADA.IO.DVP.dll",
@@ -28,7 +30,10 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
             var device = Device("ZALVIRIO.SCADA.IO.DVP.DVPDevice,ZALVIRIO.SCADA.IO.DVP.dll", "DVP", "Dvp1", config, SerialChannel(slave.ComPort),
                 IoTag("D3", "Int16IOTag", "D", "3", "Int16"),
                 IoTag("D4", "Int16IOTag", "D", "4", "Int16"),
-                IoTag("M5", "BoolIOTag", "M", "5", "Boolean"));
+                IoTag("M5", "BoolIOTag", "M", "5", "Boolean"),
+                IoTag("M45", "BoolIOTag", "M", "45", "Boolean"),
+                IoTag("M49", "BoolIOTag", "M", "49", "Boolean"),
+                IoTag("X20", "BoolIOTag", "X", "20", "Boolean"));
             device["DeviceModels"] = "DVP";
             var project = Start(device);
             var io = Io(project);
@@ -36,6 +41,9 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
             {
                 Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Dvp1.D3")) == 1500 && (bool)io.ReadIOTag("IO.Dvp1.M5")),
                     $"{io.ReadIOTag("IO.Dvp1.D3")} {io.ReadIOTag("IO.Dvp1.M5")}");
+                // Bit packages are read from their 16-bit boundary: M45..M49 from M32, X20 (octal: bit 16) from X20.
+                Assert.True(WaitFor(() => (bool)io.ReadIOTag("IO.Dvp1.M49") && !(bool)io.ReadIOTag("IO.Dvp1.M45") && (bool)io.ReadIOTag("IO.Dvp1.X20")),
+                    $"{io.ReadIOTag("IO.Dvp1.M45")} {io.ReadIOTag("IO.Dvp1.M49")} {io.ReadIOTag("IO.Dvp1.X20")}");
                 Assert.True(io.WriteIOTag("IO.Dvp1.D4", 321));
                 Assert.True(WaitFor(() => slave.Slave.Holding[4096 + 4] == 321 && D(io.ReadIOTag("IO.Dvp1.D4")) == 321), $"{slave.Slave.Holding[4100]} {io.ReadIOTag("IO.Dvp1.D4")}");
             }
