@@ -29,14 +29,15 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
 
             SeqID = int.Parse(temp[1]);
             Time = temp[2].DateTimePares();
-            MachineName = temp[3];
+            LineName = temp[3];
+            MachineName = temp[4];
             // int.Parse throws on a non-numeric or missing field, so a short or malformed message
             // ends the constructor with an exception rather than a logged error.
-            ModuleNo=int.Parse(temp[4]);
-            LaneNo = temp[5];
-            MachineComServerName= temp[6];
-            ProgramName= temp[7];
-            ResponseTime = int.Parse(temp[8]);
+            ModuleNo=int.Parse(temp[5]);
+            LaneNo = temp[6];
+            MachineComServerName= temp[7];
+            ProgramName= temp[8];
+            ResponseTime = int.Parse(temp[9]);
         }
 
         public  DateTime Time { get; set; }
@@ -54,8 +55,8 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public override List<byte> Encoding()
         {
             StringBuilder stringBuilder = new StringBuilder();
-            // The field order here places LineName before MachineName, one field more than the
-            // parser reads, and a trailing tab follows ResponseTime.
+            // The field order here places LineName before MachineName, as the parser reads them,
+            // and a trailing tab follows ResponseTime.
             stringBuilder.Append($"{CommandName}\t{SeqID}\t{Time:yyyyMMddHHmmss}\t" +
                 $"{LineName}\t{MachineName}\t{ModuleNo}\t{LaneNo}\t" +
                 $"{MachineComServerName}\t{ProgramName}\t{ResponseTime}\t");

@@ -24,14 +24,15 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
             }
             SeqID = int.Parse(temp[1]);
             Result = temp[2].ResultToBool();
-            MachineName = temp[3];
-            ModuleNo = int.Parse(temp[4]);
-            LaneNo = temp[5];
-            ProgramName = temp[6];
-            // Both fields at positions 6 and 7 land in ProgramName, so the later one wins.
+            LineName = temp[3];
+            MachineName = temp[4];
+            ModuleNo = int.Parse(temp[5]);
+            LaneNo = temp[6];
             ProgramName = temp[7];
-            APIName = temp[8];
-            ErrorCode = temp[9];
+            // Both fields at positions 7 and 8 land in ProgramName, so the later one wins.
+            ProgramName = temp[8];
+            APIName = temp[9];
+            ErrorCode = temp[10];
 
         }
 

@@ -16,8 +16,8 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         }
         public HEADUSAGE(string str)
         {
-            // This parser reads MachineName at position 3, while Encoding writes LineName there,
-            // so the two layouts differ.
+            // The header is read as Encoding writes it: line name at position 3, then machine name
+            // and module number.
             var temp = str.Trim().Split('\r')[0].Split('\t');
             if (temp[0] != CommandName)
             {
@@ -27,8 +27,9 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
 
             SeqID = int.Parse(temp[1]);
             Time = temp[2].DateTimePares();
-            MachineName = temp[3];
-            ModuleNo = int.Parse(temp[4]);
+            LineName = temp[3];
+            MachineName = temp[4];
+            ModuleNo = int.Parse(temp[5]);
         }
 
         /// <summary>

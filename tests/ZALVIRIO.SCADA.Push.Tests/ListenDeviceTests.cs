@@ -44,7 +44,10 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 new JObject { ["ClassType"] = "ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface.BrilaNixNXTHostInterfaceDeviceConfig,ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface.dll" },
                 ListenChannel(port),
                 IoTag("State", "StringIOTag", "MCSTATECHANGE", "CurrentStatus", "String"),
-                IoTag("Machine", "StringIOTag", "MCSTATECHANGE", "MachineName", "String")));
+                IoTag("Machine", "StringIOTag", "MCSTATECHANGE", "MachineName", "String"),
+                IoTag("HeadMachine", "StringIOTag", "HEADUSAGE", "MachineName", "String"),
+                IoTag("Program", "StringIOTag", "AUTOPGCHANGE", "ProgramName", "String"),
+                IoTag("ProgramError", "StringIOTag", "AUTOPGCHANGE_ACK", "ErrorCode", "String")));
             var io = Io(project);
             try
             {
@@ -64,6 +67,14 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 Send(machine, split.Take(4).ToArray());
                 Send(machine, split.Skip(4).ToArray());
                 Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Nxt1.State") == "IDLE"), $"{io.ReadIOTag("IO.Nxt1.State")}");
+
+                // Messages that carry the line name before the machine name, as their Encoding writes them.
+                Send(machine, NxtFrame("HEADUSAGE\t5\t202403-05141000\tLINE1\tNXT-M4\t3\t0"));
+                Send(machine, NxtFrame("AUTOPGCHANGE\t6\t202403-05141100\tLINE1\tNXT-M3\t2\t1\tSRV1\tPROG-B\t30\t"));
+                Send(machine, NxtFrame("AUTOPGCHANGE_ACK\t7\tNG\tLINE1\tNXT-M3\t2\t1\tPROG-B\tPROG-B\tAPI1\tERR0001"));
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Nxt1.ProgramError") == "ERR0001"), $"{io.ReadIOTag("IO.Nxt1.ProgramError")}");
+                Assert.Equal("NXT-M4", (string)io.ReadIOTag("IO.Nxt1.HeadMachine"));
+                Assert.Equal("PROG-B", (string)io.ReadIOTag("IO.Nxt1.Program"));
             }
             finally
             {
