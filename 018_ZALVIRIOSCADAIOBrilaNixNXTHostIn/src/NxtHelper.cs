@@ -35,16 +35,16 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         }
 
         /// <summary>
-        /// 格式化时间(yyyyMM-ddHHmmss)
+        /// 格式化时间(yyyyMMddHHmmss 或 yyyyMM-ddHHmmss)
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
         public static DateTime DateTimePares(this string str)
         {
             DateTime time;
-            // The pattern is "yyyyM-ddHHmmss" with the current culture, so a month may have one or
-            // two digits and a dash must follow it.
-            if (DateTime.TryParseExact(str, "yyyyM-ddHHmmss", CultureInfo.CurrentCulture, DateTimeStyles.None, out time))
+            // The 14-digit "yyyyMMddHHmmss" the encoders write is read, and so is "yyyyM-ddHHmmss",
+            // where a month of one or two digits is followed by a dash.
+            if (DateTime.TryParseExact(str, new[] { "yyyyMMddHHmmss", "yyyyM-ddHHmmss" }, CultureInfo.CurrentCulture, DateTimeStyles.None, out time))
             {
                 return time;
             }

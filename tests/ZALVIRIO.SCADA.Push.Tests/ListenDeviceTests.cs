@@ -75,6 +75,10 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Nxt1.ProgramError") == "ERR0001"), $"{io.ReadIOTag("IO.Nxt1.ProgramError")}");
                 Assert.Equal("NXT-M4", (string)io.ReadIOTag("IO.Nxt1.HeadMachine"));
                 Assert.Equal("PROG-B", (string)io.ReadIOTag("IO.Nxt1.Program"));
+
+                // The 14-digit time the encoders write lands too.
+                Send(machine, NxtFrame("MCSTATECHANGE\t8\t20240305141212\tLINE1\tNXT-M3\t2\tIDLE\tRUN"));
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Nxt1.State") == "RUN"), $"{io.ReadIOTag("IO.Nxt1.State")}");
             }
             finally
             {
