@@ -906,9 +906,9 @@ namespace Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Caches
                         return obj;
                     }
                 }
-
-                return GetObject(nOid, true);
             }
+
+            return GetObject(nOid, true);
         }
 
         internal NamedObjectBase GetServerObject(int nOid)
