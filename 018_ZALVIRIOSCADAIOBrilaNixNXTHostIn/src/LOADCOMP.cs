@@ -41,10 +41,10 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public int ModuleNo { get; set; }
 
         /// <summary>
-        /// Rows are LOADCOMP objects rather than LOADCOMPONENT, so each row is written through
-        /// LOADCOMP's ToString.
+        /// Rows are of type LOADCOMPONENT, so each row is written through LOADCOMPONENT's
+        /// ToString.
         /// </summary>
-        public List<LOADCOMP> LOADCOMPs { get; set; }=new List<LOADCOMP>();
+        public List<LOADCOMPONENT> LOADCOMPs { get; set; }=new List<LOADCOMPONENT>();
 
         public override List<byte> Encoding()
         {
