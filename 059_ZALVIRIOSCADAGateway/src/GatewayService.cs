@@ -229,9 +229,7 @@ namespace ZALVIRIO.SCADA.Gateway
 
                     IRemoteMethod findMethod = null;
 
-                    var m = remoteMethod.Where(t => t.Key.Equals(request.RpcPara.MethodName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault()
-                        ?? remoteMethod.Where(t => t.Key.ToLower().Contains(request.RpcPara.MethodName.ToLower())).FirstOrDefault();
-                    findMethod = (m != null) ? m.FirstOrDefault() : null;
+                    findMethod = remoteMethod[methodName].FirstOrDefault();
                     if (findMethod == null && remoteMethod.Contains("RpcInvoke"))
                     {
                         findMethod = remoteMethod["RpcInvoke"].First();
