@@ -738,7 +738,7 @@ namespace ZALVIRIO.SCADA.Gateway
                 {
                     invokeMessage.ErrorMsg = "系统正在更新或其他软件在执行安装，命令为：" + checkOtherUpdate.ReturnBody + "，请稍后再试！";
 
-                    if (Directory.Exists(subTmpDir) && Path.GetFullPath(subTmpDir).StartsWith(Path.GetFullPath(Path.Combine(ScadaEnvironment.OSCommand.GetGatewayBaseDir(), "UpdateSoftwareTmp"))))
+                    if (Directory.Exists(subTmpDir) && Path.GetFullPath(subTmpDir).StartsWith(Path.GetFullPath(Path.Combine(ScadaEnvironment.OSCommand.GetGatewayBaseDir(), "UpdateSoftwareTmp") + "/")))
                     {
                         Directory.Delete(subTmpDir, true);
                     }
