@@ -6,7 +6,9 @@ using System.ServiceModel;
 using Cyretix.As.Oib.Common.ServiceModel;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Architecture.Objects;
 using Cyretix.As.Oib.SiplacePro.Contracts.Service.Business.Objects;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Interfaces;
 using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Objects;
+using Cyretix.As.Oib.SiplacePro.Proxy.Architecture.Rollback;
 using Cyretix.As.Oib.SiplacePro.Proxy.Business.Objects;
 using Cyretix.As.Oib.SiplacePro.Proxy.Types;
 using Xunit;
@@ -71,6 +73,24 @@ namespace ZALVIRIO.SCADA.SiplaceProProxy.Tests
         }
     }
 
+    public interface IPlacementOffsetLineServer : IPrinterLineServer, IPlacementOffset { }
+
+    /// <summary>The printer stand-in that also creates placement offsets from the data it is sent.</summary>
+    public class PlacementOffsetLineServer : PrinterLineServer
+    {
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            if (method.Name == "CreateWithInitialData")
+            {
+                var data = (Data.Business.Objects.PlacementOffset)args[0];
+                data.OID = 4000;
+                data.ObjectType_Int = (int)ObjectType.PlacementOffset;
+                return data;
+            }
+            return base.Invoke(method, args);
+        }
+    }
+
     public class ProxySessionTests
     {
         [Fact]
@@ -120,6 +140,23 @@ namespace ZALVIRIO.SCADA.SiplaceProProxy.Tests
             Assert.Equal(container.OID, ((VisionLineServer)server).AssociationArgs[0]);
             session.Dispose();
             InProcessServer.Unregister("inproc://visionserver/SiplacePro");
+        }
+
+        [Fact]
+        public void UndoneChangeIsRedoneByUndoingAgain()
+        {
+            var server = DispatchProxy.Create<IPlacementOffsetLineServer, PlacementOffsetLineServer>();
+            InProcessServer.Register("inproc://offsetserver/SiplacePro", server);
+            Session session = SessionManager.GetOrCreateSession(new EndpointAddress("inproc://offsetserver/SiplacePro"));
+            var offset = new PlacementOffset(null, 1.5, null, session);
+            var operation = new UndoOperation(new UndoProperty(PropertyId.PlacementOffset_OffsetX, 0.5));
+
+            ((IUndo)offset).Undo(operation);
+            Assert.Equal(0.5, offset.OffsetX);
+            ((IUndo)offset).Undo(operation);
+            Assert.Equal(1.5, offset.OffsetX);
+            session.Dispose();
+            InProcessServer.Unregister("inproc://offsetserver/SiplacePro");
         }
     }
 }
