@@ -419,8 +419,14 @@ namespace ZALVIRIO.SCADA.IO.FX
                     if (area.RegDataType == RegDataType.Boolean)
                     {
                         // Boolean packages never merge (see CanAddToWriteIoPackage), so the first
-                        // parameter alone decides force on or off.
-                        if (paras[0] == 0)
+                        // parameter alone decides force on or off. A bit of a word register (D_Bit)
+                        // cannot be forced: its word is read first, and HandleResponse writes it
+                        // back with that bit changed.
+                        if (area.ParentRegArea.AddressWidth != AddressWidth.Bit)
+                        {
+                            fXCmd.FxCommand = FXCommands.FxCmdRead;
+                        }
+                        else if (paras[0] == 0)
                         {
                             fXCmd.FxCommand = FXCommands.FxCmdForceOff;
                         }
@@ -446,7 +452,7 @@ namespace ZALVIRIO.SCADA.IO.FX
                 fXCmd.DataLength = area.ParentRegArea.RegDataType == RegDataType.Boolean ? ExTool.AddrAlgin(len, GetRegAddr(ioPackage.IoAddresses[0]), AddressWidth.Word) : len;
                 fXCmd.Address = addr;
                 ResponseInfo responseInfo = null;
-                if (commandType == CommandType.WriteRead)
+                if (fXCmd.FxCommand == FXCommands.FxCmdRead)
                 {
                     // Read replies run up to ETX (0x03). The length callback always returns 2.
                     responseInfo = new ResponseInfo
@@ -469,7 +475,9 @@ namespace ZALVIRIO.SCADA.IO.FX
 
                 return new CommandInfo(fXCmd.Encoding().ToArray(), commandType)
                 {
-                    ResponseInfos = new ResponseInfo[] { responseInfo }
+                    ResponseInfos = new ResponseInfo[] { responseInfo },
+                    // The word write that follows the read of a word bit; HandleResponse fills it in.
+                    NextCommandInfo = commandType == CommandType.Write && fXCmd.FxCommand == FXCommands.FxCmdRead ? new CommandInfo(new byte[] { }, commandType) { ResponseInfos = new ResponseInfo[] { new ResponseInfo { ResponseType = ResponseType.EndFlag, EndFlags = new byte[] { 0x06 } } } } : null
                 };
             }
             catch (Exception ex)
@@ -489,6 +497,25 @@ namespace ZALVIRIO.SCADA.IO.FX
             };
             if (fXResponse.ErrorMsg == null)
             {
+                if (deviceCommand.CommandType == CommandType.Write && deviceCommand.CommandInfo.NextCommandInfo != null)
+                {
+                    // The word of a word bit was read: the next command writes it back with only
+                    // that bit changed.
+                    var item = deviceCommand.IoPackage.IoAddresses[0];
+                    item.GetWriteValue(out bool on);
+                    int bit = 1 << int.Parse(item.BitNo);
+                    deviceCommand.CommandInfo.NextCommandInfo.Content = new FXCmd
+                    {
+                        CommandType = CommandType.Write,
+                        FxCommand = FXCommands.FxCmdWrite,
+                        FxType = ((FXConfig)PlcProtocolConfig).FXType,
+                        CommunicationModel = ((FXConfig)PlcProtocolConfig).CommunicationModel,
+                        RegArea = fXResponse.RegArea,
+                        DataLength = 1,
+                        Address = GetPackageStartAddr(deviceCommand.IoPackage),
+                        WriteParams = new List<int> { on ? fXResponse.Data[0] | bit : fXResponse.Data[0] & ~bit }
+                    }.Encoding().ToArray();
+                }
 
                 // Only reads carry data to parse. Successful writes fall through with IsSuccess
                 // true.

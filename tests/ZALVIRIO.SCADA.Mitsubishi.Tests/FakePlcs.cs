@@ -198,7 +198,7 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
     /// <summary>
     /// FX programming-port peer on a pty: STX cmd address [count data] ETX sum. Memory is the FX2N
     /// map the driver addresses (M from 0, Y 0x180, X 0x240, D 0x4000 low byte first); force on/off
-    /// carry the byte-swapped bit number with the area's bit base in the low byte.
+    /// carry the byte-swapped bit number with the area's bit base in the low byte (NAK for another base).
     /// </summary>
     internal sealed class FxPlc : PtyPlc
     {
@@ -242,7 +242,8 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
                     return new byte[] { 0x06 };
                 case '7':
                 case '8':
-                    SetBit(BitBase[addr & 0xFF], addr >> 8, s[1] == '7');
+                    if (!BitBase.TryGetValue(addr & 0xFF, out int area)) return new byte[] { 0x15 };
+                    SetBit(area, addr >> 8, s[1] == '7');
                     return new byte[] { 0x06 };
             }
             return new byte[] { 0x15 };

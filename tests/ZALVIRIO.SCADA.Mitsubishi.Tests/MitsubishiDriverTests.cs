@@ -88,6 +88,27 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
                 project.Stop();
             }
         }
+        [Fact]
+        public void FX_WritesBitOfDataRegister_ChangesOnlyThatBit()
+        {
+            using var plc = new FxPlc();
+            plc.SetD(100, 0x0101);
+            var project = Start(Device("FX", "FX", new JObject { ["FXType"] = "FX2N", ["CommunicationModel"] = "FXCPU" }, SerialChannel(plc.ComPort),
+                IoTagJson("D100_3", "BoolIOTag", "D_Bit", "100", "Boolean", bitNo: "3"), IoTagJson("D100_8", "BoolIOTag", "D_Bit", "100", "Boolean", bitNo: "8")));
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => (bool)io.ReadIOTag("IO.Plc1.D100_8") && !(bool)io.ReadIOTag("IO.Plc1.D100_3")), $"{io.ReadIOTag("IO.Plc1.D100_8")}");
+                Assert.True(io.WriteIOTag("IO.Plc1.D100_3", true));
+                Assert.True(WaitFor(() => plc.GetD(100) == 0x0109), $"D100={plc.GetD(100):X4}");
+                Assert.True(io.WriteIOTag("IO.Plc1.D100_8", false));
+                Assert.True(WaitFor(() => plc.GetD(100) == 0x0009), $"D100={plc.GetD(100):X4}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
     }
 
     /// <summary>

@@ -53,6 +53,7 @@ namespace ZALVIRIO.SCADA.IOCore.ExTool
 
         /// <summary>
         /// The number after the area letters, read in the area's base: ("D100", DEC) = 100,
+        /// ("D_Bit100", DEC) = 100 (a bit view's name may hold "_"),
         /// ("X17", OCT) = 15, ("B0A", HEX) = 10 (a hex number must start with a digit, so the area
         /// letters are not taken for digits). 0 when nothing can be read.
         /// </summary>
@@ -70,17 +71,17 @@ namespace ZALVIRIO.SCADA.IOCore.ExTool
                 switch (addressType)
                 {
                     case AddressType.OCT:
-                        digits = Regex.Match(name, @"(?<=^[a-zA-Z]*)[0-7]+").Value;
+                        digits = Regex.Match(name, @"(?<=^[a-zA-Z_]*)[0-7]+").Value;
                         return digits.Length > 0 ? Convert.ToInt32(digits, 8) : 0;
                     case AddressType.HEX:
                     case AddressType.MixHex:
-                        digits = Regex.Match(name, @"(?<=^[a-zA-Z]*)\d[0-9a-fA-F]*").Value;
+                        digits = Regex.Match(name, @"(?<=^[a-zA-Z_]*)\d[0-9a-fA-F]*").Value;
                         return digits.Length > 0 ? Convert.ToInt32(digits, 16) : 0;
                     case AddressType.BIN:
-                        digits = Regex.Match(name, @"(?<=^[a-zA-Z]*)[01]+").Value;
+                        digits = Regex.Match(name, @"(?<=^[a-zA-Z_]*)[01]+").Value;
                         return digits.Length > 0 ? Convert.ToInt32(digits, 2) : 0;
                     default:
-                        digits = Regex.Match(name, @"(?<=^[a-zA-Z]*)\d+").Value;
+                        digits = Regex.Match(name, @"(?<=^[a-zA-Z_]*)\d+").Value;
                         return digits.Length > 0 ? int.Parse(digits) : 0;
                 }
             }
