@@ -238,10 +238,9 @@ namespace SCADA.Comm
                                     break;
                                 }
                             }
+                            // Bytes that do not yet form a complete message stay in the buffer,
+                            // so a message split across two reads is completed by the next one.
                             OnDataReceived(session);
-                            // Bytes that did not form a complete message are dropped here, so a
-                            // message split across two reads is lost.
-                            session.ReceiveBuffer.Clear();
                             session.Socket.BeginReceive(session.SocketBuff, 0, 0, SocketFlags.None, new AsyncCallback(SocketReceived), session);
                         }
                     }
