@@ -185,6 +185,7 @@ namespace SCADA.Drive.DL
                         }
                     }
                 }
+                StoreRegs(items);
             }
             else if (type == M_ME_ND_1)
             {
@@ -232,7 +233,21 @@ namespace SCADA.Drive.DL
                     CreateReg(items, temp, value);
                 }
             }
-           
+            StoreRegs(items);
+        }
+
+        /// <summary>
+        /// Keeps the received values in the device's registers of the same names; a register not
+        /// listened to yet is added.
+        /// </summary>
+        private void StoreRegs(List<RegInfo> items)
+        {
+            foreach (var item in items)
+            {
+                AddVarToListenReg(item.RegName, item);
+                ListenReg[item.RegName].LastUpdateTime = DateTime.Now;
+                ListenReg[item.RegName].Float = item.Float;
+            }
         }
 
         private void CreateReg(List<RegInfo> items,int addr, float? val)
