@@ -123,45 +123,44 @@ namespace SCADA.SECS
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.Int64)
                     {
-                        // Wire order is big-endian. The bytes are reversed to match the order
-                        // BitConverter reads on a little-endian machine.
-                        msgBody.Message = BitConverter.ToInt64(msgCode.ToArray().Reverse().ToArray(), 0);
+                        // A numeric item holds one or more values (see NumericValues).
+                        msgBody.Message = NumericValues(msgCode, 8, BitConverter.ToInt64);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.Int32)
                     {
-                        msgBody.Message = BitConverter.ToInt32(msgCode.ToArray().Reverse().ToArray(), 0);
+                        msgBody.Message = NumericValues(msgCode, 4, BitConverter.ToInt32);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.Int16)
                     {
-                        msgBody.Message = BitConverter.ToInt16(msgCode.ToArray().Reverse().ToArray(), 0);
+                        msgBody.Message = NumericValues(msgCode, 2, BitConverter.ToInt16);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.SByte)
                     {
-                        msgBody.Message = msgCode.First();
+                        msgBody.Message = NumericValues(msgCode, 1, (b, i) => b[i]);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.Double)
                     {
-                        msgBody.Message = BitConverter.ToDouble(msgCode.ToArray().Reverse().ToArray(), 0);
+                        msgBody.Message = NumericValues(msgCode, 8, BitConverter.ToDouble);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.Float)
                     {
-                        msgBody.Message = BitConverter.ToSingle(msgCode.ToArray().Reverse().ToArray(), 0);
+                        msgBody.Message = NumericValues(msgCode, 4, BitConverter.ToSingle);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.UInt64)
                     {
-                        msgBody.Message = BitConverter.ToUInt64(msgCode.ToArray().Reverse().ToArray(), 0);
+                        msgBody.Message = NumericValues(msgCode, 8, BitConverter.ToUInt64);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.UInt32)
                     {
-                        msgBody.Message = BitConverter.ToUInt32(msgCode.ToArray().Reverse().ToArray(), 0);
+                        msgBody.Message = NumericValues(msgCode, 4, BitConverter.ToUInt32);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.UInt16)
                     {
-                        msgBody.Message = BitConverter.ToUInt16(msgCode.ToArray().Reverse().ToArray(), 0);
+                        msgBody.Message = NumericValues(msgCode, 2, BitConverter.ToUInt16);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.Byte)
                     {
-                        msgBody.Message = msgCode.First();
+                        msgBody.Message = NumericValues(msgCode, 1, (b, i) => b[i]);
                     }
 
                     // Advances by the bytes actually taken, which can be fewer than BodyItemCount.
@@ -173,6 +172,17 @@ namespace SCADA.SECS
             else
                 return null;
 
+        }
+
+        /// <summary>
+        /// The values of a numeric item, each size bytes in big-endian wire order (reversed for
+        /// BitConverter on a little-endian machine): one value alone, several as an array in wire
+        /// order, none as null.
+        /// </summary>
+        private static object NumericValues<T>(List<byte> data, int size, Func<byte[], int, T> read)
+        {
+            var values = Enumerable.Range(0, data.Count / size).Select(i => read(data.Skip(i * size).Take(size).Reverse().ToArray(), 0)).ToArray();
+            return values.Length == 0 ? null : values.Length == 1 ? (object)values[0] : values;
         }
 
         public SECSFormatCode FormatCode { get; set; }
@@ -372,7 +382,8 @@ namespace SCADA.SECS
                 }
                 else
                 {
-                    sb.Append(string.Format("{0} '{1}'>\r\n", this.BodyItemCount, Convert.ToString(Message)));
+                    // Several numeric values print separated by spaces.
+                    sb.Append(string.Format("{0} '{1}'>\r\n", this.BodyItemCount, Message is Array values ? string.Join(" ", values.Cast<object>()) : Convert.ToString(Message)));
                 }
 
             }
