@@ -51,9 +51,9 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
                 var alarmRecord = GetAlarmRecord(alarm);
 
                 // The trend must run in the configured direction. For Increase, that means the new
-                // value is below the old one, and the flag is cleared unless IsOneWay is set.
-                var isTrendChange = (RateOneWayType == RateOneWayType.Increase && newValue < oldValue)
-                    || (RateOneWayType == RateOneWayType.Decrease && newValue > oldValue);
+                // value is above the old one, and the flag is cleared unless IsOneWay is set.
+                var isTrendChange = (RateOneWayType == RateOneWayType.Increase && newValue > oldValue)
+                    || (RateOneWayType == RateOneWayType.Decrease && newValue < oldValue);
 
                 isTrendChange &= IsOneWay;
 
