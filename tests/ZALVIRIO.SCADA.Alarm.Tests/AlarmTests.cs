@@ -106,6 +106,7 @@ namespace ZALVIRIO.SCADA.Alarm.Tests
             // AnalogDeviation 50 ± 5, dead band 1: 56 deviates, 50 is back inside.
             RaiseAndRecover("Alarm.FlowDeviation", () => tags.WriteTag("Tag.Demo.Flow", 56.0), () => tags.WriteTag("Tag.Demo.Flow", 50.0));
             // AnalogRate, one-way rising, absolute limit 5: a rise of 2 is too slow, one of 18 is not.
+            // Its no-change limit names a tag, not yet known while the alarm file is read.
             RaiseAndRecover("Alarm.LevelSlow", () => { tags.WriteTag("Tag.Demo.Level", 10.0); tags.WriteTag("Tag.Demo.Level", 12.0); },
                 () => tags.WriteTag("Tag.Demo.Level", 30.0));
             Assert.Single(seen, r => Active(r, "Alarm.LevelSlow"));

@@ -126,7 +126,7 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
                     bool flag = _noChangeLowLimit == null;
                     _noChangeLowLimit = value;
                     if (!flag)
-                        UpdateNoChangeLimitValue();
+                        NoChangeLimitChnaged();
                 }
             }
         }
@@ -139,7 +139,7 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
                 {
                     return;
                 }
-                if (LinkTag != null)
+                if (NoChangedLimitLinkTag != null)
                 {
                     //switch off
                     NoChangedLimitLinkTag.ValueChanged -= new EventHandler<TagChangedEventArgs>(NoChangeLimitLinkTag_ValueChanged);
@@ -173,7 +173,7 @@ namespace ZALVIRIO.SCADA.Alarm.Rules.RuleItems
                 {
                     this.NoChangedLimitLinkTag = tag;
                     NoChangedLimitLinkTag.ValueChanged += new EventHandler<TagChangedEventArgs>(NoChangeLimitLinkTag_ValueChanged);
-                    NoChangeLimitValue = (int)tag.Value;
+                    NoChangeLimitValue = (int)Convert.ToDouble(tag.Value);
                 }
             }
         }
