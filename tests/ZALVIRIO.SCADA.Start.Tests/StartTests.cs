@@ -6,6 +6,7 @@ using System.Text;
 using Xunit;
 using ZALVIRIO.SCADA.Common;
 using ZALVIRIO.SCADA.Common.Event;
+using ZALVIRIO.SCADA.Common.Object;
 using ZALVIRIO.SCADA.Common.PlugIn;
 using ZALVIRIO.SCADA.Common.Repository;
 using ZALVIRIO.SCADA.Event;
@@ -176,6 +177,23 @@ namespace ZALVIRIO.SCADA.Start.Tests
             Assert.Equal(2, all.Received.Count);
             Assert.Equal("A", ((EventArg)Assert.Single(onlyA.Received)).FullName);
             manager.Stop();
+        }
+
+        private class Node : BaseObject
+        {
+            private readonly string _fullName;
+            public Node(IBaseObject parent, string fullName) { Parent = parent; _fullName = fullName; }
+            public override string FullName => _fullName;
+        }
+
+        [Fact]
+        public void UidResource_AutoIdsAskedForAtOnce_AreAllDistinct()
+        {
+            var root = new Node(null, "UidRoot");
+            var prefix = "Uid" + Guid.NewGuid().ToString("N");
+            var ids = new System.Collections.Concurrent.ConcurrentBag<long>();
+            System.Threading.Tasks.Parallel.For(0, 100000, i => ids.Add(UidResource.GetNextUid(new Node(root, prefix + "." + i))));
+            Assert.Equal(100000, ids.Distinct().Count());
         }
 
         [Fact]

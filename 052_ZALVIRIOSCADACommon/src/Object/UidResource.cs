@@ -72,10 +72,8 @@ namespace ZALVIRIO.SCADA.Common.Object
 
             lock (LockObj)
             {
-                _nextId++;
+                return ++_nextId;
             }
-
-            return _nextId;
         }
 
         /// <summary>
