@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZALVIRIO.SCADA.Common;
+using ZALVIRIO.SCADA.DataService.OPCUAServer;
 
 namespace ZALVIRIO.SCADA.DataService.Tests
 {
@@ -47,6 +49,24 @@ namespace ZALVIRIO.SCADA.DataService.Tests
             var values = new JArray { new JObject { ["Key"] = "OPCUALink.Counter", ["Value"] = "11" } };
             _fx.OpcUaSession.Send(new JObject { ["MELLARIAOpcUaServerDatas"] = values.ToString() }.ToString());
             Assert.True(DataServiceFixture.WaitFor(() => Convert.ToDouble(tag.Value) == 11));
+        }
+
+        [Fact]
+        public void CacheReplay_CallerTurnedAwayWhileOneRuns_LeavesItMarkedRunning()
+        {
+            var client = ((OPCUAServerChannel)((GroupLink)_fx.Project.Objects["DataService.OPCUALink"]).Channel).SendClient;
+            var running = typeof(SendClient).GetField("_countLock", BindingFlags.NonPublic | BindingFlags.Instance);
+            // As while another caller replays the cache.
+            running.SetValue(client, 1);
+            try
+            {
+                client.LoadCacheMsg();
+                Assert.Equal(1, running.GetValue(client));
+            }
+            finally
+            {
+                running.SetValue(client, 0);
+            }
         }
     }
 }

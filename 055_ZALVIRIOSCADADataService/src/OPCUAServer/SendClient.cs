@@ -201,14 +201,13 @@ namespace ZALVIRIO.SCADA.DataService.OPCUAServer
 
         public void LoadCacheMsg()
         {
+            //如果标志位为0，则将其置为1，表示加载缓存的线程开始执行
+            if (Interlocked.CompareExchange(ref _countLock, 1, 0) != 0)
+            {
+                return;
+            }
             try
             {
-                //如果标志位为0，则将其置为1，表示加载缓存的线程开始执行
-                if (Interlocked.CompareExchange(ref _countLock, 1, 0) != 0)
-                {
-                    return;
-                }
-
                 var cachedDatas = GetCacheData();
                 if (cachedDatas == null || cachedDatas.Count == 0) return;
                 foreach (var cachedData in cachedDatas)
