@@ -17,7 +17,7 @@ namespace ZALVIRIO.SCADA.HMI
         {
             _project = project;
             _hmiConfig = hmiConfig;
-            
+            ViewsDir = Path.Combine(project.ProjectDir, HMIConfig.ViewFolder);
         }
 
         public bool QueryIfExist(string viewName)

@@ -65,6 +65,21 @@ namespace ZALVIRIO.SCADA.HMI.Tests
         }
 
         [Fact]
+        public void FilesManager_NamedView_IsFoundInTheProjectViewsFolder()
+        {
+            using (var run = HMIFixture.Start())
+            {
+                var views = Path.Combine(run.Project.ProjectDir, "Views");
+                Directory.CreateDirectory(views);
+                File.WriteAllText(Path.Combine(views, "Main.svg"), "<svg/>");
+                var files = new FilesManager(run.Project, run.Project.PlugIns.OfType<HMIServer>().Single().HMIConfig);
+                var name = "Main";
+                Assert.True(files.QueryIfExist(name));
+                Assert.Equal(Path.Combine(views, "Main.svg"), files.GetFirstSvgFullPath(ref name));
+            }
+        }
+
+        [Fact]
         public void TagWebSocket_SendsSummaryOnConnect_AndAnswersHeartbeat()
         {
             using (var run = HMIFixture.Start())
