@@ -33,8 +33,7 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                     new RegRange(0, 65535)
                 }
             });
-            // "0" is parsed by Enum.Parse as the number 0, which is not a named ModbusAddressType
-            // member, so reads in this area send function code 0 rather than 01.
+            // "0" is the coil prefix; reads through this name send function code 01.
             RegAreas.Add(new RegArea()
             {
                 AreaName = "0",
@@ -63,8 +62,7 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                     new RegRange(0, 65535)
                 }
             });
-            // "1" parses as numeric value 1, so reads through this name send function code 01
-            // (coils), not 02.
+            // "1" is the discrete input prefix; reads through this name send function code 02.
             RegAreas.Add(new RegArea()
             {
                 AreaName = "1",
@@ -96,8 +94,7 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                     new RegRange(0, 65535)
                 }
             });
-            // "4" parses as numeric value 4, so reads through this name send function code 04
-            // (input registers), not 03.
+            // "4" is the holding register prefix; reads through this name send function code 03.
             RegAreas.Add(new RegArea()
             {
                 AreaName = "4",
@@ -129,8 +126,7 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
                     new RegRange(0, 65535)
                 }
             });
-            // "3" parses as numeric value 3, so reads through this name send function code 03
-            // (holding registers), not 04.
+            // "3" is the input register prefix; reads through this name send function code 04.
             RegAreas.Add(new RegArea()
             {
                 AreaName = "3",

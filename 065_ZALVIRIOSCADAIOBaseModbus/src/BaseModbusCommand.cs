@@ -14,9 +14,17 @@ namespace ZALVIRIO.SCADA.IO.BaseModbus
         /// <returns></returns>
         protected byte GetModbusFuctionCode()
         {
-            // Throws ArgumentException when AreaName is neither a member name nor a number.
-            // Numeric names parse as their number even without a matching member.
-            ModbusAddressType ModbusType = (ModbusAddressType)Enum.Parse(typeof(ModbusAddressType), RegArea.AreaName);
+            // Numeric names are the Modbus address prefixes (0x coils, 1x discrete inputs,
+            // 3x input registers, 4x holding registers). Other names go through Enum.Parse, which
+            // throws ArgumentException when a name is neither a member name nor a number.
+            ModbusAddressType ModbusType = RegArea.AreaName switch
+            {
+                "0" => ModbusAddressType.C,
+                "1" => ModbusAddressType.DI,
+                "3" => ModbusAddressType.IR,
+                "4" => ModbusAddressType.HR,
+                _ => (ModbusAddressType)Enum.Parse(typeof(ModbusAddressType), RegArea.AreaName)
+            };
             // Reads take their code from the area; writes take it from the ModbusCmdCode field,
             // which the caller must set.
             if (CommandType == CommandType.Read) return (byte)ModbusType;

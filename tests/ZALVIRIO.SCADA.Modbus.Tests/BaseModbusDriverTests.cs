@@ -1,6 +1,9 @@
 using System;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using ZALVIRIO.SCADA.IO.BaseModbus;
+using ZALVIRIO.SCADA.IOCore.Command;
+using ZALVIRIO.SCADA.IOCore.Device;
 using static ZALVIRIO.SCADA.Modbus.Tests.ModbusFixture;
 
 namespace ZALVIRIO.SCADA.Modbus.Tests
@@ -78,6 +81,17 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
             {
                 project.Stop();
             }
+        }
+
+        [Theory]
+        [InlineData("0", 0x01)]
+        [InlineData("1", 0x02)]
+        [InlineData("3", 0x04)]
+        [InlineData("4", 0x03)]
+        public void Rtu_ReadOfANumericArea_SendsTheFunctionCodeOfItsModbusPrefix(string areaName, byte functionCode)
+        {
+            var cmd = new ModbusRtuCommand { DeviceAddress = 1, RegArea = new RegArea { AreaName = areaName }, CommandType = CommandType.Read, DataLength = 1 };
+            Assert.Equal(functionCode, cmd.Encoding()[1]);
         }
 
         [Fact]
