@@ -759,15 +759,18 @@ namespace ZALVIRIO.SCADA.IO.OPCUA
             switch (OpcUaConfig.StringFormat)
             {
                 case StringFormat.ASCII:
-                    // The UTF-8 bytes are decoded with the target encoding. For non-ASCII text,
-                    // this changes the characters themselves.
-                    result = Encoding.ASCII.GetString(Encoding.UTF8.GetBytes(srcValue));
+                    // The text goes through the target encoding and back, so it keeps what that
+                    // encoding can hold; a character it cannot hold becomes '?'.
+                    result = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(srcValue));
                     break;
                 case StringFormat.GB2312:
-                    result = Encoding.GetEncoding("gb2312").GetString(Encoding.UTF8.GetBytes(srcValue));
+                    // gb2312 is a code page encoding, which .NET serves only once its provider
+                    // is registered.
+                    Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+                    result = Encoding.GetEncoding("gb2312").GetString(Encoding.GetEncoding("gb2312").GetBytes(srcValue));
                     break;
                 case StringFormat.Unicode:
-                    result = Encoding.Unicode.GetString(Encoding.UTF8.GetBytes(srcValue));
+                    result = Encoding.Unicode.GetString(Encoding.Unicode.GetBytes(srcValue));
                     break;
                 default:
                     result = srcValue;

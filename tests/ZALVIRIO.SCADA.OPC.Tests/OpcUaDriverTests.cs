@@ -20,6 +20,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
         private readonly BaseDataVariableState _temp;
         private readonly BaseDataVariableState _setpoint;
         private readonly BaseDataVariableState _mode;
+        private readonly BaseDataVariableState _text;
 
         public OpcUaDriverTests()
         {
@@ -28,6 +29,7 @@ namespace ZALVIRIO.SCADA.OPC.Tests
             _setpoint = Node(nodes, "ns=2;s=Setpoint", 0);
             Node(nodes, "ns=2;s=Arr", new[] { 4, 5, 6 });
             _mode = Node(nodes, "ns=2;s=Mode", (byte)0);
+            _text = Node(nodes, "ns=2;s=Text", "");
             _server.AddNodeManager(nodes);
             _server.Start($"opc.tcp://localhost:{_port}");
         }
@@ -96,6 +98,27 @@ namespace ZALVIRIO.SCADA.OPC.Tests
                 Assert.True(WaitFor(() => Quality(project, "IO.Ua1.Mode") == 1), $"{Quality(project, "IO.Ua1.Mode")}");
                 Assert.True(io.WriteIOTag("IO.Ua1.Mode", 7));
                 Assert.True(WaitFor(() => Equals(_mode.Value, (byte)7)), $"{_mode.Value} ({_mode.Value?.GetType()})");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Theory]
+        [InlineData("Unicode")]
+        [InlineData("GB2312")]
+        public void Write_StringInAStringFormatThatHoldsIt_ReachesTheNodeUnchanged(string stringFormat)
+        {
+            var device = Device("Poll", IoTag("Text", "StringIOTag", "ns=2;s=Text", "String"));
+            device["ProtocolConfig"]["StringFormat"] = stringFormat;
+            var project = Start(device, "IO.sproj");
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => Quality(project, "IO.Ua1.Text") == 1), $"{Quality(project, "IO.Ua1.Text")}");
+                Assert.True(io.WriteIOTag("IO.Ua1.Text", "温度 OK"));
+                Assert.True(WaitFor(() => Equals(_text.Value, "温度 OK")), $"{_text.Value}");
             }
             finally
             {
