@@ -114,5 +114,23 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
             Assert.Equal("Tag.Demo.Increase", Call("GetElementLinkTag", night, "Count").Value<string>());
             Assert.Equal(250.75, Call("GetRecordValues", Setpoints, "High")[0].Value<double>());
         }
+
+        [Fact]
+        public void DescriptionsWithCommasAreThereAfterTheModuleLoadsItsFileAgain()
+        {
+            const string day = "Recipe.Line1.Sub.Day";
+            Assert.True(Call("CreateRecipe", day, "day, full load").Value<bool>());
+            Assert.True(Call("AddElement", day, "Count", 9, "Tag.Demo.Increase", "parts, per hour").Value<bool>());
+            Assert.True(Call("AddRecord", day, "R1", new object[] { 5 }, "first, slow").Value<bool>());
+
+            var server = _project.Project.PlugIns.OfType<RecipeServer>().Single();
+            Assert.True(server.Load(server.FileName));
+
+            var model = Call("GetRecipeHMIModel", day);
+            Assert.Equal("day, full load", model["Description"].Value<string>());
+            Assert.Equal("first, slow", model["Records"][0]["Description"].Value<string>());
+            Assert.Equal("parts, per hour", model["Records"][0]["Elements"][0]["Description"].Value<string>());
+            Assert.Equal(5L, model["Records"][0]["Elements"][0]["Value"].Value<long>());
+        }
     }
 }

@@ -13,8 +13,8 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
     public class RecipeHelper
     {
         /// <summary>
-        /// Marker that replaces commas inside values so they survive CSV splitting; "1,5" is stored
-        /// as "1&amp;^5" and restored on load.
+        /// Marker that replaces commas inside values and descriptions so they survive CSV splitting;
+        /// "1,5" is stored as "1&amp;^5" and restored on load.
         /// </summary>
         public static readonly string SpcNum = "&^";
 
@@ -200,7 +200,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
             }
 
             element.LinkTagFullName = strs[2];
-            element.Description = strs[3];
+            element.Description = strs[3].Replace(SpcNum, ",");
 
             recipe.AddRecipeElement(element);
 
@@ -247,7 +247,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                     {
                         // Relies on line 1 having created at least as many records as there are
                         // description columns.
-                        recipe.Records[i - 4].Description = strs[i];
+                        recipe.Records[i - 4].Description = strs[i].Replace(SpcNum, ",");
                     }
                 }
             }
@@ -267,7 +267,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                 return null;
             }
             Recipe rec = RecipeHelper.GenerateRecipe(strs[0].Substring(rootGroup.Name.Length + 1), rootGroup);
-            rec.Description = strs[1];
+            rec.Description = strs[1].Replace(SpcNum, ",");
 
             return rec;
         }
@@ -355,14 +355,14 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
         {
             StringBuilder sb = new StringBuilder();
 
-            sb.AppendLine(string.Format("{0},{1}", recipe.FullName, recipe.Description));
+            sb.AppendLine(string.Format("{0},{1}", recipe.FullName, recipe.Description?.Replace(",", SpcNum)));
 
             List<string> recordNames = new List<string>();
             List<string> recordDesps = new List<string>();
             foreach (Record re in recipe.Records)
             {
                 recordNames.Add(re.Name);
-                recordDesps.Add(re.Description);
+                recordDesps.Add(re.Description?.Replace(",", SpcNum));
             }
             string bindToSignals = string.Join(",", recordNames);
             string recordDesp = string.Join(",", recordDesps);
@@ -383,7 +383,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                 Object[] objs = el.Values;
                 if (objs == null || objs.Length == 0)
                 {
-                    sb.AppendLine(string.Format("{0},{1},{2},{3}", el.Name, el.DataType.ToString(), el.LinkTagFullName, el.Description));
+                    sb.AppendLine(string.Format("{0},{1},{2},{3}", el.Name, el.DataType.ToString(), el.LinkTagFullName, el.Description?.Replace(",", SpcNum)));
                 }
                 else
                 {
@@ -404,7 +404,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                     }
                     string tempObj = sbObj.ToString();
                     tempObj = tempObj.Remove(tempObj.Length - 1);
-                    sb.AppendLine(string.Format("{0},{1},{2},{3},{4}", el.Name, el.DataType.ToString(), el.LinkTagFullName, el.Description, tempObj));
+                    sb.AppendLine(string.Format("{0},{1},{2},{3},{4}", el.Name, el.DataType.ToString(), el.LinkTagFullName, el.Description?.Replace(",", SpcNum), tempObj));
                 }
             }
             return sb.ToString();
