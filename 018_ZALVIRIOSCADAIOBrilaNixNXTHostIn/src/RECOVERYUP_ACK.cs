@@ -41,8 +41,8 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
         public string ReelID { get; set; }
         public string FeederID { get; set; }
         /// <summary>
-        /// Result is written as OK or NG. FeederID is appended twice, so the encoded line holds one
-        /// more field than the constructor reads.
+        /// Result is written as OK or NG. The fields are written in the order the constructor reads
+        /// them.
         /// </summary>
         public override List<byte> Encoding()
         {
@@ -56,7 +56,6 @@ namespace ZALVIRIO.SCADA.IO.BrilaNixNXTHostInterface
                 $"{SlotNo}\t" +
                 $"{PartNo}\t" +
                 $"{ReelID}\t" +
-                $"{FeederID}\t"+
                 $"{FeederID}");
             var strContent = sendContent.ToString();
             SendByte = strContent.CommandWarp();
