@@ -132,26 +132,27 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
                         ret.Message = System.Text.Encoding.UTF8.GetString(temp.ToArray());
                     else if (temp.Count == 0)
                         ret.Message = null;
+                    // A numeric item holds one or more values (see NumericValues).
                     else if (ret.FormatCode == SecsFormatCode.Int64)
-                        ret.Message = BitConverter.ToInt64(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 8, BitConverter.ToInt64);
                     else if (ret.FormatCode == SecsFormatCode.Int32)
-                        ret.Message = BitConverter.ToInt32(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 4, BitConverter.ToInt32);
                     else if (ret.FormatCode == SecsFormatCode.Int16)
-                        ret.Message = BitConverter.ToInt16(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 2, BitConverter.ToInt16);
                     else if (ret.FormatCode == SecsFormatCode.SByte)
-                        ret.Message = (sbyte)temp.First();
+                        ret.Message = NumericValues(temp, 1, (b, i) => (sbyte)b[i]);
                     else if (ret.FormatCode == SecsFormatCode.Double)
-                        ret.Message = BitConverter.ToDouble(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 8, BitConverter.ToDouble);
                     else if (ret.FormatCode == SecsFormatCode.Float)
-                        ret.Message = BitConverter.ToSingle(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 4, BitConverter.ToSingle);
                     else if (ret.FormatCode == SecsFormatCode.UInt64)
-                        ret.Message = BitConverter.ToUInt64(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 8, BitConverter.ToUInt64);
                     else if (ret.FormatCode == SecsFormatCode.UInt32)
-                        ret.Message = BitConverter.ToUInt32(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 4, BitConverter.ToUInt32);
                     else if (ret.FormatCode == SecsFormatCode.UInt16)
-                        ret.Message = BitConverter.ToUInt16(temp.ToArray().Reverse().ToArray(), 0);
+                        ret.Message = NumericValues(temp, 2, BitConverter.ToUInt16);
                     else if (ret.FormatCode == SecsFormatCode.Byte)
-                        ret.Message = temp.First();
+                        ret.Message = NumericValues(temp, 1, (b, i) => b[i]);
                     // Only scalar items advance shift here. List items are advanced by their
                     // children's recursive calls.
                     shift += temp.Count;
@@ -160,6 +161,16 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
             }
             else
                 return null;
+        }
+        /// <summary>
+        /// The values of a numeric item, each size bytes in big-endian wire order (reversed for
+        /// BitConverter on a little-endian machine): one value alone, several as an array in wire
+        /// order, none as null.
+        /// </summary>
+        private static object NumericValues<T>(List<byte> data, int size, Func<byte[], int, T> read)
+        {
+            var values = Enumerable.Range(0, data.Count / size).Select(i => read(data.Skip(i * size).Take(size).Reverse().ToArray(), 0)).ToArray();
+            return values.Length == 0 ? null : values.Length == 1 ? (object)values[0] : values;
         }
         /// <summary>
         /// 將類屬性做 byte 編碼
@@ -292,7 +303,7 @@ namespace ZALVIRIO.SCADA.IO.SECSHelper
                     str.Append(string.Format("{0} '{1}'>\r\n", BodyItemCount, strMsg));
                 }                
                 else
-                    str.Append(string.Format("{0} '{1}'>\r\n", BodyItemCount, Convert.ToString(Message)));
+                    str.Append(string.Format("{0} '{1}'>\r\n", BodyItemCount, Message is Array values ? string.Join(" ", values.Cast<object>()) : Convert.ToString(Message)));
             }
             return str;
         }

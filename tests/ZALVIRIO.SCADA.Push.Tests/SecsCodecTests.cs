@@ -47,6 +47,17 @@ namespace ZALVIRIO.SCADA.Push.Tests
         }
 
         [Fact]
+        public void MultiValueNumericItem_DecodesEveryValue()
+        {
+            // S1F4, device 1: L2 <U4 1 2> <I1 -1>
+            var bytes = new List<byte> { 0, 0, 0, 25, 0x00, 0x01, 0x01, 0x04, 0, 0, 0, 0, 0, 3, 0x01, 2, 0xB1, 8, 0, 0, 0, 1, 0, 0, 0, 2, 0x65, 1, 0xFF };
+            var body = new SxFx(bytes).MessageBody;
+            Assert.Equal(new uint[] { 1, 2 }, (uint[])body.SubMessageBody[0].Message);
+            Assert.Equal((sbyte)-1, (sbyte)body.SubMessageBody[1].Message);
+            Assert.Contains("'1 2'", body.Format().ToString());
+        }
+
+        [Fact]
         public void S14F2_ObjackAsU1OrBinary_Decodes()
         {
             var encoded = new S14F2 { Objs = new List<AttrObject>(), OBJACK = 1 }.Encoding();
