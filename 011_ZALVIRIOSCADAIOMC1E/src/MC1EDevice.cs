@@ -484,6 +484,11 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                     req.WriteParams = paras;
                 }
                 req.CommandType = commandType;
+                // A bit of a word register (D_Bit) is written by reading its word first;
+                // HandleResponse then writes the word back with only that bit changed.
+                bool wordBit = commandType == CommandType.WritePackage && regArea.RegDataType == RegDataType.Bit && regArea.ParentRegArea.RegDataType != RegDataType.Bit;
+                if (wordBit)
+                    req.CommandType = CommandType.ReadPackage;
                 req.RegRange = new RegRange(address, address + length - 1);
                 // For bit areas, the length is aligned to whole words, so the request covers
                 // complete 16-bit groups.
@@ -491,7 +496,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                 req.Address = address;
 
                 ResponseInfo responseInfo = null;
-                if (commandType == CommandType.ReadPackage)
+                if (req.CommandType == CommandType.ReadPackage)
                 {
                     //读一般寄存器，长度为寄存器个数
                     if (regArea.ParentRegArea.RegDataType == RegDataType.Bit)
@@ -520,7 +525,12 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                         Length = (int)CodeType * 2,
                     };
                 }
-                return new CommandInfo(req.Encoding().ToArray(), commandType) { ResponseInfos = new ResponseInfo[] { responseInfo } };
+                return new CommandInfo(req.Encoding().ToArray(), commandType)
+                {
+                    ResponseInfos = new ResponseInfo[] { responseInfo },
+                    // The word write that follows the read of a word bit; HandleResponse fills it in.
+                    NextCommandInfo = wordBit ? new CommandInfo(new byte[0], commandType) { ResponseInfos = new ResponseInfo[] { new ResponseInfo() { ResponseType = ResponseType.Length, Length = (int)CodeType * 2 } } } : null
+                };
             }
             catch (Exception ex)
             {
@@ -536,6 +546,23 @@ namespace ZALVIRIO.SCADA.IO.MC1E
             MC1EMessage mC1EMessage = new MC1EMessage(this, GetRegArea(deviceCommand.IoPackage.Register));
             // Setting MessageBody fills in ErrorMsg. It is checked immediately afterwards.
             mC1EMessage.MessageBody = data.ToList();
+            if (mC1EMessage.ErrorMsg == null && deviceCommand.CommandType == CommandType.WritePackage && deviceCommand.CommandInfo.NextCommandInfo != null)
+            {
+                // The word of a word bit was read: the next command writes it back with only that
+                // bit changed.
+                var item = deviceCommand.IoPackage.IoAddresses[0];
+                item.GetWriteValue(out bool on);
+                int bit = 1 << int.Parse(item.BitNo);
+                deviceCommand.CommandInfo.NextCommandInfo.Content = new MC1ECmd
+                {
+                    CommandType = CommandType.WritePackage,
+                    CodeType = CodeType,
+                    RegArea = mC1EMessage.RegArea,
+                    DataLength = 1,
+                    Address = GetPackageStartAddr(deviceCommand.IoPackage),
+                    WriteParams = new List<int> { on ? mC1EMessage.Data[0] | bit : mC1EMessage.Data[0] & ~bit }
+                }.Encoding().ToArray();
+            }
             if (mC1EMessage.ErrorMsg == null && deviceCommand.CommandType == CommandType.ReadPackage)
             {
                 return new InvokeResult()

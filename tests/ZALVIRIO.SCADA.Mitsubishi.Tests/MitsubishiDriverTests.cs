@@ -48,6 +48,38 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
             ReadWrite(Tags("MC1E", "MC1E", new JObject { ["CodeType"] = code }, TcpChannel(plc.Port)), plc.Memory);
         }
 
+        /// <summary>D100 = 0x0101 read through bits 3 and 8 of D_Bit100; writing one bit leaves the other bits of D100.</summary>
+        private static void WritesWordBit(JObject device, PlcMemory memory)
+        {
+            memory.Words("D")[100] = 0x0101;
+            var project = Start(device);
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => (bool)io.ReadIOTag("IO.Plc1.D100_8") && !(bool)io.ReadIOTag("IO.Plc1.D100_3")), $"{io.ReadIOTag("IO.Plc1.D100_8")}");
+                Assert.True(io.WriteIOTag("IO.Plc1.D100_3", true));
+                Assert.True(WaitFor(() => memory.Words("D")[100] == 0x0109), $"D100={memory.Words("D")[100]:X4}");
+                Assert.True(io.WriteIOTag("IO.Plc1.D100_8", false));
+                Assert.True(WaitFor(() => memory.Words("D")[100] == 0x0009), $"D100={memory.Words("D")[100]:X4}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        private static JObject WordBitTags(string driver, string type, JObject config, JObject channel) =>
+            Device(driver, type, config, channel, IoTagJson("D100_3", "BoolIOTag", "D_Bit", "100", "Boolean", bitNo: "3"), IoTagJson("D100_8", "BoolIOTag", "D_Bit", "100", "Boolean", bitNo: "8"));
+
+        [Theory]
+        [InlineData("Bin")]
+        [InlineData("ASCII")]
+        public void MC1E_WritesBitOfDataRegister_ChangesOnlyThatBit(string code)
+        {
+            using var plc = new MC1EPlc();
+            WritesWordBit(WordBitTags("MC1E", "MC1E", new JObject { ["CodeType"] = code }, TcpChannel(plc.Port)), plc.Memory);
+        }
+
         [Theory]
         [InlineData("Bin")]
         [InlineData("ASCII")]
