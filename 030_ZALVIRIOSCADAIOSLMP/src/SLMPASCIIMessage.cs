@@ -28,7 +28,7 @@ namespace ZALVIRIO.SCADA.IO.SLMP
                     {
                         // Data starts after the 22-character ASCII header.
                         DataBody = ExTool.SubBody(ResponseMsg, 22);
-                        Data = ExTool.Decoding(DataBody, Device, RegArea);
+                        Data = ExTool.Decoding(DataBody, Device, RegArea.ParentRegArea);
                     }
                     else
                     {

@@ -62,18 +62,27 @@ namespace ZALVIRIO.SCADA.IO.SLMP
 
             cmd.RegArea = regArea;
             cmd.CommandType = commandType;
+            // A bit of a word register (D_Bit) is written by reading its word first;
+            // HandleResponse then writes the word back with only that bit changed.
+            bool wordBit = commandType == CommandType.Write && regArea.RegDataType == RegDataType.Bit && regArea.ParentRegArea.RegDataType != RegDataType.Bit;
+            if (wordBit)
+                cmd.CommandType = CommandType.Read;
             // Reply framing comes in two stages. First a fixed header of 9 bytes (binary) or 18
             // characters (ASCII) is read, then ComputeLengthFromData reads the length field from
             // that header. In binary the field is bytes 7 and 8, low byte first, so 0x0C at byte 7
             // and 0x00 at byte 8 gives 12. In ASCII it is the four hex characters at offset 14, so
             // "000C" also gives 12. If the header size or these offsets change, the other two must
             // change with them.
-            return new CommandInfo(cmd.Encoding().ToArray(), commandType, new ResponseInfo()
+            var commandInfo = new CommandInfo(cmd.Encoding().ToArray(), commandType, new ResponseInfo()
             {
                 ResponseType = ResponseType.LengthAndUnknownLength,
                 ComputeLengthFromData = (data) => this.SLMPConfig.CodeType != CodeType.Binary ? Convert.ToInt32(Encoding.ASCII.GetString(data.Skip(14).Take(4).ToArray()), 16) : (data[8] << 8) + data[7],
                 Length = this.SLMPConfig.CodeType == CodeType.Binary ? 9 : 18
             });
+            // The word write that follows the read of a word bit; HandleResponse fills it in.
+            if (wordBit)
+                commandInfo.NextCommandInfo = new CommandInfo(new byte[0], commandType, commandInfo.ResponseInfos);
+            return commandInfo;
         }
 
         protected override InvokeResult HandleResponse(DeviceCommand deviceCommand, byte[] data)
@@ -88,6 +97,25 @@ namespace ZALVIRIO.SCADA.IO.SLMP
             else
             {
                 slmpMessage = new SLMPASCIIMessage(this, this.GetRegArea(deviceCommand.IoPackage.Register)) { MessageBody = data.ToList() };
+            }
+            if (slmpMessage.ErrorMsg == null && deviceCommand.CommandType == CommandType.Write && deviceCommand.CommandInfo.NextCommandInfo != null)
+            {
+                // The word of a word bit was read: the next command writes it back with only that
+                // bit changed.
+                var item = deviceCommand.IoPackage.IoAddresses[0];
+                item.GetWriteValue(out bool on);
+                int bit = 1 << int.Parse(item.BitNo);
+                var address = this.GetPackageStartAddr(deviceCommand.IoPackage);
+                deviceCommand.CommandInfo.NextCommandInfo.Content = new SLMPCmd
+                {
+                    CodeType = this.SLMPConfig.CodeType,
+                    RegArea = slmpMessage.RegArea,
+                    CommandType = CommandType.Write,
+                    Address = address,
+                    RegRange = new RegRange(address, address),
+                    DataLength = 1,
+                    WriteParams = new List<int> { on ? slmpMessage.Data[0] | bit : slmpMessage.Data[0] & ~bit }
+                }.Encoding().ToArray();
             }
             // Only reads with no error message are parsed into tag values. Writes, and any reply
             // that carries an error, report success from ErrorMsg alone.

@@ -89,6 +89,15 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
             ReadWrite(Tags("SLMP", "SLMP", new JObject { ["CodeType"] = code }, TcpChannel(plc.Port)), plc.Memory);
         }
 
+        [Theory]
+        [InlineData("Bin")]
+        [InlineData("ASCII")]
+        public void SLMP_WritesBitOfDataRegister_ChangesOnlyThatBit(string code)
+        {
+            using var plc = new SlmpPlc();
+            WritesWordBit(WordBitTags("SLMP", "SLMP", new JObject { ["CodeType"] = code }, TcpChannel(plc.Port)), plc.Memory);
+        }
+
         [Fact]
         public void MC_Format1_ReadsAndWritesWordsAndBits()
         {
