@@ -111,7 +111,19 @@ namespace ZALVIRIO.SCADA.IO.DVP
                 };
             }
 
-            return new CommandInfo(request, commandType, response);
+            var commandInfo = new CommandInfo(request, commandType, response);
+            // A bit of a word register (D_Bit) is written by reading its word first, with the read
+            // command of its package; HandleResponse then fills in this write with the word and
+            // only that bit changed.
+            if (commandType == CommandType.Write && Area.RegDataType == RegDataType.Bit && Area.ParentRegArea.RegDataType != RegDataType.Bit)
+            {
+                commandInfo.Content = new byte[0];
+                var read = BuildCmdInfo(ioPackage, CommandType.Read);
+                read.CommandType = commandType;
+                read.NextCommandInfo = commandInfo;
+                return read;
+            }
+            return commandInfo;
         }
         //处理响应信息
         protected override InvokeResult HandleResponse(DeviceCommand deviceCommand, byte[] data)
@@ -139,6 +151,24 @@ namespace ZALVIRIO.SCADA.IO.DVP
                 responseCommand = new ModbusASCIIMessage(this, irregArea) { MessageBody = data.ToList() };
             }
 
+            if (responseCommand.ErrorMsg == null && deviceCommand.CommandType == CommandType.Write && deviceCommand.CommandInfo.NextCommandInfo != null)
+            {
+                // The word of a word bit was read: the next command writes it back with only that
+                // bit changed, framed as BuildCmdInfo frames a write.
+                var item = deviceCommand.IoPackage.IoAddresses[0];
+                item.GetWriteValue(out bool on);
+                int bit = 1 << int.Parse(item.BitNo);
+                var cmd = CreateCmd(regArea.ParentRegArea.AreaName + deviceCommand.IoPackage.StartAddress, CommandType.Write);
+                cmd.ModbusCmdCode = ModbusCmdCode.WriteMultipleRegister;
+                cmd.WriteParams = new List<int> { on ? responseCommand.Data[0] | bit : responseCommand.Data[0] & ~bit };
+                var request = cmd.Encoding();
+                if (config.CommunicationModel == CommunicationModel.TCP)
+                {
+                    request.RemoveRange(request.Count - 2, 2);
+                    request.InsertRange(0, new List<byte> { 0x00, 0x00, 0x00, 0x00, (byte)(request.Count >> 8), (byte)(request.Count & 0xff) });
+                }
+                deviceCommand.CommandInfo.NextCommandInfo.Content = request.ToArray();
+            }
             // Only successful reads are parsed into tag values. Writes and failures just report
             // the error text.
             if (responseCommand.ErrorMsg == null && deviceCommand.CommandType == CommandType.Read)

@@ -57,6 +57,37 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
         }
 
         [Fact]
+        public void Dvp_Rtu_WritesBitOfD_ChangesOnlyThatBit()
+        {
+            using var slave = new RtuSlave();
+            slave.Slave.Holding[4096 + 100] = 0x0101;   // D100
+            var config = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IO.DVP.DVPConfig,ZALVIRIO.SCADA.IO.DVP.dll",
+                ["DeviceNo"] = 1,
+                ["CommunicationModel"] = "RTU"
+            };
+            var device = Device("ZALVIRIO.SCADA.IO.DVP.DVPDevice,ZALVIRIO.SCADA.IO.DVP.dll", "DVP", "Dvp3", config, SerialChannel(slave.ComPort),
+                IoTag("D100_3", "BoolIOTag", "D_Bit", "100", "Boolean", bitNo: "3"),
+                IoTag("D100_8", "BoolIOTag", "D_Bit", "100", "Boolean", bitNo: "8"));
+            device["DeviceModels"] = "DVP";
+            var project = Start(device);
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => (bool)io.ReadIOTag("IO.Dvp3.D100_8") && !(bool)io.ReadIOTag("IO.Dvp3.D100_3")), $"{io.ReadIOTag("IO.Dvp3.D100_8")}");
+                Assert.True(io.WriteIOTag("IO.Dvp3.D100_3", true));
+                Assert.True(WaitFor(() => slave.Slave.Holding[4096 + 100] == 0x0109), $"D100={slave.Slave.Holding[4196]:X4}");
+                Assert.True(io.WriteIOTag("IO.Dvp3.D100_8", false));
+                Assert.True(WaitFor(() => slave.Slave.Holding[4096 + 100] == 0x0009), $"D100={slave.Slave.Holding[4196]:X4}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
         public void Dvp_Rtu_ReadsAnUnsignedLongFromTwoRegisters()
         {
             using var slave = new RtuSlave();
