@@ -68,6 +68,11 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             mCommand.DataLength = packlength;
 
             mCommand.CommandType = commandType;
+            // A bit of a word register (DT_Bit) is written by reading its word first;
+            // HandleResponse then writes the word back with only that bit changed.
+            bool wordBit = commandType == CommandType.Write && regArea.RegDataType == RegDataType.BIT && regArea.ParentRegArea.RegDataType != RegDataType.BIT;
+            if (wordBit)
+                mCommand.CommandType = CommandType.Read;
             mCommand.DeviceAddress = this.MEWTOCOLConfig.DeviceNo;
             if (regArea.ParentRegArea.AddressType == AddressType.MIXHEX)
             {
@@ -87,6 +92,9 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 ResponseInfos = new[] { new ResponseInfo { ResponseType = ResponseType.ByteFlag, EndFlags = new byte[] { 13 } } }
             };
+            // The word write that follows the read of a word bit; HandleResponse fills it in.
+            if (wordBit)
+                commandInfo.NextCommandInfo = new CommandInfo(new byte[0], commandType) { ResponseInfos = commandInfo.ResponseInfos };
             return commandInfo;
         }
 
@@ -102,6 +110,24 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 MessageBody = data.ToList()
             };
+            if (result.ErrorMsg == null && deviceCommand.CommandType == CommandType.Write && deviceCommand.CommandInfo.NextCommandInfo != null)
+            {
+                // The word of a word bit was read: the next command writes it back with only that
+                // bit changed.
+                var item = deviceCommand.IoPackage.IoAddresses[0];
+                item.GetWriteValue(out bool on);
+                int bit = 1 << int.Parse(item.BitNo);
+                deviceCommand.CommandInfo.NextCommandInfo.Content = new MEWTOCOLCommand
+                {
+                    mEWTOCOL = (MEWTOCOLCmd)Enum.Parse(typeof(MEWTOCOLCmd), result.RegArea.ParentRegArea.AreaName),
+                    DataLength = 1,
+                    CommandType = CommandType.Write,
+                    DeviceAddress = this.MEWTOCOLConfig.DeviceNo,
+                    Address = int.Parse(deviceCommand.IoPackage.StartAddress),
+                    RegArea = result.RegArea.ParentRegArea,
+                    WriteParams = new List<int> { on ? result.Data[0] | bit : result.Data[0] & ~bit }
+                }.Encoding().ToArray();
+            }
             // Values are parsed only for error-free read replies. Writes report only success or
             // the error text.
             if (result.ErrorMsg == null && deviceCommand.CommandType == CommandType.Read)

@@ -195,6 +195,30 @@ namespace ZALVIRIO.SCADA.OtherPlc.Tests
             }
         }
 
+        [Fact]
+        public void Mewtocol_WritesBitOfDataRegister_ChangesOnlyThatBit()
+        {
+            var fp = new Mewtocol();
+            fp.Words["DT100"] = 0x0101;
+            using var peer = new PtyPeer(Peer.Lines((byte)'\r', fp.Answer));
+            var project = Start(Fp(peer.ComPort,
+                IoTag("DT100_3", "BoolIOTag", "DT_Bit", "100", "Boolean", bitNo: "3"),
+                IoTag("DT100_8", "BoolIOTag", "DT_Bit", "100", "Boolean", bitNo: "8")));
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => (bool)io.ReadIOTag("IO.Fp.DT100_8") && !(bool)io.ReadIOTag("IO.Fp.DT100_3")), $"{io.ReadIOTag("IO.Fp.DT100_8")}");
+                Assert.True(io.WriteIOTag("IO.Fp.DT100_3", true));
+                Assert.True(WaitFor(() => fp.Words["DT100"] == 0x0109), $"DT100={fp.Words["DT100"]:X4}");
+                Assert.True(io.WriteIOTag("IO.Fp.DT100_8", false));
+                Assert.True(WaitFor(() => fp.Words["DT100"] == 0x0009), $"DT100={fp.Words["DT100"]:X4}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
         /// <summary>A Weiss chamber at the peer's port, with the actual temperature tag.</summary>
         static JObject Weiss(int port) => Device(Cls("ZALVIRIO.SCADA.IO.SellaRen.Weiss.WeissDevice", "ZALVIRIO.SCADA.IO.SellaRen"), "Weiss", "Weiss",
             new JObject
