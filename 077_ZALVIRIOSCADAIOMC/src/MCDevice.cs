@@ -236,7 +236,8 @@ namespace ZALVIRIO.SCADA.IO.MC
                 var r = GetRegArea(ioPackage.Register);
                 int length = ioPackage.Length;
                 int startAddress = GetPackageAddr(ioPackage);
-                mcCmd.RegArea = r;
+                // A bit view (D_Bit) is sent as its word area, D.
+                mcCmd.RegArea = r.ParentRegArea;
                 if (commandType == CommandType.Write)
                 {
                     // A write uses the package's start address in place of the address computed
@@ -248,6 +249,11 @@ namespace ZALVIRIO.SCADA.IO.MC
                 }
 
                 mcCmd.CommandType = commandType;
+                // A bit of a word register (D_Bit) is written by reading its word first;
+                // HandleResponse then writes the word back with only that bit changed.
+                bool wordBit = commandType == CommandType.Write && r.RegDataType == RegDataType.Bool && r.ParentRegArea.RegDataType != RegDataType.Bool;
+                if (wordBit)
+                    mcCmd.CommandType = CommandType.Read;
                 mcCmd.RegRange = new RegRange(startAddress, startAddress + length - 1);
                 // Bit reads are aligned to a hex boundary starting from the first address. Word
                 // areas count registers directly.
@@ -256,7 +262,7 @@ namespace ZALVIRIO.SCADA.IO.MC
                 #endregion
                 #region 返回数据处理
                 ResponseInfo responseInfo = null;
-                if (commandType == CommandType.Read)
+                if (mcCmd.CommandType == CommandType.Read)
                 {
                     // A read reply ends with ETX (0x03), followed by the two checksum characters
                     // counted in Length.
@@ -281,6 +287,9 @@ namespace ZALVIRIO.SCADA.IO.MC
                 #endregion
                 var commandInfo = new CommandInfo(mcCmd.Encoding().ToArray(), commandType);
                 commandInfo.ResponseInfos = new ResponseInfo[] { responseInfo };
+                // The word write that follows the read of a word bit; HandleResponse fills it in.
+                if (wordBit)
+                    commandInfo.NextCommandInfo = new CommandInfo(new byte[] { }, commandType) { ResponseInfos = new ResponseInfo[] { new ResponseInfo() { ResponseType = ResponseType.ComputeLengthFromData, Length = 1, ComputeLengthFromData = (s) => s[0] != 0x06 ? 6 : 4 } } };
                 return commandInfo;
             }
             catch(Exception ex)
@@ -294,13 +303,32 @@ namespace ZALVIRIO.SCADA.IO.MC
         }
 
         /// <summary>
-        /// A read whose validation passes is parsed into tags. Every other case only reports
-        /// whether validation produced an error message.
+        /// A read whose validation passes is parsed into tags. Every other case reports whether
+        /// validation produced an error message; the read of a word bit's word also fills in the
+        /// write that follows it.
         /// </summary>
         protected override InvokeResult HandleResponse(DeviceCommand deviceCommand, byte[] data)
         {
             MCMessage message = new MCMessage(this, GetRegArea(deviceCommand.IoPackage.Register));
             message.MessageBody = data.ToList();
+            if (message.ErrorMsg == null && deviceCommand.CommandType == CommandType.Write && deviceCommand.CommandInfo.NextCommandInfo != null)
+            {
+                // The word of a word bit was read: the next command writes it back with only that
+                // bit changed.
+                var item = deviceCommand.IoPackage.IoAddresses[0];
+                item.GetWriteValue(out bool on);
+                int bit = 1 << int.Parse(item.BitNo);
+                deviceCommand.CommandInfo.NextCommandInfo.Content = new MCCmd
+                {
+                    CommandType = CommandType.Write,
+                    IsIncluedCheckSum = true,
+                    DeviceAddress = MCConfig.DeviceNo,
+                    RegArea = message.RegArea.ParentRegArea,
+                    DataLength = 1,
+                    Address = GetPackageStartAddr(deviceCommand.IoPackage),
+                    WriteParams = new List<int> { on ? message.Data[0] | bit : message.Data[0] & ~bit }
+                }.Encoding().ToArray();
+            }
             if (message.ErrorMsg == null && deviceCommand.CommandType == CommandType.Read)
             {
                 return new InvokeResult()

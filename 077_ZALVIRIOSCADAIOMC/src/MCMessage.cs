@@ -48,7 +48,7 @@ namespace ZALVIRIO.SCADA.IO.MC
                         return;
                     }
                     this.DataBody = ExTool.SubBody(responseMsg, ASCII.ETX, 5);
-                    this.Data = ExTool.Decoding(this.DataBody, this.Device, this.RegArea);
+                    this.Data = ExTool.Decoding(this.DataBody, this.Device, this.RegArea.ParentRegArea);
                     return;
 
                 }

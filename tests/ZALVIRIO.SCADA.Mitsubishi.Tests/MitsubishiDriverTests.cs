@@ -106,6 +106,13 @@ namespace ZALVIRIO.SCADA.Mitsubishi.Tests
         }
 
         [Fact]
+        public void MC_Format1_WritesBitOfDataRegister_ChangesOnlyThatBit()
+        {
+            using var plc = new McPlc();
+            WritesWordBit(WordBitTags("MC", "MC", new JObject { ["DeviceNo"] = 0, ["MCFormats"] = "Format1" }, TcpChannel(plc.Port)), plc.Memory);
+        }
+
+        [Fact]
         public void FX_OverPtyPair_ReadsAndWritesWordsAndBits()
         {
             using var plc = new FxPlc();
