@@ -58,7 +58,7 @@ namespace ZALVIRIO.SCADA.IO.Micro500
             }
         }
 
-        /// <summary>The element number is RegNo itself (the area names hold "_", which AddrParse does not read).</summary>
+        /// <summary>The element number is RegNo itself.</summary>
         public override int GetRegAddr(IOAddress iOAddress)
         {
             return int.Parse(iOAddress.RegNo);
