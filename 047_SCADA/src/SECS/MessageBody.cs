@@ -136,7 +136,7 @@ namespace SCADA.SECS
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.SByte)
                     {
-                        msgBody.Message = NumericValues(msgCode, 1, (b, i) => b[i]);
+                        msgBody.Message = NumericValues(msgCode, 1, (b, i) => (sbyte)b[i]);
                     }
                     else if (msgBody.FormatCode == SECSFormatCode.Double)
                     {
