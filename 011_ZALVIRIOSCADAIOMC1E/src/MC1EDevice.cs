@@ -550,9 +550,6 @@ namespace ZALVIRIO.SCADA.IO.MC1E
             {
                 // The word of a word bit was read: the next command writes it back with only that
                 // bit changed.
-                var item = deviceCommand.IoPackage.IoAddresses[0];
-                item.GetWriteValue(out bool on);
-                int bit = 1 << int.Parse(item.BitNo);
                 deviceCommand.CommandInfo.NextCommandInfo.Content = new MC1ECmd
                 {
                     CommandType = CommandType.WritePackage,
@@ -560,7 +557,7 @@ namespace ZALVIRIO.SCADA.IO.MC1E
                     RegArea = mC1EMessage.RegArea,
                     DataLength = 1,
                     Address = GetPackageStartAddr(deviceCommand.IoPackage),
-                    WriteParams = new List<int> { on ? mC1EMessage.Data[0] | bit : mC1EMessage.Data[0] & ~bit }
+                    WriteParams = new List<int> { GetWordWithWriteBit(deviceCommand.IoPackage, mC1EMessage.Data[0]) }
                 }.Encoding().ToArray();
             }
             if (mC1EMessage.ErrorMsg == null && deviceCommand.CommandType == CommandType.ReadPackage)

@@ -155,12 +155,9 @@ namespace ZALVIRIO.SCADA.IO.DVP
             {
                 // The word of a word bit was read: the next command writes it back with only that
                 // bit changed, framed as BuildCmdInfo frames a write.
-                var item = deviceCommand.IoPackage.IoAddresses[0];
-                item.GetWriteValue(out bool on);
-                int bit = 1 << int.Parse(item.BitNo);
                 var cmd = CreateCmd(regArea.ParentRegArea.AreaName + deviceCommand.IoPackage.StartAddress, CommandType.Write);
                 cmd.ModbusCmdCode = ModbusCmdCode.WriteMultipleRegister;
-                cmd.WriteParams = new List<int> { on ? responseCommand.Data[0] | bit : responseCommand.Data[0] & ~bit };
+                cmd.WriteParams = new List<int> { GetWordWithWriteBit(deviceCommand.IoPackage, responseCommand.Data[0]) };
                 var request = cmd.Encoding();
                 if (config.CommunicationModel == CommunicationModel.TCP)
                 {

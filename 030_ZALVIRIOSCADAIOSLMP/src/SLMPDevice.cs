@@ -102,9 +102,6 @@ namespace ZALVIRIO.SCADA.IO.SLMP
             {
                 // The word of a word bit was read: the next command writes it back with only that
                 // bit changed.
-                var item = deviceCommand.IoPackage.IoAddresses[0];
-                item.GetWriteValue(out bool on);
-                int bit = 1 << int.Parse(item.BitNo);
                 var address = this.GetPackageStartAddr(deviceCommand.IoPackage);
                 deviceCommand.CommandInfo.NextCommandInfo.Content = new SLMPCmd
                 {
@@ -114,7 +111,7 @@ namespace ZALVIRIO.SCADA.IO.SLMP
                     Address = address,
                     RegRange = new RegRange(address, address),
                     DataLength = 1,
-                    WriteParams = new List<int> { on ? slmpMessage.Data[0] | bit : slmpMessage.Data[0] & ~bit }
+                    WriteParams = new List<int> { GetWordWithWriteBit(deviceCommand.IoPackage, slmpMessage.Data[0]) }
                 }.Encoding().ToArray();
             }
             // Only reads with no error message are parsed into tag values. Writes, and any reply

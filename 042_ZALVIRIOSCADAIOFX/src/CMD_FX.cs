@@ -501,9 +501,6 @@ namespace ZALVIRIO.SCADA.IO.FX
                 {
                     // The word of a word bit was read: the next command writes it back with only
                     // that bit changed.
-                    var item = deviceCommand.IoPackage.IoAddresses[0];
-                    item.GetWriteValue(out bool on);
-                    int bit = 1 << int.Parse(item.BitNo);
                     deviceCommand.CommandInfo.NextCommandInfo.Content = new FXCmd
                     {
                         CommandType = CommandType.Write,
@@ -513,7 +510,7 @@ namespace ZALVIRIO.SCADA.IO.FX
                         RegArea = fXResponse.RegArea,
                         DataLength = 1,
                         Address = GetPackageStartAddr(deviceCommand.IoPackage),
-                        WriteParams = new List<int> { on ? fXResponse.Data[0] | bit : fXResponse.Data[0] & ~bit }
+                        WriteParams = new List<int> { GetWordWithWriteBit(deviceCommand.IoPackage, fXResponse.Data[0]) }
                     }.Encoding().ToArray();
                 }
 

@@ -315,9 +315,6 @@ namespace ZALVIRIO.SCADA.IO.MC
             {
                 // The word of a word bit was read: the next command writes it back with only that
                 // bit changed.
-                var item = deviceCommand.IoPackage.IoAddresses[0];
-                item.GetWriteValue(out bool on);
-                int bit = 1 << int.Parse(item.BitNo);
                 deviceCommand.CommandInfo.NextCommandInfo.Content = new MCCmd
                 {
                     CommandType = CommandType.Write,
@@ -326,7 +323,7 @@ namespace ZALVIRIO.SCADA.IO.MC
                     RegArea = message.RegArea.ParentRegArea,
                     DataLength = 1,
                     Address = GetPackageStartAddr(deviceCommand.IoPackage),
-                    WriteParams = new List<int> { on ? message.Data[0] | bit : message.Data[0] & ~bit }
+                    WriteParams = new List<int> { GetWordWithWriteBit(deviceCommand.IoPackage, message.Data[0]) }
                 }.Encoding().ToArray();
             }
             if (message.ErrorMsg == null && deviceCommand.CommandType == CommandType.Read)

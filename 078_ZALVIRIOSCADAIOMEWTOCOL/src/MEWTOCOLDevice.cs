@@ -114,9 +114,6 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
             {
                 // The word of a word bit was read: the next command writes it back with only that
                 // bit changed.
-                var item = deviceCommand.IoPackage.IoAddresses[0];
-                item.GetWriteValue(out bool on);
-                int bit = 1 << int.Parse(item.BitNo);
                 deviceCommand.CommandInfo.NextCommandInfo.Content = new MEWTOCOLCommand
                 {
                     mEWTOCOL = (MEWTOCOLCmd)Enum.Parse(typeof(MEWTOCOLCmd), result.RegArea.ParentRegArea.AreaName),
@@ -125,7 +122,7 @@ namespace ZALVIRIO.SCADA.IO.MEWTOCOL
                     DeviceAddress = this.MEWTOCOLConfig.DeviceNo,
                     Address = int.Parse(deviceCommand.IoPackage.StartAddress),
                     RegArea = result.RegArea.ParentRegArea,
-                    WriteParams = new List<int> { on ? result.Data[0] | bit : result.Data[0] & ~bit }
+                    WriteParams = new List<int> { GetWordWithWriteBit(deviceCommand.IoPackage, result.Data[0]) }
                 }.Encoding().ToArray();
             }
             // Values are parsed only for error-free read replies. Writes report only success or

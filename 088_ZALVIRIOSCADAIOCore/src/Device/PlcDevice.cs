@@ -511,6 +511,18 @@ namespace ZALVIRIO.SCADA.IOCore.Device
         }
 
         /// <summary>
+        /// The word read for a Boolean written to a bit of a word register (D_Bit), with only
+        /// that bit set or cleared as the package's first address asks.
+        /// </summary>
+        protected static int GetWordWithWriteBit(IOPackage packet, int word)
+        {
+            var item = packet.IoAddresses[0];
+            item.GetWriteValue(out bool on);
+            int bit = 1 << int.Parse(item.BitNo);
+            return on ? word | bit : word & ~bit;
+        }
+
+        /// <summary>
         /// 获取编写数据
         /// </summary>
         protected virtual List<int> GetWritePara(IOPackage packet)
