@@ -224,8 +224,9 @@ namespace ZALVIRIO.SCADA.RDDC.Tests
             try
             {
                 Assert.True(WaitFor(() => Recipes(b).GetRecordNames(Setpoints)?.Contains("Mid") == true, 10000), "recipe image not received");
-                Assert.True(Recipes(b).LoadToTag(Setpoints, "Mid"));
-                Assert.Equal(99.5, Convert.ToDouble(((ITag)b.Objects["Tag.Demo.Static"]).Value));
+                // The image may still be settling when the record's name shows, so the load is retried until it lands.
+                Assert.True(WaitFor(() => Recipes(b).LoadToTag(Setpoints, "Mid") && Convert.ToDouble(((ITag)b.Objects["Tag.Demo.Static"]).Value) == 99.5, 10000),
+                    "record not loaded to the tag");
             }
             finally
             {
