@@ -70,7 +70,8 @@ namespace ZALVIRIO.SCADA.UpdateCore.Tests
             return r.ReadToEnd();
         }
 
-        static string Log() => File.ReadAllText(Directory.GetFiles(Path.Combine(Upd, "logs")).Single());
+        // Every dated log file, as a run across midnight writes two.
+        static string Log() => string.Concat(Directory.GetFiles(Path.Combine(Upd, "logs")).Select(File.ReadAllText));
 
         [Fact]
         public void Upgrade_InstallsZipOverProgram_KeepsBackup_WritesLogAndAck()
