@@ -198,7 +198,9 @@ namespace ZALVIRIO.SCADA.DataService.WebAPI
         {
             try
             {
-                ThreadServer?.Abort();
+                // Threads can't be aborted on .NET Core; the start thread is waited for, so the
+                // server is not disposed under a start still running.
+                ThreadServer?.Join();
             }
             catch
             {
