@@ -46,7 +46,7 @@ namespace ZALVIRIO.SCADA.Start.Tests
             Assert.True(project.Start());
 
             Assert.True(ProjectFixture.WaitFor(() => started, 30000), "Project/Started reached the event item");
-            Assert.True(ProjectFixture.WaitFor(() => Desc(project, "Program.Hello") == "x"));
+            Assert.True(ProjectFixture.WaitFor(() => Desc(project, "Program.Hello") == "x", 30000), Desc(project, "Program.Hello"));
             System.Threading.Thread.Sleep(1500);
             Assert.Equal("x", Desc(project, "Program.Hello"));
             Assert.True(project.Stop());
