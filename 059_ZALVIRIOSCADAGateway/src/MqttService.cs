@@ -166,7 +166,8 @@ namespace ZALVIRIO.SCADA.Gateway
             {
                 if (mqttClient != null)
                 {
-                    mqttClient.DisconnectAsync(new MqttClientDisconnectOptions());
+                    // Waited for, so a connect that follows does not meet a disconnect still pending.
+                    mqttClient.DisconnectAsync(new MqttClientDisconnectOptions()).Wait();
                 }
             }
             catch (Exception)
