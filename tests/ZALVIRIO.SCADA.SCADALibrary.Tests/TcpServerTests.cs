@@ -36,5 +36,26 @@ namespace ZALVIRIO.SCADA.SCADALibrary.Tests
             lock (messages)
                 Assert.Equal(new byte[] { 1, 2, 3, 4 }, Assert.Single(messages));
         }
+
+        [Fact]
+        public void GetSocket_ReturnsOnlyTheRequestedAddressClient()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using var server = new TcpServer(port);
+
+            // 127.0.0.10 connects first, so it is the oldest session whose text starts with 127.0.0.1.
+            using var other = new TcpClient(new IPEndPoint(IPAddress.Parse("127.0.0.10"), 0));
+            other.Connect(IPAddress.Loopback, port);
+            Thread.Sleep(200);
+            using var client = new TcpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            client.Connect(IPAddress.Loopback, port);
+            Thread.Sleep(200);
+
+            var socket = server.GetSocket("127.0.0.1", 0);
+            Assert.Equal(client.Client.LocalEndPoint, socket?.RemoteEndPoint);
+        }
     }
 }

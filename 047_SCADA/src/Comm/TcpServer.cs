@@ -305,7 +305,7 @@ namespace SCADA.Comm
 
             var sessions = (iPaddress == IPAddress.Any.ToString() && port == 0) ? Session.OrderBy(t => t.Value.CreateTime)
                 : iPaddress == IPAddress.Any.ToString() ? Session.Where(t => t.Key.EndsWith($":{port}")).OrderBy(t => t.Value.CreateTime)
-                : Session.Where(t => t.Key.StartsWith(filterString)).OrderBy(t => t.Value.CreateTime);
+                : Session.Where(t => t.Key == filterString || t.Key.StartsWith($"{filterString}:")).OrderBy(t => t.Value.CreateTime);
 
             Socket? socket = null;
             if (sessions != null)
