@@ -138,6 +138,20 @@ namespace SCADA.Comm
                 if (isDispose) return;
 
                 var listener = (TcpListener)ar.AsyncState!;
+                Task.Factory.StartNew(() =>
+                {
+                    try
+                    {
+                        // The next accept is queued on another task so a slow callback does not
+                        // hold up new clients, and before this socket is taken and set up, so a
+                        // failure there does not stop the server accepting.
+                        listener.BeginAcceptSocket(new AsyncCallback(ClientConnected), listener);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        ex.Print();
+                    }
+                });
                 var socket = listener!.EndAcceptSocket(ar);
                 // IOControl(KeepAliveValues) is Windows-only (PlatformNotSupportedException elsewhere),
                 // so other systems set the same idle time and probe interval (in seconds) as options.
@@ -150,19 +164,6 @@ namespace SCADA.Comm
                     socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.TcpKeepAliveInterval, 10);
                 }
                 socket.NoDelay = true;
-                Task.Factory.StartNew(() =>
-                {
-                    try
-                    {
-                        // The next accept is queued on another task so a slow callback does not
-                        // hold up new clients.
-                        listener.BeginAcceptSocket(new AsyncCallback(ClientConnected), listener);
-                    }
-                    catch (System.Exception ex)
-                    {
-                        ex.Print();
-                    }
-                });
                 var endpoint = (IPEndPoint)socket.RemoteEndPoint!;
                 var sessionID = socket.RemoteEndPoint!.ToString()!;
                 var remoteIp = endpoint.Address.ToString();
