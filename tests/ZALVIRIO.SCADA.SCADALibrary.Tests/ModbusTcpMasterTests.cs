@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using SCADA.Comm;
 using SCADA.Drive;
 using SCADA.Drive.Modbus;
+using SCADA.Drive.WEINVIEW;
 using Xunit;
 
 namespace ZALVIRIO.SCADA.SCADALibrary.Tests
@@ -164,6 +165,26 @@ namespace ZALVIRIO.SCADA.SCADALibrary.Tests
             finally
             {
                 modbus.Dispose();
+                comm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void WeiNViewRW0ReadsHoldingRegisterAfterLW()
+        {
+            // LW 0..9999 are holding registers 0..9999, and RW 0..55535 follow from 10000.
+            using var slave = new FakeSlave(pdu => new byte[] { pdu[0], 0x03, 4, 0, 0, 0, 0 });
+            var comm = Connect(slave.Port);
+            var hmi = new WeiNViewHMI(comm, 1);
+            try
+            {
+                hmi.ReadNReg("RW0~1");
+
+                Assert.Equal(new byte[] { 1, 0x03, 0x27, 0x10, 0, 2 }, Assert.Single(slave.Requests));
+            }
+            finally
+            {
+                hmi.Dispose();
                 comm.Dispose();
             }
         }

@@ -6,14 +6,14 @@ namespace SCADA.Drive.WEINVIEW
     {
 
         /// <summary>
-        /// RW addresses are shifted by 9999 so they land past the LW range. For example, RW 1
+        /// RW addresses are shifted by 10000 so they land past the LW range. For example, RW 0
         /// becomes 10000. Other areas pass through unchanged.
         /// </summary>
         internal static int GetHMIAddress(string areaName, int address)
         {
             if (areaName == "RW")
             {
-                return address + 9999;
+                return address + 10000;
             }
             return address;
         }
