@@ -268,7 +268,7 @@ namespace SCADA.Drive.CIP
                 item.IsArray = true;
                 var arrNum = tagPath.Replace(tagName, "");
                 var matches = Regex.Matches(arrNum, @"\d{1,}");
-                var start = Byte.Parse(matches[0].Value);
+                var start = int.Parse(matches[0].Value);
                 var end = int.Parse(matches[1].Value);
                 item.StartAddress = start;
                 item.ReadLength = end - start + 1;
@@ -277,7 +277,7 @@ namespace SCADA.Drive.CIP
         }
         public string TagName { get; set; }
         public bool IsArray { get; set; }
-        public byte StartAddress { get; set; } = 0;
+        public int StartAddress { get; set; } = 0;
         public int ReadLength { get; set; } = 1;
         /// <summary>
         /// Byte 1 is the path size in 16-bit words: the path bytes, excluding the 2-byte element
@@ -295,8 +295,8 @@ namespace SCADA.Drive.CIP
             if (IsArray)
             {
                 // This start element follows any bracket indices already encoded from the name.
-                tagBytes.Add(0x28);
-                tagBytes.Add(StartAddress);
+                // Below 256 it takes a one-byte segment, larger ones 0x29, a pad byte and two bytes.
+                tagBytes.AddRange(StartAddress < 256 ? new byte[] { 0x28, (byte)StartAddress } : new byte[] { 0x29, 0x00, (byte)StartAddress, (byte)(StartAddress >> 8) });
             }
             tagBytes.AddRange(BitConverter.GetBytes((ushort)ReadLength));
             reqData[1] = (byte)((tagBytes.Count - 2) / 2);
