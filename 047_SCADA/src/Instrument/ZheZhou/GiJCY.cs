@@ -10,7 +10,8 @@ using System.Diagnostics;
 namespace SCADA.Instrument.ZheZhou
 {
     /// <summary>
-    /// Each reply ends with 0x12 and carries big-endian fields starting at byte 1.
+    /// Each reply ends with 0x12 after 13 bytes and carries big-endian fields starting at byte 1,
+    /// so a field byte of 0x12 does not end it.
     /// </summary>
     [DisplayName("泽州电子(GiJCY)")]
     [Description("此协议支持广州泽州电参数检测仪,默认参数57600,N,8,1")]
@@ -37,7 +38,7 @@ namespace SCADA.Instrument.ZheZhou
             if (comm != null)
             {
                 comm.ResponseInfos = new List<ResponseInfo>() {
-                new ResponseInfo(ResponseType.EndFlag){ EndFlags=new byte[]{ 0x12 }}
+                new ResponseInfo(ResponseType.LengthAndUnknownFlag){ Length=13, ComputeFlagsFromData=data=>new byte[]{ 0x12 }}
             };
                 ConnectState = comm.ConnectState;
                 comm.ConnectStateChanged += Comm_ConnectStateChanged;
