@@ -41,6 +41,7 @@ namespace ZALVIRIO.SCADA.IO.SECS
         }
         private ConcurrentDictionary<DateTime, byte[]> ResponseCommandBuffer = new ConcurrentDictionary<DateTime, byte[]>();
         private Thread _thread;
+        private Thread _queryThread;
         private bool _isWork = false;
 
         public event EventHandler<SecsCmdReceivedEventArgs> SecsCmdReceived;
@@ -173,7 +174,8 @@ namespace ZALVIRIO.SCADA.IO.SECS
                         data3.InsertRange(0, BitConverter.GetBytes(data3.Count).Reverse());
                         base.IOController.Session.Write(data3.ToArray());
                     }
-                    new Thread(QueryVariable).Start();
+                    _queryThread = new Thread(QueryVariable);
+                    _queryThread.Start();
                     if (this.IsRunning)
                     {
                         base.LastScanTime = DateTime.Now;
@@ -591,7 +593,8 @@ namespace ZALVIRIO.SCADA.IO.SECS
             S2F13 cmd2 = new S2F13() { ECIDs = TagCEIDs.Select(t => (object)ushort.Parse(t)).ToList() };
             int cycle = Addresses.Max(t => t.Value.Cycle);
             cmd.Header.DeviceID = this.SECSConfig.DeviceNo;
-            while (_isWork)
+            // A later Connect's poll thread takes over, so this one ends at its next cycle.
+            while (_isWork && _queryThread == Thread.CurrentThread)
             {
                 try
                 {

@@ -85,6 +85,9 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 Send(h);
             }
 
+            /// <summary>Closes the host's current connection, as a dropped link does.</summary>
+            public void Drop() => _stream.Socket.Close();
+
             public void Dispose() => _listener.Stop();
         }
 
@@ -198,6 +201,35 @@ namespace ZALVIRIO.SCADA.Push.Tests
 
                 eq.SendControl(SType.SelectRsp, new SecsHeader(next.Skip(4).Take(10).ToList()).SessionID);
                 Assert.NotNull(eq.Expect(h => h.SxFx == "S1F13"));
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
+
+        [Fact]
+        public void LinkDroppedAndSelectedAgain_StatusPollKeepsItsCycle()
+        {
+            using var eq = new FakeEquipment();
+            var host = Host(eq.Port);
+            host["IoTags"][0]["Address"]["Cycle"] = 7000;
+            var project = Start(host);
+            try
+            {
+                for (int link = 0; link < 2; link++)
+                {
+                    var select = eq.Expect(h => h.SType == SType.SelectReq, 20000);
+                    Assert.NotNull(select);
+                    eq.SendControl(SType.SelectRsp, new SecsHeader(select.Skip(4).Take(10).ToList()).SessionID);
+                    // Each link's poll starts with an S1F3 at once.
+                    Assert.NotNull(eq.Expect(h => h.SxFx == "S1F3"));
+                    if (link == 0)
+                        eq.Drop();
+                }
+
+                // The next S1F3 is due a whole 7 s cycle later; the first link's poll ended with its link.
+                Assert.Null(eq.Expect(h => h.SxFx == "S1F3", 6000));
             }
             finally
             {
