@@ -31,11 +31,11 @@ namespace ZALVIRIO.SCADA.IO.CDT
             {
                 // Every frame starts with 12 fixed bytes: a 6-byte sync word plus a 6-byte control
                 // word. Byte 8 holds the info-word count, so a frame with 4 words reads 12 + 4*6 =
-                // 36 bytes. A count of 0x03 is read as no body.
+                // 36 bytes.
                 comm = new TcpComm(CDTConfig.IpAddress, CDTConfig.Port, new global::SCADA.Comm.ResponseInfo(global::SCADA.Comm.ResponseType.LengthAndUnknownLength)
                 {
                     Length = 12,
-                    ComputeLengthFromData = (data) => data[8] == 0x03 ? 0 : data[8] * 6
+                    ComputeLengthFromData = (data) => data[8] * 6
                 });
                 comm.DataReceived += Comm_DataReceived;
             }

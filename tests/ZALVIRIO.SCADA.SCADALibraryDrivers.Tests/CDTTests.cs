@@ -50,10 +50,8 @@ namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
         public void PushedFrames_MeasurementsStatusBitsAndCounters_ReachTags()
         {
             // Word 05: 遥测10 = 0x134 = 308, 遥测11 = 0x7FF - 0x800 = -1 (sign bit set);
-            // word F0: status bits 0 and 2 set; word A1: 遥脉1 = 0x012345; word 06: 遥测12/13.
-            // (Four words: the driver reads a count of 3 in the control word as no body.)
-            var frame = Frame(Sync, new byte[] { 0x05, 0x34, 0x01, 0xFF, 0x0F }, new byte[] { 0xF0, 0x05, 0x00, 0x00, 0x00 }, new byte[] { 0xA1, 0x45, 0x23, 0x01, 0x00 },
-                new byte[] { 0x06, 0x01, 0x00, 0x02, 0x00 });
+            // word F0: status bits 0 and 2 set; word A1: 遥脉1 = 0x012345.
+            var frame = Frame(Sync, new byte[] { 0x05, 0x34, 0x01, 0xFF, 0x0F }, new byte[] { 0xF0, 0x05, 0x00, 0x00, 0x00 }, new byte[] { 0xA1, 0x45, 0x23, 0x01, 0x00 });
             using var peer = new FakePeer(Unit(() => frame));
             var project = Start(CdtDevice(peer.Port,
                 DataTag("Yc10", "遥测", "10"), DataTag("Yc11", "遥测", "11"),
