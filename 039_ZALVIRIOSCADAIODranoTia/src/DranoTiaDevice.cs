@@ -243,9 +243,14 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
             }else if (commandType == CommandType.Write)
             {
                 //通用寄存器写入
-                cmd = CreateCmd(ioPackage.Register ?? "", commandType, 1);
+                cmd = CreateCmd($"{ioPackage.Register}{ioPackage.StartAddress}", commandType, 1);
                 list = GetWritePara(ioPackage);
-                cmd.ModbusCmdCode= ModbusCmdCode.WriteMultipleCoil;
+                cmd.DataLength = list.Count;
+                var isCoil = GetRegArea(ioPackage.Register).RegDataType == RegDataType.BOOL;
+                cmd.ModbusCmdCode= isCoil ? ModbusCmdCode.WriteMultipleCoil : ModbusCmdCode.WriteMultipleRegister;
+                // GetWritePara swaps the bytes of each ABCD word for a low-byte-first transport;
+                // Modbus sends every word high byte first, so they are swapped back.
+                if (!isCoil) list = list.Select(t => (t & 0xFF) << 8 | (t >> 8) & 0xFF).ToList();
             }
             // The first three bytes are read, then the remaining length is worked out from them.
             var resp = new ResponseInfo

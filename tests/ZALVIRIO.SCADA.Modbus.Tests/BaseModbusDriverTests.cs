@@ -158,5 +158,36 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
                 project.Stop();
             }
         }
+
+        [Fact]
+        public void DranoTia_Rtu_WritesHoldingRegistersAndCoilsAtTheirAddresses()
+        {
+            using var slave = new RtuSlave();
+            slave.Slave.Holding[30] = 7;
+            var config = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IO.DranoTia.DranoTiaConfig,ZALVIRIO.SCADA.IO.DranoTia.dll",
+                ["DeviceNo"] = 1
+            };
+            var project = Start(Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", "Dt2", config, SerialChannel(slave.ComPort),
+                IoTag("HR30", "Int16IOTag", "HR", "30", "Int16"),
+                IoTag("HR40", "Int32IOTag", "HR", "40", "Int32", length: 2, max: 100000),
+                IoTag("C3", "BoolIOTag", "C", "3", "Boolean")));
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Dt2.HR30")) == 7), $"{io.ReadIOTag("IO.Dt2.HR30")}");
+                Assert.True(io.WriteIOTag("IO.Dt2.HR30", 1234));
+                Assert.True(io.WriteIOTag("IO.Dt2.HR40", 70000));
+                Assert.True(io.WriteIOTag("IO.Dt2.C3", true));
+                Assert.True(WaitFor(() => slave.Slave.Holding[30] == 1234 && slave.Slave.Holding[40] == 1 && slave.Slave.Holding[41] == 0x1170 && slave.Slave.Coils[3]),
+                    $"{slave.Slave.Holding[30]} {slave.Slave.Holding[40]} {slave.Slave.Holding[41]} {slave.Slave.Coils[3]}");
+                Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Dt2.HR40")) == 70000), $"{io.ReadIOTag("IO.Dt2.HR40")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
     }
 }
