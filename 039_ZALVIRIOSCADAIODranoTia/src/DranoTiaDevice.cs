@@ -47,7 +47,7 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
                 var regAddr = GetRegAddr(ioAddress);
                 var regInfo = GetRegArea(ioPackage.Register);
 
-                return true;
+                return regInfo == null || GetCombineLength(ioPackage, ioAddress) <= regInfo.OnceReadCnt;
             }
 
             return false;

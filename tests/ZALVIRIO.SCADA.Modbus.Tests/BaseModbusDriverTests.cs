@@ -189,5 +189,31 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
                 project.Stop();
             }
         }
+
+        [Fact]
+        public void DranoTia_Rtu_ReadsFarApartRegistersInRequestsOfTheAreaSize()
+        {
+            using var slave = new RtuSlave();
+            slave.Slave.Holding[0] = 11;
+            slave.Slave.Holding[300] = 22;
+            var config = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IO.DranoTia.DranoTiaConfig,ZALVIRIO.SCADA.IO.DranoTia.dll",
+                ["DeviceNo"] = 1
+            };
+            var project = Start(Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", "Dt3", config, SerialChannel(slave.ComPort),
+                IoTag("HR0", "Int16IOTag", "HR", "0", "Int16"),
+                IoTag("HR300", "Int16IOTag", "HR", "300", "Int16")));
+            var io = Io(project);
+            try
+            {
+                Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Dt3.HR0")) == 11 && D(io.ReadIOTag("IO.Dt3.HR300")) == 22),
+                    $"{io.ReadIOTag("IO.Dt3.HR0")} {io.ReadIOTag("IO.Dt3.HR300")}");
+            }
+            finally
+            {
+                project.Stop();
+            }
+        }
     }
 }
