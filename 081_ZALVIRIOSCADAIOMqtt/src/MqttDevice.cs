@@ -169,6 +169,9 @@ namespace ZALVIRIO.SCADA.IO.Mqtt
 
         protected override async void BeforeStartScan()
         {
+            // The receive handler is attached before the subscribe calls, so a retained message the
+            // broker sends on subscribe reaches its tags.
+            _mqttclient.ApplicationMessageReceivedAsync += MessageReceive;
             // Topics and QosLevelAll are built in step in Connect, so entry i of one pairs with
             // entry i of the other.
             if (Topics.Length != 0 && QosLevelAll.Length != 0)
@@ -183,9 +186,9 @@ namespace ZALVIRIO.SCADA.IO.Mqtt
                 Logger.Info("订阅的主题不能全为空,请检查Tag列表的“地址”是否全为空");
             }
 
-            // Handlers are attached after the subscribe calls, and BeforeStopScan detaches them.
+            // The disconnect handler is attached after the subscribe calls, and BeforeStopScan
+            // detaches both.
             _mqttclient.DisconnectedAsync += Disconnected;
-            _mqttclient.ApplicationMessageReceivedAsync += MessageReceive;
         }
         //设置断开连接回调处理
         private Task Disconnected(MqttClientDisconnectedEventArgs arg)

@@ -28,6 +28,9 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 return Task.CompletedTask;
             };
             await server.StartAsync();
+            // A retained value held by the broker reaches the tag as soon as the device subscribes.
+            await server.InjectApplicationMessage(new InjectedMqttApplicationMessage(new MqttApplicationMessageBuilder()
+                .WithTopic("plant/line1/temp").WithPayload("41").WithRetainFlag().Build()));
 
             var config = new JObject
             {
@@ -42,6 +45,7 @@ namespace ZALVIRIO.SCADA.Push.Tests
             var io = Io(project);
             try
             {
+                Assert.True(WaitFor(() => (string)io.ReadIOTag("IO.Mq1.Temp") == "41"), $"{io.ReadIOTag("IO.Mq1.Temp")}");
                 using var client = new MqttClientFactory().CreateMqttClient();
                 await client.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", port).WithClientId("machine").Build());
                 Assert.True(WaitFor(() =>
