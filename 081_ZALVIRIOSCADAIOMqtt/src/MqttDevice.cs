@@ -178,7 +178,14 @@ namespace ZALVIRIO.SCADA.IO.Mqtt
             {
                 for (int i = 0; i < Topics.Length; i++)
                 {
-                    await _mqttclient.SubscribeAsync(Topics[i], (MQTTnet.Protocol.MqttQualityOfServiceLevel)QosLevelAll[i]);
+                    try
+                    {
+                        await _mqttclient.SubscribeAsync(Topics[i], (MQTTnet.Protocol.MqttQualityOfServiceLevel)QosLevelAll[i]);
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.WarnException(e);
+                    }
                 }
             }
             else
