@@ -191,10 +191,17 @@ namespace ZALVIRIO.SCADA.DataService.Mqtt
                 // subscribed and there are topics to remove.
                 if ((_groupLink.Channel as MqttChannel).TopicAndQos.Count != 0 && AlreadySubscribe == 1)
                 {
-                    await client.UnsubscribeAsync(new MqttClientUnsubscribeOptions()
+                    try
                     {
-                        TopicFilters = (_groupLink.Channel as MqttChannel).TopicAndQos.Keys.ToList(),
-                    }, CancellationToken.None);
+                        await client.UnsubscribeAsync(new MqttClientUnsubscribeOptions()
+                        {
+                            TopicFilters = (_groupLink.Channel as MqttChannel).TopicAndQos.Keys.ToList(),
+                        }, CancellationToken.None);
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.Info(e.Message);
+                    }
                 }
                 // The handler is detached before disconnecting so no received message reaches
                 // items while the client is torn down.
