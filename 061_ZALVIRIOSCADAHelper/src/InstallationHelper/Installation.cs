@@ -246,8 +246,7 @@ namespace ZALVIRIO.SCADA.Helper.InstallationHelper
             }
             List<ModuleSysInfo> moduleSysInfoList = ProjectInfo.GetAllPlugIns();
             ModuleInfo sysModule = new ModuleInfo();
-            // If no plug-in matches, a blank module is still added to the project, and the return
-            // is false.
+            // If no plug-in matches, the project is left as it is and the return is false.
             foreach (var item in moduleSysInfoList)
             {
                 if (item.Name == modulesName)
@@ -263,6 +262,10 @@ namespace ZALVIRIO.SCADA.Helper.InstallationHelper
                     sysModule.RunIndex = item.RunIndex;
                     b_modelDelected = true;
                 }
+            }
+            if (!b_modelDelected)
+            {
+                return false;
             }
 
             ProjectInfo projectInfo = new ProjectInfo();
