@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -16,6 +17,8 @@ namespace ZALVIRIO.SCADA.Helper.Tests
             try
             {
                 Assert.False(Installation.AddProjectModules(project, "NoSuchModule"));
+                Assert.Single((JArray)JObject.Parse(File.ReadAllText(project))["Modules"]);
+                Assert.False(Installation.AddProModule(project, new Dictionary<int, string> { { 1, "NoSuchModule" } }));
                 Assert.Single((JArray)JObject.Parse(File.ReadAllText(project))["Modules"]);
             }
             finally

@@ -297,7 +297,7 @@ namespace ZALVIRIO.SCADA.Helper.InstallationHelper
             ModuleInfo moduleInfo = new ModuleInfo();
             foreach (var item in moduleSysInfoList)
             {
-                // This throws on an empty dictionary; an unknown name adds a blank module.
+                // This throws on an empty dictionary; an unknown name adds nothing and returns false.
                 if (item.Name == moduleName.Values.ToList()[0])
                 {
                     moduleInfo.Name = item.Name;
@@ -310,6 +310,10 @@ namespace ZALVIRIO.SCADA.Helper.InstallationHelper
                     moduleInfo.Description = item.Description;
                     moduleInfo.RunIndex = item.RunIndex;
                 }
+            }
+            if (moduleInfo.Name == null)
+            {
+                return false;
             }
 
             ProjectInfo projectInfo = new ProjectInfo();
