@@ -116,6 +116,22 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
         }
 
         [Fact]
+        public void AnImportThatFailsHalfwayKeepsTheRecipeThatWasThere()
+        {
+            const string kept = "Recipe.Line4.Kept";
+            Assert.True(Call("CreateRecipe", kept, "").Value<bool>());
+            Assert.True(Call("AddElement", kept, "Level", 3, "Tag.Demo.Static", "").Value<bool>());
+            Assert.True(Call("AddRecord", kept, "R1", new object[] { 1.5 }, "").Value<bool>());
+
+            // The description line has a second record that the name line lacks.
+            var file = Path.Combine(_project.Dir, "Kept.rp");
+            File.WriteAllText(file, kept + ",\r\nElementName,ElementType,LinkTag,Description,R1\r\n,,,,,second\r\n");
+            Assert.False(Call("ImportRecipe", file).Value<bool>());
+            Assert.Contains(kept, Call("GetRecipeNames").ToObject<string[]>());
+            Assert.Equal(1.5, Call("GetRecordValues", kept, "R1")[0].Value<double>());
+        }
+
+        [Fact]
         public void DescriptionsWithCommasAreThereAfterTheModuleLoadsItsFileAgain()
         {
             const string day = "Recipe.Line1.Sub.Day";

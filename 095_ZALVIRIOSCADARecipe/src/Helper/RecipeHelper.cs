@@ -27,6 +27,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
         {
             recipe = null;
             bool ret = true;
+            bool isNew = false;
             StreamReader sr = null;
             if (isContent)
             {
@@ -52,6 +53,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                     {
                         if (count == 0)
                         {
+                            isNew = FindRecipe(tmp.Split(',')[0], recipeGroup) == null;
                             recipe = GenerateRecipeFromRoot(tmp, recipeGroup);
                             if (recipe == null)
                             {
@@ -76,9 +78,9 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                 }
                 catch
                 {
-                    // On a parse error a recipe that was partly built is taken out of its group. A
-                    // recipe that already existed before is removed as well.
-                    if (recipe != null && recipe.Parent != null)
+                    // On a parse error a recipe that this load created is taken out of its group; a
+                    // recipe that already existed before stays.
+                    if (isNew && recipe != null && recipe.Parent != null)
                     {
                         (recipe.Parent as RecipeGroup).Recipes.Remove(recipe);
                     }
@@ -140,6 +142,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
         {
             Recipe recipe = null;
             bool ret = true;
+            bool isNew = false;
             try
             {
                 int count = 0;
@@ -151,6 +154,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                     string tmp = lines[i];
                     if (count == 0)
                     {
+                        isNew = FindRecipe(tmp.Split(',')[0], recipeGroup) == null;
                         recipe = GenerateRecipeFromRoot(tmp, recipeGroup);
                         if (recipe == null)
                         {
@@ -170,7 +174,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
             }
             catch (Exception)
             {
-                if (recipe != null && recipe.Parent != null)
+                if (isNew && recipe != null && recipe.Parent != null)
                 {
                     (recipe.Parent as RecipeGroup).Recipes.Remove(recipe);
                 }
