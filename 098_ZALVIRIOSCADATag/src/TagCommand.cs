@@ -32,10 +32,11 @@ namespace ZALVIRIO.SCADA.Tag
 
         /// <summary>
         /// Writes each (full path, value, quality, timestamp) entry; a failed or throwing entry is
-        /// only logged, so the result is true even when every write fails.
+        /// logged, the others are still written, and the result is false.
         /// </summary>
         public bool WriteTags(Tuple<string, object, ushort, DateTime>[] values)
         {
+            bool ret = true;
             foreach (var tag in values)
             {
                 try
@@ -43,22 +44,25 @@ namespace ZALVIRIO.SCADA.Tag
                     if (!WriteTag(tag.Item1, tag.Item2, tag.Item3, tag.Item4))
                     {
                         Logger.Warn($"Write {tag.Item1} fail");
+                        ret = false;
                     }
                 }
                 catch
                 {
                     Logger.Warn($"Write {tag.Item1} fail");
+                    ret = false;
                 }
 
             }
 
-            return true;
+            return ret;
         }
 
         [Script(VisibleLevel.All, new string[] { "批量写入变量值", "values:字典集合", "键值对：（Key：全路径（string），Value：变量值（Object））", "返回：是否成功（bool）" })]
         [APIAttribute]
         public bool WriteTags(IDictionary<string, object> values)
         {
+            bool ret = true;
             foreach (var tag in values)
             {
                 try
@@ -66,16 +70,18 @@ namespace ZALVIRIO.SCADA.Tag
                     if (!WriteTag(tag.Key, tag.Value))
                     {
                         Logger.Warn($"Write {tag.Key} fail");
+                        ret = false;
                     }
                 }
                 catch (Exception ex)
                 {
                     Logger.Warn($"Write {tag.Key} fail:" + ex);
+                    ret = false;
                 }
 
             }
 
-            return true;
+            return ret;
         }
 
         public bool WriteTag(string fullName, object value, ushort qualityStamp, DateTime timeStamp)

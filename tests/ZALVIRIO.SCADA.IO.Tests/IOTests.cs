@@ -146,6 +146,8 @@ namespace ZALVIRIO.SCADA.IO.Tests
             Assert.Equal(2, values.Count);
             Assert.Equal(false, tags.ReadTag("Tag.NoSuchTag"));
             Assert.False(tags.WriteTag("Tag.NoSuchTag", 1));
+            Assert.False(tags.WriteTags(new Dictionary<string, object> { { "Tag.Demo.Random", 5.0 }, { "Tag.NoSuchTag", 1 } }));
+            Assert.False(tags.WriteTags(new[] { Tuple.Create("Tag.NoSuchTag", (object)1, (ushort)192, DateTime.Now) }));
 
             var found = tags.SearchProperties("Tag.Demo", 0, 100);
             Assert.Equal(200, found.Code);
