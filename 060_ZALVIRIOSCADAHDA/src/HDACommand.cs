@@ -209,16 +209,17 @@ namespace ZALVIRIO.SCADA.HDA
                                 // The database and cache queries start together and are awaited
                                 // together, so a mixed query takes as long as the slower of the
                                 // two, not their sum.
-                                var query_data = dBEngine.QueryDbToSerie(objectPaths, startTime, endTime, isDesc, maxCount, offset, rpfileName);
+                                var query_data = dBEngine.QueryDbToSerie(objectPaths, startTime, endTime, isDesc, maxCount + offset, 0, rpfileName);
                                 // This mixed branch reads cache plus memory. The series variant
                                 // below reads memory only, so the two methods can return different
                                 // rows for the same range.
-                                var query_datacache = dBEngine.GetCacheAndMemory(objectPaths, startTime, endTime, isDesc, maxCount);
+                                var query_datacache = dBEngine.GetCacheAndMemory(objectPaths, startTime, endTime, isDesc, maxCount + offset);
                                 Task.WaitAll(query_data, query_datacache);
-                                // The merge applies isDesc and maxCount again, so the combined
-                                // result keeps the requested order and cap. The offset is applied
-                                // only to the database part.
-                                DataSeries = SerieHelper.ToUtcSeries(SerieHelper.MergeSeries(query_data.Result, query_datacache.Result, isDesc, maxCount));
+                                // Both parts are read from their first row, the merge orders the
+                                // combined rows and cuts them to offset + maxCount, and the offset
+                                // is skipped on the merged rows, so a page follows the one before.
+                                DataSeries = SerieHelper.ToUtcSeries(SerieHelper.MergeSeries(query_data.Result, query_datacache.Result, isDesc, maxCount + offset));
+                                DataSeries.ForEach(s => s.Values = s.Values.Skip(offset).ToArray());
                                 break;
 
                             case QueryDataMode.Data_Database:
@@ -303,10 +304,11 @@ namespace ZALVIRIO.SCADA.HDA
                         {
                             case QueryDataMode.Data_Mix:
 
-                                var query_data = dBEngine.QueryDbToSerie(objectPaths, startTime, endTime, isDesc, maxCount, offset, rpfileName);
-                                var query_datacache = dBEngine.QueryMemory(objectPaths, startTime, endTime, isDesc, maxCount);
+                                var query_data = dBEngine.QueryDbToSerie(objectPaths, startTime, endTime, isDesc, maxCount + offset, 0, rpfileName);
+                                var query_datacache = dBEngine.QueryMemory(objectPaths, startTime, endTime, isDesc, maxCount + offset);
                                 Task.WaitAll(query_data, query_datacache);
-                                DataSeries = SerieHelper.ToUtcSeries(SerieHelper.MergeSeries(query_data.Result, query_datacache.Result, isDesc, maxCount));
+                                DataSeries = SerieHelper.ToUtcSeries(SerieHelper.MergeSeries(query_data.Result, query_datacache.Result, isDesc, maxCount + offset));
+                                DataSeries.ForEach(s => s.Values = s.Values.Skip(offset).ToArray());
                                 break;
 
                             case QueryDataMode.Data_Database:

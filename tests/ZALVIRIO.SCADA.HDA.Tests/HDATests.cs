@@ -141,6 +141,8 @@ namespace ZALVIRIO.SCADA.HDA.Tests
                 count.UpdateTagValue(2L, 192, DateTime.Now, "test");
                 Assert.Equal(new object[] { 2L }, Values(Series(run.Command.QueryMemory(Count, from, DateTime.Now.AddMinutes(1), 100)), "Count").ToArray());
                 Assert.Equal(new object[] { 1L, 2L }, Values(Series(run.Command.QueryToSER(Count, from, DateTime.Now.AddMinutes(1), 100)), "Count").ToArray());
+                // Newest first, one a page: the second page is the stored value.
+                Assert.Equal(new object[] { 1L }, Values(Series(run.Command.QueryToSERByOffset(Count, from, DateTime.Now.AddMinutes(1), 1, 1, true)), "Count").ToArray());
             }
         }
 
