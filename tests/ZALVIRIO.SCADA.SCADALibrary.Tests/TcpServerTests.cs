@@ -49,10 +49,10 @@ namespace ZALVIRIO.SCADA.SCADALibrary.Tests
             // 127.0.0.10 connects first, so it is the oldest session whose text starts with 127.0.0.1.
             using var other = new TcpClient(new IPEndPoint(IPAddress.Parse("127.0.0.10"), 0));
             other.Connect(IPAddress.Loopback, port);
-            Thread.Sleep(200);
+            SpinWait.SpinUntil(() => server.GetSocket("127.0.0.10", 0) != null, 5000);
             using var client = new TcpClient(new IPEndPoint(IPAddress.Loopback, 0));
             client.Connect(IPAddress.Loopback, port);
-            Thread.Sleep(200);
+            SpinWait.SpinUntil(() => server.GetSocket("127.0.0.1", 0) != null, 5000);
 
             var socket = server.GetSocket("127.0.0.1", 0);
             Assert.Equal(client.Client.LocalEndPoint, socket?.RemoteEndPoint);
