@@ -281,10 +281,10 @@ namespace ZALVIRIO.SCADA.IO.CDT
 
         private KeyValuePair<string, IOTagValueInfo> DecodeToYaoMaiReg(string address, List<byte> src, DateTime updateTime)
         {
-            // The mask keeps only the low 27 bits (0x7FFFFFF), and the quality flag is bit 3 of
-            // the second byte.
+            // The mask keeps only the low 27 bits (0x7FFFFFF), and the invalid flag is bit 31
+            // (bit 7 of the fourth byte).
             int litteValue = BitConverter.ToInt32(src.ToArray(), 0) & 0x7FFFFFF;
-            var quality = ((src[1] >> 3) & 0x01) == 0x01;
+            var quality = ((src[3] >> 7) & 0x01) == 0x01;
             return new KeyValuePair<string, IOTagValueInfo>(address, new IOTagValueInfo
             {
                 AddressId = 0,

@@ -76,10 +76,11 @@ namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
         {
             var good = false;
             var badSync = Frame(new byte[] { 0xEB, 0x90, 0xEB, 0x90, 0x00, 0x00 }, new byte[] { 0x05, 0xE7, 0x03, 0x00, 0x00 });
-            // 遥测10 = 5; 遥测11 has bit 7 of its high byte set (overflow/invalid).
-            var flagged = Frame(Sync, new byte[] { 0x05, 0x05, 0x00, 0x07, 0x80 });
+            // 遥测10 = 5; 遥测11 has bit 7 of its high byte set (overflow/invalid);
+            // 遥脉1 = 0x800 (bit 11 is part of the count); 遥脉2 has bit 31 set (invalid).
+            var flagged = Frame(Sync, new byte[] { 0x05, 0x05, 0x00, 0x07, 0x80 }, new byte[] { 0xA1, 0x00, 0x08, 0x00, 0x00 }, new byte[] { 0xA2, 0x01, 0x00, 0x00, 0x80 });
             using var peer = new FakePeer(Unit(() => good ? flagged : badSync));
-            var project = Start(CdtDevice(peer.Port, DataTag("Yc10", "遥测", "10"), DataTag("Yc11", "遥测", "11")));
+            var project = Start(CdtDevice(peer.Port, DataTag("Yc10", "遥测", "10"), DataTag("Yc11", "遥测", "11"), DataTag("Ym1", "遥脉", "1"), DataTag("Ym2", "遥脉", "2")));
             try
             {
                 var io = Io(project);
@@ -91,6 +92,8 @@ namespace ZALVIRIO.SCADA.SCADALibraryDrivers.Tests
                 Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Cdt.Yc10")) == 5));
                 Assert.Equal(1, IoTag(project, "IO.Cdt.Yc10").QualityStamp);
                 Assert.True(WaitFor(() => IoTag(project, "IO.Cdt.Yc11").QualityStamp == 3)); // BadQuality (= BadUnknown)
+                Assert.True(WaitFor(() => D(io.ReadIOTag("IO.Cdt.Ym1")) == 0x800 && IoTag(project, "IO.Cdt.Ym2").QualityStamp == 3));
+                Assert.Equal(1, IoTag(project, "IO.Cdt.Ym1").QualityStamp);
             }
             finally
             {
