@@ -129,6 +129,14 @@ namespace ZALVIRIO.SCADA.Recipe.Tests
             Assert.False(Call("ImportRecipe", file).Value<bool>());
             Assert.Contains(kept, Call("GetRecipeNames").ToObject<string[]>());
             Assert.Equal(1.5, Call("GetRecordValues", kept, "R1")[0].Value<double>());
+
+            // A file with a new record and element fills that record, not the one that was there.
+            File.WriteAllText(file, kept + ",\r\nElementName,ElementType,LinkTag,Description,R2\r\n,,,,second\r\nSpeed,System.Double,,,7\r\n");
+            Assert.True(Call("ImportRecipe", file).Value<bool>());
+            var model = Call("GetRecipeHMIModel", kept);
+            Assert.Equal(new[] { "", "second" }, model["Records"].Select(r => r["Description"].Value<string>() ?? ""));
+            Assert.Equal(new object[] { 1.5, 0.0 }, Call("GetRecordValues", kept, "R1").ToObject<object[]>());
+            Assert.Equal(7.0, Call("GetRecordValues", kept, "R2")[1].Value<double>());
         }
 
         [Fact]

@@ -48,6 +48,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
 
                     string tmp;
                     int count = 0;
+                    List<Record> fileRecords = new List<Record>();
 
                     while ((tmp = sr.ReadLine()) != null)
                     {
@@ -65,11 +66,11 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                         }
                         else if (IsTotleLine(count))
                         {
-                            DoTotleLine(tmp, count, recipe);
+                            DoTotleLine(tmp, count, recipe, fileRecords);
                         }
                         else
                         {
-                            DoCommonLine(tmp, recipe);
+                            DoCommonLine(tmp, recipe, fileRecords);
                         }
 
                         count++;
@@ -106,6 +107,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                 {
                     string tmp;
                     int count = 0;
+                    List<Record> fileRecords = new List<Record>();
 
                     while ((tmp = sr.ReadLine()) != null)
                     {
@@ -116,11 +118,11 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                         }
                         else if (IsTotleLine(count))
                         {
-                            DoTotleLine(tmp, count, recipe);
+                            DoTotleLine(tmp, count, recipe, fileRecords);
                         }
                         else
                         {
-                            DoCommonLine(tmp, recipe);
+                            DoCommonLine(tmp, recipe, fileRecords);
                         }
 
                         count++;
@@ -146,9 +148,9 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
             try
             {
                 int count = 0;
-                // Splits on "\r\n" and lone "\r" only; text with only "\n" stays as one line and
-                // is read as the header.
-                string[] lines = content.Split(new string[] { "\r\n", "\r" }, StringSplitOptions.None);
+                List<Record> fileRecords = new List<Record>();
+                // Splits on "\r\n", lone "\r" and lone "\n".
+                string[] lines = content.Split(new string[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
                 for (int i = 0; i < lines.Length; i++, count++)
                 {
                     string tmp = lines[i];
@@ -164,11 +166,11 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                     }
                     else if (IsTotleLine(count))
                     {
-                        DoTotleLine(tmp, count, recipe);
+                        DoTotleLine(tmp, count, recipe, fileRecords);
                     }
                     else
                     {
-                        DoCommonLine(tmp, recipe);
+                        DoCommonLine(tmp, recipe, fileRecords);
                     }
                 }
             }
@@ -187,7 +189,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
             return ret;
         }
 
-        private static void DoCommonLine(string line, Recipe recipe)
+        private static void DoCommonLine(string line, Recipe recipe, List<Record> fileRecords)
         {
             string[] strs = line.Split(new char[] { ',' });
             // Rows with fewer than four columns are skipped without notice.
@@ -208,8 +210,8 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
 
             recipe.AddRecipeElement(element);
 
-            // Column 4 onward holds one value per record. Rows with more values than the name line
-            // created records fail on the Records index and abort the load.
+            // Column 4 onward holds one value per record of the name line. Rows with more values
+            // than the name line has records fail on the index and abort the load.
             for (int i = 4; i < strs.Length; i++)
             {
                 // An empty cell is converted from "" rather than left unset.
@@ -218,11 +220,11 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                 {
                     value = strs[i].Replace(SpcNum, ",");
                 }
-                recipe.Records[i - 4][element] = element.ConvertDataValue(value);
+                fileRecords[i - 4][element] = element.ConvertDataValue(value);
             }
         }
 
-        private static void DoTotleLine(string line, int lineCount, Recipe recipe)
+        private static void DoTotleLine(string line, int lineCount, Recipe recipe, List<Record> fileRecords)
         {
             //name 行
             if (lineCount == 1)
@@ -237,6 +239,7 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                     Record rec = new Record(recipe);
                     rec.Name = strs[i];
                     recipe.AddRecipeRecord(rec);
+                    fileRecords.Add(recipe.Records[rec.Name]);
                 }
             }
             //desp 行
@@ -249,9 +252,9 @@ namespace ZALVIRIO.SCADA.Recipe.Helper
                 {
                     if (!string.IsNullOrEmpty(strs[i]))
                     {
-                        // Relies on line 1 having created at least as many records as there are
+                        // Relies on line 1 having named at least as many records as there are
                         // description columns.
-                        recipe.Records[i - 4].Description = strs[i].Replace(SpcNum, ",");
+                        fileRecords[i - 4].Description = strs[i].Replace(SpcNum, ",");
                     }
                 }
             }
