@@ -385,9 +385,10 @@ namespace ZALVIRIO.SCADA.IO.Mqtt
 
         private bool ConnentClient(MqttClientOptions options)
         {
-            // Waits at most one second. A slower connect counts as failure while the connect
-            // attempt keeps running.
-            return _mqttclient.ConnectAsync(options, CancellationToken.None).Wait(new TimeSpan(0, 0, 1));
+            // Waits for the connect to end; a failed connect throws, after the options' timeout at
+            // the latest.
+            _mqttclient.ConnectAsync(options, CancellationToken.None).Wait();
+            return _mqttclient.IsConnected;
         }
 
         protected override InvokeResult Disconnect()

@@ -27,6 +27,8 @@ namespace ZALVIRIO.SCADA.Push.Tests
                     written = e.ApplicationMessage.ConvertPayloadToString();
                 return Task.CompletedTask;
             };
+            // The broker takes longer than a second to accept the device.
+            server.ValidatingConnectionAsync += e => e.ClientId == "machine" ? Task.CompletedTask : Task.Delay(1500);
             await server.StartAsync();
             // A retained value held by the broker reaches the tag as soon as the device subscribes.
             await server.InjectApplicationMessage(new InjectedMqttApplicationMessage(new MqttApplicationMessageBuilder()
