@@ -77,7 +77,8 @@ namespace ZALVIRIO.SCADA.UpdateCore.Tests
         public void Upgrade_InstallsZipOverProgram_KeepsBackup_WritesLogAndAck()
         {
             File.WriteAllText(AppFile, "v1");
-            var package = Zip(Path.Combine(work, "package.zip"), ("uc_app.txt", "v2"), ("UpdateCoreTest/uc_new.txt", "new"));
+            File.WriteAllText(Path.Combine(AppDir, "uc_conf.txt"), "c1");
+            var package = Zip(Path.Combine(work, "package.zip"), ("uc_app.txt", "v2"), ("UpdateCoreTest/uc_new.txt", "new"), ("UpdateCoreTest/uc_conf.txt", "c2"));
 
             Run("upgrade", package, "req-up");
 
@@ -90,6 +91,9 @@ namespace ZALVIRIO.SCADA.UpdateCore.Tests
             var backup = (string)entry["BackupPath"];
             Assert.StartsWith(Path.Combine(Upd, "MELLARIABackup") + "/", backup);
             Assert.Equal("v1", ReadEntry(backup, "UpdateCoreTest/uc_app.txt"));
+            // A file from a subfolder of the package is backed up before it is replaced too.
+            Assert.Equal("c2", File.ReadAllText(Path.Combine(AppDir, "uc_conf.txt")));
+            Assert.Equal("c1", ReadEntry(backup, "UpdateCoreTest/uc_conf.txt"));
             var ack = JObject.Parse(File.ReadAllText(Ack));
             Assert.Equal("req-up", (string)ack["requestId"]);
             Assert.True((bool)ack["isSuccess"]);
@@ -115,6 +119,18 @@ namespace ZALVIRIO.SCADA.UpdateCore.Tests
             Assert.Equal("req-bad", (string)ack["requestId"]);
             Assert.False((bool)ack["isSuccess"]);
             Assert.Contains("systemctl start MELLARIARun", Log());
+        }
+
+        [Fact]
+        public void Upgrade_WithDebPackageThatDpkgRefuses_AcksFailure()
+        {
+            var package = Path.Combine(work, "package.deb");
+            File.WriteAllText(package, "not a deb archive");
+
+            Run("upgrade", package, "req-deb");
+
+            Assert.False((bool)JObject.Parse(File.ReadAllText(Ack))["isSuccess"]);
+            Assert.False((bool)JArray.Parse(File.ReadAllText(Path.Combine(Upd, "UpdateLog.json"))).Single()["UpgradeResult"]);
         }
 
         [Fact]

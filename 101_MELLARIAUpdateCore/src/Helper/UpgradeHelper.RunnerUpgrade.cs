@@ -206,11 +206,10 @@ namespace MELLARIAUpdateCore.Helper
                 else if (fileName.ToLower().Trim().EndsWith(".deb"))
                 {
                     log.BackupPath = GetBackUpFile("deb");
-                    // The installed package is removed before the new one is installed; the dpkg
-                    // output is not checked, so the result is always recorded as success.
+                    // The installed package is removed before the new one is installed; the result
+                    // is whether dpkg installed it.
                     UninstallProgramLinux("MELLARIARun");
-                    InstallProgramLinux(filePath);
-                    log.UpgradeResult = true;
+                    log.UpgradeResult = InstallProgramLinux(filePath);
                 }
                 /*
                  * 使用通用方式升级服务器应用程序
@@ -223,10 +222,10 @@ namespace MELLARIAUpdateCore.Helper
                     {
                         Directory.CreateDirectory(fileSourceFolder);
                     }
-                    // Only the top level of the extracted folder feeds the backup name list, while
+                    // Every extracted file, in subfolders too, feeds the backup name list, as
                     // UpgradeFiles copies every file recursively.
                     ZipHelper.Unzip(filePath, fileSourceFolder);
-                    var files = Directory.GetFiles(fileSourceFolder);
+                    var files = Directory.GetFiles(fileSourceFolder, "*", SearchOption.AllDirectories);
                     var fileNames = files.Select(t => Path.GetFileName(t)).ToList();
                     log.BackupPath = BackupFile(fileNames);
                     UpgradeFiles(fileSourceFolder);
@@ -258,14 +257,15 @@ namespace MELLARIAUpdateCore.Helper
         /// 以管理员权限安装linux服务器程序的服务
         /// </summary>
         /// <param name="filePath"></param>
-        private static void InstallProgramLinux(string filePath)
+        private static bool InstallProgramLinux(string filePath)
         {
             // The path is wrapped in single quotes, and each embedded quote becomes '\'' so the
             // shell sees it as a literal quote.
             String cmd = "dpkg -i '" + filePath?.Replace("'", "'\\''") + "'";
             LogHelper.Info("安装smdc命令" + cmd);
             var commandPath = CreateCommandFile(new List<string> { cmd }, "command.sh");
-            var result = ExeCmdLinux(commandPath);
+            ExeCmdLinux(commandPath, out int exitCode);
+            return exitCode == 0;
         }
         private static void ClearBackup()
         {
@@ -315,7 +315,7 @@ namespace MELLARIAUpdateCore.Helper
             String cmd = "dpkg -r '" + programName?.Replace("'", "'\\''") + "'";
             LogHelper.Info("卸载smdc命令" + cmd);
             var commandPath = CreateCommandFile(new List<string> { cmd }, "command.sh");
-            var result = ExeCmdLinux(commandPath);
+            var result = ExeCmdLinux(commandPath, out _);
             return result;
         }
         /// <summary>
@@ -323,7 +323,7 @@ namespace MELLARIAUpdateCore.Helper
         /// </summary>
         /// <param name="filePath">command文件的路径</param>
         /// <returns></returns>
-        private static string ExeCmdLinux(string filePath)
+        private static string ExeCmdLinux(string filePath, out int exitCode)
         {
             Process process = new Process();
             ProcessStartInfo startInfo = new ProcessStartInfo();
@@ -341,6 +341,7 @@ namespace MELLARIAUpdateCore.Helper
             // output buffer fills.
             var result = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
+            exitCode = process.ExitCode;
             return result;
         }
         /// <summary>
