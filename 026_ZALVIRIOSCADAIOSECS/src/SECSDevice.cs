@@ -593,6 +593,7 @@ namespace ZALVIRIO.SCADA.IO.SECS
             S2F13 cmd2 = new S2F13() { ECIDs = TagCEIDs.Select(t => (object)ushort.Parse(t)).ToList() };
             int cycle = Addresses.Max(t => t.Value.Cycle);
             cmd.Header.DeviceID = this.SECSConfig.DeviceNo;
+            cmd2.Header.DeviceID = this.SECSConfig.DeviceNo;
             // A later Connect's poll thread takes over, so this one ends at its next cycle.
             while (_isWork && _queryThread == Thread.CurrentThread)
             {

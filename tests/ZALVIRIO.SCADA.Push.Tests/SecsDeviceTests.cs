@@ -104,6 +104,8 @@ namespace ZALVIRIO.SCADA.Push.Tests
             IoTag("Lot", "StringIOTag", "S6F11", "1000;10;1", "String"),
             // Status variable SVID 5, polled with S1F3.
             Range(IoTag("Temp", "Int32IOTag", "S1F3", "5", "Int32", null, "ReadOnly")),
+            // Equipment constant ECID 7, polled with S2F13.
+            Range(IoTag("Speed", "Int32IOTag", "S2F13", "7", "Int32", null, "ReadOnly")),
             // Terminal display: written as "TID;text".
             IoTag("Display", "StringIOTag", "S10F3", "0", "String"));
 
@@ -159,6 +161,10 @@ namespace ZALVIRIO.SCADA.Push.Tests
                 Assert.Equal((ushort)5, (ushort)new S1F3(s1f3).SVID.Single());
                 eq.Send(Data(new S1F4 { SV = new List<object> { 215 } }, new SecsHeader(s1f3.Skip(4).Take(10).ToList()).SessionID));
                 Assert.True(WaitFor(() => Convert.ToInt32(io.ReadIOTag("IO.Secs1.Temp")) == 215), $"{io.ReadIOTag("IO.Secs1.Temp")}");
+                // The S2F13 poll of the equipment constants carries the configured device id too.
+                var s2f13 = eq.Expect(h => h.SxFx == "S2F13");
+                Assert.NotNull(s2f13);
+                Assert.Equal(1, new SecsHeader(s2f13.Skip(4).Take(10).ToList()).DeviceID);
 
                 // S2F41 remote command through the IO command API; the equipment's S2F42 is read back from the device buffer.
                 var s2f41 = new S2F41 { RCMD = "START", Parameters = new List<Parameter> { new Parameter { CPNAME = "LOT", CPVAL = "LOT-42" } } };
