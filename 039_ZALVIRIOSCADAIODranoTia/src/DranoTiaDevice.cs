@@ -143,7 +143,7 @@ namespace ZALVIRIO.SCADA.IO.DranoTia
         /// <returns></returns>
         private bool IsSpecialReg(string regName)
         {
-            return regName == "IP" || regName == "WorkModel" || regName == "Mask" || regName == "GateWay" || regName == "Port" || regName == "ProgramPort" || regName == "Version" || regName == "Progress" || regName == "Program" || regName == "WorkState";
+            return regName == "IP" || regName == "WorkModel" || regName == "Mask" || regName == "GateWay" || regName == "Port" || regName == "ProgramPort" || regName == "Version" || regName == "Progress" || regName == "Program" || regName == "Firmware" || regName == "WorkState";
         }
 
         protected override CommandInfo BuildCmdInfo(IOPackage ioPackage, CommandType commandType = CommandType.Read)
