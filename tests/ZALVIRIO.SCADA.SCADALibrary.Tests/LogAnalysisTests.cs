@@ -23,6 +23,10 @@ namespace ZALVIRIO.SCADA.SCADALibrary.Tests
 
             resolver.Body = new[] { "start", "line", "line", "V=456" };
             Assert.Equal("456", resolver.ResolveLast());
+
+            // A fixed location: three characters from index 2 of line 1.
+            var located = new FixedLocationReslover<string>("Lot", 3, 1, 2) { Body = new[] { "start", "IDLOT9" } };
+            Assert.Equal("LOT", located.ResolveFirst());
         }
 
         [Fact]

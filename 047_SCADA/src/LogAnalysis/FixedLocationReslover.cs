@@ -15,10 +15,11 @@ namespace SCADA.LogAnalysis
         
 
         /// <summary>
-        /// AllChar means any Len characters are accepted, so Pattern must be set before Resolve.
+        /// AllChar means any Len characters are accepted, e.g. len 3 gives .{3}.
         /// </summary>
         public FixedLocationReslover(string parameterName, int len,  int line=-1,int startIndex=0) : base(parameterName,ResolverDataType.AllChar)
         {
+            Pattern = string.Format(@"{0}{{{1}}}", ValueBody, len);
             Len = len;
             Line = line;
             StartIndex = startIndex;
