@@ -64,8 +64,8 @@ namespace ZALVIRIO.SCADA.Database
         public bool CacheEnabled { get; set; }
 
         /// <summary>
-        /// The cache manager is only told when the value really changes. Setting it before any
-        /// cache manager exists throws.
+        /// The cache manager is only told when the value really changes; a cache manager created
+        /// later takes the value when it is created.
         /// </summary>
         public bool UnStored
         {
@@ -75,7 +75,7 @@ namespace ZALVIRIO.SCADA.Database
                 if (_unStored != value)
                 {
                     _unStored = value;
-                    _cacheManager.SotreSwitch(_unStored);
+                    _cacheManager?.SotreSwitch(_unStored);
                 }
 
             }
@@ -178,6 +178,7 @@ namespace ZALVIRIO.SCADA.Database
         private void CreateCacheManager(IDBClient _DBClient, DatabaseStrategies _DatabaseStrategies, string _cacheFilePath, IDbLog _log, bool _offlineEnabled, IAsyncNotify _notifier = null, List<string> Measurements = null)
         {
             this._cacheManager = new CacheManager(_DBClient, _DatabaseStrategies, _cacheFilePath, _log, _offlineEnabled, _notifier, Measurements);
+            this._cacheManager.SotreSwitch(_unStored);
             this._cacheManager.Connected += CacheConnect;
             this._cacheManager.DisConnected += CacheDisConnect;
 
