@@ -30,7 +30,7 @@ namespace ZALVIRIO.SCADA.TDengine
 
         public string Token
         {
-            get => _token ?? Login();
+            get => _token ?? Login(_TDengineConfiguration.UserName, _TDengineConfiguration.Password);
             set => _token = value;
         }
 
@@ -744,7 +744,7 @@ namespace ZALVIRIO.SCADA.TDengine
             {
                 string op = objectPaths[i];
                 string key1 = op.Split('.').Last();//获取最后一个xx.xx.xx结尾为key1
-                string key2 = op.Replace("." + key1, "");//xx.xx.xx去除.key1的值
+                string key2 = op.Contains('.') ? op.Substring(0, op.LastIndexOf('.')) : op;//xx.xx.xx去除.key1的值
                 if (i == 0)
                 {
                     keyW = keyW + "(`Name`='" + EscapeSqlLiteral(key1) + "' and `ParentPath`='" + EscapeSqlLiteral(key2) + "')";
