@@ -213,14 +213,14 @@ namespace ZALVIRIO.SCADA.HDA.Tests
 
         /// <summary>
         /// The same storing, and the module's history query of two tags, through TDengine's REST
-        /// stand-in started as the README says (its password DES-encrypted in the .scfg, as
-        /// HDAServer.Load reads it).
+        /// stand-in started as the README says, with an account of its own (its password
+        /// DES-encrypted in the .scfg, as HDAServer.Load reads it).
         /// </summary>
         [Fact]
         public void TDengine_TwoTagsAreStored_AndWebApiHistoryQueryReturnsThem()
         {
             var port = HDARun.FreePort();
-            using var server = Process.Start(new ProcessStartInfo("dotnet", $"TDengine.dll 127.0.0.1 {port}") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
+            using var server = Process.Start(new ProcessStartInfo("dotnet", $"TDengine.dll 127.0.0.1 {port} scada secret") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
             try
             {
                 Assert.StartsWith("TDengine REST stand-in", server.StandardOutput.ReadLine());
@@ -229,13 +229,16 @@ namespace ZALVIRIO.SCADA.HDA.Tests
                     var db = json["DataSources"][0]["DatabaseConfig"];
                     db["ClientProviderString"] = "ZALVIRIO.SCADA.TDengine.TDengineClient,ZALVIRIO.SCADA.TDengine.dll";
                     db["ConfigProviderString"] = "ZALVIRIO.SCADA.TDengine.Entities.TDengineConnectionConfig,ZALVIRIO.SCADA.TDengine.dll";
-                    db["Config"] = JObject.FromObject(new { ServerName = $"http://127.0.0.1:{port}", DatabaseName = "scada", UserName = "root",
-                        Password = ZALVIRIO.SCADA.HDA.Common.SafetyHelper.DesEncrypt("taosdata") });
+                    db["Config"] = JObject.FromObject(new { ServerName = $"http://127.0.0.1:{port}", DatabaseName = "scada", UserName = "scada",
+                        Password = ZALVIRIO.SCADA.HDA.Common.SafetyHelper.DesEncrypt("secret") });
                 });
                 var from = DateTime.Now.AddMinutes(-1);
                 run.Tag("Tag.Demo.Count").UpdateTagValue(5L, 192, DateTime.Now, "test");
+                run.Tag("Tag.Demo.Demo").UpdateTagValue(7L, 192, DateTime.Now, "test");
                 Assert.True(HDARun.WaitFor(() => Values(QueryDb(run, new List<string> { "Tag.Demo.Sine" }), "Sine").Count >= 3
                     && Values(QueryDb(run, Count), "Count").Count == 1), "values reach TDengine");
+                // A tag named like its group is found under its own parent path.
+                Assert.Equal(new object[] { 7L }, Values(QueryDb(run, new List<string> { "Tag.Demo.Demo" }), "Demo").ToArray());
                 var series = Series(run.Command.QueryToSER(new List<string> { "Tag.Demo.Sine", "Tag.Demo.Count" }, from, DateTime.Now.AddMinutes(1), 100));
                 Assert.True(Values(series, "Sine").Count >= 3);
                 Assert.Equal(new object[] { 5L }, Values(series, "Count").ToArray());
