@@ -118,15 +118,20 @@ namespace SCADA.Comm
                 catch (System.Exception ex)
                 {
                     ex.Print();
-                    // A failed start is retried every 5 seconds (50 waits of 100 ms), with
-                    // isDispose checked after each wait so Dispose can stop the retries early.
-                    for (var i = 0; i < 50; i++)
+                    // A failed start is retried every 5 seconds (50 waits of 100 ms) on a pool
+                    // thread, so the constructor returns, with isDispose checked after each wait
+                    // so Dispose can stop the retries early.
+                    Task.Run(() =>
                     {
-                        System.Threading.Thread.Sleep(100);
-                        if (isDispose)
-                            return;
-                    }
-                    continue;
+                        for (var i = 0; i < 50; i++)
+                        {
+                            System.Threading.Thread.Sleep(100);
+                            if (isDispose)
+                                return;
+                        }
+                        BeginListen();
+                    });
+                    return;
                 }
             }
         }
