@@ -106,14 +106,13 @@ namespace SCADA.Comm
 
         private void BeginListen()
         {
-            while (!isDispose)
+            if (!isDispose)
             {
                 try
                 {
                     Listener.Start();
                     // Only one accept is pending at a time; ClientConnected queues the next one.
                     Listener.BeginAcceptSocket(new AsyncCallback(ClientConnected), Listener);
-                    break;
                 }
                 catch (System.Exception ex)
                 {
@@ -131,7 +130,6 @@ namespace SCADA.Comm
                         }
                         BeginListen();
                     });
-                    return;
                 }
             }
         }
