@@ -16,6 +16,17 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
     {
         private static double D(object value) => Convert.ToDouble(value);
 
+        /// <summary>A DranoTia device with slave address 1 on the slave's pty.</summary>
+        private static JObject DranoTia(string name, RtuSlave slave, params JObject[] tags)
+        {
+            var config = new JObject
+            {
+                ["ClassType"] = "ZALVIRIO.SCADA.IO.DranoTia.DranoTiaConfig,ZALVIRIO.SCADA.IO.DranoTia.dll",
+                ["DeviceNo"] = 1
+            };
+            return Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", name, config, SerialChannel(slave.ComPort), tags);
+        }
+
         [Fact]
         public void Dvp_Rtu_ReadsDAndMThroughTheirModbusAddresses_WritesD()
         {
@@ -131,12 +142,7 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
             using var slave = new RtuSlave();
             new ushort[] { 192, 168, 1, 20 }.CopyTo(slave.Slave.Holding, 6);   // IP in HR6..9
             slave.Slave.Holding[10] = 502;                                    // Port in HR10
-            var config = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IO.DranoTia.DranoTiaConfig,ZALVIRIO.SCADA.IO.DranoTia.dll",
-                ["DeviceNo"] = 1
-            };
-            var project = Start(Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", "Dt1", config, SerialChannel(slave.ComPort),
+            var project = Start(DranoTia("Dt1", slave,
                 IoTag("IP", "StringIOTag", "IP", "0", "String"),
                 IoTag("Port", "Int32IOTag", "Port", "0", "Int32"),
                 IoTag("ProgramPort", "Int32IOTag", "ProgramPort", "0", "Int32"),
@@ -164,12 +170,7 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
         {
             using var slave = new RtuSlave();
             slave.Slave.Holding[30] = 7;
-            var config = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IO.DranoTia.DranoTiaConfig,ZALVIRIO.SCADA.IO.DranoTia.dll",
-                ["DeviceNo"] = 1
-            };
-            var project = Start(Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", "Dt2", config, SerialChannel(slave.ComPort),
+            var project = Start(DranoTia("Dt2", slave,
                 IoTag("HR30", "Int16IOTag", "HR", "30", "Int16"),
                 IoTag("HR40", "Int32IOTag", "HR", "40", "Int32", length: 2, max: 100000),
                 IoTag("C3", "BoolIOTag", "C", "3", "Boolean")));
@@ -196,12 +197,7 @@ namespace ZALVIRIO.SCADA.Modbus.Tests
             using var slave = new RtuSlave();
             slave.Slave.Holding[0] = 11;
             slave.Slave.Holding[300] = 22;
-            var config = new JObject
-            {
-                ["ClassType"] = "ZALVIRIO.SCADA.IO.DranoTia.DranoTiaConfig,ZALVIRIO.SCADA.IO.DranoTia.dll",
-                ["DeviceNo"] = 1
-            };
-            var project = Start(Device("ZALVIRIO.SCADA.IO.DranoTia.DranoTiaDevice,ZALVIRIO.SCADA.IO.DranoTia.dll", "DranoTia", "Dt3", config, SerialChannel(slave.ComPort),
+            var project = Start(DranoTia("Dt3", slave,
                 IoTag("HR0", "Int16IOTag", "HR", "0", "Int16"),
                 IoTag("HR300", "Int16IOTag", "HR", "300", "Int16")));
             var io = Io(project);
