@@ -70,6 +70,8 @@ namespace ZALVIRIO.SCADA.Program.ScriptPools
             }
             IsStarted = true;
             Init();
+            // Made before the thread starts, so the thread and the first AddScriptDispatcher use one queue.
+            _scripts = new ConcurrentQueue<ScriptInfo>();
             _thread = new Thread(Excuete);
             _thread.Start();
         }
