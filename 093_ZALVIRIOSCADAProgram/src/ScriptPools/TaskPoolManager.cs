@@ -54,6 +54,8 @@ namespace ZALVIRIO.SCADA.Program.ScriptPools
                 return;
             }
             _isStarted = true;
+            // Made before the thread starts, so the thread and the first ExecuteTask use one queue.
+            _scriptInfos = new ConcurrentQueue<ScriptInfo>();
             new Thread(Scan).Start();
         }
 
